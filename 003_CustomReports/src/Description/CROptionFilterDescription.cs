@@ -1,0 +1,106 @@
+using MemberwiseEqualityW2;
+using VReport;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data.Common;
+using System.Linq;
+using System.Text;
+using System.Xml.Serialization;
+using RepGestionBase;
+using DocumentObjet;
+using System.Drawing.Design;
+using CustomReports.Editor;
+using ManagedReports.DataConnectors.ConnectorDesc;
+using Filters;
+using LoadResources;
+
+namespace CustomReports.Description
+{
+    /// <summary>
+    /// Filter option whose value is the XML of a saved user filter, shown as readable text or
+    /// turned into an SQL sub-query built on Query.
+    /// </summary>
+    public class CROptionFilterDescription : CROptionMandatoryDescription
+    {
+        public enum FilterTypes
+        {
+            [DescriptionAttribute("Personnalisé")]
+            Custom
+        }
+
+        internal FilterTypes _FilterType;
+        [XmlElement("filter-type")]
+        [DefaultValueAttribute(FilterTypes.Custom)]
+        [CategoryAttribute("Données")]
+        [DisplayName("Champ de filtre")]
+        [DescriptionAttribute("")]
+        public FilterTypes FilterType { get { return _FilterType; } set { _FilterType = value; } }
+
+        internal string _Query;
+        [XmlElement("query")]
+        [DefaultValueAttribute(null)]
+        [CategoryAttribute("Données")]
+        [DisplayName("Requête de filtrage")]
+        [DescriptionAttribute("Spécifier ici la requête à utiliser pour trouver les numéros de filtre")]
+        public string Query { get { return _Query; } set { _Query = value; } }
+
+        /// <summary>
+        /// A null value reads as the translated "Non défini"; otherwise each filter category is
+        /// written "category : list", joined by the translated " ET ".
+        /// </summary>
+        internal override string GetHumanValue(ContexteMetier ctx, object value)
+        {
+            string v = value as string;
+            if (v == null) return LoadPack.Translate(ctx.UserParams.ProfilCulture, "Non défini");
+    	    // The filter must be loaded with Query before XMLFilter is set, so the XML is read
+    	    // against that query.
+    	    FilterComponent filter = new UserFilterComponent(ctx.Pool, ctx.UserParams, null);
+            filter.FilterQuery(_Query);
+            filter.XMLFilter = v;
+            StringBuilder sb = new StringBuilder();
+            foreach (FilterShowData fsd in filter.GetTextualFilters(ctx.ProgressTraitment, ctx.UserParams.ProfilCulture, false))
+            {
+                if (sb.Length > 0) sb.Append(LoadPack.Translate(ctx.UserParams.ProfilCulture, " ET "));
+                sb.Append(fsd.Category);
+                sb.Append(" : ");
+                sb.Append(fsd.List);
+            }
+            return sb.ToString();
+        }
+
+        /// <summary>
+        /// A null value becomes an empty filter, so the bare Query is used unchanged apart from
+        /// lowercasing.
+        /// </summary>
+        internal override string GetSQLValue(ContexteMetier ctx, string sqlField, object value)
+        {
+    	    string v = value as string;
+            if (v == null) v = "";
+            FilterComponent filter = new UserFilterComponent(ctx.Pool, ctx.UserParams, null);
+            filter.FilterQuery(_Query);
+            filter.XMLFilter = v;
+            // The whole query is lowercased so the " where " search also matches "WHERE"; this
+            // lowercases string literals in the query too.
+            string query = _Query.ToLower();
+            if (filter.SQLFilter != "")
+            {
+                if (query.ToLower().Contains(" where "))
+                {
+                    // Only matches " where " with a space on each side, and every such match gets
+                    // the filter, sub-queries included.
+                    query = query.Replace(" where ", " where (" + filter.SQLFilter + ") and ");
+                }
+                else
+                {
+                    query = query + " where " + filter.SQLFilter;
+                }
+            }
+            // With no sqlField the sub-query is returned alone; otherwise it becomes e.g. "num IN
+            // (select ...)".
+            if (sqlField == null) return query;
+            return string.Format("{0} IN ({1})", sqlField, query);
+        }
+
+    }
+}

@@ -1,0 +1,19 @@
+using System.ComponentModel;
+
+namespace ManagedReports.Constantes
+{
+    /// <summary>
+    /// Whether an element can serve as a total row, a column, or both.
+    /// </summary>
+    public enum EMElementUsingMode
+    {
+        [Description("Toute utilisation")]
+        All,
+        [Description("Donnée de totalisation")]
+        Row,
+        [Description("Donnée de colonne")]
+        Data,
+        [Description("Donnée de colonne exclusivement")]
+        ExclusiveData,
+    }
+}

@@ -1,0 +1,60 @@
+using System;
+using VReport.Constantes;
+using VReport.Configuration;
+using TemplateObjet;
+using LoadResources;
+using TemplateObjet.ParamsControl;
+using ManagedReports.Elements;
+using System.Drawing.Design;
+using System.Xml.Serialization;
+using System.ComponentModel;
+using IOLicence;
+using ManagedReports.QueryComputer;
+
+namespace ManagedReports.Params
+{
+    /// <summary>
+    /// Décrit un détail.
+    /// </summary>
+    [Serializable]
+    public class EMEditionDetail : EMEditionElement<DetailParameter>
+    {
+        /// <summary>
+        /// Condition permettant d'afficher ce niveau.
+        /// </summary>
+        public ElementCondition ShowCondition = new ElementCondition();
+        /// <summary>
+        /// Nombre de résultats limite.
+        /// </summary>
+        [DefaultValue(0)]
+        public int LimitResults = 0;
+
+        /// <summary>
+        /// Constructeur vide.
+        /// </summary>
+        public EMEditionDetail()
+            : base()
+        {
+        }
+        /// <summary>
+        /// Constructeur spécifique d'éléments globaux.
+        /// </summary>
+        /// <param name="UID">L'identifiant de la demande.</param>
+        public EMEditionDetail(string UID) : base(UID)
+        {
+        }
+        /// <summary>
+        /// Initializes the specified library.
+        /// </summary>
+        /// <param name="library">The library.</param>
+        override internal void _Initialize(ProgressTraitment traitment, Rights userRights, EMElementLibrary library, EMElement TemplateElement)
+        {
+            base._Initialize(traitment, userRights, library, TemplateElement);
+
+            // Display condition and result limit are copied on every initialization, after the
+            // base element settings.
+            _Element.ShowCondition = ShowCondition;
+            _Element.LimitResults = LimitResults;
+        }
+    }
+}

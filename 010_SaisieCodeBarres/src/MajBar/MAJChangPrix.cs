@@ -1,0 +1,32 @@
+using DesignProgress;
+using DalvaFen;
+using TemplateObjet;
+
+namespace SaisieCodeBarres.MajBar
+{
+    public class MAJChangPrix : MiseAJourBar
+    {
+        #region Surcharge MiseAJourBar
+
+        protected override string TypeFichier { get { return LoadResources.LoadPack.Translate("de changement de prix"); } }
+
+        /// <summary>
+        /// Méthode arrivée de commande.
+        /// </summary>
+        /// <param name="Source">ProgressTraitment</param>
+        /// <param name="No_Ent">Numéro d'entête</param>
+        /// <param name="Force">force le chargement du fichier</param>
+        protected override string ReturnCommande(Traitment Source, string No_Ent, bool Force)
+        {
+            // For example, header 42 with Force gives "MAJCHGPRIXBAR 42 ON " with a trailing
+            // space, unlike the supplier-less adjustment command.
+            string Commande = "MAJCHGPRIXBAR " + No_Ent.ToString() + " ";
+            if (Force)
+                Commande += "ON ";
+            else
+                Commande += "OFF ";
+            return Commande;
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,19 @@
+#region Using directives
+using System.ComponentModel;
+#endregion
+
+namespace VReport.Constantes
+{
+	public enum ReportSortOrder
+	{
+		/// <summary>
+		/// NotSorted is 0, but the LevelParameter default sorter asks for Ascending explicitly.
+		/// </summary>
+		[Description("Pas de tri")]
+		NotSorted,
+		[Description("Ordre croissant")]
+		Ascending,
+		[Description("Ordre décroissant")]
+		Descending
+	}
+}

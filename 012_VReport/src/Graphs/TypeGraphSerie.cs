@@ -1,0 +1,14 @@
+#region Using directives
+#endregion
+
+namespace VReport.Graphs
+{
+	public enum TypeGraphSerie
+	{
+		/// <summary>
+		/// Histogramme is 0, the value of an unset series type.
+		/// </summary>
+		Histogramme,
+		Ligne,
+	}
+}

@@ -1,0 +1,84 @@
+namespace fenroLix.Importateur
+{
+  using LoadResources;
+  using fenroLix.Common;
+  using fenroLix.Utilitaire;
+  using System;
+  using TemplateObjet.ParamsControl;
+
+  /// <summary>
+  /// Importation des catégories 4
+  /// </summary>
+  public class ICategorie4 : IBaseGeneral
+  {
+    /// <summary>
+    /// Constructeur
+    /// </summary>
+    /// <param name="IExtracteur">Extrateur d'information</param>
+    /// <param name="UserParams">Paramètres de l'utilisateur</param>
+    /// <param name="OptionImp">Options d'importation</param>
+    public ICategorie4(IExtracteur IExtracteur, IParamsValues UserParams, OptionImp OptionImp, long No_Param_Referencier)
+      : base(IExtracteur, UserParams, OptionImp, No_Param_Referencier)
+    {
+      // Categories 4 use only the generic base flow: matched on libelle, created with that single
+      // column, then mapped.
+      this.TitreTraitement = LoadPack.Translate("Importation des catégories 4");
+    }
+
+    /// <summary>
+    /// Type d'importation
+    /// </summary>
+    public override TImp TypeImport
+    {
+      get
+      {
+        return TImp.Cat4;
+      }
+    }
+
+    /// <summary>
+    /// Type de referencement
+    /// </summary>
+    public override ralrifen_GestionStock.Metier.Import.MetierRefMapping.TypeRefMapping TypeRefMapping
+    {
+      get
+      {
+        return ralrifen_GestionStock.Metier.Import.MetierRefMapping.TypeRefMapping.Cat4;
+      }
+    }
+
+    /// <summary>
+    /// Nom de la table
+    /// </summary>
+    public override string Table
+    {
+      get
+      {
+        return "categorie4";
+      }
+    }
+
+    /// <summary>
+    /// Champ du nom délié
+    /// </summary>
+    public override string Nom
+    {
+      get
+      {
+        // The Polaris code from the file is compared against libelle.
+        return "libelle";
+      }
+    }
+
+    /// <summary>
+    /// Champ du nom principal de la table
+    /// </summary>
+    public override string Code
+    {
+      get
+      {
+        return "code_categorie4";
+      }
+    }
+  }
+}

@@ -1,0 +1,73 @@
+using System;
+using RepGestionSQL;
+using NetworkLayer.Comm;
+using VReport.Constantes;
+using RepGestionBase.CrossContext;
+using System.Globalization;
+using ManagedReports.Cron;
+using RepGestionBase;
+using VReport.Formaters;
+using ralrifen_GestionStock.Metier;
+using VReport.ReportDefinition.Elements;
+using LoadResources;
+using ManagedReports.Elements;
+using EditionsSpec.Bons;
+
+namespace EditionsSpec.Cron
+{
+	/// <summary>
+	/// Scheduled task that builds voucher reports as a PDF, using the newer maker or a legacy
+	/// report chosen by the "LEGACY_" prefix.
+	/// </summary>
+	public class EditBon : CronTacheWithArgs<CronArgsBon>
+	{
+		protected override void Run(ContexteReplicateur ctx, CronTache.CronTacheRunOutArgs OutArgs)
+		{
+			OutArgs.IsError = false;
+			IPrintableFormater formater = null;
+
+			try
+			{
+				// Filtres
+				Filters.UserFilterComponent filtres = ctx.CreateFilter("");
+				// Without saved filters the report uses the default filter from the context.
+				if (_Configuration.ReportOptions.Filters != null) filtres.XMLFilter = _Configuration.ReportOptions.Filters;
+
+				// Création du rapport
+
+				if (!_Configuration.FormatBon.StartsWith("LEGACY_"))
+				{
+					EMElementLibrary em = EMElementLibrary.CreateFromBdd(ctx);
+					NeoBonMaker maker = new NeoBonMaker(ctx, em);
+					maker.AddBon(_Configuration.FormatBon, filtres);
+					formater = maker.Make();
+				}
+				else
+				{
+					// When no legacy report matches, formater stays null and is still passed to
+					// SendPDF.
+					Bons.Bons rep = NeoBonMaker.GetBonForLegacy(ctx, filtres, null, _Configuration.FormatBon);
+					if (rep != null)
+					{
+						rep.Params = _Configuration.Options;
+						formater = (PrintableFormater)rep.Build(ctx, CultureInfo.GetCultureInfoByIetfLanguageTag(_Configuration.ReportOptions.RenderCultureCode));
+						// The options are applied first and then all of them are cleared from the
+						// base report, so their flags on that report do not last.
+						_Configuration.ReportOptions.ApplyOptions(((PrintableFormater)formater).BaseReport);
+						((PrintableFormater)formater).BaseReport.Options &= ~ReportOptions.All;
+					}
+				}
+
+
+			}
+			catch (Exception ex)
+			{
+				throw new Exception(LoadPack.Translate("Erreur lors du calcul de l'analyse"), ex);
+			}
+
+			// Envoi du fichier à travers le Daemon existant afin de pouvoir faire le téléchargement depuis le Polaris			
+			CronUtils.SendPDF(ctx, this, formater, _Configuration.ReportOptions);
+			OutArgs.Message = "";
+		}
+	}
+}

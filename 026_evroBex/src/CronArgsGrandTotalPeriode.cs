@@ -1,0 +1,24 @@
+using System;
+using RepGestionBase;
+using RepGestionSQL;
+using LoadResources;
+using DalvaFen;
+using norroZo.Utilitaire;
+using TemplateObjet;
+using RepMetier.TraitementMetier;
+using RepMetier.TraitementMetierSQL;
+using norroZo.Services;
+
+namespace evroBex
+{
+    /// <summary>
+    /// Settings holding a reference date; DateRef defaults to the time the object is created.
+    /// </summary>
+    public class CronArgsGrandTotalPeriode :TemplateObjet.SerializableXml<CronArgsGrandTotalPeriode>
+    {
+        // Date pour recuperer la periode en cours
+        public DateTime DateRef = DateTime.Now;
+    }
+    
+    
+}

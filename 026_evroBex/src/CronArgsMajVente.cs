@@ -1,0 +1,20 @@
+using TemplateObjet;
+using LoadResources;
+using DalvaFen.Dates;
+using DalvaFen;
+using RepGestionBase;
+using RepGestionSQL;
+using RepMetier.IMetierSQL;
+using RepMetier.IMetier;
+
+namespace evroBex
+{
+    /// <summary>
+    /// Settings for the sales refresh job: the shops, till range and date bounds passed on to the
+    /// update.
+    /// </summary>
+    public class CronArgsMajVente : TemplateObjet.SerializableXml<CronArgsMajVente>
+    {
+        public ParameCaisse ParameCaisse = new ParameCaisse();
+    }
+}

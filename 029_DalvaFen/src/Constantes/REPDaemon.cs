@@ -1,0 +1,61 @@
+using System;
+using System.ComponentModel;
+
+namespace DalvaFen.Constantes
+{
+    /// <summary>
+    /// Tous = 0 is the empty set, so "all jobs" is expressed by filtering nothing, not by a bit
+    /// test.
+    /// </summary>
+    [Flags]
+    public enum JobTypes
+    {
+        Tous = 0,
+        Standard = 0x01,
+        Private = 0x02,
+        BlockedToTLR = 0x04,
+        Inventaire = 0x08
+    }
+
+    /// <summary>
+    /// Requested actions (0x01-0x10) and state markers (0x20-0x80) share one set of bits and can be
+    /// set together.
+    /// </summary>
+    [Flags]
+    public enum RepActions
+    {
+        [Description("Aucune")]
+        None = 0x00,
+        [Description("Suspension")]
+        Blocked = 0x01,
+        [Description("Réparation")]
+        Repair = 0x02,
+        [Description("Synchronisation")]
+        Sync = 0x04,
+        [Description("Restauration en récupérant les ventes")]
+        RestoreAndImportSales = 0x08,
+        [Description("Destruction et écrasement de la base")]
+        DestroyAndRestore = 0x10,
+        [Description("Une alerte a été postée")]
+        Alerted = 0x20,
+        [Description("En cours de synchronisation")]
+        Syncing = 0x40,
+        [Description("En cours de revue")]
+        Repairing = 0x80,
+    }
+
+    /// <summary>
+    /// Lower value means more urgent, so sort ascending to handle Urgent first.
+    /// </summary>
+    public enum RepPriorities
+    {
+        [Description("Urgente")]
+        Urgent = 0,
+        [Description("Haute")]
+        High   = 1,
+        [Description("Moyenne")]
+        Medium = 2,
+        [Description("Basse")]
+        Low    = 3,
+    }
+}

@@ -1,0 +1,815 @@
+using System;
+using System.ComponentModel;
+
+using TemplateObjet;
+
+namespace DalvaFen
+{
+	/// <summary>
+	/// Values stored as integers; keep Non at 0 as the default.
+	/// </summary>
+	public enum CarteDefaut
+	{
+		/// <summary>
+		/// Indiquer que l'on n'est pas encore certain de l'origine d'une carte, il faudra eventuellement attendre d'autres événements.
+		/// </summary>
+		[Description("Non")]
+		Non = 0,
+		/// <summary>
+		/// La carte part en anomalie tout de suite.
+		/// </summary>
+		[Description("Oui")]
+		Oui = 1,
+	}
+
+	/// <summary>
+	/// Indique quel traitement doit être appliqué aux chaines lors d'un gel dans liste de saisie.
+	/// </summary>
+	public enum ColumnCasing
+	{
+		/// <summary>
+		/// Rien ne sera appliqué
+		/// </summary>
+		Lower,
+		/// <summary>
+		/// Premiere lettre toujours en majuscule
+		/// </summary>
+		Normal,
+		/// <summary>
+		/// Tout en majuscule
+		/// </summary>
+		Upper,
+		/// <summary>
+		/// Gestion spécifiques des Noms propres (NOM Prénom)
+		/// </summary>
+		Style,
+		/// <summary>
+		/// Ajout d'un traitement spécifiques NOM propres (NOM Prénom) et recherche des saint dans leurs libellés
+		/// </summary>
+		StylePrenom,
+		/// <summary>
+		/// Date, + recherche de similitude pour correction auto
+		/// </summary>
+		Date,
+		/// <summary>
+		/// Date et Heures, + recherche de similitude pour correction auto
+		/// </summary>
+		DateTime,
+		/// <summary>
+		/// Idem DateTime mais gère le CorrectDate du RepControlGrid
+		/// </summary>
+		LocalizedDateTime,
+		/// <summary>
+		/// Heure uniquement
+		/// </summary>
+		Heure,
+		/// <summary>
+		/// Numérique
+		/// </summary>
+		Numeric,
+		/// <summary>
+		/// Entier
+		/// </summary>
+		Entier,
+		/// <summary>
+		/// Monnaie, sans le symbole de la monnaie
+		/// </summary>
+		Monetaire,
+		/// <summary>
+		/// Pourcentage
+		/// </summary>
+		Pourcentage,
+		/// <summary>
+		/// Procédure alphabetique
+		/// </summary>
+		ProcString,
+		/// <summary>
+		/// Procédure numérique
+		/// </summary>
+		ProcNumeric,
+		/// <summary>
+		/// Procédure pour GT
+		/// </summary>
+		ProcGT,
+		/// <summary>
+		/// Case à cocher en log
+		/// </summary>
+		Boolean,
+		/// <summary>
+		/// Selon un type rendu en RepGestionBase
+		/// </summary>
+		SelonType,
+		/// <summary>
+		/// Numérique avec au minimum '0'
+		/// </summary>
+		Numeric0,
+		/// <summary>
+		/// Entier avec au minimum '0'
+		/// </summary>
+		Entier0,
+		/// <summary>
+		/// Durée heures/minutes
+		/// </summary>
+		Duree,
+		/// <summary>
+		/// Texte + gestion d'ordre
+		/// </summary>
+		StringOrdre,
+		/// <summary>
+		/// nombre décimale rendu en string
+		/// </summary>
+		ProcMonnaies,
+		/// <summary>
+		/// Affiche date complète si différent du jour
+		/// </summary>
+		DateSiFuture,
+		/// <summary>
+		/// Texte + gestion d'ordre ou Numérique
+		/// </summary>
+		StringOrdreNumeric,
+	}
+
+
+	/// <summary>
+	/// Comportement d'un règlement.
+	/// </summary>
+	[Flags]
+	public enum ComportementReglement
+	{
+		/// <summary>
+		/// Aucun comportement à appliquer.
+		/// </summary>
+		[Description("Normal")]
+		Normal = 0,
+		/// <summary>
+		/// Effectue un contrôle de montant positif
+		/// </summary>
+		[Description("Ne peut être que positif")]
+		Positif = 0x01,
+		/// <summary>
+		/// Effectue un contrôle de montant négatif
+		/// </summary>
+		[Description("Ne peut être que négatif")]
+		Negatif = 0x02,
+		/// <summary>
+		/// Un seul réglement par débit de ce type peut exister.
+		/// </summary>
+		[Description("Unique dans un débit")]
+		Unique = 0x04,
+		/// <summary>
+		/// Le montant du reglement est un paramètre de ce reglement à lire dans la base de donnée.
+		/// Si un règlement utilise ce comportement, il ne peut plus etre utilisé dans un mode de reglement et seulement dans un mode de tiroir
+		/// E.g. Il permet de gérer l'appoint
+		/// </summary>
+		[Description("Le montant est définit par un paramètre fixe")]
+		MontantFix = 0x08,
+
+		/// <summary>
+		/// Application des items
+		/// </summary>
+		[Description("Comportement")]
+		Comportement = 0x0F,
+
+		/// <summary>
+		/// Demande la devise à utiliser la première fois qu'un règlement est éffectué.
+		/// </summary>
+		[Description("Devises")]
+		Devise = 0x20,
+		/// <summary>
+		/// Ce comportement indique que l'on doit demander une date lors de la validation du règlement.
+		/// </summary>
+		[Description("Demander une date")]
+		Date = 0x40,
+		/// <summary>
+		/// Ce comportement indique que l'on doit effectuer un réglement sur un compte client
+		/// </summary>
+		[Description("Réglement de compte")]
+		Virtuel = 0x80,
+		/// <summary>
+		/// Ce type de règlement tient compte de la deuxième monnaie
+		/// </summary>
+		[Description("Seconde monnaie")]
+		SDMonnaies = 0x100,
+		/// <summary>
+		/// Ce type de règlement à des champs supplémentaires : compte en banque ou autre, indiqué dans description
+		/// </summary>
+		[Description("DoubleChamp")]
+		DoubleChamp = 0x200,
+		/// <summary>
+		/// Ce type de règlement n'est pas modifiable
+		/// </summary>
+		[Description("Non-modifiable")]
+		PasTouche = 0x400,
+		/// <summary>
+		/// Lorsqu'un règlement doit être effectué automatiquement (TVA détaxée, à toi de voir).
+		/// </summary>
+		[Description("Saisie automatique")]
+		SaisieAuto = 0x800,
+		/// <summary>
+		/// Se règlement peut être utilisé dans los REM pour les remises lignes
+		/// </summary>
+		[Description("Remise")]
+		RegRemise = 0x1000,
+
+
+		/// <summary>
+		/// Filter -tous les comportements
+		/// </summary>
+		[Description("Type Règlement")]
+		Type_Reglement = 0xFF << 19,
+
+		/// <summary>
+		/// Les remises consistent à retrancher une valeur positive au débit.
+		/// </summary>
+		[Description("Remise caisse")]
+		Remise = 1 << 19,
+		/// <summary>
+		/// Ce réglement permet d'effectuer un potenciel bénéfice sur un débit.
+		/// </summary>
+		[Description("Frais de caisse")]
+		FraisCaisse = 2 << 19,
+		/// <summary>
+		/// Les chèques cadeaux sont des coupons débités du compte d'un client lorsqu'un bon cadeau est émis
+		/// et qui peuvent être réutilisés à hauteur de la valeur du coupon, éventuellement pour plusieurs achats. 
+		/// Le chèque cadeau a donc pour double objectif 
+		/// de maintenir un paiement sur le compte d'un client, et de rendre possible (et facilement identifiable) la réutilisation 
+		/// d'un bon cadeau a posteriori.
+		/// </summary>
+		[Description("Chèques cadeaux")]
+		ChequeCadeaux = 3 << 19,
+		/// <summary>
+		/// Règlement en liquide.
+		/// </summary>
+		[Description("Espèces")]
+		Espece = 4 << 19,
+		/// <summary>
+		/// Actuellement les chèques sont à traiter comme les cartes bancaires, à moins que ...
+		/// </summary>
+		[Description("Chèques")]
+		Cheque = 5 << 19,
+		/// <summary>
+		/// Toutes les cartes de crédits.
+		/// </summary>
+		[Description("Cartes de crédits")]
+		CarteCredit = 6 << 19,
+		/// <summary>
+		/// Avoirs dû au client, utilisé également pour les dépots de consignes.
+		/// </summary>
+		[Description("Avoirs")]
+		Avoir = 7 << 19,
+		/// <summary>
+		/// Les crédits sont ajoutés au montant du compte du client.
+		/// </summary>
+		[Description("Crédits")]
+		Credit = 8 << 19,
+		/// <summary>
+		/// Les acomptes sont des débits sur le compte du client.
+		/// </summary>
+		[Description("Acomptes")]
+		Acompte = 9 << 19,
+		/// <summary>
+		/// Les arrhes sont des débits sur le compte du client, tout crée une vente tournante au montant de l'arrhe, et de quantitée 0
+		/// </summary>
+		[Description("Arrhes")]
+		Arrhes = 10 << 19,
+		/// <summary>
+		/// Ce type de règlement pourrait servir pour l'acceptation de bons de remises, ou de tickets restaurants, pour le moment il est juste prévu mais il faudrait retouché le code.
+		/// </summary>
+		[Description("Bons de remise")]
+		BonCadeaux = 11 << 19,
+		/// <summary>
+		/// Assez spécial, permet en début de ticket de retourné les montants de TVA à ne pas prendre en compte.
+		/// </summary>
+		[Description("Détaxes")]
+		Detaxe = 12 << 19,
+		/// <summary>
+		/// Les remises fidélité sont systématiquement appliquées en fin de débit sur les totaux.
+		/// </summary>
+		[Description("Remise fidélité")]
+		Remisefidelite = 13 << 19,
+		/// <summary>
+		/// Ces règlements sont insérés par une fonction s'ils sont nécessaire.
+		/// </summary>
+		[Description("Chèque automatique")]
+		ChequeAuto = 14 << 19,
+		/// <summary>
+		/// Ces règlements sont insérés par une fonction s'ils sont nécessaire.
+		/// </summary>
+		[Description("Remise automatique")]
+		RemiseAuto = 15 << 19,
+		/// <summary>
+		/// Règlement spécial.
+		/// </summary>
+		[Description("Recharge des cartes")]
+		ReChargeCarte = 16 << 19,
+		/// <summary>
+		/// Cartes de stocks interne
+		/// </summary>
+		[Description("Cartes interne")]
+		CarteInterne = 17 << 19,
+
+
+		/// <summary>
+		/// Les commandes sont des règlements qui peuvent être déclenché lors du déclenchement d'une touche spécial.
+		/// </summary>
+		[Description("Commandes")]
+		Commande = 15 << 27,
+		/// <summary>
+		/// Ces comportements indique que le debit en cours doit être effacer en fin de règlement.
+		/// </summary>
+		[Description("Annulation du débit")]
+		Annulation = 0x08 << 24,
+		/// <summary>
+		/// Ces comportement indique que le débit en cours doit être fermé en fin de règlement.
+		/// </summary>
+		[Description("Fin de la transaction")]
+		Fin = 0x10 << 24,
+		/// <summary>
+		/// Indique que le ticket en cours doit être mis en attente.
+		/// </summary>
+		[Description("Débit en attente")]
+		EnAttente = 0x18 << 24,
+	}
+
+	/// <summary>
+	/// Identifiants exclusifs de l'application
+	/// </summary>
+	public enum ConstId: long
+	{
+		/// <summary>
+		/// Nb de bit necessaire pour passer a un calcul du multiple
+		/// </summary>
+		DecalageDroit = 14,
+		/// <summary>
+		/// Mask d'un multiple
+		/// </summary>
+		Masque = 0x3FFF,
+		/// <summary>
+		/// Chiffre permettant de calculer le compteur par multiple pour les RFS
+		/// </summary>
+		Compteur = 1 << 14,
+	}
+
+	/// <summary>
+	/// Liste des éléments de saisie possibles.
+	/// </summary>
+	[Flags]
+	public enum ElementDeSaisie
+	{
+		/// <summary>
+		/// Aucun élement de saisie
+		/// </summary>
+		Aucun = 0,
+
+		/// <summary>
+		/// Sous famille d'articles.
+		/// </summary>
+		[Description("Sous-famille")]
+		[TagFiltre("RFS")]
+		[TagNInterne("no_sous_famille")]
+		Sous_famille = 1,
+
+		/// <summary>
+		/// Marque des articles.
+		/// </summary>
+		[Description("Marque")]
+		[TagFiltre("Marque")]
+		[TagNInterne("no_marque")]
+		Marque = 2,
+
+		/// <summary>
+		/// Magasins
+		/// </summary>
+		[Description("Magasin")]
+		[TagFiltre("Magasin")]
+		[TagNInterne("no_magasin")]
+		Magasin = 4,
+
+		/// <summary>
+		/// Catégories comportementales 1
+		/// </summary>
+		[Description("<Cat1>")]
+		[TagFiltre("Categorie1")]
+		[TagNInterne("no_categorie1")]
+		Cat1 = 8,
+
+		/// <summary>
+		/// Catégories comportementales 2
+		/// </summary>
+		[Description("<Cat2>")]
+		[TagFiltre("Categorie2")]
+		[TagNInterne("no_categorie2")]
+		Cat2 = 16,
+
+		/// <summary>
+		/// Catégories comportementales 3
+		/// </summary>
+		[Description("<Cat3>")]
+		[TagFiltre("Categorie3")]
+		[TagNInterne("no_categorie3")]
+		Cat3 = 32,
+
+		/// <summary>
+		/// Catégories comportementales 4
+		/// </summary>
+		[Description("<Cat4>")]
+		[TagFiltre("Categorie4")]
+		[TagNInterne("no_categorie4")]
+		Cat4 = 64,
+
+		/// <summary>
+		/// Niveaux comportementaux 
+		/// </summary>
+		[Description("<Niv1>")]
+		[TagFiltre("Niveau1")]
+		[TagNInterne("no_niveau1")]
+		Niv1 = 128,
+
+		/// <summary>
+		/// Niveaux comportementaux 2
+		/// </summary>
+		[Description("<Niv2>")]
+		[TagFiltre("Niveau2")]
+		[TagNInterne("no_niveau2")]
+		Niv2 = 256,
+
+		/// <summary>
+		/// Niveaux comportementaux 3
+		/// </summary>
+		[Description("<Niv3>")]
+		[TagFiltre("Niveau3")]
+		[TagNInterne("no_niveau3")]
+		Niv3 = 512,
+
+		/// <summary>
+		/// Niveaux comportementaux 4
+		/// </summary>
+		[Description("<Niv4>")]
+		[TagFiltre("Niveau4")]
+		[TagNInterne("no_niveau4")]
+		Niv4 = 1024,
+
+		/// <summary>
+		/// Catégorie d'articles.
+		/// </summary>
+		[Description("Rayon")]
+		[TagFiltre("Rayon")]
+		[TagNInterne("no_rayon")]
+		Rayon = 2048,
+
+		/// <summary>
+		/// Famille d'articles.
+		/// </summary>
+		[Description("Famille")]
+		[TagFiltre("Famille")]
+		[TagNInterne("no_famille")]
+		Famille = 4096,
+
+		/// <summary>
+		/// Taille des articles.
+		/// </summary>
+		[Description("Taille")]
+		[TagFiltre("")]
+		[TagNInterne("no_libtaille")]
+		Taille = 8192,
+	}
+
+	/// <summary>
+	/// Liste des plateformes supporté par la fonction d'export FIAnet
+	/// </summary>
+	public enum FIAnetTypeProduits
+	{
+		/// <summary>
+		/// Vêtement
+		/// </summary>
+		[Description("Vêtements et accessoires")]
+		Vetements = 13,
+		/// <summary>
+		/// Bébé
+		/// </summary>
+		[Description("Articles et accessoires pour bébé")]
+		Baby = 18,
+	}
+
+	/// <summary>
+	/// Description des traitements effectués sur un élément lors d'une suppression
+	/// Copie exact de LogicalType, mais evite a tout les projets d'inclures les librairy genre DatabaseConnector ou Npgsql
+	/// </summary>
+	public enum ActionRule
+	{
+		/// <summary>
+		/// Supprime les éléments Liés
+		/// </summary>
+		Cascade,
+		/// <summary>
+		/// Défini les liens à NULL
+		/// </summary>
+		SetToNull,
+		/// <summary>
+		/// Défini les liens à DEFAULT
+		/// </summary>
+		SetToDefault,
+		/// <summary>
+		/// Refuse l'effacement
+		/// </summary>
+		Restrict,
+		/// <summary>
+		/// Ne fait rien
+		/// </summary>
+		NoAction,
+	}
+
+	/// <summary>
+	/// Interface pour l'enregistrement de données de configuration
+	/// </summary>
+	public interface IAppConfig
+	{
+		/// <summary>
+		/// Nom de la configuration
+		/// </summary>
+		string Nom { get; set; }
+	}
+
+	/// <summary>
+	/// Interface d'un reducteur de donnée
+	/// </summary>
+	public interface IDonneeTransform
+	{
+		/// <summary>
+		/// Retourne l'element applicable pour l'affichage
+		/// fait redirection vers ComplementaryInfo
+		/// </summary>
+		object ContextAffichage
+		{
+			// Implementations return the object to be shown, not the raw data.
+			get;
+		}
+	}
+
+
+	/// <summary>
+	/// Description de l'état d'un inventaire.
+	/// </summary>
+	public enum InventaireStates
+	{
+		/// <summary>
+		/// Nouvel inventaire.
+		/// </summary>
+		[Description("Nouveau")]
+		New = 0,
+
+		/// <summary>
+		/// Inventaire en préparation (EJ ou Comptage) .
+		/// </summary>
+		[Description("En préparation")]
+		Opening = 1,
+
+		/// <summary>
+		/// Inventaire initialisé ou en ours.
+		/// </summary>
+		[Description("Ouvert")]
+		Open = 2,
+
+		/// <summary>
+		/// Inventaire fermé.
+		/// </summary>
+		[Description("Clôturé")]
+		Closed = 3
+	}
+
+	/// <summary>
+	/// Représente les différents journaux éventuellement gérés.
+	/// </summary>
+	public enum JournauxCompta
+	{
+		/// <summary>
+		///  Utilisé pour le paiement des ventes.
+		/// </summary>
+		[Description("Ventes Client")]
+		Vente = 0,
+
+		/// <summary>
+		///  Utilisé pour un règlement.
+		/// </summary>
+		[Description("Règlement Client")]
+		Reglement = 1,
+
+		/// <summary>
+		///  Gestion des frais de caisse.
+		/// </summary>
+		[Description("Frais de caisse")]
+		Frais = 2,
+
+		/// <summary>
+		///  Facture fournisseur (bon de réception)
+		/// </summary>
+		[Description("(Non supporté) Facture fournisseur (bon de réception)")]
+		Facture = 3,
+
+		/// <summary>
+		/// Ce journal est réservé aux commandes spéciales de type "SPEC_CDE" en GT.
+		/// </summary>
+		[Description("Ventes simple")]
+		VenteSimple = 4,
+
+		/// <summary>
+		///  Utilisé pour le paiement des ventes.
+		/// </summary>
+		[Description("Espèce")]
+		Espece = 5,
+
+		/// <summary>
+		///  Utilisé pour les remises.
+		/// </summary>
+		[Description("Remise")]
+		Remise = 6,
+	}
+
+	/// <summary>
+	/// Représente les différents lien possibles entre les éléments de comptage et un code comptable.
+	/// </summary>
+	public enum LienCompta
+	{
+		/// <summary>
+		/// Aucun lien n'est attendu.
+		/// </summary>
+		[Description("Aucun")]
+		Aucun = 0,
+
+		/// <summary>
+		/// Représente un lien entre une famille de client et un compte comptable.
+		/// </summary>
+		[Description("Familles Clients")]
+		FClient = 1,
+
+		/// <summary>
+		/// Représente un lien entre un code de règlement et un compte comptable.
+		/// </summary>
+		[Description("Règlements")]
+		Reglement = 2,
+
+		/// <summary>
+		/// Représente un lien entre un type de membre et un compte comptable.
+		/// </summary>
+		[Description("Membres")]
+		Membre = 3,
+
+		/// <summary>
+		/// Représente un lien entre un taux de TVA et un compte comptable.
+		/// </summary>
+		[Description("TVA")]
+		TVA = 4,
+
+		/// <summary>
+		/// Représente un lien entre un fournisseur et un compte comptable.
+		/// </summary>
+		[Description("Fournisseurs")]
+		Fournisseur = 5,
+
+		/// <summary>
+		/// Représente un lien entre les produits et un compte comptable.
+		/// </summary>
+		[Description("Produits")]
+		Marchandises = 6,
+	}
+
+	/// <summary>
+	/// Différents niveaux de gestion des comptes comptables.
+	/// </summary>
+	public enum LienCompte
+	{
+		/// <summary>
+		/// Les comptes sont gérés au niveau de la société.
+		/// </summary>
+		[Description("Société")]
+		Societe = 0,
+
+		/// <summary>
+		/// Les comptes sont gérés au niveau du magasin.
+		/// </summary>
+		[Description("Magasin")]
+		Magasin = 1,
+	}
+
+	/// <summary>
+	/// Liste des rapports pouvant être généré depuis la lists_report.
+	/// </summary>
+	public enum ListReport
+	{
+		/// <summary>
+		/// Bon de commande.
+		/// </summary>
+		[Description("Commandes")]
+		Commandes = 0,
+		/// <summary>
+		/// Bon de livraison.
+		/// </summary>
+		[Description("Réception + Transfert")]
+		Liv = 1,
+		/// <summary>
+		/// Bon de vente.
+		/// </summary>
+		[Description("Ventes")]
+		Ventes = 2,
+	}
+
+	/// <summary>
+	/// Différent logo d'un magasin
+	/// </summary>
+	public enum LogoMagasin
+	{
+		/// <summary>
+		/// Ticket
+		/// </summary>
+		Ticket = 1,
+		/// <summary>
+		/// Etiquette
+		/// </summary>
+		Etiquette = 2,
+		/// <summary>
+		/// Magasin
+		/// </summary>
+		Magasin = 3,
+	}
+
+	/// <summary>
+	/// Attributs complémentaires des magasins, liste de bit nullable, volontairement conservé Flags au cas où on ajoute un état en bit au magasin.
+	/// </summary>
+	[Flags]
+	public enum MagasinAttributes
+	{
+		/// <summary>
+		/// Par défaut, le magasin est un:
+		/// </summary>
+		[Description("Point de vente particuliers")]
+		Normal = 0,
+
+		/// <summary>
+		/// Ce sont des magasins où la politique commerciale est l’achat direct du consommateur à l’industriel soit à partir du “stock fond de magasin”, soit à partir des “fins de collections”
+		/// </summary>
+		[Description("Magasin d'usine")]
+		Usine = 1,
+
+		/// <summary>
+		/// Le magasin gère la clientèle professionelle sous forme d'un comportement particulier au niveau de la caisse.
+		/// </summary>
+		[Description("Magasin aux professionels")]
+		Pro = 2,
+
+		/// <summary>
+		/// Magasin situé dans une zone dédiées aux boutiques.
+		/// </summary>
+		[Description("Magasin de galerie commerciale")]
+		Gallerie = 4
+
+	}
+
+	/// <summary>
+	/// Situations géographiques des magasins
+	/// </summary>
+	public enum MagasinSituationsGeo
+	{
+		/// <summary>
+		/// Centre ville
+		/// </summary>
+		[Description("Centre ville")]
+		CentreVille=0,
+		/// <summary>
+		/// Périphérie
+		/// </summary>
+		[Description("Périphérie")]
+		Peripherie,
+		/// <summary>
+		/// Zone commerciale
+		/// </summary>
+		[Description("Zone commerciale")]
+		ZoneCommerciale,
+		/// <summary>
+		/// Zone industrielle
+		/// </summary>
+		[Description("Zone industrielle")]
+		ZoneIndustrielle,
+		/// <summary>
+		/// Autre
+		/// </summary>
+		[Description("Autre")]
+		Autre=99
+	};
+
+	/// <summary>
+	/// Interface à respecter afin d'encapsuler les méthodes de démarrage et d'arrêt du serveur
+	/// </summary>
+	public interface ISignalHandler
+	{
+		/// <summary>
+		/// Démarre le server
+		/// </summary>
+		/// <param name="onStop">Agent à appeler dans le signal d'arrêt du serveur</param>
+		void Start(System.Threading.ThreadStart onStop);
+
+		/// <summary>
+		/// Arrête le server
+		/// </summary>
+		void Stop();
+	}
+}

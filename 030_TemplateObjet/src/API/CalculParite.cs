@@ -1,0 +1,11 @@
+namespace TemplateObjet.API
+{
+    public enum CalculParite
+    {
+        /// <summary>
+        /// Whether an exchange rate is applied by dividing or by multiplying.
+        /// </summary>
+        Div,
+        Multi
+    }
+}

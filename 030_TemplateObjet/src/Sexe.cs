@@ -1,0 +1,19 @@
+using System.ComponentModel;
+
+namespace TemplateObjet
+{
+    public enum Sexe
+    {
+        /// <summary>
+        /// Inconnu is 0, the default for an unset value.
+        /// </summary>
+        [Description("Inconnu")]
+        Inconnu,
+
+        [Description("Homme")]
+        Homme,
+
+        [Description("Femme")]
+        Femme
+    }
+}

@@ -1,0 +1,21 @@
+using System.ComponentModel;
+
+namespace TemplateObjet
+{
+    /// <summary>
+    /// The kinds of voucher; the numeric order follows the declaration order.
+    /// </summary>
+    public enum TType_Bon
+    {
+        [Description("Chèque cadeau")]
+        ChequeCadeaux,
+        [Description("Bon de remise")]
+        BonCadeaux,
+        [Description("Avoir")]
+        Avoir,
+        [Description("Arrhes")]
+        Arrhes,
+        [Description("Acompte")]
+        Acompte
+    }
+}
