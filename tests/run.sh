@@ -1,0 +1,34 @@
+#!/usr/bin/env bash
+# Builds the solution and runs every test assembly under Mono with xunit's console runner.
+# Starts a private PostgreSQL cluster on 127.0.0.1 for the database tests unless PGTEST_URL is given.
+# Last line: "N passed, N failed".
+set -uo pipefail
+cd "$(dirname "$0")/.."
+root=$(pwd)
+export MONO_IOMAP=all DOTNET_NOLOGO=1 DOTNET_CLI_TELEMETRY_OPTOUT=1
+dotnet build Polaris.sln -nologo -v q -clp:ErrorsOnly || { echo "0 passed, 1 failed"; exit 1; }
+
+if [ -z "${PGTEST_URL:-}" ]; then
+  pgdir=$(mktemp -d /tmp/polaris-pg.XXXXXX); chown postgres "$pgdir" 2>/dev/null
+  port=$(python3 -c 'import socket;s=socket.socket();s.bind(("127.0.0.1",0));print(s.getsockname()[1])')
+  as_pg() { if [ "$(id -u)" = 0 ]; then runuser -u postgres -- "$@"; else "$@"; fi; }
+  bindir=$(ls -d /usr/lib/postgresql/*/bin | sort -V | tail -1)
+  as_pg "$bindir/initdb" -D "$pgdir/data" -U postgres -A trust >/dev/null
+  as_pg "$bindir/pg_ctl" -D "$pgdir/data" -o "-p $port -k $pgdir -h 127.0.0.1" -l "$pgdir/log" -w start >/dev/null
+  trap 'as_pg "$bindir/pg_ctl" -D "$pgdir/data" -m immediate stop >/dev/null; rm -rf "$pgdir"' EXIT
+  export PGTEST_URL="postgresql://postgres:@127.0.0.1:$port/polaris_test"
+  psql -h 127.0.0.1 -p "$port" -U postgres -q -c "CREATE DATABASE polaris_test" postgres
+  [ -d sql ] && for f in sql/*.sql; do psql -h 127.0.0.1 -p "$port" -U postgres -q -v ON_ERROR_STOP=1 -f "$f" polaris_test >/dev/null || exit 1; done
+fi
+
+runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
+dlls=$(ls tests/bin/*.Tests.dll)
+xvfb-run -a -s "-screen 0 1280x1024x24" mono "$runner" $dlls -noappdomain -noshadow -xml tests/bin/results.xml
+python3 - <<'PY'
+import xml.etree.ElementTree as ET
+r = ET.parse("tests/bin/results.xml").getroot()
+p = sum(int(a.get("passed", 0)) for a in r.iter("assembly"))
+f = sum(int(a.get("failed", 0)) + int(a.get("errors", 0)) for a in r.iter("assembly"))
+print(f"{p} passed, {f} failed")
+raise SystemExit(1 if f or not p else 0)
+PY
