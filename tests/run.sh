@@ -22,7 +22,7 @@ if [ -z "${PGTEST_URL:-}" ]; then
 fi
 
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
-dlls=$(ls tests/bin/*.Tests.dll)
+dlls=$(dotnet sln Polaris.sln list | sed -n 's#^tests/[^/]*/\(.*\)\.csproj$#tests/bin/\1.dll#p')
 xvfb-run -a -s "-screen 0 1280x1024x24" mono "$runner" $dlls -noappdomain -noshadow -xml tests/bin/results.xml
 python3 - <<'PY'
 import xml.etree.ElementTree as ET

@@ -26,6 +26,16 @@ namespace EmbeddedHttpServer
 		/// Lien distant
 		/// </summary>
 		[Description( "Lien distant" )]
-		WAN
+		WAN,
+		/// <summary>
+		/// Navigateur HTML contrôlé
+		/// </summary>
+		[Description( "Navigateur HTML contrôlé" )]
+		BROWSER_HTML_CONTROLED,
+		/// <summary>
+		/// Navigateur HTML riche
+		/// </summary>
+		[Description( "Navigateur HTML riche" )]
+		BROWSER_HTML_RICH
 	}
 }

@@ -5,7 +5,7 @@ namespace IOLicence
     /// <summary>
     /// Exception trhown si la licence n'a pu être lue
     /// </summary>
-    public class CannotReadLicenceException : Exception
+    public class CannotReadLicenceException : ApplicationException
     {
         /// <summary>
         /// Wraps the read failure as InnerException so the cause survives behind the translated
@@ -15,6 +15,11 @@ namespace IOLicence
             : base(LoadResources.LoadPack.Translate("Impossible de lire la licence"), ex)
         {
 
+        }
+
+        public CannotReadLicenceException()
+            : base("Licence incorrecte!")
+        {
         }
     }
 }

@@ -255,6 +255,32 @@ namespace IOLicence
         /// </summary>
         [System.ComponentModel.Description("Nombre de connexions autorisées au méta-Central")]
         NbMetaCentral = 39,
+
+        AuthExportElement = 40,
+        CBar_OplPhlAuAvion = 41,
+        CodeOuEmail = 42,
+        ExtractionSued = 43,
+        ExtractionSurPhotos = 44,
+        FULLCORE_CRON = 45,
+        GenerateurOPL = 46,
+        InventoryPortable = 47,
+        LiApplicationStudio = 48,
+        MaximumDiffusionAccess = 49,
+        MaximumDiffusionCatalogAccess = 50,
+        MaximumParallelAccess = 51,
+        MaximumPieChartAccess = 52,
+        None = 53,
+        OPTION_MULTIDICTIONNAIRE = 54,
+        Optio025_InventairesCodeBarre = 55,
+        PortableInventaire = 56,
+        Referencier2 = 57,
+        SaisieCodeBarr = 58,
+        TarificationSup = 59,
+        WSUP = 60,
+        WithQuarantineOption = 61,
+        iPANIER_IMPORT_MAG_1 = 62,
+        inventaire = 63,
+        optRestoESpace = 64,
 	}
 
 	/// <summary>
@@ -304,6 +330,24 @@ namespace IOLicence
         /// </summary>
         [System.ComponentModel.Description("Console de négoce")]
         Negoce = 6,
+
+        Administratif = 7,
+        Administrator = 8,
+        Directeur = 9,
+        EQUIPE = 10,
+        National = 11,
+        NiveauAccesPoste = 12,
+        None = 13,
+        Professional = 14,
+        Profil = 15,
+        READER = 16,
+        Revendeur = 17,
+        Root = 18,
+        Software = 19,
+        Supervisor = 20,
+        Telecharg = 21,
+        Web = 22,
+        _NoKind = 23,
 	}
 
     /// <summary>

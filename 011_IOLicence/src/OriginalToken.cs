@@ -138,12 +138,12 @@ namespace IOLicence
 
 		public string SaveToXml()
 		{
-			if (IOLicence.VEGAPrivateKey == null)
+			if (IOLicence.ZALVARENPrivateKey == null)
 			{
 				throw new ArgumentException(LoadPack.Translate("Clé privée principale introuvable"));
 			}
 			string BaseHash =
-				Convert.ToBase64String(IOLicence.VEGAPrivateKey.
+				Convert.ToBase64String(IOLicence.ZALVARENPrivateKey.
 					SignData(GetSignableBuffer(), new SHA1CryptoServiceProvider()));
 			string TmpXmlString =
 				"<orgtoken hash=\"" + BaseHash + "\">" +
@@ -216,7 +216,7 @@ namespace IOLicence
 				}
 			}
 			
-			if (IOLicence.VEGAPublicKey.VerifyData(TmpToken.GetSignableBuffer(), new SHA1CryptoServiceProvider(), TmpHash)
+			if (IOLicence.ZALVARENPublicKey.VerifyData(TmpToken.GetSignableBuffer(), new SHA1CryptoServiceProvider(), TmpHash)
 				== false)
 			{
 				throw new Exception("Hash jeton incorrect!");

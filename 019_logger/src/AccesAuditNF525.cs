@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Reflection;
@@ -26,14 +27,19 @@ namespace logger
         /// <param name="date_fin" >Date de fin de période à contrôler (incluse).</param>
         public void Extraction(AuditNF525ExtractEventHandler onExtract, bool compresse, int NUR = -1, DateTime? date_debut = null, DateTime? date_fin = null)
         {
-            // When compression is requested, disposing the GZipStream writes the gzip trailer and
-            // also closes the stream it wraps. Callers must finish all writes inside onExtract.
+            // When compression is requested, the trail is gzipped into memory and onExtract reads
+            // the compressed copy.
             _JournalDeReference.LogSystem._AuditNF525Manager.Extraction(stream =>
                 {
                     if (compresse)
                     {
-                        using (GZipStream compression = new GZipStream(stream, CompressionMode.Compress))
-                            onExtract(compression);
+                        using (MemoryStream compresse_flux = new MemoryStream())
+                        {
+                            using (GZipStream compression = new GZipStream(compresse_flux, CompressionMode.Compress, true))
+                                stream.CopyTo(compression);
+                            compresse_flux.Position = 0;
+                            onExtract(compresse_flux);
+                        }
                     }
                     else
                     {

@@ -18,7 +18,7 @@ namespace logger
     /// </summary>
     public static class Crypte
     {
-        private static ECDsaCng _Cle;
+        private static CleECDsa _Cle;
         private static MD5 _md5;
 
         internal static void VerifierSecurite(Assembly callingAssembly)
@@ -203,13 +203,13 @@ namespace logger
         /// <summary>
         /// Retourne la clé privée de chiffrement
         /// </summary>
-        private static ECDsaCng GetKey()
+        private static CleECDsa GetKey()
         {
             if (_Cle != null) return _Cle;
             string s = "<ECDSA_PRIVATE_KEY_BLOB_BASE64>";
             try
             {
-                return _Cle = new ECDsaCng(CngKey.Import(Convert.FromBase64String(s), CngKeyBlobFormat.GenericPrivateBlob));
+                return _Cle = new CleECDsa(Convert.FromBase64String(s));
             }
             catch (Exception ex) { throw new Exception($"Impossible de charger la clé de chiffrement du système ({ex.Message})"); }
         }

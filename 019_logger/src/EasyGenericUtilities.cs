@@ -123,6 +123,12 @@ namespace logger
       UError = new FENBEZO_Error(noErr, args);
     }
 
+    public FENBEZO_Exception(Exception InnerException)
+      : base(InnerException.Message, InnerException)
+    {
+      UError = new FENBEZO_Error(0);
+    }
+
     public FENBEZO_Exception(Int32 noErr, params Object[] args)
       : base(new FENBEZO_Error(noErr, args).ToString())
     {

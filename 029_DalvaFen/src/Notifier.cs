@@ -58,6 +58,12 @@ namespace DalvaFen
             set { List[index] = value; }
         }
 
+        public new System.Collections.Generic.IEnumerator<Champ> GetEnumerator()
+        {
+            foreach (Champ item in List)
+                yield return item;
+        }
+
         /// <summary>
         /// A duplicate Reference replaces the existing item at its position and returns 0, not that
         /// index. Keys are stored as given, while lookups trim and lower-case the name, so

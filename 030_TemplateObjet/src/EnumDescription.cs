@@ -25,7 +25,7 @@ namespace TemplateObjet
         /// </summary>
         /// <param name="value">Valeur de l'énumérable</param>
         /// <returns>Valeur de l'attribut description</returns>
-        public static string ReturnDescription(object value)
+        public static string ReturnDescription(this object value)
         {
             return ReturnDescription(LoadResources.LoadPack.CurrentCulture, value);
         }

@@ -6,6 +6,21 @@ namespace TemplateObjet
         /// A loyalty account is either a family account or one of its members.
         /// </summary>
         Famille,
-        Membre
+        Membre,
+        /// <summary>
+        /// Types des codes (colonne type de la table code).
+        /// </summary>
+        Generique,
+        Article,
+        ArticleComposeVariable,
+        Formule,
+        Agrement,
+        Client,
+        ReseauCommercial,
+        RangementWeb,
+        DocDivers,
+        Consignation,
+        Vendeur,
+        CarteInterneCDV
     }
 }

@@ -16,7 +16,7 @@ namespace EmbeddedHttpServer.Core
         private readonly int _PathDepth;
         bool _AutoZip = true;
 
-        public HttpResourceFromDirectory(string path, string directory, bool autoZip = true) : base(path.EndsWith("**") ? path : ((path.EndsWith("/") ? (path + "/**") : (path + "**"))))
+        public HttpResourceFromDirectory(string path, string directory, bool autoZip = true) : base(path.EndsWith("**") ? path : ((path.EndsWith("/") ? (path + "**") : (path + "/**"))))
         {
             _MappedPath = directory;
             // Number of URL segments belonging to the route prefix; these are dropped before

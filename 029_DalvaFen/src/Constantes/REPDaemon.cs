@@ -14,7 +14,9 @@ namespace DalvaFen.Constantes
         Standard = 0x01,
         Private = 0x02,
         BlockedToTLR = 0x04,
-        Inventaire = 0x08
+        Inventaire = 0x08,
+        Job_Standard = Standard,
+        RegleGenerale = Standard,
     }
 
     /// <summary>
@@ -57,5 +59,7 @@ namespace DalvaFen.Constantes
         Medium = 2,
         [Description("Basse")]
         Low    = 3,
+        Standard = Medium,
+        Normal = Medium,
     }
 }

@@ -6,6 +6,10 @@ namespace TemplateObjet.API
         /// Whether an exchange rate is applied by dividing or by multiplying.
         /// </summary>
         Div,
-        Multi
+        Multi,
+        /// <summary>
+        /// Masque des bits de calcul dans un indicateur entier.
+        /// </summary>
+        Bool = 1
     }
 }

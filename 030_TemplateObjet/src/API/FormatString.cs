@@ -516,7 +516,7 @@ namespace TemplateObjet.API
             return false;
         }
 
-        public static string PhoneNumberToSQL(string PhoneNumber)
+        public static string PhoneNumberToSQL(this string PhoneNumber)
         {
             string rst = "";
             for (int i = 0; i < PhoneNumber.Length; i++)

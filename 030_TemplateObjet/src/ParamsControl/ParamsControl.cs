@@ -228,6 +228,12 @@ namespace TemplateObjet.ParamsControl
         public readonly object[] Configuration;
         public readonly int Index = 0x8000; // tri par position. Les catégories utilisent le même système.
 
+        /// <summary>
+        /// Forme appelée par les plug-ins avec les arguments nommés defval, location et help.
+        /// </summary>
+        public Param(string category, string name, string title, ParamType type, object defval, ParamLocation location, string help)
+            : this(category, name, title, type, defval, location, help, new object[0]) { }
+
         public Param(string category, string name, string title, ParamType type, object defaultValue, ParamLocation saveMethod, string description, params object[] config)
         {
             // Names and categories are lower-cased so that lookups through ParamsSet, which

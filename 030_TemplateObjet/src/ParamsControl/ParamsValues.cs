@@ -41,6 +41,18 @@ namespace TemplateObjet.ParamsControl
         /// Paramètre situé coté serveur
         /// </summary>
         RemoteConfig,
+
+        /// <summary>
+        /// Noms des emplacements employés par les plug-ins.
+        /// </summary>
+        USER = CurrentProfil,
+        User = CurrentProfil,
+        PResource = CurrentProfil,
+        NETWORK = CurrentMachine,
+        NetworkParams = CurrentMachine,
+        SERVICE = CurrentSite,
+        GLOBAL = CurrentBase,
+        Systeme = RemoteConfig,
     }
 
     /// <summary>
@@ -275,6 +287,19 @@ namespace TemplateObjet.ParamsControl
         SortedMultiList2,
 
         Filtre,
+
+        /// <summary>
+        /// Noms des types employés par les plug-ins.
+        /// </summary>
+        boolean = Bool,
+        LogicalYesNo = Bool,
+        TypeBool = Bool,
+        INTEGER = Integer,
+        TypeInt = Integer,
+        COLOR = Color,
+        FONT = Font,
+        STRING = Text,
+        REALTIMELIST = Enum,
     }
 
 }

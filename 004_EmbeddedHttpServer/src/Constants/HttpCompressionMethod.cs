@@ -1,0 +1,15 @@
+namespace EmbeddedHttpServer.Constants
+{
+	using System;
+
+	/// <summary>
+	/// Méthodes de compression du transfert (Accept-Encoding / Content-Encoding)
+	/// </summary>
+	[Flags]
+	public enum HttpCompressionMethod
+	{
+		none = 0,
+		gzip = 1,
+		deflate = 2
+	}
+}

@@ -1,0 +1,10 @@
+namespace NetworkLayer.Comm
+{
+    /// <summary>
+    /// Chiffrement demandé pour un paquet.
+    /// </summary>
+    public enum VNWCrypting
+    {
+        None = 0
+    }
+}

@@ -1,0 +1,12 @@
+using System.Windows.Forms;
+
+namespace VegaControl
+{
+    public class VTabControl : TabControl
+    {
+    }
+
+    public class VTabPage : TabPage
+    {
+    }
+}
