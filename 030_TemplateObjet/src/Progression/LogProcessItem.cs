@@ -3,9 +3,8 @@ using LoadResources;
 
 namespace TemplateObjet.Progression
 {
-    public interface ICancelable
+    public interface ICancelable : NetworkLayer.Interfaces.ICancelableTraitment
     {
-        void CancelCheck();
         void UserCancel();
         void SystemCancel();
     }

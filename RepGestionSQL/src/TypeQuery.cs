@@ -1,0 +1,10 @@
+namespace RepGestionSQL
+{
+    public enum TypeQuery
+    {
+        /// <summary>
+        /// Requête qui rend des lignes.
+        /// </summary>
+        Query
+    }
+}
