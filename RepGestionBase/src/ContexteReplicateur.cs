@@ -1,0 +1,177 @@
+using System;
+using System.Data.Common;
+using DalvaFen.Constantes;
+using RepGestionBase.Replication;
+using RepGestionSQL;
+using TemplateObjet;
+
+namespace RepGestionBase
+{
+	/// <summary>
+	/// Contexte métier du service de réplication : il exécute lui-même les instructions sur sa
+	/// connexion à la base, dans une transaction de base de données.
+	/// </summary>
+	public class ContexteReplicateur : ContexteMetier
+	{
+		public readonly RepEnvironment RepEnvironment;
+		public readonly DbConnection SqlConnection;
+		readonly ContexteExecution _Execution;
+		readonly Action _Liberer;
+		ContexteTransaction _ContexteTransaction;
+		NoReturns _NoReturnsTransaction;
+
+		public ContexteReplicateur(ProgressTraitment ProgressTraitment, RepEnvironment RepEnvironment, DbConnection SqlConnection)
+			: this(ProgressTraitment, RepEnvironment, SqlConnection, null)
+		{
+		}
+		/// <summary>
+		/// Liberer rend la connexion (fermeture ou retour au pool) à Dispose.
+		/// </summary>
+		internal ContexteReplicateur(ProgressTraitment ProgressTraitment, RepEnvironment RepEnvironment, DbConnection SqlConnection, Action Liberer)
+			: base(
+			ProgressTraitment,
+			new SqlDirectConnection(null, SqlConnection),
+			RepEnvironment.UserParams,
+			RepEnvironment.Rights,
+			RepEnvironment.TestingMode,
+			RepEnvironment.NoMagasin,
+			RepEnvironment.CodeCaisse,
+			RepEnvironment.Licence,
+			RepEnvironment.NoReplicateur,
+			RepEnvironment.IsMasterRep,
+			false,
+			RepEnvironment.NUR,
+			RepEnvironment.IsolatedMode,
+			"",
+			RepEnvironment.ModeEcoleCaisse)
+		{
+			this.RepEnvironment = RepEnvironment;
+			this.SqlConnection = SqlConnection;
+			_Liberer = Liberer;
+			_Execution = new ContexteExecution(SqlConnection, RepEnvironment.NUR, this.ProgressTraitment);
+		}
+
+		public ReplicationDaemon Daemon { get { return RepEnvironment.Daemon; } }
+
+		public override NoReturns SendToReplicateur(Instructions Instructions, RepPriorities RepPriorities = RepPriorities.Normal, JobTypes JobTypes = JobTypes.RegleGenerale, string[] No_Magasins = null, bool Differee = false)
+		{
+			lock (_Execution)
+			{
+				NoReturns res = _Execution.Executer(Instructions);
+				_Compteur += 1;
+				_NoReturnsTransaction?.Add(res);
+				return res;
+			}
+		}
+		/// <summary>
+		/// Un job dont l'empreinte a été calculée (ComputeSecurity) est refusé s'il a été altéré.
+		/// </summary>
+		public override NoReturns SendToReplicateur(RepJob Job)
+		{
+			if (Job.Security != null && !Job.CheckSecurity())
+				throw new RepException(LoadResources.LoadPack.Translate("Job de réplication altéré"));
+			return SendToReplicateur(Job.Instructions, Job.Priority, Job.JobType, Job.No_Magasins, false);
+		}
+
+		public override bool IsTransaction
+		{
+			get
+			{
+				lock (_Execution)
+					return _ContexteTransaction != null;
+			}
+		}
+
+		public override ContexteTransaction Transaction(bool Reload = true)
+		{
+			lock (_Execution)
+			{
+				if (_ContexteTransaction == null)
+				{
+					if (SqlConnection.State != System.Data.ConnectionState.Open)
+						SqlConnection.Open();
+					_Execution.Transaction = SqlConnection.BeginTransaction();
+					_ContexteTransaction = new ContexteTransaction { TransactionName = Guid.NewGuid().ToString("N") };
+					_NoReturnsTransaction = new NoReturns();
+					_Compteur = 0;
+				}
+				_ContexteTransaction.Cpt++;
+				return _ContexteTransaction;
+			}
+		}
+
+		public override NoReturns Commit()
+		{
+			ContexteTransaction cxt = null;
+			ContextEventCommitArgs args = null;
+			try
+			{
+				lock (_Execution)
+				{
+					if (_ContexteTransaction == null) throw new logger.FENBEZO_Exception(16777375);
+					_ContexteTransaction.Cpt -= 1;
+					if (_ContexteTransaction.Cpt > 0)
+						return new NoReturns();
+					try
+					{
+						_Execution.Transaction.Commit();
+						args = new ContextEventCommitArgs(_NoReturnsTransaction);
+						cxt = _ContexteTransaction;
+						cxt.OnEvReload(args);
+						return _NoReturnsTransaction;
+					}
+					finally
+					{
+						_Fermer();
+					}
+				}
+			}
+			finally
+			{
+				if (cxt != null)
+					cxt.OnEvCloture(args);
+			}
+		}
+
+		public override void RollBack()
+		{
+			lock (_Execution)
+			{
+				try
+				{
+					if (_ContexteTransaction != null)
+						_Execution.Transaction.Rollback();
+				}
+				finally
+				{
+					_Fermer();
+				}
+			}
+		}
+
+		void _Fermer()
+		{
+			_Execution.Transaction?.Dispose();
+			_Execution.Transaction = null;
+			_ContexteTransaction = null;
+			_NoReturnsTransaction = null;
+		}
+
+		/// <summary>
+		/// Contexte sur une nouvelle connexion à la même base, fermée par Dispose.
+		/// </summary>
+		public override ContexteMetier GetNewConnexion()
+		{
+			DbConnection cnx = (DbConnection)((ICloneable)SqlConnection).Clone();
+			cnx.Open();
+			return new ContexteReplicateur(ProgressTraitment, RepEnvironment, cnx, cnx.Dispose);
+		}
+
+		public override void Dispose()
+		{
+			if (_ContexteTransaction != null)
+				RollBack();
+			_Liberer?.Invoke();
+		}
+	}
+}
