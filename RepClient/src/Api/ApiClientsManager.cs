@@ -1,0 +1,23 @@
+using System;
+using System.Collections.Generic;
+
+namespace RepClient.Api
+{
+	/// <summary>
+	/// Les clients de l'API web du service, un par type, créés à la première demande.
+	/// </summary>
+	public class ApiClientsManager
+	{
+		private readonly Dictionary<Type, object> _Apis = new Dictionary<Type, object>();
+
+		public T GetApi<T>() where T : new()
+		{
+			lock (_Apis)
+			{
+				if (!_Apis.TryGetValue(typeof(T), out object api))
+					_Apis[typeof(T)] = api = new T();
+				return (T)api;
+			}
+		}
+	}
+}
