@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using LoadResources;
-using ObnoTor.VirtualForms;
+using AvForm.VirtualForms;
 
 namespace ObnoTor
 {

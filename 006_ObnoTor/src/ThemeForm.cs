@@ -286,7 +286,10 @@ namespace ObnoTor
         protected override void OnPaintBackground(PaintEventArgs e)
         {
             if (Parametre.Params.DesignMode)
+            {
                 base.OnPaintBackground(e);
+                return;
+            }
             // Clip rectangles that are empty or have a negative origin are not painted.
             if (e.ClipRectangle.Width <= 0 || e.ClipRectangle.Height <= 0 || e.ClipRectangle.X < 0 || e.ClipRectangle.Y < 0)
                 return;

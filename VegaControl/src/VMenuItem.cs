@@ -8,7 +8,7 @@ using LoadResources;
 namespace VegaControl
 {
     /// <summary>Menu item that may show an image and, right-aligned, a text such as its shortcut.</summary>
-    public class VMenuItem : MenuItem
+    public class VMenuItem : VBaseMenuItem
     {
         private const int ImageSize = 16;
         private const int Marge = 4;
@@ -123,16 +123,80 @@ namespace VegaControl
         }
     }
 
+    /// <summary>Menu item that may carry the plug-in entry it launches.</summary>
+    public class VBaseMenuItem : MenuItem
+    {
+        public VBaseMenuItem()
+        {
+        }
+
+        public VBaseMenuItem(string text)
+            : base(text)
+        {
+        }
+
+        public VBaseMenuItem(string text, EventHandler onClick)
+            : base(text, onClick)
+        {
+        }
+
+        /// <summary>Plug-in entry the item was built from, null for a plain item.</summary>
+        [Browsable(false)]
+        [DefaultValue(null)]
+        public PlugIns.PluginEntry PluginEntry { get; set; }
+    }
+
     /// <summary>Item of the main menu.</summary>
     public class VMMenuItem : VMenuItem
     {
+        private readonly VMMenuItemCollection _MenuItems;
+
         public VMMenuItem()
         {
+            _MenuItems = VMMenuItemCollection.Install(this);
         }
 
         public VMMenuItem(string text)
             : base(text)
         {
+            _MenuItems = VMMenuItemCollection.Install(this);
+        }
+
+        public new VMMenuItemCollection MenuItems
+        {
+            get { return _MenuItems; }
+        }
+    }
+
+    /// <summary>Items of a VMainMenu or a VMMenuItem.</summary>
+    public class VMMenuItemCollection : Menu.MenuItemCollection
+    {
+        public VMMenuItemCollection(Menu owner)
+            : base(owner)
+        {
+        }
+
+        /// <summary>
+        /// The menu's own collection field is given the typed collection, so that both names hold
+        /// the same items whatever the runtime keeps them in.
+        /// </summary>
+        internal static VMMenuItemCollection Install(Menu owner)
+        {
+            VMMenuItemCollection items = new VMMenuItemCollection(owner);
+            foreach (FieldInfo f in typeof(Menu).GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+                if (f.FieldType == typeof(Menu.MenuItemCollection))
+                    f.SetValue(owner, items);
+            return items;
+        }
+
+        public int Add(VMMenuItem item)
+        {
+            return base.Add(item);
+        }
+
+        public new VMMenuItem this[int index]
+        {
+            get { return (VMMenuItem)base[index]; }
         }
     }
 
@@ -174,6 +238,18 @@ namespace VegaControl
 
     public class VMainMenu : MainMenu
     {
+        private readonly VMMenuItemCollection _MenuItems;
+
+        public VMainMenu()
+        {
+            _MenuItems = VMMenuItemCollection.Install(this);
+        }
+
+        public new VMMenuItemCollection MenuItems
+        {
+            get { return _MenuItems; }
+        }
+
         public Color ColorBar { get; set; } = Color.Empty;
 
         [DefaultValue(null)]

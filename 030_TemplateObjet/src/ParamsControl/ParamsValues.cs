@@ -53,6 +53,8 @@ namespace TemplateObjet.ParamsControl
         SERVICE = CurrentSite,
         GLOBAL = CurrentBase,
         Systeme = RemoteConfig,
+        Local = CurrentMachine,
+        Normal = CurrentMachine,
     }
 
     /// <summary>
@@ -300,6 +302,10 @@ namespace TemplateObjet.ParamsControl
         FONT = Font,
         STRING = Text,
         REALTIMELIST = Enum,
+        Booleen = Bool,
+        Texte = Text,
+        Entier = Integer,
+        MotDePasse = Password,
     }
 
 }
