@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using logger;
 using DalvaFen.Constantes;
 using DalvaFen;
+using Constantes = DalvaFen.Constantes;
 using RepClient;
 using RepMetier;
 using TemplateObjet;
@@ -61,7 +62,7 @@ namespace LienSGBDM
 			SGBDM.Replicateur.CurrentLicence,
 			SGBDM.Replicateur.CurrentService.NoReplicateur,
 			SGBDM.Replicateur.CurrentService.IsMasterRep,
-			SGBDM.Replicateur.CurrentUser.ProfilToken == IOLicence.TokenKind.Profil,
+			SGBDM.Replicateur.CurrentUser.ProfilToken == global::IOLicence.TokenKind.Profil,
 			SGBDM.Replicateur.CurrentService.NUR,
 			SGBDM.Replicateur.CurrentService.IsolatedMode,
 			SGBDM.Replicateur.CurrentUser.macHash,
@@ -87,7 +88,7 @@ namespace LienSGBDM
 			SGBDM.Replicateur.CurrentLicence,
 			SGBDM.Replicateur.CurrentService.NoReplicateur,
 			SGBDM.Replicateur.CurrentService.IsMasterRep,
-			SGBDM.Replicateur.CurrentUser.ProfilToken == IOLicence.TokenKind.Profil,
+			SGBDM.Replicateur.CurrentUser.ProfilToken == global::IOLicence.TokenKind.Profil,
 			SGBDM.Replicateur.CurrentService.NUR,
 			SGBDM.Replicateur.CurrentService.IsolatedMode,
 			SGBDM.Replicateur.CurrentUser.macHash,
@@ -113,7 +114,7 @@ namespace LienSGBDM
 			SGBDM.Replicateur.CurrentLicence,
 			SGBDM.Replicateur.CurrentService.NoReplicateur,
 			SGBDM.Replicateur.CurrentService.IsMasterRep,
-			SGBDM.Replicateur.CurrentUser.ProfilToken == IOLicence.TokenKind.Profil,
+			SGBDM.Replicateur.CurrentUser.ProfilToken == global::IOLicence.TokenKind.Profil,
 			SGBDM.Replicateur.CurrentService.NUR,
 			SGBDM.Replicateur.CurrentService.IsolatedMode,
 			SGBDM.Replicateur.CurrentUser.macHash,
@@ -150,7 +151,7 @@ namespace LienSGBDM
 			SGBDM.Replicateur.CurrentLicence,
 			SGBDM.Replicateur.CurrentService.NoReplicateur,
 			SGBDM.Replicateur.CurrentService.IsMasterRep,
-			SGBDM.Replicateur.CurrentUser.ProfilToken == IOLicence.TokenKind.Profil,
+			SGBDM.Replicateur.CurrentUser.ProfilToken == global::IOLicence.TokenKind.Profil,
 			SGBDM.Replicateur.CurrentService.NUR,
 			SGBDM.Replicateur.CurrentService.IsolatedMode,
 			SGBDM.Replicateur.CurrentUser.macHash,
@@ -176,7 +177,7 @@ namespace LienSGBDM
 			SGBDM.Replicateur.CurrentLicence,
 			SGBDM.Replicateur.CurrentService.NoReplicateur,
 			SGBDM.Replicateur.CurrentService.IsMasterRep,
-			SGBDM.Replicateur.CurrentUser.ProfilToken == IOLicence.TokenKind.Profil,
+			SGBDM.Replicateur.CurrentUser.ProfilToken == global::IOLicence.TokenKind.Profil,
 			SGBDM.Replicateur.CurrentService.NUR,
 			SGBDM.Replicateur.CurrentService.IsolatedMode,
 			SGBDM.Replicateur.CurrentUser.macHash,

@@ -221,6 +221,7 @@ namespace DalvaFen
         None = 0x00000000,
         Erreur = 0x00000001,
         Differee = 0x00000002,
+        JobDifferee = Differee,
     }
     #endregion
 

@@ -56,20 +56,16 @@ namespace RepClient
 		public MessageKind Kind { get; private set; } = MessageKind.Query;
 		public string StrErr { get; set; } = "";
 		public int ErrorCode { get; set; }
-		public List<string> StringDatas { get; } = new List<string>();
+		public string[] StringDatas { get; set; } = new string[0];
 
 		public static RepMessage BuildQuery(VNWPacket Packet, params string[] StringDatas)
 		{
-			RepMessage m = new RepMessage { Kind = MessageKind.Query, Query = Packet.Query, Datas = Packet.Datas, Crypting = Packet.Crypting };
-			m.StringDatas.AddRange(StringDatas);
-			return m;
+			return new RepMessage { Kind = MessageKind.Query, Query = Packet.Query, Datas = Packet.Datas, Crypting = Packet.Crypting, StringDatas = StringDatas };
 		}
 
 		public static RepMessage BuildAnswer(int AnswerCode, string StrErr, params string[] StringDatas)
 		{
-			RepMessage m = new RepMessage { Kind = MessageKind.Answer, AnswerCode = AnswerCode, StrErr = StrErr ?? "" };
-			m.StringDatas.AddRange(StringDatas);
-			return m;
+			return new RepMessage { Kind = MessageKind.Answer, AnswerCode = AnswerCode, StrErr = StrErr ?? "", StringDatas = StringDatas };
 		}
 
 		/// <summary>
@@ -112,7 +108,7 @@ namespace RepClient
 				w.Write(AnswerCode);
 				w.Write(ErrorCode);
 				w.Write(StrErr ?? "");
-				w.Write(StringDatas.Count);
+				w.Write(StringDatas.Length);
 				foreach (string s in StringDatas)
 					w.Write(s ?? "");
 			}
@@ -149,9 +145,9 @@ namespace RepClient
 				m.AnswerCode = r.ReadInt32();
 				m.ErrorCode = r.ReadInt32();
 				m.StrErr = r.ReadString();
-				int n = r.ReadInt32();
-				for (int i = 0; i < n; i++)
-					m.StringDatas.Add(r.ReadString());
+				m.StringDatas = new string[r.ReadInt32()];
+				for (int i = 0; i < m.StringDatas.Length; i++)
+					m.StringDatas[i] = r.ReadString();
 				return m;
 			}
 		}

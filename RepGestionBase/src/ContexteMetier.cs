@@ -158,6 +158,12 @@ namespace RepGestionBase
 
 		public virtual ParamsSet ParamsSet { get { return null; } }
 		public virtual UCacheStore CacheStore { get { return null; } }
+		public virtual RepClient.Api.ApiClientsManager APIs { get { return null; } }
+		/// <summary>
+		/// L'API web du service de la session (RepStream.WebAPI côté client).
+		/// </summary>
+		protected RepClient.WebAPI _WebAPI;
+		public RepClient.WebAPI WebAPI { get { return _WebAPI; } }
 		public virtual string TmpExePath { get { return Path.GetTempPath(); } }
 
 		public string GetTempFilename()

@@ -3,10 +3,13 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.IO;
 using System.Net;
+using System.Runtime.CompilerServices;
 using System.Text;
 using NetworkLayer.Utilitaires;
 using Newtonsoft.Json;
 using TemplateObjet;
+
+[assembly: InternalsVisibleTo("RepClient")]
 
 namespace RepClient
 {

@@ -1,0 +1,21 @@
+// Stand-in for the replicator service, which is not in the first commit: its settings file.
+using TemplateObjet;
+
+namespace RepDaemon
+{
+	/// <summary>
+	/// Réglages du remplaçant du service de réplication (repdaemon.xml) : adresse d'écoute, URL
+	/// de la base, fichier de licence du service et identité rendue aux clients.
+	/// </summary>
+	public class RepDaemonSettings : SerializableXml<RepDaemonSettings>
+	{
+		public string Listen = "127.0.0.1";
+		public int Port = 3000;
+		public string BaseURL = "";
+		public string LicenceFile = "licence.xml";
+		public string HostName = "repdaemon";
+		public int NUR;
+		public int NoReplicateur;
+		public string NoMagasin = "";
+	}
+}
