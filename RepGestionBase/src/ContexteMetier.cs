@@ -116,6 +116,16 @@ namespace RepGestionBase
 		public ISqlConnectionsPoolPrimaire PoolPrimaire { get { return Pool; } }
 		public ULog Logs { get { return ProgressTraitment.Logs; } }
 
+		/// <summary>
+		/// Filtre de l'utilisateur du contexte (ses filtres imposés) avec les choix donnés en XML.
+		/// </summary>
+		public Filters.UserFilterComponent CreateFilter(string xml)
+		{
+			Filters.UserFilterComponent f = new Filters.UserFilterComponent(this);
+			f.XMLFilter = xml;
+			return f;
+		}
+
 		#region Réplication
 		public abstract NoReturns SendToReplicateur(
 			Instructions Instructions,

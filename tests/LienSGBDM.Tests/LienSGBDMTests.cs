@@ -6,10 +6,14 @@ using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
+using System.Threading;
+using System.Windows.Forms;
 using DalvaFen;
+using DesignProgress;
 using DalvaFen.Constantes;
 using IOLicence;
 using LienSGBDM;
+using LienSGBDM.UIs;
 using logger;
 using NetworkLayer.Utilitaires;
 using RepClient;
@@ -18,6 +22,7 @@ using RepDaemon;
 using RepGestionBase.Replication;
 using RepGestionSQL;
 using TemplateObjet;
+using TemplateObjet.ParamsControl;
 using Xunit;
 
 namespace LienSGBDM.Tests
@@ -170,6 +175,240 @@ namespace LienSGBDM.Tests
 			finally
 			{
 				SGBDM.ListeConnexions.CloseConnections(new ProgressTraitment());
+				Sql($"DROP TABLE {t}");
+			}
+		}
+
+		/// <summary>
+		/// Le pool du programme sur la base de test, le lien au service plein (l'état d'après la
+		/// connexion) ; rendu par PoolDeconnecte.
+		/// </summary>
+		static void PoolConnecte()
+		{
+			Set(SGBDM.Replicateur, "LinkState", StreamState.Connected | StreamState.Authentificated | StreamState.Installed | StreamState.FullConnected);
+			SGBDM.ListeConnexions.DbURL = VNWURL.FromString(Url);
+		}
+
+		static void PoolDeconnecte()
+		{
+			SGBDM.ListeConnexions.CloseConnections(new ProgressTraitment());
+			Set(SGBDM.Replicateur, "LinkState", StreamState.Disconnected);
+		}
+
+		static string Table(string Colonnes)
+		{
+			string t = "lien_" + Guid.NewGuid().ToString("N").Substring(0, 10);
+			Sql($"CREATE TABLE {t} {Colonnes}");
+			return t;
+		}
+
+		/// <summary>
+		/// Fait tourner la boucle de messages jusqu'à la condition (10 s au plus).
+		/// </summary>
+		static void Attendre(Func<bool> Fini)
+		{
+			DateTime limite = DateTime.Now.AddSeconds(10);
+			while (!Fini() && DateTime.Now < limite)
+			{
+				Application.DoEvents();
+				Thread.Sleep(10);
+			}
+			Assert.True(Fini());
+		}
+
+		[Fact]
+		public void SQLReader_reads_on_the_pool_in_its_thread_then_hands_the_result_to_the_window()
+		{
+			string t = Table("(no bigint PRIMARY KEY, nom varchar(20))");
+			Sql($"INSERT INTO {t} VALUES (1, 'Dupont'), (2, 'Durand')");
+			PoolConnecte();
+			try
+			{
+				using (Form f = new Form())
+				{
+					f.Show();
+					int ui = Thread.CurrentThread.ManagedThreadId, lecture = 0, pret = 0;
+					List<string> noms = new List<string>();
+					object affiche = null;
+					bool fini = false;
+					Exception erreur = null;
+					// As QueryLauncher: rows are read in the treatment, shown once ready
+					SQLReader r = new SQLReader($"SELECT nom FROM {t} ORDER BY no");
+					r.DatasTraitment += (SQLReader Reader, SQLReaderResult Result) =>
+					{
+						lecture = Thread.CurrentThread.ManagedThreadId;
+						while (Result.DataReader.Read())
+							noms.Add(Result.DataReader.GetString(0));
+						Reader.ContextReturnData = noms.ToArray();
+					};
+					r.DatasReady += (SQLReader Reader, SQLReaderResult Result) =>
+					{
+						pret = Thread.CurrentThread.ManagedThreadId;
+						affiche = Reader.ContextReturnData;
+					};
+					r.TraitmentComplete += (Traitment Source, Exception Error, ref bool Handled) => { erreur = Error; fini = true; };
+					r.BeginExecute(f);
+					Attendre(() => fini);
+
+					Assert.Null(erreur);
+					Assert.Equal(new[] { "Dupont", "Durand" }, (string[])affiche);
+					Assert.NotEqual(ui, lecture);
+					Assert.Equal(ui, pret);
+				}
+			}
+			finally
+			{
+				PoolDeconnecte();
+				Sql($"DROP TABLE {t}");
+			}
+		}
+
+		[Fact]
+		public void Schema_controls_take_length_casing_and_range_from_the_table_columns()
+		{
+			string t = Table("(no bigint PRIMARY KEY, libelle varchar(12), qte int4, prix numeric(10,2))");
+			PoolConnecte();
+			Parametre.CurrentUser.Params = new ParamsTest();
+			try
+			{
+				FileSchema fs = new FileSchema();
+				SchemaTextBox libelle = new SchemaTextBox { FileSchema = fs, Champs = t + ".LIBELLE", Affichage = SchemaTextBox.TAffichage.Upper };
+				SchemaNumericUpDown qte = new SchemaNumericUpDown { FileSchema = fs, Champs = "qte" };
+				SchemaNumericUpDown prix = new SchemaNumericUpDown { FileSchema = fs, Champs = "prix", Negatif = true };
+				// The controls follow the table once it is given
+				fs.Table = t;
+
+				Assert.Equal(12, libelle.MaxLength);
+				libelle.Text = "un libellé trop long";
+				Assert.Equal("UN LIBELLÉ T", libelle.Text);
+
+				Assert.Equal(0, qte.DecimalPlaces);
+				Assert.Equal(0M, qte.Minimum);
+				Assert.Equal(2147483647M, qte.Maximum);
+
+				Assert.Equal(2, prix.DecimalPlaces);
+				Assert.Equal(99999999.99M, prix.Maximum);
+				// numeric(10,2) holds 8 integer digits on both sides of zero
+				Assert.Equal(-99999999.99M, prix.Minimum);
+
+				// A numeric column refused by the text box, an unknown one by both
+				Assert.Throws<Exception>(() => new SchemaTextBox { FileSchema = fs, Champs = "qte" });
+				FENBEZO_Exception ex = Assert.Throws<FENBEZO_Exception>(() => new SchemaTextBox { FileSchema = fs, Champs = "absent" });
+				Assert.Equal(0x01000003, ex.UError.IdErr);
+				Assert.Throws<FENBEZO_Exception>(() => new SchemaNumericUpDown { FileSchema = fs, Champs = "absent" });
+			}
+			finally
+			{
+				Parametre.CurrentUser.Params = null;
+				PoolDeconnecte();
+				Sql($"DROP TABLE {t}");
+			}
+		}
+
+		class RechercheTiers : SqlSearcher
+		{
+			public readonly string Table;
+			public readonly List<SQLSelectQuery> Requetes = new List<SQLSelectQuery>();
+			public readonly List<string> Reponses = new List<string>();
+
+			public RechercheTiers(string Table)
+			{
+				this.Table = Table;
+			}
+
+			protected override SQLSelectQuery[] GetSqlQueries()
+			{
+				Requetes.Clear();
+				foreach (string type in new[] { "C", "F" })
+				{
+					SQLSelectQuery q = new SQLSelectQuery(Requetes.Count) { FromClause = Table, WhereClause = "type = '" + type + "'" };
+					q.AddSelectField("code", "nom", "ville");
+					Requetes.Add(q);
+				}
+				return Requetes.ToArray();
+			}
+
+			protected override string[] GetSqlSearchFields(SQLSelectQuery Query)
+			{
+				return new[] { "nom", "ville" };
+			}
+
+			protected override void FormatAnswer(StringBuilder HTMLOut, Dictionary<string, bool> SearchedWords, System.Data.IDataReader Result)
+			{
+				StringBuilder s = new StringBuilder();
+				base.FormatAnswer(s, SearchedWords, Result);
+				Reponses.Add(s.ToString().Trim());
+				HTMLOut.Append("<a href=\"/tiers/").Append(Result.GetString(0)).Append("\">").Append(s).Append("</a>");
+			}
+		}
+
+		class ParamsTest : IParamsValues
+		{
+			public string No_Profil { get; set; }
+			public string No_Magasin { get; set; }
+			public System.Globalization.CultureInfo ProfilCulture { get { return null; } }
+			public IOLicence.IOLicence Licence { get { return null; } }
+			public bool Drafting { get; set; }
+			public string Username { get { return "test"; } }
+			public DateTime ValidityDate { get { return DateTime.MaxValue; } }
+			public string XmlFilter { get { return ""; } }
+			public object GetValue(string Params_Key) { return null; }
+			public System.Drawing.Color GetColor(string Params_Key) { return System.Drawing.Color.Gold; }
+			public string GetString(string Params_Key) { return ""; }
+			public System.Drawing.Font GetFont(string Params_Key) { return null; }
+			public int GetInt32(string Params_Key) { return 2; }
+			public long GetInt64(string Params_Key) { return 0; }
+			public decimal GetDecimal(string Params_Key) { return 0; }
+			public bool GetBool(string Params_Key) { return false; }
+			public DateTime GetDateTime(string Params_Key) { return DateTime.MinValue; }
+			public T Get<T>(string Params_Key) { return default(T); }
+			public void SetValue(string Params_Key, object Params_Value) { }
+			public void Sauvegarde(IContexteMetier IContexteMetier) { }
+			public LocalComportement LocalComportement { get { return new LocalComportement(this); } }
+			public string FormatDecimal(decimal valeur) { return valeur.ToString(); }
+			public DateTime LimitDate { get { return DateTime.MinValue; } }
+			public DateTime LimitDateExercice { get { return DateTime.MinValue; } }
+			public TokenKind? ProfilToken { get { return null; } }
+			public TemplateObjet.SystemCaches.CacheBase SystemCache { get { return null; } }
+		}
+
+		[Fact]
+		public void SqlSearcher_finds_rows_holding_every_word_and_hands_on_the_clicked_hit()
+		{
+			string t = Table("(code varchar(10) PRIMARY KEY, type char(1), nom varchar(40), ville varchar(40))");
+			Sql($"INSERT INTO {t} VALUES ('C1', 'C', 'Dupont', 'Rue Haute'), ('C2', 'C', 'Dupont', 'Rue Basse'), ('C3', 'C', 'Martin', 'Rue Haute'), ('F1', 'F', 'DUPONT SA', 'rue haute')");
+			PoolConnecte();
+			Parametre.CurrentUser.Params = new ParamsTest();
+			try
+			{
+				using (Form f = new Form())
+				{
+					RechercheTiers r = new RechercheTiers(t) { Dock = DockStyle.Fill };
+					f.Controls.Add(r);
+					f.Show();
+					string vu = null;
+					r.WantToSeeNo += (SqlSearcher Source, string Url) => vu = Url;
+
+					r.DoSearch("Dupont \"rue HAUTE\"");
+					Attendre(() => f.Enabled);
+
+					Assert.Equal("type = 'C' AND ((LOWER(nom) LIKE '%rue haute%' OR LOWER(ville) LIKE '%rue haute%') AND (LOWER(nom) LIKE '%dupont%' OR LOWER(ville) LIKE '%dupont%'))", r.Requetes[0].WhereClause);
+					r.Reponses.Sort();
+					Assert.Equal(new[] {
+						"C1 - <span class=\"hl\">dupont</span> - <span class=\"hl\">rue haute</span>",
+						"F1 - <span class=\"hl\">dupont</span> SA - <span class=\"hl\">rue haute</span>" }, r.Reponses);
+					// Mono's WebBrowser shows nothing: the click on a hit is handed to the page's
+					// Navigating handler as the browser would.
+					WebBrowserNavigatingEventArgs clic = new WebBrowserNavigatingEventArgs(new Uri("about:/tiers/F1"), "");
+					typeof(SqlSearcher).GetMethod("webBrowser1_Navigating", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(r, new object[] { null, clic });
+					Assert.True(clic.Cancel);
+					Assert.Equal("/tiers/F1", vu);
+				}
+			}
+			finally
+			{
+				Parametre.CurrentUser.Params = null;
+				PoolDeconnecte();
 				Sql($"DROP TABLE {t}");
 			}
 		}

@@ -219,7 +219,7 @@ namespace LienSGBDM.UIs
                                     base.Maximum = GenerationMaxDecimal((int)dec, DecimalPlaces);
 
                                     if (!_Negatif) base.Minimum = 0M;
-                                    else base.Minimum = -1 * GenerationMaxDecimal((int)_DescriptionChamp.Taille - 1, DecimalPlaces);
+                                    else base.Minimum = -1 * GenerationMaxDecimal((int)dec, DecimalPlaces);
                                 }
 
                                 break;

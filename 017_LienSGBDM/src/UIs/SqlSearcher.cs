@@ -11,6 +11,7 @@ using RepGestionSQL;
 using TemplateObjet;
 using TemplateObjet.API;
 using utilitaires;
+using Drawsplus = DalvaFen.StringSQL;
 
 namespace LienSGBDM.UIs
 {

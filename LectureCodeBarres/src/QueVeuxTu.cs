@@ -1,0 +1,325 @@
+using System;
+using System.Collections.Generic;
+using System.Data.Common;
+using DalvaFen;
+using RepGestionSQL;
+using TemplateObjet;
+
+namespace piu_GestionStock
+{
+	/// <summary>
+	/// Ce que veut dire une saisie ou un code lu : article, client... Rechercher cherche le code en base
+	/// et met une réponse (Retour*) par fiche trouvée dans Informations.
+	/// </summary>
+	public class QueVeuxTu
+	{
+		[Flags]
+		public enum TAction : long
+		{
+			A_PARTIR_RECHERCHE = 1L << 0,
+			A_PARTIR_RECHERCHE_LOCALE = 1L << 1,
+			QUEVEUTUSELECT = 1L << 2,
+			QUEVEUTUINFO = 1L << 3,
+			QUEVEUTUSUPEXACTE = 1L << 4,
+			QUEVEUTUCREEREF = 1L << 5,
+			ChoisieClient = 1L << 6,
+			ModifieClient = 1L << 7,
+			ProdNormal = 1L << 8,
+			Promo = 1L << 9,
+			Cadeaux = 1L << 10,
+			Retour = 1L << 11,
+			AjusterStock = 1L << 12,
+			CreerStockSiInexistant = 1L << 13,
+			CreerLibTailleSiInexistant = 1L << 14,
+			AjusterStockAvecChiffreMagique = 1L << 15,
+			CreerStockSiInexistantAvecChiffreMagique = 1L << 16,
+			CreerLibTailleSiInexistantAvecChiffreMagique = 1L << 17,
+			AjouterSansFocus = 1L << 18,
+			AjouterSansFocusAvecChiffreMagique = 1L << 19,
+			AjPdtCadeaux = 1L << 20,
+			AjPdtNormaux = 1L << 21,
+			AjPdtSoldes = 1L << 22,
+			AjPdtSoldesDefectueux = 1L << 23,
+			AjTq = 1L << 24,
+			Avoir = 1L << 25,
+			AvoirVenteEnPoint = 1L << 26,
+			VenteEnPoint = 1L << 27,
+			RetourCadeaux = 1L << 28,
+			SaisirQte = 1L << 29,
+			PdtCadeaux = 1L << 30,
+			PdtNormal = 1L << 31,
+			F3 = 1L << 32,
+			F4 = 1L << 33,
+			F5 = 1L << 34,
+			F6 = 1L << 35,
+			F11 = 1L << 36,
+			F12 = 1L << 37,
+			F16 = 1L << 38,
+			CALCUL = 1L << 39,
+			Vente = 1L << 40,
+			Vente_Produit = 1L << 41,
+			Vendu = 1L << 42,
+			VendreReservation = 1L << 43,
+			SaisieTexte = 1L << 44,
+			CarteProgressive_Create = 1L << 45,
+			taProfilFidelite = 1L << 46,
+			taRecherche = 1L << 47,
+			taReassortArticle = 1L << 48,
+			taQuantite = 1L << 49,
+			taMontant = 1L << 50,
+			taPourcentage = 1L << 51,
+			taChiffre = 1L << 52,
+			taPoids = 1L << 53,
+			taFacteur = 1L << 54,
+			taRegAuto = 1L << 55,
+			taRegAutoEtLigne = 1L << 56,
+			taCommande = 1L << 57
+		}
+
+		public enum TypeInformation
+		{
+			tiArticle = 0,
+			tiClient,
+			tiBon,
+			tiBonCmd,
+			tiCarteInterne,
+			tiDorrilix,
+			tiReglement,
+			tiSousFamille,
+			tiVendeur,
+			tiAction,
+			tiMouvement,
+			Article = tiArticle,
+			RetArticle = tiArticle,
+			RetourArticle = tiArticle,
+			TYPE_ARTICLE = tiArticle,
+			Membre = tiClient,
+			tiMembre = tiClient,
+			TYPE_TIERS = tiClient
+		}
+
+		/// <summary>
+		/// Réglages d'un plugin de lecture de code (son nom de type et ses paramètres).
+		/// </summary>
+		public class ParamPlugRecherche
+		{
+			public string TypeName;
+			public object Params;
+		}
+
+		public class RetourRecherche
+		{
+			public TypeInformation TypeInformation;
+		}
+
+		public class RetourArticle : RetourRecherche
+		{
+			public enum Actions
+			{
+				LectureCodeBarresReadItem,
+				LectureCodeBarresReadList
+			}
+
+			public TAction Action;
+			public long? No_CritMod;
+			public long? No_LibTaille;
+			public string No_Modele;
+			public string Code;
+			public string CodeEan;
+			public TTypeDeCode TypeCode;
+			public string Code_Modele;
+			public string LibelleModele;
+			public string LibelleCrit;
+			public string LibelleTaille;
+			public string Niveau1;
+			public string Niveau2;
+			public string Niveau3;
+			public string Niveau4;
+			public decimal? Stock;
+			public bool Quarantaine;
+			public object Tag;
+		}
+
+		public class RetourClient : RetourRecherche
+		{
+			public long? No_Membre;
+			public long? No_Carte;
+			public string Nom;
+			public string Premon;
+		}
+
+		public class RetourCarteInterne : RetourRecherche
+		{
+			public long No_CP_Carte;
+			public long No_CP_Param;
+			public long? No_Membre;
+			public string Code;
+			public string PW;
+			public decimal Valeur;
+			public DateTime? Date_Depart;
+			public DateTime? Date_Validite;
+			public string No_Magasins;
+			public bool Vendue;
+			public bool Verrou;
+		}
+
+		public class Retourmvt : RetourRecherche
+		{
+			public long No_MvtMagasin;
+			public long NoMagasin;
+			public int TypeEnt;
+			public int Maj;
+			public decimal QtCde;
+			public decimal QtCdeMvt;
+			public decimal Qt_A;
+		}
+
+		public class RetourDorrilix : RetourRecherche { }
+
+		public class RetourVente : RetourRecherche { public long No_LigVte; }
+
+		public class RetourBon : RetourRecherche { public long No_Bon; }
+
+		public class RetourReglement : RetourRecherche { public long No_Reglement; }
+
+		public class RetourSousFamille : RetourRecherche { public long No_Sous_Famille; }
+
+		public class RetourVendeur : RetourRecherche { public long No_Vendeur; }
+
+		public class RetourAction : RetourRecherche { public TAction Action; }
+
+		public class RetourMultiplicateur : RetourRecherche { public int Facteur; }
+
+		public class RetourRegAuto : RetourRecherche
+		{
+			public string CodeReglement;
+			public decimal Montant;
+			public decimal Pourcentage;
+		}
+
+		public class RetourCommandeCaisse : RetourRecherche
+		{
+			public string Commande;
+			public string Nom;
+		}
+
+		/// <summary>
+		/// Préfixe d'une recherche de client : Client puis Separateur, puis le code, le numéro ou le début du nom.
+		/// </summary>
+		public char Client { get { return 'C'; } }
+		public char Separateur { get { return '*'; } }
+
+		public string ChampRecherche = "";
+		public TAction Action;
+		public string No_Magasin;
+		public decimal P100;
+		public string SystemeMetrique;
+		public string Taille;
+		public readonly List<ParamPlugRecherche> ParamsPlug = new List<ParamPlugRecherche>();
+		public readonly List<RetourRecherche> Informations = new List<RetourRecherche>();
+
+		/// <summary>
+		/// Cherche la saisie en base : un client après le préfixe Client+Separateur, sinon le code (zéros
+		/// de tête ôtés) dans la table code, article ou carte de client selon son type.
+		/// </summary>
+		public void Rechercher(ProgressTraitment Traitment, ISqlConnectionsPool Pool, string Saisie)
+		{
+			Informations.Clear();
+			string saisie = (Saisie ?? "").Trim();
+			string prefixe = Client.ToString() + Separateur;
+			if (saisie.StartsWith(prefixe, StringComparison.OrdinalIgnoreCase))
+			{
+				ChampRecherche = saisie.Substring(prefixe.Length).Trim();
+				if (Action == 0)
+					Action = TAction.ChoisieClient;
+				RechercherClients(Traitment, Pool, ChampRecherche);
+				return;
+			}
+			ChampRecherche = saisie;
+			string code = saisie.TrimStart('0');
+			if (code == "")
+				return;
+			Lire(Traitment, Pool, LireArticle,
+				"SELECT cc.no_critmod, cc.no_libtaille, c.code, m.code_modele, m.libelle, n1.libelle, n2.libelle, n3.libelle, n4.libelle, "
+				+ "cm.libelle, lt.libelle, m.no_modele, c.type, COALESCE(cm.quarantaine, 0) <> 0 FROM code AS c "
+				+ "JOIN critcode AS cc ON (cc.no_code = c.no_code) LEFT JOIN critmod AS cm ON (cm.no_critmod = cc.no_critmod) "
+				+ "LEFT JOIN niveau1 AS n1 ON (n1.no_niveau1 = cm.no_niveau1) LEFT JOIN niveau2 AS n2 ON (n2.no_niveau2 = cm.no_niveau2) "
+				+ "LEFT JOIN niveau3 AS n3 ON (n3.no_niveau3 = cm.no_niveau3) LEFT JOIN niveau4 AS n4 ON (n4.no_niveau4 = cm.no_niveau4) "
+				+ "LEFT JOIN modele AS m ON (m.no_modele = cm.no_modele) LEFT JOIN libtaille AS lt ON (lt.no_libtaille = cc.no_libtaille) "
+				+ "WHERE c.code = @code AND " + ConditionCode.RetourWhereArticle("c") + " ORDER BY cc.no_critmod, cc.no_libtaille", code);
+			Lire(Traitment, Pool, LireClient, SelectClient
+				+ "JOIN codecarte AS cc ON (cc.no_carte = ca.no_carte) JOIN code AS c ON (c.no_code = cc.no_code) "
+				+ "WHERE c.code = @code AND " + ConditionCode.RetourWhereClient("c") + " ORDER BY me.nom, me.no_membre", code);
+		}
+
+		const string SelectClient = "SELECT me.no_membre, ca.no_carte, me.nom, me.prenom FROM carte AS ca JOIN membre AS me ON (me.no_membre = ca.no_membre) ";
+
+		void RechercherClients(ProgressTraitment Traitment, ISqlConnectionsPool Pool, string Texte)
+		{
+			if (Texte == "")
+				return;
+			string code = Texte.TrimStart('0');
+			if (code != "")
+				Lire(Traitment, Pool, LireClient, SelectClient
+					+ "JOIN codecarte AS cc ON (cc.no_carte = ca.no_carte) JOIN code AS c ON (c.no_code = cc.no_code) "
+					+ "WHERE c.code = @code AND " + ConditionCode.RetourWhereClient("c") + " ORDER BY me.nom, me.no_membre", code);
+			if (Informations.Count == 0)
+				Lire(Traitment, Pool, LireClient,
+					"SELECT me.no_membre, NULL, me.nom, me.prenom FROM membre AS me WHERE upper(me.nom) LIKE upper(@code::text) || '%' ORDER BY me.nom, me.prenom, me.no_membre",
+					Texte.Replace("\\", "\\\\").Replace("%", "\\%").Replace("_", "\\_"));
+		}
+
+		RetourRecherche LireArticle(DbDataReader r)
+		{
+			RetourArticle ra = new RetourArticle();
+			ra.TypeInformation = TypeInformation.tiArticle;
+			ra.Action = Action;
+			ra.No_CritMod = r.IsDBNull(0) ? (long?)null : Convert.ToInt64(r.GetValue(0));
+			ra.No_LibTaille = r.IsDBNull(1) ? (long?)null : Convert.ToInt64(r.GetValue(1));
+			ra.Code = Texte(r, 2);
+			ra.CodeEan = ra.Code;
+			ra.Code_Modele = Texte(r, 3);
+			ra.LibelleModele = Texte(r, 4);
+			ra.Niveau1 = Texte(r, 5);
+			ra.Niveau2 = Texte(r, 6);
+			ra.Niveau3 = Texte(r, 7);
+			ra.Niveau4 = Texte(r, 8);
+			ra.LibelleCrit = Texte(r, 9);
+			ra.LibelleTaille = Texte(r, 10);
+			ra.No_Modele = Texte(r, 11);
+			ra.TypeCode = (TTypeDeCode)Convert.ToInt32(r.GetValue(12));
+			ra.Quarantaine = r.GetBoolean(13);
+			return ra;
+		}
+
+		RetourRecherche LireClient(DbDataReader r)
+		{
+			RetourClient rc = new RetourClient();
+			rc.TypeInformation = TypeInformation.tiClient;
+			rc.No_Membre = Convert.ToInt64(r.GetValue(0));
+			rc.No_Carte = r.IsDBNull(1) ? (long?)null : Convert.ToInt64(r.GetValue(1));
+			rc.Nom = Texte(r, 2);
+			rc.Premon = Texte(r, 3);
+			return rc;
+		}
+
+		static string Texte(DbDataReader r, int i)
+		{
+			return r.IsDBNull(i) ? "" : Convert.ToString(r.GetValue(i));
+		}
+
+		void Lire(ProgressTraitment Traitment, ISqlConnectionsPool Pool, Func<DbDataReader, RetourRecherche> Ligne, string Query, string Code)
+		{
+			SQLQuery q = new SQLQuery(0, Query);
+			q.Parameters.Add(new KeyValuePair<string, object>("code", Code));
+			new SQLDirectReader(Pool, q).OnData((rd, d) =>
+			{
+				while (d.DataReader.Read())
+				{
+					rd.CancelCheck();
+					Informations.Add(Ligne(d.DataReader));
+				}
+			}).Execute(Traitment);
+		}
+	}
+}
