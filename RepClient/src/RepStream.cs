@@ -327,7 +327,12 @@ namespace RepClient
 						return answer;
 				}
 				if (_Stream == null)
+				{
+					Thread reader = _Reader;
+					if (reader != null && reader != Thread.CurrentThread)
+						reader.Join(1000);
 					throw new IOException(LoadPack.Translate("La liaison avec le service de réplication a été perdue"));
+				}
 				Traitment.CancelCheck();
 			}
 		}
