@@ -23,12 +23,17 @@ fi
 
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 dlls=$(dotnet sln Polaris.sln list | sed -n 's#^tests/[^/]*/\(.*\)\.csproj$#tests/bin/\1.dll#p')
-xvfb-run -a -s "-screen 0 1280x1024x24" mono "$runner" $dlls -noappdomain -noshadow -xml tests/bin/results.xml
+# One process per test assembly: the program's statics (SGBDM, ULog, ...) are not shared between assemblies.
+rm -f tests/bin/results-*.xml
+for dll in $dlls; do
+  xvfb-run -a -s "-screen 0 1280x1024x24" mono "$runner" "$dll" -noappdomain -noshadow -xml "tests/bin/results-$(basename "$dll" .dll).xml"
+done
 python3 - <<'PY'
-import xml.etree.ElementTree as ET
-r = ET.parse("tests/bin/results.xml").getroot()
-p = sum(int(a.get("passed", 0)) for a in r.iter("assembly"))
-f = sum(int(a.get("failed", 0)) + int(a.get("errors", 0)) for a in r.iter("assembly"))
+import glob, xml.etree.ElementTree as ET
+p = f = 0
+for x in glob.glob("tests/bin/results-*.xml"):
+    for a in ET.parse(x).getroot().iter("assembly"):
+        p += int(a.get("passed", 0)); f += int(a.get("failed", 0)) + int(a.get("errors", 0))
 print(f"{p} passed, {f} failed")
 raise SystemExit(1 if f or not p else 0)
 PY

@@ -1021,6 +1021,32 @@ namespace Listes
 			return Width == 0;
 		}
 
+		/// <summary>
+		/// The column is shown: neither forced hidden nor at width 0.
+		/// </summary>
+		public bool IsMontrer()
+		{
+			return !IsCacher();
+		}
+
+		public bool IsVisible()
+		{
+			return IsMontrer();
+		}
+
+		private TypeResizeColonne _TypeTaille = TypeResizeColonne.Normal;
+
+		[Description("Retourne ou définit le comportement de la colonne au redimensionnement automatique"),
+		Browsable(true),
+		Category("Visible"),
+		DefaultValue(TypeResizeColonne.Normal)
+		]
+		public TypeResizeColonne TypeTaille
+		{
+			get { return _TypeTaille; }
+			set { _TypeTaille = value; }
+		}
+
 		public bool IsColumn()
 		{
 			// A header flagged _BoisMort does not count as a real column.

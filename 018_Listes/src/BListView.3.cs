@@ -11,7 +11,7 @@ namespace Listes
 {
     public partial class BListView : Control,TemplateObjet.IUpdateIU
     {
-        internal void _SizeHeader(int test)
+        internal void _SizeHeader(int test = 0)
         {
             // Layout is suspended on every child before any resizing and resumed in the reverse
             // order at the end, so the many Left, Top and Width changes below cause a single
@@ -535,7 +535,10 @@ namespace Listes
             // sample "yY" covers both ascender and descender height.
             if (!DicFont.ContainsKey(cle))
             {
-                using (var graph = Control.CreateGraphics())
+                // Without a handle yet, measure on a bitmap: creating the handle here (Mono) lays the
+                // headers out, which sorts the columns that the callers are enumerating.
+                using (var image = new Bitmap(1, 1))
+                using (var graph = Control.IsHandleCreated ? Control.CreateGraphics() : Graphics.FromImage(image))
                 {
                     SizeF sizef = graph.MeasureString("yY", Font);
                     DicFont.Add(cle, sizef);

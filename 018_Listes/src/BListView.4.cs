@@ -674,7 +674,7 @@ namespace Listes
 
                 if (_Metro)
                 {
-                    BackColor_ligne1 = Block.MetroColor.FondClair(Parent.BackColor);
+                    BackColor_ligne1 = VegaControl.Block.MetroColor.FondClair(Parent.BackColor);
                     BackColor_ligne2 = Parent.BackColor;
                     bPanel.BackColor = Parent.BackColor;
                     vPanelRecherche.BackColor = Parent.BackColor;

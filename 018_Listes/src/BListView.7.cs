@@ -8,11 +8,13 @@ using TemplateObjet.API;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Parametre;
+#if VREPORT
 using VReport.Constantes;
 using VReport;
 using VReport.Formaters;
 using VReport.ReportDatas;
 using VReport.Configuration;
+#endif
 using Filters;
 
 namespace Listes
@@ -697,6 +699,7 @@ namespace Listes
             return new FilterShowData[0];
         }
 
+#if VREPORT
         public void PrintPreview()
         {
             VReport.ReportDatas.DataSet reportData = ConstructReport();
@@ -723,6 +726,7 @@ namespace Listes
                 LienSGBDM.Impressions.VPreviewWindow.CreatePreviewBox((VReport.Formaters.PrintableFormater)Source.ContextReturnData);
             }
         }
+#endif
 
         public virtual string ChampDeQuarantaine()
         {
@@ -737,6 +741,7 @@ namespace Listes
             return "0";
         }
 
+#if VREPORT
         /// <summary>
         /// Builds one report row: line number, quarantine flag, then one value per column with a
         /// width greater than zero, in the same order as ConstructReport declares the columns.
@@ -945,6 +950,7 @@ namespace Listes
             rCourant.Linearize(tr);
             return rCourant;
         }
+#endif
 
         /// <summary>
         /// Lecture venant de la bdd pour le controleSaisie
@@ -1014,7 +1020,8 @@ namespace Listes
                 {
                     // Restores the parameters afterwards, in case formatting changes them during
                     // measurement.
-                    Parameter Params = Parametre.Params.Clone();
+                    // Parametre.Params is the static settings class: there is no Parameter copy to save and restore.
+                    // Parameter Params = Parametre.Params.Clone();
                     if (Table == null)
                     {
                         for (int i = 0; i < items.Length; i += 1)
@@ -1048,7 +1055,7 @@ namespace Listes
                                 }
                             }
                         }
-                        Parametre.Params = Params;
+                        // Parametre.Params = Params;
                     }
                 };
                 tr.TraitmentComplete += (DesignProgress.Traitment Source, Exception Error, ref bool ExceptionHandled) =>

@@ -201,7 +201,9 @@ namespace Listes
             vInverse.Click += delegate(object sender, EventArgs e) { InvertCheckBox((BColumnHeader)vAllCheck.Tag); };
             vInverseSelect.Click += delegate(object sender, EventArgs e) { InverseSelect(); };
             vSelectAll.Click += delegate(object sender, EventArgs e) { SelectAll(); };
+#if VREPORT
             vPrint.Click += delegate(object sender, EventArgs e) { PrintPreview(); };
+#endif
 
             vAutoResize.Click += new System.EventHandler(this.vAutoResize_Click);
 

@@ -220,7 +220,7 @@ namespace Listes
 			this.data[0] = donnee;
 		}
 
-		public BListViewItem(BListViewModule[] donnee)
+		public BListViewItem(params BListViewModule[] donnee)
 		{
 			this.data = donnee;
 		}

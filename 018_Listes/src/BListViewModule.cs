@@ -63,7 +63,7 @@ namespace Listes
 						case DalvaFen.ColumnCasing.Secondes:
 							// The value is read as a whole number of seconds. A value that does
 							// not convert throws and is caught by the outer handler.
-							value = LoadPack.FormatDuration(Convert.ToInt32(champ));
+							value = LoadPack.FormatDuration(TimeSpan.FromSeconds(Convert.ToInt32(champ)));
 							break;
 
 						case DalvaFen.ColumnCasing.DateTime:

@@ -2712,7 +2712,7 @@ namespace Listes
         {
             // Custom data starts after the reference slot, and also after the quarantine slot when
             // quarantine is on.
-            get { return (!Quarantaine) ? Columns.Count : Columns.Count + 1; }
+            get { return (!Quarantaine) ? Columns.Count + 1 : Columns.Count + 2; }
         }
         #endregion
     }

@@ -4,7 +4,7 @@ using LoadResources;
 
 namespace VegaControl
 {
-    public class VButton : Button
+    public class VButton : Button, IListBouton
     {
         /// <summary>Sizes of the icon pack's images, in pixels.</summary>
         public static class IconSizeType

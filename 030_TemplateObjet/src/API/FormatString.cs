@@ -418,7 +418,7 @@ namespace TemplateObjet.API
             return Donnne.Substring(Math.Max(0, Donnne.Length - Taille), Math.Min(Taille, Donnne.Length));
         }
 
-        public static bool IsNumeric(string variable)
+        public static bool IsNumeric(this string variable)
         {
             if (variable == "")
                 return false;

@@ -1,0 +1,82 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+
+using Listes;
+using Xunit;
+
+namespace Listes.Tests
+{
+    public class BrowseMemTests
+    {
+        class Article
+        {
+            public string Code;
+            public decimal Prix;
+        }
+
+        static BrowseMem<Article> Liste(Form f, params Article[] Articles)
+        {
+            BrowseMem<Article> b = new BrowseMem<Article>();
+            b.Columns.Add(new BColumnHeader { Text = "Code", AutoTrie = true, ImageIndex = -1 });
+            b.Columns.Add(new BColumnHeader { Text = "Prix", AutoTrie = true, ImageIndex = -1 });
+            b.AppelLigneParLigne += (Liste, Article, Ligne) =>
+            {
+                Ligne.data[0].donnee = Article.Code;
+                Ligne.data[1].donnee = Article.Prix;
+            };
+            b.Liste = new List<Article>(Articles);
+            f.Controls.Add(b);
+            return b;
+        }
+
+        static string[] Codes(BListView b)
+        {
+            return b.Items.Cast<BListViewItem>().Select(i => (string)i.data[0].donnee).ToArray();
+        }
+
+        /// <summary>
+        /// The in-memory list shows the objects that pass ControleLigneParLigne, keeps each object
+        /// as the row's reference, and sorts on a column click.
+        /// </summary>
+        [Fact]
+        public void MontreLesObjetsRetenusEtTrieAuClicSurUneColonne()
+        {
+            using (Form f = new Form())
+            {
+                BrowseMem<Article> b = Liste(f, new Article { Code = "B", Prix = 30 }, new Article { Code = "A", Prix = 80 },
+                    new Article { Code = "C", Prix = 0 }, new Article { Code = "D", Prix = 10 });
+                b.ControleLigneParLigne += (List<Article> Liste, Article Article, ref bool Afficher) => { Afficher = Article.Prix > 0; };
+                f.Show();
+                b.GeneListeNonThread();
+                Assert.Equal(new[] { "B", "A", "D" }, Codes(b));
+                Assert.Same(b.Liste[1], b.Items[1].data[b.Columns.Count].donnee);
+
+                b.Columns[1].PerformClick();
+                Assert.Equal(new[] { "D", "B", "A" }, Codes(b));
+                b.Columns[0].PerformClick();
+                Assert.Equal(new[] { "A", "B", "D" }, Codes(b));
+            }
+        }
+
+        [Fact]
+        public void CocheDecocheEtInverseUneColonne()
+        {
+            using (Form f = new Form())
+            {
+                BrowseMem<Article> b = Liste(f, new Article { Code = "A", Prix = 1 }, new Article { Code = "B", Prix = 2 });
+                f.Show();
+                b.GeneListeNonThread();
+                BColumnHeader col = b.Columns[0];
+                b.CheckBoxAll(col);
+                Assert.All(b.Items.Cast<BListViewItem>(), i => Assert.Equal(CheckState.Checked, i.data[0].Tag));
+                b.Items[0].data[0].Tag = CheckState.Unchecked;
+                b.InvertCheckBox(col);
+                Assert.Equal(new object[] { CheckState.Checked, CheckState.Unchecked }, b.Items.Cast<BListViewItem>().Select(i => i.data[0].Tag).ToArray());
+                b.UnCheckBoxAll(col);
+                Assert.All(b.Items.Cast<BListViewItem>(), i => Assert.Equal(CheckState.Unchecked, i.data[0].Tag));
+            }
+        }
+    }
+}
