@@ -16,7 +16,7 @@ namespace InfosReaders.Tests
     /// </summary>
     public class BaseReferences : IDisposable
     {
-        readonly string _Schema = "irt_" + Guid.NewGuid().ToString("N").Substring(0, 10);
+        public readonly string _Schema = "irt_" + Guid.NewGuid().ToString("N").Substring(0, 10);
         readonly SqlConnectionsPool _Pool = new SqlConnectionsPool();
         readonly DbConnection _Cnx;
         public readonly ISqlConnectionsPool Pool;
