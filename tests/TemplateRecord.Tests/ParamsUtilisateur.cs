@@ -1,0 +1,39 @@
+using System;
+using IOLicence;
+using TemplateObjet.ParamsControl;
+
+namespace TemplateRecord.Tests
+{
+    /// <summary>
+    /// Les réglages de l'utilisateur connecté tels qu'un test les pose : aucun réglage particulier.
+    /// </summary>
+    class ParamsUtilisateur : IParamsValues
+    {
+        public string No_Profil { get; set; } = "1";
+        public string No_Magasin { get; set; } = "1";
+        public System.Globalization.CultureInfo ProfilCulture { get { return null; } }
+        public IOLicence.IOLicence Licence { get { return null; } }
+        public bool Drafting { get; set; }
+        public string Username { get { return "test"; } }
+        public DateTime ValidityDate { get { return DateTime.MaxValue; } }
+        public string XmlFilter { get { return ""; } }
+        public object GetValue(string Params_Key) { return null; }
+        public System.Drawing.Color GetColor(string Params_Key) { return System.Drawing.Color.Empty; }
+        public string GetString(string Params_Key) { return ""; }
+        public System.Drawing.Font GetFont(string Params_Key) { return System.Drawing.SystemFonts.DefaultFont; }
+        public int GetInt32(string Params_Key) { return 0; }
+        public long GetInt64(string Params_Key) { return 0; }
+        public decimal GetDecimal(string Params_Key) { return 0; }
+        public bool GetBool(string Params_Key) { return false; }
+        public DateTime GetDateTime(string Params_Key) { return DateTime.MinValue; }
+        public T Get<T>(string Params_Key) { return default(T); }
+        public void SetValue(string Params_Key, object Params_Value) { }
+        public void Sauvegarde(IContexteMetier IContexteMetier) { }
+        public LocalComportement LocalComportement { get { return new LocalComportement(this); } }
+        public string FormatDecimal(decimal valeur) { return valeur.ToString(); }
+        public DateTime LimitDate { get { return DateTime.MinValue; } }
+        public DateTime LimitDateExercice { get { return DateTime.MinValue; } }
+        public TokenKind? ProfilToken { get { return null; } }
+        public TemplateObjet.SystemCaches.CacheBase SystemCache { get { return null; } }
+    }
+}
