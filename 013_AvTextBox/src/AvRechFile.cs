@@ -291,21 +291,21 @@ namespace AvTextBox
                     _Champ = "libelle";
                     _RefInterne = "no_etiquette";
                     _Table = "etiquette";
-                    _SQLAddCondition = string.Format("AND TypeEtiquette = '{0}'", Convert.ToInt32(TypeEtiquette.ZoneMag).ToString());
+                    _SQLAddCondition = string.Format("AND TypeEtiquette = '{0}'", Convert.ToInt32(TypeEtiquette.Zone).ToString());
                     break;
                 case table.EtiquetteMagasinQRCode:
                     _BaseModifier = "BaseSetup.ParamEtiquettes,BaseSetup";
                     _Champ = "libelle";
                     _RefInterne = "no_etiquette";
                     _Table = "etiquette";
-                    _SQLAddCondition = string.Format("AND TypeEtiquette = '{0}'", Convert.ToInt32(TypeEtiquette.CodeQrOptiqueGlobal).ToString());
+                    _SQLAddCondition = string.Format("AND TypeEtiquette = '{0}'", Convert.ToInt32(TypeEtiquette.MagasinQRCode).ToString());
                     break;
                 case table.EtiquetteTicketQRCode:
                     _BaseModifier = "BaseSetup.ParamEtiquettes,BaseSetup";
                     _Champ = "libelle";
                     _RefInterne = "no_etiquette";
                     _Table = "etiquette";
-                    _SQLAddCondition = string.Format("AND TypeEtiquette = '{0}'", Convert.ToInt32(TypeEtiquette.CodeQrOptiqueTicket).ToString());
+                    _SQLAddCondition = string.Format("AND TypeEtiquette = '{0}'", Convert.ToInt32(TypeEtiquette.TicketQRCode).ToString());
                     break;
                 case table.Fournisseur:
                     _BaseModifier = "BaseSetup.ParamFournisseurs,BaseSetup";
@@ -372,7 +372,7 @@ namespace AvTextBox
                     columnDate.Text = "Date";
                     columnDate.Width = 100;
                     columnDate.ChampSQL = "date";
-                    columnDate.FormatChamp = ColumnCasing.DateCourt;
+                    columnDate.FormatChamp = ColumnCasing.DateCourte;
                     _IColumns.Add(columnDate);
                     columnLib = new BrowseColumnHeader();
                     {
@@ -397,7 +397,7 @@ namespace AvTextBox
                     columnDate.Text = "Date";
                     columnDate.Width = 100;
                     columnDate.ChampSQL = "date";
-                    columnDate.FormatChamp = ColumnCasing.DateCourt;
+                    columnDate.FormatChamp = ColumnCasing.DateCourte;
                     _IColumns.Add(columnDate);
                     columnLib = new BrowseColumnHeader();
                     {
@@ -631,13 +631,13 @@ namespace AvTextBox
                     columnDateDebut.Text = "Date de début";
                     columnDateDebut.Width = 100;
                     columnDateDebut.ChampSQL = "date_debut";
-                    columnDateDebut.FormatChamp = ColumnCasing.DateCourt;
+                    columnDateDebut.FormatChamp = ColumnCasing.DateCourte;
                     _IColumns.Add(columnDateDebut);
                     BrowseColumnHeader columnDateFin = new BrowseColumnHeader();
                     columnDateFin.Text = "Date de fin";
                     columnDateFin.Width = 100;
                     columnDateFin.ChampSQL = "date_fin";
-                    columnDateFin.FormatChamp = ColumnCasing.DateCourt;
+                    columnDateFin.FormatChamp = ColumnCasing.DateCourte;
                     _IColumns.Add(columnDateFin);
                     _SqlAddTable = "soldeentete";
                     _SqlChampDeReference = "no_soldeentete";

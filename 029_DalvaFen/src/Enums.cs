@@ -193,6 +193,13 @@ namespace DalvaFen
 		QuantiteEntiere,
 		Secondes,
 		String,
+		// Formats of the input controls' columns (AvTextBox).
+		Jour4,
+		NombreEntier,
+		Euro,
+		Force,
+		IntAvecSeparationDeMilliers,
+		PlainNoCase,
 	}
 
 

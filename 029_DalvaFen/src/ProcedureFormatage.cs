@@ -999,6 +999,11 @@ namespace DalvaFen
 
         public enum CptCode { MaxCpt = 999999 }
 
+        /// <summary>
+        /// Image de la colonne code modèle des listes de choix.
+        /// </summary>
+        public enum ModeleOrType { ModeleButMessage }
+
         public delegate String PTransform(TemplateObjet.ParamsControl.IParamsValues UserParams, IDonneeTransform IDonneeTransform, object[] Reader);
 
     }

@@ -195,6 +195,9 @@ namespace Browse
         [Description("Retourne ou définit l'identifiant du browse"), Category("Browse"), Browsable(true), DefaultValue("")]
         public string GuidBrowse { get; set; } = "";
 
+        [Description("Retourne ou définit la liste maître"), Category("Browse"), Browsable(true), DefaultValue(null)]
+        public Browse BLien { get; set; }
+
         [Description("Retourne ou définit le champ SQL de lien avec la liste maître"), Category("Browse.SQL"), Browsable(true), DefaultValue("")]
         public string SQLLien { get; set; } = "";
 

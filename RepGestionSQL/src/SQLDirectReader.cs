@@ -43,6 +43,7 @@ namespace RepGestionSQL
         public DbConnection SQLConnection { get; private set; }
 
         public SQLDirectReader(ISqlConnectionsPool Pool, string Query) : this(Pool, new SQLQuery(0, Query)) { }
+        public SQLDirectReader(ISqlConnectionsPool Pool, string Titre, string Query) : this(Pool, Query) { Title = Titre; }
         public SQLDirectReader(ISqlConnectionsPool Pool, params SQLQuery[] Queries) : this(Pool, (IEnumerable<SQLQuery>)Queries) { }
         public SQLDirectReader(ISqlConnectionsPool Pool, IEnumerable<SQLQuery> Queries)
         {

@@ -48,7 +48,7 @@ namespace LienSGBDM.UIs
     /// <summary>
     /// Retourne ou défini comment doit être formaté le champs
     /// </summary>
-    public enum TAffichage { Normal, Style, Prenom, Lower, Upper };
+    public enum TAffichage { Normal, Style, Prenom, Lower, Upper, Telephone };
 
     private TAffichage _Affichage = TAffichage.Style;
     private FileSchema _FileSchema;
