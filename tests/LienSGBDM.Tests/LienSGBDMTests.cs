@@ -164,6 +164,11 @@ namespace LienSGBDM.Tests
 				NoReturns nr = ctx.Commit();
 				Assert.False(ctx.IsTransaction);
 				Assert.Equal("valide", Sql($"SELECT libelle FROM {t}"));
+				// Reads of the context go to the same pool: the scalar form and the row callback
+				Assert.Equal("valide", ctx.SQLReader($"SELECT libelle FROM {t}"));
+				List<string> lus = new List<string>();
+				ctx.SQLReader($"SELECT libelle FROM {t}", r => lus.Add(r.DataReader.GetString(0)));
+				Assert.Equal(new[] { "valide" }, lus);
 				Assert.Equal(Convert.ToInt64(Sql($"SELECT no_{t} FROM {t}")), Convert.ToInt64(nr.ReturnNo_Interne(t)));
 
 				ctx.Transaction();
