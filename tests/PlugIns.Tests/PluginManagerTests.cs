@@ -51,6 +51,17 @@ namespace PlugIns.Tests
         }
 
         [Fact]
+        public void The_program_folder_gives_the_plugins_of_the_parts_in_the_build()
+        {
+            // bin/ at the root, where every assembly is built, searched as formPolaris does it
+            string bin = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(TestPlugin).Assembly.Location), "..", "..", "bin"));
+            PluginManager m = new PluginManager();
+            m.LookForPlugins(bin, "*.dll", false, null, true, "wa", "OpenNETCF");
+            m.InitPlugins();
+            Assert.Contains("Utilitaires", m.Plugins.Select(p => p.Name));
+        }
+
+        [Fact]
         public void AlterMenuUI_builds_the_menu_tree_from_the_names_split_on_bars()
         {
             PluginManager m = NewManager();
