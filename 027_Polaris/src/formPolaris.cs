@@ -429,7 +429,7 @@ public class formPolaris : VForm
 			{
 				try
 				{
-					ZipSecurizedArchiveReader zipSecurizedArchiveReader = new ZipSecurizedArchiveReader(inputStream, new RSACryptoServiceProvider[1] { IOLicence.IOLicence.VEGAPublicKey });
+					ZipSecurizedArchiveReader zipSecurizedArchiveReader = new ZipSecurizedArchiveReader(inputStream, new RSACryptoServiceProvider[1] { IOLicence.IOLicence.ZALVARENPublicKey });
 					try
 					{
 						Args.Traitment.Logs.Info("Décompression de l'archive «{0}»...", file.ServerFilename);

@@ -308,7 +308,7 @@ namespace MReportDesigner.CustomReportEditor
                         // The bundle is signed only when a private key is loaded. Failures while
                         // writing or signing the bundle are logged and do not undo the main
                         // export.
-                        if (IOLicence.IOLicence.VEGAPrivateKey != null)
+                        if (IOLicence.IOLicence.ZALVARENPrivateKey != null)
                         {
                             IOLicence.Distribution.DistributionSignature.Sign(eltxmlDstrPath);
                         }

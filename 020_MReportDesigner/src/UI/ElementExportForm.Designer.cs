@@ -193,7 +193,7 @@ namespace MReportDesigner.UI
 				Traitment.CancelCheck();
 
 				// On signe le fichier s'il le faut
-				if (IOLicence.IOLicence.VEGAPrivateKey != null)
+				if (IOLicence.IOLicence.ZALVARENPrivateKey != null)
 				{
 					DistributionSignature.Sign(filePath);
 				}

@@ -1877,7 +1877,7 @@ namespace MReportDesigner.UI.Manager
 
 			ManagedReports.Params.EMEdition report = this._OriginalReport.Parametres;
 
-			if ((report.EMOptions & ManagedReports.Constantes.EMEditionOptions.Protect) > 0 && IOLicence.IOLicence.VEGAPrivateKey == null)
+			if ((report.EMOptions & ManagedReports.Constantes.EMEditionOptions.Protect) > 0 && IOLicence.IOLicence.ZALVARENPrivateKey == null)
 			{
 				vMenuItemSaveAs.Enabled = false;
 				vMenuItemSaveAs.Text = LoadResources.LoadPack.Translate("Vous ne pouvez pas modifier une analyse originale!");
