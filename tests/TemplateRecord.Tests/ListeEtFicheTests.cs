@@ -32,6 +32,7 @@ namespace TemplateRecord.Tests
         readonly bool _DesignMode = Parametre.Params.DesignMode;
         readonly SqlConnectionsPool _Pool = SGBDM.ListeConnexions;
         readonly Form _Principale = ObnoTor.WindowsManager.Manager.MainWindow;
+        readonly ServiceTest _Service;
 
         public TableFiches()
         {
@@ -41,11 +42,12 @@ namespace TemplateRecord.Tests
             Assert.False(string.IsNullOrEmpty(url), "PGTEST_URL is not set");
             Pool.DbURL = VNWURL.FromString(url);
             SGBDM.ListeConnexions = Pool;
+            // Les écritures des fiches (ContexteFrontEnd) passent par le remplaçant du service.
+            _Service = new ServiceTest(url);
             // L'utilisateur connecté : ses réglages et ceux de son poste (positions des fenêtres).
             Parametre.CurrentUser.Params = new ParamsUtilisateur();
             Parametre.CurrentUser.ConfortParams = new TemplateObjet.UtilisateurParam("templaterecord-test-" + Guid.NewGuid().ToString("N"), false);
             FicheTest.Table = Name;
-            FicheTest.Pool = Pool;
             // La fenêtre principale du programme, propriétaire des listes.
             Principale = new Form();
             Principale.Show();
@@ -82,6 +84,7 @@ namespace TemplateRecord.Tests
             Scalaire($"DROP TABLE IF EXISTS {Name}");
             Scalaire("DELETE FROM maxtable WHERE nomtable = @p0", Name);
             Pool.CloseConnections(null);
+            _Service.Dispose();
             Parametre.CurrentUser.ConfortParams = null;
             Parametre.CurrentUser.Params = null;
             Principale.Close();
@@ -115,7 +118,6 @@ namespace TemplateRecord.Tests
     public class FicheTest : RecordMetier
     {
         public static string Table;
-        public static SqlConnectionsPool Pool;
         static readonly RepEnvironment Env = new RepEnvironment { NUR = 5, NoMagasin = "1" };
 
         public readonly VTextBox vTextBoxNom = new VTextBox();
@@ -153,21 +155,6 @@ namespace TemplateRecord.Tests
         protected override bool CheckData()
         {
             return vTextBoxNom.Text != "";
-        }
-
-        /// <summary>
-        /// Sans service de réplication, l'objet est écrit par le contexte du réplicateur sur la base de test.
-        /// </summary>
-        protected override void WritingData(Traitment WritingTraitment, object Data)
-        {
-            DbConnection cnx = Pool.GetConnection(WritingTraitment);
-            try
-            {
-                using (ContexteReplicateur ctx = new ContexteReplicateur(WritingTraitment, Env, cnx))
-                    ((CMetier)Data).Sauvegarde(ctx);
-            }
-            finally { Pool.Delock(cnx); }
-            _Reference = ReferenceMetier();
         }
     }
 

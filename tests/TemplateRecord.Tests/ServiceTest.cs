@@ -1,0 +1,54 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using DalvaFen.Constantes;
+using DesignProgress;
+using IOLicence;
+using LienSGBDM;
+using NetworkLayer.Utilitaires;
+using RepClient;
+using RepClient.RepMessaging;
+using RepDaemon;
+using TemplateObjet;
+
+namespace TemplateRecord.Tests
+{
+    /// <summary>
+    /// Le remplaçant du service (stubs/RepDaemon) lancé dans le processus sur 127.0.0.1, sur la base
+    /// de test, et le lien du programme (SGBDM.Replicateur) dans l'état d'après la connexion, posé par
+    /// le test : ce que ContexteFrontEnd écrit passe par le réplicateur.
+    /// </summary>
+    public class ServiceTest : IDisposable
+    {
+        readonly RepDaemonServer _Server;
+
+        public ServiceTest(string Url)
+        {
+            _Server = new RepDaemonServer(new RepDaemonSettings { Listen = "127.0.0.1", Port = 0, BaseURL = Url, LicenceFile = Path.GetTempFileName(), NUR = 5, NoMagasin = "1" });
+            _Server.Start();
+            RepStream rs = SGBDM.Replicateur;
+            rs.OpenMultiHosts(new ProgressTraitment(), "127.0.0.1:" + _Server.LocalEndPoint.Port, "", "", new OpenConfig());
+            TcpClient client = (TcpClient)typeof(RepStream).GetField("_Client", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(rs);
+            string session = _Server.OpenSession((IPEndPoint)client.Client.LocalEndPoint);
+            Set(rs, "CurrentUser", new RepConnectedUser { No_Profil = "1", Name = "test", BaseParams = Url });
+            Set(rs, "CurrentRights", new Rights(true));
+            Set(rs, "CurrentToken", new Token(new OriginalToken("TEST", DateTime.Today.AddDays(1), TokenKind.Profil)) { NoMagasin = "1" });
+            Set(rs, "WebAPI", new WebAPI("http://127.0.0.1:1", session));
+            Set(rs, "LinkState", StreamState.Connected | StreamState.Authentificated | StreamState.Installed | StreamState.FullConnected);
+            SGBDM.ListeConnexions.DbURL = VNWURL.FromString(Url);
+        }
+
+        static void Set(object Target, string Property, object Value)
+        {
+            Target.GetType().GetProperty(Property).GetSetMethod(true).Invoke(Target, new[] { Value });
+        }
+
+        public void Dispose()
+        {
+            SGBDM.Replicateur.Close();
+            _Server.Dispose();
+        }
+    }
+}
