@@ -45,7 +45,7 @@ namespace TemplateRecord.Tests
             // Les écritures des fiches (ContexteFrontEnd) passent par le remplaçant du service.
             _Service = new ServiceTest(url);
             // L'utilisateur connecté : ses réglages et ceux de son poste (positions des fenêtres).
-            Parametre.CurrentUser.Params = new ParamsUtilisateur();
+            Parametre.CurrentUser.Params = new ParamsUtilisateur { No_Profil = "1", No_Magasin = "1" };
             Parametre.CurrentUser.ConfortParams = new TemplateObjet.UtilisateurParam("templaterecord-test-" + Guid.NewGuid().ToString("N"), false);
             FicheTest.Table = Name;
             // La fenêtre principale du programme, propriétaire des listes.

@@ -1,16 +1,18 @@
+global using TestsCommuns;
 using System;
 using IOLicence;
 using TemplateObjet.ParamsControl;
 
-namespace TemplateRecord.Tests
+namespace TestsCommuns
 {
     /// <summary>
-    /// Les réglages de l'utilisateur connecté tels qu'un test les pose : aucun réglage particulier.
+    /// The logged-in user's settings as a test sets them: the list separator, default theme and font.
     /// </summary>
     class ParamsUtilisateur : IParamsValues
     {
-        public string No_Profil { get; set; } = "1";
-        public string No_Magasin { get; set; } = "1";
+        public string Separateur = ";";
+        public string No_Profil { get; set; }
+        public string No_Magasin { get; set; }
         public System.Globalization.CultureInfo ProfilCulture { get { return null; } }
         public IOLicence.IOLicence Licence { get { return null; } }
         public bool Drafting { get; set; }
@@ -19,7 +21,7 @@ namespace TemplateRecord.Tests
         public string XmlFilter { get { return ""; } }
         public object GetValue(string Params_Key) { return null; }
         public System.Drawing.Color GetColor(string Params_Key) { return System.Drawing.Color.Empty; }
-        public string GetString(string Params_Key) { return ""; }
+        public string GetString(string Params_Key) { return Params_Key == "SepOptionsListes" ? Separateur : ""; }
         public System.Drawing.Font GetFont(string Params_Key) { return System.Drawing.SystemFonts.DefaultFont; }
         public int GetInt32(string Params_Key) { return 0; }
         public long GetInt64(string Params_Key) { return 0; }
