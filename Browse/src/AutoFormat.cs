@@ -46,8 +46,10 @@ namespace Browse
                     Colonne.procStyle = ProcedureFormatage.PSousFamille;
                     break;
                 default:
-                    Colonne.Text = Format.ToString();
-                    Colonne.ChampSQL = a + "libelle";
+                    // The column keeps its own field and title (AvCritmod's view columns), the field put under the alias.
+                    if (string.IsNullOrEmpty(Colonne.Text))
+                        Colonne.Text = Format.ToString();
+                    Colonne.ChampSQL = a + (string.IsNullOrEmpty(Colonne.ChampSQL) ? "libelle" : Colonne.ChampSQL);
                     Colonne.FormatChamp = ColumnCasing.Style;
                     break;
             }

@@ -80,7 +80,7 @@ namespace AvTextBox.Tests
 			Assert.Equal("Hello", zone.LangElement[new CultureInfo("en")]);
 		}
 
-		class ParamsTest : IParamsValues
+		internal class ParamsTest : IParamsValues
 		{
 			public string No_Profil { get; set; }
 			public string No_Magasin { get; set; }
