@@ -645,7 +645,7 @@ namespace AvTextBox
                                         textitem = DataReader.GetString(0).Trim();
                                         Tableau = new object[] { textitem };
                                     }
-                                    string reference = Convert.ToString(DataReader.GetValue(DataReader.FieldCount - 1));
+                                    string reference = DataReader.GetString(DataReader.FieldCount - 1);
                                     if (!verif.ContainsKey(reference))
                                     {
                                         if ((_RefException.Length == 0) || (reference != _RefException))

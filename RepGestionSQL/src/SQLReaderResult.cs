@@ -4,7 +4,8 @@ using System.Data.Common;
 namespace RepGestionSQL
 {
     /// <summary>
-    /// Résultat d'une requête remis au traitement des données : le lecteur ouvert et la requête qui l'a produit.
+    /// Résultat d'une requête remis au traitement des données : le lecteur ouvert (GetString rend aussi les
+    /// colonnes non texte en texte) et la requête qui l'a produit.
     /// </summary>
     public class SQLReaderResult
     {
@@ -17,7 +18,7 @@ namespace RepGestionSQL
         public SQLReaderResult(SQLQuery Query, DbDataReader DataReader)
         {
             this.Query = Query;
-            this.DataReader = DataReader;
+            this.DataReader = new SQLTexteDataReader(DataReader);
         }
 
         /// <summary>

@@ -77,6 +77,20 @@ namespace RepGestionSQL.Tests
         }
 
         [Fact]
+        public void GetStringGivesNumbersAsText()
+        {
+            var vals = new List<string>();
+            new SQLDirectReader(_T.Pool, $"SELECT libelle, no_crontab, montant FROM {_T.Name} WHERE no_crontab = 1234")
+                .OnData((reader, result) =>
+                {
+                    while (result.DataReader.Read())
+                        for (int i = 0; i < 3; i++)
+                            vals.Add(result.DataReader.GetString(i));
+                }).Execute(null);
+            Assert.Equal(new[] { "tache 1234", "1234", "1851.00" }, vals);
+        }
+
+        [Fact]
         public void WhereQueriesAreSplitAndValuesTypedByTheServer()
         {
             // String values against a bigint column: sent untyped, the server converts them like literals.

@@ -1,0 +1,86 @@
+using System;
+using System.Collections;
+using System.Data;
+using System.Data.Common;
+using System.Globalization;
+using System.IO;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace RepGestionSQL
+{
+    /// <summary>
+    /// Lecteur remis par SQLReaderResult : tout passe au lecteur du fournisseur, sauf GetString qui rend aussi
+    /// les colonnes non texte (numéros no_x, montants...) sous forme de texte. NULL lève comme chez le fournisseur.
+    /// </summary>
+    internal sealed class SQLTexteDataReader : DbDataReader
+    {
+        readonly DbDataReader _Reader;
+
+        public SQLTexteDataReader(DbDataReader Reader)
+        {
+            _Reader = Reader;
+        }
+
+        public override string GetString(int ordinal)
+        {
+            if (_Reader.GetFieldType(ordinal) == typeof(string) || _Reader.IsDBNull(ordinal))
+                return _Reader.GetString(ordinal);
+            return Convert.ToString(_Reader.GetValue(ordinal), CultureInfo.InvariantCulture);
+        }
+
+        public override object this[int ordinal] => _Reader[ordinal];
+        public override object this[string name] => _Reader[name];
+        public override int Depth => _Reader.Depth;
+        public override int FieldCount => _Reader.FieldCount;
+        public override int VisibleFieldCount => _Reader.VisibleFieldCount;
+        public override bool HasRows => _Reader.HasRows;
+        public override bool IsClosed => _Reader.IsClosed;
+        public override int RecordsAffected => _Reader.RecordsAffected;
+
+        public override bool GetBoolean(int ordinal) => _Reader.GetBoolean(ordinal);
+        public override byte GetByte(int ordinal) => _Reader.GetByte(ordinal);
+        public override long GetBytes(int ordinal, long dataOffset, byte[] buffer, int bufferOffset, int length) => _Reader.GetBytes(ordinal, dataOffset, buffer, bufferOffset, length);
+        public override char GetChar(int ordinal) => _Reader.GetChar(ordinal);
+        public override long GetChars(int ordinal, long dataOffset, char[] buffer, int bufferOffset, int length) => _Reader.GetChars(ordinal, dataOffset, buffer, bufferOffset, length);
+        public override string GetDataTypeName(int ordinal) => _Reader.GetDataTypeName(ordinal);
+        public override DateTime GetDateTime(int ordinal) => _Reader.GetDateTime(ordinal);
+        public override decimal GetDecimal(int ordinal) => _Reader.GetDecimal(ordinal);
+        public override double GetDouble(int ordinal) => _Reader.GetDouble(ordinal);
+        public override IEnumerator GetEnumerator() => _Reader.GetEnumerator();
+        public override Type GetFieldType(int ordinal) => _Reader.GetFieldType(ordinal);
+        public override float GetFloat(int ordinal) => _Reader.GetFloat(ordinal);
+        public override Guid GetGuid(int ordinal) => _Reader.GetGuid(ordinal);
+        public override short GetInt16(int ordinal) => _Reader.GetInt16(ordinal);
+        public override int GetInt32(int ordinal) => _Reader.GetInt32(ordinal);
+        public override long GetInt64(int ordinal) => _Reader.GetInt64(ordinal);
+        public override string GetName(int ordinal) => _Reader.GetName(ordinal);
+        public override int GetOrdinal(string name) => _Reader.GetOrdinal(name);
+        public override object GetValue(int ordinal) => _Reader.GetValue(ordinal);
+        public override int GetValues(object[] values) => _Reader.GetValues(values);
+        public override bool IsDBNull(int ordinal) => _Reader.IsDBNull(ordinal);
+        public override Task<bool> IsDBNullAsync(int ordinal, CancellationToken cancellationToken) => _Reader.IsDBNullAsync(ordinal, cancellationToken);
+        public override T GetFieldValue<T>(int ordinal) => _Reader.GetFieldValue<T>(ordinal);
+        public override Task<T> GetFieldValueAsync<T>(int ordinal, CancellationToken cancellationToken) => _Reader.GetFieldValueAsync<T>(ordinal, cancellationToken);
+        public override Type GetProviderSpecificFieldType(int ordinal) => _Reader.GetProviderSpecificFieldType(ordinal);
+        public override object GetProviderSpecificValue(int ordinal) => _Reader.GetProviderSpecificValue(ordinal);
+        public override int GetProviderSpecificValues(object[] values) => _Reader.GetProviderSpecificValues(values);
+        public override Stream GetStream(int ordinal) => _Reader.GetStream(ordinal);
+        public override TextReader GetTextReader(int ordinal) => _Reader.GetTextReader(ordinal);
+        protected override DbDataReader GetDbDataReader(int ordinal) => _Reader.GetData(ordinal);
+        public override DataTable GetSchemaTable() => _Reader.GetSchemaTable();
+
+        public override bool Read() => _Reader.Read();
+        public override Task<bool> ReadAsync(CancellationToken cancellationToken) => _Reader.ReadAsync(cancellationToken);
+        public override bool NextResult() => _Reader.NextResult();
+        public override Task<bool> NextResultAsync(CancellationToken cancellationToken) => _Reader.NextResultAsync(cancellationToken);
+        public override void Close() => _Reader.Close();
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                _Reader.Dispose();
+            base.Dispose(disposing);
+        }
+    }
+}
