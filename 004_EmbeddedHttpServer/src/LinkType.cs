@@ -36,6 +36,8 @@ namespace EmbeddedHttpServer
 		/// Navigateur HTML riche
 		/// </summary>
 		[Description( "Navigateur HTML riche" )]
-		BROWSER_HTML_RICH
+		BROWSER_HTML_RICH,
+		LocalLoopback = Local,
+		Internal = Host
 	}
 }

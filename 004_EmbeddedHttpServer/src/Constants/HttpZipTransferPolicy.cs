@@ -10,6 +10,7 @@ namespace EmbeddedHttpServer.Constants
 		/// </summary>
 		None = 0,
 		Never = None,
+		NEVER = None,
 		/// <summary>
 		/// Compressé si le type MIME s'y prête et que le client l'accepte
 		/// </summary>

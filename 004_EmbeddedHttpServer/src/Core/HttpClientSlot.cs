@@ -216,7 +216,11 @@ namespace EmbeddedHttpServer.Core
 							if (resource == null)
 								response.ConfigureResponse(HttpStatusCode.NotFound);
 							else
+							{
+								// A found resource answers 200 unless its handler sets another code (032 answers with the code as it stands).
+								response.ResponseCode = HttpStatusCode.OK;
 								await resource.ServeResponseAsync(response).ConfigureAwait(false);
+							}
 						}
 						catch (Exception ex)
 						{

@@ -17,13 +17,12 @@ namespace WebServiceCore.API
 	using EmbeddedHttpServer;
 	using EmbeddedHttpServer.Constants;
 	using EmbeddedHttpServer.Core;
+	using HttpRequest = EmbeddedHttpServer.Core.HttpRequest;
+	using HttpResponse = EmbeddedHttpServer.Core.HttpResponse;
 	using EmbeddedHttpServer.Exceptions;
-	using EmbeddedHttpServer.HttpAuthentications;
 	using IOLicence;
 	using LoadResources;
 	using Newtonsoft.Json;
-	using DalvaFen.Tools;
-	using DalvaFen.Tools.Extensions;
 	using RepGestionBase;
 	using RepGestionSQL;
 	using SecurityPolicy;

@@ -12,7 +12,6 @@ using TemplateObjet;
 using System.Xml.Serialization;
 using Newtonsoft.Json;
 using EmbeddedHttpServer.Core;
-using RepGestionSQL.MicroOrm;
 using Microsoft.OpenApi.Expressions;
 using System.ComponentModel;
 using Microsoft.OpenApi.Any;

@@ -9,7 +9,6 @@ using Markdig;
 using Microsoft.OpenApi.Models;
 using Microsoft.OpenApi.Writers;
 using Newtonsoft.Json;
-using DalvaFen.Serializing.Xml;
 using RepGestionBase;
 using System;
 using System.Collections.Concurrent;

@@ -14,7 +14,6 @@ using System.ComponentModel;
 using System.Data;
 using System.Web.Script.Serialization;
 using Newtonsoft.Json;
-using WebServiceCore.RestApi.Attributes;
 using Microsoft.OpenApi.Models;
 using Markdig;
 

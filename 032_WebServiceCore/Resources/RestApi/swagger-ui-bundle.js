@@ -1,0 +1,1 @@
+/* Placeholder: the Swagger UI bundle script is not shipped. */

@@ -1,0 +1,1 @@
+/* Placeholder: the Swagger UI standalone preset script is not shipped. */

@@ -1,0 +1,1 @@
+/* Placeholder: the Swagger UI script is not shipped. */

@@ -1,0 +1,7 @@
+namespace WebServiceCore.API
+{
+	/// <summary>Marque une classe dont LegacyAPIManager publie les méthodes [PHCAPI].</summary>
+	public interface IPHCAPI
+	{
+	}
+}
