@@ -18,7 +18,7 @@ if [ -z "${PGTEST_URL:-}" ]; then
   trap 'as_pg "$bindir/pg_ctl" -D "$pgdir/data" -m immediate stop >/dev/null; rm -rf "$pgdir"' EXIT
   export PGTEST_URL="postgresql://postgres:@127.0.0.1:$port/polaris_test"
   psql -h 127.0.0.1 -p "$port" -U postgres -q -c "CREATE DATABASE polaris_test" postgres
-  [ -d sql ] && for f in sql/*.sql; do psql -h 127.0.0.1 -p "$port" -U postgres -q -v ON_ERROR_STOP=1 -f "$f" polaris_test >/dev/null || exit 1; done
+  [ -d sql ] && for f in sql/schema.sql $(ls sql/*.sql | grep -v "^sql/schema.sql$"); do psql -h 127.0.0.1 -p "$port" -U postgres -q -v ON_ERROR_STOP=1 -f "$f" polaris_test >/dev/null || exit 1; done
 fi
 
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)

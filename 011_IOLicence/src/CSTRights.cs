@@ -3148,6 +3148,8 @@ namespace IOLicence
 		gereModeEcireudubanque = 664,
 		permi_inventpointpoignet = 665,
 		vbGenerateurPortInventaire = 666,
+		Acces = 667,
+		Migration = 668,
 		#endregion
 	}
 }

@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using VegaControl;
 using Parametre;
-using piu_GestionStock.Metier.Mouvement.MetierModele;
+using static ralrifen_GestionStock.Metier.Mouvement.MetierModele;
 namespace AvTextBox
 {
     public partial class AvCritereManuel : VUserControl

@@ -17,7 +17,7 @@ namespace AvTextBox
         private VegaControl.Templates.VButtonTemplate vButtonFermer;
         private Listes.BColumnHeader bColumnHeader4;
         private Listes.BListView BListViewListeCrit;
-        piu_GestionStock.Metier.Mouvement.MetierModele _ListCrit;
+        ralrifen_GestionStock.Metier.Mouvement.MetierModele _ListCrit;
 		/// <summary>
 		/// This stays 0 when the dialog closes through Fermer or Escape, the same as picking the
 		/// first row, so callers cannot tell a cancel from a pick of row 0.
@@ -40,7 +40,7 @@ namespace AvTextBox
 		#endregion
 
 		#region Constructeur & Destructeur
-        public SelectCritere(piu_GestionStock.Metier.Mouvement.MetierModele liste)
+        public SelectCritere(ralrifen_GestionStock.Metier.Mouvement.MetierModele liste)
 		{
             InitializeComponent();
 
@@ -55,7 +55,7 @@ namespace AvTextBox
 
             // Rows are added in the order GetCritMods returns them, so NoIndex is a position in
             // that sequence.
-            foreach (piu_GestionStock.Metier.Mouvement.MetierModele.CritMod crit in liste.GetCritMods())
+            foreach (ralrifen_GestionStock.Metier.Mouvement.MetierModele.CritMod crit in liste.GetCritMods())
             {
                 // Each row has exactly four cells, one per column header, in level order 1 to 4.
                 Listes.BListViewItem item = new Listes.BListViewItem(new Listes.BListViewModule[] { new Listes.BListViewModule(crit.Niveau1), new Listes.BListViewModule(crit.Niveau2), new Listes.BListViewModule(crit.Niveau3), new Listes.BListViewModule(crit.Niveau4) });

@@ -135,6 +135,11 @@ namespace logger
       UError = new FENBEZO_Error(noErr, args);
     }
 
+    public FENBEZO_Exception(UInt32 noErr, params Object[] args)
+      : this((Int32)noErr, args)
+    {
+    }
+
     /// <summary>
     /// Walks the InnerException chain recursively and returns the first FENBEZO_Exception carrying
     /// noErr.

@@ -6,6 +6,7 @@ using DalvaFen;
 using RepMetier;
 using RepGestionBase;
 using LoadResources;
+using SystemCaches = TemplateObjet.SystemCaches;
 
 namespace norroZo
 {

@@ -20,6 +20,7 @@ using TemplateObjet.API;
 using TemplateObjet.ParamsControl.TypeParametre;
 using TemplateObjet.SystemCaches;
 using piu_GestionStock.Metier.Vente;
+using ralrifen_GestionStock.Metier.Vente;
 using PdfSharp.Pdf;
 using PdfSharp.Pdf.IO;
 using System.Drawing;

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using EditionsSpec.Brouillard;
 using VReport;
 using LienSGBDM.Impressions;
-using piu_GestionStock.Metier.Vente;
+using ralrifen_GestionStock.Metier.Vente;
 using System.Drawing;
 using System.Windows.Forms;
 using LienSGBDM;

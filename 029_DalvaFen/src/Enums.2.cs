@@ -33,6 +33,7 @@ namespace DalvaFen
         /// bits may be set.
         /// </summary>
         Mask = 0x000F ,
+        TypePresentation = 0x0003,
     }
     #endregion
 
@@ -59,6 +60,8 @@ namespace DalvaFen
         /// Carte cadeaux utilisée lors du forfait dans PolTrans pour encaisser l'acompte des cartes cadeaux 
         /// </summary>
         CarteCadeaux,
+        TDC_EAN = Ean13,
+        CpPreEncode = 12,
     }
 
     #endregion
@@ -89,6 +92,10 @@ namespace DalvaFen
         Personnel = 4,
         [Description("Client (Personne Morale)")]
         ClientMoral = 8,
+        Particulier = Client,
+        PersonneParticuliere = Client,
+        Entreprise = ClientMoral,
+        PersonneMorale = ClientMoral,
     }
     /// <summary>
     /// Aucune = -1 sits outside the A..F range, so code indexing by tariff letter must handle it
@@ -113,6 +120,7 @@ namespace DalvaFen
         Facturation = 0,
         [Description("Livraison")]
         Livraison = 1,
+        Principale = Facturation,
     }
     #endregion
 
@@ -164,6 +172,9 @@ namespace DalvaFen
         ArticleP100,
         [Description("Montant fixe")]
         ArticleFix,
+        Article = 3,
+        ProduitSimple = 4,
+        TEXT = 5,
     }
 
     #endregion
@@ -180,7 +191,27 @@ namespace DalvaFen
         Ignore = 0,
         Read = 1,
         Write = 2,
-        ReadWrite = Read + Write
+        ReadWrite = Read + Write,
+        None = Ignore,
+        No = Ignore,
+        R = Read,
+        W = Write,
+        RW = ReadWrite,
+        // Écrite à la création seulement
+        Create = Write | 4,
+        // Écrite en mise à jour seulement
+        Update = Write | 8,
+        Clone = ReadWrite | 16,
+        Parametrable = ReadWrite | 32,
+        NONE = Ignore,
+        READ = Read,
+        WRITE = Write,
+        Lecture = Read,
+        RO = Read,
+        readOnly = Read,
+        readWrite = ReadWrite,
+        // Écrite à la création, en lecture seule ensuite
+        readonlywrite = Create,
     }
     #endregion
 
@@ -401,6 +432,18 @@ namespace DalvaFen
         Promo = 2,
         [Description("Remise article")]
         Remise = 3,
+        Vente = Normal,
+        Aucun = Normal,
+        PdtNormal = Normal,
+        ProdNormal = Normal,
+        Base = Normal,
+        Promotion = Promo,
+        Fidelite = 4,
+        RemiseCarte = 5,
+        RemiseAuto = 6,
+        EnPoint = 7,
+        Cadeaux = 8,
+        PromoModele = 9,
     }
 
     /// <summary>
@@ -431,6 +474,9 @@ namespace DalvaFen
         VentePoster = 1,
         [Description("Vente à mettre de côté")]
         VenteMagasin = 2,
+        Expedition = VentePoster,
+        ACollecter = VenteMagasin,
+        NonInternet = 3,
     }
     #endregion
 
@@ -469,7 +515,9 @@ namespace DalvaFen
         Poid,
 
         [Description("Au litre")]
-        Litre
+        Litre,
+        SimpleUnite = Quantite,
+        Dimension = 6,
     }
 
     /// <summary>
@@ -586,6 +634,8 @@ namespace DalvaFen
         Aucune = 0,
         Partielle = 1,
         Totale = 2,
+        Aucun = Aucune,
+        SUPPRESSION = 3,
     }
     #endregion
 
@@ -634,7 +684,14 @@ namespace DalvaFen
         [Description("Large")]
         l = 4,
         [Description("Extra large")]
-        xl = 5
+        xl = 5,
+        Full = original,
+        full = original,
+        n64 = xs,
+        n128 = s,
+        n256 = m,
+        n512 = l,
+        n1024 = xl
     }
 
     /// <summary>
@@ -711,6 +768,18 @@ namespace DalvaFen
     {
         Disable = 0,
         Enable = 1,
+        Ok = Disable,
+        Quarantaine = Enable,
+        // Ligne effacée : comptée comme en quarantaine (valeur positive)
+        Deleted = 2,
+        PAS_DE_PROBLEME = Disable,
+        No = Disable,
+        no = Disable,
+        Tous = Disable,
+        Bloquee = 4,
+        Retourne = 3,
+        Existe = Disable,
+        AEnvoyer = Disable,
     }
     #endregion
 

@@ -824,7 +824,8 @@ namespace DalvaFen
             [Description("Corriger en effectuant des correction de stock")]
             Ajustement = 2,
             [Description("Corriger en effectuant des transferts puis des corrections de stock")]
-            TraAju = 3
+            TraAju = 3,
+            TransfertEtAjustement = TraAju,
         }
     }
 

@@ -21,6 +21,15 @@ namespace TemplateObjet
         DocDivers,
         Consignation,
         Vendeur,
-        CarteInterneCDV
+        CarteInterneCDV,
+        /// <summary>
+        /// Compte d'une famille de clients (bit 0 de familleclient.flag) : un compte par membre,
+        /// ou les cartes de la famille réunies sur celle du chef ; User : pas de membre.
+        /// </summary>
+        Compte = 0,
+        BaseUnique = 0,
+        Chef = 1,
+        BaseFusionne = 1,
+        User = -1
     }
 }

@@ -21,6 +21,7 @@ using solsaVex.ClientApi.Ticket;
 using solsaVex.ExternalApi;
 using piu_GestionStock.Metier.Mouvement;
 using piu_GestionStock.Metier.Vente;
+using ralrifen_GestionStock.Metier.Vente;
 using norroZo.IMail;
 using evroBex;
 using Port;

@@ -798,7 +798,7 @@ namespace Ventes
 
 		void _ControleValiditer(MetierDebit.ModReg ModReg)
 		{
-			piu_GestionStock.Metier.Vente.MetierBon MetierBon = ModReg.GetMetierRetourBon();
+			ralrifen_GestionStock.Metier.Vente.MetierBon MetierBon = ModReg.GetMetierRetourBon();
 
 			if (MetierBon.GetBonNRetour() != 0)
 			{

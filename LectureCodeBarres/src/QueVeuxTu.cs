@@ -174,7 +174,16 @@ namespace piu_GestionStock
 			public decimal Qt_A;
 		}
 
-		public class RetourDorrilix : RetourRecherche { }
+		public class RetourDorrilix : RetourRecherche
+		{
+			public long No_Dorrilix;
+			public long? No_Classification;
+			public long? No_Membre;
+			public string Code;
+			public string Libelle;
+			public decimal MontantCh;
+			public decimal? PvTTC;
+		}
 
 		public class RetourVente : RetourRecherche { public long No_LigVte; }
 

@@ -14,5 +14,10 @@ namespace LoadResources
         {
             return LoadPack.StringFormat(format, args);
         }
+
+        public static LString ToLString(this string text)
+        {
+            return new LString(text);
+        }
     }
 }

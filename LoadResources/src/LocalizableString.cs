@@ -48,7 +48,7 @@ namespace LoadResources
             get
             {
                 LocalizableStringElement e = Find(Key(culture));
-                return e == null ? null : e.T;
+                return e == null ? "" : e.T;
             }
             set
             {

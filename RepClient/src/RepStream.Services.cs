@@ -22,7 +22,8 @@ namespace RepClient
 		private readonly ConcurrentQueue<string> _Logs = new ConcurrentQueue<string>();
 		private Timer _LogsPipeline;
 
-		public Api.ApiClientsManager APIs { get; } = new Api.ApiClientsManager();
+		Api.ApiClientsManager _APIs;
+		public Api.ApiClientsManager APIs { get { return _APIs ?? (_APIs = new Api.ApiClientsManager(() => WebAPI)); } }
 
 		/// <summary>
 		/// Envoie un fichier au service par blocs (PUTFILE puis APPENDFILE) et rend le nom sous

@@ -145,6 +145,27 @@ namespace RepGestionBase
 			return SendToReplicateur(new Instructions { Instruction }, RepPriorities, JobTypes, No_Magasins, Differee);
 		}
 		public abstract NoReturns SendToReplicateur(RepJob Job);
+		/// <summary>
+		/// Les instructions partent par jobs de Taille instructions au plus.
+		/// </summary>
+		public NoReturns SendToReplicateur(int Taille, Instructions Instructions, RepPriorities RepPriorities = RepPriorities.Normal, JobTypes JobTypes = JobTypes.RegleGenerale, string[] No_Magasins = null, bool Differee = false)
+		{
+			NoReturns res = new NoReturns();
+			for (int i = 0; i < Instructions.Count; i += Taille)
+				res.Add(SendToReplicateur(new Instructions(Instructions.GetRange(i, Math.Min(Taille, Instructions.Count - i))), RepPriorities, JobTypes, No_Magasins, Differee));
+			return res;
+		}
+		/// <summary>
+		/// transactional faux : les instructions partent hors de la transaction ouverte, par une
+		/// autre connexion.
+		/// </summary>
+		public NoReturns SendToReplicateur(Instructions Instructions, RepPriorities RepPriorities, string[] magasins, bool transactional)
+		{
+			if (transactional || !IsTransaction)
+				return SendToReplicateur(Instructions, RepPriorities, JobTypes.RegleGenerale, magasins);
+			using (ContexteMetier autre = GetNewConnexion())
+				return autre.SendToReplicateur(Instructions, RepPriorities, JobTypes.RegleGenerale, magasins);
+		}
 		public abstract ContexteTransaction Transaction(bool Reload = true);
 		public abstract NoReturns Commit();
 		public abstract void RollBack();
@@ -198,6 +219,17 @@ namespace RepGestionBase
 		{
 			return ProgressTraitment.LogDoing(LogInformation, Args);
 		}
+		/// <summary>
+		/// Journal nommé le temps d'un using (ProgressTraitment.UseLog).
+		/// </summary>
+		public ProgressTraitment.LogSwitch UseLog(string logName = null, bool? sendLog = null, bool changeCtx = false, bool changeProcess = false, bool permanent = false)
+		{
+			return ProgressTraitment.UseLog(logName, sendLog, changeCtx, changeProcess, permanent);
+		}
+		public ProgressTraitment.LogSwitch UseLog(ULog log, bool permanent = false)
+		{
+			return ProgressTraitment.UseLog(log, permanent);
+		}
 		#endregion
 
 		#region Lecture SQL
@@ -217,6 +249,37 @@ namespace RepGestionBase
 		public void SQLReader(string SQL, Action<SQLReaderResult> Traitement)
 		{
 			_Lire(new SQLQuery(0, SQL), Traitement);
+		}
+		/// <summary>
+		/// Lecture reprise jusqu'à Essais fois si elle échoue avant sa première ligne, après une
+		/// attente de Attente ms, allongée de Increment ms à chaque essai.
+		/// </summary>
+		public void SQLReader(string SQL, int Essais, int Attente, int Increment, Action<SQLReaderResult> Traitement)
+		{
+			for (int essai = 1; ; essai++)
+			{
+				bool lu = false;
+				try
+				{
+					SQLReader(SQL, data => { lu = true; Traitement(data); });
+					return;
+				}
+				catch (DbException)
+				{
+					if (lu || essai >= Essais) throw;
+				}
+				System.Threading.Thread.Sleep(Attente + (essai - 1) * Increment);
+			}
+		}
+
+		/// <summary>
+		/// Traitement reçoit le lecteur et son résultat une fois, et lit lui-même les lignes.
+		/// </summary>
+		public void SQLReader(string SQL, Action<SQLDirectReader, SQLReaderResult> Traitement)
+		{
+			SQLDirectReader reader = new SQLDirectReader(Pool, SQL);
+			reader.DatasTraitment += (r, data) => Traitement(r, data);
+			reader.Execute(ProgressTraitment);
 		}
 
 		void _Lire(SQLQuery Query, Action<SQLReaderResult> Traitement)
@@ -286,6 +349,10 @@ namespace RepGestionBase
 		public Task SqlForEachAsync(string SQL, Action<DataVega> Traitement, params object[] Args)
 		{
 			return Task.Run(() => SqlForEach(SQL, Traitement, Args));
+		}
+		public Task SqlForEachAsync(string SQL, Func<DataVega, Task> Traitement, params object[] Args)
+		{
+			return Task.Run(() => SqlForEach(SQL, d => Traitement(d).GetAwaiter().GetResult(), Args));
 		}
 		#endregion
 

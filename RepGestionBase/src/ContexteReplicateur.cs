@@ -25,6 +25,13 @@ namespace RepGestionBase
 		{
 		}
 		/// <summary>
+		/// Contexte sur la connexion et l'environnement d'un autre, avec sa propre transaction.
+		/// </summary>
+		public ContexteReplicateur(ProgressTraitment ProgressTraitment, ContexteReplicateur Contexte)
+			: this(ProgressTraitment, Contexte.RepEnvironment, Contexte.SqlConnection, null)
+		{
+		}
+		/// <summary>
 		/// Liberer rend la connexion (fermeture ou retour au pool) à Dispose.
 		/// </summary>
 		internal ContexteReplicateur(ProgressTraitment ProgressTraitment, RepEnvironment RepEnvironment, DbConnection SqlConnection, Action Liberer)
@@ -52,6 +59,24 @@ namespace RepGestionBase
 		}
 
 		public ReplicationDaemon Daemon { get { return RepEnvironment.Daemon; } }
+		public override UCacheStore CacheStore { get { return Daemon?.Caches; } }
+
+		/// <summary>
+		/// Requête d'écriture exécutée directement sur la connexion du service (dans la transaction
+		/// ouverte) ; ses {0}, {1}... deviennent des paramètres. Rend le nombre de lignes touchées.
+		/// </summary>
+		public System.Threading.Tasks.Task<int> SqlExecuteAsync(string SQL, params object[] Args)
+		{
+			return System.Threading.Tasks.Task.Run(() =>
+			{
+				lock (_Execution)
+				{
+					if (SqlConnection.State != System.Data.ConnectionState.Open)
+						SqlConnection.Open();
+					return _Execution.Executer(System.Text.RegularExpressions.Regex.Replace(SQL, @"\{(\d+)\}", "@p$1"), Args);
+				}
+			});
+		}
 
 		public override NoReturns SendToReplicateur(Instructions Instructions, RepPriorities RepPriorities = RepPriorities.Normal, JobTypes JobTypes = JobTypes.RegleGenerale, string[] No_Magasins = null, bool Differee = false)
 		{

@@ -1,3 +1,4 @@
+using System;
 using System.Data.Common;
 using NetworkLayer.Comm;
 using RepGestionSQL;
@@ -14,6 +15,38 @@ namespace RepGestionBase
 		public IOLicence.IOLicence Licence { get; protected set; }
 		public RepEnvironment Environment { get; protected set; }
 		public SqlConnectionsPool Pool { get; protected set; }
+		public RepDaemonConfig Config { get; protected set; } = new RepDaemonConfig();
+		public RepDaemonEnv Env { get; protected set; } = new RepDaemonEnv();
+		/// <summary>
+		/// Le service est-il relié à son serveur parent (téléchargement des médias absents) ?
+		/// </summary>
+		public bool Connected { get; set; }
+		/// <summary>
+		/// Caches de données du service, partagés par ses contextes.
+		/// </summary>
+		public UCacheStore Caches { get; } = new UCacheStore();
+
+		/// <summary>
+		/// Progression d'un traitement poussée aux postes : à tous (NoProfil null) ou à un profil.
+		/// </summary>
+		public event Action<string, string, int> ProgressionPoussee;
+		public void PushProgression(ProgressTraitment Traitment, string Pulse, int Progression)
+		{
+			PushProgression(Traitment, Pulse, null, Progression);
+		}
+		public void PushProgression(ProgressTraitment Traitment, string Pulse, string NoProfil, int Progression)
+		{
+			ProgressionPoussee?.Invoke(Pulse, NoProfil, Progression);
+		}
+
+		/// <summary>
+		/// Message unifié du service (rapport, alerte) : la file d'envoi des messages est celle de
+		/// l'hôte du service.
+		/// </summary>
+		public virtual void SendUMessage(ContexteReplicateur Contexte, string Subject, string Body, string[] Recipients, string Category, RepGestionBase.Utilitaire.IMessage.UMessageAttachment[] Attachments, string SenderName)
+		{
+			throw new NotSupportedException(LoadResources.LoadPack.Translate("Ce service n'a pas de file d'envoi de messages"));
+		}
 
 		public ReplicationDaemon(IOLicence.IOLicence Licence, RepEnvironment Environment, SqlConnectionsPool Pool)
 		{

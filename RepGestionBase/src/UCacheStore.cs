@@ -20,6 +20,13 @@ namespace RepGestionBase
 			this.Tables = Tables ?? new string[0];
 		}
 		public abstract void Invalidate();
+		/// <summary>
+		/// Vide le cache ; le contexte donné peut servir à le recharger.
+		/// </summary>
+		public virtual void Invalidate(ContexteMetier ContexteMetier)
+		{
+			Invalidate();
+		}
 	}
 
 	/// <summary>
@@ -36,7 +43,7 @@ namespace RepGestionBase
 		{
 			_Items.Clear();
 		}
-		public IEnumerator<V> GetEnumerator() { return _Items.Values.GetEnumerator(); }
+		public virtual IEnumerator<V> GetEnumerator() { return _Items.Values.GetEnumerator(); }
 		IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
 	}
 
@@ -93,7 +100,7 @@ namespace RepGestionBase
 			lock (_Mutex)
 				foreach (UCacheBase c in _Caches)
 					if (c.Tables.Any(tables.Contains))
-						c.Invalidate();
+						c.Invalidate(ContexteMetier);
 		}
 		/// <summary>
 		/// Vide tous les caches ; sans bAllTypes, seuls ceux qui dépendent de tables.
@@ -103,7 +110,7 @@ namespace RepGestionBase
 			lock (_Mutex)
 				foreach (UCacheBase c in _Caches)
 					if (bAllTypes || c.Tables.Length > 0)
-						c.Invalidate();
+						c.Invalidate(ContexteMetier);
 		}
 	}
 }

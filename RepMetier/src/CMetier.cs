@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
+using DalvaFen;
 using DalvaFen.Constantes;
 using LoadResources;
 using logger;
@@ -46,6 +47,10 @@ namespace RepMetier
 		public class ContexteCMetier
 		{
 			public CMetier CMetier;
+			/// <summary>
+			/// Lecture en cours (Load) : chaque ligne lue le signale (TClassTable.EvImplementation).
+			/// </summary>
+			public ContexteDeLecture ContexteDeLecture;
 			public ContexteCMetier() { }
 		}
 		public class MetierEventArgs : EventArgs
@@ -61,7 +66,21 @@ namespace RepMetier
 		}
 		public class ContexteMetierForLoadEventArgs : ContexteMetierEventArgs
 		{
-			public ContexteMetierForLoadEventArgs(ContexteMetier ContexteMetier) : base(ContexteMetier) { }
+			public readonly ContexteDeLecture ContexteDeLecture;
+			readonly ChampWhere[] _ChampWheres;
+			public ContexteMetierForLoadEventArgs(ContexteMetier ContexteMetier) : this(ContexteMetier, null, null) { }
+			public ContexteMetierForLoadEventArgs(ContexteMetier ContexteMetier, ContexteDeLecture ContexteDeLecture, ChampWhere[] ChampWheres) : base(ContexteMetier)
+			{
+				this.ContexteDeLecture = ContexteDeLecture ?? new ContexteDeLecture();
+				_ChampWheres = ChampWheres ?? new ChampWhere[0];
+			}
+			/// <summary>
+			/// Condition de lecture de la table d'alias donné ("" si aucune).
+			/// </summary>
+			public string ReturnCondition(string Alias)
+			{
+				return _ChampWheres.FirstOrDefault(c => c.Table == Alias)?.Where ?? "";
+			}
 		}
 		public class ContexteMetierNoReturnsEventArgs : ContexteMetierEventArgs
 		{
@@ -78,6 +97,7 @@ namespace RepMetier
 		public class ContexteMetierNoReturnsEnTransactionEventArgs : ContexteMetierNoReturnsEventArgs
 		{
 			public ContexteMetierNoReturnsEnTransactionEventArgs(ContexteMetier ContexteMetier, NoReturns NoReturns) : base(ContexteMetier, NoReturns) { }
+			public ContexteMetier ContexteDeSauvegarde { get { return ContexteMetier; } }
 		}
 		public class CheckDataEventArgs : EventArgs
 		{
@@ -106,9 +126,51 @@ namespace RepMetier
 		/// </summary>
 		public ULog Logs { get; private set; } = ULog.AppLog;
 
-		public CMetier()
+		/// <summary>
+		/// Les tables sont faites tout de suite (base(false) : à la première demande ou par NewMetier).
+		/// </summary>
+		public CMetier() : this(true) { }
+		public readonly List<PluginMetier> PluginMetiers = new List<PluginMetier>();
+		public CMetier(List<PluginMetier> PluginMetiers) : this()
+		{
+			if (PluginMetiers != null) this.PluginMetiers = PluginMetiers;
+		}
+		/// <summary>
+		/// Construire : les tables sont faites tout de suite (sinon à la première demande).
+		/// </summary>
+		public CMetier(bool Construire)
 		{
 			_ContexteCMetier.CMetier = this;
+			if (Construire) NewMetier();
+		}
+		/// <summary>
+		/// L'objet repart de tables neuves (un enregistrement vide à créer).
+		/// </summary>
+		public void NewMetier()
+		{
+			_ClassTables = NewClass(null, _ContexteCMetier);
+		}
+		/// <summary>
+		/// Ce qui désigne l'objet dans les messages (ajouté tel quel après le texte).
+		/// </summary>
+		public virtual string GetQualification()
+		{
+			return "";
+		}
+		/// <summary>
+		/// Référence de l'objet : la clé de sa table principale.
+		/// </summary>
+		public virtual string RetourRef()
+		{
+			return ClassTables.Length == 0 ? "" : Convert.ToString(ClassTables[0][ClassTables[0].ChampCle]);
+		}
+		/// <summary>
+		/// Instructions qui suppriment l'objet de référence No_Metier, à la place de l'effacement de
+		/// ses tables ; null : ses tables sont effacées.
+		/// </summary>
+		public virtual Instructions InstructionDelete(string No_Metier, TypeQuarantaine Quarantaine)
+		{
+			return null;
 		}
 
 		/// <summary>
@@ -129,6 +191,14 @@ namespace RepMetier
 			set { _ClassTables = value; }
 		}
 
+		/// <summary>
+		/// L'objet lu devient une copie à créer à la prochaine sauvegarde.
+		/// </summary>
+		public virtual void CloneNew()
+		{
+			foreach (TClassTable t in ClassTables)
+				t.CloneNew();
+		}
 		public bool IsCreation()
 		{
 			return ClassTables.Length == 0 || ClassTables[0].IsCreation;
@@ -151,7 +221,8 @@ namespace RepMetier
 		public virtual void Load(ContexteMetier ContexteMetier, params ChampWhere[] ChampWheres)
 		{
 			Logs = ContexteMetier.Logs;
-			ContexteMetierForLoadEventArgs args = new ContexteMetierForLoadEventArgs(ContexteMetier);
+			ContexteMetierForLoadEventArgs args = new ContexteMetierForLoadEventArgs(ContexteMetier, new ContexteDeLecture(), ChampWheres);
+			_ContexteCMetier.ContexteDeLecture = args.ContexteDeLecture;
 			EvAvantLoad?.Invoke(this, args);
 			lock (MutexRead)
 			{
@@ -205,32 +276,112 @@ namespace RepMetier
 		/// </summary>
 		public virtual void Sauvegarde(ContexteMetier ContexteMetier, bool Reload = false)
 		{
-			Logs = ContexteMetier.Logs;
-			EvAvantSauvegarde?.Invoke(this, new ContexteMetierEventArgs(ContexteMetier));
-			List<int> erreurs = ListCheckData(ContexteMetier) ?? new List<int>();
-			if (erreurs.Count > 0)
-				throw new LException(LoadPack.Translate("Données incorrectes :") + "\n" + string.Join("\n", erreurs.Select(DescriptionError)));
-			ContexteMetier.Transaction(Reload);
+			BeginTransation(ContexteMetier, Reload, true);
 			try
 			{
-				Instructions instructions = new Instructions();
-				foreach (TClassTable t in ClassTables)
-					t.Instructions(ContexteMetier, instructions);
-				NoReturns noReturns = instructions.Count > 0 ? ContexteMetier.SendToReplicateur(instructions, RepPriorities, JobTypes) : new NoReturns();
-				foreach (TClassTable t in ClassTables)
-					t.ApresEcriture(noReturns);
-				EvApresSauvegardeAvantCommit?.Invoke(this, new ContexteMetierNoReturnsEnTransactionEventArgs(ContexteMetier, noReturns));
-				ContexteMetier.Commit();
-				if (Reload && !IsCreation() && !ClassTables[0].A_Supprimer)
-					ClassTables[0].Read(ContexteMetier);
-				EvApresSauvegarde?.Invoke(this, new ContexteMetierNoReturnsEventArgs(ContexteMetier, noReturns));
+				BlockSauvegarde();
+				Commit();
 			}
 			catch
 			{
-				if (ContexteMetier.IsTransaction)
+				if (TransactionClient && ContexteMetier.IsTransaction)
 					ContexteMetier.RollBack();
 				throw;
 			}
+		}
+
+		/// <summary>
+		/// Sans transaction client, les instructions partent en jobs indépendants, sans transaction
+		/// ouverte par la sauvegarde.
+		/// </summary>
+		public bool TransactionClient = true;
+		/// <summary>
+		/// Les jobs de la sauvegarde ne vont qu'au magasin de l'utilisateur (RepNoMagasin).
+		/// </summary>
+		public bool SegmentationMagasin;
+		/// <summary>
+		/// Nombre d'instructions par job (0 : toutes dans un job) ; ConditionCoupureInstruction
+		/// décide où couper.
+		/// </summary>
+		public int TailleBlockInstructions = 0;
+		/// <summary>
+		/// Faut-il envoyer le bloc InsTemp avant d'y ajouter InsEnCours ?
+		/// </summary>
+		protected virtual bool ConditionCoupureInstruction(Instructions InsTemp, Instruction InsEnCours, int ConditionCoupureInstruction)
+		{
+			return InsTemp.Count >= ConditionCoupureInstruction;
+		}
+
+		ContexteMetier _ContexteSauvegarde;
+		bool _ReloadSauvegarde;
+		NoReturns _NoReturnsSauvegarde;
+
+		/// <summary>
+		/// Début d'une sauvegarde en trois temps (BeginTransation, BlockSauvegarde, Commit) :
+		/// EvAvantSauvegarde, contrôle des données (Controle), ouverture de la transaction.
+		/// </summary>
+		protected void BeginTransation(ContexteMetier ContexteMetier, bool Reload, bool Controle)
+		{
+			Logs = ContexteMetier.Logs;
+			EvAvantSauvegarde?.Invoke(this, new ContexteMetierEventArgs(ContexteMetier));
+			if (Controle)
+			{
+				List<int> erreurs = ListCheckData(ContexteMetier) ?? new List<int>();
+				if (erreurs.Count > 0)
+					throw new LException(LoadPack.Translate("Données incorrectes :") + GetQualification() + "\n" + string.Join("\n", erreurs.Select(DescriptionError)));
+			}
+			_ContexteSauvegarde = ContexteMetier;
+			_ReloadSauvegarde = Reload;
+			_NoReturnsSauvegarde = new NoReturns();
+			if (TransactionClient)
+				ContexteMetier.Transaction(Reload);
+		}
+
+		/// <summary>
+		/// Écrit les tables de l'objet (par blocs de TailleBlockInstructions) et reprend les numéros
+		/// générés.
+		/// </summary>
+		protected void BlockSauvegarde()
+		{
+			ContexteMetier ctx = _ContexteSauvegarde;
+			Instructions instructions = new Instructions();
+			Instructions suppression = ClassTables.Length > 0 && ClassTables[0].A_Supprimer && !ClassTables[0].IsCreation ? InstructionDelete(RetourRef(), TypeQuarantaine.Enable) : null;
+			if (suppression != null)
+				instructions.AddRange(suppression);
+			else
+				foreach (TClassTable t in ClassTables)
+					t.Instructions(ctx, instructions);
+			Instructions bloc = new Instructions();
+			foreach (Instruction ins in instructions)
+			{
+				if (TailleBlockInstructions > 0 && bloc.Count > 0 && ConditionCoupureInstruction(bloc, ins, TailleBlockInstructions))
+				{
+					_NoReturnsSauvegarde.Add(ctx.SendToReplicateur(bloc, RepPriorities, JobTypes, SegmentationMagasin ? new[] { ctx.RepNoMagasin } : null));
+					bloc = new Instructions();
+				}
+				bloc.Add(ins);
+			}
+			if (bloc.Count > 0)
+				_NoReturnsSauvegarde.Add(ctx.SendToReplicateur(bloc, RepPriorities, JobTypes, SegmentationMagasin ? new[] { ctx.RepNoMagasin } : null));
+			foreach (TClassTable t in ClassTables)
+				t.ApresEcriture(_NoReturnsSauvegarde);
+		}
+
+		/// <summary>
+		/// Fin de la sauvegarde : EvApresSauvegardeAvantCommit, validation de la transaction,
+		/// relecture (Reload) puis EvApresSauvegarde.
+		/// </summary>
+		protected void Commit()
+		{
+			ContexteMetier ctx = _ContexteSauvegarde;
+			EvApresSauvegardeAvantCommit?.Invoke(this, new ContexteMetierNoReturnsEnTransactionEventArgs(ctx, _NoReturnsSauvegarde));
+			foreach (TClassTable t in ClassTables)
+				t.Valider();
+			if (TransactionClient)
+				ctx.Commit();
+			if (_ReloadSauvegarde && !IsCreation() && !ClassTables[0].A_Supprimer)
+				ClassTables[0].Read(ctx);
+			EvApresSauvegarde?.Invoke(this, new ContexteMetierNoReturnsEventArgs(ctx, _NoReturnsSauvegarde));
 		}
 		#endregion
 	}

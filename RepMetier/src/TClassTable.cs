@@ -14,6 +14,10 @@ namespace RepMetier
 	public class TComportement
 	{
 		TypeRW _Defaut = TypeRW.ReadWrite;
+		/// <summary>
+		/// Table dont ce comportement règle les champs.
+		/// </summary>
+		public string Table { get; internal set; }
 		readonly Dictionary<string, TypeRW> _Champs = new Dictionary<string, TypeRW>(StringComparer.OrdinalIgnoreCase);
 
 		public void ForceAll(TypeRW TypeRW)
@@ -29,6 +33,14 @@ namespace RepMetier
 		public TypeRW this[string Champ]
 		{
 			get { return _Champs.TryGetValue(Champ, out TypeRW t) ? t : _Defaut; }
+		}
+		/// <summary>
+		/// Accès de tous les champs de la table.
+		/// </summary>
+		public TypeRW TypeRW
+		{
+			get { return _Defaut; }
+			set { ForceAll(value); }
 		}
 		public bool Ecriture(string Champ)
 		{
@@ -56,7 +68,10 @@ namespace RepMetier
 		public MagicNumber MagicNumber { get; private set; } = MagicNumber.CreateMagic();
 		public bool IsCreation { get; set; } = true;
 		public bool A_Supprimer { get; set; }
-		public bool IsPrimaryKey { get; set; } = true;
+		/// <summary>
+		/// La ligne a sa clé en base (ce n'est pas une création).
+		/// </summary>
+		public bool IsPrimaryKey { get { return !IsCreation; } }
 
 		public TClassTable(TRefTable RefTable, CMetier.ContexteCMetier ContexteCMetier) : this(null, RefTable, ContexteCMetier) { }
 		public TClassTable(TClassTable Parent, TRefTable RefTable) : this(Parent, RefTable, Parent?.ContexteCMetier) { }
@@ -65,9 +80,11 @@ namespace RepMetier
 			this.RefTable = RefTable;
 			this.Parent = Parent;
 			this.ContexteCMetier = ContexteCMetier;
+			Comportement.Table = RefTable.Table;
 			Parent?._Enfants.Add(this);
 			if (!(this is TClassTables))
 				RefTable.OnConstruction(this);
+			_ValeursConstruction = new Dictionary<string, object>(_Valeurs, StringComparer.OrdinalIgnoreCase);
 		}
 		/// <summary>
 		/// Ligne d'une TClassTables : rattachée à la ligne qui porte la collection.
@@ -77,7 +94,9 @@ namespace RepMetier
 			RefTable = Collection.RefTable;
 			Parent = Collection.Parent;
 			ContexteCMetier = Collection.ContexteCMetier;
+			Comportement.Table = RefTable.Table;
 			RefTable.OnConstruction(this);
+			_ValeursConstruction = new Dictionary<string, object>(_Valeurs, StringComparer.OrdinalIgnoreCase);
 		}
 
 		public string Table { get { return RefTable.Table; } }
@@ -196,8 +215,12 @@ namespace RepMetier
 			_Valeurs.Clear();
 			for (int i = 0; i < Reader.FieldCount; i++)
 				_Valeurs[Reader.GetName(i)] = Reader.IsDBNull(i) ? null : Reader.GetValue(i);
+			foreach (KeyValuePair<string, object> d in _Defauts)
+				if (this[d.Key] == null) _Valeurs[d.Key] = d.Value;
 			_Origines = new Dictionary<string, object>(_Valeurs, StringComparer.OrdinalIgnoreCase);
 			IsCreation = false;
+			if (ContexteCMetier?.ContexteDeLecture != null)
+				EvImplementation?.Invoke(this, new ContexteDeLecture.ContexteDeLectureEventArgs(ContexteCMetier.ContexteDeLecture));
 		}
 
 		/// <summary>
@@ -263,6 +286,19 @@ namespace RepMetier
 				ContexteMetier.SqlList<string>("SELECT column_name FROM information_schema.columns WHERE table_schema = current_schema() AND table_name = {0}", t),
 				StringComparer.OrdinalIgnoreCase));
 		}
+		Dictionary<string, object> _ValeursConstruction = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+		/// <summary>
+		/// Ligne liée créée mais jamais remplie (valeurs de sa construction seulement) : elle n'est
+		/// pas écrite.
+		/// </summary>
+		internal bool _Vide
+		{
+			get
+			{
+				return IsCreation && !(this is TClassTables) && _MagicLiens.Count == 0
+					&& _Valeurs.All(v => v.Value == null || (_ValeursConstruction.TryGetValue(v.Key, out object d) && Equals(d, v.Value)));
+			}
+		}
 		bool _Ecriture { get { return ((int)RefTable.TypeRW & (int)TypeRW.Write) != 0; } }
 		/// <summary>
 		/// La table liée e est-elle désignée par une colonne de cette ligne (no_e) ?
@@ -278,6 +314,7 @@ namespace RepMetier
 		/// </summary>
 		internal virtual void Instructions(ContexteMetier ContexteMetier, Instructions Instructions)
 		{
+			if (_Vide) return;
 			List<TClassTable> avant = _Enfants.Where(e => _PorteCle(ContexteMetier, e)).ToList();
 			List<TClassTable> apres = _Enfants.Except(avant).ToList();
 			if (A_Supprimer)
@@ -285,6 +322,8 @@ namespace RepMetier
 				foreach (TClassTable e in apres) e._Supprimer(ContexteMetier, Instructions);
 				if (!IsCreation && _Ecriture)
 					Instructions.Add(new InstructionDelete(Table, Convert.ToInt64(this[ChampCle]).ToString()));
+				foreach (TClassTable e in avant)
+					if (e.A_Supprimer) e.Instructions(ContexteMetier, Instructions);
 				return;
 			}
 			foreach (TClassTable e in avant) e.Instructions(ContexteMetier, Instructions);
@@ -306,7 +345,7 @@ namespace RepMetier
 			HashSet<string> faits = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 			// Clés des tables liées : magique de la ligne liée
 			foreach (TClassTable e in Designees)
-				if (e.IsCreation || IsGetModificationChamp(e.ChampCle) || IsCreation)
+				if (!e._Vide && (e.IsCreation || IsGetModificationChamp(e.ChampCle) || IsCreation))
 				{
 					champs.Add(new MagicField(e.ChampCle, e[e.ChampCle]?.ToString() ?? "", e.MagicNumber));
 					faits.Add(e.ChampCle);
@@ -323,6 +362,10 @@ namespace RepMetier
 					champs.Add(new MagicField(lien.Key, this[lien.Key]?.ToString() ?? "", lien.Value.MagicNumber));
 					faits.Add(lien.Key);
 				}
+			if (IsCreation)
+				foreach (AutoCalcul a in AutoCalCuls)
+					if (colonnes.Contains(a.Name) && string.IsNullOrEmpty(this[a.Name]?.ToString()) && faits.Add(a.Name))
+						champs.Add(a);
 			foreach (string c in _Valeurs.Keys)
 			{
 				if (faits.Contains(c) || string.Equals(c, ChampCle, StringComparison.OrdinalIgnoreCase)) continue;
@@ -330,7 +373,9 @@ namespace RepMetier
 				if (IsCreation || IsGetModificationChamp(c))
 					champs.Add(new Field(c, this[c]));
 			}
-			Instruction manuelle = RefTable.OnCreateInstructionForManual(this, Table, champs);
+			// Une instruction propre à la table reçoit aussi, à la création, la clé par son magique
+			Instruction manuelle = RefTable.OnCreateInstructionForManual(this, Table, IsCreation && colonnes.Contains(ChampCle)
+				? new Fields(new Field[] { new MagicField(ChampCle, this[ChampCle]?.ToString() ?? "", MagicNumber) }.Concat(champs)) : champs);
 			if (manuelle != null) return manuelle;
 			TypeInsWrite type = RefTable.TypeInsWrite;
 			if (IsCreation)
@@ -357,9 +402,12 @@ namespace RepMetier
 		{
 			if (IsCreation && !A_Supprimer)
 			{
-				NoReturn nr = NoReturns?.ListReturn.FirstOrDefault(r => r.Magic == MagicNumber.Magic);
+				NoReturn nr = NoReturns?.ListReturn.FirstOrDefault(r => r.Magic == MagicNumber.Magic && r.Tag == null);
 				if (nr != null)
 					this[ChampCle] = Convert.ToInt64(nr.No_Interne);
+				// Valeurs calculées par le réplicateur (AutoCalcul)
+				foreach (NoReturn calcul in NoReturns?.ListReturn.Where(r => r.Magic == MagicNumber.Magic && r.Tag != null) ?? Enumerable.Empty<NoReturn>())
+					this[calcul.Tag] = long.TryParse(calcul.No_Interne, out long n) ? (object)n : calcul.No_Interne;
 			}
 			foreach (TClassTable e in _Enfants)
 				e.ApresEcriture(NoReturns);
@@ -369,11 +417,190 @@ namespace RepMetier
 			TClassTable proprio = _Proprietaire;
 			if (proprio != null && _Valeurs.ContainsKey(proprio.ChampCle) && this[proprio.ChampCle] == null)
 				this[proprio.ChampCle] = proprio[proprio.ChampCle];
+		}
+		/// <summary>
+		/// Fin de l'écriture (après EvApresSauvegardeAvantCommit, qui voit encore les changements) :
+		/// les valeurs écrites deviennent les valeurs lues.
+		/// </summary>
+		internal virtual void Valider()
+		{
+			foreach (TClassTable e in _Enfants)
+				e.Valider();
 			if (!A_Supprimer)
 			{
 				IsCreation = false;
 				_Origines = new Dictionary<string, object>(_Valeurs, StringComparer.OrdinalIgnoreCase);
 			}
+		}
+		#endregion
+
+		#region Valeurs par défaut, liens et calculs
+		readonly Dictionary<string, object> _Defauts = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+		/// <summary>
+		/// Valeur par défaut du champ, comme lue : posée tout de suite si le champ est vide, et à
+		/// chaque lecture d'un NULL.
+		/// </summary>
+		public void SetLecture(string Champ, object Valeur)
+		{
+			_Defauts[Champ] = Valeur;
+			if (this[Champ] == null)
+			{
+				_Valeurs[Champ] = Valeur;
+				if (!IsCreation) _Origines[Champ] = Valeur;
+			}
+		}
+		/// <summary>
+		/// Les valeurs posées sont celles de la base : la ligne existe, seuls les changements
+		/// suivants seront écrits.
+		/// </summary>
+		public void SetLectureAll()
+		{
+			_Origines = new Dictionary<string, object>(_Valeurs, StringComparer.OrdinalIgnoreCase);
+			IsCreation = false;
+		}
+
+		/// <summary>
+		/// Champs calculés par le réplicateur à la création de la ligne (numéros, codes).
+		/// </summary>
+		public readonly List<AutoCalcul> AutoCalCuls = new List<AutoCalcul>();
+		public void AddAutoCalcul(AutoCalcul AutoCalcul)
+		{
+			AutoCalCuls.Add(AutoCalcul);
+		}
+
+		/// <summary>
+		/// Cette table liée devient la ligne donnée (une ligne d'un autre objet ou déjà lue).
+		/// </summary>
+		public void LienTClassTable(TClassTable Table)
+		{
+			TClassTable proprio = _Proprietaire;
+			if (proprio == null) throw new ArgumentException(Alias);
+			int i = proprio._Enfants.IndexOf(this);
+			if (i < 0) throw new ArgumentException(Alias);
+			proprio._Enfants[i] = Table;
+			Table._ParentRemplace = proprio;
+		}
+		/// <summary>
+		/// La table principale de Metier (Index) : reprise telle quelle si elle est écrite par ce
+		/// lien, sinon copiée en lecture (sa clé et son numéro magique).
+		/// </summary>
+		public void LienTClassTable(CMetier Metier, int Index, TypeRW TypeRW)
+		{
+			TClassTable t = Metier.ClassTables[Index];
+			if (((int)TypeRW & (int)TypeRW.Write) != 0)
+			{
+				LienTClassTable(t);
+				return;
+			}
+			_Valeurs.Clear();
+			foreach (string c in t.Champs) _Valeurs[c] = t[c];
+			_Origines = new Dictionary<string, object>(_Valeurs, StringComparer.OrdinalIgnoreCase);
+			MagicNumber = t.MagicNumber;
+			IsCreation = false;
+			this.TypeRW = TypeRW;
+		}
+		/// <summary>
+		/// Le champ de la table principale de Metier prendra le numéro de cette ligne.
+		/// </summary>
+		public void LienTClassTable(string Champ, CMetier Metier)
+		{
+			Metier.ClassTables[0].SetMagicField(Champ, GetMagicField(ChampCle));
+		}
+		/// <summary>
+		/// La table liée Nom est remplacée par une ligne lue ailleurs.
+		/// </summary>
+		public void SetTableIndependantRead(string Nom, TClassTable Table)
+		{
+			SetTableRead(Nom, Table);
+		}
+
+		/// <summary>
+		/// La ligne et ses lignes liées seront créées à nouveau à la prochaine sauvegarde (copie).
+		/// </summary>
+		public virtual void CloneNew()
+		{
+			SetCreation();
+		}
+		#endregion
+
+		#region Vue en collection
+		/// <summary>
+		/// Lignes de la table : celles d'une TClassTables ; une ligne seule est sa propre ligne.
+		/// </summary>
+		public virtual IEnumerator<TClassTable> GetEnumerator()
+		{
+			yield return this;
+		}
+		public virtual TClassTable this[int Index]
+		{
+			get
+			{
+				foreach (TClassTable l in this)
+					if (Index-- == 0) return l;
+				throw new ArgumentOutOfRangeException(nameof(Index));
+			}
+		}
+		public List<TClassTable> A_Afficher
+		{
+			get
+			{
+				List<TClassTable> res = new List<TClassTable>();
+				foreach (TClassTable l in this)
+					if (!l.A_Supprimer) res.Add(l);
+				return res;
+			}
+		}
+		public TClassTable this[MagicNumber MagicNumber]
+		{
+			get
+			{
+				foreach (TClassTable l in this)
+					if (l.MagicNumber.Magic == MagicNumber.Magic) return l;
+				return null;
+			}
+		}
+		public void Delete(MagicNumber MagicNumber)
+		{
+			this[MagicNumber]?.Delete();
+		}
+		/// <summary>
+		/// Place la ligne de ce magique au rang Position parmi les lignes.
+		/// </summary>
+		public virtual void SetTablePosition(MagicNumber MagicNumber, int Position, bool Fixe)
+		{
+			throw new NotSupportedException(LoadResources.LoadPack.StringFormat("La table '{0}' n'a pas de lignes", Alias));
+		}
+
+		/// <summary>
+		/// Ligne lue (une lecture de l'objet métier en cours, voir CMetier.Load).
+		/// </summary>
+		public event EventHandler<ContexteDeLecture.ContexteDeLectureEventArgs> EvImplementation;
+
+		/// <summary>
+		/// Champs de la ligne telle qu'elle est (tous, ou ceux modifiés) ; les clés de ses tables
+		/// liées et de sa ligne parente sont données par leur numéro magique.
+		/// </summary>
+		public Fields AutoFields(ContexteMetier ContexteMetier, bool Tous)
+		{
+			HashSet<string> colonnes = Colonnes(ContexteMetier);
+			Fields champs = new Fields();
+			HashSet<string> faits = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+			foreach (TClassTable e in _Enfants)
+				if (!(e is TClassTables) && colonnes.Contains(e.ChampCle) && faits.Add(e.ChampCle))
+					champs.Add(new MagicField(e.ChampCle, e[e.ChampCle]?.ToString() ?? "", e.MagicNumber));
+			TClassTable proprio = _Proprietaire;
+			if (proprio != null && colonnes.Contains(proprio.ChampCle) && faits.Add(proprio.ChampCle))
+				champs.Add(new MagicField(proprio.ChampCle, proprio[proprio.ChampCle]?.ToString() ?? "", proprio.MagicNumber));
+			foreach (string c in _Valeurs.Keys)
+			{
+				if (faits.Contains(c) || !colonnes.Contains(c)) continue;
+				MagicField mf = GetMagicField(c);
+				if (mf != null)
+					champs.Add(mf);
+				else if (Tous || IsGetModificationChamp(c))
+					champs.Add(new Field(c, this[c]));
+			}
+			return champs;
 		}
 		#endregion
 
@@ -383,6 +610,37 @@ namespace RepMetier
 		public virtual void Delete()
 		{
 			A_Supprimer = true;
+		}
+		/// <summary>
+		/// Liees : les lignes que celle-ci désigne (no_x) sont supprimées avec elle, après elle.
+		/// </summary>
+		public void Delete(bool Liees)
+		{
+			Delete();
+			if (Liees)
+				foreach (TClassTable e in _Enfants)
+					if (!(e is TClassTables)) e.Delete(true);
+		}
+		/// <summary>
+		/// La ligne et ses tables liées deviennent une copie à créer à la prochaine sauvegarde, sauf
+		/// les tables nommées dans Sauf : gardées, elles sont rattachées à la copie.
+		/// </summary>
+		public virtual void CloneTClassTable(HashSet<string> Sauf)
+		{
+			IsCreation = true;
+			_Valeurs.Remove(ChampCle);
+			_Origines.Clear();
+			MagicNumber = MagicNumber.CreateMagic();
+			foreach (TClassTable e in _Enfants)
+			{
+				if (!Sauf.Contains(e.Table))
+					e.CloneTClassTable(Sauf);
+				else if (!(e is TClassTables) && !_PorteCleConnue(e))
+				{
+					e[ChampCle] = null;
+					e.SetMagicField(ChampCle, new MagicField(ChampCle, "", MagicNumber));
+				}
+			}
 		}
 		/// <summary>
 		/// Revient aux valeurs lues.
@@ -404,7 +662,7 @@ namespace RepMetier
 			_Origines.Clear();
 			MagicNumber = MagicNumber.CreateMagic();
 			foreach (TClassTable e in _Enfants)
-				if (!_PorteCleConnue(e)) e.SetCreation();
+				if (!_PorteCleConnue(e)) e.CloneNew();
 		}
 		bool _PorteCleConnue(TClassTable e)
 		{

@@ -16,9 +16,10 @@ namespace RepMetier
 
 		public TClassTables(TClassTable Parent, TRefTable RefTable) : base(Parent, RefTable, Parent?.ContexteCMetier) { }
 		public TClassTables(TRefTable RefTable, CMetier.ContexteCMetier ContexteCMetier) : base(null, RefTable, ContexteCMetier) { }
+		public TClassTables(TClassTable Parent, TRefTable RefTable, CMetier.ContexteCMetier ContexteCMetier) : base(Parent, RefTable, ContexteCMetier) { }
 
 		public int Count { get { return _Lignes.Count; } }
-		public TClassTable this[int Index] { get { return _Lignes[Index]; } }
+		public override TClassTable this[int Index] { get { return _Lignes[Index]; } }
 		public TClassTable this[MagicNumber MagicNumber]
 		{
 			get { return _Lignes.FirstOrDefault(l => l.MagicNumber.Magic == MagicNumber.Magic); }
@@ -41,6 +42,20 @@ namespace RepMetier
 			RefTable.OnAddNewClassTable(ligne, Champs);
 			return ligne;
 		}
+		/// <summary>
+		/// Retire les lignes de la mémoire (sans les effacer de la base).
+		/// </summary>
+		public void RemoveRange(List<TClassTable> Lignes)
+		{
+			_Lignes.RemoveAll(Lignes.Contains);
+		}
+		public override void SetTablePosition(MagicNumber MagicNumber, int Position, bool Fixe)
+		{
+			TClassTable ligne = this[MagicNumber];
+			if (ligne == null) return;
+			_Lignes.Remove(ligne);
+			_Lignes.Insert(Math.Max(0, Math.Min(Position, _Lignes.Count)), ligne);
+		}
 		public void Sort(Comparison<TClassTable> Comparison)
 		{
 			_Lignes.Sort(Comparison);
@@ -52,6 +67,35 @@ namespace RepMetier
 		public void Delete(MagicNumber MagicNumber)
 		{
 			this[MagicNumber]?.Delete();
+		}
+		/// <summary>
+		/// Retire la ligne : oubliée si elle n'est pas encore écrite, supprimée sinon.
+		/// </summary>
+		public void Remove(TClassTable Ligne)
+		{
+			if (Ligne.IsCreation) _Lignes.Remove(Ligne);
+			else Ligne.Delete();
+		}
+		public void RemoveAll()
+		{
+			foreach (TClassTable l in _Lignes.ToArray()) Remove(l);
+		}
+		/// <summary>
+		/// Ligne de clé No (null si absente).
+		/// </summary>
+		public TClassTable GetNo(long No)
+		{
+			return _Lignes.FirstOrDefault(l => l[ChampCle] != null && Convert.ToInt64(l[ChampCle]) == No);
+		}
+		public override void CloneTClassTable(HashSet<string> Sauf)
+		{
+			_Lignes.RemoveAll(l => l.A_Supprimer);
+			foreach (TClassTable l in _Lignes) l.CloneTClassTable(Sauf);
+		}
+		public override void CloneNew()
+		{
+			_Lignes.RemoveAll(l => l.A_Supprimer);
+			foreach (TClassTable l in _Lignes) l.CloneNew();
 		}
 		public override void Restore()
 		{
@@ -98,8 +142,13 @@ namespace RepMetier
 				ligne.ApresEcriture(NoReturns);
 			_Lignes.RemoveAll(l => l.A_Supprimer);
 		}
+		internal override void Valider()
+		{
+			foreach (TClassTable ligne in _Lignes)
+				ligne.Valider();
+		}
 
-		public IEnumerator<TClassTable> GetEnumerator() { return _Lignes.GetEnumerator(); }
+		public override IEnumerator<TClassTable> GetEnumerator() { return _Lignes.GetEnumerator(); }
 		IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
 	}
 }

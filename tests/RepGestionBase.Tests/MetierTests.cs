@@ -40,7 +40,7 @@ namespace RepGestionBase.Tests
 		public TClassTable Fiche;
 		public NoReturns AvantCommit;
 
-		public MetierFiche(string Table, string TableLignes)
+		public MetierFiche(string Table, string TableLignes) : base(false)
 		{
 			_Table = Table;
 			_TableLignes = TableLignes;

@@ -1,8 +1,8 @@
 using logger;
 using LoadResources;
 using Parametre;
-using piu_GestionStock.MetierDebit;
-using evroBex.MetierDebit;
+using evroBex;
+using static evroBex.MetierDebit;
 using Port;
 using DalvaFen;
 using RepGestionBase;

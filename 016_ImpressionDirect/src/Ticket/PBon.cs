@@ -9,7 +9,7 @@ using RepGestionBase;
 using Parametre;
 using evroBex;
 using piu_GestionStock.MetierService.Vente;
-using piu_GestionStock.Metier.Vente;
+using ralrifen_GestionStock.Metier.Vente;
 using logger;
 using torbeZo;
 using TemplateObjet;

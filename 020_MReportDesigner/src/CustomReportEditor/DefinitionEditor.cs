@@ -6,7 +6,7 @@ using RepGestionBase;
 using VReport;
 using VegaControl;
 using ObnoTor;
-using LienSGBDM.SGBDM;
+using static LienSGBDM.SGBDM;
 using piu_GestionStock.Metier.BaseSetup;
 using CustomReports.Editor;
 using ManagedReports.Elements;

@@ -27,6 +27,7 @@ using Filters.Extractor;
 using TemplateObjet;
 using LoadResources;
 using ralrifen_GestionStock.Metier;
+using BaseSetup = piu_GestionStock.Metier.BaseSetup;
 using ManagedReports;
 using CustomReports;
 

@@ -118,7 +118,7 @@ namespace MReportDesigner.UI
                     // An unsigned distribution can only be imported when the current licence holds
                     // the AuthExportElement option; otherwise validation stays disabled while the
                     // details remain visible.
-                    if(!SGBDM.Replicateur.CurrentLicence.ContainsAll(IOLicenceOptions.AuthExportElement))
+                    if(!SGBDM.Replicateur.CurrentLicence.ContainsAll(IOLicence.IOLicenceOptions.AuthExportElement))
                     {
                         vButtonOK.Enabled = false;
                     }

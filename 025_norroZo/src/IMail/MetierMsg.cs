@@ -1310,7 +1310,7 @@ namespace norroZo.IMail
                 MetierMsgAttachement attach;
                 if (nosPJ != null && nosPJ.ContainsKey((string)Tbl["nom"]))
                 {
-                    uint magicv = nosPJ[(string)Tbl["nom"]].Magic;
+                    var magicv = nosPJ[(string)Tbl["nom"]].Magic;
                     attach = MetierMsgAttachement.CreateFromDatabase(magicv.ToString(), (string)Tbl["nom"], (int)Tbl.GetTable("piece_jointe")["size"]);
                 }
                 else

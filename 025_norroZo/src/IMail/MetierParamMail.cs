@@ -1,3 +1,4 @@
+using Constantes = DalvaFen.Constantes;
 using RepGestionBase;
 using DalvaFen;
 using RepGestionSQL;

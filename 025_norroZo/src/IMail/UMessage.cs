@@ -922,13 +922,13 @@ namespace norroZo.IMail
             public bool Retry;
             public string[] Address = new string[0];
             public string Error = "";
-            public Bouncing(Exception ex, string[] recipients, bool retry)
+            public Bouncing(Exception ex, string[] recipients, bool retry = false)
             {
                 Address = recipients;
                 Error = ex.Message;
                 Retry = retry;
             }
-            public Bouncing(Exception ex, string recipient, bool retry) : this(ex, new string[] { recipient }, retry) { }
+            public Bouncing(Exception ex, string recipient, bool retry = false) : this(ex, new string[] { recipient }, retry) { }
         }
 
         #region Balises

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using LoadResources;
 using RepGestionBase;
 using RepGestionBase.Utilitaire.IMessage;

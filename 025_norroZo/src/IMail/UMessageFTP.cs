@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
 using LoadResources;
 using NetworkLayer.Utilitaires;
 using RepGestionBase;

@@ -1,3 +1,4 @@
+using System;
 using RepGestionBase;
 using RepGestionBase.Utilitaire.IMessage;
 using RepGestionSQL;

@@ -19,7 +19,7 @@ namespace norroZo.Parametre
         static IEnumerable<T> CreateCommonCache<T>(UCacheStore cacheStore, string cacheName, string query, params string[] invalidateOnTables) where T : CacheItem, new()
             => cacheStore.GetOrCreate<long, T>(() => new UBulkCache<long, T>(null, true, cacheName, (lctx, cache) => lctx.SQLReader(query, r => {
                 var item = new T();
-                item.LoadFromDbReader(r.DataReader);
+                item.LoadFromDbReader(new DalvaFen.DataVega(r.DataReader));
                 // TryAdd keeps the first row for a given No, so a duplicate key in the query
                 // result is dropped rather than thrown.
                 cache.TryAdd(item.No, item);

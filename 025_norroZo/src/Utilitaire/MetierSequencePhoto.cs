@@ -18,6 +18,7 @@ using System.Threading.Tasks;
 using System.Net;
 using TemplateObjet.API;
 using RepClient.Api;
+using Constantes = DalvaFen.Constantes;
 
 namespace norroZo.Utilitaire
 {

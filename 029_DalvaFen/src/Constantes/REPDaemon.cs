@@ -17,6 +17,20 @@ namespace DalvaFen.Constantes
         Inventaire = 0x08,
         Job_Standard = Standard,
         RegleGenerale = Standard,
+        Validation = 0x10,
+        RepJobSynchroFrom = 0x20,
+        RepJobSynchroReverse = 0x40,
+        AsSoonAsPossible = 0x80,
+        Configurationservice = 0x100,
+        Copy = 0x200,
+        Insert = 0x400,
+        Transactionnal = Standard,
+        NonTransactionnal = 0x800,
+        Admin = 0x1000,
+        Database = 0x2000,
+        Replication = Standard,
+        REPLICATION = Standard,
+        Massive = Standard,
     }
 
     /// <summary>
@@ -61,5 +75,15 @@ namespace DalvaFen.Constantes
         Low    = 3,
         Standard = Medium,
         Normal = Medium,
+        Haute = High,
+        ASAP = Urgent,
+        Login = Urgent,
+        RepPrioritySynchroFrom = Low,
+        Top = Urgent,
+        Systemes = High,
+        None = Low,
+        CONDITIONNE = Medium,
+        TransactionnelRollback = High,
+        CPLevel1 = High,
     }
 }

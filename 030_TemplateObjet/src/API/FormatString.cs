@@ -195,7 +195,7 @@ namespace TemplateObjet.API
         #region Anciennes fonctions
 
 
-        public static string Style(string s)
+        public static string Style(this string s)
         {
             if (s == null)
                 return "";

@@ -334,6 +334,16 @@ namespace TemplateObjet.ParamsControl
         public readonly string Title;
         public readonly int Index = 0x8000; // tri par position
 
+        /// <summary>
+        /// Rangs de tri nommés d'une catégorie (la valeur est l'Index).
+        /// </summary>
+        public enum ParamCategoryLevel
+        {
+            LVL1 = 1,
+        }
+
+        public ParamCategory(string category, string name, ParamCategoryLevel level, string title, string iconName)
+            : this(category, name, (int)level, title, iconName) { }
 
         public ParamCategory(string category, string name, string title, string iconName)
         {

@@ -55,6 +55,9 @@ namespace TemplateObjet.ParamsControl
         Systeme = RemoteConfig,
         Local = CurrentMachine,
         Normal = CurrentMachine,
+        Station = CurrentMachine,
+        Database = CurrentBase,
+        Autre = CurrentSite,
     }
 
     /// <summary>
@@ -66,11 +69,13 @@ namespace TemplateObjet.ParamsControl
         /// Paramètre simple de type Bool
         /// </summary>
         Bool,
+        Boolean = Bool,
 
         /// <summary>
         /// Paramètre simple de type texte
         /// </summary>
         Text,
+        String = Text,
 
         /// <summary>
         /// Paramètre simple de type texte, Masqué

@@ -42,6 +42,55 @@ namespace TemplateObjet.SystemCaches
             return (new string('0', prefix.Length) + " " + local.Substring(1).TrimStart()).Trim();
         }
 
+        /// <summary>
+        /// Reads a phone layout such as "+33 6 00 00 00 00": a leading "+" and the digits up to the
+        /// first separator are the country code and are skipped; then each "0" stands for any
+        /// digit, 1-9 are fixed digits, and spaces, dots and dashes are separators. Returns the
+        /// pattern of the national number (separators allowed between digits), or "" for an empty
+        /// layout; Validity is "" for a usable layout, else the reason it is not.
+        /// </summary>
+        public static string Interpretation(string Format, out string Validity)
+        {
+            Validity = "";
+            string f = (Format ?? "").Trim();
+            int i = 0;
+            if (f.StartsWith("+"))
+            {
+                i = 1;
+                while (i < f.Length && char.IsDigit(f[i]))
+                    i++;
+            }
+            var chiffres = new System.Collections.Generic.List<string>();
+            for (; i < f.Length; i++)
+            {
+                char c = f[i];
+                if (c == '0')
+                    chiffres.Add(@"\d");
+                else if (c >= '1' && c <= '9')
+                    chiffres.Add(c.ToString());
+                else if (c != ' ' && c != '.' && c != '-')
+                {
+                    Validity = LoadResources.LoadPack.StringFormat("Caractère «{0}» non reconnu dans le format «{1}»", c, f);
+                    return "";
+                }
+            }
+            return string.Join("[ .-]?", chiffres);
+        }
+
+        /// <summary>
+        /// Whole-number pattern from a national pattern: the number is written either with the
+        /// international prefix ("+33" or "0033") or with the trunk "0". An empty pattern or an
+        /// unusable layout gives "" (no check).
+        /// </summary>
+        public static string FormatRegexPhone(string Regex, string Validity, string Prefix)
+        {
+            if (string.IsNullOrEmpty(Regex) || !string.IsNullOrEmpty(Validity))
+                return "";
+            string p = (Prefix ?? "").Trim().TrimStart('+');
+            string debut = p == "" ? "0?" : @"(?:\+" + p + "[ .-]?|00" + p + "[ .-]?|0)";
+            return "^" + debut + Regex + "$";
+        }
+
         public override string GetLoadSqlQuery()
         {
             return "SELECT * FROM pays";

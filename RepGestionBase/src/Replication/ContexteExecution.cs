@@ -71,6 +71,24 @@ namespace RepGestionBase.Replication
 				return o is DBNull ? null : o;
 			}
 		}
+		/// <summary>
+		/// Lignes d'une requête (NULL en null).
+		/// </summary>
+		public List<object[]> Lignes(string Sql, IList<object> Valeurs)
+		{
+			List<object[]> res = new List<object[]>();
+			using (DbCommand cmd = Commande(Sql, Valeurs))
+			using (DbDataReader r = cmd.ExecuteReader())
+				while (r.Read())
+				{
+					object[] l = new object[r.FieldCount];
+					r.GetValues(l);
+					for (int i = 0; i < l.Length; i++)
+						if (l[i] is DBNull) l[i] = null;
+					res.Add(l);
+				}
+			return res;
+		}
 		DbCommand Commande(string Sql, IList<object> Valeurs)
 		{
 			DbCommand cmd = Connection.CreateCommand();

@@ -11,6 +11,9 @@ namespace RepGestionBase.Replication
 	[Serializable]
 	[XmlInclude(typeof(UField))]
 	[XmlInclude(typeof(MagicField))]
+	[XmlInclude(typeof(RefXMLField))]
+	[XmlInclude(typeof(AutoCode))]
+	[XmlInclude(typeof(AutoCodeBarres))]
 	public class Field
 	{
 		[XmlAttribute]
@@ -78,6 +81,8 @@ namespace RepGestionBase.Replication
 	public class MagicField : Field
 	{
 		public MagicNumber MagicNumber;
+		[XmlIgnore]
+		public string MagicID { get { return MagicNumber?.Magic; } }
 
 		public MagicField() { }
 		public MagicField(string Name) : this(Name, "", MagicNumber.CreateMagic()) { }

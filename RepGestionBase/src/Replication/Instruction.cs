@@ -15,6 +15,7 @@ namespace RepGestionBase.Replication
 	[XmlInclude(typeof(InstructionUpdate))]
 	[XmlInclude(typeof(InstructionDelete))]
 	[XmlInclude(typeof(InstructionDeleteWithCondition))]
+	[XmlInclude(typeof(InstDeleteLien))]
 	[XmlInclude(typeof(InstructionUpdateWithCondition))]
 	[XmlInclude(typeof(InsInsertMagic))]
 	[XmlInclude(typeof(InsUpdateMagic))]
@@ -25,6 +26,15 @@ namespace RepGestionBase.Replication
 	[XmlInclude(typeof(InstructionQuarantaine))]
 	[XmlInclude(typeof(InstructionUpdateMasse))]
 	[XmlInclude(typeof(InstSQL))]
+	[XmlInclude(typeof(InstMappage))]
+	[XmlInclude(typeof(InsSignerVente))]
+	[XmlInclude(typeof(InsArchive))]
+	[XmlInclude(typeof(InstMajCarte))]
+	[XmlInclude(typeof(InstMajDetvteMagic))]
+	[XmlInclude(typeof(InsRevEntite))]
+	[XmlInclude(typeof(InstInsToUpdate))]
+	[XmlInclude(typeof(RepClient.Metier.InstBlockLienMagic))]
+	[XmlInclude(typeof(RepClient.Metier.InsertPhoto))]
 	public abstract class Instruction
 	{
 		[XmlAttribute]
@@ -102,6 +112,10 @@ namespace RepGestionBase.Replication
 		{
 			if (Fields != null)
 				this.Fields.AddRange(Fields.Where(f => f != null));
+			// Un champ donné deux fois garde sa dernière valeur
+			for (int i = this.Fields.Count - 1; i >= 0; i--)
+				if (this.Fields.FindLastIndex(f => f.Name == this.Fields[i].Name) != i)
+					this.Fields.RemoveAt(i);
 		}
 
 		/// <summary>
@@ -116,8 +130,16 @@ namespace RepGestionBase.Replication
 			long? no = null;
 			MagicField magicCle = null;
 			bool cleDonnee = false;
+			List<AutoCalcul> calculs = new List<AutoCalcul>();
 			foreach (Field f in Fields)
 			{
+				if (f is AutoCalcul a)
+				{
+					noms.Add(f.Name);
+					parametres.Add(Contexte.Parametre(valeurs, a.Resultat = a.Calculer(Contexte, Table, Fields)));
+					calculs.Add(a);
+					continue;
+				}
 				if (f.Name == ChampCle)
 				{
 					object v = Contexte.Valeur(f, Table);
@@ -145,6 +167,11 @@ namespace RepGestionBase.Replication
 				foreach (MagicField mf in Fields.OfType<MagicField>())
 					if (mf.Name == ChampCle) Contexte.Enregistrer(Table, no.Value, mf);
 			}
+			// Les valeurs calculées reviennent au client, rattachées au magique de la ligne
+			MagicField cleMagique = magicCle ?? Fields.OfType<MagicField>().FirstOrDefault(mf => mf.Name == ChampCle);
+			if (cleMagique?.MagicNumber != null)
+				foreach (AutoCalcul a in calculs)
+					Contexte.NoReturns.ListReturn.Add(new NoReturn(Table, Field.ToText(a.Resultat), a.Name) { Magic = cleMagique.MagicNumber.Magic });
 			return no;
 		}
 

@@ -91,6 +91,7 @@ namespace RepGestionBase.Replication
 		public InsUpdateMagic(string Table, Field[] Fields, string No_Interne) : base(Table, Fields, No_Interne) { }
 		public InsUpdateMagic(string Table, Field Field, string No_Interne) : base(Table, new[] { Field }, No_Interne) { }
 		public InsUpdateMagic(string Table, Field[] Fields, long? No_Interne) : base(Table, Fields, No_Interne?.ToString()) { }
+		public InsUpdateMagic(string Table, Fields Fields, string No_Interne) : base(Table, Fields.ToArray(), No_Interne) { }
 		public InsUpdateMagic(string Table, Field[] Fields, long No_Interne) : base(Table, Fields, No_Interne.ToString()) { }
 		public InsUpdateMagic(string Table, Field Field, long? No_Interne) : base(Table, new[] { Field }, No_Interne?.ToString()) { }
 		public InsUpdateMagic(string Table, Field Field, MagicField Magic) : this(Table, new[] { Field }, Magic) { }
@@ -134,6 +135,10 @@ namespace RepGestionBase.Replication
 		{
 			this.Where = Where;
 			if (ConditionFields != null) this.ConditionFields.AddRange(ConditionFields);
+		}
+		public InstructionUpdateWithCondition(string Table, Field[] Fields, string Where, Field[] ConditionFields, bool Erreur) : this(Table, Fields, Where, ConditionFields)
+		{
+			this.Erreur = Erreur;
 		}
 		protected override void Execute(ContexteExecution Contexte)
 		{

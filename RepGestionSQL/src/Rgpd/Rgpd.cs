@@ -21,13 +21,13 @@ namespace RepGestionSQL.Rgpd
     }
 
     /// <summary>
-    /// Date d'un évènement de la vie d'une personne ; chaque partie peut manquer (0), l'année par exemple.
+    /// Date d'un évènement de la vie d'une personne ; chaque partie peut manquer (null ou 0), l'année par exemple.
     /// </summary>
     public class DateEvenement : Rgpd
     {
-        public int Jour { get; private set; }
-        public int Mois { get; private set; }
-        public int Annee { get; private set; }
+        public int? Jour { get; private set; }
+        public int? Mois { get; private set; }
+        public int? Annee { get; private set; }
 
         public DateEvenement(int Jour, int Mois, int Annee)
         {

@@ -128,7 +128,7 @@ namespace RepGestionBase.Utilitaire.IMessage
 		{
 			return string.Join(";", Recipients);
 		}
-		public IEnumerable<string> GetSchemes()
+		public List<string> GetSchemes()
 		{
 			return Recipients.Where(r => r.Trim() != "").Select(GetScheme).Distinct().ToList();
 		}

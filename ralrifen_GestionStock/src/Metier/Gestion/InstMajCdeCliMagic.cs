@@ -1,0 +1,18 @@
+using RepGestionBase.Replication;
+
+namespace ralrifen_GestionStock.Metier.Gestion
+{
+	/// <summary>
+	/// Commande client soldée par la vente : la commande prend le numéro de la vente (no_ligvte,
+	/// magique de la vente créée dans le même job) et passe à l'état livré.
+	/// </summary>
+	public class InstMajCdeCliMagic : InsUpdateMagic
+	{
+		public const int ETAT_LIVRE = 100;
+		public InstMajCdeCliMagic() { }
+		public InstMajCdeCliMagic(string No_Si_EntCdeCli, MagicField No_LigVte)
+			: base("si_entcdecli", new Field[] { new MagicField("no_ligvte", No_LigVte.Value, No_LigVte.MagicNumber), new Field("etat", ETAT_LIVRE) }, No_Si_EntCdeCli)
+		{
+		}
+	}
+}

@@ -1,0 +1,19 @@
+using System;
+using RepGestionBase.Replication;
+
+namespace ralrifen_GestionStock.Metier.Gestion
+{
+	/// <summary>
+	/// Met en quarantaine (colonne quarantaine) les lignes de la condition ; Where cite les champs
+	/// ConditionFields par {0}, {1}...
+	/// </summary>
+	public class InstQuanrantaineWithCondition : InstructionUpdateWithCondition
+	{
+		public InstQuanrantaineWithCondition() { }
+		public InstQuanrantaineWithCondition(string Table, string Where, Enum Quarantaine, Field[] ConditionFields, bool Erreur)
+			: base(Table, new Field[] { new Field("quarantaine", Convert.ToInt32(Quarantaine)) }, Where, ConditionFields)
+		{
+			this.Erreur = Erreur;
+		}
+	}
+}
