@@ -49,7 +49,8 @@ CREATE TABLE IF NOT EXISTS groupe_profils (
 CREATE TABLE IF NOT EXISTS groupe_profils_composition (
     no_groupe_profils bigint NOT NULL,
     no_profil bigint NOT NULL,
-    actif boolean NOT NULL DEFAULT true
+    actif boolean NOT NULL DEFAULT true,
+    PRIMARY KEY (no_groupe_profils, no_profil)
 );
 
 -- Distribution lists of the internal messages.
@@ -136,7 +137,8 @@ CREATE TABLE IF NOT EXISTS sequencephoto (
 CREATE TABLE IF NOT EXISTS listesequencephoto (
     no_sequencephoto bigint NOT NULL,
     no_photo bigint NOT NULL,
-    index integer NOT NULL DEFAULT 0
+    index integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (no_sequencephoto, no_photo)
 );
 CREATE TABLE IF NOT EXISTS photo (
     no_photo bigint PRIMARY KEY,
@@ -149,7 +151,8 @@ CREATE TABLE IF NOT EXISTS photo (
 CREATE TABLE IF NOT EXISTS magasinphoto (
     no_magasin bigint NOT NULL,
     no_sequencephoto bigint NOT NULL,
-    type integer NOT NULL DEFAULT 0
+    type integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (no_magasin, no_sequencephoto)
 );
 -- Models' criteria: only the photo sequence a criterion holds is used here.
 CREATE TABLE IF NOT EXISTS critmod (

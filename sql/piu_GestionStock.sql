@@ -259,5 +259,5 @@ ALTER TABLE tracode ADD COLUMN IF NOT EXISTS quarantaine smallint NOT NULL DEFAU
 CREATE TABLE IF NOT EXISTS si_entcdecli (no_si_entcdecli bigint PRIMARY KEY);
 ALTER TABLE si_entcdecli ADD COLUMN IF NOT EXISTS quarantaine smallint NOT NULL DEFAULT 0;
 
-CREATE TABLE IF NOT EXISTS lienrecbar (no_entrecbar bigint, no_entcde bigint);
-CREATE TABLE IF NOT EXISTS tralienbar (no_enttrabar bigint, no_mvtmagasin bigint);
+CREATE TABLE IF NOT EXISTS lienrecbar (no_entrecbar bigint, no_entcde bigint, PRIMARY KEY (no_entrecbar, no_entcde));
+CREATE TABLE IF NOT EXISTS tralienbar (no_enttrabar bigint, no_mvtmagasin bigint, PRIMARY KEY (no_enttrabar, no_mvtmagasin));

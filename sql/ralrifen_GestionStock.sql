@@ -165,7 +165,7 @@ CREATE TABLE IF NOT EXISTS parites (
 CREATE TABLE IF NOT EXISTS groupe_taxe (
     no_groupe_taxe bigint PRIMARY KEY,
     libelle varchar(64) NOT NULL DEFAULT '',
-    code_tva varchar(8) NOT NULL DEFAULT ''
+    code_tva integer NOT NULL DEFAULT 0
 );
 CREATE TABLE IF NOT EXISTS taxe (
     no_taxe bigint PRIMARY KEY,

@@ -11,7 +11,7 @@ using Filters;
 using Filters.Extractor;
 using Filters.Extractor.Filters;
 using InfosReaders;
-using PlugIns.PluginSelectList;
+using static PlugIns.PluginSelectList;
 using DalvaFen;
 using RepGestionBase;
 using RepGestionSQL;
@@ -490,26 +490,26 @@ namespace ManagedReports
 				{
 					if ((this._Params.EMOptions & EMEditionOptions.PrimaryHistogramme) != EMEditionOptions.Default)
 					{
-						report.Options |= ReportOptions.ShowHistogramme;
+						report.Options |= ReportOptions.PrimaryHistogramme;
 					}
 					else
 					{
-						report.Options &= ~ReportOptions.ShowHistogramme;
+						report.Options &= ~ReportOptions.PrimaryHistogramme;
 					}
 					if ((this._Params.EMOptions & EMEditionOptions.PrimaryCourbe) != EMEditionOptions.Default)
 					{
-						report.Options |= ReportOptions.ShowCourbe;
+						report.Options |= ReportOptions.PrimaryCourbe;
 					}
 					else
 					{
-						report.Options &= ~ReportOptions.ShowCourbe;
+						report.Options &= ~ReportOptions.PrimaryCourbe;
 					}
 					if ((this._Params.EMOptions & EMEditionOptions.PrimaryCamembert) != EMEditionOptions.Default)
 					{
-						report.Options |= ReportOptions.ShowCamembert;
+						report.Options |= ReportOptions.PrimaryCamembert;
 						return;
 					}
-					report.Options &= ~ReportOptions.ShowCamembert;
+					report.Options &= ~ReportOptions.PrimaryCamembert;
 				}
 			}
 		}
@@ -526,11 +526,11 @@ namespace ManagedReports
 			}
 			if ((this._Params.EMOptions & EMEditionOptions.NE) > EMEditionOptions.Default)
 			{
-				vreport.Options &= ~ReportOptions.ShowNotEmpty;
+				vreport.Options &= ~ReportOptions.ClearEmptyLines;
 			}
 			else
 			{
-				vreport.Options |= ReportOptions.ShowNotEmpty;
+				vreport.Options |= ReportOptions.ClearEmptyLines;
 			}
 			int num = 0;
 			foreach (EMEditionLevel eMEditionLevel in this._Params.Levels)
@@ -630,7 +630,7 @@ namespace ManagedReports
 							columnParameter2.DetailsElement = null;
 							columnParameter2.DataAreDiff = true;
 							columnParameter2.ShowOnGraphics = false;
-							columnParameter2.Type = ElementFieldType.CppIntReadable;
+							columnParameter2.Type = ElementFieldType.Int;
 							foreach (CultureInfo culture4 in LoadPack.NeutralCultures)
 							{
 								columnParameter2.Header[culture4] = LoadPack.Translate(culture4, "Evolutions FC > FP");
@@ -643,7 +643,7 @@ namespace ManagedReports
 							ColumnParameter columnParameter3 = (ColumnParameter)AutoObject.StaticClone(eMEditionColumn3._Element);
 							columnParameter3.DetailsElement = null;
 							columnParameter3.DataAreDiff = true;
-							columnParameter3.Type = ElementFieldType.CppPercent;
+							columnParameter3.Type = ElementFieldType.Percentage;
 							foreach (CultureInfo culture5 in LoadPack.NeutralCultures)
 							{
 								columnParameter3.Header[culture5] = LoadPack.Translate(culture5, "Evolutions FC > FP");

@@ -1,7 +1,6 @@
 using System;
 using PlugIns;
 using TemplateObjet.ParamsControl;
-using TemplateObjet.GestionDesStrings;
 using VReport;
 using LoadResources;
 

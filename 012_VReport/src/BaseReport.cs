@@ -145,7 +145,7 @@ namespace VReport
             {
                 foreach (Descriptor sort in this.ToSort)
                 {
-                    if (sort.Order != ReportSortOrder.None)
+                    if (sort.Order != ReportSortOrder.NotSorted)
                     {
                         int retour = 0;
 
@@ -176,7 +176,7 @@ namespace VReport
             /// <returns></returns>
             internal int InternalSorterOnKey(Descriptor sort_descriptor, DataSetLine Line1, DataSetLine Line2)
             {
-                if (sort_descriptor.Order != ReportSortOrder.None)
+                if (sort_descriptor.Order != ReportSortOrder.NotSorted)
                 {
                     LevelParameter level;
 
@@ -222,7 +222,7 @@ namespace VReport
                         return -1;
                     }
 
-                    if (level.Type == ElementFieldType.Text || level.Type == ElementFieldType.CodeBon || level.Type == ElementFieldType.Enum)
+                    if (level.Type == ElementFieldType.Texte || level.Type == ElementFieldType.CodeBon || level.Type == ElementFieldType.Enum)
                     {
                         // Text, code and enum values are compared through their order key rather
                         // than their raw value, and the key may itself be null, so the null rules
@@ -258,7 +258,7 @@ namespace VReport
             {
                 ReportSortOrder RealOrder = sort_descriptor.Order;
               
-                if (RealOrder != ReportSortOrder.None)
+                if (RealOrder != ReportSortOrder.NotSorted)
                 {
                     ColumnParameter C = sort_descriptor.Column;
 
@@ -289,7 +289,7 @@ namespace VReport
                         return -1;
                     }
 
-                    if (C.Type == ElementFieldType.Text || C.Type == ElementFieldType.CodeBon || C.Type == ElementFieldType.Enum)
+                    if (C.Type == ElementFieldType.Texte || C.Type == ElementFieldType.CodeBon || C.Type == ElementFieldType.Enum)
                     {
                         val1 = C.OrderKey(val1);
                         val2 = C.OrderKey(val2);

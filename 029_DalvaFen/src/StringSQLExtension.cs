@@ -3,7 +3,7 @@ using System;
 namespace DalvaFen
 {
     /// <summary>
-    /// Les formats SQL de StringSQL écrits sur la date elle-même (date.FormatSQLDate()).
+    /// Les formats SQL de StringSQL écrits sur la valeur elle-même (date.FormatSQLDate(), codes.GenerationINCote()).
     /// </summary>
     public static class StringSQLExtension
     {
@@ -14,6 +14,10 @@ namespace DalvaFen
         public static string FormatSQLDateTime(this DateTime date)
         {
             return StringSQL.FormatSQLDateTime(date);
+        }
+        public static string GenerationINCote(this System.Collections.Generic.IEnumerable<string> ListNo_Interne)
+        {
+            return StringSQL.GenerationINCote(ListNo_Interne);
         }
     }
 }

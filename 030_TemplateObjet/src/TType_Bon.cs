@@ -16,6 +16,15 @@ namespace TemplateObjet
         [Description("Arrhes")]
         Arrhes,
         [Description("Acompte")]
-        Acompte
+        Acompte,
+        CHEQUECADEAU = ChequeCadeaux,
+        Cheque = ChequeCadeaux,
+        CODE_REMISE = BonCadeaux,
+        AVOIR = Avoir,
+        CREDIT = 5,
+        FIDELITE = 6,
+        ALTERNATIF = 7,
+        Montant = 8,
+        Retour = 9,
     }
 }

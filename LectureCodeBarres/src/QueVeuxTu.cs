@@ -150,7 +150,7 @@ namespace piu_GestionStock
 
 		public class RetourCarteInterne : RetourRecherche
 		{
-			public long No_CP_Carte;
+			public long? No_CP_Carte;
 			public long No_CP_Param;
 			public long? No_Membre;
 			public string Code;

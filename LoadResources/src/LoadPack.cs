@@ -102,6 +102,14 @@ namespace LoadResources
             return StringLangFormat(CurrentCulture, format, args);
         }
 
+        /// <summary>
+        /// Texte traduit, mis en forme avec le format de nombres donné (symbole monétaire...).
+        /// </summary>
+        public static string StringFormat(IFormatProvider provider, string format, params object[] args)
+        {
+            return String.Format(provider, Translate(format), args);
+        }
+
         public static string StringLangFormat(CultureInfo culture, string format, params object[] args)
         {
             return String.Format(culture, Translate(culture, format), args);

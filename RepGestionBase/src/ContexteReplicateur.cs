@@ -1,5 +1,7 @@
 using System;
 using System.Data.Common;
+using System.IO;
+using DalvaFen;
 using DalvaFen.Constantes;
 using RepGestionBase.Replication;
 using RepGestionSQL;
@@ -96,6 +98,27 @@ namespace RepGestionBase
 			if (Job.Security != null && !Job.CheckSecurity())
 				throw new RepException(LoadResources.LoadPack.Translate("Job de réplication altéré"));
 			return SendToReplicateur(Job.Instructions, Job.Priority, Job.JobType, Job.No_Magasins, false);
+		}
+
+		/// <summary>
+		/// Le travail va à la file du service.
+		/// </summary>
+		public override void EnqueueWork(RepQueuedWork Work, DateTime executionDate = default(DateTime))
+		{
+			Daemon.EnqueueWork(ProgressTraitment, SqlConnection, Work, executionDate);
+		}
+
+		/// <summary>
+		/// Sur le service, le fichier est copié dans sa zone (Config.ZonePath) sous filename_to.
+		/// </summary>
+		public override string SendFilesToReplicateur(string filename, string filename_to = null)
+		{
+			if (filename_to == null)
+				filename_to = Path.GetFileName(filename);
+			string dest = Path.Combine(Daemon.Config.ZonePath, filename_to);
+			Directory.CreateDirectory(Path.GetDirectoryName(dest));
+			File.Copy(filename, dest, true);
+			return filename_to;
 		}
 
 		public override bool IsTransaction

@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Data.Common;
+using System.Linq;
+using DalvaFen;
 using NetworkLayer.Comm;
 using RepGestionSQL;
 using TemplateObjet;
@@ -46,6 +49,42 @@ namespace RepGestionBase
 		public virtual void SendUMessage(ContexteReplicateur Contexte, string Subject, string Body, string[] Recipients, string Category, RepGestionBase.Utilitaire.IMessage.UMessageAttachment[] Attachments, string SenderName)
 		{
 			throw new NotSupportedException(LoadResources.LoadPack.Translate("Ce service n'a pas de file d'envoi de messages"));
+		}
+
+		/// <summary>
+		/// File des travaux confiés au service (RepQueuedWork), chacun avec sa date d'exécution (UTC).
+		/// </summary>
+		public readonly List<KeyValuePair<DateTime, RepQueuedWork>> QueuedWorks = new List<KeyValuePair<DateTime, RepQueuedWork>>();
+
+		/// <summary>
+		/// Met en file un travail qui l'accepte (OnEnqueue) ; sans date, il est à faire tout de suite.
+		/// </summary>
+		public void EnqueueWork(ProgressTraitment Traitment, DbConnection SqlConnection, RepQueuedWork Work, DateTime ExecutionDate)
+		{
+			if (!Work.OnEnqueue(Traitment, SqlConnection, this))
+				return;
+			DateTime date = ExecutionDate == default(DateTime) ? DateTime.UtcNow : ExecutionDate.ToUniversalTime();
+			lock (QueuedWorks)
+				QueuedWorks.Add(new KeyValuePair<DateTime, RepQueuedWork>(date, Work));
+		}
+
+		/// <summary>
+		/// Exécute une fois, par date, les travaux dont la date est passée à Now (UTC) ; rend leur nombre.
+		/// </summary>
+		public int RunQueuedWorks(DateTime Now)
+		{
+			List<KeyValuePair<DateTime, RepQueuedWork>> dus;
+			lock (QueuedWorks)
+			{
+				dus = QueuedWorks.Where(w => w.Key <= Now).OrderBy(w => w.Key).ToList();
+				QueuedWorks.RemoveAll(dus.Contains);
+			}
+			foreach (KeyValuePair<DateTime, RepQueuedWork> w in dus)
+			{
+				w.Value.SetFromBase(0, w.Key);
+				w.Value.Run(new ProgressTraitment(), this, w.Key);
+			}
+			return dus.Count;
 		}
 
 		public ReplicationDaemon(IOLicence.IOLicence Licence, RepEnvironment Environment, SqlConnectionsPool Pool)

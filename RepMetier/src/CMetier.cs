@@ -99,6 +99,25 @@ namespace RepMetier
 			public ContexteMetierNoReturnsEnTransactionEventArgs(ContexteMetier ContexteMetier, NoReturns NoReturns) : base(ContexteMetier, NoReturns) { }
 			public ContexteMetier ContexteDeSauvegarde { get { return ContexteMetier; } }
 		}
+		/// <summary>
+		/// Destination des jobs d'une sauvegarde.
+		/// </summary>
+		public class ContexteDeSauvegarde
+		{
+			public string[] No_Magasins;
+			public void SetMagasin(long No_Magasin)
+			{
+				No_Magasins = new[] { No_Magasin.ToString() };
+			}
+		}
+		public class SauvegardeBlockEventArgs : ContexteMetierEventArgs
+		{
+			public readonly ContexteDeSauvegarde ContexteDeSauvegarde;
+			public SauvegardeBlockEventArgs(ContexteMetier ContexteMetier, ContexteDeSauvegarde ContexteDeSauvegarde) : base(ContexteMetier)
+			{
+				this.ContexteDeSauvegarde = ContexteDeSauvegarde;
+			}
+		}
 		public class CheckDataEventArgs : EventArgs
 		{
 			public readonly int Erreur;
@@ -113,6 +132,15 @@ namespace RepMetier
 		public event EventHandler<ContexteMetierForLoadEventArgs> EvAvantLoad;
 		public event EventHandler<ContexteMetierForLoadEventArgs> EvApresLoad;
 		public event EventHandler<ContexteMetierEventArgs> EvAvantSauvegarde;
+		/// <summary>
+		/// Avant une sauvegarde : l'objet reporte ses variables dans ses tables.
+		/// </summary>
+		public event EventHandler<MetierEventArgs> EvMiseAjourVariable;
+		/// <summary>
+		/// Dans la transaction, avant l'écriture des tables : le gestionnaire peut envoyer ses
+		/// propres instructions et choisir les magasins destinataires (ContexteDeSauvegarde).
+		/// </summary>
+		public event EventHandler<SauvegardeBlockEventArgs> EvAvantSauvegardeBlock;
 		public event EventHandler<ContexteMetierNoReturnsEnTransactionEventArgs> EvApresSauvegardeAvantCommit;
 		public event EventHandler<ContexteMetierNoReturnsEventArgs> EvApresSauvegarde;
 
@@ -323,6 +351,7 @@ namespace RepMetier
 		protected void BeginTransation(ContexteMetier ContexteMetier, bool Reload, bool Controle)
 		{
 			Logs = ContexteMetier.Logs;
+			EvMiseAjourVariable?.Invoke(this, new MetierEventArgs());
 			EvAvantSauvegarde?.Invoke(this, new ContexteMetierEventArgs(ContexteMetier));
 			if (Controle)
 			{
@@ -344,6 +373,8 @@ namespace RepMetier
 		protected void BlockSauvegarde()
 		{
 			ContexteMetier ctx = _ContexteSauvegarde;
+			ContexteDeSauvegarde destination = new ContexteDeSauvegarde { No_Magasins = SegmentationMagasin ? new[] { ctx.RepNoMagasin } : null };
+			EvAvantSauvegardeBlock?.Invoke(this, new SauvegardeBlockEventArgs(ctx, destination));
 			Instructions instructions = new Instructions();
 			Instructions suppression = ClassTables.Length > 0 && ClassTables[0].A_Supprimer && !ClassTables[0].IsCreation ? InstructionDelete(RetourRef(), TypeQuarantaine.Enable) : null;
 			if (suppression != null)
@@ -356,13 +387,13 @@ namespace RepMetier
 			{
 				if (TailleBlockInstructions > 0 && bloc.Count > 0 && ConditionCoupureInstruction(bloc, ins, TailleBlockInstructions))
 				{
-					_NoReturnsSauvegarde.Add(ctx.SendToReplicateur(bloc, RepPriorities, JobTypes, SegmentationMagasin ? new[] { ctx.RepNoMagasin } : null));
+					_NoReturnsSauvegarde.Add(ctx.SendToReplicateur(bloc, RepPriorities, JobTypes, destination.No_Magasins));
 					bloc = new Instructions();
 				}
 				bloc.Add(ins);
 			}
 			if (bloc.Count > 0)
-				_NoReturnsSauvegarde.Add(ctx.SendToReplicateur(bloc, RepPriorities, JobTypes, SegmentationMagasin ? new[] { ctx.RepNoMagasin } : null));
+				_NoReturnsSauvegarde.Add(ctx.SendToReplicateur(bloc, RepPriorities, JobTypes, destination.No_Magasins));
 			foreach (TClassTable t in ClassTables)
 				t.ApresEcriture(_NoReturnsSauvegarde);
 		}

@@ -14,6 +14,7 @@ namespace RepMetier
 		public readonly string Complement;
 
 		public ChampWhere(string Table, string Where) : this(Table, Where, "", "") { }
+		public ChampWhere(string Table, string Where, string OrderBy) : this(Table, Where, OrderBy, "") { }
 		public ChampWhere(string Table, string Where, string OrderBy, string Complement)
 		{
 			this.Table = Table;

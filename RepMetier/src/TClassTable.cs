@@ -118,9 +118,12 @@ namespace RepMetier
 		{
 			return this[Champ];
 		}
+		/// <summary>
+		/// Valeur lue ; sur une création, la valeur par défaut (SetLecture).
+		/// </summary>
 		public object GetOldValue(string Champ)
 		{
-			return _Origines.TryGetValue(Champ, out object v) ? v : null;
+			return _Origines.TryGetValue(Champ, out object v) ? v : _Defauts.TryGetValue(Champ, out v) ? v : null;
 		}
 		/// <summary>
 		/// Le champ a-t-il changé depuis la lecture (ou a-t-il été renseigné sur une création) ?
@@ -179,7 +182,7 @@ namespace RepMetier
 		}
 		public TClassTable GetTable(string Nom)
 		{
-			return _Chercher(Nom);
+			return _Chercher(Nom) ?? GetTables(Nom);
 		}
 		public TClassTables GetTables(string Nom)
 		{
@@ -229,6 +232,13 @@ namespace RepMetier
 		public void Read(ContexteMetier ContexteMetier)
 		{
 			Read(ContexteMetier, new ChampWhere(Alias, string.Format("{0}.{1} = {2}", Alias, ChampCle, Convert.ToInt64(this[ChampCle]))));
+		}
+		/// <summary>
+		/// Lit la ligne par la première condition ; les suivantes s'appliquent aux tables liées.
+		/// </summary>
+		public void Read(ContexteMetier ContexteMetier, ChampWhere[] ChampWheres)
+		{
+			Read(ContexteMetier, ChampWheres[0], ChampWheres.Skip(1).ToList());
 		}
 		public virtual void Read(ContexteMetier ContexteMetier, ChampWhere ChampWhere)
 		{
@@ -295,7 +305,7 @@ namespace RepMetier
 		{
 			get
 			{
-				return IsCreation && !(this is TClassTables) && _MagicLiens.Count == 0
+				return IsCreation && !(this is TClassTables) && _MagicLiens.Count == 0 && AutoCalCuls.Count == 0
 					&& _Valeurs.All(v => v.Value == null || (_ValeursConstruction.TryGetValue(v.Key, out object d) && Equals(d, v.Value)));
 			}
 		}
@@ -530,6 +540,14 @@ namespace RepMetier
 		public virtual IEnumerator<TClassTable> GetEnumerator()
 		{
 			yield return this;
+		}
+		public virtual int Count { get { return 1; } }
+		/// <summary>
+		/// Des lignes (A_Afficher...) vues comme une table.
+		/// </summary>
+		public static explicit operator TClassTable(List<TClassTable> Lignes)
+		{
+			return new TClassTables(Lignes);
 		}
 		public virtual TClassTable this[int Index]
 		{

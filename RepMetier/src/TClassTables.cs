@@ -18,7 +18,18 @@ namespace RepMetier
 		public TClassTables(TRefTable RefTable, CMetier.ContexteCMetier ContexteCMetier) : base(null, RefTable, ContexteCMetier) { }
 		public TClassTables(TClassTable Parent, TRefTable RefTable, CMetier.ContexteCMetier ContexteCMetier) : base(Parent, RefTable, ContexteCMetier) { }
 
-		public int Count { get { return _Lignes.Count; } }
+		public override int Count { get { return _Lignes.Count; } }
+		/// <summary>
+		/// Vue sur des lignes d'une autre table (sans parent propre).
+		/// </summary>
+		internal TClassTables(List<TClassTable> Lignes) : base(null, Lignes.Count > 0 ? Lignes[0].RefTable : new TRefTable(""), Lignes.Count > 0 ? Lignes[0].ContexteCMetier : null)
+		{
+			_Lignes.AddRange(Lignes);
+		}
+		public static explicit operator TClassTable[](TClassTables Table)
+		{
+			return Table._Lignes.ToArray();
+		}
 		public override TClassTable this[int Index] { get { return _Lignes[Index]; } }
 		public TClassTable this[MagicNumber MagicNumber]
 		{

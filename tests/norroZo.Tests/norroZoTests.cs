@@ -22,10 +22,11 @@ namespace norroZo.Tests
 	/// Les services de norroZo sur la base de test (PGTEST_URL, sql/ chargé), derrière la licence :
 	/// un contexte du service de réplication posé par le test (aucune licence n'est faite).
 	/// </summary>
-	public class norroZoTests : IDisposable
+	public partial class norroZoTests : IDisposable
 	{
 		readonly DbConnection _Cnx;
 		readonly ContexteReplicateur _Ctx;
+		readonly ReplicationDaemon _Daemon;
 		static readonly Random _Hasard = new Random();
 
 		public norroZoTests()
@@ -35,8 +36,9 @@ namespace norroZo.Tests
 			_Cnx = StringSQL.CreateConnection(VNWURL.FromString(url));
 			_Cnx.Open();
 			RepEnvironment env = new RepEnvironment { NUR = 5, NoMagasin = "1", Rights = new Rights(true) };
-			ReplicationDaemon daemon = new ReplicationDaemon(null, env, new SqlConnectionsPool { DbURL = VNWURL.FromString(url) });
-			_Ctx = daemon.CreateContext(new ProgressTraitment(), _Cnx);
+			_Daemon = new ReplicationDaemon(null, env, new SqlConnectionsPool { DbURL = VNWURL.FromString(url) });
+			_Daemon.Config.ZonePath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "zone" + Numero());
+			_Ctx = _Daemon.CreateContext(new ProgressTraitment(), _Cnx);
 		}
 
 		readonly System.Collections.Generic.List<string> _Nettoyage = new System.Collections.Generic.List<string>();
@@ -51,6 +53,8 @@ namespace norroZo.Tests
 			foreach (string sql in _Nettoyage)
 				Sql(sql);
 			_Cnx.Dispose();
+			if (System.IO.Directory.Exists(_Daemon.Config.ZonePath))
+				System.IO.Directory.Delete(_Daemon.Config.ZonePath, true);
 		}
 
 		long Poser(string Table, long No)

@@ -10,6 +10,7 @@ namespace ManagedReports.Constantes
     [Flags]
     public enum EMEditionOptions :int
     {
+        Default = 0,
         [Description("Afficher les filtres choisis")]
         Filters = 1,
         [Description("L'édition a été émise par ZALVAREN Informatique")]
@@ -24,6 +25,8 @@ namespace ManagedReports.Constantes
         PrimaryCourbe = 64,
         PrimaryCamembert = 128,
         PrimaryGraph = PrimaryHistogramme + PrimaryCourbe + PrimaryCamembert,
-        RQ = 256
+        RQ = 256,
+        PresetInternal = Original,
+        NE = 512
     }
 }

@@ -135,11 +135,11 @@ namespace ManagedReports.Cron
         {
             if (DrawOptionClearEmptyLines)
             {
-                report.Options |= VReport.Constantes.ReportOptions.DoNotDrawWhenLinesEmpty;
+                report.Options |= VReport.Constantes.ReportOptions.ClearEmptyLines;
             }
             if (DrawOptionFax)
             {
-                report.Options |= VReport.Constantes.ReportOptions.MiniFax;
+                report.Options |= VReport.Constantes.ReportOptions.Fax;
             }
             if (DrawOptionFilters)
             {

@@ -10,8 +10,7 @@ using TemplateObjet;
 using TemplateObjet.API;
 using VReport;
 using VReport.Constantes;
-using VReport.Configuration.ElementParameter;
-using VReport.Configuration.Fields;
+using static VReport.Configuration.ElementParameter;
 using static RepGestionBase.ContexteMetier;
 
 namespace ManagedReports.DataConnectors
@@ -320,7 +319,7 @@ namespace ManagedReports.DataConnectors
 
                     // Before Init binds an element, the field is treated as text.
                     if (_Element == null)
-                        return ElementFieldType.String;
+                        return ElementFieldType.Texte;
                     return _Element.Type;
                 }
             }
@@ -353,7 +352,7 @@ namespace ManagedReports.DataConnectors
                     case ElementFieldType.Quantity:
                         return DataConnectors.DataOperation.Sum;
                     
-                    case ElementFieldType.String:
+                    case ElementFieldType.Texte:
                     default:
                         return DataConnectors.DataOperation.Unique;
                 }
@@ -480,7 +479,7 @@ namespace ManagedReports.DataConnectors
                 renderedValue = "";
                 switch (valueType)
                 {
-                    case ElementFieldType.String:
+                    case ElementFieldType.Texte:
                         if (value != null)
                         {
                             // Without a label provider, or when the lookup finds nothing, the raw
@@ -754,7 +753,7 @@ namespace ManagedReports.DataConnectors
                         case ElementFieldType.Float:
                         case ElementFieldType.Int:
                         case ElementFieldType.Money:
-                        case ElementFieldType.Percent:
+                        case ElementFieldType.Percentage:
                         // Enums are compared by their numeric value, not by their label.
                         case ElementFieldType.Enum:
                         case ElementFieldType.Quantity:
@@ -774,7 +773,7 @@ namespace ManagedReports.DataConnectors
                                 return DateTime.MinValue;
                             return Convert.ToDateTime(value);
 
-                        case ElementFieldType.String:
+                        case ElementFieldType.Texte:
                         default:
                             if (value == null)
                                 return "";

@@ -21,5 +21,6 @@ namespace ManagedReports.DataConnectors
         Avg,
         [Description("Nombre d'occurences")]
         Count,
+        None = Undefined,
     }
 }

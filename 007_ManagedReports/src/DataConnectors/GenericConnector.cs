@@ -12,8 +12,7 @@ using RepMetier;
 using DynamicCodes;
 using VReport;
 using VReport.Constantes;
-using VReport.Description;
-using VReport.Configuration.ElementParameter;
+using static VReport.Configuration.ElementParameter;
 using VReport.ReportDatas;
 using IOLicence;
 
@@ -200,7 +199,7 @@ namespace ManagedReports.DataConnectors
             field.Init(library);
 
             FieldDataDefinition fdd = new FieldDataDefinition(library, this, field);
-            fdd.Rights = library.GetRight(_UserRights, field.Element, Elements.Rights.Consult);
+            fdd.Rights = library.GetRight(_UserRights, field.Element);
 
             if (field.Element != null)
             {
@@ -209,7 +208,7 @@ namespace ManagedReports.DataConnectors
                 if (field.DataOperation == DataOperation.None) // Opération par défaut
                     field.DataOperation = ConnectorDesc.Field.GetDefaultOperationFor(field.Element.Type);
 
-                if (field.Type == ElementFieldType.Lib)
+                if (field.Type == ElementFieldType.Reference)
                 {
                     if (field.LibUID == "" || field.LibUID == null)
                     {

@@ -9,9 +9,8 @@ using LoadResources;
 using RepGestionBase;
 using RepGestionSQL;
 using VReport;
-using VReport.Configuration.ElementParameter;
+using static VReport.Configuration.ElementParameter;
 using VReport.Constantes;
-using VReport.Description;
 using IOLicence;
 
 

@@ -190,9 +190,9 @@ namespace ManagedReports.DataConnectors
                             break;
                         }
 
-                    case VReport.Constantes.ElementFieldType.String:
+                    case VReport.Constantes.ElementFieldType.Texte:
                     case VReport.Constantes.ElementFieldType.Double_Et_Libelle:
-                    case VReport.Constantes.ElementFieldType.Unknow:
+                    case VReport.Constantes.ElementFieldType.None:
                     default:
                         {
                             string operande1 = Convert.ToString(operand1);
@@ -212,7 +212,7 @@ namespace ManagedReports.DataConnectors
                             break;
                         }
 
-                    case VReport.Constantes.ElementFieldType.Boolean:
+                    case VReport.Constantes.ElementFieldType.Bool:
                         {
                             bool operande1 = Convert.ToBoolean(operand1);
                             bool operande2 = Convert.ToBoolean(operand2);
@@ -292,10 +292,10 @@ namespace ManagedReports.DataConnectors
                 case VReport.Constantes.VReportAgregatMode.Average:
                     return DataOperation.Avg;
 
-                case VReport.Constantes.VReportAgregatMode.Max:
+                case VReport.Constantes.VReportAgregatMode.Maximum:
                     return DataOperation.Max;
 
-                case VReport.Constantes.VReportAgregatMode.Min:
+                case VReport.Constantes.VReportAgregatMode.Minimum:
                     return DataOperation.Min;
 
                 case VReport.Constantes.VReportAgregatMode.Sum:

@@ -6,7 +6,6 @@ using TemplateObjet;
 using LoadResources;
 using System.ComponentModel;
 using System.IO;
-using Tools;
 using VReport.Constantes;
 using System.Collections;
 using TemplateObjet.ParamsControl;
@@ -59,8 +58,8 @@ namespace ManagedReports.Elements
         /// <summary>
         /// Type de données associées à l'élément.
         /// </summary>
-        [DefaultValue(ElementFieldType.Chaîne)]
-        public ElementFieldType Type = ElementFieldType.Chaîne;
+        [DefaultValue(ElementFieldType.Texte)]
+        public ElementFieldType Type = ElementFieldType.Texte;
         /// <summary>
         /// Une catégorie particulière d'éléments.
         /// </summary>

@@ -13,6 +13,8 @@ using RepGestionBase;
 using ManagedReports.Constantes;
 using logger;
 using IOLicence;
+using Extractor = Filters.Extractor;
+using DSDefinitionCategory = piu_GestionStock.Metier.BaseSetup.MetierDefinitions.Category;
 
 namespace ManagedReports.Elements
 {

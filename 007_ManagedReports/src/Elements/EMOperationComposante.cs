@@ -66,7 +66,7 @@ namespace ManagedReports.Elements
 
 			switch (this.AgregatMode)
 			{
-				case VReportAgregatMode.Avg:
+				case VReportAgregatMode.Average:
 					title = LoadResources.LoadPack.StringLangFormat(renderCulture, "Moyenne de {0}", SqlElement.Name.Translate(renderCulture));
 					break;
 
@@ -74,11 +74,11 @@ namespace ManagedReports.Elements
 					title = LoadResources.LoadPack.StringLangFormat(renderCulture, "Somme de {0}", SqlElement.Name.Translate(renderCulture));
 					break;
 
-				case VReportAgregatMode.Min:
+				case VReportAgregatMode.Minimum:
 					title = LoadResources.LoadPack.StringLangFormat(renderCulture, "Minimum de {0}", SqlElement.Name.Translate(renderCulture));
 					break;
 
-				case VReportAgregatMode.Max:
+				case VReportAgregatMode.Maximum:
 					title = LoadResources.LoadPack.StringLangFormat(renderCulture, "Maximum de {0}", SqlElement.Name.Translate(renderCulture));
 					break;
 

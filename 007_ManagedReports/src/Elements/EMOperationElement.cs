@@ -93,7 +93,7 @@ namespace ManagedReports.Elements
 
 		public override int GetBaseType()
 		{
-			return (int)ManagedReports.Constantes.EMElementClass.Local;
+			return (int)piu_GestionStock.Metier.BaseSetup.MetierDefinitions.Category.ElementRapportLocal;
 		}
 
 		/// <summary>
@@ -108,7 +108,7 @@ namespace ManagedReports.Elements
 
 			switch (element.Type)
 			{
-				case ElementFieldType.ChampTexte:
+				case ElementFieldType.Texte:
 				case ElementFieldType.ChampCode:
 				case ElementFieldType.ChampAssCode:
 					{
@@ -117,9 +117,9 @@ namespace ManagedReports.Elements
 						return "texte[" + i + "]";
 					}
 
-				case ElementFieldType.ChampMontant:
-				case ElementFieldType.ChampDate:
-				case ElementFieldType.ChampId:
+				case ElementFieldType.Money:
+				case ElementFieldType.Date:
+				case ElementFieldType.Reference:
 					{
 						return "Convert.ToDecimal(entier[" + i + "])";
 					}

@@ -7,7 +7,6 @@ using LoadResources;
 using TemplateObjet.ParamsControl;
 using VReport.Constantes;
 using VReport.Configuration;
-using LoadResources.GestionLocalise;
 using logger;
 
 namespace ManagedReports.Elements
@@ -45,7 +44,7 @@ namespace ManagedReports.Elements
 
 		public override int GetBaseType()
 		{
-			return (int)ManagedReports.Constantes.EMElementClass.SQL;
+			return (int)piu_GestionStock.Metier.BaseSetup.MetierDefinitions.Category.EletmentRapport;
 		}
 
 		/// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using LoadResources.GestionLocalise;
 using System.Text.RegularExpressions;
 using LoadResources;
 using DalvaFen;

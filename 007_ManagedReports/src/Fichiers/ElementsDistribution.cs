@@ -1,6 +1,5 @@
 using System;
 
-using IO;
 using System.Xml.Serialization;
 using System.ComponentModel;
 
@@ -8,7 +7,6 @@ using LoadResources;
 using ManagedReports.Elements;
 using TemplateObjet;
 using ManagedReports.Params;
-using VReport.Template;
 
 namespace ManagedReports.Fichiers
 {

@@ -46,13 +46,13 @@ namespace ManagedReports.Params
         /// <summary>
         /// Mode de pertinence des données.
         /// </summary>
-        [DefaultValue(DataRelevance.Both)]
-        public DataRelevance Relevance = DataRelevance.Both;
+        [DefaultValue(DataRelevance.Primary)]
+        public DataRelevance Relevance = DataRelevance.Primary;
         /// <summary>
         /// Mode de présentation relatif aux totaux de pages ou généraux.
         /// </summary>
-        [DefaultValue(ReportRelativeOp.Actual)]
-        public ReportRelativeOp Presentation = ReportRelativeOp.Actual;
+        [DefaultValue(ReportRelativeOp.Normal)]
+        public ReportRelativeOp Presentation = ReportRelativeOp.Normal;
         /// <summary>
         /// Mode d'aggrégat pour cette colonne.
         /// </summary>
@@ -90,7 +90,7 @@ namespace ManagedReports.Params
         {
             // Columns, like every element, default to translated labels; the nested details set is
             // later switched to raw labels in BaseInitialize.
-            LibFormat = ReportLibFormat.Translate;
+            LibFormat = ReportLibFormat.Longest;
         }
         /// <summary>
         /// Constructeur spécifique d'éléments globaux.
@@ -99,7 +99,7 @@ namespace ManagedReports.Params
         public EMEditionColumn(string UID)
             : base(UID)
         {
-            LibFormat = ReportLibFormat.Translate;
+            LibFormat = ReportLibFormat.Longest;
         }
         /// <summary>
         /// Apply defaults.
@@ -152,7 +152,7 @@ namespace ManagedReports.Params
             {
                 // Nested detail labels are forced to raw format whatever the column's own format
                 // is.
-                ColumnsDetail.LibFormat = ReportLibFormat.Raw;
+                ColumnsDetail.LibFormat = ReportLibFormat.Shortest;
                 ColumnsDetail.Initialize(traitment, userRights, Collection);
                 _Element.DetailsElement = ColumnsDetail._Element;
 

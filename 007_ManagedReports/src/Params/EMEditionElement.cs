@@ -90,8 +90,8 @@ namespace ManagedReports.Params
         /// <summary>
         /// Le format d'affichage si des listes sont associées.
         /// </summary>
-        [DefaultValue(ReportLibFormat.Translate)]
-        public ReportLibFormat LibFormat = ReportLibFormat.Translate;
+        [DefaultValue(ReportLibFormat.Longest)]
+        public ReportLibFormat LibFormat = ReportLibFormat.Longest;
         /// <summary>
         /// Condition d'application des styles d'affichage.
         /// </summary>
@@ -101,8 +101,8 @@ namespace ManagedReports.Params
         /// </summary>
         [NonSerialized]
         internal ElementType _Element;
-        [DefaultValue(TextTransformations.Normal)]
-        public TextTransformations TTransform = TextTransformations.Normal;
+        [DefaultValue(TextTransformations.None)]
+        public TextTransformations TTransform = TextTransformations.None;
         [DefaultValue(30f)]
         public float PhotoHeight = 30.0F;
 
@@ -217,11 +217,11 @@ namespace ManagedReports.Params
             _Element.Title = GetTitle();
             // Rights are only checked when a template, user rights and an internal number all
             // exist; otherwise the element counts as allowed.
-            RightsAreOKAY =this.TemplateElement != null && userRights != null && this.TemplateElement.InternalNo != "" ? library.GetRight(userRights, TemplateElement, EMElementRight.Lecture) : true;
+            RightsAreOKAY =this.TemplateElement != null && userRights != null && this.TemplateElement.InternalNo != "" ? library.GetRight(userRights, TemplateElement) : true;
             _Element.EnumType = TemplateElement.EnumType;
             _Element.LibRequest = "";
             // Label and quantity queries only apply to text elements.
-            if (this.TemplateElement.Type == ElementFieldType.Chaîne)
+            if (this.TemplateElement.Type == ElementFieldType.Texte)
             {
                 #region Requêtes de libellé
                 if (UID_LibRetriever != "")
@@ -306,7 +306,7 @@ namespace ManagedReports.Params
             _Element.Type = TemplateElement.Type;
             _Element.Visible = Visible;
             _Element.Order = Order;
-            RightsAreOKAY = this.TemplateElement != null && userRights != null && this.TemplateElement.InternalNo != "" ? Collection.GetRight(userRights, TemplateElement, EMElementRight.Lecture) : true;
+            RightsAreOKAY = this.TemplateElement != null && userRights != null && this.TemplateElement.InternalNo != "" ? Collection.GetRight(userRights, TemplateElement) : true;
         }
 
         /// <summary>

@@ -12,7 +12,7 @@ namespace ManagedReports.QueryComputer
 		/// <summary>
 		/// Queries built here never cast their fields (NoCast).
 		/// </summary>
-		public MRSQLSelectQuery() : base(Constantes.NCastType.NoCast) { }
+		public MRSQLSelectQuery() : base(0) { }
 		
 		// La priorité du champs !!! Plus elle est faible, plus le champs est prioritaire !
 		public VReport.Constantes.DataRelevance Relevance;
@@ -92,7 +92,7 @@ namespace ManagedReports.QueryComputer
 				return RootMissSorter(Query1, Query2);
 			
 			// Les champs pertinents sont toujours les prioritaires
-			if(Query1.Relevance == Constantes.DataRelevance.Relevant)
+			if(Query1.Relevance == VReport.Constantes.DataRelevance.Primary)
 				return -1;
 			
 			// The relevances differ and Query1 is not Relevant, so Query2 is the Relevant one or

@@ -488,7 +488,7 @@ namespace ManagedReports.QueryComputer
 				// For Distinct, Max, Min and Sum columns the bases come from this field's own
 				// tables only. Other aggregates also weigh the levels, details and the size-group
 				// break, so rows come out at the report's grain.
-				if ((Field.NeededTables.Length > 0) && (Column.Agregate == VReportAgregatMode.Distinct || Column.Agregate == VReportAgregatMode.Max || Column.Agregate == VReportAgregatMode.Min || Column.Agregate == VReportAgregatMode.Sum))
+				if ((Field.NeededTables.Length > 0) && (Column.Agregate == VReportAgregatMode.Distinct || Column.Agregate == VReportAgregatMode.Maximum || Column.Agregate == VReportAgregatMode.Minimum || Column.Agregate == VReportAgregatMode.Sum))
 				{
 					BaseTableFinder	Finder = new BaseTableFinder();
 

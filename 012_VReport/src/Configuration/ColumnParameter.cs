@@ -203,7 +203,7 @@ namespace VReport.Configuration
 
             // Without aggregation, or with a formula, the plain name is used. A formula column
             // never gets the "X of Y" wording.
-            if (Composantes[0].AgregatMode == VReportAgregatMode.None || Formula != "") column += Name[Culture];
+            if (Composantes[0].AgregatMode == VReportAgregatMode.Invariant || Formula != "") column += Name[Culture];
             else
             {
                 column += Name[Culture];

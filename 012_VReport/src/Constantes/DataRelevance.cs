@@ -19,5 +19,8 @@ namespace VReport.Constantes
 		PropertiesOnLevel,
 		[Description("Donnée tertiaire")]
 		PropertiesOnTotal,
+		Numeric,
+		Text,
+		NotAnalysable,
 	}
 }

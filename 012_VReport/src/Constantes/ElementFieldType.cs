@@ -51,6 +51,36 @@ namespace VReport.Constantes
 		[Description("Réf. de photo")]
 		RefPhoto,
 		[Description("Décimal")]
-		Decimal
+		Decimal,
+		None,
+		Total,
+		TextFromDateHourCumul,
+		Chrono,
+		Count,
+		UInt,
+		Int,
+		Long,
+		PTime,
+		QTime,
+		NTime,
+		Time,
+		Float,
+		Vat,
+		DateTime,
+		RIO,
+		URL,
+		Progress,
+		EAN13,
+		Double,
+		Double_Et_Libelle,
+		CppMoney,
+		LongMoney,
+		ShortDate,
+		ShortDateTime,
+		LongDate,
+		LongTime,
+		LongDatePartition,
+		ChampCode,
+		ChampAssCode
 	}
 }

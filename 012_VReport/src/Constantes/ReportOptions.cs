@@ -52,6 +52,9 @@ namespace VReport.Constantes
 		PrimaryGraph			= PrimaryHistogramme | PrimaryCourbe | PrimaryCamembert,
 		Brouillon				= 0x00010000,
 		NoSpecialFirstPage		= 0x00020000,
-		SkipPagesHeader			= 0x00040000
+		SkipPagesHeader			= 0x00040000,
+		NoTotalWhenZeroLines	= 0x00080000,
+		TableHeader				= 0x00100000,
+		HasReportFooter			= 0x00200000
 	}
 }

@@ -24,6 +24,10 @@ namespace VReport.Constantes
 		[Description("Moyenne arithmétique")]
 		Average,
 		[Description("Mise en liste")]
-		List
+		List,
+		[Description("Nombre")]
+		Count,
+		[Description("Nombre distinct")]
+		Distinct
 	}
 }

@@ -18,7 +18,7 @@ namespace VReport.Etiquette
         /// </summary>
         public string Police
         {
-			get { return Font.Name + ";" + Convert.ToString(Font.Size, System.Globalization.CultureInfo.InvariantCulture) + ";" + Font.Style; }
+			get { return Font.FontFamily.Name + ";" + Convert.ToString(Font.Size, System.Globalization.CultureInfo.InvariantCulture) + ";" + Font.Style; }
 			set {
                 string[] Infos = value.Split(new char[]{';'});
 				Font = new XFont(Infos[0], Convert.ToDouble(Infos[1], System.Globalization.CultureInfo.InvariantCulture), (XFontStyle)Enum.Parse(typeof(XFontStyle), Infos[2]));
@@ -65,7 +65,7 @@ namespace VReport.Etiquette
         public int ID;
 		public float FrameWidth;
 		public float Orientation;
-		public VReport.Constantes.TextTransformations TextTransformation;
+		public global::VReport.Constantes.TextTransformations TextTransformation;
 		public bool EmptyIfZero;
 		public EtiquetteMoneyMode Symbole;
         /// <summary>
@@ -90,22 +90,22 @@ namespace VReport.Etiquette
         public XFont Font = new XFont("Segoe UI", 10);
         [NonSerialized][XmlIgnore]
         [NonClone]
-        public XColor ForeColor1 = Color.Black;
+        public XColor ForeColor1 = XColors.Black;
         [NonSerialized][XmlIgnore]
         [NonClone]
-        public XColor ForeColor2 = Color.Black;
+        public XColor ForeColor2 = XColors.Black;
         [NonSerialized][XmlIgnore]
         [NonClone]
-        public XColor BackColor1 = Color.Transparent;
+        public XColor BackColor1 = XColors.Transparent;
         [NonSerialized][XmlIgnore]
         [NonClone]
-        public XColor BackColor2 = Color.Transparent;
+        public XColor BackColor2 = XColors.Transparent;
         [NonSerialized][XmlIgnore]
         [NonClone]
-        public XColor FrameColor1 = Color.Black;
+        public XColor FrameColor1 = XColors.Black;
         [NonSerialized][XmlIgnore]
         [NonClone]
-        public XColor FrameColor2 = Color.Black;
+        public XColor FrameColor2 = XColors.Black;
 		public XLinearGradientMode ForeColorDegradeMode = XLinearGradientMode.BackwardDiagonal;
 		public XLinearGradientMode BackColorDegradeMode = XLinearGradientMode.BackwardDiagonal;
 		public XLinearGradientMode FrameColorDegradeMode = XLinearGradientMode.BackwardDiagonal;

@@ -441,7 +441,7 @@ namespace VReport.Etiquette
             float CorrFactor = FrameWidth / 10f;
             XRect RectBgd = new XRect(0 - CorrFactor, 0 - CorrFactor, Bounds.Width + CorrFactor * 2, Bounds.Height + CorrFactor * 2);
 
-            if (BackColor1 != Color.Transparent || BackColor2 != Color.Transparent)
+            if (BackColor1 != XColors.Transparent || BackColor2 != XColors.Transparent)
             {
                 if (BackColor1 == BackColor2)
                 {
@@ -455,7 +455,7 @@ namespace VReport.Etiquette
                 }
             }
 
-            if (ForeColor1 != Color.Transparent || ForeColor2 != Color.Transparent)
+            if (ForeColor1 != XColors.Transparent || ForeColor2 != XColors.Transparent)
             {
                 if (ForeColor1 == ForeColor2)
                 {
@@ -467,7 +467,7 @@ namespace VReport.Etiquette
                 }
             }
 
-            if (FrameColor1 != Color.Transparent || FrameColor2 != Color.Transparent)
+            if (FrameColor1 != XColors.Transparent || FrameColor2 != XColors.Transparent)
             {
                 // Only FrameColor1 is used for the pen; a transparent FrameColor1 with a coloured
                 // FrameColor2 still creates a pen.
@@ -478,7 +478,7 @@ namespace VReport.Etiquette
                 PenFrame = null;
             }
 
-            BrushShadow = new XLinearGradientBrush(RectBgd, Color.White, Color.Black, XLinearGradientMode.Vertical);
+            BrushShadow = new XLinearGradientBrush(RectBgd, XColors.White, XColors.Black, XLinearGradientMode.Vertical);
 
             TxtAlignement = new XStringFormat();
             TxtAlignement.Alignment = Alignment;
@@ -648,7 +648,7 @@ namespace VReport.Etiquette
                                     new XRect(rect.X + ConvertMM2ToGraphicsUnit(Graph, 0.1f),
                                               rect.Y + ConvertMM2ToGraphicsUnit(Graph, 0.1f),
                                               rect.Width, rect.Height),
-                                    Font, new XSolidBrush(Color.FromArgb(130, 130, 130)), TxtAlignement, AutoCesure ? DrawTextOptions.Autoshrink : DrawTextOptions.None);
+                                    Font, new XSolidBrush(XColor.FromArgb(130, 130, 130)), TxtAlignement, AutoCesure ? DrawTextOptions.Autoshrink : DrawTextOptions.None);
                             }
 
                             // Texte lui-même
@@ -669,14 +669,14 @@ namespace VReport.Etiquette
                 if (DesignMode)
                 {
                     // Cadre virtuel autour de l'objet (pointillé gris fin)
-                    var guide = new XPen(Color.Gray, 0.1f);
+                    var guide = new XPen(XColors.Gray, 0.1f);
                     guide.DashStyle = XDashStyle.Dot;
                     Graph.DrawRectangle(guide, rect.X, rect.Y, rect.Width, rect.Height);
 
                     // Mode de conception, impression du nom de variable en filigrane
-                    var fnt = (XFont)(new System.Drawing.Font("arial", 3));
+                    var fnt = new XFont("arial", 3);
 
-                    XBrush fntBrush = new XSolidBrush(Color.Gray);
+                    XBrush fntBrush = new XSolidBrush(XColors.Gray);
 
                     AdvancedGfxDrawString.DrawText(Graph, Name, rect, fnt, fntBrush, null, DrawTextOptions.None);
                 }

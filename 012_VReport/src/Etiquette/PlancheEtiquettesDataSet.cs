@@ -121,7 +121,7 @@ namespace VReport.Etiquette
             field.Bounds = new RectangleF(new PointF(0, 0), _EtiquetteIntercalaire.EtiquetteSize);
             field.LineAlignment = PdfSharp.Drawing.XLineAlignment.Center;
             field.Alignment = PdfSharp.Drawing.XStringAlignment.Center;
-            field.Font = new PdfSharp.Drawing.XFont("arial", 10, PdfSharp.Drawing.XFontStyle.Bold);
+            field.Font = new PdfSharp.Drawing.XFont("arial", 10, PdfSharp.Drawing.XFontStyleEx.Bold);
             field.FrameWidth = .5f;
             field.FieldUID = "{INFOS}";
             _EtiquetteIntercalaire._Fields.Add(field);
@@ -229,7 +229,7 @@ namespace VReport.Etiquette
                                 case EtiquetteMoneyMode.Secondaire: column.SetMoneySymbole(symboleMoney2); break;
                             }
 
-                            if (column.LibFormat == LibFormatMode.Default && column.MoneyCulture != null)
+                            if (column.LibFormat == ReportLibFormat.Shortest && column.MoneyCulture != null)
                             {
                                 formatDone = true;
                                 try

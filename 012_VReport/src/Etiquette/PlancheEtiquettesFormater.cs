@@ -7,7 +7,6 @@ using VReport.Utilitaires;
 using VReport.Globals;
 using VReport.Constantes;
 using logger;
-using VReport.Filters;
 using System.IO;
 using VReport.Formaters.PrintableUtils;
 using VReport.Formaters;
@@ -146,7 +145,7 @@ namespace VReport.Etiquette
                 currentY += DecalageLine * EtiqSize.Height;
             }
 
-            XPen pen = new XPen(XColor.FromArgb(System.Drawing.Color.DarkGray), XUnit.FromMillimeter(.1f).Point);
+            XPen pen = new XPen(XColors.DarkGray, XUnit.FromMillimeter(.1f).Point);
             Double deltaCut = XUnit.FromMillimeter(5).Point;
 
             Boolean flagFirstLabel = true;

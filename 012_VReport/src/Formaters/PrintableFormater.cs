@@ -29,11 +29,12 @@ using VReport.Formaters.PrintableUtils.P;
 
 using ColumnParameter = VReport.Configuration.ColumnParameter;
 using DataSetLine = VReport.ReportDatas.DataSetLine;
+using P = VReport.Formaters.PrintableUtils.P;
 
 namespace VReport.Formaters
 {
     public class PrintableFormater
-        : VReport.Formaters.VReportFormater, IPrintableFormater
+        : global::VReport.Formaters.VReportFormater, IPrintableFormater
     {
         private bool _BookFormat = true;
 
@@ -847,7 +848,7 @@ namespace VReport.Formaters
                 // The watermark is rotated along the page diagonal around the page centre.
                 // Example: a 500 x 700 page gives atan2(700, 500), about 54.5 degrees, drawn as
                 // -54.5. The state is restored so the rotation does not affect later drawing.
-                if ((Report.Options & ReportOptions.Filigrane) > 0)
+                if ((Report.Options & ReportOptions.Brouillon) > 0)
                 {
                     XStringFormat Format = new XStringFormat() { Alignment = XStringAlignment.Center, LineAlignment = XLineAlignment.Center };
 
@@ -1007,7 +1008,7 @@ namespace VReport.Formaters
             string Filters = Filter.List;
             XFont fnt = Styles.GetFont(FormFilter.FontModifier).Font;
             XFont fnt2 = Styles.GetFont(FormFilter.FontModifier.MergeWith(new PFontModifier(XFontStyle.Bold))).Font;
-            var lineH = fnt2.GetHeight(Renderer);
+            var lineH = fnt2.GetHeight();
             var margin = lineH / 4;
             var restWidthd = PageBounds.Width - lineH - margin;
             XSize BC = CorrectSizeWithMultilines(Title, fnt2, FormFilter.StringFormat, restWidthd / 3, 5);
@@ -1066,7 +1067,7 @@ namespace VReport.Formaters
 
                 XBrush LBrush = Styles.GetPreferedForeground("VReport_FilterTColor");
                 XFont fnt = Styles.GetFont(FormFilter.FontModifier.MergeWith(new PFontModifier(XFontStyle.Bold))).Font;
-                XRect R = new XRect(PageBounds.X, _StartFilterPosition - Styles.BoundsForRectangle.Height / 2, Position - _StartFilterPosition, fnt.GetHeight(Renderer));
+                XRect R = new XRect(PageBounds.X, _StartFilterPosition - Styles.BoundsForRectangle.Height / 2, Position - _StartFilterPosition, fnt.GetHeight());
                 XStringFormat Format = new XStringFormat();
                 Format.Alignment = XStringAlignment.Center;
                 Format.LineAlignment = XLineAlignment.Center;
@@ -1096,7 +1097,7 @@ namespace VReport.Formaters
             // for line synthesis graphs with pie chosen and fewer than 8 children.
             if ((((Report.Options & ReportOptions.PrimaryHistogramme) == 0)
                     && ((Report.Options & ReportOptions.PrimaryCourbe) == 0))
-                || ((BaseDataSet.TypeOfSyntheticGraph(Report.Options) == eSynthGraphType.sgLine)
+                || ((BaseDataSet.TypeOfSyntheticGraph(Report.Options) == Graphs.TypeGraphSerie.Ligne)
                     && (Report.Options & ReportOptions.PrimaryCamembert) != 0
                     && BaseDataSet.MainTotalLevelLine.Childs.Count < 8))
             {
@@ -1119,7 +1120,7 @@ namespace VReport.Formaters
                 GO.Dispose();
             }
             
-            return XImage.FromGdiPlusImage(O);
+            return O.ToXImage();
         }
 
         protected override double RenderGraphique(double Position, XImage Graphique, bool Evaluate)
@@ -1149,7 +1150,7 @@ namespace VReport.Formaters
             PrintableFormaterStyle FormFilter = Styles.Legend;
             XFont fnt = Styles.GetFont(FormFilter.FontModifier).Font;
             XFont fnt2 = Styles.GetFont(FormFilter.FontModifier.MergeWith(new PFontModifier(XFontStyle.Bold))).Font;
-            var lineH = fnt2.GetHeight(Renderer);
+            var lineH = fnt2.GetHeight();
             var margin = lineH / 4;
             var restWidthd = PageBounds.Width - lineH - margin;
 
@@ -1199,7 +1200,7 @@ namespace VReport.Formaters
             {
                 XBrush LBrush = Styles.GetPreferedForeground("VReport_LegendTColor");
                 XFont fnt = Styles.GetFont(Styles.Legend.FontModifier.MergeWith(new PFontModifier(XFontStyle.Bold))).Font;
-                XRect R = new XRect(PageBounds.X, _StartLegendPosition - Styles.BoundsForRectangle.Height / 2, length, fnt.GetHeight(Renderer));
+                XRect R = new XRect(PageBounds.X, _StartLegendPosition - Styles.BoundsForRectangle.Height / 2, length, fnt.GetHeight());
                 XStringFormat Format = new XStringFormat();
                 Format.Alignment = XStringAlignment.Center;
                 Format.LineAlignment = XLineAlignment.Center;
@@ -1228,7 +1229,7 @@ namespace VReport.Formaters
             PrintableFormaterStyle FormFilter = Styles.SortsLegend;
             XFont fnt = Styles.GetFont(FormFilter.FontModifier).Font;
             XFont fnt2 = Styles.GetFont(FormFilter.FontModifier.MergeWith(new PFontModifier(XFontStyle.Bold))).Font;
-            var lineH = fnt2.GetHeight(Renderer);
+            var lineH = fnt2.GetHeight();
             var margin = lineH / 4;
             var restWidthd = PageBounds.Width - lineH - margin;
 
@@ -1276,7 +1277,7 @@ namespace VReport.Formaters
             {
                 XBrush LBrush = Styles.GetPreferedForeground("VReport_SortsLegendTColor");
                 XFont fnt = Styles.GetFont(Styles.SortsLegend.FontModifier.MergeWith(new PFontModifier(XFontStyle.Bold))).Font;
-                XRect R = new XRect(PageBounds.X, _StartSortsPosition - Styles.BoundsForRectangle.Height / 2, length, fnt.GetHeight(Renderer));
+                XRect R = new XRect(PageBounds.X, _StartSortsPosition - Styles.BoundsForRectangle.Height / 2, length, fnt.GetHeight());
                 XStringFormat Format = new XStringFormat();
                 Format.Alignment = XStringAlignment.Center;
                 Format.LineAlignment = XLineAlignment.Center;
@@ -1545,7 +1546,7 @@ namespace VReport.Formaters
             {
                 if ((Img.Width > 0) && (Img.Height > 0))
                 {
-                    Renderer.DrawImage(Img, GetXRectForImgWithRatio(Img, Rect));
+                    Renderer.DrawImage(Img.ToXImage(), GetXRectForImgWithRatio(Img, Rect));
                 }
             }
         }

@@ -9,6 +9,7 @@ namespace VReport.Formaters
 		public enum TypeAction : Int32
 		{
 			Integer,
+			IntStepper = Integer,
 		}
 		public class ValueEventArgs
 		{
@@ -26,7 +27,7 @@ namespace VReport.Formaters
 		/// <summary>
 		/// TestAction may be null; it is stored as given.
 		/// </summary>
-		public ReportFormaterPreviewAction(string Name, TypeAction Action, TestEventHandler? TestAction)
+		public ReportFormaterPreviewAction(string Name, TypeAction Action, TestEventHandler? TestAction = null)
 		{
 			this.Name = Name;
 			this.Action = Action;

@@ -457,7 +457,7 @@ namespace VReport.Formaters
 		{
 			get
 			{
-				return (BaseReport.Options & ReportOptions.IsLandscape) > 0;
+				return (BaseReport.Options & ReportOptions.Landscape) > 0;
 			}
 		}
 
@@ -623,7 +623,7 @@ namespace VReport.Formaters
 
 
 			//FILTRES
-			if (_WhatIamDoing == WhatIamDoingType.RenderFilters && Report.TextualShowedFilters.Count > 0 && (Report.Options & ReportOptions.DisplayFilters) > 0)
+			if (_WhatIamDoing == WhatIamDoingType.RenderFilters && Report.TextualShowedFilters.Count > 0 && (Report.Options & ReportOptions.Filters) > 0)
 			{
 				StartRenderFilters(Position, true, Simulate);
 				while (size > 0)
@@ -667,7 +667,7 @@ namespace VReport.Formaters
 			}
 
 			//COMPARATIVE FILTERS
-			if (_WhatIamDoing == WhatIamDoingType.RenderComparativeFilters && Report.TextualShowedComparativeFilters.Count > 0 && (Report.Options & ReportOptions.DisplayFilters) > 0)
+			if (_WhatIamDoing == WhatIamDoingType.RenderComparativeFilters && Report.TextualShowedComparativeFilters.Count > 0 && (Report.Options & ReportOptions.Filters) > 0)
 			{
 				StartRenderFilters(Position, false, Simulate);
 				while (size > 0)
@@ -709,7 +709,7 @@ namespace VReport.Formaters
 
 
 			//LÉGENDE DES TRIS
-			if (_WhatIamDoing == WhatIamDoingType.RenderSortsLegend && (Report.Options & ReportOptions.DisplayLegend)>0)
+			if (_WhatIamDoing == WhatIamDoingType.RenderSortsLegend && (Report.Options & ReportOptions.SortLegend)>0)
 			{
 				StartRenderSortsLegend(Position,Simulate);
 				while (size > 0)
@@ -1074,7 +1074,7 @@ namespace VReport.Formaters
 				string SortType = LoadResources.LoadPack.Translate(ReportDataSet.RenderCulture, "{0}, puis par {1}");
 				foreach (DataSetSorter.Descriptor cds in dss.ToSort)
 				{
-					if (cds.Order != DataSetSorterType.None)
+					if (cds.Order != ReportSortOrder.NotSorted)
 					{
 						if (cds.Column != null)
 						{

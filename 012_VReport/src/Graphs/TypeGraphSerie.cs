@@ -10,5 +10,6 @@ namespace VReport.Graphs
 		/// </summary>
 		Histogramme,
 		Ligne,
+		Cote_A_Cote,
 	}
 }

@@ -132,7 +132,7 @@ namespace VReport.Renderer
 
             Document.Options.CompressContentStreams = true;
             _LastOutlinesByLevel = null;
-            Formaters.PrintableFormater SpecificFormater = _Formater as VReport.Formaters.PrintableFormater;
+            Formaters.PrintableFormater SpecificFormater = _Formater as global::VReport.Formaters.PrintableFormater;
             if (SpecificFormater != null)
             {
                 // One outline slot per level plus the root slot at index 0 for the grand total.
@@ -184,8 +184,6 @@ namespace VReport.Renderer
                         Document.Outlines.Add(_LastOutlinesByLevel[0]);
                     }
                     XGraphics graph = XGraphics.FromPdfPage(Page, XGraphicsUnit.Point);
-                    // Last the UnitPoint may be setted
-                    graph.Graphics.PageUnit = System.Drawing.GraphicsUnit.Point;
 
                     graph.SmoothingMode = XSmoothingMode.HighQuality;
                     _Formater.RenderOn(graph);

@@ -14,7 +14,7 @@ namespace VReport.Renderer
         /// Constructeur
         /// </summary>
         /// <param name="Formater"></param>
-        public PrintDocument(VReport.Formaters.IPrintableFormater Formater)
+        public PrintDocument(global::VReport.Formaters.IPrintableFormater Formater)
         {
             // Every setting below reads the formater, so it must be stored first.
             _Formater = Formater;
@@ -44,7 +44,7 @@ namespace VReport.Renderer
             OnBindingPrintDocument(Document);
         }
 
-        private VReport.Formaters.IPrintableFormater _Formater;
+        private global::VReport.Formaters.IPrintableFormater _Formater;
         /// <summary>
         /// 32767 stands for no upper limit until the first print sets the range.
         /// </summary>
@@ -94,7 +94,7 @@ namespace VReport.Renderer
             get { return _Document; }
         }
 
-        public VReport.Formaters.IPrintableFormater Formater
+        public global::VReport.Formaters.IPrintableFormater Formater
         {
             get { return _Formater; }
         }

@@ -68,7 +68,7 @@ namespace VReport.ReportDatas
             switch (Element.Type)
             {
                 case Constantes.ElementFieldType.None:
-                case Constantes.ElementFieldType.Text:
+                case Constantes.ElementFieldType.Texte:
                 case Constantes.ElementFieldType.Total:
                 case Constantes.ElementFieldType.TextFromDateHourCumul:
                 case Constantes.ElementFieldType.Chrono:

@@ -135,7 +135,7 @@ namespace VReport.ReportDatas
 
             // With NoTotalGeneral the grand total line is excluded, so its sum cannot dominate the
             // largest value.
-            if ((_parentReport.Options & ReportOptions.NoTotalGeneral) > 0)
+            if ((_parentReport.Options & ReportOptions.NoMainTotalLine) > 0)
             {
                 foreach (DataSetLine dsl in this.Datas)
                 {

@@ -356,7 +356,7 @@ namespace VReport.ReportDatas
 				// With NotEmptyRows, a line is shown only when some visible column, or one of its
 				// detail slots, holds a non-zero number or a non-blank string. A line with only
 				// nulls or zeros is hidden.
-				if ((Set.Report.Options & ReportOptions.NotEmptyRows) != 0)
+				if ((Set.Report.Options & ReportOptions.ClearEmptyLines) != 0)
 				{
 					foreach (ColumnParameter ColDesc in Set._ColumnsDef)
 					{

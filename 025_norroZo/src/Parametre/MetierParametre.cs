@@ -53,6 +53,20 @@ namespace norroZo.Parametre
         /// Date d'exercice de la société du magasin (societe.date_exercice).
         /// </summary>
         public DateTime LimitDateExercice { get; private set; } = DateTime.MinValue;
+        /// <summary>
+        /// Après une clôture de période : les données avant Date sont closes.
+        /// </summary>
+        public void SetDateLimite(ContexteMetier ContexteMetier, DateTime Date)
+        {
+            if (Date > LimitDate) LimitDate = Date;
+        }
+        /// <summary>
+        /// Date d'exercice de la société du magasin du service (DateTime.MinValue sans société).
+        /// </summary>
+        public static DateTime DateExercice(ContexteReplicateur ContexteReplicateur)
+        {
+            return ContexteReplicateur.SqlQueryScalar<DateTime?>("SELECT s.date_exercice FROM magasin AS m JOIN societe AS s ON s.no_societe = m.no_societe WHERE m.no_magasin = {0}", Convert.ToInt64(ContexteReplicateur.RepNoMagasin)) ?? DateTime.MinValue;
+        }
         public CultureInfo ProfilCulture { get { return CultureInfo.CurrentUICulture; } }
         public CacheBase SystemCache { get { return Set.SystemCache; } }
         public LocalComportement LocalComportement { get { return new LocalComportement(this); } }

@@ -19,7 +19,7 @@ namespace RepGestionBase.Replication
 		public ProgressTraitment ProgressTraitment;
 		public NoReturns NoReturns = new NoReturns();
 
-		readonly Dictionary<string, long> _Magics = new Dictionary<string, long>();
+		readonly Dictionary<uint, long> _Magics = new Dictionary<uint, long>();
 		readonly Dictionary<string, long> _Derniers = new Dictionary<string, long>();
 		readonly Dictionary<string, bool> _TablesCle = new Dictionary<string, bool>();
 

@@ -82,7 +82,7 @@ namespace RepGestionBase.Replication
 	{
 		public MagicNumber MagicNumber;
 		[XmlIgnore]
-		public string MagicID { get { return MagicNumber?.Magic; } }
+		public uint? MagicID { get { return MagicNumber?.Magic; } }
 
 		public MagicField() { }
 		public MagicField(string Name) : this(Name, "", MagicNumber.CreateMagic()) { }
@@ -99,14 +99,15 @@ namespace RepGestionBase.Replication
 	public class MagicNumber
 	{
 		[XmlAttribute]
-		public string Magic;
+		public uint Magic;
+		static int _Dernier = new Random().Next();
 
 		public MagicNumber() { }
 		public static MagicNumber CreateMagic()
 		{
-			return new MagicNumber { Magic = Guid.NewGuid().ToString("N") };
+			return new MagicNumber { Magic = unchecked((uint)System.Threading.Interlocked.Increment(ref _Dernier)) };
 		}
-		public override string ToString() { return Magic; }
+		public override string ToString() { return Magic.ToString(CultureInfo.InvariantCulture); }
 	}
 
 	[Serializable]

@@ -15,7 +15,7 @@ namespace RepGestionBase.Replication
 		public class StuctureCorrection
 		{
 			public bool Actif;
-			public long? No_Sous_Famille;
+			public string No_Sous_Famille;
 		}
 
 		public MagicField No_DetVte;
@@ -40,8 +40,8 @@ namespace RepGestionBase.Replication
 				lignes[0][0] = null;
 			v = new List<object>();
 			string sets = "maj = 2";
-			if (lignes[0][0] == null && _StuctureCorrection != null && _StuctureCorrection.Actif && _StuctureCorrection.No_Sous_Famille != null)
-				sets += ", no_sous_famille = " + Contexte.Parametre(v, _StuctureCorrection.No_Sous_Famille.Value);
+			if (lignes[0][0] == null && _StuctureCorrection != null && _StuctureCorrection.Actif && !string.IsNullOrEmpty(_StuctureCorrection.No_Sous_Famille))
+				sets += ", no_sous_famille = " + Contexte.Parametre(v, Convert.ToInt64(_StuctureCorrection.No_Sous_Famille));
 			Contexte.Executer(string.Format("UPDATE detvte SET {0} WHERE no_detvte = {1}", sets, Contexte.Parametre(v, Convert.ToInt64(no))), v);
 		}
 	}

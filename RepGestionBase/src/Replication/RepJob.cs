@@ -25,8 +25,14 @@ namespace RepGestionBase.Replication
 		/// <summary>
 		/// Numéro magique de la ligne créée, quand l'instruction en portait un.
 		/// </summary>
-		[XmlAttribute]
-		public string Magic;
+		[XmlIgnore]
+		public uint? Magic;
+		[XmlAttribute("Magic")]
+		public string MagicTexte
+		{
+			get { return Magic?.ToString(System.Globalization.CultureInfo.InvariantCulture); }
+			set { Magic = string.IsNullOrEmpty(value) ? (uint?)null : uint.Parse(value, System.Globalization.CultureInfo.InvariantCulture); }
+		}
 		public string Tag;
 
 		public NoReturn() { }

@@ -81,9 +81,9 @@ namespace VReport.Formaters.PrintableUtils
 
             StringBuilder build = new StringBuilder();
 
-            if ((opts & DrawTextOptions.AutoLine) > 0)
+            if ((opts & DrawTextOptions.AutoReturn) > 0)
             {
-                double lineHeight = font.GetHeight(gfx);
+                double lineHeight = font.GetHeight();
                 double totalSize = 0;
                 foreach (string line in text.ToString().Replace("\r", "").Split('\n'))
                 {
@@ -205,7 +205,7 @@ namespace VReport.Formaters.PrintableUtils
             // truncation.
             if (maxWidth > 0)
                 text = gfx.AutoAdaptText(text, font, maxWidth, -1, stringFormat, opts);
-            double lineHeight = font.GetHeight(gfx);
+            double lineHeight = font.GetHeight();
             XSize rx = gfx.MeasureString(text, font, stringFormat);
             // Adds 0.8 to both sizes as a margin on the measured extent.
             rx.Height += 0.8;
@@ -227,7 +227,7 @@ namespace VReport.Formaters.PrintableUtils
                 stringFormat = new XStringFormat();
             text = gfx.AutoAdaptText(text, font, area.Width, area.Height, stringFormat, opts);
 
-            double lineHeight = font.GetHeight(gfx);
+            double lineHeight = font.GetHeight();
             double Y = area.Top;
 
             string[] lines = text.Replace("\r", "").Split('\n');

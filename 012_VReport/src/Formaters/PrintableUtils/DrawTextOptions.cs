@@ -18,5 +18,6 @@ namespace VReport.Formaters.PrintableUtils
 		/// Retour à la ligne automatique.
 		/// </summary>
 		AutoReturn				= 0x00000001,
+		Autoshrink				= 0x00000002,
 	}
 }

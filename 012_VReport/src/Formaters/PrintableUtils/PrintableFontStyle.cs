@@ -18,7 +18,7 @@ namespace VReport.Formaters.PrintableUtils
             public double BaseLineHeight(XGraphics gfx)
             {
                 if (_BaseLineHeight == 0)
-                    _BaseLineHeight = Font.GetHeight(gfx);
+                    _BaseLineHeight = Font.GetHeight();
                 return _BaseLineHeight;
             }
             public void ResetBaseLine()

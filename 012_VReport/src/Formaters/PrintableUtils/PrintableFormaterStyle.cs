@@ -34,7 +34,6 @@ namespace VReport.Formaters.PrintableUtils
             // this style.
             Other.StringFormat = new XStringFormat();
             Other.StringFormat.Alignment = this.StringFormat.Alignment;
-            Other.StringFormat.FormatFlags = this.StringFormat.FormatFlags;
             Other.StringFormat.LineAlignment = this.StringFormat.LineAlignment;
             return Other;
         }

@@ -135,7 +135,7 @@ namespace VReport.Formaters.PrintableUtils
                         new XSolidBrush(
                             XColor.FromArgb(
                                 Graphs.TypeDonnees.Stat.HLS_Transform(
-                                    ((XSolidBrush) BrushAlternativeDetailBackgroundColor).Color.ToGdiColor(), 60, -30)));
+                                    ((XSolidBrush) BrushAlternativeDetailBackgroundColor).Color.ToGdiColor(), 60, -30).ToArgb()));
             }
 
 
@@ -290,7 +290,7 @@ namespace VReport.Formaters.PrintableUtils
         {
             // This is a flag test: any non-zero overlap with the option bit forces a black
             // foreground whatever brush was passed.
-            if ((_Report.Options & EN_VReportOptions.VReportOption_forcedWhiteOnBlack) > 0)
+            if ((_Report.Options & Constantes.ReportOptions.Fax) > 0)
                 return XBrushes.Black;
 
             return Brush;
@@ -303,7 +303,7 @@ namespace VReport.Formaters.PrintableUtils
         {
             // In forced monochrome mode backgrounds are dropped entirely, with null meaning no
             // fill.
-            if ((_Report.Options & EN_VReportOptions.VReportOption_forcedWhiteOnBlack) > 0)
+            if ((_Report.Options & Constantes.ReportOptions.Fax) > 0)
                 return null;
 
             return Brush;
@@ -315,7 +315,7 @@ namespace VReport.Formaters.PrintableUtils
         /// <param name="ColorName">Nom de la couleur</param>
         public XBrush GetPreferedForeground(string ColorName)
         {
-            if ((_Report.Options & EN_VReportOptions.VReportOption_forcedWhiteOnBlack) > 0)
+            if ((_Report.Options & Constantes.ReportOptions.Fax) > 0)
                 return XBrushes.Black;
             else
             {
@@ -332,7 +332,7 @@ namespace VReport.Formaters.PrintableUtils
         /// <param name="ColorName">Nom de la couleur</param>
         public XColor GetPreferedForecolor(string ColorName)
         {
-            if ((_Report.Options & EN_VReportOptions.VReportOption_forcedWhiteOnBlack) > 0)
+            if ((_Report.Options & Constantes.ReportOptions.Fax) > 0)
                 return XColors.Black;
             else
             {
@@ -347,7 +347,7 @@ namespace VReport.Formaters.PrintableUtils
         /// <param name="ColorName">Nom de la couleur</param>
         public XBrush GetPreferedBackground(string ColorName)
         {
-            if ((_Report.Options & EN_VReportOptions.VReportOption_forcedWhiteOnBlack) > 0)
+            if ((_Report.Options & Constantes.ReportOptions.Fax) > 0)
                 return null;
             else
             {

@@ -9,7 +9,7 @@ namespace RepGestionBase.Utilitaire.IMessage
 {
 	public enum IMailPriorities
 	{
-		Normal = 0,
+		Normal = 50,
 		NORMAL = Normal,
 		HIGH = 1,
 		VERY_HIGH = 2,

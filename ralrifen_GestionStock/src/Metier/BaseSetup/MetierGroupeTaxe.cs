@@ -40,9 +40,9 @@ namespace ralrifen_GestionStock.Metier.BaseSetup
 			return m;
 		}
 
-		public string GetGroupeTaxeCodeTVA()
+		public int GetGroupeTaxeCodeTVA()
 		{
-			return (string)ClassTables[0]["code_tva"] ?? "";
+			return (int?)ClassTables[0]["code_tva"] ?? 0;
 		}
 
 		Tva _Taux(long No_Pays, DateTime Date)

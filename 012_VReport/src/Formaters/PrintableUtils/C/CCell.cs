@@ -118,7 +118,7 @@ namespace VReport.Formaters.PrintableUtils.C
 
                 // Ratio of image width to one text line, so rows grow tall enough to show the
                 // image. Example: a 40 pt wide image with a 10 pt line gives 4.
-                MinHeightMultiply = Width / Smallest.GetHeight(Ren);
+                MinHeightMultiply = Width / Smallest.GetHeight();
             }
             else if (DataType == TypeCell.Icon)
             {

@@ -6,6 +6,7 @@ using System.IO;
 using System.Net;
 using VReport.Configuration;
 using VReport.ReportDatas;
+using VReport.Utilitaires;
 using LoadResources;
 
 namespace VReport.Formaters.PrintableUtils.HTML

@@ -22,7 +22,7 @@ namespace VReport.Formaters.PrintableUtils.P
 		public bool Shown = true;
 
 		internal int CellIndex = 0;
-		public CCell.TypeCell DataType = CCell.TypeCell.Normal;
+		public CCell.TypeCell DataType = CCell.TypeCell.Text;
 		public string Text = null;
 
 		Dictionary<string, System.Drawing.Image> _IconCache = new Dictionary<string, global::System.Drawing.Image>();
@@ -216,7 +216,7 @@ namespace VReport.Formaters.PrintableUtils.P
 						R.X += (rect.Width - R.Width) / 2;
 						R.Y += (rect.Height - R.Height) / 2;
 
-						this.BaseColumn.Schema.Renderer.DrawImage(I, R);
+						this.BaseColumn.Schema.Renderer.DrawImage(I.ToXImage(), R);
 					}
 				}
 			}
@@ -264,7 +264,7 @@ namespace VReport.Formaters.PrintableUtils.P
 						R.X += (rect.Width - R.Width) / 2;
 						R.Y += (rect.Height - R.Height) / 2;
 
-						this.BaseColumn.Schema.Renderer.DrawImage(img, R);
+						this.BaseColumn.Schema.Renderer.DrawImage(img.ToXImage(), R);
 					}
 				}
 			}
@@ -352,7 +352,7 @@ namespace VReport.Formaters.PrintableUtils.P
 
 					if (Txt.Deleted)
 					{
-						R = this.BaseColumn.Schema.Styles.FontCollection.Get(R.Name, R.Size, R.Style | XFontStyle.Strikeout);
+						R = this.BaseColumn.Schema.Styles.FontCollection.Get(R.FontFamily.Name, R.Size, R.Style | XFontStyle.Strikeout);
 					}
 
 					// With no foreground brush the default style's background brush is passed as
@@ -412,7 +412,6 @@ namespace VReport.Formaters.PrintableUtils.P
 				XStringFormat SF = new XStringFormat();
 
 				SF.Alignment = Mixed.StringFormat.Alignment;
-				SF.FormatFlags = Mixed.StringFormat.FormatFlags;
 				SF.LineAlignment = Mixed.StringFormat.LineAlignment;
 
 				if (this.Text == null && this.ReportColumn == null && Data.DetailLevel != 0)
@@ -445,7 +444,7 @@ namespace VReport.Formaters.PrintableUtils.P
 
 					if (Txt.Deleted)
 					{
-						R = this.BaseColumn.Schema.Styles.FontCollection.Get(R.Name, R.Size, R.Style | XFontStyle.Strikeout);
+						R = this.BaseColumn.Schema.Styles.FontCollection.Get(R.FontFamily.Name, R.Size, R.Style | XFontStyle.Strikeout);
 					}
 
 					AdvancedGfxDrawString.DrawText(this.BaseColumn.Schema.Renderer, Txt.Text, PCell.RectMinusMarge(Rec, Styles.HConvSpace, 0), R, (Mixed.BrushForeground == null ? this.BaseColumn.Schema.Styles.DefaultStyle.BrushBackground : Mixed.BrushForeground), SF);
@@ -580,7 +579,7 @@ namespace VReport.Formaters.PrintableUtils.P
 
 					if (Txt.Deleted)
 					{
-						R = this.BaseColumn.Schema.Styles.FontCollection.Get(R.Name, R.Size, R.Style | XFontStyle.Strikeout);
+						R = this.BaseColumn.Schema.Styles.FontCollection.Get(R.FontFamily.Name, R.Size, R.Style | XFontStyle.Strikeout);
 					}
 
 					AdvancedGfxDrawString.DrawText(G, Txt.Text, PCell.RectMinusMarge(Rec, Styles.HConvSpace, 0), R, (Mixed.BrushForeground == null ? Styles.DefaultStyle.BrushBackground : Mixed.BrushForeground), Mixed.StringFormat);

@@ -1,0 +1,45 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using PdfSharp.Drawing;
+
+namespace VReport
+{
+	/// <summary>
+	/// Les passerelles GDI+ de PDFsharp 1.x que les éditions appellent et que PDFsharp 6 (sans GDI+) n'a plus.
+	/// </summary>
+	public static class PdfSharpGdi
+	{
+		public static XImage ToXImage(this Image Img)
+		{
+			MemoryStream ms = new MemoryStream();
+			Img.Save(ms, ImageFormat.Png);
+			ms.Position = 0;
+			return XImage.FromStream(ms);
+		}
+
+		public static Color ToGdiColor(this XColor Color)
+		{
+			return System.Drawing.Color.FromArgb((int)(Color.A * 255), Color.R, Color.G, Color.B);
+		}
+
+		public static SizeF ToSizeF(this XSize Size)
+		{
+			return new SizeF((float)Size.Width, (float)Size.Height);
+		}
+
+		extension(XGraphics)
+		{
+			/// <summary>
+			/// Dessiner sur un Graphics GDI+ (imprimante, aperçu) demande la version GDI+ de PDFsharp,
+			/// qui n'est pas servie : l'impression échoue ici (et est journalisée par PrintDocument) ;
+			/// le rendu PDF reste le chemin des éditions.
+			/// </summary>
+			public static XGraphics FromGraphics(Graphics Graphics, XSize Size, XGraphicsUnit Unit)
+			{
+				throw new NotSupportedException("PDFsharp 6 (core) ne dessine pas sur un Graphics GDI+ ; utiliser le rendu PDF.");
+			}
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace VReport.Renderer
+{
+	/// <summary>
+	/// Un moteur de sortie d'un formateur imprimable (PDF, document d'impression).
+	/// </summary>
+	public interface IRenderer
+	{
+	}
+}

@@ -1,0 +1,265 @@
+using System;
+using System.Collections.Generic;
+using System.Data.Common;
+using System.Diagnostics;
+using System.Drawing;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using DalvaFen;
+using DalvaFen.Constantes;
+using IOLicence;
+using LienSGBDM;
+using NetworkLayer.Utilitaires;
+using RepClient;
+using RepClient.RepMessaging;
+using RepGestionBase;
+using RepGestionSQL;
+using TemplateObjet;
+using TemplateObjet.ParamsControl;
+using UglyToad.PdfPig;
+using VReport.Configuration;
+using VReport.Constantes;
+using VReport.Etiquette;
+using VReport.Formaters;
+using VReport.ReportDatas;
+using Xunit;
+
+namespace VReport.Tests
+{
+	/// <summary>
+	/// Éditions sur la base de test (PGTEST_URL) : le contexte du programme (ContexteFrontEnd) sur le
+	/// pool, l'utilisateur connecté posé par le test, les réglages par défaut du plug-in VReport.
+	/// </summary>
+	public class VReportTests : IDisposable
+	{
+		static readonly string Url = Environment.GetEnvironmentVariable("PGTEST_URL");
+		readonly long _No = DateTime.Now.Ticks % 1000000000 * 10;
+		readonly ContexteFrontEnd _Ctx;
+
+		public VReportTests()
+		{
+			if (string.IsNullOrEmpty(Url)) throw new InvalidOperationException("PGTEST_URL n'est pas défini");
+			RepStream rs = SGBDM.Replicateur;
+			Set(rs, "CurrentUser", new RepConnectedUser { No_Profil = "1", Name = "test", BaseParams = Url });
+			Set(rs, "CurrentRights", new Rights(true));
+			Set(rs, "CurrentToken", new Token(new OriginalToken("TEST", DateTime.Today.AddDays(1), TokenKind.Profil)) { NoMagasin = "1" });
+			Set(rs, "CurrentService", new RepServerInfos());
+			Set(rs, "LinkState", StreamState.Connected | StreamState.Authentificated | StreamState.Installed | StreamState.FullConnected);
+			SGBDM.ListeConnexions.DbURL = VNWURL.FromString(Url);
+			Parametre.CurrentUser.Params = new ParamsEditions();
+			LoadResources.LoadPack.CurrentCulture = CultureInfo.GetCultureInfo("fr-FR");
+			_Ctx = new ContexteFrontEnd(new ProgressTraitment());
+		}
+
+		public void Dispose()
+		{
+			Sql("DELETE FROM detvte WHERE no_ligvte BETWEEN @p0 AND @p1", _No, _No + 9);
+			Sql("DELETE FROM ligvte WHERE no_ligvte BETWEEN @p0 AND @p1", _No, _No + 9);
+			Sql("DELETE FROM magasin WHERE no_magasin BETWEEN @p0 AND @p1", _No, _No + 9);
+			SGBDM.ListeConnexions.CloseConnections(new ProgressTraitment());
+			Set(SGBDM.Replicateur, "LinkState", StreamState.Disconnected);
+			Parametre.CurrentUser.Params = null;
+		}
+
+		static void Sql(string Sql, params object[] Args)
+		{
+			using (DbConnection cnx = StringSQL.CreateConnection(VNWURL.FromString(Url)))
+			{
+				cnx.Open();
+				using (DbCommand cmd = cnx.CreateCommand())
+				{
+					cmd.CommandText = Sql;
+					for (int i = 0; i < Args.Length; i++)
+					{
+						DbParameter p = cmd.CreateParameter();
+						p.ParameterName = "p" + i;
+						p.Value = Args[i];
+						cmd.Parameters.Add(p);
+					}
+					cmd.ExecuteNonQuery();
+				}
+			}
+		}
+
+		static void Set(object Target, string Property, object Value)
+		{
+			Target.GetType().GetProperty(Property).GetSetMethod(true).Invoke(Target, new[] { Value });
+		}
+
+		/// <summary>
+		/// Les réglages de l'utilisateur : les valeurs par défaut que le plug-in VReport déclare.
+		/// </summary>
+		class ParamsEditions : IParamsValues
+		{
+			readonly Dictionary<string, object> _Defauts = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+			public ParamsEditions()
+			{
+				ParamsSet set = new ParamsSet();
+				new ParametresPlugin().SetParamsList(set);
+				foreach (Param p in set)
+					_Defauts[p.Name] = p.DefaultValue;
+				_Defauts["ParamTailleDecimal"] = 2;
+			}
+			public string No_Profil { get; set; }
+			public string No_Magasin { get; set; }
+			public CultureInfo ProfilCulture { get { return CultureInfo.GetCultureInfo("fr-FR"); } }
+			public IOLicence.IOLicence Licence { get { return null; } }
+			public bool Drafting { get; set; }
+			public string Username { get { return "test"; } }
+			public DateTime ValidityDate { get { return DateTime.MaxValue; } }
+			public string XmlFilter { get { return ""; } }
+			public object GetValue(string Params_Key) { object v; return _Defauts.TryGetValue(Params_Key, out v) ? v : null; }
+			public Color GetColor(string Params_Key) { return GetValue(Params_Key) as Color? ?? Color.Black; }
+			public string GetString(string Params_Key) { return Convert.ToString(GetValue(Params_Key)); }
+			public Font GetFont(string Params_Key) { return GetValue(Params_Key) as Font ?? SystemFonts.DefaultFont; }
+			public int GetInt32(string Params_Key) { return Convert.ToInt32(GetValue(Params_Key)); }
+			public long GetInt64(string Params_Key) { return Convert.ToInt64(GetValue(Params_Key)); }
+			public decimal GetDecimal(string Params_Key) { return Convert.ToDecimal(GetValue(Params_Key)); }
+			public bool GetBool(string Params_Key) { return Convert.ToBoolean(GetValue(Params_Key)); }
+			public DateTime GetDateTime(string Params_Key) { return DateTime.MinValue; }
+			public T Get<T>(string Params_Key) { return (T)GetValue(Params_Key); }
+			public void SetValue(string Params_Key, object Params_Value) { _Defauts[Params_Key] = Params_Value; }
+			public void Sauvegarde(IContexteMetier IContexteMetier) { }
+			public LocalComportement LocalComportement { get { return new LocalComportement(this); } }
+			public string FormatDecimal(decimal valeur) { return valeur.ToString("n2", ProfilCulture); }
+			public DateTime LimitDate { get { return DateTime.MinValue; } }
+			public DateTime LimitDateExercice { get { return DateTime.MinValue; } }
+			public TokenKind? ProfilToken { get { return null; } }
+			public TemplateObjet.SystemCaches.CacheBase SystemCache { get { return null; } }
+		}
+
+		/// <summary>
+		/// Ventes TTC par magasin et taux de TVA, lues des lignes de vente ; le libellé des magasins
+		/// vient de la requête de liste du programme (VReportAutoFormat.Magasin).
+		/// </summary>
+		class VentesParMagasin : VReport
+		{
+			readonly string _Query;
+			public VentesParMagasin(ContexteMetier ctx, long No) : base(ctx)
+			{
+				CultureInfo c = LoadResources.LoadPack.CurrentCulture;
+				SetName("Ventes par magasin");
+				LevelParameter magasin = new LevelParameter(c, 0, "{MAG}", "Magasin", "Magasin", "", ElementFieldType.Reference);
+				magasin.LibRequest = "SELECT no_magasin, code_magasin, nom FROM magasin";
+				LevelsDesc.Add(magasin);
+				LevelsDesc.Add(new LevelParameter(c, 1, "{TVA}", "TVA", "Taux de TVA", "", ElementFieldType.Texte));
+				ColumnParameter ttc = new ColumnParameter(c, 0, "{TTC}", "Montant TTC", "Montant TTC", "", ElementFieldType.Money, VReportAgregatMode.Sum);
+				ttc.LibFormat = ReportLibFormat.Longest;
+				ColumnsDesc.Add(ttc);
+				ColumnsDesc.Add(new ColumnParameter(c, 1, "{NB}", "Lignes", "Lignes", "", ElementFieldType.Quantity, VReportAgregatMode.Sum));
+				ColumnParameter ean = new ColumnParameter(c, 2, "{EAN}", "Code", "Code", "", ElementFieldType.Texte, VReportAgregatMode.Invariant);
+				ean.TextTransformation = TextTransformations.EAN13;
+				ean.ShowOnGraphics = false;
+				ColumnsDesc.Add(ean);
+				Options |= ReportOptions.PrimaryHistogramme;
+				_Query = "SELECT l.no_magasin, d.tva, d.pvtttc, 1, '3760123456789' FROM detvte AS d JOIN ligvte AS l ON (l.no_ligvte = d.no_ligvte)"
+					+ " WHERE l.no_ligvte BETWEEN " + No + " AND " + (No + 9);
+			}
+
+			protected override DataSet OnBuild(ContexteMetier ctx, CultureInfo RenderCulture)
+			{
+				DataSet ds = new DataSet(ctx, this, RenderCulture);
+				SQLDirectReader reader = new SQLDirectReader(ctx.Pool, _Query);
+				reader.DatasTraitment += (r, res) =>
+				{
+					while (res.DataReader.Read())
+					{
+						object[] row = new object[res.DataReader.FieldCount];
+						res.DataReader.GetValues(row);
+						ds.AddData(row);
+					}
+				};
+				reader.Execute(ctx.ProgressTraitment);
+				return ds;
+			}
+		}
+
+		static string Texte(string Pdf, out int Pages)
+		{
+			using (PdfDocument doc = PdfDocument.Open(Pdf))
+			{
+				Pages = doc.NumberOfPages;
+				return string.Join("\n", doc.GetPages().Select(p => string.Join(" ", p.GetWords().Select(w => w.Text))));
+			}
+		}
+
+		[Fact]
+		public void A_report_from_sql_queries_is_rendered_to_pdf_with_groups_totals_formats_a_barcode_and_a_chart()
+		{
+			Sql("INSERT INTO magasin (no_magasin, code_magasin, nom, ville) VALUES (@p0, 1, 'Lyon Centre', 'Lyon'), (@p1, 2, 'Nantes Gare', 'Nantes')", _No, _No + 1);
+			Sql("INSERT INTO ligvte (no_ligvte, no_magasin) VALUES (@p0, @p2), (@p1, @p3), (@p4, @p3)", _No, _No + 1, _No, _No + 1, _No + 2);
+			Sql("INSERT INTO detvte (no_detvte, no_ligvte, tva, pvtttc) VALUES (@p0, @p0, '20', 1200.5), (@p1, @p1, '20', 100), (@p2, @p2, '5.5', 42.25)", _No, _No + 1, _No + 2);
+
+			VentesParMagasin report = new VentesParMagasin(_Ctx, _No);
+			PrintableFormater formater = (PrintableFormater)report.Build(_Ctx, LoadResources.LoadPack.CurrentCulture);
+			string pdf = Path.Combine(Path.GetTempPath(), "vreport-" + _No + ".pdf");
+			new Renderer.PDF(formater).Render(_Ctx.UserParams, pdf, "Ventes");
+
+			int pages;
+			string texte = Texte(pdf, out pages);
+			Assert.Equal(1, pages);
+			Assert.Contains("Lyon Centre", texte);
+			Assert.Contains("Nantes Gare", texte);
+			// Les totaux : par magasin (142,25 pour Nantes), puis général
+			Assert.Contains("200,50", texte);
+			Assert.Contains("142,25", texte);
+			Assert.Contains("342,75", texte);
+			// Le code en EAN 13, encodé pour la police code-barres des éditions
+			Assert.Contains(TemplateObjet.API.Ean13.FormatEan("3760123456789"), texte);
+		}
+
+		/// <summary>
+		/// Une planche d'étiquettes 60 x 30 mm : le nom en texte, le code en QR code.
+		/// </summary>
+		class PlancheArticles : VReport
+		{
+			readonly Etiquette.Etiquette _Etiquette = new Etiquette.Etiquette { EtiquetteSize = new SizeF(60, 30) };
+			readonly string[][] _Articles;
+			public PlancheArticles(ContexteMetier ctx, params string[][] Articles) : base(ctx)
+			{
+				_Articles = Articles;
+				CultureInfo c = LoadResources.LoadPack.CurrentCulture;
+				LevelsDesc.Add(new LevelParameter(c, 0, "{CODE}", "Code", "Code", "", ElementFieldType.Texte));
+				ColumnsDesc.Add(new ColumnParameter(c, 0, "{QTE}", "Qté", "Qté", "", ElementFieldType.Quantity, VReportAgregatMode.Sum));
+				EtiquetteField nom = new EtiquetteField { ID = 1, FieldUID = "{NOM}", Bounds = new RectangleF(2, 2, 34, 10) };
+				EtiquetteField qr = new EtiquetteField { ID = 2, FieldUID = "{QR}", Bounds = new RectangleF(38, 2, 20, 20), TextTransformation = TextTransformations.qrcode };
+				_Etiquette.Fields = new[] { nom, qr };
+				ColumnsDesc.Add(new ColumnParameter(c, 1, "{NOM}", "Nom", "Nom", "", ElementFieldType.Texte, VReportAgregatMode.Invariant) { Tag = nom });
+				ColumnsDesc.Add(new ColumnParameter(c, 2, "{QR}", "QR", "QR", "", ElementFieldType.Texte, VReportAgregatMode.Invariant) { Tag = qr });
+			}
+
+			public override VReportFormater CreateDefaultFormater()
+			{
+				return new PlancheEtiquettesFormater();
+			}
+
+			protected override DataSet OnBuild(ContexteMetier ctx, CultureInfo RenderCulture)
+			{
+				PlancheEtiquettesDataSet ds = new PlancheEtiquettesDataSet(ctx, this, _Etiquette, RenderCulture);
+				ds.PageBreakOn = "";
+				ds.ConstructMappage();
+				foreach (string[] a in _Articles)
+					ds.AddData(a[0], Convert.ToDecimal(a[2]), a[1], a[0]);
+				return ds;
+			}
+		}
+
+		[Fact]
+		public void A_label_sheet_prints_each_article_as_many_times_as_asked_with_its_qr_code()
+		{
+			PlancheArticles planche = new PlancheArticles(_Ctx, new[] { "3760123456789", "Pull marin", "3" }, new[] { "3760123456796", "Bonnet rayé", "2" });
+			PlancheEtiquettesFormater formater = (PlancheEtiquettesFormater)planche.Build(_Ctx, LoadResources.LoadPack.CurrentCulture);
+			string pdf = Path.Combine(Path.GetTempPath(), "planche-" + _No + ".pdf");
+			new Renderer.PDF(formater).Render(_Ctx.UserParams, pdf, "Étiquettes");
+
+			int pages;
+			string texte = Texte(pdf, out pages);
+			Assert.Equal(1, pages);
+			Assert.Equal(3, texte.Split(' ').Count(m => m == "marin"));
+			Assert.Equal(2, texte.Split(' ').Count(m => m == "rayé"));
+			using (PdfDocument doc = PdfDocument.Open(pdf))
+				Assert.Equal(5, doc.GetPage(1).GetImages().Count());
+		}
+	}
+}
