@@ -2046,6 +2046,11 @@ namespace torbeZo
             /// </summary>
             [Description("Valeurs actuelles")]
             Actuelle = 20,
+            FusionAFusionner = RelativeFusion,
+            Update = Actuelle,
+            // Noms employés par la partie 001
+            debit = 21,
+            participationConcours = 22,
         }
 
         /// <summary>
@@ -2122,6 +2127,7 @@ namespace torbeZo
                 this.EvConstruction += (object sender, EventArgsConstruction e) =>
                 {
                     e.Parent.SetLecture("code", "");
+                    e.Parent.AddAutoCalcul(new AutoCodeBarres(CodageCodeBar.Carte, new TTypeDeCode[] { TTypeDeCode.CarteFidelite }));
                 };
             }
             #endregion

@@ -4,6 +4,7 @@ using LoadResources;
 using DalvaFen;
 using RepGestionBase;
 using RepGestionBase.Replication;
+using Constantes = DalvaFen.Constantes;
 using RepGestionSQL;
 using RepMetier;
 using TemplateObjet;
@@ -438,7 +439,7 @@ namespace torbeZo
 
         override protected TClassTable[] NewClass(TClassTable Parent, CMetier.ContexteCMetier ContexteCMetier)
         {
-            _FamilleClient = new TClassTable(Parent, new Ref_FamilleCLient(TypeRW.Read, IsTypeInsWriteUI ? TypeInsWrite.Insert : TypeInsWrite.None), ContexteCMetier);
+            _FamilleClient = new TClassTable(Parent, new Ref_FamilleCLient(TypeRW.ReadWrite, IsTypeInsWriteUI ? TypeInsWrite.Insert : TypeInsWrite.None), ContexteCMetier);
             _Membre = _FamilleClient.GetTable("membre");
             return new TClassTable[] { _FamilleClient };
         }

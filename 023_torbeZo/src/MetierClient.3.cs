@@ -7,6 +7,7 @@ using System.Linq;
 using System.Text;
 using RepGestionBase;
 using RepGestionBase.Utilitaire.IMessage;
+using Replication = RepGestionBase.Replication;
 using RepMetier;
 using RepGestionSQL;
 using TemplateObjet;
@@ -14,16 +15,13 @@ using LoadResources;
 using norroZo.IMail;
 using System.ComponentModel;
 using DalvaFen;
-using DalvaFen.AJDG;
 using TemplateObjet.API;
-using RepGestionBase.API.WebServices;
+using API = TemplateObjet.API;
 using DalvaFen.Constantes;
 using System.Security.Permissions;
 using System.Threading;
 using System.Security.Principal;
 using System.Runtime.Remoting;
-using DalvaFen.Extensions;
-using static DalvaFen.Constantes.PluginsMetierSpecs;
 
 namespace torbeZo
 {
@@ -420,7 +418,7 @@ namespace torbeZo
             instructions.Add((Replication.Instruction)new Replication.InsUpdateConditionMagic("membre", new Replication.Field[1] { new Replication.Field("chef", false) }, "membre.no_familleclient IN(SELECT no_familleclient FROM membre WHERE no_membre = {0})", new Replication.Field[1] { new Replication.Field("no_membre", (long)No_Membre) }));
             instructions.Add((Replication.Instruction)new Replication.InsUpdateMagic("membre", new Replication.Field[1] { new Replication.Field("chef", true) }, new long? ((long)No_Membre)));
             // Cards are loaded before the transaction opens, so the read is not part of it.
-            List<MetierCarteClient> liste = MetierCarteClient.LoadFromCarteClient(ContexteMetier, null, no_membre: new long?(No_Membre));
+            List<MetierCarteClient> liste = MetierCarteClient.LoadFromCarteClient(ContexteMetier, null, No_Membre: new long?(No_Membre));
             ContexteMetier.Transaction();
             try
             {
@@ -445,7 +443,7 @@ namespace torbeZo
         public static void ToClient(ContexteMetier ContexteMetier, long No_Membre)
         {
             MetierClient metierClient = MetierClient.LoadFromClient(ContexteMetier, No_Membre, null);
-            List<MetierCarteClient> metierCarteClientList = MetierCarteClient.LoadFromCarteClient(ContexteMetier, null, no_membre: new long?(No_Membre));
+            List<MetierCarteClient> metierCarteClientList = MetierCarteClient.LoadFromCarteClient(ContexteMetier, null, No_Membre: new long?(No_Membre));
             // A member who is already chef is left unchanged and no transaction is opened.
             if (metierClient.GetMembreChef())
                 return;
@@ -480,7 +478,7 @@ namespace torbeZo
             // Reads the family of the destination member. The moved member joins that family and
             // is never its chef.
             long num1 = (long)ContexteMetier.SQLReader("SELECT no_familleclient FROM membre WHERE no_membre = " + (object)No_Membre_Ver);
-            List<MetierCarteClient> liste = MetierCarteClient.LoadFromCarteClient(ContexteMetier, null, no_membre: new long?(No_Membre_De));
+            List<MetierCarteClient> liste = MetierCarteClient.LoadFromCarteClient(ContexteMetier, null, No_Membre: new long?(No_Membre_De));
             Replication.Instructions instructions = new Replication.Instructions();
             long num2 = num1;
             // A single update moves the member and clears its chef flag together, so it cannot

@@ -11,7 +11,7 @@ using TemplateObjet.API;
 using norroZo;
 using RepGestionSQL;
 using System.Threading;
-using norroZo.MetaCentral;
+using static norroZo.MetaCentral;
 
 namespace torbeZo
 {
@@ -494,6 +494,7 @@ namespace torbeZo
             CodePostalVille = 4,
             Tel = 8,
             Mail = 16,
+            CPVille = CodePostalVille,
         }
 
     }

@@ -435,7 +435,7 @@ ORDER BY date_trunc('seconds', dd.datemodif), fc.no_familleclient, m.chef asc, m
                             {
                                 // Tags with no local clidiffusion number are dropped without
                                 // notice.
-                                long? ld = MetaCentral.GetNoInterne(ContexteMetier, LDM, "clidiffusion");
+                                long? ld = MetaCentral.GetNoInterne(ContexteMetier, LDM, "clidiffusion", "");
 
                                 if (ld != null)
                                     liD.Add(ld.Value);

@@ -8,7 +8,7 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using TemplateObjet;
-using TemplateObjet.ProgressTraitment;
+using static TemplateObjet.ProgressTraitment;
 
 namespace torbeZo
 {

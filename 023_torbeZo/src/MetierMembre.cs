@@ -12,7 +12,7 @@ using norroZo;
 
 namespace torbeZo
 {
-	public class MetierMembre : CMetier
+	public partial class MetierMembre : CMetier
 	{
 		private TClassTable _Membre;
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using TemplateObjet;
 using RepGestionBase;
+using Replication = RepGestionBase.Replication;
 
 namespace torbeZo
 {

@@ -28,7 +28,16 @@ namespace torbeZo
         /// Carte avec une remise automatique en caisse
         /// </summary>
         [Description("Carte avec une remise automatique en caisse")]
-        CarteRemise = 3
+        CarteRemise = 3,
+        // Noms employés par les parties 001 et 026
+        Point = 4,
+        Fidelite = 5,
+        Remise = 6,
+        BLOQUE = 7,
+        EuroFidelite = 8,
+        POINT_FLOTTANT = 9,
+        Passage = 10,
+        Points = 11,
     }
 
     /// <summary>
@@ -70,7 +79,25 @@ namespace torbeZo
         /// Gestion extérieure
         /// </summary>
         [Description("Gestion extérieure")]
-        GestionExterieur = 6
+        GestionExterieur = 6,
+        // Noms employés par les parties 001 et 026
+        Montant = 7,
+        Article = 8,
+        NbArticle = 9,
+        Cumul = 10,
+        Noeud = 11,
+        Nombre = 12,
+        PrixTTC = 13,
+        PassageMag = 14,
+        PassageQte = 15,
+        Date = 16,
+        MontantFournisseur = 17,
+        PassageQteFournisseur = 18,
+        Semaine = 19,
+        ProvenanceArticle = 20,
+        ProvenanceFamille = 21,
+        ProvenanceSousFamille = 22,
+        TotalVente = 23,
     }
 
     /// <summary>
@@ -113,6 +140,21 @@ namespace torbeZo
         /// </summary>
         [Description("Pourcentage du prochain débit")]
         PourcentageProchainDebit = 6,
+        // Noms employés par les parties 001 et 026
+        BonPourcentage = 7,
+        Cadeau = 8,
+        LePlus = 9,
+        Pourcentage = 10,
+        Pourcentage100 = 11,
+        ACadeaux = 12,
+        EnBon = 13,
+        Message = 14,
+        Remise = 15,
+        RemiseSurMontant = 16,
+        RemiseSurMontantFixe = 17,
+        RemiseSurTicket = 18,
+        RemiseSurTotal = 19,
+        Ristourne = 20,
     }
 
     /// <summary>
@@ -139,6 +181,19 @@ namespace torbeZo
         /// Date précise dans l'année
         /// </summary>
         [Description("Date précise dans l'année")]
-        Fix = 3
+        Fix = 3,
+        // Noms employés par les parties 001 et 026
+        DelaisApresPassage = 4,
+        NombreJours = 5,
+        ScriptDate = 6,
+        CumulConsomme = 7,
+        DATEFIX = 8,
+        FinAnnee = 9,
+        MinCarte = 10,
+        MinMag = 11,
+        NBJOURPURE = 12,
+        NBJour = 13,
+        NbJour = 14,
+        Reset = 15,
     }
 }

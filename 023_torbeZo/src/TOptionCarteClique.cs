@@ -28,8 +28,21 @@ namespace torbeZo
         /// seule à pouvoir être utilisé en caisse
         /// </summary>
         [Description("Carte d'une multi-cartes achetables")]
-        FidCarteMultiCarteFille = 3
-        
+        FidCarteMultiCarteFille = 3,
+        // Noms employés par la partie 001
+        Achat = 4,
+        MemoCashFix = 5,
+        MemoCashPlusV2 = 6,
+        SamFasterCarte = 7,
+        AvPoints = 8,
+        FID_Cum = 9,
+        FID_MultiRemPnt = 10,
+        FID_MultiSemainier = 11,
+        Fidelite = 12,
+        Fideliteplus = 13,
+        InfosReaders = 14,
+        KV_Cloture = 15,
+        Lou_Carte = 16,
     }
 
     /// <summary>
@@ -54,6 +67,10 @@ namespace torbeZo
         /// Sur le montant TTC de la ligne article
         /// </summary>
         [Description("Ne pas tenir compte des articles soldés ou en promotions pour le calcul des bons")]
-        SansSoldeMontant = 2
+        SansSoldeMontant = 2,
+        // Noms employés par la partie 026
+        AvecRemiseSansSoldeNiPromo = 3,
+        SansPromoNiSolde = 4,
+        ToutesLesLignes = 5,
     }
 }

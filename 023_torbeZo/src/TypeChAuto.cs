@@ -13,6 +13,7 @@ namespace torbeZo
         /// </summary>
         [Description("Aucun")]
         Aucun = 0,
+        Aucune = Aucun,
         /// <summary>
         /// Montant fixe
         /// </summary>
@@ -32,6 +33,14 @@ namespace torbeZo
         /// Pourcentage du prochain débit
         /// </summary>
         [Description("Pourcentage du prochain débit")]
-        PourcentageProchainDebit = 4
+        PourcentageProchainDebit = 4,
+        // Noms employés par les parties 001 et 026
+        aucun = Aucun,
+        Unitaire = 5,
+        Achat = 6,
+        Pourcentage = 7,
+        remise999 = 8,
+        remisepr = 9,
+        remiseva = 10,
     }
 }

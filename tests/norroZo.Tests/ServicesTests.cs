@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Net.Mail;
+using System.Reflection;
 using DalvaFen;
 using DalvaFen.IO;
 using logger;
@@ -33,6 +34,7 @@ namespace norroZo.Tests
 		static norroZoTests()
 		{
 			PluginManager.DefaultManager.LoadPlugins(typeof(UMessage).Assembly, true);
+			PluginManager.DefaultManager.LoadPlugins(typeof(evroBex.TacheCronControleVentes).Assembly, true);
 			PluginManager.DefaultManager.InitPlugins();
 		}
 
@@ -175,6 +177,26 @@ namespace norroZo.Tests
 		}
 
 		[Fact]
+		public void A_cron_task_loaded_by_the_host_runs_in_its_log_and_reports_the_sales_days_to_check()
+		{
+			CronTache tache = CronHost.LoadTask("evroBex|evroBex.TacheCronControleVentes", "");
+			long mag = Magasin("Halles", 0), jour = Poser("entvte", Numero());
+			Sql("INSERT INTO entvte (no_entvte, no_magasin, caisse, date_vte, controle) VALUES (@p0, @p1, 2, @p2, 'écart')", jour, mag, new DateTime(2030, 1, 7));
+			_Daemon.Environment.UserParams = new ParamsUtilisateur();
+			CronTache.CronTacheRunOutArgs rapport = new CronTache.CronTacheRunOutArgs();
+			// Behind CanExecute (the service's licence), as the public Run does: the task runs in its own log
+			using (ContexteReplicateur ctx = _Daemon.CreateContext(new ProgressTraitment(), _Cnx))
+			using (ctx.UseLog(ctx.Logs.OpenLog(tache.LogName, null, false), false))
+			{
+				typeof(CronTache).GetMethod("Run", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tache, new object[] { ctx, rapport });
+				Assert.Equal("evroBex|evroBex.TacheCronControleVentes", ctx.Logs.Name);
+				Assert.False(ctx.Logs.HasErrors);
+			}
+			Assert.True(rapport.IsError);
+			Assert.Contains(new DateTime(2030, 1, 7).ToString("d") + " magasin " + ((mag >> 14) % 100000) + " Halles caisse 2", rapport.Message);
+		}
+
+		[Fact]
 		public void A_photo_sequence_keeps_its_photos_and_the_service_resizes_them_on_disk()
 		{
 			long mag = Magasin("Magasin", 0);
@@ -191,8 +213,8 @@ namespace norroZo.Tests
 			}
 			seq.Sauvegarde(ctx);
 			long no = seq.GetSequencePhotoNoSequencePhoto();
-			_Nettoyage.Add("DELETE FROM photo WHERE no_photo IN (SELECT no_photo FROM listesequencephoto WHERE no_sequencephoto = " + no + ")");
 			_Nettoyage.Add("DELETE FROM listesequencephoto WHERE no_sequencephoto = " + no);
+			_Nettoyage.Add("DELETE FROM photo WHERE no_photo IN (SELECT no_photo FROM listesequencephoto WHERE no_sequencephoto = " + no + ")");
 			Poser("sequencephoto", no);
 
 			List<MetierSequencePhoto.Photo> photos = MetierSequencePhoto.LoadFromSequencePhoto(ctx, no.ToString()).GetPhotos();

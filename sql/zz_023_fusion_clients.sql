@@ -1,0 +1,31 @@
+-- Columns that the customer merge of 023 (MetierClient.FusionUnClient) moves to the kept customer, in tables of
+-- other parts. Loaded last, so that the parts' own files create these tables with all their columns first.
+CREATE TABLE IF NOT EXISTS bon (no_bon bigint PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS facture (no_facture bigint PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS si_entcdecli (no_si_entcdecli bigint PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS ts_suivis (no_ts_suivis bigint PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS mvtent (no_mvtent bigint PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS cp_carte (no_cp_carte bigint PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS dorrilix (no_dorrilix bigint PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS re_client (no_re_client bigint PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS cpt_compte (no_cpt_compte bigint PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS mailingmembre (no_mailing bigint, no_membre bigint, PRIMARY KEY (no_mailing, no_membre));
+CREATE TABLE IF NOT EXISTS si_colis (no_si_colis bigint PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS si_entcde_adr_liv (no_si_entcde_adr_liv bigint PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS ligvte (no_ligvte bigint PRIMARY KEY);
+ALTER TABLE bon ADD COLUMN IF NOT EXISTS no_membre bigint;
+ALTER TABLE facture ADD COLUMN IF NOT EXISTS no_membre bigint;
+ALTER TABLE facture ADD COLUMN IF NOT EXISTS no_familleclient bigint;
+ALTER TABLE si_entcdecli ADD COLUMN IF NOT EXISTS no_membre bigint;
+ALTER TABLE si_entcdecli ADD COLUMN IF NOT EXISTS no_adresses bigint;
+ALTER TABLE ts_suivis ADD COLUMN IF NOT EXISTS no_membre bigint;
+ALTER TABLE mvtent ADD COLUMN IF NOT EXISTS no_membre bigint;
+ALTER TABLE cp_carte ADD COLUMN IF NOT EXISTS no_membre bigint;
+ALTER TABLE dorrilix ADD COLUMN IF NOT EXISTS no_membre bigint;
+ALTER TABLE re_client ADD COLUMN IF NOT EXISTS no_membre bigint;
+ALTER TABLE cpt_compte ADD COLUMN IF NOT EXISTS no_membre bigint;
+ALTER TABLE cpt_compte ADD COLUMN IF NOT EXISTS no_familleclient bigint;
+ALTER TABLE cpt_compte ADD COLUMN IF NOT EXISTS compte bigint;
+ALTER TABLE si_colis ADD COLUMN IF NOT EXISTS no_adresses bigint;
+ALTER TABLE si_entcde_adr_liv ADD COLUMN IF NOT EXISTS no_adresses bigint;
+ALTER TABLE ligvte ADD COLUMN IF NOT EXISTS no_carte bigint;
