@@ -7,9 +7,11 @@ using System.Windows.Forms;
 using IOLicence;
 using LienSGBDM;
 using NetworkLayer.Utilitaires;
+using norroZo.Parametre;
 using RepGestionSQL;
 using TemplateObjet;
 using TemplateObjet.Interfaces;
+using TemplateObjet.ParamsControl;
 using VegaControl;
 using Xunit;
 
@@ -36,7 +38,9 @@ namespace AvControl.Tests
                 VBVerrouNext verrou = new VBVerrouNext { Droit = CSTRights.MODIF_PA_RECEPTION, Question = CSTRights.QUESTION_PA_RECEPTION };
                 f.Controls.AddRange(new Control[] { prix, verrou });
                 f.Show();
-                Parametre.CurrentUser.Params = new ParamsUtilisateur();
+                ParamsSet set = new ParamsSet();
+                new norroZo.PluginParametrage().SetParamsList(set);
+                Parametre.CurrentUser.Params = MetierParametre.CreateFromMagasinProfil(true, null, set, new MetierParametre.ParamLocationParam(ParamLocation.AllParam), "1", "1");
                 int changes = 0;
                 verrou.ControlVerrouille = prix;
                 verrou.CheckedChanged += (s, e) => changes++;

@@ -10,7 +10,9 @@ using Filters.Extractor;
 using LienSGBDM;
 using Listes;
 using NetworkLayer.Utilitaires;
+using norroZo.Parametre;
 using RepGestionSQL;
+using TemplateObjet.ParamsControl;
 using Xunit;
 
 namespace Browse.Tests
@@ -126,7 +128,12 @@ namespace Browse.Tests
         {
             string fichier = Path.GetTempFileName();
             // The logged-in user's settings give the separator.
-            Parametre.CurrentUser.Params = new ParamsUtilisateur { Separateur = ";" };
+            ParamsSet set = new ParamsSet();
+            new norroZo.PluginParametrage().SetParamsList(set);
+            // No plug-in of the first commit declares the separator that the list exports read: declared here as a plug-in does
+            set.AddParam(new Param("OptionsListes", "SepOptionsListes", "Séparateur des exports", ParamType.STRING, "", ParamLocation.USER, ""));
+            Parametre.CurrentUser.Params = MetierParametre.CreateFromMagasinProfil(true, null, set, new MetierParametre.ParamLocationParam(ParamLocation.AllParam), "1", "1");
+            Parametre.CurrentUser.Params.SetValue("SepOptionsListes", ";");
             try
             {
                 using (Form f = new Form())

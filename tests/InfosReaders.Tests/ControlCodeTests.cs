@@ -6,9 +6,11 @@ using System.Windows.Forms;
 using LectureCodeBarres;
 using LienSGBDM;
 using NetworkLayer.Utilitaires;
+using norroZo.Parametre;
 using piu_GestionStock;
 using RepGestionSQL;
 using TemplateObjet;
+using TemplateObjet.ParamsControl;
 using Xunit;
 
 namespace InfosReaders.Tests
@@ -55,7 +57,10 @@ namespace InfosReaders.Tests
         public void UnCodeLuEstRenduEtUnCodeAmbiguPasseParLeChoix()
         {
             SqlConnectionsPool ancien = SGBDM.ListeConnexions;
-            Parametre.CurrentUser.Params = new ParamsUtilisateur();
+            // Les réglages de l'utilisateur : ceux que déclarent les plug-ins, à leur valeur par défaut
+            ParamsSet set = new ParamsSet();
+            new norroZo.PluginParametrage().SetParamsList(set);
+            Parametre.CurrentUser.Params = MetierParametre.CreateFromMagasinProfil(true, null, set, new MetierParametre.ParamLocationParam(ParamLocation.AllParam), "1", "1");
             Parametre.CurrentUser.ConfortParams = new UtilisateurParam("irt-" + Guid.NewGuid().ToString("N"), false);
             SGBDM.ListeConnexions = new PoolSchema(_Db._Schema) { DbURL = VNWURL.FromString(Environment.GetEnvironmentVariable("PGTEST_URL")) };
             try

@@ -11,11 +11,13 @@ using DesignProgress;
 using LienSGBDM;
 using Listes;
 using NetworkLayer.Utilitaires;
+using norroZo.Parametre;
 using RepGestionBase;
 using RepGestionSQL;
 using RepMetier;
 using TemplateRecord;
 using Templates;
+using TemplateObjet.ParamsControl;
 using VegaControl;
 using Xunit;
 
@@ -44,8 +46,13 @@ namespace TemplateRecord.Tests
             SGBDM.ListeConnexions = Pool;
             // Les écritures des fiches (ContexteFrontEnd) passent par le remplaçant du service.
             _Service = new ServiceTest(url);
-            // L'utilisateur connecté : ses réglages et ceux de son poste (positions des fenêtres).
-            Parametre.CurrentUser.Params = new ParamsUtilisateur { No_Profil = "1", No_Magasin = "1" };
+            // L'utilisateur connecté : ses réglages (ceux que déclarent les plug-ins, à leur valeur
+            // par défaut) et ceux de son poste (positions des fenêtres).
+            ParamsSet set = new ParamsSet();
+            new norroZo.PluginParametrage().SetParamsList(set);
+            // Aucun plug-in du premier commit ne déclare le nombre de décimales que lisent les listes : déclaré ici comme le fait un plug-in
+            set.AddParam(new Param("OptionsListes", "ParamTailleDecimal", "Nombre de décimales", ParamType.INTEGER, 2, ParamLocation.USER, ""));
+            Parametre.CurrentUser.Params = MetierParametre.CreateFromMagasinProfil(true, null, set, new MetierParametre.ParamLocationParam(ParamLocation.AllParam), "1", "1");
             Parametre.CurrentUser.ConfortParams = new TemplateObjet.UtilisateurParam("templaterecord-test-" + Guid.NewGuid().ToString("N"), false);
             FicheTest.Table = Name;
             // La fenêtre principale du programme, propriétaire des listes.
@@ -101,7 +108,7 @@ namespace TemplateRecord.Tests
     {
         readonly string _Table;
 
-        public MetierFiche(string Table)
+        public MetierFiche(string Table) : base(false)
         {
             _Table = Table;
         }
