@@ -73,7 +73,7 @@ ALTER TABLE ligvte ADD COLUMN IF NOT EXISTS no_rev_entite bigint;
 -- Sale lines (read by the invoice: totals per tax rate).
 CREATE TABLE IF NOT EXISTS detvte (no_detvte bigint PRIMARY KEY);
 ALTER TABLE detvte ADD COLUMN IF NOT EXISTS no_ligvte bigint;
-ALTER TABLE detvte ADD COLUMN IF NOT EXISTS tva varchar(16) NOT NULL DEFAULT '';
+ALTER TABLE detvte ADD COLUMN IF NOT EXISTS code_tva integer NOT NULL DEFAULT 0;
 ALTER TABLE detvte ADD COLUMN IF NOT EXISTS taxe1 numeric(8,4) NOT NULL DEFAULT 1;
 ALTER TABLE detvte ADD COLUMN IF NOT EXISTS pvtht numeric(14,4) NOT NULL DEFAULT 0;
 ALTER TABLE detvte ADD COLUMN IF NOT EXISTS pvtttc numeric(14,4) NOT NULL DEFAULT 0;

@@ -136,6 +136,21 @@ namespace ObnoTor
             Init(ControlOnError, Erro.Titre, Erro.Cause);
         }
 
+        /// <summary>
+        /// Contenu manquant (150994945) dans ce contrôle.
+        /// </summary>
+        public VCtrlHotSpot(Control ControlOnError) : this(ControlOnError, 150994945)
+        {
+        }
+
+        /// <summary>
+        /// Contenu manquant (150994945) dans le champ nommé.
+        /// </summary>
+        public VCtrlHotSpot(Control ControlOnError, string Titre)
+        {
+            Init(ControlOnError, Titre, new FENBEZO_Error(150994945).Titre);
+        }
+
         public VCtrlHotSpot(Control ControlOnError, string Titre, string Description, VCtrlHotSpotMode ModeSpot)
         {
             this._Mode = ModeSpot;

@@ -83,7 +83,7 @@ namespace VReport
 
             public DataSetSorter() { }
 
-            public DataSetSorter(Descriptor[] SortDescriptors)
+            public DataSetSorter(params Descriptor[] SortDescriptors)
             {
                 this.ToSort.AddRange(SortDescriptors);
             }

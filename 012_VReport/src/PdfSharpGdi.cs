@@ -29,6 +29,32 @@ namespace VReport
 			return new SizeF((float)Size.Width, (float)Size.Height);
 		}
 
+		public static RectangleF ToRectangleF(this XRect Rect)
+		{
+			return new RectangleF((float)Rect.X, (float)Rect.Y, (float)Rect.Width, (float)Rect.Height);
+		}
+
+		public static void AddRoundedRectangle(this XGraphicsPath Path, XRect Rect, SizeF EllipseSize)
+		{
+			Path.AddRoundedRectangle(Rect.X, Rect.Y, Rect.Width, Rect.Height, EllipseSize.Width, EllipseSize.Height);
+		}
+
+		extension(XColor)
+		{
+			public static XColor FromArgb(Color Color)
+			{
+				return XColor.FromArgb(Color.A, Color.R, Color.G, Color.B);
+			}
+		}
+
+		extension(XImage)
+		{
+			public static XImage FromGdiPlusImage(Image Img)
+			{
+				return Img.ToXImage();
+			}
+		}
+
 		extension(XGraphics)
 		{
 			/// <summary>

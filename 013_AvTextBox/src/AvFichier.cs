@@ -54,7 +54,8 @@ namespace AvTextBox
 		public enum AvFichierMode
 		{
 			Read,
-			Write
+			Write,
+			OpenFile = Read
 		}
 		private AvFichierMode _Mode;
 

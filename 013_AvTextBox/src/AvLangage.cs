@@ -16,6 +16,23 @@ namespace AvTextBox
         [Description("Se produit lorsque la langue sélectionnée change"), Category("Action"), Browsable(true)]
         public event SelectedCultureChangedEventHandler SelectedCultureChanged;
 
+        /// <summary>
+        /// Usage de la liste des langues, tel que les fenêtres le déclarent.
+        /// </summary>
+        public enum AvLangageType
+        {
+            Language,
+            Document,
+            SelectionneCulture,
+            comboBox,
+            Available,
+            Maximum,
+            AvLangageNothingPack
+        }
+
+        [DefaultValue(AvLangageType.Language)]
+        public AvLangageType TypeList { get; set; }
+
         public AvLangage()
         {
             DropDownStyle = ComboBoxStyle.DropDownList;

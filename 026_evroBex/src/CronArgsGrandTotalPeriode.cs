@@ -5,9 +5,6 @@ using LoadResources;
 using DalvaFen;
 using norroZo.Utilitaire;
 using TemplateObjet;
-using RepMetier.TraitementMetier;
-using RepMetier.TraitementMetierSQL;
-using norroZo.Services;
 
 namespace evroBex
 {

@@ -1,11 +1,8 @@
 using TemplateObjet;
 using LoadResources;
-using DalvaFen.Dates;
 using DalvaFen;
 using RepGestionBase;
 using RepGestionSQL;
-using RepMetier.IMetierSQL;
-using RepMetier.IMetier;
 
 namespace evroBex
 {

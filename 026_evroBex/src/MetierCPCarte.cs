@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using MetierDebit;
+using static evroBex.MetierDebit;
 using DalvaFen;
 using RepGestionBase;
 using RepGestionBase.Replication;

@@ -7,8 +7,7 @@ using RepMetier;
 using DalvaFen;
 using LoadResources;
 using TemplateObjet.API;
-using ralrifen_GestionStock.QueVeuxTu;
-using DalvaFen.SmbWS;
+using static piu_GestionStock.QueVeuxTu;
 
 using torbeZo;
 using TemplateObjet;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using torbeZo;
 using DalvaFen;
 using RepGestionBase;
-using RepGestionBase.Metier;
 using RepMetier;
 using Parametre;
 
@@ -276,9 +275,9 @@ namespace evroBex
                 internal set { _DetVte["infocadeaux"] = value; }
             }
 
-            public ralrifen_GestionStock.QueVeuxTu.RetourDorrilix RetourDorrilix
+            public piu_GestionStock.QueVeuxTu.RetourDorrilix RetourDorrilix
             {
-                get { return (ralrifen_GestionStock.QueVeuxTu.RetourDorrilix)_DetVte["retourdorrilix"]; }
+                get { return (piu_GestionStock.QueVeuxTu.RetourDorrilix)_DetVte["retourdorrilix"]; }
                 internal set { _DetVte["retourdorrilix"] = value; }
             }
 
@@ -302,13 +301,13 @@ namespace evroBex
                 }
             }
 
-            public void SetSolde(int facteur, ralrifen_GestionStock.QueVeuxTu.TAction Action)
+            public void SetSolde(int facteur, piu_GestionStock.QueVeuxTu.TAction Action)
             {
                 decimal P100 = 0;
 
                 switch (Action)
                 {
-                    case ralrifen_GestionStock.QueVeuxTu.TAction.F11:
+                    case piu_GestionStock.QueVeuxTu.TAction.F11:
                         // A factor of zero cancels the markdown by setting the price back to the
                         // entered unit price.
                         if (facteur == 0) PVS = PVUSaisie;
@@ -320,7 +319,7 @@ namespace evroBex
                         }
                         break;
 
-                    case ralrifen_GestionStock.QueVeuxTu.TAction.F12:
+                    case piu_GestionStock.QueVeuxTu.TAction.F12:
                         if (facteur == 0) PVS = PVUSaisie;
                         else
                         {
@@ -329,7 +328,7 @@ namespace evroBex
                         }
                         break;
 
-                    case ralrifen_GestionStock.QueVeuxTu.TAction.F16:
+                    case piu_GestionStock.QueVeuxTu.TAction.F16:
                         // With this action a zero factor toggles the defective mark and leaves the
                         // price alone. Otherwise the line is marked down as a promotion and always
                         // marked defective.
@@ -343,7 +342,7 @@ namespace evroBex
                         }
                         break;
 
-                    case ralrifen_GestionStock.QueVeuxTu.TAction.F5:
+                    case piu_GestionStock.QueVeuxTu.TAction.F5:
                         if (facteur == 0) PVS = PVUSaisie;
                         else
                         {
@@ -352,7 +351,7 @@ namespace evroBex
                         }
                         break;
 
-                    case ralrifen_GestionStock.QueVeuxTu.TAction.F6:
+                    case piu_GestionStock.QueVeuxTu.TAction.F6:
                         if (facteur == 0) PVS = PVUSaisie;
                         else
                         {
@@ -361,7 +360,7 @@ namespace evroBex
                         }
                         break;
 
-                    case ralrifen_GestionStock.QueVeuxTu.TAction.F3:
+                    case piu_GestionStock.QueVeuxTu.TAction.F3:
                         if (facteur == 0) PVS = PVUSaisie;
                         else
                         {
@@ -370,7 +369,7 @@ namespace evroBex
                         }
                         break;
 
-                    case ralrifen_GestionStock.QueVeuxTu.TAction.F4:
+                    case piu_GestionStock.QueVeuxTu.TAction.F4:
                         if (facteur == 0) PVS = PVUSaisie;
                         else
                         {

@@ -40,7 +40,7 @@ namespace evroBex
 
                         Decimal totalHT = 0;
                         Int32 totalArticle = 0;
-                        CalculTotalCarte(MetierDebit, out totalHT, out totalArticle, carte, null);
+                        CalculTotalCarte(MetierDebit, ref totalHT, ref totalArticle, carte, null);
                         Decimal tmpMontantCadeaux = totalHT;
                         Int32 tmpTotalArticle = totalArticle;
 
@@ -159,14 +159,14 @@ namespace evroBex
                                                                     {
                                                                         continue;
                                                                     }
-                                                                    if (CalculArticle(MetierDebit, out montantArticle, objArticle, cptArticle, ref nbArticleTotal))
+                                                                    if (CalculArticle(MetierDebit, ref montantArticle, objArticle, cptArticle, ref nbArticleTotal))
                                                                     {
                                                                         break;
                                                                     }
                                                                 }
                                                                 else
                                                                 {
-                                                                    if (CalculArticle(MetierDebit, out montantArticle, objArticle, cptArticle, ref nbArticleTotal))
+                                                                    if (CalculArticle(MetierDebit, ref montantArticle, objArticle, cptArticle, ref nbArticleTotal))
                                                                     {
                                                                         break;
                                                                     }
@@ -745,12 +745,12 @@ namespace evroBex
                         Inst.TotalVente = totalHT;
                     }
                     Inst.ModeBonus = 0;
-                    Decimal montantRemise;
+                    Decimal montantRemise = 0;
                     // When the bonus is active, the computed deltas are sent. When it is
                     // deactivated, the temporary counters replace them, both in the instruction
                     // and on MetierDebit. Otherwise the current deltas are sent without a bonus
                     // count.
-                    if (MetierDebit.IsFidActive(out montantRemise))
+                    if (MetierDebit.IsFidActive(ref montantRemise))
                     {
                         Inst.N_Point = MetierDebit.N_Point;
                         Inst.N_Passage = MetierDebit.N_Passage;
@@ -759,7 +759,7 @@ namespace evroBex
                         Inst.CptBonus = 1;
                         Inst.MontantCadeaux = MetierDebit.MontantCadeaux;
                     }
-                    else if (MetierDebit.IsFidDesActive(out montantRemise))
+                    else if (MetierDebit.IsFidDesActive(ref montantRemise))
                     {
                         Inst.N_Point = MetierDebit.N_Point;
                         Inst.N_Passage = MetierDebit.TmpN_Passage;

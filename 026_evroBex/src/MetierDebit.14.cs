@@ -5,9 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using TemplateObjet;
 using TemplateObjet.API;
-using TemplateObjet.Mail;
 using TemplateObjet.ParamsControl;
-using GraphicalPrinting;
 using Filters;
 using RepGestionSQL;
 using RepGestionBase;
@@ -15,13 +13,11 @@ using DalvaFen;
 using RepMetier;
 using LoadResources;
 using PlugIns;
-using CreationEditionArticle;
-using CreationEditionArticle.Decideur;
 using norroZo;
 using WebServiceCore;
 using torbeZo;
 using ralrifen_GestionStock.Metier.Vente;
-using torbeZo.MetierCarteClient;
+using static torbeZo.MetierCarteClient;
 using ralrifen_GestionStock;
 using System.Runtime.CompilerServices;
 
@@ -194,6 +190,10 @@ namespace evroBex
             /// IsReg compare the kind exactly, whatever other behaviour bits are set.
             /// </summary>
             private const ComportementReglement MasqueTypeReglement = (ComportementReglement)0x07F80000;
+            /// <summary>
+            /// Règlement au montant fixe.
+            /// </summary>
+            public const int COMPORT_REG_FIXE = (int)ComportementReglement.MontantFix;
 
             internal readonly TClassTable _ModReg;
             private readonly MetierDebit _MetierDebit;

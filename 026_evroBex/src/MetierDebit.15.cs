@@ -4,7 +4,7 @@ using System.Text;
 using LoadResources;
 using torbeZo;
 using ralrifen_GestionStock.Metier.Vente;
-using ralrifen_GestionStock.QueVeuxTu;
+using static piu_GestionStock.QueVeuxTu;
 using evroBex.CdeClient;
 using DalvaFen;
 using RepGestionBase;
@@ -781,6 +781,6 @@ namespace evroBex
             public DalvaFen.ComportementReglement ComportementReglement;
         }
 
-        public enum OptionCarteComportement { Inconnue, Oui, Non }
+        public enum OptionCarteComportement { Inconnue, Oui, Non, Ok = Oui, Pas = Non }
     }
 }

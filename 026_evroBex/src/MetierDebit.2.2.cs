@@ -8,7 +8,7 @@ using LoadResources;
 using logger;
 using torbeZo;
 using ralrifen_GestionStock;
-using ralrifen_GestionStock.QueVeuxTu;
+using static piu_GestionStock.QueVeuxTu;
 using RepGestionBase;
 using RepMetier;
 

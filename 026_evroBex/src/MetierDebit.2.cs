@@ -3,7 +3,7 @@ using torbeZo;
 using ralrifen_GestionStock;
 using ralrifen_GestionStock.Metier;
 using ralrifen_GestionStock.Metier.Vente;
-using ralrifen_GestionStock.QueVeuxTu;
+using static piu_GestionStock.QueVeuxTu;
 using DalvaFen;
 using RepGestionBase;
 using RepGestionBase.Replication;
@@ -21,7 +21,7 @@ namespace evroBex
         {
             List<MetierBon> listDebit = new List<MetierBon>();
             {
-                foreach (MetierDebit.ModReg @reg in base.GetModRegs(true, null))
+                foreach (MetierDebit.ModReg @reg in GetModRegs(true, null))
                 {
                     MetierBon bon = @reg.GetMetierCreateBon(ContexteMetier);
                     if ((!(bon == null)))
@@ -40,7 +40,7 @@ namespace evroBex
             List<MetierBon> listDebit;
             listDebit = new List<MetierBon>();
             {
-                foreach (MetierDebit.ModReg @reg in base.GetModRegs(true, null))
+                foreach (MetierDebit.ModReg @reg in GetModRegs(true, null))
                 {
                     MetierBon bon = @reg.GetMetierRetourBon();
                     if ((!(bon == null)))
@@ -190,7 +190,7 @@ namespace evroBex
         internal void SuppressionRegClient(bool Force = false)
         {
             {
-                foreach (MetierDebit.ModReg @reg in base.GetModRegs(false, null))
+                foreach (MetierDebit.ModReg @reg in GetModRegs(false, null))
                 {
                     MetierBon bon = @reg.GetMetierRetourBon();
                     if ((bon != null)) {

@@ -8,7 +8,7 @@ using logger;
 using torbeZo;
 using ralrifen_GestionStock;
 using ralrifen_GestionStock.Metier.Vente;
-using ralrifen_GestionStock.QueVeuxTu;
+using static piu_GestionStock.QueVeuxTu;
 using DalvaFen;
 using DalvaFen.Constantes;
 using RepGestionBase;

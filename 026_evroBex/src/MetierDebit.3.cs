@@ -10,18 +10,11 @@ using RepGestionSQL;
 using RepMetier;
 using torbeZo;
 using ralrifen_GestionStock;
-using RepService;
 using evroBex;
-using RepGestionSQL.Data;
-using RepGestionBase.Data;
-using ralrifen_GestionStock.Data;
-using RepGestionSQL.Request;
 using ralrifen_GestionStock.Metier.Vente;
 using TemplateObjet.ParamsControl;
-using RepGestionSQL.Report;
 using System.Windows;
-using WebServiceCore.Structural.Paracrm;
-using ralrifen_GestionStock.QueVeuxTu;
+using static piu_GestionStock.QueVeuxTu;
 using System.Data;
 
 namespace evroBex

@@ -7,8 +7,7 @@ using ralrifen_GestionStock.Metier.Gestion;
 using logger;
 using RepGestionBase.Replication;
 using ralrifen_GestionStock.Metier.Vente;
-using torbeZo.Metier;
-using ralrifen_GestionStock.QueVeuxTu;
+using static piu_GestionStock.QueVeuxTu;
 using TemplateObjet;
 using LoadResources;
 
@@ -552,7 +551,7 @@ namespace evroBex
                         this._LigVte["no_ligvtemodif"] = this._LigVte["autoannule_no_ligvte"];
 
                         MetierDebit MetierVenteInverse =
-                            MetierDebit.Annulation(e.ContexteMetier, (long?)this._LigVte["autoannule_no_ligvte"], (string)this._LigVte["annulationlibelle"]);
+                            Annulation(e.ContexteMetier, (long?)this._LigVte["autoannule_no_ligvte"], (string)this._LigVte["annulationlibelle"]);
 
                         if((bool)MetierVenteInverse._LigVte["modeecole"] != e.ContexteMetier.ModeEcoleCaisse)
                             throw new FENBEZO_Exception(150995097);

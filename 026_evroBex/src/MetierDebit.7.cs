@@ -4,12 +4,10 @@ using System.Linq;
 
 using DalvaFen;
 using DalvaFen.Constantes;
-using DalvaFen.ExeParametresMetier;
 using RepGestionBase;
 using RepGestionBase.Replication;
 using RepGestionSQL;
 using RepMetier;
-using RepMetier.Formules;
 
 using TemplateObjet;
 using TemplateObjet.ParamsControl;
@@ -23,11 +21,9 @@ using torbeZo;
 using ralrifen_GestionStock;
 using ralrifen_GestionStock.Metier;
 using ralrifen_GestionStock.Metier.Mouvement;
-using ralrifen_GestionStock.QueVeuxTu;
+using static piu_GestionStock.QueVeuxTu;
 
 using Tvas = ralrifen_GestionStock.Parametres.Tva;
-using Reglements = evroBex.Parametres.Reglement;
-using Resultat = evroBex.Stats.Resultat;
 
 
 namespace evroBex

@@ -9,11 +9,9 @@ using DalvaFen;
 using System.Threading;
 using WebServiceCore.RestApi;
 using System.Data;
-using TemplateObjet.WebConnect;
 using TemplateObjet;
 using System.Net.Http;
 using System.ComponentModel;
-using RepGestionSQL.TypeData;
 using torbeZo;
 using norroZo;
 
@@ -151,7 +149,7 @@ namespace evroBex
                         var modreg = metierDebit.AddModReg(typereg, reg.Rg);
                         if (reg.Rg != null) modreg.Rg = reg.Rg.Value;
                     }
-                    metierDebit.CheckData(ContexteMetier, out List<int> ListActions);
+                    List<int> ListActions = null; metierDebit.CheckData(ContexteMetier, ref ListActions);
 
                     ContexteMetier.Transaction(true);
                     try

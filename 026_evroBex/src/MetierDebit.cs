@@ -12,7 +12,7 @@ using Parametre;
 using torbeZo;
 using ralrifen_GestionStock;
 using ralrifen_GestionStock.Metier.Vente;
-using ralrifen_GestionStock.QueVeuxTu;
+using static piu_GestionStock.QueVeuxTu;
 using norroZo;
 using DalvaFen;
 using DalvaFen.OutputClass;

@@ -10,7 +10,7 @@ using RepGestionBase.Replication;
 using RepGestionSQL;
 using RepGestionBase.Extension;
 using norroZo.Utilitaire;
-using norroZo.Utilitaire.CronTache;
+using static norroZo.Utilitaire.CronTache;
 using System.IO;
 using logger;
 using LoadResources;

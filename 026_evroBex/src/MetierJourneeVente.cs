@@ -17,11 +17,11 @@ using System.ComponentModel;
 using torbeZo;
 using ralrifen_GestionStock;
 using ralrifen_GestionStock.Metier.BaseSetup;
-using ralrifen_GestionStock.QueVeuxTu;
+using static piu_GestionStock.QueVeuxTu;
 using IOLicence;
 using DalvaFen.Constantes;
 using TemplateObjet.ParamsControl;
-using ralrifen_GestionStock.Metier.Vente.MetierTicketService;
+using static ralrifen_GestionStock.Metier.Vente.MetierTicketService;
 using System.Globalization;
 
 namespace evroBex
@@ -79,6 +79,15 @@ namespace evroBex
             InterditNUR = -1,
             Warning = 0,
             Ok = 1,
+            Saisie = Warning,
+        }
+
+        /// <summary>
+        /// Codes rendus par Cloture.
+        /// </summary>
+        public enum TErreurCloture : int
+        {
+            Ok = 0,
         }
 
         /// <summary>
@@ -727,7 +736,7 @@ namespace evroBex
 
                         if (e.ContexteMetier.ModeEcoleCaisse == true && this.GetEntVteCaisse() > 0)
                         {
-                            this.SetEntVteCaisse((Int16)-this.GetEntVteCaisse());
+                            this.SetEntVteCaisse((Int16)(-this.GetEntVteCaisse()));
                         }
                         else if (e.ContexteMetier.ModeEcoleCaisse == true && this.GetEntVteCaisse() == 0)
                         {
@@ -912,7 +921,7 @@ namespace evroBex
                 }
                 else
                 {
-                    jv.SetEntVteCaisse((Int16)-ContexteMetier.RepCaisse);
+                    jv.SetEntVteCaisse((Int16)(-ContexteMetier.RepCaisse));
                 } 
             }
             else
@@ -941,7 +950,7 @@ namespace evroBex
                 }
                 else
                 {
-                    jv.SetEntVteCaisse((Int16)-ContexteMetier.RepCaisse);
+                    jv.SetEntVteCaisse((Int16)(-ContexteMetier.RepCaisse));
                 }
             }
             else
@@ -1124,7 +1133,7 @@ namespace evroBex
             MetierJourneeVente mjv = new MetierJourneeVente(ContexteMetier, VteExterieur, Importation, false);
 
 
-            return AutoCreateVente(ContexteMetier, DateTime.Now, no_magasin, ContexteMetier.ModeEcoleCaisse ? (Int16)-ContexteMetier.RepCaisse : (Int16)ContexteMetier.RepCaisse, VteExterieur, Importation);
+            return AutoCreateVente(ContexteMetier, DateTime.Now, no_magasin, ContexteMetier.ModeEcoleCaisse ? (Int16)(-ContexteMetier.RepCaisse) : (Int16)ContexteMetier.RepCaisse, VteExterieur, Importation);
         }
 
         public static MetierJourneeVente AutoCreateVente(ContexteMetier ContexteMetier, bool VteExterieur = true, bool Importation = true)

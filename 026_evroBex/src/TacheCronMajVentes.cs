@@ -9,9 +9,6 @@ using DalvaFen;
 using norroZo.Utilitaire;
 using TemplateObjet;
 using TemplateObjet.API;
-using RepMetier.TraitementMetier;
-using RepMetier.TraitementMetierSQL;
-using norroZo.Services;
 
 namespace evroBex
 {

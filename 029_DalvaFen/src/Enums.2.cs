@@ -62,6 +62,10 @@ namespace DalvaFen
         CarteCadeaux,
         TDC_EAN = Ean13,
         CpPreEncode = 12,
+        Interne = 13,
+        Automatique = Ean13,
+        Bizarre = CodeBizarre,
+        DoublonSupport = Doublon,
     }
 
     #endregion
@@ -337,6 +341,14 @@ namespace DalvaFen
         /// <remarks> Opérations fournisseur </remarks>
         [Description("CPA = Changement de tarification fournisseur (PCF, PA et PV)")]
         CPA = 0x0105,
+        Stock = SF,
+        Reception = RP,
+        RetourFournisseur = RF,
+        Entree = AE,
+        LivraisonDepot = LD,
+        RecuFournisseur = RC,
+        Facture = CPA,
+        Neutre = CP,
     }
 
     public enum RelationType
@@ -387,6 +399,8 @@ namespace DalvaFen
         PCD = 0x0200,
         [Description("ACR = Annulation d'un contrôle des réceptions des commandes")]
         APC = 0x02FF,
+        BonCom = SCD,
+        Annule = ASC,
     }
 
     /// <summary>
@@ -444,6 +458,13 @@ namespace DalvaFen
         EnPoint = 7,
         Cadeaux = 8,
         PromoModele = 9,
+        AV_NORMALE = Normal,
+        AV_SOLDEDEFINITIF = Solde,
+        AV_PROMOTION = Promo,
+        AV_REMISEACPTEE = Remise,
+        RemiseCaisse = Remise,
+        SoldeMag = Solde,
+        Remarque = Remise,
     }
 
     /// <summary>
@@ -535,7 +556,8 @@ namespace DalvaFen
         [Description("kg")]
         kg,
         [Description("t")]
-        t
+        t,
+        Kilogramme = kg,
     }
 
     public enum UniteMettre
@@ -554,7 +576,8 @@ namespace DalvaFen
         [Description("hm")]
         hm,
         [Description("km")]
-        km
+        km,
+        Centimetres = cm,
     }
 
     public enum UniteVolume
@@ -636,6 +659,10 @@ namespace DalvaFen
         Totale = 2,
         Aucun = Aucune,
         SUPPRESSION = 3,
+        // State read by the voucher reports: none yet (draft) or fully applied.
+        iNull = Aucune,
+        iStandBy = Totale,
+        Modifier = Partielle,
     }
     #endregion
 
@@ -665,6 +692,21 @@ namespace DalvaFen
         PageBreak  = 0x0020,
         NoPage = 0x0040,
         OrdreBL = 0x0080,
+        // Names of the label sheets (EditionsSpec.Etiquettes), set from the etq_conf_* settings.
+        WithoutCodeBarres = SansCodeBarres,
+        WithoutSecondPrice = Sans2ndPrix,
+        WithoutMoney = InverserMonnaies,
+        WithUpsellingImage = EtiquetteSeparation,
+        Intercalaires = EtiquetteSeparation,
+        DisplaySecondPrice = PageBreak,
+        WithoutBottomPageImage = NoPage,
+        Pagination = NoPage,
+        PrintedInLabellistOrder = OrdreBL,
+        BlBreakByCollection = 0x0100,
+        PromoPrintMention = 0x0200,
+        HideOldPrice = 0x0400,
+        InvPrintPrice = 0x0800,
+        Debug = 0x1000,
     }
 
     #endregion
@@ -686,12 +728,14 @@ namespace DalvaFen
         [Description("Extra large")]
         xl = 5,
         Full = original,
+        Original = original,
         full = original,
         n64 = xs,
         n128 = s,
         n256 = m,
         n512 = l,
-        n1024 = xl
+        n1024 = xl,
+        Big = l
     }
 
     /// <summary>
@@ -738,7 +782,22 @@ namespace DalvaFen
         /// </summary>
         PrixPromo = 0x8000,
         TraPrixHT = 0x10000,
-        TraPrixRec = 0x20000
+        TraPrixRec = 0x20000,
+        // Names of the voucher reports (EditionsSpec.Bons); DoNotFilterLowQty keeps the lines that
+        // the report's own condition lets through besides the non-zero quantities; Exp marks an
+        // export document (VAT stub).
+        DoNotFilterLowQty = 0x40000,
+        Exp = 0x80000,
+        CoutEntree = PAMP,
+        DateLiv = DateLivPrev,
+        AfficherDatesLivraison = DateLivPrev,
+        LibMod = LibelleModele,
+        LibCrit = LibelleCrit,
+        LibCats = Categories,
+        AfficherLibelleComplet = FullRFS,
+        MonnaieSec = MonnaieSecIfPossible,
+        DoubleMonnaie = MonnaieSecIfPossible,
+        TraHT = TraPrixHT,
     }
 
 
@@ -824,7 +883,16 @@ namespace DalvaFen
         [Description("Analyse")]
         MrReport = 0x03,
         [Description("Ajout de colonne au browse")]
-        AddBrowse = 0x04
+        AddBrowse = 0x04,
+        // Names of the report designer's store (MReportDesigner): layouts, vouchers and invoices,
+        // definitions and libraries; the others name types above.
+        Rpt = 0x05,
+        Bex = 0x06,
+        Def = 0x07,
+        Lib = 0x08,
+        Report = CustomReport,
+        GGS_FILE = EMElement,
+        RCC_Report = MrReport
     }
 
     /// <summary>

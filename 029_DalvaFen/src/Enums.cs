@@ -200,6 +200,20 @@ namespace DalvaFen
 		Force,
 		IntAvecSeparationDeMilliers,
 		PlainNoCase,
+		// Formats of the report designer's columns (MReportDesigner): left as they are, first letter
+		// up, text, date and time, yes/no.
+		InhibitsCasing = Lower,
+		NOCHANGE = Lower,
+		Standard = Lower,
+		System = Lower,
+		Capitalize = Normal,
+		CapsEachWord = Normal,
+		FirstCap = Normal,
+		FirstLetter = Normal,
+		INITIALE_MAJUSCULE_PHRASE = Normal,
+		CASINGSTRING = String,
+		CASINGDATETIME = DateHeure,
+		CASINGVRAIFAUX = Boolean,
 	}
 
 
@@ -403,6 +417,11 @@ namespace DalvaFen
 		[Description("Débit en attente")]
 		EnAttente = 0x18 << 24,
 		MasqueTypeReglement = Type_Reglement,
+		CompteurEncaissements = Type_Reglement,
+		CompteurEncaissementsCarte = CarteCredit,
+		CompteurEncaissementsCheques = Cheque,
+		CompteurEncaissementsEspeces = Espece,
+		CompteurEncaissementsDetaxe = Detaxe,
 		Quarantaine = Type_Reglement,
 		ReglementClient = Type_Reglement,
 		All = -1,
@@ -412,7 +431,7 @@ namespace DalvaFen
 		Especes = Type_Reglement,
 		Espèces = Type_Reglement,
 		EspeceMonnaie = Type_Reglement,
-		MonnaieRendu = Type_Reglement,
+		MonnaieRendu = 76 << 19,
 		PaiementTotalEspece = Type_Reglement,
 		Rendu = 0x10,
 		Vert = 0x2000,
@@ -493,6 +512,17 @@ namespace DalvaFen
 		EstCredit = 73 << 19,
 		CarteFideliteValeur = 74 << 19,
 		CarteFideliteQuantitatif = 75 << 19,
+		// Names of the cash journal and daily sheet (EditionsSpec): the payment type mask, the
+		// closing types (cash, fees, cash-drawer deposits), rounding, payments kept out of every
+		// counter, and the suspended tickets.
+		ModeDePaiements = Type_Reglement,
+		FermetureTypeMask = Type_Reglement,
+		FermetureTypeEncaissableEnEspeces = Espece,
+		FermetureTypeFraisDebit = FraisCaisse,
+		DepotEspece = 11 << 19,
+		Arrondi = 18 << 19,
+		SansAucunCompteur = unchecked((int)0x80000000),
+		Ticket_Suspendu = EnAttente,
 	}
 
 	/// <summary>

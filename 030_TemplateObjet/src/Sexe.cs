@@ -9,6 +9,7 @@ namespace TemplateObjet
         /// </summary>
         [Description("Inconnu")]
         Inconnu,
+        Indefini = Inconnu,
 
         [Description("Homme")]
         Homme,

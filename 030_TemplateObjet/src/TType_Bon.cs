@@ -26,5 +26,6 @@ namespace TemplateObjet
         ALTERNATIF = 7,
         Montant = 8,
         Retour = 9,
+        Monétaire = Montant,
     }
 }

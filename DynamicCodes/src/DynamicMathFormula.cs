@@ -45,10 +45,18 @@ namespace DynamicCodes
 					foreach (CompilerError e in res.Errors)
 						if (!e.IsWarning)
 							err.AppendLine(e.ErrorText);
-					throw new ArgumentException("Formule invalide « " + Formula + " » : " + err.ToString().Trim());
+					throw new DynamicClass.DynamicClassErrorException("Formule invalide « " + Formula + " » : " + err.ToString().Trim(), res);
 				}
 				_Method = res.CompiledAssembly.GetType("DynamicFormula").GetMethod("Evaluate");
 			}
+		}
+
+		/// <summary>
+		/// La formule compilée pour ce texte, sans passer par le cache.
+		/// </summary>
+		public static DynamicMathFormula CreateDynamicMathFormula(string Formula)
+		{
+			return new DynamicMathFormula(Formula);
 		}
 
 		/// <summary>

@@ -154,7 +154,7 @@ namespace LoadResources
         }
 
         /// <summary>Scales an image down to fit a square of maxSize pixels.</summary>
-        public static Image RetailImg(Image img, int maxSize)
+        public static Image RetailImg(this Image img, int maxSize)
         {
             if (img.Width <= maxSize && img.Height <= maxSize) return img;
             double ratio = Math.Min((double)maxSize / img.Width, (double)maxSize / img.Height);
@@ -177,7 +177,7 @@ namespace LoadResources
         }
 
         /// <summary>Saves an image in its format (or the forced one) and gives back its bytes.</summary>
-        public static byte[] HiResSaveImg(Image img, ImageFormat format, ImageFormat forcedFormat)
+        public static byte[] HiResSaveImg(this Image img, ImageFormat format, ImageFormat forcedFormat)
         {
             using (MemoryStream ms = new MemoryStream())
             {

@@ -48,7 +48,7 @@ namespace LoadResources
             get
             {
                 LocalizableStringElement e = Find(Key(culture));
-                return e == null ? "" : e.T;
+                return e == null ? "" : e.T ?? "";
             }
             set
             {
@@ -64,7 +64,7 @@ namespace LoadResources
             get
             {
                 LocalizableStringElement e = Find("fr");
-                return e == null ? "" : e.T;
+                return e == null ? "" : e.T ?? "";
             }
             set { this[null] = value; }
         }

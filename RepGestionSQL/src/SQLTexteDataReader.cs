@@ -11,7 +11,8 @@ namespace RepGestionSQL
 {
     /// <summary>
     /// Lecteur remis par SQLReaderResult : tout passe au lecteur du fournisseur, sauf GetString qui rend aussi
-    /// les colonnes non texte (numéros no_x, montants...) sous forme de texte. NULL lève comme chez le fournisseur.
+    /// les colonnes non texte (numéros no_x, montants...) sous forme de texte, et null pour NULL (les appelants le testent) ;
+    /// GetDateTime rend DateTime.MinValue pour NULL (une date de différé absente).
     /// </summary>
     internal sealed class SQLTexteDataReader : DbDataReader
     {
@@ -24,7 +25,9 @@ namespace RepGestionSQL
 
         public override string GetString(int ordinal)
         {
-            if (_Reader.GetFieldType(ordinal) == typeof(string) || _Reader.IsDBNull(ordinal))
+            if (_Reader.IsDBNull(ordinal))
+                return null;
+            if (_Reader.GetFieldType(ordinal) == typeof(string))
                 return _Reader.GetString(ordinal);
             return Convert.ToString(_Reader.GetValue(ordinal), CultureInfo.InvariantCulture);
         }
@@ -44,7 +47,7 @@ namespace RepGestionSQL
         public override char GetChar(int ordinal) => _Reader.GetChar(ordinal);
         public override long GetChars(int ordinal, long dataOffset, char[] buffer, int bufferOffset, int length) => _Reader.GetChars(ordinal, dataOffset, buffer, bufferOffset, length);
         public override string GetDataTypeName(int ordinal) => _Reader.GetDataTypeName(ordinal);
-        public override DateTime GetDateTime(int ordinal) => _Reader.GetDateTime(ordinal);
+        public override DateTime GetDateTime(int ordinal) => _Reader.IsDBNull(ordinal) ? DateTime.MinValue : _Reader.GetDateTime(ordinal);
         public override decimal GetDecimal(int ordinal) => _Reader.GetDecimal(ordinal);
         public override double GetDouble(int ordinal) => _Reader.GetDouble(ordinal);
         public override IEnumerator GetEnumerator() => _Reader.GetEnumerator();

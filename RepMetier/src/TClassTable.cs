@@ -229,7 +229,7 @@ namespace RepMetier
 		/// <summary>
 		/// Lit la ligne par sa clé.
 		/// </summary>
-		public void Read(ContexteMetier ContexteMetier)
+		public virtual void Read(ContexteMetier ContexteMetier)
 		{
 			Read(ContexteMetier, new ChampWhere(Alias, string.Format("{0}.{1} = {2}", Alias, ChampCle, Convert.ToInt64(this[ChampCle]))));
 		}
@@ -398,6 +398,10 @@ namespace RepMetier
 					return new InstInsertToUpdateMagic(Table, champs.ToArray());
 				}
 				if (cle) champs.Insert(0, new MagicField(ChampCle, this[ChampCle]?.ToString() ?? "", MagicNumber));
+				// Ligne nouvelle au numéro déjà connu (copie d'une ligne existante) : mise à jour si
+				// elle existe déjà
+				if (cle && this[ChampCle] != null)
+					return new InstInsertToUpdateMagic(Table, new[] { ChampCle }, champs.ToArray());
 				return new InsInsertMagic(Table, champs);
 			}
 			if (type == TypeInsWrite.Insert || type == TypeInsWrite.Ins || champs.Count == 0 || this[ChampCle] == null)
@@ -489,15 +493,17 @@ namespace RepMetier
 			if (i < 0) throw new ArgumentException(Alias);
 			proprio._Enfants[i] = Table;
 			Table._ParentRemplace = proprio;
+			proprio[Table.ChampCle] = Table[Table.ChampCle];
 		}
 		/// <summary>
 		/// La table principale de Metier (Index) : reprise telle quelle si elle est écrite par ce
-		/// lien, sinon copiée en lecture (sa clé et son numéro magique).
+		/// lien (Write), sinon seulement désignée (sa clé et son numéro magique), l'objet lié
+		/// s'écrivant lui-même (Create, Update) ou étant lu (Read).
 		/// </summary>
 		public void LienTClassTable(CMetier Metier, int Index, TypeRW TypeRW)
 		{
 			TClassTable t = Metier.ClassTables[Index];
-			if (((int)TypeRW & (int)TypeRW.Write) != 0)
+			if (TypeRW == TypeRW.Write || TypeRW == TypeRW.ReadWrite)
 			{
 				LienTClassTable(t);
 				return;
@@ -508,6 +514,8 @@ namespace RepMetier
 			MagicNumber = t.MagicNumber;
 			IsCreation = false;
 			this.TypeRW = TypeRW;
+			if (_Proprietaire != null)
+				_Proprietaire[ChampCle] = this[ChampCle];
 		}
 		/// <summary>
 		/// Le champ de la table principale de Metier prendra le numéro de cette ligne.

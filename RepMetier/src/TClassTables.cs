@@ -114,6 +114,13 @@ namespace RepMetier
 			_Lignes.ForEach(l => l.Restore());
 		}
 
+		/// <summary>
+		/// Lit toutes les lignes (celles de la ligne parente s'il y en a une).
+		/// </summary>
+		public override void Read(ContexteMetier ContexteMetier)
+		{
+			Read(ContexteMetier, new ChampWhere(Alias, ""));
+		}
 		public override void Read(ContexteMetier ContexteMetier, ChampWhere ChampWhere)
 		{
 			Read(ContexteMetier, ChampWhere, new ChampWhere[0]);

@@ -18,5 +18,13 @@ namespace ralrifen_GestionStock
 			this.Control = Control ?? "";
 			this.No = No;
 		}
+		/// <summary>
+		/// Champ : la valeur lue, Control : le code cherché qui en est tiré.
+		/// </summary>
+		public StructNo(string Champ, long? No, string Control) : this(Control, No)
+		{
+			this.Champ = Champ ?? "";
+		}
+		public string Champ = "";
 	}
 }

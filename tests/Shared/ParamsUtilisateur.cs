@@ -36,7 +36,7 @@ namespace TestsCommuns
         public void Sauvegarde(IContexteMetier IContexteMetier) { }
         public LocalComportement LocalComportement { get { return new LocalComportement(this); } }
         public string FormatDecimal(decimal valeur) { return valeur.ToString(); }
-        public DateTime LimitDate { get { return DateTime.MinValue; } }
+        public DateTime LimitDate { get; set; } = DateTime.MinValue;
         public DateTime LimitDateExercice { get { return DateTime.MinValue; } }
         public TokenKind? ProfilToken { get { return null; } }
         public TemplateObjet.SystemCaches.CacheBase SystemCache { get { return null; } }

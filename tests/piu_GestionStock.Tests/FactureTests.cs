@@ -38,7 +38,7 @@ namespace piu_GestionStock.Tests
 		{
 			long no = (DateTime.UtcNow.Ticks & 0xFFFFFFFFFFL) << 14;
 			Sql(Cnx, $"INSERT INTO ligvte (no_ligvte) VALUES ({no})");
-			Sql(Cnx, $"INSERT INTO detvte (no_detvte, no_ligvte, tva, taxe1, pvtht, pvtttc) VALUES ({no + 1}, {no}, 'N', 1.2, 100, 120), ({no + 2}, {no}, 'R', 1.055, 10, 10.55)");
+			Sql(Cnx, $"INSERT INTO detvte (no_detvte, no_ligvte, code_tva, taxe1, pvtht, pvtttc) VALUES ({no + 1}, {no}, 1, 1.2, 100, 120), ({no + 2}, {no}, 2, 1.055, 10, 10.55)");
 			return no;
 		}
 

@@ -27,6 +27,18 @@ namespace ManagedReports.Constantes
         PrimaryGraph = PrimaryHistogramme + PrimaryCourbe + PrimaryCamembert,
         RQ = 256,
         PresetInternal = Original,
-        NE = 512
+        NE = 512,
+        // Names of the report designer (MReportDesigner): charts, public, portrait (set when the page
+        // is not landscape), original (protected), quarantines taken from the edition, signed imports.
+        ForHisto = PrimaryHistogramme,
+        ForCourbe = PrimaryCourbe,
+        ForCamembert = PrimaryCamembert,
+        PublicEdition = Public,
+        PaysageReport = ModePortrait,
+        Protect = Original,
+        ExtractionFilterToCurrent = RQ,
+        NoQuarantinne = RQ,
+        Authentified = 1024,
+        HasFieldCheckSum = 2048
     }
 }

@@ -15,5 +15,14 @@ namespace ManagedReports.Constantes
         Data,
         [Description("Donnée de colonne exclusivement")]
         ExclusiveData,
+        // Names of the report designer (MReportDesigner): any use, columns, and the column-only
+        // elements (images, details, aggregates and computations).
+        Null = All,
+        Column = Data,
+        Columns = Data,
+        Image = ExclusiveData,
+        Detail = ExclusiveData,
+        Calcul = ExclusiveData,
+        Operation = ExclusiveData,
     }
 }

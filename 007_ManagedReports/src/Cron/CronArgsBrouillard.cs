@@ -42,6 +42,19 @@ namespace ManagedReports.Cron
             ModeTicket = 512,
             [Description("Cumuler les Z en un seul")]
             CumuleZ = 1024,
+            // Names of the cash journal (EditionsSpec.Brouillard): its sections and modes.
+            Ticket = ModeTicket,
+            DetailsClient = Client,
+            Vendors = Vendeurs,
+            LTickets = 2048,
+            Payment = 4096,
+            Timbres = 8192,
+            Mouvement = 16384,
+            SansRA = 32768,
+            PimsCaisse = 65536,
+            ClotureUnique = 131072,
+            ForceTypeRenderer = 262144,
+            PasswordEdition = 524288,
         }
 
         public CronArgsReport ReportOptions = new CronArgsReport();

@@ -290,6 +290,11 @@ namespace ManagedReports.DataConnectors
             public string DetailKeyQuery;
             [XmlElement("sql-custom"), DefaultValue(null)]
             public string CustomSQLDef;
+            /// <summary>
+            /// The element that builds the field: it becomes the custom element, whose UID the field takes.
+            /// </summary>
+            [XmlIgnore, Browsable(false)]
+            public EMSQLElement BuildedBy { set { CustomElement = value; UID = value.UID; } }
             [XmlElement("sql-filter"), DefaultValue(null)]
             public string SQLFilter;
             [XmlElement("xml-filter"), DefaultValue(null)]
@@ -662,6 +667,9 @@ namespace ManagedReports.DataConnectors
                             return Ean13.FormatEan(originalText);
                         else
                             return "";
+
+                    case TextTransformation.Trim:
+                        return originalText.Trim();
 
                     default:
                         break;

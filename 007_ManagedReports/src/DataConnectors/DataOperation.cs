@@ -22,5 +22,6 @@ namespace ManagedReports.DataConnectors
         [Description("Nombre d'occurences")]
         Count,
         None = Undefined,
+        GroupBy = Unique,
     }
 }

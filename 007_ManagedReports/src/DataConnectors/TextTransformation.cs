@@ -10,6 +10,7 @@ namespace ManagedReports.DataConnectors
         Lowercase,
         UcFirst,
         UcWords,
-        ConvertToEAN13
+        ConvertToEAN13,
+        Trim
     }
 }

@@ -20,6 +20,14 @@ namespace ManagedReports.Elements
     public abstract class EMElement : IAutoObject, ICloneable, IComparable, IRemoteFileDesc
     {
         /// <summary>
+        /// Catégories des briques dans la table definitions : briques SQL et calculs.
+        /// </summary>
+        public enum Category
+        {
+            TOP = (int)piu_GestionStock.Metier.BaseSetup.MetierDefinitions.Category.EletmentRapport,
+            Operation = (int)piu_GestionStock.Metier.BaseSetup.MetierDefinitions.Category.ElementRapportLocal
+        }
+        /// <summary>
         /// Identifiant associé.
         /// </summary>
         public string UID;

@@ -138,7 +138,7 @@ namespace VReport.Configuration
         }
 
 
-        public ColumnParameter(CultureInfo Culture, int Order, string UID, string Title, string Name, string Legend, ElementFieldType DataType, VReportAgregatMode Agregat)
+        public ColumnParameter(CultureInfo Culture, int Order, string UID, string Title, string Name, string Legend, ElementFieldType DataType, VReportAgregatMode Agregat = VReportAgregatMode.Sum)
             : base(Culture, Order, UID, Title, Name, Legend, DataType)
         {
             // This must run before InitDefaultLibFormat because it assigns Type, which the format
@@ -157,6 +157,13 @@ namespace VReport.Configuration
             LibFormat = InitDefaultLibFormat(Type);
         }
 
+
+        /// <summary>
+        /// Type et agrégat de la colonne simple (son unique composante).
+        /// </summary>
+        public ElementFieldType DataType { get { return Type; } }
+
+        public VReportAgregatMode Agregat { get { return Composantes[0].AgregatMode; } }
 
         /// <summary>
         /// Replaces any existing components with a single one, so the column becomes a plain

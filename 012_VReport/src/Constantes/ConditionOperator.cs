@@ -34,6 +34,14 @@ namespace VReport.Constantes
 		[Description("Et")]
 		And,
 		[Description("Or")]
-		Or
+		Or,
+		// Names of the same operators in the custom reports (CRCondition).
+		Equal = Equality,
+		Different = NotEqual,
+		Greater = Op1HigherThanOp2,
+		GreaterOrEqual = Op1HigherOrEqualThanOp2,
+		Less = Op1LowerThanOp2,
+		LessOrEqual = Op1LowerOrEqualThanOp2,
+		RecordChanged = OnChange,
 	}
 }

@@ -17,6 +17,7 @@ namespace VReport.Constantes
 		[Description("En bas")]
 		Bas,
 		[Description("En haut et en bas")]
-		LesDeux
+		LesDeux,
+		BOTTOM = Bas,
 	}
 }

@@ -14,6 +14,13 @@ namespace VReport.Constantes
 		[Description("Utiliser un format long, si existant")]
 		Longest,
 		[Description("Libellé complet au lieu de oui/non")]
-		Complete
+		Complete,
+		// Label layouts of the report designer (MReportDesigner).
+		NoWrap,
+		BarCode,
+		FlatText,
+		Column,
+		InLine,
+		Default = Shortest
 	}
 }

@@ -55,6 +55,37 @@ namespace VReport.Constantes
 		SkipPagesHeader			= 0x00040000,
 		NoTotalWhenZeroLines	= 0x00080000,
 		TableHeader				= 0x00100000,
-		HasReportFooter			= 0x00200000
+		HasReportFooter			= 0x00200000,
+		// Names of the report designer (MReportDesigner): the synthetic graph's parts and the print
+		// options of its previews; the others name options above.
+		ShowResult				= 0x00400000,
+		ShowBilan				= 0x00800000,
+		ShowBilMensuel			= 0x01000000,
+		PrintShowMargin			= 0x02000000,
+		PrintCropMargin			= 0x04000000,
+		PrintShowData			= 0x08000000,
+		PrintQuiet				= 0x10000000,
+		PrintHideMargin			= 0x20000000,
+		ShowCaptions			= Legends,
+		ShowFilters				= Filters,
+		NoEmptyLines			= ClearEmptyLines,
+		// Names of the special reports (EditionsSpec). Two are read by their formaters; the
+		// options this engine does not have are 0, so setting or clearing them changes nothing.
+		SansCaractereSpecial	= 0x00000008,
+		DisplayBestCopies		= 0x40000000,
+		All						= -1,
+		ModeCopy				= Fax,
+		NoHeader				= SkipPagesHeader,
+		OPT_GENERATEFOOTER		= HasReportFooter,
+		Aggrandissement = 0, Columns = 0, ReportTitle = 0, Font6 = 0, AutoBilan = 0, DateImpression = 0,
+		OPT_HASSTATS = 0, OPT_AVOIDENTITLABELCONFUSION = 0, OPT_STOCKDATE = 0, OPT_TOTALS = 0, OPT_TOTALSLINECOLONLY = 0,
+		AutoEmptyDetails = 0, AutoDataTitle = 0, AutoReportTitle = 0, AutoPageHeader = 0, LimitedToOnePage = 0,
+		ReRenderOnPriorDataChangedWhenNotBuilding = 0, CalcPageCountGivesBuildStats = 0, IncludeLimitedLenDataset = 0,
+		ExpandCompress = 0, UseValueFormatting = 0, UseLongFormat = 0, BreakOnLevel = 0, AutoSetWidth = 0,
+		KeepEmptyLines = 0, TotalUnderLevels = 0, GenerateExcell = 0, Plugin_Excell_Compatible = 0, GeneratePDFDoc = 0,
+		Plugin_CSV_Compatible = 0, GenerateHTML = 0, Plugin_HTML_Compatible = 0, DisableAntiOrphaningCore = 0,
+		HaveEmbededPictures = 0, QtyOmmitZeroForSurveys = 0, QtyOmmitDisplayIfOneColumn = 0, UnlimitedLineSize = 0,
+		SoustartQtyOnZeroForSurveys = 0, Totals = 0, Group = 0, MultiFormats = 0, ShowColumnHeaders = 0,
+		ShowDocumentHeader = 0,
 	}
 }

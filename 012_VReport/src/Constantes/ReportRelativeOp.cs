@@ -82,6 +82,18 @@ namespace VReport.Constantes
 		[Description("% d'écart avec la moyenne du niveau supérieur")]
 		[DataSetCalculInfos(typeof(DataSetCalculEcartMoyenneRel), DataSetCalculInfosAttribute.DataSetCalculMethod.FromLevel)]
 		[ReportRelativeOpComportement(true, true, true)]
-		PercentageEcartMoyenneFromLevel
+		PercentageEcartMoyenneFromLevel,
+
+		// Names of the report designer (MReportDesigner) for the percentages above.
+		[ReportRelativeOpComportement(false, true, false)]
+		Percent = RelativeFromTotal,
+		[ReportRelativeOpComportement(false, true, false)]
+		PercentOfVertical = RelativeFromTotal,
+		[ReportRelativeOpComportement(false, true, false)]
+		PercentOfHorizontal = RelativeFromColumn,
+		[ReportRelativeOpComportement(false, true, false)]
+		PercentOfGroup = RelativeFromLevel,
+		[ReportRelativeOpComportement(false, true, false)]
+		PercentOfCategory = RelativeFromLevel
 	}
 }

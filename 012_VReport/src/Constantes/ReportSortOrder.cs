@@ -14,6 +14,11 @@ namespace VReport.Constantes
 		[Description("Ordre croissant")]
 		Ascending,
 		[Description("Ordre décroissant")]
-		Descending
+		Descending,
+		Asc = Ascending,
+		asc = Ascending,
+		ReportSortAsc = Ascending,
+		Descendant = Descending,
+		DONT_ORDER = NotSorted,
 	}
 }

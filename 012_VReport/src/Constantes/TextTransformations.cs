@@ -40,5 +40,14 @@ namespace VReport.Constantes
 		IconizeYesNo,
 		[Description("QR-Code")]
 		qrcode,
+		// Names of the special reports (EditionsSpec); the amounts and codes show as they are.
+		AllUpper = Upper,
+		UpperCase = Upper,
+		TT_FIRST2CHAR_UPDATE = Upper,
+		Capitaliser = Capitalize,
+		UcFirst = Capitalize,
+		MinPremLettre = Capitalize,
+		Human = None,
+		MonnaieSymbole = None,
 	}
 }

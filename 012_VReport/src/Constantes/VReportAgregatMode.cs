@@ -28,6 +28,25 @@ namespace VReport.Constantes
 		[Description("Nombre")]
 		Count,
 		[Description("Nombre distinct")]
-		Distinct
+		Distinct,
+		// Names of the special reports (EditionsSpec): no aggregate, sums, means, extremes, lists.
+		None = Invariant,
+		AGR_NONE = Invariant,
+		VRAM_none = Invariant,
+		NoTotal = Invariant,
+		Default = Invariant,
+		Normal = Invariant,
+		Groupby = Invariant,
+		Total = Sum,
+		VRAM_Somme = Sum,
+		Pagride = Sum,
+		Mean = Average,
+		Max = Maximum,
+		Min = Minimum,
+		LastOf = Minimum,
+		Concat = List,
+		Visible = List,
+		// The element's own value, first choice of the report designer's computations (MReportDesigner).
+		VReportAgregatModeHon = Invariant,
 	}
 }

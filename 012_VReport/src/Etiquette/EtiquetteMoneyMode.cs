@@ -17,6 +17,9 @@ namespace VReport.Etiquette
 		[Description("Symb. Monnaie principale")]
 		Principal,
 		[Description("Symb. Monnaie secondaire")]
-		Secondaire
+		Secondaire,
+		// Marks of a price and of its struck-through former price (label sheets).
+		Strike,
+		NoStrike,
 	}
 }

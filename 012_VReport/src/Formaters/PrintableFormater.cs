@@ -479,7 +479,7 @@ namespace VReport.Formaters
             return Brush;
         }
 
-        protected XSize CorrectSizeWithMultilines(string Text, XFont UsedFont, XStringFormat Format, double MaxWidth, double HMargin)
+        protected XSize CorrectSizeWithMultilines(string Text, XFont UsedFont, XStringFormat Format, double MaxWidth, double HMargin = -1)
         {
             // HMargin -1 means pad the measured width by one "i" of the current font; any other
             // value is added as a fixed padding.

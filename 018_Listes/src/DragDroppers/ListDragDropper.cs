@@ -43,6 +43,7 @@ namespace Listes.DragDroppers
             AcceptOnlyFromThis,
             [Description("Aucune")]
             AcceptAll,
+            RestrintInSameParent = AcceptOnlyFromThis,
         }
         #endregion
 

@@ -139,8 +139,8 @@ namespace norroZo.Utilitaire
                 string Body,
                 string[] ResultsFiles,
                 string[] ResultsFinalNames,
-                bool DeleteFiles,
-                bool Compression
+                bool DeleteFiles = true,
+                bool Compression = false
                 )
         {
             try

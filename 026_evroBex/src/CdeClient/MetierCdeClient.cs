@@ -9,7 +9,7 @@ using System.ComponentModel;
 using RepMetier;
 using RepGestionSQL;
 using RepGestionSQL.AutoSql;
-using ralrifen_GestionStock.QueVeuxTu;
+using static piu_GestionStock.QueVeuxTu;
 using System.Linq;
 using System.Data;
 using DalvaFen;
@@ -1674,7 +1674,7 @@ namespace evroBex.CdeClient
 				{
 					if (descriptionReservation.Paiements != null)
 					{
-						MetierJourneeVente jv = MetierJourneeVente.AutoCreateVente(ctx, cde.DateCde.Value, cde.NoMagasin.Value, (short)cfg.CodeCaisse, loop: true, ignoreError: true);
+						MetierJourneeVente jv = MetierJourneeVente.AutoCreateVente(ctx, cde.DateCde.Value, cde.NoMagasin.Value, (short)cfg.CodeCaisse);
 						if (jv.IsCreation())
 							jv.Sauvegarde(ctx, true); // sans logger : c'est un mode de vente spéciale
 
@@ -1731,7 +1731,7 @@ namespace evroBex.CdeClient
 			}
 
 
-			MetierJourneeVente jv = MetierJourneeVente.AutoCreateVente(ctx, DateCde.Value, NoMagasin.Value, (short)cfg.CodeCaisse, loop: true, ignoreError: true);
+			MetierJourneeVente jv = MetierJourneeVente.AutoCreateVente(ctx, DateCde.Value, NoMagasin.Value, (short)cfg.CodeCaisse);
 			if (jv.IsCreation())
 				jv.Sauvegarde(ctx, true);// sans logger : c'est un mode de vente spéciale
 			MetierDebit debit = jv.CreateDebit(ctx, No_Vendeur);
@@ -1848,7 +1848,7 @@ namespace evroBex.CdeClient
 
 		public WebConnectReservation WebConnectLoad(ContexteMetier ctx, WebConnectConfig cfg)
 		{
-			List<WebConnectReservation> rsvs = WebConnectReservation.WebConnectLoad(ctx, cfg, new WebConnectFiltreReservation() { Codes = new[] { Code } }).Items;
+			List<WebConnectReservation> rsvs = WebConnectLoad(ctx, cfg, new WebConnectFiltreReservation() { Codes = new[] { Code } }).Items;
 			if (rsvs.Count < 1)
 				return null;
 			return rsvs[0];

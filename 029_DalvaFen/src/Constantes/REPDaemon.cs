@@ -31,6 +31,19 @@ namespace DalvaFen.Constantes
         Replication = Standard,
         REPLICATION = Standard,
         Massive = Standard,
+        DataSend = Standard,
+        Automatique = Standard,
+        Client = Standard,
+        Entire = Standard,
+        IMPORT = Standard,
+        JobExcel = Standard,
+        MAJPush = Standard,
+        ManualJob = Standard,
+        MiseaJourClient = Standard,
+        NomTransfert = Standard,
+        SendUpdateLightBase = Standard,
+        Unit = Standard,
+        WithReplyJob = Standard,
     }
 
     /// <summary>
@@ -85,5 +98,15 @@ namespace DalvaFen.Constantes
         CONDITIONNE = Medium,
         TransactionnelRollback = High,
         CPLevel1 = High,
+        Huge = Low,
+        Bas = Low,
+        HighPriorityEcriture = High,
+        Interactive = High,
+        JourneeDeVente = Medium,
+        NORMAL = Medium,
+        Normal2Priority = Medium,
+        Priority2 = Medium,
+        QOS_Synchro = Low,
+        SqlLight = Low,
     }
 }

@@ -25,5 +25,9 @@ namespace TemplateObjet.API
 			_ServerError = error;
 		}
 
+		public ApiException(HttpStatusCode httpResponseCode, String msg) : this(httpResponseCode, msg, null)
+		{
+		}
+
 	}
 }

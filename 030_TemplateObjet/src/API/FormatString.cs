@@ -250,7 +250,7 @@ namespace TemplateObjet.API
             return rst.Length>0? rst.ToString(Separateur.Length, rst.Length - Separateur.Length): rst.ToString();
         }
 
-        public static string StylePrenom(string s)
+        public static string StylePrenom(this string s)
         {
             if (s == null)
                 return "";

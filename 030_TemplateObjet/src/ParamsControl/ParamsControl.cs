@@ -234,6 +234,13 @@ namespace TemplateObjet.ParamsControl
         public Param(string category, string name, string title, ParamType type, object defval, ParamLocation location, string help)
             : this(category, name, title, type, defval, location, help, new object[0]) { }
 
+        /// <summary>
+        /// Forme appelée par les plug-ins avec les arguments nommés Category, Name, Description (le titre),
+        /// DefaultValue, Help, Type (sinon Bool pour un booléen, Text autrement) et DisplayLocation.
+        /// </summary>
+        public Param(string Category, string Name, string Description, object DefaultValue, string Help = "", ParamType? Type = null, ParamLocation DisplayLocation = ParamLocation.CurrentProfil)
+            : this(Category, Name, Description, Type ?? (DefaultValue is bool ? ParamType.Bool : ParamType.Text), DefaultValue, DisplayLocation, Help, new object[0]) { }
+
         public Param(string category, string name, string title, ParamType type, object defaultValue, ParamLocation saveMethod, string description, params object[] config)
         {
             // Names and categories are lower-cased so that lookups through ParamsSet, which
@@ -345,25 +352,25 @@ namespace TemplateObjet.ParamsControl
         public ParamCategory(string category, string name, ParamCategoryLevel level, string title, string iconName)
             : this(category, name, (int)level, title, iconName) { }
 
-        public ParamCategory(string category, string name, string title, string iconName)
+        public ParamCategory(string CategoryName, string Name, string Description, string Helper = "")
         {
-            this.Category = category.ToLower();
-            this.Name = name.ToLower();
-            this.Title = title;
-            this.IconName = iconName;
+            this.Category = CategoryName.ToLower();
+            this.Name = Name.ToLower();
+            this.Title = Description;
+            this.IconName = Helper;
         }
         /// <param name="category">category name</param>
         /// <param name="index">index (default is title priority)</param>
         /// <param name="name">name</param>
         /// <param name="title">title</param>
         /// <param name="iconName">icon of the category</param>
-        public ParamCategory(string category, string name, int index, string title, string iconName)
+        public ParamCategory(string CategoryName, string Name, int Index, string Description, string Helper = "")
         {
-            this.Category = category.ToLower();
-            this.Name = name.ToLower();
-            this.Title = title;
-            this.IconName = iconName;
-            this.Index = index;
+            this.Category = CategoryName.ToLower();
+            this.Name = Name.ToLower();
+            this.Title = Description;
+            this.IconName = Helper;
+            this.Index = Index;
         }
 
         public object Clone()
@@ -1208,7 +1215,8 @@ namespace TemplateObjet.ParamsControl.TypeParametre
             [Description("Aucun")]Aucun,
             [Description("Au plus proche")]PlusProche,
             [Description("A l'inférieur")]Inferieur,
-            [Description("Au supérieur")]Superieur
+            [Description("Au supérieur")]Superieur,
+            LeMax = Superieur,
         }
     }
 

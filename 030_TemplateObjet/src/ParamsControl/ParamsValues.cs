@@ -43,6 +43,11 @@ namespace TemplateObjet.ParamsControl
         RemoteConfig,
 
         /// <summary>
+        /// Paramètre gardé hors des exports de paramètres.
+        /// </summary>
+        HideExport,
+
+        /// <summary>
         /// Noms des emplacements employés par les plug-ins.
         /// </summary>
         USER = CurrentProfil,
@@ -56,8 +61,26 @@ namespace TemplateObjet.ParamsControl
         Local = CurrentMachine,
         Normal = CurrentMachine,
         Station = CurrentMachine,
+        Poste = CurrentMachine,
+        Dossier = CurrentBase,
         Database = CurrentBase,
         Autre = CurrentSite,
+        // Locations of the custom reports: user (registry or profile) and database; the three
+        // together give the database level.
+        userprofil = CurrentProfil,
+        registry_user = CurrentProfil,
+        database = CurrentBase,
+        // Display locations named by the report plug-in (EditionsSpec): shown to everyone or to
+        // managers and kept for the base, printer settings kept for the machine, report slots.
+        Everywhere = CurrentBase,
+        Managers = CurrentBase,
+        Print = CurrentMachine,
+        CustomReport = CurrentBase,
+        // Locations named by the report designer (MReportDesigner): the base, the server side.
+        Global = CurrentBase,
+        Serveur = RemoteConfig,
+        Base = CurrentBase,
+        local = CurrentMachine,
     }
 
     /// <summary>
@@ -296,6 +319,16 @@ namespace TemplateObjet.ParamsControl
         Filtre,
 
         /// <summary>
+        /// Objet sérialisé en XML
+        /// </summary>
+        XMLObject,
+
+        /// <summary>
+        /// Chemin d'un fichier
+        /// </summary>
+        FilePath,
+
+        /// <summary>
         /// Noms des types employés par les plug-ins.
         /// </summary>
         boolean = Bool,
@@ -311,6 +344,14 @@ namespace TemplateObjet.ParamsControl
         Texte = Text,
         Entier = Integer,
         MotDePasse = Password,
+        query_uid = CustomReport,
+        List = Text,
+        AvBool = Bool,
+        Option = Bool,
+        GridTaille = GrilleTaille,
+        ParamGT = GrilleTaille,
+        ParamEtiquette = Etiquette,
+        ParamSaison = Saison,
     }
 
 }

@@ -115,5 +115,12 @@ namespace RepGestionBase.Replication
 	{
 		public Fields() { }
 		public Fields(IEnumerable<Field> Fields) : base(Fields) { }
+		/// <summary>
+		/// Le champ de ce nom (null s'il n'y est pas).
+		/// </summary>
+		public Field ReturnObject(string Name)
+		{
+			return Find(f => string.Equals(f.Name, Name, StringComparison.OrdinalIgnoreCase));
+		}
 	}
 }

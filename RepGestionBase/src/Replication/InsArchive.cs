@@ -65,26 +65,26 @@ namespace RepGestionBase.Replication
 			archive.AppendLine(string.Join(",", "archive", Type, Code));
 			List<object> v = new List<object>();
 			string sql;
-			string colonnes = string.Join(", ", Colonnes);
+			string colonnes = string.Join(", ", Colonnes.Select(c => "t." + c));
 			switch (Type)
 			{
 				case TypeGeneneration.EndOfDay:
-					sql = string.Format("SELECT 'grandticket', no_grandticket, {0} FROM grandticket LEFT JOIN ligvte USING(no_ligvte) LEFT JOIN entvte USING(no_entvte) WHERE (no_grandticket & 16383) = {1} AND entvte.datecreate = {2} ORDER BY no_grandticket",
+					sql = string.Format("SELECT 'grandticket', t.no_grandticket, {0} FROM grandticket AS t LEFT JOIN ligvte USING(no_ligvte) LEFT JOIN entvte USING(no_entvte) WHERE (t.no_grandticket & 16383) = {1} AND entvte.datecreate = {2} ORDER BY t.no_grandticket",
 						colonnes, Contexte.Parametre(v, Convert.ToInt64(nur)), Contexte.Parametre(v, Date.Date));
 					break;
 				case TypeGeneneration.PeriodeMensuel:
-					sql = string.Format("SELECT 'grandtotal', code_grandtotal, {0} FROM grandtotal WHERE substr(code_grandtotal::text, 1, 6) = {1} AND substr(code_grandtotal::text, 9) = {2} ORDER BY code_grandtotal",
+					sql = string.Format("SELECT 'grandtotal', code_grandtotal, {0} FROM grandtotal AS t WHERE substr(code_grandtotal::text, 1, 6) = {1} AND substr(code_grandtotal::text, 9) = {2} ORDER BY code_grandtotal",
 						colonnes, Contexte.Parametre(v, Date.ToString("yyyyMM", CultureInfo.InvariantCulture)), Contexte.Parametre(v, nur));
 					break;
 				default:
-					sql = string.Format("SELECT 'grandtotalperiode', code_grandtotalperiode, {0} FROM grandtotalperiode WHERE substr(code_grandtotalperiode::text, 1, 6) BETWEEN {1} AND {2} AND substr(code_grandtotalperiode::text, 7) = {3} ORDER BY code_grandtotalperiode",
+					sql = string.Format("SELECT 'grandtotalperiode', code_grandtotalperiode, {0} FROM grandtotalperiode AS t WHERE substr(code_grandtotalperiode::text, 1, 6) BETWEEN {1} AND {2} AND substr(code_grandtotalperiode::text, 7) = {3} ORDER BY code_grandtotalperiode",
 						colonnes, Contexte.Parametre(v, Date.AddMonths(-11).ToString("yyyyMM", CultureInfo.InvariantCulture)), Contexte.Parametre(v, Date.ToString("yyyyMM", CultureInfo.InvariantCulture)), Contexte.Parametre(v, nur));
 					break;
 			}
 			foreach (object[] ligne in Contexte.Lignes(sql, v))
 				archive.AppendLine(string.Join(",", ligne.Select(Signature.Texte)));
 			v = new List<object>();
-			List<object[]> periode = Contexte.Lignes(string.Format("SELECT '{0}', code_{0}, {1} FROM {0} WHERE code_{0} = {2}", Table, colonnes, Contexte.Parametre(v, Code)), v);
+			List<object[]> periode = Contexte.Lignes(string.Format("SELECT '{0}', code_{0}, {1} FROM {0} AS t WHERE code_{0} = {2}", Table, colonnes, Contexte.Parametre(v, Code)), v);
 			if (periode.Count == 0)
 				throw new RepException(LoadResources.LoadPack.StringFormat("Aucune ligne de '{0}' à archiver ({1})", Table, Code));
 			archive.AppendLine(string.Join(",", periode[0].Select(Signature.Texte)));

@@ -24,7 +24,7 @@ namespace RepGestionBase.Replication
 			Signer(Contexte, Table, Cle.Name, Contexte.Valeur(Cle, Table) ?? Cle.Value);
 		}
 
-		internal static void Signer(ContexteExecution Contexte, string Table, string Champ, object Valeur)
+		public static void Signer(ContexteExecution Contexte, string Table, string Champ, object Valeur)
 		{
 			string cle = "no_" + Table;
 			string[] colonnes;

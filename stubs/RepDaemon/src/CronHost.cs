@@ -6,11 +6,13 @@ using DalvaFen;
 using IOLicence;
 using logger;
 using NetworkLayer.Utilitaires;
+using norroZo.Parametre;
 using norroZo.Utilitaire;
 using PlugIns;
 using RepGestionBase;
 using RepGestionSQL;
 using TemplateObjet;
+using TemplateObjet.ParamsControl;
 
 namespace RepDaemon
 {
@@ -53,25 +55,45 @@ namespace RepDaemon
 		/// </summary>
 		public static CronTache LoadTask(string EntryName, string Config)
 		{
-			if (PluginManager.DefaultManager.Plugins.Length == 0)
-			{
-				PluginManager.DefaultManager.LookForPlugins(AppDomain.CurrentDomain.BaseDirectory, "*.dll", true, null, true);
-				PluginManager.DefaultManager.InitPlugins();
-			}
+			LoadPlugins();
 			CronTache tache = CronTache.CreateFromOperation(EntryName);
 			tache.Config = Config ?? "";
 			return tache;
 		}
 
 		/// <summary>
-		/// Contexte du service sur la base des réglages, rendu à Dispose.
+		/// Les plug-ins du dossier du programme, chargés une fois.
+		/// </summary>
+		public static void LoadPlugins()
+		{
+			if (PluginManager.DefaultManager.Plugins.Length == 0)
+			{
+				PluginManager.DefaultManager.LookForPlugins(AppDomain.CurrentDomain.BaseDirectory, "*.dll", true, null, true);
+				PluginManager.DefaultManager.InitPlugins();
+			}
+		}
+
+		/// <summary>
+		/// Contexte du service sur la base des réglages, avec les paramètres que les plug-ins déclarent,
+		/// lus pour le magasin du service ; rendu à Dispose.
 		/// </summary>
 		public ContexteReplicateur CreateContext(IOLicence.IOLicence Licence, Rights Rights)
 		{
+			ContexteReplicateur ctx = CreateDaemon(Licence, Rights).CreateContext(new ProgressTraitment(), null);
+			ParamsSet set = new ParamsSet();
+			PluginManager.DefaultManager.SetParamsList(set);
+			ctx.RepEnvironment.UserParams = MetierParametre.LoadFromAllMagasinProfil(ctx, Licence, set, Settings.NoMagasin, "");
+			return ctx;
+		}
+
+		/// <summary>
+		/// Le service sur la base des réglages.
+		/// </summary>
+		public ReplicationDaemon CreateDaemon(IOLicence.IOLicence Licence, Rights Rights)
+		{
 			VNWURL url = VNWURL.FromString(Settings.BaseURL);
 			RepEnvironment env = new RepEnvironment { NUR = Settings.NUR, NoReplicateur = Settings.NoReplicateur, NoMagasin = Settings.NoMagasin, Rights = Rights };
-			ReplicationDaemon daemon = new ReplicationDaemon(Licence, env, new SqlConnectionsPool { DbURL = url });
-			return daemon.CreateContext(new ProgressTraitment(), null);
+			return new ReplicationDaemon(Licence, env, new SqlConnectionsPool { DbURL = url });
 		}
 	}
 }

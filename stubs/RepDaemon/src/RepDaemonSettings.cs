@@ -4,13 +4,14 @@ using TemplateObjet;
 namespace RepDaemon
 {
 	/// <summary>
-	/// Réglages du remplaçant du service de réplication (repdaemon.xml) : adresse d'écoute, URL
+	/// Réglages du remplaçant du service de réplication (repdaemon.xml) : adresse d'écoute (et port de l'API web), URL
 	/// de la base, fichier de licence du service et identité rendue aux clients.
 	/// </summary>
 	public class RepDaemonSettings : SerializableXml<RepDaemonSettings>
 	{
 		public string Listen = "127.0.0.1";
 		public int Port = 3000;
+		public int ApiPort = 3001;
 		public string BaseURL = "";
 		public string LicenceFile = "licence.xml";
 		public string HostName = "repdaemon";

@@ -19,5 +19,9 @@ namespace VReport.Formaters.PrintableUtils
 		/// </summary>
 		AutoReturn				= 0x00000001,
 		Autoshrink				= 0x00000002,
+		/// <summary>
+		/// Name of the custom reports for the automatic line return, cut with "…" past the area.
+		/// </summary>
+		TruncateOnOverflow		= AutoReturn,
 	}
 }

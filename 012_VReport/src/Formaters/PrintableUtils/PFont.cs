@@ -31,6 +31,8 @@ namespace VReport.Formaters.PrintableUtils
             this.Style = PFontModifier.WrapStyle(FStyle);
         }
 
+        public PFont(string Name, double Size) : this(Name, Size, XFontStyle.Regular) { }
+
         public PFont(string Name, double Size, XFontStyle FStyle)
         {
             this.Name = Name;

@@ -1,4 +1,4 @@
-using torbeZo.MetierClient;
+using static torbeZo.MetierClient;
 using RepGestionSQL.AutoSql;
 using System;
 using System.Collections.Generic;

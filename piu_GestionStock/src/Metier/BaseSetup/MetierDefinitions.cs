@@ -57,8 +57,8 @@ namespace piu_GestionStock.Metier.BaseSetup
 			public Category Category = Category.Inconnu;
 			public string Libelle = "";
 			public string Path = "";
-			public long NoInterne;
-			public long? Profil;
+			public string NoInterne = "";
+			public string Profil = "";
 		}
 
 		/// <summary>
@@ -115,12 +115,12 @@ namespace piu_GestionStock.Metier.BaseSetup
 			List<FileDescriptor> l = new List<FileDescriptor>();
 			ContexteMetier.SqlForEach(sql + " ORDER BY libelle", d => l.Add(new FileDescriptor
 			{
-				NoInterne = d.GetInt64(0),
+				NoInterne = d.GetInt64(0).ToString(),
 				UID = d.GetString(1),
 				Category = (Category)d.GetInt32(2),
 				Libelle = d.GetString(3),
 				Path = d.GetString(4),
-				Profil = d.IsDBNull(5) ? (long?)null : d.GetInt64(5)
+				Profil = d.IsDBNull(5) ? "" : d.GetInt64(5).ToString()
 			}), args.ToArray());
 			return l;
 		}
@@ -177,6 +177,16 @@ namespace piu_GestionStock.Metier.BaseSetup
 			m.SetDefinitionsDef(Xml);
 			m.Sauvegarde(ContexteMetier, true);
 			return m;
+		}
+
+		/// <summary>
+		/// Enregistre l'objet (brique, analyse...) sous l'UID que donne son XML.
+		/// </summary>
+		public static MetierDefinitions Import(ContexteMetier ContexteMetier, TemplateObjet.Interfaces.IRemoteFileDesc Definition)
+		{
+			StringWriter xml = new StringWriter();
+			new XmlSerializer(Definition.GetType()).Serialize(xml, Definition);
+			return Import(ContexteMetier, xml.ToString(), "");
 		}
 
 		/// <summary>

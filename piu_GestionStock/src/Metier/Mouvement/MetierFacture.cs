@@ -314,7 +314,7 @@ namespace piu_GestionStock.Metier.Mouvement
 		{
 			if (_Facture["no_ligvte"] == null) return;
 			_TVAs = new List<TVAFacture>();
-			ContexteMetier.SqlForEach("SELECT coalesce(tva, ''), coalesce(taxe1, 1), sum(pvtht), sum(pvtttc), sum(remiseartht), sum(remiseartttc), sum(remiseht), sum(remisettc) " +
+			ContexteMetier.SqlForEach("SELECT coalesce(code_tva::text, ''), coalesce(taxe1, 1), sum(pvtht), sum(pvtttc), sum(remiseartht), sum(remiseartttc), sum(remiseht), sum(remisettc) " +
 				"FROM detvte WHERE no_ligvte = {0} GROUP BY 1, 2 ORDER BY 2", d =>
 				{
 					System.Data.IDataRecord r = d;

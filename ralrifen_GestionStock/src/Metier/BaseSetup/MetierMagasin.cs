@@ -7,7 +7,7 @@ namespace ralrifen_GestionStock.Metier.BaseSetup
 	/// <summary>
 	/// Fiche d'un magasin (table magasin) avec son pays.
 	/// </summary>
-	public class MetierMagasin : CMetier
+	public partial class MetierMagasin : CMetier
 	{
 		protected override TClassTable[] NewClass(TClassTable Parent, ContexteCMetier ContexteCMetier)
 		{

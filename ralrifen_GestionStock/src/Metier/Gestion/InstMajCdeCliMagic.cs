@@ -8,7 +8,8 @@ namespace ralrifen_GestionStock.Metier.Gestion
 	/// </summary>
 	public class InstMajCdeCliMagic : InsUpdateMagic
 	{
-		public const int ETAT_LIVRE = 100;
+		// MetierCdeClient.CdeClientState.Finie (traitée)
+		public const int ETAT_LIVRE = 40;
 		public InstMajCdeCliMagic() { }
 		public InstMajCdeCliMagic(string No_Si_EntCdeCli, MagicField No_LigVte)
 			: base("si_entcdecli", new Field[] { new MagicField("no_ligvte", No_LigVte.Value, No_LigVte.MagicNumber), new Field("etat", ETAT_LIVRE) }, No_Si_EntCdeCli)

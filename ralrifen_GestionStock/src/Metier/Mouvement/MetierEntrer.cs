@@ -16,7 +16,7 @@ namespace ralrifen_GestionStock.Metier.Mouvement
 	/// magasin, un détail par taille (article). La clôture (maj = 2) d'une réception entre les
 	/// quantités dans le stock des articles.
 	/// </summary>
-	public class MetierEntrer : CMetier
+	public partial class MetierEntrer : CMetier
 	{
 		/// <summary>
 		/// Taille d'une ligne : un article du magasin de l'entête.
@@ -53,7 +53,7 @@ namespace ralrifen_GestionStock.Metier.Mouvement
 			/// <summary>
 			/// Le prix moyen pondéré de l'article est recalculé à la clôture.
 			/// </summary>
-			public bool APamp { get; set; } = true;
+			public decimal APamp { get { return _Dec("pamp"); } set { _Det["pamp"] = value; } }
 
 			public void SetPV(decimal Pv, decimal PvHT)
 			{
@@ -113,9 +113,20 @@ namespace ralrifen_GestionStock.Metier.Mouvement
 				return d == null ? null : new Detail(_Entrer, d);
 			}
 			/// <summary>
+			/// Nouveau détail avec sa quantité et ses prix (une valeur null n'est pas posée).
+			/// </summary>
+			public Detail AddDetail(ContexteMetier ContexteMetier, long? No_Article, long? No_LibTaille, int? Qte, decimal? PCF, decimal? PA, decimal? PAMP)
+			{
+				Detail det = AddDetail(ContexteMetier, No_Article, No_LibTaille, PA);
+				if (Qte != null) det.Qte = Qte.Value;
+				if (PCF != null) det.PCF = PCF.Value;
+				if (PAMP != null) det.APamp = PAMP.Value;
+				return det;
+			}
+			/// <summary>
 			/// Nouveau détail, par article ou par taille (l'article du magasin est créé au besoin).
 			/// </summary>
-			public Detail AddDetail(ContexteMetier ContexteMetier, long? No_Article, long? No_LibTaille, decimal? PA = null)
+			public Detail AddDetail(ContexteMetier ContexteMetier, long? No_Article, long? No_LibTaille = null, decimal? PA = null)
 			{
 				long critmod = No_CritMod, libtaille = No_LibTaille ?? 0, magasin = No_Magasin;
 				if (No_Article != null)
@@ -133,10 +144,14 @@ namespace ralrifen_GestionStock.Metier.Mouvement
 
 		readonly bool _Commande;
 		internal string _E, _L, _D, _ChampQte;
+		/// <summary>
+		/// Modèle dont le bon reprend le critère, quand il en a un.
+		/// </summary>
+		public MetierModele MetierModele { get; set; }
 		internal Articles _Articles;
 		readonly List<TClassTable> _AMettreEnStock = new List<TClassTable>();
 
-		MetierEntrer(bool Commande)
+		MetierEntrer(bool Commande) : base(false)
 		{
 			_Commande = Commande;
 			_E = Commande ? "entcde" : "entmvt";

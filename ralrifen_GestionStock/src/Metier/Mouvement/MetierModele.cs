@@ -14,7 +14,7 @@ namespace ralrifen_GestionStock.Metier.Mouvement
 	/// Modèle (table modele) et ses critères (critmod : niveaux, collection, saison) avec leurs
 	/// articles par taille et magasin (article) et leurs prix.
 	/// </summary>
-	public class MetierModele : CMetier
+	public partial class MetierModele : CMetier
 	{
 		TClassTable _Modele;
 		TClassTables _CritMods;
@@ -202,9 +202,22 @@ namespace ralrifen_GestionStock.Metier.Mouvement
 		public static MetierModele LoadFromCritMod(ContexteMetier ContexteMetier, long No_CritMod, object Options = null)
 		{
 			long? no = ContexteMetier.SqlQueryScalar<long?>("SELECT no_modele FROM critmod WHERE no_critmod = {0}", No_CritMod);
-			if (no == null) return new MetierModele();
-			return _Charger(ContexteMetier, string.Format("modele.no_modele = {0}", no.Value), true, string.Format("critmod.no_critmod = {0}", No_CritMod));
+			MetierModele m = no == null ? new MetierModele() : _Charger(ContexteMetier, string.Format("modele.no_modele = {0}", no.Value), true, string.Format("critmod.no_critmod = {0}", No_CritMod));
+			foreach (PluginMetier p in Options as IEnumerable<PluginMetier> ?? new PluginMetier[0])
+			{
+				m.PluginMetiers.Add(p);
+				(p as IModule)?.Brancher(ContexteMetier, m);
+			}
+			return m;
 		}
+		/// <summary>
+		/// Module (Options de LoadFromCritMod) qui ajoute ses tables à celles du modèle lu.
+		/// </summary>
+		public interface IModule
+		{
+			void Brancher(ContexteMetier ContexteMetier, MetierModele Modele);
+		}
+		internal TClassTable TableModele { get { return _Modele; } }
 		public static MetierModele LoadFromCritMod(ContexteMetier ContexteMetier, string No_CritMod, object Options = null)
 		{
 			return LoadFromCritMod(ContexteMetier, Convert.ToInt64(No_CritMod), Options);
@@ -253,6 +266,13 @@ namespace ralrifen_GestionStock.Metier.Mouvement
 		public TClassTable GetTaille(long No_LibTaille)
 		{
 			return GetCritMod()?.GetArticle(No_LibTaille);
+		}
+		/// <summary>
+		/// Codes-barres à ajouter aux tailles du modèle, du type donné.
+		/// </summary>
+		public MetierGencod AddGencod(ContexteMetier ContexteMetier, bool NotCodeMove, bool Verification, TTypeDeCode Type)
+		{
+			return new MetierGencod(ContexteMetier, Type);
 		}
 		#endregion
 

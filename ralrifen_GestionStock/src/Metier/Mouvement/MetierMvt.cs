@@ -105,7 +105,9 @@ namespace ralrifen_GestionStock.Metier.Mouvement
 			/// <summary>
 			/// Le coefficient de prix d'achat s'applique à tous les prix du magasin récepteur.
 			/// </summary>
-			TRApplyCoefAll = 0x02
+			TRApplyCoefAll = 0x02,
+			Inventaire = 0x04,
+			ReferenceClient = 0x08,
 		}
 
 		/// <summary>
@@ -159,9 +161,9 @@ namespace ralrifen_GestionStock.Metier.Mouvement
 			public string Collection = "";
 			public readonly Dictionary<string, CTailles> Tailles = new Dictionary<string, CTailles>();
 
-			public long NoMagasinE { get { return No_MagasinE; } set { No_MagasinE = value; } }
-			public long NoMagasinR { get { return No_MagasinR; } set { No_MagasinR = value; } }
-			public long NoCollection { get { return No_Collection; } set { No_Collection = value; } }
+			public StructNo NoMagasinE { get { return new StructNo(No_MagasinE); } set { No_MagasinE = value?.No ?? 0; } }
+			public StructNo NoMagasinR { get { return new StructNo(No_MagasinR); } set { No_MagasinR = value?.No ?? 0; } }
+			public StructNo NoCollection { get { return new StructNo(No_Collection); } set { No_Collection = value?.No ?? 0; } }
 		}
 		#endregion
 

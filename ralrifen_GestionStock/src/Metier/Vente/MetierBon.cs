@@ -17,7 +17,7 @@ namespace ralrifen_GestionStock.Metier.Vente
 	/// (p100), une validité, son code barres (table code, désignée par no_code), la vente et le
 	/// règlement qui l'ont émis (no_ligvte, no_modreg), les retours (n_retour, date_retour).
 	/// </summary>
-	public class MetierBon : CMetier
+	public partial class MetierBon : CMetier
 	{
 		class Ref_Bon : TRefTable
 		{
