@@ -29,24 +29,24 @@ namespace VReport.Constantes
 		Count,
 		[Description("Nombre distinct")]
 		Distinct,
-		// Names of the special reports (EditionsSpec): no aggregate, sums, means, extremes, lists.
-		None = Invariant,
-		AGR_NONE = Invariant,
-		VRAM_none = Invariant,
-		NoTotal = Invariant,
-		Default = Invariant,
-		Normal = Invariant,
-		Groupby = Invariant,
-		Total = Sum,
-		VRAM_Somme = Sum,
-		Pagride = Sum,
-		Mean = Average,
-		Max = Maximum,
-		Min = Minimum,
-		LastOf = Minimum,
-		Concat = List,
-		Visible = List,
-		// The element's own value, first choice of the report designer's computations (MReportDesigner).
-		VReportAgregatModeHon = Invariant,
+		// Names that the special reports (EditionsSpec) and the report designer (MReportDesigner) use. Each is a
+		// value of its own: the formulas of the analyses write a mode by its name (ToString).
+		None,
+		AGR_NONE,
+		VRAM_none,
+		NoTotal,
+		Default,
+		Normal,
+		Groupby,
+		Total,
+		VRAM_Somme,
+		Pagride,
+		Mean,
+		Max,
+		Min,
+		LastOf,
+		Concat,
+		Visible,
+		VReportAgregatModeHon,
 	}
 }
