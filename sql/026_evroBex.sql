@@ -152,7 +152,7 @@ CREATE TABLE IF NOT EXISTS ligvte (
     tmpvente numeric(15,5) NOT NULL DEFAULT 0,
     tag varchar(64),
     tagmeta varchar(64),
-    keytlr varchar(64),
+    keytlr integer,
     version bigint,
     signature text,
     t_dateinsert timestamp NOT NULL DEFAULT now()

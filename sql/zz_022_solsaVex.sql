@@ -18,3 +18,4 @@ CREATE TABLE IF NOT EXISTS compteurpassage (
     nb_entree integer NOT NULL DEFAULT 0,
     t_lastmodif timestamp NOT NULL DEFAULT now()
 );
+ALTER TABLE familleclient ADD COLUMN IF NOT EXISTS t_lastmaj timestamp NOT NULL DEFAULT now();

@@ -5,7 +5,7 @@ using TemplateObjet;
 using TemplateObjet.ParamsControl;
 using PlugIns;
 using solsaVex.ClientApi.WebConnect;
-using evroBex.MetierDebit;
+using static evroBex.MetierDebit;
 
 namespace solsaVex
 {

@@ -698,6 +698,7 @@ namespace DalvaFen
         WithoutMoney = InverserMonnaies,
         WithUpsellingImage = EtiquetteSeparation,
         Intercalaires = EtiquetteSeparation,
+        EtiquettesIntercalairesPlanche = EtiquetteSeparation,
         DisplaySecondPrice = PageBreak,
         WithoutBottomPageImage = NoPage,
         Pagination = NoPage,
@@ -735,7 +736,9 @@ namespace DalvaFen
         n256 = m,
         n512 = l,
         n1024 = xl,
-        Big = l
+        Big = l,
+        Hd = xl,
+        Small = s
     }
 
     /// <summary>

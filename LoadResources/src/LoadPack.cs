@@ -112,6 +112,9 @@ namespace LoadResources
 
         public static string StringLangFormat(CultureInfo culture, string format, params object[] args)
         {
+            // Without arguments the text is a free text (a journal line...) and may hold braces.
+            if (args == null || args.Length == 0)
+                return Translate(culture, format);
             return String.Format(culture, Translate(culture, format), args);
         }
 

@@ -39,7 +39,7 @@ namespace RepGestionBase
 		internal ContexteReplicateur(ProgressTraitment ProgressTraitment, RepEnvironment RepEnvironment, DbConnection SqlConnection, Action Liberer)
 			: base(
 			ProgressTraitment,
-			new SqlDirectConnection(null, SqlConnection),
+			new SqlDirectConnection(RepEnvironment.Daemon?.Pool, SqlConnection),
 			RepEnvironment.UserParams,
 			RepEnvironment.Rights,
 			RepEnvironment.TestingMode,

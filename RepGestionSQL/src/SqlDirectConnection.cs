@@ -8,7 +8,8 @@ namespace RepGestionSQL
 {
     /// <summary>
     /// Présente une connexion déjà ouverte (par exemple celle d'une transaction) comme un pool : toutes les
-    /// demandes reçoivent cette connexion, que le pool ne ferme jamais. Le schéma est celui du pool d'origine.
+    /// demandes reçoivent cette connexion, que le pool ne ferme jamais, sauf une lecture imbriquée dans une
+    /// autre, qui prend une connexion du pool d'origine. Le schéma est celui du pool d'origine.
     /// </summary>
     public class SqlDirectConnection : ISqlConnectionsPool
     {
@@ -28,18 +29,27 @@ namespace RepGestionSQL
 
         public DbConnection GetConnection(ProgressTraitment ConnectTraitment, int TimeOut = -1)
         {
+            // A read nested in another one (the connection is still giving rows) takes a
+            // connection of the original pool, which Delock gives back.
+            if (_Pool != null && _Connection is Npgsql.NpgsqlConnection c && (c.FullState & System.Data.ConnectionState.Fetching) != 0)
+                return _Pool.GetConnection(ConnectTraitment, TimeOut);
             return _Connection;
         }
 
         public Task<DbConnection> GetConnectionAsync(ProgressTraitment connectTraitment)
         {
-            return Task.FromResult(_Connection);
+            return Task.FromResult(GetConnection(connectTraitment));
         }
 
-        public void Delock(DbConnection Connection) { }
+        public void Delock(DbConnection Connection)
+        {
+            if (Connection != _Connection)
+                _Pool.Delock(Connection);
+        }
 
         public Task DelockAsync(DbConnection connection)
         {
+            Delock(connection);
             return Task.CompletedTask;
         }
 

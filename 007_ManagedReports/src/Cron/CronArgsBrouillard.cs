@@ -42,19 +42,25 @@ namespace ManagedReports.Cron
             ModeTicket = 512,
             [Description("Cumuler les Z en un seul")]
             CumuleZ = 1024,
-            // Names of the cash journal (EditionsSpec.Brouillard): its sections and modes.
+            // Names of the cash journal (EditionsSpec.Brouillard): its sections (the A4 Z, the Z's
+            // deposits, vouchers and cash deposits, the accounting document grouped or not) and modes.
             Ticket = ModeTicket,
             DetailsClient = Client,
             Vendors = Vendeurs,
-            LTickets = 2048,
-            Payment = 4096,
-            Timbres = 8192,
-            Mouvement = 16384,
-            SansRA = 32768,
-            PimsCaisse = 65536,
-            ClotureUnique = 131072,
-            ForceTypeRenderer = 262144,
-            PasswordEdition = 524288,
+            LTickets = ZA4,
+            Timbres = RemiseBanque,
+            Mouvement = Bons,
+            SansRA = RemiseEs,
+            PimsCaisse = Comptable,
+            ClotureUnique = GroupCaisseOnComptable,
+            Payment = 2048,
+            ForceTypeRenderer = 4096,
+            PasswordEdition = 8192,
+            // Names of the Z printed on a Windows printer (Port.TOptionPrinterDriver).
+            SimpleTicket = ModeTicket,
+            FDC = RemiseBanque,
+            CumulZ = CumuleZ,
+            ZsSansVente = 16384,
         }
 
         public CronArgsReport ReportOptions = new CronArgsReport();

@@ -1,5 +1,6 @@
 using evroBex;
 using DalvaFen;
+using EComportementReglement = DalvaFen.ComportementReglement;
 using DalvaFen.Constantes;
 using RepGestionBase;
 using Microsoft.VisualStudio.TestTools.UnitTesting;

@@ -1,5 +1,6 @@
 using LoadResources;
-using norroZo.MetaCentral;
+using static norroZo.MetaCentral;
+using norroZo;
 using norroZo.Utilitaire;
 using System;
 using System.Collections.Generic;
@@ -8,14 +9,14 @@ using TemplateObjet;
 using RepGestionBase;
 using System.Threading;
 using TemplateObjet.API;
-using ralrifen_GestionStock.Metier.MetierCompteurPassage;
-using ralrifen_GestionStock.Metier.Mouvement.MetierEntrer;
-using ralrifen_GestionStock.Metier.Mouvement.MetierModele;
+using static ralrifen_GestionStock.Metier.MetierCompteurPassage;
+using static ralrifen_GestionStock.Metier.Mouvement.MetierEntrer;
+using static ralrifen_GestionStock.Metier.Mouvement.MetierModele;
 using solsaVex.ClientApi.Meta;
-using evroBex.MetierDebit;
-using norroZo.Core.MetierAppAccess;
-using ralrifen_GestionStock.Metier.MetierCliDiffusion;
-using torbeZo.MetierClient;
+using static evroBex.MetierDebit;
+using static norroZo.Core.MetierAppAccess;
+using static ralrifen_GestionStock.Metier.MetierCliDiffusion;
+using static torbeZo.MetierClient;
 
 namespace solsaVex.Tache
 {
@@ -163,7 +164,7 @@ namespace solsaVex.Tache
                         // NoMagasinClient was resolved above.
                         if (etat.MetaComportement.GestionClient)
                         {
-                            OutArgs.IsError |= Diffusion.Importation(ctx, client.StructureGetDiffusions(LastExecution, CancellationToken.None), etat);
+                            OutArgs.IsError |= ralrifen_GestionStock.Metier.MetierCliDiffusion.Diffusion.Importation(ctx, client.StructureGetDiffusions(LastExecution, CancellationToken.None), etat);
                             LastExecution = CronTache.GetDateRef(ctx, "Meta-Client-Meta", etat.MetaComportement.SyncroClientMeta);
                             // Filled by the customer import and read by the customer export, so
                             // the import must run first.

@@ -1292,7 +1292,8 @@ namespace TemplateObjet.ParamsControl.TypeParametre
         public enum TSupport
         {
             [Description("Bande-tickets")]Ticket,
-            [Description("Chéques/Facturettes")]Chéque
+            [Description("Chéques/Facturettes")]Chéque,
+            [Description("Physique")]Physique
         }
     }
 

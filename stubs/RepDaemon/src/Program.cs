@@ -1,6 +1,7 @@
 // Stand-in for the replicator service, which is not in the first commit: the console program.
 using System;
 using System.IO;
+using IOLicence;
 using logger;
 using TemplateObjet;
 
@@ -30,9 +31,12 @@ namespace RepDaemon
 				}
 			}
 			using (RepDaemonServer server = new RepDaemonServer(settings))
+			using (ApiHost api = new ApiHost(settings, new CronHost(settings).CreateDaemon(null, new Rights(false))))
 			{
 				server.Start();
+				api.Start();
 				Console.WriteLine("RepDaemon : écoute sur {0}, base {1}", server.LocalEndPoint, settings.BaseURL);
+				Console.WriteLine("RepDaemon : API web sur {0}/api", api.WebServiceURI);
 				Console.WriteLine("Ctrl+C pour arrêter.");
 				System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);
 			}

@@ -15,7 +15,8 @@ using ApiPolaris.Core.Models;
 using ApiPolaris.Core.Service;
 using IOLicence;
 using Newtonsoft.Json;
-using norroZo.Core.MetierAppAccess;
+using static norroZo.Core.MetierAppAccess;
+using norroZo.Core;
 using norroZo.Utilitaire;
 using RepClient.Api;
 using DalvaFen;
@@ -213,6 +214,21 @@ namespace solsaVex.ClientApi.Core
 		{
 			return "/api/Core";
 		}
+
+		/// <summary>
+		/// L'API web de la session (IApiClient) : le client se place sur sa racine avec le jeton de la session.
+		/// </summary>
+		public RepClient.WebAPI WebAPI
+		{
+			get { return _WebAPI; }
+			set
+			{
+				_WebAPI = value;
+				Init(new Uri(value.WebServiceURI.TrimEnd('/') + GetRootPath() + "/"));
+				SetSessionToken(value.SessionID);
+			}
+		}
+		private RepClient.WebAPI _WebAPI;
 
 		public ClientCore()
 		{

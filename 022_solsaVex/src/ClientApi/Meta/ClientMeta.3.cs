@@ -25,31 +25,6 @@ namespace solsaVex.ClientApi.Meta
     {
 
         /// <summary>
-        /// Holds one header name and value that is added to every request. The value may be null,
-        /// and then no header is sent. The optional thumbprint stays beside them so a certificate
-        /// check can compare against the identity that was authorized.
-        /// </summary>
-        private class AuthInfo
-        {
-            public AuthInfo(string header, string value, string authorizedCertThumbprint = null) { this.Header = header; this.Value = value; this.AuthorizedCertThumbprint = authorizedCertThumbprint; }
-            public string Header;
-            public string Value;
-            public string AuthorizedCertThumbprint;
-        }
-
-        /// <summary>
-        /// Data needed to obtain or renew credentials. Any call made while an instance of this is
-        /// set runs Authenticate before it builds its request.
-        /// </summary>
-        private class AuthRequestInfo
-        {
-            public byte[] SharedKey;
-            public string Guid;
-            public string Secret;
-            public string CertificateThumbprint;
-        }
-
-        /// <summary>
         /// One query string parameter. The name is used as given, and the value is turned into text
         /// only when the URL is built.
         /// </summary>

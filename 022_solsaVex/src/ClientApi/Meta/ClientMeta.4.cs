@@ -13,7 +13,7 @@ using Newtonsoft.Json;
 using System.Web;
 using WebServiceCore.Base;
 using System.IO.Compression;
-using norroZo.MetaCentral;
+using static norroZo.MetaCentral;
 using System.ComponentModel.DataAnnotations;
 
 namespace solsaVex.ClientApi.Meta

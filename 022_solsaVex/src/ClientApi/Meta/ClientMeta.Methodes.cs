@@ -17,10 +17,10 @@ using TemplateObjet;
 using TemplateObjet.API;
 using TemplateObjet.Metier;
 using System.Runtime.ExceptionServices;
-using norroZo.MetaCentral;
+using static norroZo.MetaCentral;
 using RepMetaCentral.Api.MetierModele;
-using ralrifen_GestionStock.Metier.Mouvement.MetierModele;
-using ralrifen_GestionStock.Metier.BaseSetup.MetierClassification;
+using static ralrifen_GestionStock.Metier.Mouvement.MetierModele;
+using static ralrifen_GestionStock.Metier.BaseSetup.MetierClassification;
 
 namespace solsaVex.ClientApi.Meta
 {

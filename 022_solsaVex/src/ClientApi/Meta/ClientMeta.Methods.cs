@@ -1,12 +1,12 @@
-using norroZo.MetaCentral;
+using static norroZo.MetaCentral;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Net;
 using System;
-using torbeZo.MetierClient;
-using ralrifen_GestionStock.Metier.Mouvement.MetierEntrer;
-using ralrifen_GestionStock.Metier.Mouvement.MetierModele;
+using static torbeZo.MetierClient;
+using static ralrifen_GestionStock.Metier.Mouvement.MetierEntrer;
+using static ralrifen_GestionStock.Metier.Mouvement.MetierModele;
 using TemplateObjet.API;
 
 namespace solsaVex.ClientApi.Meta {

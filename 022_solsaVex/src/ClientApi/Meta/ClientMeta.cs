@@ -16,6 +16,21 @@ namespace solsaVex.ClientApi.Meta
     public partial class ClientMeta : RepClient.Api.IApiClient, IDisposable
     {
         public string GetRootPath() { return "/api/Meta"; }
+
+        /// <summary>
+        /// L'API web de la session (IApiClient) : le client se place sur sa racine avec le jeton de la session.
+        /// </summary>
+        public RepClient.WebAPI WebAPI
+        {
+            get { return _WebAPI; }
+            set
+            {
+                _WebAPI = value;
+                Init(new Uri(value.WebServiceURI.TrimEnd('/') + GetRootPath() + "/"));
+                SetSessionToken(value.SessionID);
+            }
+        }
+        private RepClient.WebAPI _WebAPI;
         private bool _Inited;
 
         private Uri _BaseUrl;
@@ -25,14 +40,23 @@ namespace solsaVex.ClientApi.Meta
         private bool _CustomCertValidation = true;
         private string _HttpHeaderApiKey = "X-API-Key";
 
+        /// <summary>
+        /// Holds one header name and value that is added to every request. The value may be null,
+        /// and then no header is sent. The optional thumbprint stays beside them so a certificate
+        /// check can compare against the identity that was authorized.
+        /// </summary>
         private class AuthInfo
         {
             public string Header; // "X-API-Key" "X-API-Token"
             public string Value;
             public string AuthorizedCertThumbprint;
             public AuthInfo() { }
-            public AuthInfo(string hdr, string val, string thumb) { Header = hdr; Value = val; AuthorizedCertThumbprint = thumb; }
+            public AuthInfo(string header, string value, string authorizedCertThumbprint = null) { this.Header = header; this.Value = value; this.AuthorizedCertThumbprint = authorizedCertThumbprint; }
         }
+        /// <summary>
+        /// Data needed to obtain or renew credentials. Any call made while an instance of this is
+        /// set runs Authenticate before it builds its request.
+        /// </summary>
         private class AuthRequestInfo
         {
             public string Guid;
@@ -273,7 +297,7 @@ namespace solsaVex.ClientApi.Meta
             }
         }
 
-        private string GetCompleteURL(string endpoint, QueryArg[] args = null)
+        private string GetCompleteURL(string endpoint, params QueryArg[] args)
         {
             StringBuilder completeUrl = new StringBuilder();
             if (!endpoint.StartsWith("/"))
@@ -326,6 +350,28 @@ namespace solsaVex.ClientApi.Meta
                 }
             }
         }
+        /// <summary>
+        /// Requête POST vers url, réglée comme les autres (délais, en-tête d'authentification), son
+        /// corps JSON (args) écrit.
+        /// </summary>
+        private HttpWebRequest CreatePOSTRequest(string url, object args, RestJsonApiArgs apiArgs)
+        {
+            HttpWebRequest request = WebRequest.CreateHttp(url);
+            request.Method = "POST";
+            request.Timeout = apiArgs?.Timeout ?? _DefaultTimeout;
+            request.ReadWriteTimeout = request.Timeout;
+            request.UserAgent = _UserAgent;
+            request.Accept = "application/json";
+            request.AllowAutoRedirect = false;
+            if (_CustomCertValidation)
+                request.ServerCertificateValidationCallback = CustomCertificateValidation;
+            AuthInfo authInfo = _AuthInfo;
+            if (authInfo != null && authInfo.Value != null)
+                request.Headers.Add(authInfo.Header, authInfo.Value);
+            SendRequestBody(request, args);
+            return request;
+        }
+
         /// <summary>
         /// Traitement standardisé du corps de la requete quand il n'y a pas de streaming
         /// </summary>

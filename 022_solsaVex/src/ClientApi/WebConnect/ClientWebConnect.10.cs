@@ -7,7 +7,7 @@ using RepClient.Api;
 using TemplateObjet.API;
 using WebServiceCore.SQL;
 using ApiCatalog.Model;
-using ralrifen_GestionStock.Metier.BaseSetup.MetierCategorie;
+using static ralrifen_GestionStock.Metier.BaseSetup.MetierCategorie;
 
 namespace solsaVex.ClientApi.WebConnect
 {

@@ -3,7 +3,7 @@ using System.Net;
 using System.Threading;
 using System.Threading.Tasks;
 using ApiCatalog.Model;
-using ralrifen_GestionStock.Metier.BaseSetup.MetierCategorie;
+using static ralrifen_GestionStock.Metier.BaseSetup.MetierCategorie;
 using RepClient.Api;
 using TemplateObjet.API;
 using WebServiceCore.SQL;

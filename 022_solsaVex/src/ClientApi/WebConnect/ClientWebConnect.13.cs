@@ -7,8 +7,8 @@ using TemplateObjet.API;
 using RepClient.Api;
 using ApiCatalog.Model;
 using WebServiceCore.SQL;
-using ralrifen_GestionStock.Metier.BaseSetup.MetierClassification;
-using ralrifen_GestionStock.Metier.BaseSetup.MetierCollection;
+using static ralrifen_GestionStock.Metier.BaseSetup.MetierClassification;
+using static ralrifen_GestionStock.Metier.BaseSetup.MetierCollection;
 
 namespace solsaVex.ClientApi.WebConnect
 {

@@ -1,7 +1,7 @@
 namespace solsaVex.ClientApi.WebConnect
 {
-    using ralrifen_GestionStock.Metier.BaseSetup.MetierGroupeThemes;
-    using ralrifen_GestionStock.Metier.BaseSetup.MetierMagasin;
+    using static ralrifen_GestionStock.Metier.BaseSetup.MetierGroupeThemes;
+    using static ralrifen_GestionStock.Metier.BaseSetup.MetierMagasin;
     using RepClient.Api;
     using System;
     using System.Net;

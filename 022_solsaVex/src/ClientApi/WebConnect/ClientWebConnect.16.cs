@@ -1,6 +1,6 @@
 using ApiCatalog.Model;
-using ralrifen_GestionStock.Metier.BaseSetup.MetierMarque;
-using ralrifen_GestionStock.Metier.BaseSetup.MetierNiveau;
+using static ralrifen_GestionStock.Metier.BaseSetup.MetierMarque;
+using static ralrifen_GestionStock.Metier.BaseSetup.MetierNiveau;
 using System;
 using System.Net;
 using System.Threading;

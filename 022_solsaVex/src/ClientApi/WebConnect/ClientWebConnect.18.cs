@@ -1,6 +1,6 @@
 using ApiCatalog.Model;
-using ralrifen_GestionStock.Metier.BaseSetup.MetierNiveau;
-using ralrifen_GestionStock.Metier.BaseSetup.MetierSaison;
+using static ralrifen_GestionStock.Metier.BaseSetup.MetierNiveau;
+using static ralrifen_GestionStock.Metier.BaseSetup.MetierSaison;
 using RepClient.Api;
 using System;
 using System.Data.SqlClient;

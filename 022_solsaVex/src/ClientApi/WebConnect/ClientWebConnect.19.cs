@@ -13,9 +13,9 @@ namespace solsaVex.ClientApi.WebConnect
     using ralrifen_GestionStock.ClientApi.WebConnect;
     using ApiCatalog;
     using ApiCatalog.Model;
-    using ralrifen_GestionStock.Metier.BaseSetup.MetierSaison;
-    using ralrifen_GestionStock.Metier.BaseSetup.MetierTaille;
-    using ralrifen_GestionStock.Metier.BaseSetup.MetierTheme;
+    using static ralrifen_GestionStock.Metier.BaseSetup.MetierSaison;
+    using static ralrifen_GestionStock.Metier.BaseSetup.MetierTaille;
+    using static ralrifen_GestionStock.Metier.BaseSetup.MetierTheme;
     using WebServiceCore.SQL;
 
     public partial class ClientWebConnect : RepClient.Api.IApiClient, IDisposable

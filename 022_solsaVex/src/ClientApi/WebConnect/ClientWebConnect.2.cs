@@ -1,5 +1,5 @@
 using ApiCatalog.Model;
-using ralrifen_GestionStock.Metier.BaseSetup.MetierClassification;
+using static ralrifen_GestionStock.Metier.BaseSetup.MetierClassification;
 using RepClient.Api;
 using System;
 using System.Net;
@@ -7,7 +7,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using TemplateObjet.API;
 using WebServiceCore.SQL;
-using ralrifen_GestionStock.Metier.BaseSetup.MetierCategorie;
+using static ralrifen_GestionStock.Metier.BaseSetup.MetierCategorie;
 using DalvaFen.WebApi;
 using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
@@ -43,7 +43,7 @@ namespace solsaVex.ClientApi.WebConnect
 
 			/*** Authenticate if required ***/
 			if (_AuthRequestInfo != null)
-				await  Authenticate(ct);
+				await  AuthenticateAsync(ct);
 
 			/*** Create Request with method GET ***/
 			HttpWebRequest webRequest = (HttpWebRequest)HttpWebRequest.CreateHttp(requestURI);
@@ -246,7 +246,7 @@ namespace solsaVex.ClientApi.WebConnect
 
 				/*** Authenticate if required ***/
 				if (_AuthRequestInfo != null)
-					await  Authenticate(ct);
+					await  AuthenticateAsync(ct);
 
 				/*** Create Request with method GET ***/
 				HttpWebRequest webRequest = (HttpWebRequest)HttpWebRequest.CreateHttp(requestURI);
@@ -433,7 +433,7 @@ namespace solsaVex.ClientApi.WebConnect
 
 			/*** Authenticate if required ***/
 			if (_AuthRequestInfo != null)
-				await  Authenticate(ct);
+				await  AuthenticateAsync(ct);
 
 			/*** Create Request with method GET ***/
 			HttpWebRequest webRequest = (HttpWebRequest)HttpWebRequest.CreateHttp(requestURI);
@@ -604,7 +604,7 @@ namespace solsaVex.ClientApi.WebConnect
 
 				/*** Authenticate if required ***/
 				if (_AuthRequestInfo != null)
-					await  Authenticate(ct);
+					await  AuthenticateAsync(ct);
 
 				/*** Create Request with method GET ***/
 				HttpWebRequest webRequest = (HttpWebRequest)HttpWebRequest.CreateHttp(requestURI);
@@ -773,7 +773,7 @@ namespace solsaVex.ClientApi.WebConnect
 
 			/*** Authenticate if required ***/
 			if (_AuthRequestInfo != null)
-				await  Authenticate(ct);
+				await  AuthenticateAsync(ct);
 
 			/*** Create Request with method GET ***/
 			HttpWebRequest webRequest = (HttpWebRequest)HttpWebRequest.CreateHttp(requestURI);
@@ -937,7 +937,7 @@ namespace solsaVex.ClientApi.WebConnect
 
 				/*** Authenticate if required ***/
 				if (_AuthRequestInfo != null)
-					await  Authenticate(ct);
+					await  AuthenticateAsync(ct);
 
 				/*** Create Request with method GET ***/
 				HttpWebRequest webRequest = (HttpWebRequest)HttpWebRequest.CreateHttp(requestURI);
@@ -1106,7 +1106,7 @@ namespace solsaVex.ClientApi.WebConnect
 
 			/*** Authenticate if required ***/
 			if (_AuthRequestInfo != null)
-				await  Authenticate(ct);
+				await  AuthenticateAsync(ct);
 
 			/*** Create Request with method GET ***/
 			HttpWebRequest webRequest = (HttpWebRequest)HttpWebRequest.CreateHttp(requestURI);
@@ -1279,7 +1279,7 @@ namespace solsaVex.ClientApi.WebConnect
 
 			/*** Authenticate if required ***/
 			if (_AuthRequestInfo != null)
-				await  Authenticate(ct);
+				await  AuthenticateAsync(ct);
 
 			/*** Create Request with method GET ***/
 			HttpWebRequest webRequest = (HttpWebRequest)HttpWebRequest.CreateHttp(requestURI);

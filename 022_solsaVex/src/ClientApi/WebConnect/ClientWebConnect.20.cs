@@ -11,12 +11,12 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using Newtonsoft.Json.Serialization;
 
-using ralrifen_GestionStock.Metier.Vente.MetierBon;
+using static ralrifen_GestionStock.Metier.Vente.MetierBon;
 using ralrifen_GestionStock.Metier.Caisse;
 using WebServiceCore.SQL;
 using Common.Configuration;
 using ApiCatalog.Model;
-using ralrifen_GestionStock.Metier.BaseSetup.MetierTheme;
+using static ralrifen_GestionStock.Metier.BaseSetup.MetierTheme;
 
 namespace solsaVex.ClientApi.WebConnect
 {

@@ -1,4 +1,4 @@
-using torbeZo.MetierClient;
+using static torbeZo.MetierClient;
 using RepClient.Api;
 using System;
 using System.Linq;

@@ -11,10 +11,10 @@ using WebServiceCore.SQL;
 
 using ApiCatalog.Model;
 using RepClient.Api;
-using ralrifen_GestionStock.Metier.BaseSetup.MetierNiveau;
-using ralrifen_GestionStock.Metier.BaseSetup.MetierSaison;
-using ralrifen_GestionStock.Metier.BaseSetup.MetierTaille;
-using ralrifen_GestionStock.Metier.BaseSetup.MetierTheme;
+using static ralrifen_GestionStock.Metier.BaseSetup.MetierNiveau;
+using static ralrifen_GestionStock.Metier.BaseSetup.MetierSaison;
+using static ralrifen_GestionStock.Metier.BaseSetup.MetierTaille;
+using static ralrifen_GestionStock.Metier.BaseSetup.MetierTheme;
 using ApiPolaris.WebConnect.Models;
 
 namespace solsaVex.ClientApi.WebConnect

@@ -11,10 +11,10 @@ using System.IO;
 using System.Net.Security;
 using System.Threading;
 using System.Threading.Tasks;
-using ralrifen_GestionStock.Metier.Vente.MetierBon;
-using evroBex.MetierCPCarte;
-using torbeZo.MetierClient;
-using ralrifen_GestionStock.Metier.BaseSetup.MetierTheme;
+using static ralrifen_GestionStock.Metier.Vente.MetierBon;
+using static evroBex.MetierCPCarte;
+using static torbeZo.MetierClient;
+using static ralrifen_GestionStock.Metier.BaseSetup.MetierTheme;
 
 namespace solsaVex.ClientApi.WebConnect
 {

@@ -520,7 +520,7 @@ namespace solsaVex.ClientApi.WebConnect {
     /// <param name="photoSize">Taille désirée de la photo</param>
     /// <param name="ct">jeton d'annulation facultatif</param>
     /// <param name="apiArgs">Informations complémentaires pour exécuter cette action</param>
-    public void MediaGetPhoto(solsaVex.ClientApi.WebConnect.ClientWebConnect.ReceiveStreamCallback callback, long noPhoto, DalvaFen.PhotoSize photoSize = DalvaFen.PhotoSize.Original, System.Threading.CancellationToken ct = default, TemplateObjet.API.RestJsonApiArgs apiArgs = null)
+    public void MediaGetPhoto(global::solsaVex.ClientApi.WebConnect.ClientWebConnect.ReceiveStreamCallback callback, long noPhoto, DalvaFen.PhotoSize photoSize = DalvaFen.PhotoSize.Original, System.Threading.CancellationToken ct = default, TemplateObjet.API.RestJsonApiArgs apiArgs = null)
     {
       // photoSize defaults to Original, so omitting it requests the full-size photo. The enum
       // value is passed to GetCompleteURL to be encoded.
@@ -590,7 +590,7 @@ namespace solsaVex.ClientApi.WebConnect {
     /// <param name="photoSize">Taille désirée de la photo</param>
     /// <param name="ct">jeton d'annulation facultatif</param>
     /// <param name="apiArgs">Informations complémentaires pour exécuter cette action</param>
-    public async System.Threading.Tasks.Task MediaGetPhotoAsync(solsaVex.ClientApi.WebConnect.ClientWebConnect.ReceiveStreamAsyncCallback callback, long noPhoto, DalvaFen.PhotoSize photoSize = DalvaFen.PhotoSize.Original, System.Threading.CancellationToken ct = default, TemplateObjet.API.RestJsonApiArgs apiArgs = null) {
+    public async System.Threading.Tasks.Task MediaGetPhotoAsync(global::solsaVex.ClientApi.WebConnect.ClientWebConnect.ReceiveStreamAsyncCallback callback, long noPhoto, DalvaFen.PhotoSize photoSize = DalvaFen.PhotoSize.Original, System.Threading.CancellationToken ct = default, TemplateObjet.API.RestJsonApiArgs apiArgs = null) {
       // This is the asynchronous photo download. The callback has its own async delegate type.
       var queryArgs = new QueryArg[] { 
           new QueryArg{Name="noPhoto", Value=noPhoto}, 

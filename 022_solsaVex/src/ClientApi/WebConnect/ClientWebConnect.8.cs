@@ -7,7 +7,7 @@ namespace solsaVex.ClientApi.WebConnect
 	using System.Threading.Tasks;
 	using ApiCatalog.Model;
 	using ApiPolaris.WebConnect.Models;
-	using ralrifen_GestionStock.Metier.Mouvement.MetierMvt;
+	using static ralrifen_GestionStock.Metier.Mouvement.MetierMvt;
 	using RepClient.Api;
 	using TemplateObjet.API;
 	using WebServiceCore.SQL;

@@ -1,7 +1,7 @@
 using Newtonsoft.Json;
-using ralrifen_GestionStock.Metier.Mouvement.MetierMvt;
+using static ralrifen_GestionStock.Metier.Mouvement.MetierMvt;
 using evroBex.CdeClient.WebConnect;
-using evroBex.MetierDebit;
+using static evroBex.MetierDebit;
 using RepClient.Api;
 using System;
 using System.Globalization;

@@ -13,7 +13,7 @@ using TemplateObjet.API;
 
 using evroBex.Client;
 using ralrifen_GestionStock.Metier.Mouvement;
-using ralrifen_GestionStock.Metier.Mouvement.MetierMvt;
+using static ralrifen_GestionStock.Metier.Mouvement.MetierMvt;
 
 namespace solsaVex.ClientApi.WebConnect
 {

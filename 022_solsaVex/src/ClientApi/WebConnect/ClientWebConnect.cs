@@ -32,6 +32,21 @@ namespace solsaVex.ClientApi.WebConnect
             // the base URL passed to Init.
             return "/api/WebConnect";
         }
+
+        /// <summary>
+        /// L'API web de la session (IApiClient) : le client se place sur sa racine avec le jeton de la session.
+        /// </summary>
+        public RepClient.WebAPI WebAPI
+        {
+            get { return _WebAPI; }
+            set
+            {
+                _WebAPI = value;
+                Init(new Uri(value.WebServiceURI.TrimEnd('/') + GetRootPath() + "/"));
+                SetSessionToken(value.SessionID);
+            }
+        }
+        private RepClient.WebAPI _WebAPI;
         private SemaphoreSlim _AuthMutex;
         private bool _Inited;
         private Uri _BaseUrl;
@@ -44,6 +59,11 @@ namespace solsaVex.ClientApi.WebConnect
         private bool _CustomCertValidation = true;
         private string _HttpHeaderApiKey = "X-API-Key";
         private JsonSerializer _Serializer;
+        private JsonSerializer Serializer { get { return _Serializer; } }
+        /// <summary>
+        /// Type de contenu que le sérialiseur lit et écrit.
+        /// </summary>
+        private static string ContentTypeForSerializer(JsonSerializer serializer) { return "application/json"; }
         private AuthInfo _AuthInfo;
         private AuthRequestInfo _AuthRequestInfo;
         private AuthenticateURLGetter GetAuthenticateCallback;
@@ -284,7 +304,7 @@ namespace solsaVex.ClientApi.WebConnect
                 _AuthMutex.Release();
             }
         }
-        private string GetCompleteURL(string endpoint, QueryArg[] args = null)
+        private string GetCompleteURL(string endpoint, params QueryArg[] args)
         {
             StringBuilder sb = new StringBuilder();
             if (!endpoint.StartsWith("/"))

@@ -33,7 +33,7 @@ namespace ralrifen_GestionStock.Metier.Mouvement
 					m.Load(ContexteMetier, new ChampWhere("mvtmagasin", string.Format("mvtmagasin.no_mvtmagasin = {0}", no)));
 					Mouvement mvt = new Mouvement
 					{
-						Tag = MetaCentral.GetTag(no, EtatServeur.ServeurLicenceID),
+						Tag = MetaCentral.GetTag(no, EtatServeur.AppelLicenceID),
 						NoMagasin = Convert.ToInt64(m.ClassTables[0]["no_magasin"] ?? 0L),
 						TypeEnt = Convert.ToInt32(m.ClassTables[0]["typeent"] ?? 0),
 						DateValeur = m.ClassTables[0]["datevaleur"] as DateTime?,

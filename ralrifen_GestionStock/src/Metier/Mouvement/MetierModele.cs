@@ -261,11 +261,14 @@ namespace ralrifen_GestionStock.Metier.Mouvement
 			return GetCritMods().FirstOrDefault();
 		}
 		/// <summary>
-		/// Article de cette taille du premier critère.
+		/// Article de cette taille du premier critère (sans article : la taille seule, qui n'est pas écrite).
 		/// </summary>
 		public TClassTable GetTaille(long No_LibTaille)
 		{
-			return GetCritMod()?.GetArticle(No_LibTaille);
+			TClassTable a = GetCritMod()?.ParentClassTable.GetTables("article")?.FirstOrDefault(t => !t.A_Supprimer && Convert.ToInt64(t["no_libtaille"] ?? 0L) == No_LibTaille);
+			if (a == null)
+				(a = new TClassTable(new MetierModele.Ref_Article(), null))["no_libtaille"] = No_LibTaille;
+			return a;
 		}
 		/// <summary>
 		/// Codes-barres à ajouter aux tailles du modèle, du type donné.

@@ -30,7 +30,7 @@ namespace ralrifen_GestionStock.Metier
 				List<Passage> paquet = new List<Passage>();
 				ContexteMetier.SqlForEach("SELECT no_compteurpassage, no_magasin, date_passage, nb_entree, t_lastmodif FROM compteurpassage WHERE t_lastmodif > {0} ORDER BY t_lastmodif, no_compteurpassage", d =>
 				{
-					paquet.Add(new Passage { Tag = MetaCentral.GetTag(d.GetInt64(0), EtatServeur.ServeurLicenceID), NoMagasin = d.GetInt64(1), DatePassage = d.GetDateTime(2), NbEntree = d.GetInt32(3), DateModif = d.GetDateTime(4) });
+					paquet.Add(new Passage { Tag = MetaCentral.GetTag(d.GetInt64(0), EtatServeur.AppelLicenceID), NoMagasin = d.GetInt64(1), DatePassage = d.GetDateTime(2), NbEntree = d.GetInt32(3), DateModif = d.GetDateTime(4) });
 					if (paquet.Count == 100)
 					{
 						action(paquet);
