@@ -7,7 +7,7 @@ using System.Globalization;
 using LoadResources;
 using TemplateObjet;
 using TemplateObjet.API;
-using ManagedReports.GUI;
+using EmbeddedHttpServer.Utils;
 using ManagedReports.DataConnectors;
 using VReport.Constantes;
 using TemplateObjet.ParamsControl;

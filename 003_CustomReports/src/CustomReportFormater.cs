@@ -15,7 +15,7 @@ using CustomReports.Data;
 using CustomReports.Description;
 using CustomReports.Drawing;
 
-using ManagedReports.DataConnectors.ConnectorDesc.Field;
+using static ManagedReports.DataConnectors.ConnectorDesc.Field;
 
 using LoadResources;
 
@@ -112,14 +112,14 @@ namespace CustomReports {
         if((style & CRFontStyle.Italic) > 0)
           fontStyle |= XFontStyle.Italic;
 
-        if((style & CRFontStyle.Strikeout) > 0)
+        if((style & CRFontStyle.Striked) > 0)
           fontStyle |= XFontStyle.Strikeout;
 
-        if((style & CRFontStyle.Underline) > 0)
+        if((style & CRFontStyle.Underlined) > 0)
           fontStyle |= XFontStyle.Underline;
 
         // Both outline styles also set Bold, so the stroked path has more weight.
-        if((style & (CRFontStyle.Internal0 | CRFontStyle.Outline)) > 0)
+        if((style & (CRFontStyle.Outlined2 | CRFontStyle.Outlined1)) > 0)
           fontStyle |= XFontStyle.Bold;
 
         return fontStyle;
@@ -334,11 +334,11 @@ namespace CustomReports {
         this.Font = resCreator.CreateFont(reportDesc, blockParent, item); ;
         this.StringFormat = resCreator.CreateFormat(item._Align);
 
-        if((item._TextStyle & CRFontStyle.Outline) > 0) {
+        if((item._TextStyle & CRFontStyle.Outlined1) > 0) {
           // The outline pen takes the colour of the text brush. TextBrush is null for a
           // transparent text colour, and the cast needs a solid brush.
           this.OutlinePen = new XPen(((XSolidBrush)this.TextBrush).Color, 1);
-        } else if((item._TextStyle & CRFontStyle.Internal0) > 0) {
+        } else if((item._TextStyle & CRFontStyle.Outlined2) > 0) {
           this.OutlinePen = new XPen(((XSolidBrush)this.TextBrush).Color, 2);
         }
       }
@@ -1126,7 +1126,7 @@ namespace CustomReports {
 
           // Outline styles draw the text as a path with a pen, so this path uses neither TextBrush
           // nor the barcode handling.
-          if((item._TextStyle & (CRFontStyle.Internal0 | CRFontStyle.Outline)) > 0) {
+          if((item._TextStyle & (CRFontStyle.Outlined2 | CRFontStyle.Outlined1)) > 0) {
             XGraphicsPath path = new XGraphicsPath();
 
             path.AddString(value,
@@ -1322,7 +1322,7 @@ namespace CustomReports {
             if(cdtStyle._FontName != null && cdtStyle._FontName != "")
               fontname = cdtStyle._FontName;
 
-            if(cdtStyle._TextStyle != CRFontStyle.None)
+            if(cdtStyle._TextStyle != CRFontStyle.Normal)
               modFontStyle = ResourcesForThings.GetXStyleFromCRStyle(cdtStyle._TextStyle);
 
             if(cdtStyle._StopOnUse)
@@ -1424,7 +1424,7 @@ namespace CustomReports {
               // the outcome, so the clip never reaches the pen stroke drawn after it.
               _Xgr.IntersectClip(path);
 
-              _Xgr.DrawImage((XImage)shape._Image, shapeBounds);
+              _Xgr.DrawImage(shape._Image.ToXImage(), shapeBounds);
             } finally {
               _Xgr.Restore(imgState);
             }

@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using CustomReports.Description;
 using CustomReports.Editor;
-using ManagedReports.DataConnectors.ConnectorDesc;
+using static ManagedReports.DataConnectors.ConnectorDesc;
 using System.Drawing.Design;
 using System.Xml.Serialization;
 using ManagedReports;

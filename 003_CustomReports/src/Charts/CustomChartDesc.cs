@@ -7,7 +7,7 @@ using CustomReports.Description;
 using CustomReports.Editor;
 using LoadResources;
 using ManagedReports;
-using ManagedReports.DataConnectors.ConnectorDesc;
+using static ManagedReports.DataConnectors.ConnectorDesc;
 using TemplateObjet;
 using TemplateObjet.Interfaces;
 using VReport.Constantes;

@@ -4,7 +4,7 @@ using System.Globalization;
 using System.Xml.Serialization;
 using ManagedReports;
 using ManagedReports.DataConnectors;
-using ManagedReports.DataConnectors.ConnectorDesc;
+using static ManagedReports.DataConnectors.ConnectorDesc;
 using RepGestionBase;
 
 namespace CustomReports.Data

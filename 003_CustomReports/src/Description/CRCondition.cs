@@ -7,7 +7,7 @@ using System.Xml.Serialization;
 using RepGestionBase;
 using DocumentObjet;
 using System.Drawing.Design;
-using ManagedReports.DataConnectors.ConnectorDesc;
+using static ManagedReports.DataConnectors.ConnectorDesc;
 
 
 using CustomReports.Editor;

@@ -9,7 +9,7 @@ using System.Drawing.Design;
 using LoadResources;
 using ManagedReports;
 using ManagedReports.Elements;
-using ManagedReports.DataConnectors.ConnectorDesc;
+using static ManagedReports.DataConnectors.ConnectorDesc;
 using TemplateObjet.ParamsControl;
 
 namespace CustomReports.Description
@@ -34,6 +34,8 @@ namespace CustomReports.Description
 		internal string _FontName;
 
 		internal CRFontStyle _TextStyle;
+
+		internal const string TEST_FOR_HEIGHT = "Ég";
 
 		internal bool _AutoReturn;
         internal bool _AutoReturnbloque;

@@ -11,7 +11,7 @@ using RepGestionBase;
 using DocumentObjet;
 using System.Drawing.Design;
 using CustomReports.Editor;
-using ManagedReports.DataConnectors.ConnectorDesc;
+using static ManagedReports.DataConnectors.ConnectorDesc;
 using Filters;
 using LoadResources;
 

@@ -8,7 +8,7 @@ using RepGestionBase;
 using DocumentObjet;
 using System.Drawing.Design;
 
-using ManagedReports.DataConnectors.ConnectorDesc;
+using static ManagedReports.DataConnectors.ConnectorDesc;
 using CustomReports.Editor;
 
 

@@ -13,7 +13,7 @@ using ManagedReports.Elements;
 using ManagedReports.DataHelper;
 using ManagedReports.DataConnectors;
 using ManagedReports.DataConnectors.Providers;
-using ManagedReports.DataConnectors.ConnectorDesc;
+using static ManagedReports.DataConnectors.ConnectorDesc;
 
 using TemplateObjet;
 using TemplateObjet.API;

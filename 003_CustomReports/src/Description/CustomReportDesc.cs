@@ -1,7 +1,7 @@
 #region
 
 using Filters.ToolBox;
-using ManagedReports.DataConnectors.ConnectorDesc;
+using static ManagedReports.DataConnectors.ConnectorDesc;
 using ManagedReports.DataConnectors.Expression;
 using ManagedReports.DataConnectors.Var;
 using ManagedReports.Elements;

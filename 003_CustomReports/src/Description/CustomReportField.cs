@@ -4,7 +4,7 @@ using System.Xml.Serialization;
 using CustomReports.Editor;
 using LoadResources;
 using ManagedReports.DataConnectors;
-using ManagedReports.DataConnectors.ConnectorDesc;
+using static ManagedReports.DataConnectors.ConnectorDesc;
 using ManagedReports.Elements;
 
 namespace CustomReports.Description

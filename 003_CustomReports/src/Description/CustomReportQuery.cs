@@ -2,7 +2,7 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using System.Xml.Serialization;
 using CustomReports.Editor;
-using ManagedReports.DataConnectors.ConnectorDesc;
+using static ManagedReports.DataConnectors.ConnectorDesc;
 using RepGestionBase;
 
 namespace CustomReports.Description

@@ -36,7 +36,7 @@ namespace CustomReports.Drawing
 		/// <summary>
 		/// Returns null for a missing or disabled block, so callers must allow null contents.
 		/// </summary>
-		public static CustomReportDrawingContent Create(CustomReportGroupDesc group, CustomReportBlock block, CustomReportDataGroup data, int rowIndex, int rank)
+		public static CustomReportDrawingContent Create(CustomReportGroupDesc group, CustomReportBlock block, CustomReportDataGroup data, int rowIndex = 0, int rank = 1)
 		{
 			if (block == null)
 				return null;

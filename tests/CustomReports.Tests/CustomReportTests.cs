@@ -1,0 +1,165 @@
+using System;
+using System.Data.Common;
+using System.IO;
+using System.Linq;
+using CustomReports.Description;
+using DalvaFen;
+using IOLicence;
+using ManagedReports.Elements;
+using NetworkLayer.Utilitaires;
+using piu_GestionStock.Metier.BaseSetup;
+using RepGestionBase;
+using TemplateObjet;
+using UglyToad.PdfPig;
+using VReport.Constantes;
+using Xunit;
+
+namespace CustomReports.Tests
+{
+	/// <summary>
+	/// Rapports personnalisés sur la base de test (PGTEST_URL) : la maquette et ses briques sont
+	/// enregistrées dans definitions, les données lues d'une table propre au test, dans le contexte
+	/// du réplicateur (tâches planifiées) dont le test fixe lui-même l'utilisateur et les droits.
+	/// </summary>
+	public class CustomReportTests : IDisposable
+	{
+		readonly DbConnection _Cnx;
+		readonly string _Table = "cr_" + Guid.NewGuid().ToString("N").Substring(0, 10);
+		readonly ParamsUtilisateur _Params = new ParamsUtilisateur();
+		readonly ContexteReplicateur _Ctx;
+		string _Montant;
+
+		public CustomReportTests()
+		{
+			string url = Environment.GetEnvironmentVariable("PGTEST_URL");
+			if (string.IsNullOrEmpty(url)) throw new InvalidOperationException("PGTEST_URL n'est pas défini");
+			_Cnx = StringSQL.CreateConnection(VNWURL.FromString(url));
+			_Cnx.Open();
+			Sql($"CREATE TABLE {_Table} (no_{_Table} bigint PRIMARY KEY, lot integer, magasin varchar(32), article varchar(32), montant numeric(10,2))");
+			Sql($"INSERT INTO {_Table} VALUES (1, 7, 'Lyon', 'Pull marin', 45.50), (2, 7, 'Lyon', 'Bonnet', 12), (3, 7, 'Nantes', 'Veste', 120), (4, 8, 'Nantes', 'Autre lot', 99)");
+			_Params.Valeurs["paramtailledecimal"] = 2;
+			RepEnvironment env = new RepEnvironment { UserParams = _Params, Rights = new Rights(true), NUR = 5, NoMagasin = "1" };
+			_Ctx = new ReplicationDaemon(null, env, null).CreateContext(new ProgressTraitment(), _Cnx);
+		}
+
+		public void Dispose()
+		{
+			Sql($"DROP TABLE {_Table}");
+			Sql($"DELETE FROM definitions WHERE def LIKE '%{_Table}%'");
+			_Ctx.Dispose();
+			_Cnx.Dispose();
+		}
+
+		void Sql(string Sql)
+		{
+			using (DbCommand cmd = _Cnx.CreateCommand())
+			{
+				cmd.CommandText = Sql;
+				cmd.ExecuteNonQuery();
+			}
+		}
+
+		/// <summary>
+		/// Une brique de la bibliothèque, enregistrée comme le fait le gestionnaire des éléments.
+		/// </summary>
+		string Brique(string Colonne, ElementFieldType Type)
+		{
+			EMSQLElement e = new EMSQLElement { SQLField = new EMSQLField(_Table + "." + Colonne), Type = Type, Name = new LoadResources.LocalizableString(Colonne) };
+			MetierDefinitions.Import(_Ctx, e.ExportToXml(), e.UID);
+			return e.UID;
+		}
+
+		static CRItem Item(string Gauche, string Largeur, string Texte, string Brique = null)
+		{
+			return new CRItem { Left = Gauche + "%", Width = Largeur + "%", Top = "0", Height = "100%", Text = new LoadResources.LocalizableString(Texte), Fields = Brique == null ? null : new[] { new CustomReportField(Brique) } };
+		}
+
+		/// <summary>
+		/// Ventes d'un lot par magasin : une ligne par article, le total de chaque magasin, le total général.
+		/// </summary>
+		CustomReportDesc Maquette()
+		{
+			string magasin = Brique("magasin", ElementFieldType.Reference), article = Brique("article", ElementFieldType.Reference), montant = _Montant = Brique("montant", ElementFieldType.Money);
+			CustomReportLevelableGroupDesc groupe = new CustomReportLevelableGroupDesc(
+				query: new CustomReportQuery(_Table + ".no_" + _Table, _Table, _Table + ".lot = {{selector}}") { Primary = true },
+				head: new CustomReportBlock(8) { Objects = new CRElement[] { Item("0", "60", "Article"), Item("60", "40", "Montant") } },
+				foot: new CustomReportBlock(8) { Objects = new CRElement[] { Item("0", "60", "Total général"), Item("60", "40", "", montant) } });
+			groupe.AddLevel(
+				new CustomReportLevelDesc(_Table + ".magasin",
+					new CustomReportBlock(8) { Objects = new CRElement[] { Item("0", "100", "Magasin ", magasin) } },
+					new CustomReportBlock(8) { Objects = new CRElement[] { Item("0", "60", "Total magasin"), Item("60", "40", "", montant) } }),
+				new CustomReportLevelDesc(_Table + ".no_" + _Table,
+					new CustomReportBlock(8) { Objects = new CRElement[] { Item("0", "60", "", article), Item("60", "40", "", montant) } }));
+			return new CustomReportDesc
+			{
+				Title = new LoadResources.LocalizableString("Ventes du lot"),
+				Entity = _Table + ".lot",
+				GeneralHeaders = new CustomReportGeneralHeaderGroupDesc { Head = new CustomReportBlock(12) { Objects = new CRElement[] { Item("0", "100", "Ventes du lot {{user}}") } } },
+				Groups = new[] { groupe }
+			};
+		}
+
+		static string Texte(string Pdf, out int Pages)
+		{
+			using (PdfDocument doc = PdfDocument.Open(Pdf))
+			{
+				Pages = doc.NumberOfPages;
+				return string.Join("\n", doc.GetPages().Select(p => string.Join(" ", p.GetWords().Select(w => w.Text))));
+			}
+		}
+
+		[Fact]
+		public void Une_maquette_enregistree_en_base_est_relue_et_rendue_en_pdf()
+		{
+			CustomReportDesc desc = Maquette();
+			MetierDefinitions.Import(_Ctx, desc.ToXml(), desc.Id);
+
+			using (CustomReport rapport = new CustomReport(_Ctx, desc.Id))
+			{
+				string pdf = rapport.BuildAndRenderToPDF(_Ctx, null, null, null, "Ventes", false, false, "BROUILLON", "7");
+				int pages;
+				string texte = Texte(pdf, out pages);
+				File.Delete(pdf);
+				Assert.Equal(1, pages);
+				Assert.Contains("Ventes du lot Test", texte);
+				Assert.Contains("Pull marin", texte);
+				Assert.Contains("Nantes", texte);
+				Assert.DoesNotContain("Autre lot", texte);
+				// Totaux : Lyon 57,50, le lot 177,50
+				Assert.Contains("Total magasin " + 57.5m.ToString("N2"), texte);
+				Assert.Contains("Total général " + 177.5m.ToString("N2"), texte);
+			}
+		}
+
+		[Fact]
+		public void La_maquette_d_une_edition_est_celle_que_nomme_le_parametre_utilisateur()
+		{
+			CustomReportDesc desc = Maquette();
+			MetierDefinitions.Import(_Ctx, desc.ToXml(), desc.Id);
+			// Valeur par défaut que pose CreateParamsForReport : l'UID suivi du titre
+			_Params.Valeurs[CustomReport.GetParamName("ventes")] = desc.Id + "/Ventes du lot";
+
+			Assert.Equal(desc.Id, CustomReport.GetConfigurationFor(_Ctx, "ventes").Id);
+			Assert.Null(CustomReport.GetConfigurationFor(_Ctx, "inconnue"));
+			Assert.Throws<LoadResources.LException>(() => new CustomReport(_Ctx, "inconnue"));
+		}
+
+		[Fact]
+		public void Un_bloc_conditionnel_ne_sort_que_pour_les_lignes_qui_remplissent_sa_condition()
+		{
+			CustomReportDesc desc = Maquette();
+			CustomReportLevelableGroupDesc groupe = desc.Groups[0];
+			groupe.Conditions = new[] { new CRCondition { Id = "grosse", Field1 = new CustomReportField(_Montant), Level1 = 1, Field2Cst = "100", Operator = ConditionOperator.Greater } };
+			groupe.Levels[1].CdtBlocks = new[] { new CustomReportConditionalBlock { ForShowUseCondition = "grosse", Block = new CustomReportBlock(8) { Objects = new CRElement[] { Item("0", "100", "Grosse vente") } } } };
+
+			// La maquette donnée en XML, comme un paramètre utilisateur peut la porter
+			string pdf = CustomReport.BuildAndRenderToPDF(_Ctx, desc.ToXml(), null, "7");
+			int pages;
+			string texte = Texte(pdf, out pages);
+			File.Delete(pdf);
+			// Seule la veste (120) passe 100
+			Assert.Equal(1, texte.Split(new[] { "Grosse vente" }, StringSplitOptions.None).Length - 1);
+			Assert.True(texte.IndexOf("Grosse vente") > texte.IndexOf("Veste"));
+		}
+	}
+}
