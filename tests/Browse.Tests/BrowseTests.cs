@@ -130,8 +130,7 @@ namespace Browse.Tests
             // The logged-in user's settings give the separator.
             ParamsSet set = new ParamsSet();
             new norroZo.PluginParametrage().SetParamsList(set);
-            // No plug-in of the first commit declares the separator that the list exports read: declared here as a plug-in does
-            set.AddParam(new Param("OptionsListes", "SepOptionsListes", "Séparateur des exports", ParamType.STRING, "", ParamLocation.USER, ""));
+            new ralrifen_GestionStock.PluginParametres().SetParamsList(set);
             Parametre.CurrentUser.Params = MetierParametre.CreateFromMagasinProfil(true, null, set, new MetierParametre.ParamLocationParam(ParamLocation.AllParam), "1", "1");
             Parametre.CurrentUser.Params.SetValue("SepOptionsListes", ";");
             try

@@ -7,9 +7,11 @@ using ManagedReports.Constantes;
 using ManagedReports.DataConnectors;
 using ManagedReports.Elements;
 using NetworkLayer.Utilitaires;
+using norroZo.Parametre;
 using RepGestionBase;
 using RepMetier;
 using TemplateObjet;
+using TemplateObjet.ParamsControl;
 using VReport.Constantes;
 using Xunit;
 
@@ -62,7 +64,12 @@ namespace ManagedReports.Tests
 
 		ContexteReplicateur Contexte(Rights Droits)
 		{
-			return new ContexteReplicateur(new ProgressTraitment(), new RepEnvironment { UserParams = new ParamsUtilisateur(), Rights = Droits, NUR = 5, NoMagasin = "1" }, _Cnx);
+			// Les réglages de l'utilisateur : ceux que déclarent les plug-ins, à leur valeur par défaut
+			ParamsSet set = new ParamsSet();
+			foreach (PlugIns.Plugin p in new PlugIns.Plugin[] { new norroZo.PluginParametrage(), new ralrifen_GestionStock.PluginParametres(), new VReport.ParametresPlugin() })
+				p.SetParamsList(set);
+			IParamsValues reglages = MetierParametre.CreateFromMagasinProfil(true, null, set, new MetierParametre.ParamLocationParam(ParamLocation.AllParam), "1", null);
+			return new ContexteReplicateur(new ProgressTraitment(), new RepEnvironment { UserParams = reglages, Rights = Droits, NUR = 5, NoMagasin = "1" }, _Cnx);
 		}
 
 		/// <summary>

@@ -50,8 +50,7 @@ namespace TemplateRecord.Tests
             // par défaut) et ceux de son poste (positions des fenêtres).
             ParamsSet set = new ParamsSet();
             new norroZo.PluginParametrage().SetParamsList(set);
-            // Aucun plug-in du premier commit ne déclare le nombre de décimales que lisent les listes : déclaré ici comme le fait un plug-in
-            set.AddParam(new Param("OptionsListes", "ParamTailleDecimal", "Nombre de décimales", ParamType.INTEGER, 2, ParamLocation.USER, ""));
+            new ralrifen_GestionStock.PluginParametres().SetParamsList(set);
             Parametre.CurrentUser.Params = MetierParametre.CreateFromMagasinProfil(true, null, set, new MetierParametre.ParamLocationParam(ParamLocation.AllParam), "1", "1");
             Parametre.CurrentUser.ConfortParams = new TemplateObjet.UtilisateurParam("templaterecord-test-" + Guid.NewGuid().ToString("N"), false);
             FicheTest.Table = Name;

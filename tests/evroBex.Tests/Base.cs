@@ -32,7 +32,7 @@ namespace evroBex.Tests
 
 		public readonly DbConnection Cnx;
 		public readonly ContexteReplicateur Ctx;
-		public readonly ParamsUtilisateur Params;
+		public readonly MetierParametre Params;
 		public readonly string Archives = Path.Combine(Path.GetTempPath(), "evrobex-" + Guid.NewGuid().ToString("N"));
 
 		public Base()
@@ -81,11 +81,14 @@ namespace evroBex.Tests
 			Reglement(Remise, "rem", "Remise", ComportementReglement.RemisePoucentage | ComportementReglement.EstRemise);
 			Reglement(VenteCarte, "rpp", "Vente carte prépayée", ComportementReglement.CPCarte);
 			Reglement(PaieCarte, "cpp", "Carte prépayée", ComportementReglement.Carte);
-			Params = new ParamsUtilisateur { No_Profil = Profil.ToString(), No_Magasin = Magasin.ToString() };
-			Params.Valeurs["ParamTailleDecimal"] = 2;
+			// The user's settings as the program makes them: those the plug-ins declare, for the store and profile
+			ParamsSet set = new ParamsSet();
+			foreach (PlugIns.Plugin p in new PlugIns.Plugin[] { new norroZo.PluginParametrage(), new ralrifen_GestionStock.PluginParametres(), new PlugInfos(), new solsaVex.PluginpiuClient() })
+				p.SetParamsList(set);
+			Params = MetierParametre.CreateFromMagasinProfil(true, null, set, new MetierParametre.ParamLocationParam(ParamLocation.AllParam), Magasin.ToString(), Profil.ToString());
 			Params.LimitDate = new DateTime(2000, 1, 1);
-			Params.Valeurs["ParamsArrondiRemise"] = TemplateObjet.ParamsControl.TypeParametre.Arrondi.Empty();
-			Params.Valeurs["ParamsArrondiSolde"] = TemplateObjet.ParamsControl.TypeParametre.Arrondi.Empty();
+			Params.SetValue("ParamsArrondiRemise", TemplateObjet.ParamsControl.TypeParametre.Arrondi.Empty());
+			Params.SetValue("ParamsArrondiSolde", TemplateObjet.ParamsControl.TypeParametre.Arrondi.Empty());
 			RepEnvironment env = new RepEnvironment { NUR = NUR, NoMagasin = Magasin.ToString(), CodeCaisse = 1, UserParams = Params, Rights = new Rights(true) };
 			Ctx = new ContexteReplicateur(new ProgressTraitment(), env, Cnx);
 			Ctx.Logs.LogSystem.OpenAuditNF525(new GestionnaireAuditNF525(NUR, Path.Combine(Archives, "piste")));

@@ -35,6 +35,7 @@ namespace norroZo.Tests
 		{
 			PluginManager.DefaultManager.LoadPlugins(typeof(UMessage).Assembly, true);
 			PluginManager.DefaultManager.LoadPlugins(typeof(evroBex.TacheCronControleVentes).Assembly, true);
+			PluginManager.DefaultManager.LoadPlugins(typeof(ralrifen_GestionStock.PluginParametres).Assembly, true);
 			PluginManager.DefaultManager.InitPlugins();
 		}
 
@@ -182,7 +183,10 @@ namespace norroZo.Tests
 			CronTache tache = CronHost.LoadTask("evroBex|evroBex.TacheCronControleVentes", "");
 			long mag = Magasin("Halles", 0), jour = Poser("entvte", Numero());
 			Sql("INSERT INTO entvte (no_entvte, no_magasin, caisse, date_vte, controle) VALUES (@p0, @p1, 2, @p2, 'écart')", jour, mag, new DateTime(2030, 1, 7));
-			_Daemon.Environment.UserParams = new ParamsUtilisateur();
+			// As the cron host does: the settings that the loaded plug-ins declare, read for the store
+			ParamsSet set = new ParamsSet();
+			PluginManager.DefaultManager.SetParamsList(set);
+			_Daemon.Environment.UserParams = MetierParametre.LoadFromAllMagasinProfil(_Ctx, null, set, mag.ToString(), "");
 			CronTache.CronTacheRunOutArgs rapport = new CronTache.CronTacheRunOutArgs();
 			// Behind CanExecute (the service's licence), as the public Run does: the task runs in its own log
 			using (ContexteReplicateur ctx = _Daemon.CreateContext(new ProgressTraitment(), _Cnx))
