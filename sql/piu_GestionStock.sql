@@ -67,7 +67,6 @@ ALTER TABLE facture ADD COLUMN IF NOT EXISTS quarantaine smallint NOT NULL DEFAU
 -- Sales (read by the invoice: customer, store, revision).
 CREATE TABLE IF NOT EXISTS ligvte (no_ligvte bigint PRIMARY KEY);
 ALTER TABLE ligvte ADD COLUMN IF NOT EXISTS no_membre bigint;
-ALTER TABLE ligvte ADD COLUMN IF NOT EXISTS no_magasin bigint;
 ALTER TABLE ligvte ADD COLUMN IF NOT EXISTS no_rev_entite bigint;
 
 -- Sale lines (read by the invoice: totals per tax rate).

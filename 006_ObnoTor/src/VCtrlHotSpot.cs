@@ -151,6 +151,21 @@ namespace ObnoTor
             Init(ControlOnError, Titre, new FENBEZO_Error(150994945).Titre);
         }
 
+        /// <summary>
+        /// Niveau d'un signalement sans texte propre.
+        /// </summary>
+        public enum ColorLevel
+        {
+            Error
+        }
+
+        /// <summary>
+        /// Signale une erreur (150994945) sur le contrôle.
+        /// </summary>
+        public VCtrlHotSpot(Control ControlOnError, ColorLevel Level) : this(ControlOnError)
+        {
+        }
+
         public VCtrlHotSpot(Control ControlOnError, string Titre, string Description, VCtrlHotSpotMode ModeSpot)
         {
             this._Mode = ModeSpot;

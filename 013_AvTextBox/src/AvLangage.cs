@@ -27,7 +27,9 @@ namespace AvTextBox
             comboBox,
             Available,
             Maximum,
-            AvLangageNothingPack
+            AvLangageNothingPack,
+            Documentation = Document,
+            Edition = Document
         }
 
         [DefaultValue(AvLangageType.Language)]
@@ -52,6 +54,21 @@ namespace AvTextBox
             {
                 var e = SelectedItem as ElementLangue;
                 return e != null ? e.Culture : LoadPack.CurrentCulture;
+            }
+        }
+
+        /// <summary>
+        /// Code (nom) de la langue sélectionnée ; un code connu sélectionne sa langue.
+        /// </summary>
+        [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public string SelectedLangCode
+        {
+            get { return SelectedCulture.Name; }
+            set
+            {
+                int i = Array.FindIndex(LoadPack.NeutralCultures, c => c.Name == value);
+                if (i >= 0)
+                    SelectedIndex = i;
             }
         }
 

@@ -935,7 +935,16 @@ namespace AvTextBox
             InventaireFull,
             EtiquetteZone,
             EtiquetteMagasinQRCode,
-            EtiquetteTicketQRCode
+            EtiquetteTicketQRCode,
+            // Names of the cron-task and label screens (ElneVel).
+            etiquette = Etiquette,
+            Etiquettes = Etiquette,
+            MAGASIN = Magasin,
+            PROFIL = Profils,
+            REPLICATEUR = Replicateurs,
+            // Names of the Jaldadex panels (005): the referencer's settings.
+            Referentiel1 = Referencier,
+            Parametre = Referencier
         }
         #endregion
         #region Methods Public--------------------------------------------------

@@ -2,7 +2,7 @@ namespace mellaNia
 {
     using IOLicence;
     using LoadResources;
-    using mellaNia.TacheCron;
+    using fenroLix.TacheCron;
     using PlugIns;
     using TemplateObjet.ParamsControl;
     using static TemplateObjet.ParamsControl.Param;

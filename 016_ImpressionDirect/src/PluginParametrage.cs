@@ -12,6 +12,8 @@ using PlugIns;
 using DalvaFen;
 using TemplateObjet;
 using TemplateObjet.ParamsControl;
+using ParamsControl = TemplateObjet.ParamsControl;
+using Constantes = DalvaFen.Constantes;
 namespace ImpressionDirect
 {
 	public partial class PluginParametrage: PlugIns.Plugin

@@ -140,6 +140,11 @@ namespace logger
     {
     }
 
+    public FENBEZO_Exception(Exception InnerException, UInt32 noErr, params Object[] args)
+      : this(InnerException, (Int32)noErr, args)
+    {
+    }
+
     /// <summary>
     /// Walks the InnerException chain recursively and returns the first FENBEZO_Exception carrying
     /// noErr.

@@ -2,6 +2,7 @@ using CustomReports;
 using CustomReports.Description;
 using ExtractionWindow;
 using ExtractionWindow.UIFiltresPerso;
+using UIFiltresPerso = ExtractionWindow.UIFiltresPerso;
 using Filters;
 using Filters.Data;
 using System;

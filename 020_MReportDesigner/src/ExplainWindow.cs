@@ -4,7 +4,6 @@ using System;
 using System.Windows.Forms;
 
 using static ObnoTor.VForm;
-using static LienSGBDM.LienParallele;
 
 namespace MReportDesigner
 {

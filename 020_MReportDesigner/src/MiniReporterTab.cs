@@ -101,7 +101,7 @@ namespace MReportDesigner
 
         private void InitializeComponent()
         {
-            this.miniReporter1 = new MReportDesigner.MiniReporter();
+            this.miniReporter1 = new MReportDesigner.Manager.MiniReporter();
             this.SuspendLayout();
             // 
             // miniReporter1

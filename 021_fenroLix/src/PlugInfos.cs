@@ -3,7 +3,6 @@ using LoadResources;
 using PlugIns;
 using fenroLix.TacheCron;
 using TemplateObjet.ParamsControl;
-using static IOLicence.IOLicenceSpecifique;
 
 namespace fenroLix
 {

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using EditionsSpec.Etiquettes;
 using EditionsSpec.TravailPrepare;
 using piu_GestionStock.Metier.Mouvement;
+using EtiquettesCalculOptions = DalvaFen.PlancheEtiquettesOptions;
 
 namespace Port
 {

@@ -345,8 +345,6 @@ namespace Port
 
 			PdfDocument pdfDoc = new PdfDocument();
 			XPdfFontOptions fontOptions = new XPdfFontOptions(PdfFontEncoding.Unicode, PdfFontEmbedding.Default);
-			XPrivateFontCollection privateFontCollection = XPrivateFontCollection.Global;
-			pdfDoc.Settings.PrivateFontCollection = privateFontCollection;
 			// Pages are shown two per row, first page on the left.
 			pdfDoc.PageLayout = PdfPageLayout.TwoColumnLeft;
 			int firstfile = 0;
@@ -365,7 +363,6 @@ namespace Port
 					pdfDoc.Info.Creator = pdfFile.Info.Creator;
 					pdfDoc.Info.Keywords = pdfFile.Info.Keywords;
 					pdfDoc.Info.ModificationDate = pdfFile.Info.ModificationDate;
-					pdfDoc.Info.Reference = pdfFile.Info.Reference;
 					pdfDoc.Info.Subject = pdfFile.Info.Subject;
 					pdfDoc.Info.Title = pdfFile.Info.Title;
 				}
@@ -901,7 +898,7 @@ namespace Port
 
 				// Gift vouchers replace the title and both texts with the gift-voucher settings,
 				// ignoring the type's own options.
-				if ((Bon.GetBonFlag() & TemplateObjet.BONFLAG.BonCadeau) != 0)
+				if ((Bon.GetBonFlag() & Bon_Flag.ChAutoFinTicket) != 0)
 				{
 					Titre = ContexteMetier.UserParams.GetString("ParamsBonscadeauxTitrefin").Trim();
 					TextDebut = ContexteMetier.UserParams.GetString("ParamsBonscadeauxTextdebutfin").Trim();
@@ -933,7 +930,7 @@ namespace Port
 							BalisePDF(ContexteMetier,
 									  vente,
 									  mesage,
-									  Bon.IsPourcentage() ? Bon.GetBonP100().Value : Bon.GetBonMontant(),
+									  Bon.IsPourcentage() ? Bon.GetBonP100() : Bon.GetBonMontant(),
 									  Bon.IsPourcentage(),
 									  Bon.GetBonDateValidite().HasValue ? Bon.GetBonDateValidite().Value : Bon.GetBonDateEmis().AddYears(5),
 									  Bon.GetBonCode(),
@@ -1003,7 +1000,7 @@ namespace Port
 			string TextDebut = OptBon.TextDebutTicket;
 			string TextFin = OptBon.TextFinTicket;
 
-			if ((Bon.GetBonFlag() & TemplateObjet.BONFLAG.BonCadeau) != 0)
+			if ((Bon.GetBonFlag() & Bon_Flag.ChAutoFinTicket) != 0)
 			{
 				Titre = ContexteMetier.UserParams.GetString("ParamsBonscadeauxTitrefin").Trim();
 				TextDebut = ContexteMetier.UserParams.GetString("ParamsBonscadeauxTextdebutfin").Trim();
@@ -1176,13 +1173,13 @@ namespace Port
 					switch (pair.Key)
 					{
 						// Order types without a case here get no report and are skipped.
-						case TypeCdeClient.BonDevis:
+						case TypeCdeClient.Devis:
 							reportname = "BON_DEVIS_CLIENT"; break;
-						case TypeCdeClient.InternetCde: 
+						case TypeCdeClient.Internet: 
 							reportname = "INTERNET_CDE_BONCDE"; break;
 						case TypeCdeClient.Reservation:
 							reportname = "BON_RESERVATION_CLIENT"; break; 
-						case TypeCdeClient.Commande:
+						case TypeCdeClient.Negoce:
 							reportname = "BON_COMMANDE_CLIENT"; break;
 					}
 

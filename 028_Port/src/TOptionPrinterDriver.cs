@@ -17,6 +17,7 @@ using LoadResources;
 using static LoadResources.LoadPack;
 using System.Drawing.Printing;
 using ManagedReports.Cron;
+using Port.Params;
 
 namespace Port
 {
@@ -262,15 +263,15 @@ namespace Port
 
             switch (Params.TypeSaisie)
             {
-                case TypeSaisie.BonTransfert:
+                case TypeSaisie.MajTransfert:
                     throw new NotImplementedException();
-                case TypeSaisie.ChangementPrix:
+                case TypeSaisie.ChangementdePrix:
                     ReportCode = "SAISIE_BARRE_PRIX_CAISSE_DEFAUT";
                     break;
                 case TypeSaisie.Inventaire:
                     ReportCode = "SAISIE_BARRE_INV_CAISSE_DEFAUT";
                     break;
-                case TypeSaisie.Livraison:
+                case TypeSaisie.Reception:
                     ReportCode = "SAISIE_BARRE_REC_CAISSE_DEFAUT";
                     break;
                 case TypeSaisie.RetourFournisseur:
@@ -384,10 +385,10 @@ namespace Port
                         case evroBex.CdeClient.MetierCdeClient.TypeCdeClient.Devis:
                             rapport = "BON_DEVIS_CLIENT_TICKET";
                             break;
-                        case evroBex.CdeClient.MetierCdeClient.TypeCdeClient.CdeInternet:
+                        case evroBex.CdeClient.MetierCdeClient.TypeCdeClient.Internet:
                             rapport = "INTERNET_CDE_BONCDE_TICKET";
                             break;
-                        case evroBex.CdeClient.MetierCdeClient.TypeCdeClient.CdeClient:
+                        case evroBex.CdeClient.MetierCdeClient.TypeCdeClient.Negoce:
                             rapport = "BON_COMMANDE_CLIENT_TICKET";
                             break;
                         case evroBex.CdeClient.MetierCdeClient.TypeCdeClient.Reservation:
@@ -402,10 +403,10 @@ namespace Port
                         case evroBex.CdeClient.MetierCdeClient.TypeCdeClient.Devis:
                             rapport = "BON_DEVIS_CLIENT";
                             break;
-                        case evroBex.CdeClient.MetierCdeClient.TypeCdeClient.CdeInternet:
+                        case evroBex.CdeClient.MetierCdeClient.TypeCdeClient.Internet:
                             rapport = "INTERNET_CDE_BONCDE";
                             break;
-                        case evroBex.CdeClient.MetierCdeClient.TypeCdeClient.CdeClient:
+                        case evroBex.CdeClient.MetierCdeClient.TypeCdeClient.Negoce:
                             rapport = "BON_COMMANDE_CLIENT";
                             break;
                         case evroBex.CdeClient.MetierCdeClient.TypeCdeClient.Reservation:

@@ -708,6 +708,16 @@ namespace DalvaFen
         HideOldPrice = 0x0400,
         InvPrintPrice = 0x0800,
         Debug = 0x1000,
+        // Names of the label print options (ElneVel.EtqPrintOptions, EtiqSelecteur).
+        Aucune = 0,
+        PasCodeBarres = SansCodeBarres,
+        NoCodes = SansCodeBarres,
+        PasSecondPrix = Sans2ndPrix,
+        No2ndPrice = Sans2ndPrix,
+        InverserMonnaie = InverserMonnaies,
+        ImoneyCalc = InverserMonnaies,
+        TriBons = OrdreBL,
+        SautPageIntercal = PageBreak,
     }
 
     #endregion
@@ -801,6 +811,18 @@ namespace DalvaFen
         MonnaieSec = MonnaieSecIfPossible,
         DoubleMonnaie = MonnaieSecIfPossible,
         TraHT = TraPrixHT,
+        // Names of the voucher print options (ElneVel.AdvParamLegacyBon, BonsEditControl); the
+        // REPORT_PRINT_* sets are the price columns that read-only profiles never print.
+        DateLivraison = DateLivPrev,
+        PVPA = Mult,
+        LibelleCritere = LibelleCrit,
+        RefMarque = Marque,
+        PVPromo = PrixPromo,
+        PrixHT = TraPrixHT,
+        REPORT_PRINT_TARIF = PAUHT | PVUHT,
+        REPORT_PRINT_VALUE = PAHT | PAMP,
+        REPORT_PRINT_TOTALS = PVTTC,
+        REPORT_PRINT_REFAID = Mult,
     }
 
 
@@ -842,6 +864,7 @@ namespace DalvaFen
         Retourne = 3,
         Existe = Disable,
         AEnvoyer = Disable,
+        NonQuarantaine = Disable,
     }
     #endregion
 
@@ -867,6 +890,10 @@ namespace DalvaFen
         [Description("Etiquette de téléchargement de ticket par QR Code")]
         [EtiquetteType("_view_ticketqrcode.no_ticketqrcode", "custom_ticketqrcode", new string[] { "_view_ticketqrcode" }, new string[] { "TicketQRCode" })]
         TicketQRCode = 4,
+        // Labels of the voucher lines (ElneVel.EtiquettesEditControl): article labels.
+        [Description("Etiquette article")]
+        [EtiquetteType("article.no_article", "custom_no_art", new string[] { "article" }, new string[] { "Normal", "Solde", "Promotion" })]
+        Command = Article,
     }
     #endregion
 

@@ -204,6 +204,7 @@ namespace DalvaFen
 		// up, text, date and time, yes/no.
 		InhibitsCasing = Lower,
 		NOCHANGE = Lower,
+		NoChange = Lower,
 		Standard = Lower,
 		System = Lower,
 		Capitalize = Normal,
@@ -214,6 +215,14 @@ namespace DalvaFen
 		CASINGSTRING = String,
 		CASINGDATETIME = DateHeure,
 		CASINGVRAIFAUX = Boolean,
+		// Formats of the cron-task and print-preparation lists (ElneVel): Liste, Title and Majuscules
+		// are columns shown by their procedure.
+		Liste = Procedure,
+		AllLower = Lower,
+		Title = Procedure,
+		Majuscules = Procedure,
+		Numero = Integer,
+		UpperCase = Upper,
 	}
 
 
@@ -523,6 +532,10 @@ namespace DalvaFen
 		Arrondi = 18 << 19,
 		SansAucunCompteur = unchecked((int)0x80000000),
 		Ticket_Suspendu = EnAttente,
+		// Discounts on cash and on the two card kinds that the receipt looks up (ImpressionDirect).
+		Res_Esp = 77 << 19,
+		Res_Carte0 = 78 << 19,
+		Res_Carte1 = 79 << 19,
 	}
 
 	/// <summary>

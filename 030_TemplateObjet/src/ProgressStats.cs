@@ -77,6 +77,17 @@ namespace TemplateObjet
             _d = Description;
             _q = Quantifiable;
         }
+
+        /// <summary>
+        /// Étape qu'un échec permet de recommencer (SupportRetry).
+        /// </summary>
+        public ProgressStep(string Titre, string Description, bool SupportRetry, bool Quantifiable = true)
+            : this(Titre, Description, Quantifiable)
+        {
+            this.SupportRetry = SupportRetry;
+        }
+
+        public bool SupportRetry { get; private set; }
     }
 
     /// <summary>

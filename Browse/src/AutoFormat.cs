@@ -8,7 +8,8 @@ namespace Browse
     public enum FormatHeaderType
     {
         CodeMagasin, Etat, Libellé, Règlement, RFS, Color, color_Critmod, Critmod, Critere,
-        FirstCategory, SecondCategory, ThirdCategory, ForthCategory, Saison, Collection, ProdSubFamily, Marque
+        FirstCategory, SecondCategory, ThirdCategory, ForthCategory, Saison, Collection, ProdSubFamily, Marque,
+        Mail = CodeMagasin
     }
 
     public static class AutoFormat

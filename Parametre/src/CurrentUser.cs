@@ -16,11 +16,12 @@ namespace Parametre
 
         /// <summary>
         /// Replacing the comfort settings first raises EventSauv, so the open windows write their
-        /// state into the outgoing settings, then EventLoad, so they apply the incoming ones.
+        /// state into the outgoing settings, then EventLoad, so they apply the incoming ones. Before
+        /// any login they are those of the machine with no user ("localuser-none").
         /// </summary>
         public static UtilisateurParam ConfortParams
         {
-            get { return _ConfortParams; }
+            get { return _ConfortParams ?? (_ConfortParams = new UtilisateurParam("localuser-none")); }
             set
             {
                 if (_ConfortParams != null)

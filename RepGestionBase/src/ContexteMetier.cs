@@ -166,6 +166,13 @@ namespace RepGestionBase
 			using (ContexteMetier autre = GetNewConnexion())
 				return autre.SendToReplicateur(Instructions, RepPriorities, JobTypes.RegleGenerale, magasins);
 		}
+		public NoReturns SendToReplicateur(Instructions Instructions, RepPriorities RepPriorities, JobTypes JobTypes, string[] magasins, bool Differee, bool transactional)
+		{
+			if (transactional || !IsTransaction)
+				return SendToReplicateur(Instructions, RepPriorities, JobTypes, magasins, Differee);
+			using (ContexteMetier autre = GetNewConnexion())
+				return autre.SendToReplicateur(Instructions, RepPriorities, JobTypes, magasins, Differee);
+		}
 		public abstract ContexteTransaction Transaction(bool Reload = true);
 		public abstract NoReturns Commit();
 		public abstract void RollBack();
@@ -279,6 +286,17 @@ namespace RepGestionBase
 		{
 			SQLDirectReader reader = new SQLDirectReader(Pool, SQL);
 			reader.DatasTraitment += (r, data) => Traitement(r, data);
+			reader.Execute(ProgressTraitment);
+		}
+
+		/// <summary>
+		/// Traitement reçoit un lecteur sans requête dont la connexion (SQLConnection) est ouverte,
+		/// pour y lancer ses propres lectures.
+		/// </summary>
+		public void SQLReader(Action<SQLDirectReader> Traitement)
+		{
+			SQLDirectReader reader = new SQLDirectReader(Pool, new SQLQuery[0]);
+			reader.RawTraitement += r => Traitement(r);
 			reader.Execute(ProgressTraitment);
 		}
 

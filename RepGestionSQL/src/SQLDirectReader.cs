@@ -93,6 +93,19 @@ namespace RepGestionSQL
                 foreach (SQLQuery q in _Queries)
                 {
                     CancelCheck();
+                    // On the connection of a service context (its transaction) the rows are read
+                    // first, so the handler may run other queries on it while it goes through them.
+                    if (_Pool is SqlDirectConnection)
+                    {
+                        System.Data.DataTable lignes = new System.Data.DataTable();
+                        new System.Data.DataSet { EnforceConstraints = false }.Tables.Add(lignes);
+                        using (DbCommand cmd = q.CreateCommand(cnx))
+                        using (DbDataReader reader = cmd.ExecuteReader())
+                            lignes.Load(reader);
+                        using (DbDataReader reader = lignes.CreateDataReader())
+                            DatasTraitment?.Invoke(this, new SQLReaderResult(q, reader));
+                        continue;
+                    }
                     using (DbCommand cmd = q.CreateCommand(cnx))
                     using (DbDataReader reader = cmd.ExecuteReader())
                     {

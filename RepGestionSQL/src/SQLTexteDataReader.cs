@@ -12,7 +12,8 @@ namespace RepGestionSQL
     /// <summary>
     /// Lecteur remis par SQLReaderResult : tout passe au lecteur du fournisseur, sauf GetString qui rend aussi
     /// les colonnes non texte (numéros no_x, montants...) sous forme de texte, et null pour NULL (les appelants le testent) ;
-    /// GetDateTime rend DateTime.MinValue pour NULL (une date de différé absente).
+    /// GetDateTime rend DateTime.MinValue pour NULL (une date de différé absente) ; les lectures typées
+    /// convertissent la valeur (un smallint lu en int...), qu'elle vienne du fournisseur ou de lignes déjà lues.
     /// </summary>
     internal sealed class SQLTexteDataReader : DbDataReader
     {
@@ -41,22 +42,22 @@ namespace RepGestionSQL
         public override bool IsClosed => _Reader.IsClosed;
         public override int RecordsAffected => _Reader.RecordsAffected;
 
-        public override bool GetBoolean(int ordinal) => _Reader.GetBoolean(ordinal);
-        public override byte GetByte(int ordinal) => _Reader.GetByte(ordinal);
+        public override bool GetBoolean(int ordinal) => Convert.ToBoolean(_Reader.GetValue(ordinal), CultureInfo.InvariantCulture);
+        public override byte GetByte(int ordinal) => Convert.ToByte(_Reader.GetValue(ordinal), CultureInfo.InvariantCulture);
         public override long GetBytes(int ordinal, long dataOffset, byte[] buffer, int bufferOffset, int length) => _Reader.GetBytes(ordinal, dataOffset, buffer, bufferOffset, length);
         public override char GetChar(int ordinal) => _Reader.GetChar(ordinal);
         public override long GetChars(int ordinal, long dataOffset, char[] buffer, int bufferOffset, int length) => _Reader.GetChars(ordinal, dataOffset, buffer, bufferOffset, length);
         public override string GetDataTypeName(int ordinal) => _Reader.GetDataTypeName(ordinal);
-        public override DateTime GetDateTime(int ordinal) => _Reader.IsDBNull(ordinal) ? DateTime.MinValue : _Reader.GetDateTime(ordinal);
-        public override decimal GetDecimal(int ordinal) => _Reader.GetDecimal(ordinal);
-        public override double GetDouble(int ordinal) => _Reader.GetDouble(ordinal);
+        public override DateTime GetDateTime(int ordinal) => _Reader.IsDBNull(ordinal) ? DateTime.MinValue : Convert.ToDateTime(_Reader.GetValue(ordinal), CultureInfo.InvariantCulture);
+        public override decimal GetDecimal(int ordinal) => Convert.ToDecimal(_Reader.GetValue(ordinal), CultureInfo.InvariantCulture);
+        public override double GetDouble(int ordinal) => Convert.ToDouble(_Reader.GetValue(ordinal), CultureInfo.InvariantCulture);
         public override IEnumerator GetEnumerator() => _Reader.GetEnumerator();
         public override Type GetFieldType(int ordinal) => _Reader.GetFieldType(ordinal);
-        public override float GetFloat(int ordinal) => _Reader.GetFloat(ordinal);
+        public override float GetFloat(int ordinal) => Convert.ToSingle(_Reader.GetValue(ordinal), CultureInfo.InvariantCulture);
         public override Guid GetGuid(int ordinal) => _Reader.GetGuid(ordinal);
-        public override short GetInt16(int ordinal) => _Reader.GetInt16(ordinal);
-        public override int GetInt32(int ordinal) => _Reader.GetInt32(ordinal);
-        public override long GetInt64(int ordinal) => _Reader.GetInt64(ordinal);
+        public override short GetInt16(int ordinal) => Convert.ToInt16(_Reader.GetValue(ordinal), CultureInfo.InvariantCulture);
+        public override int GetInt32(int ordinal) => Convert.ToInt32(_Reader.GetValue(ordinal), CultureInfo.InvariantCulture);
+        public override long GetInt64(int ordinal) => Convert.ToInt64(_Reader.GetValue(ordinal), CultureInfo.InvariantCulture);
         public override string GetName(int ordinal) => _Reader.GetName(ordinal);
         public override int GetOrdinal(string name) => _Reader.GetOrdinal(name);
         public override object GetValue(int ordinal) => _Reader.GetValue(ordinal);

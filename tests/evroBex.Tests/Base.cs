@@ -123,17 +123,27 @@ namespace evroBex.Tests
 		}
 
 		/// <summary>
-		/// The work of the cron task "Grand Total Période" in a context of the service (its settings
-		/// are a MetierParametre); the host's licence check before it is not passed by tests.
+		/// A cron task of the plug-in, loaded as the cron host loads it, run in a context of the
+		/// service with the settings the plug-ins declare; it enters behind the host's licence check
+		/// (CronTache.CanExecute), in its own log as the public Run opens it.
+		/// </summary>
+		public CronTache.CronTacheRunOutArgs Tache(string Entree, string Arguments)
+		{
+			CronTache tache = RepDaemon.CronHost.LoadTask(Entree, Arguments);
+			RepDaemon.CronHost hote = new RepDaemon.CronHost(new RepDaemon.RepDaemonSettings { BaseURL = Environment.GetEnvironmentVariable("PGTEST_URL"), NUR = NUR, NoMagasin = Magasin.ToString() });
+			CronTache.CronTacheRunOutArgs sortie = new CronTache.CronTacheRunOutArgs();
+			using (ContexteReplicateur ctx = hote.CreateContext(null, new Rights(true)))
+			using (ctx.UseLog(ctx.Logs.OpenLog(tache.LogName, null, false), false))
+				typeof(CronTache).GetMethod("Run", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(tache, new object[] { ctx, sortie });
+			return sortie;
+		}
+
+		/// <summary>
+		/// The cron task "Grand Total Période": the NF525 month closing.
 		/// </summary>
 		public CronTache.CronTacheRunOutArgs ArchivageAuto()
 		{
-			MetierParametre parametres = MetierParametre.CreateFromMagasinProfil(false, null, new ParamsSet(), new MetierParametre.ParamLocationParam(ParamLocation.AllParam), Magasin.ToString(), Profil.ToString());
-			RepEnvironment env = new RepEnvironment { NUR = NUR, NoMagasin = Magasin.ToString(), CodeCaisse = 1, UserParams = parametres, Rights = new Rights(true) };
-			CronTache.CronTacheRunOutArgs sortie = new CronTache.CronTacheRunOutArgs();
-			using (ContexteReplicateur ctx = new ReplicationDaemon(null, env, null).CreateContext(new ProgressTraitment(), Cnx))
-				MetierGrandTotalPeriode.ArchivageAuto(ctx, sortie);
-			return sortie;
+			return Tache("evroBex|evroBex.TacheCronArgsGrandTotalPeriode", "");
 		}
 
 		public object Sql(string Requete, params object[] Args)

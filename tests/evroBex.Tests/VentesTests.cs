@@ -7,6 +7,7 @@ using evroBex.CdeClient;
 using static piu_GestionStock.QueVeuxTu;
 using RepGestionBase;
 using RepGestionBase.Replication;
+using norroZo.Utilitaire;
 using Xunit;
 
 namespace evroBex.Tests
@@ -100,6 +101,20 @@ namespace evroBex.Tests
 			Assert.StartsWith("O\t\t", (string)_B.Sql("SELECT signature FROM grandtotalperiode WHERE code_grandtotalperiode = @p0", code));
 			Assert.True(InsArchive.VerificationGrandTotalPeriode(InsArchive.NomFichier(InsArchive.TypeGeneneration.PeriodeMensuel, code.ToString())));
 		}
+		[Fact]
+		public void The_correction_task_of_the_cron_host_brings_a_changed_sales_day_up_to_date()
+		{
+			MetierJourneeVente jv = OuvrirJournee();
+			Vente(jv, 12.50m, 30m, 20m);
+			CronArgsMajVente args = new CronArgsMajVente();
+			args.ParameCaisse.ListMagasin = new List<string> { Base.Magasin.ToString() };
+			args.ParameCaisse.AllCaisse = true;
+			CronTache.CronTacheRunOutArgs sortie = _B.Tache("evroBex|evroBex.TacheCronMajVentes", args.ToXml());
+			Assert.False(sortie.IsError, sortie.Message);
+			Assert.Contains(string.Format("{0:d} magasin ", DateTime.Today), sortie.Message);
+			Assert.Contains("caisse 1 (Journée à jour)", sortie.Message);
+		}
+
 		[Fact]
 		public void A_customer_order_is_created_new_then_delivered_by_a_sale_or_cancelled()
 		{

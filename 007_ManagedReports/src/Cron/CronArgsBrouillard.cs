@@ -61,6 +61,16 @@ namespace ManagedReports.Cron
             FDC = RemiseBanque,
             CumulZ = CumuleZ,
             ZsSansVente = 16384,
+            // Names of the cash-journal panel (ElneVel.BrouillardCaisseParam); TotalDetail is the default pair.
+            None = Rien,
+            Clients = Client,
+            DocComptable = Comptable,
+            TotalGeneral = ZA4,
+            GroupByCaisseInDocComptable = GroupCaisseOnComptable,
+            RBsurZ = RemiseBanque,
+            AAAemis = Bons,
+            RBespecesSurZ = RemiseEs,
+            TotalDetail = Details | ZA4,
         }
 
         public CronArgsReport ReportOptions = new CronArgsReport();

@@ -19,7 +19,9 @@ namespace ManagedReports.Cron
         [System.ComponentModel.Description("Standard")]
         Standard,
         [System.ComponentModel.Description("Optimisé iPhone")]
-        iPhone
+        iPhone,
+        [System.ComponentModel.Description("Standard")]
+        None = Standard
     }
 
     /// <summary>

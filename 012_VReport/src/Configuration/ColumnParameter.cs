@@ -210,7 +210,7 @@ namespace VReport.Configuration
 
             // Without aggregation, or with a formula, the plain name is used. A formula column
             // never gets the "X of Y" wording.
-            if (Composantes[0].AgregatMode == VReportAgregatMode.Invariant || Formula != "") column += Name[Culture];
+            if (Composantes[0].AgregatMode.Base() == VReportAgregatMode.Invariant || Formula != "") column += Name[Culture];
             else
             {
                 column += Name[Culture];
@@ -221,7 +221,7 @@ namespace VReport.Configuration
 
                 // Builds the aggregation wording, e.g. "Somme de Montant" for a sum over a column
                 // named "Montant".
-                column = LoadPack.StringLangFormat(Culture, "{0} de {1}", EnumDescription.ReturnDescription(Culture, Composantes[0].AgregatMode), column);
+                column = LoadPack.StringLangFormat(Culture, "{0} de {1}", EnumDescription.ReturnDescription(Culture, Composantes[0].AgregatMode.Base()), column);
             }
 
             switch (Presentation)
@@ -372,7 +372,7 @@ namespace VReport.Configuration
 
             // Average quantities use the user's decimal count. With 2 decimals, 3.5 renders as
             // "3.50".
-            if (Composantes[0].AgregatMode == VReportAgregatMode.Average && Type == ElementFieldType.Quantity)
+            if (Composantes[0].AgregatMode.Base() == VReportAgregatMode.Average && Type == ElementFieldType.Quantity)
             {
                 if (Data == null)
                     return new PrintableString("");
@@ -383,7 +383,7 @@ namespace VReport.Configuration
                 else
                     return new PrintableString(TransformText(string.Format(RenderCulture, "{0:n" + UserParams.LocalComportement.TailleDecimal.ToString() + "}", Data)));
             }
-            else if (Composantes[0].AgregatMode == VReportAgregatMode.List && Data is List<object>)
+            else if (Composantes[0].AgregatMode.Base() == VReportAgregatMode.List && Data is List<object>)
             {
                 // List aggregation joins the non-empty formatted items with ", ". Each item is
                 // prefixed and the leading two characters are cut, e.g. [1,0,2] gives "1, 2" when

@@ -21,6 +21,7 @@ namespace VReport.Constantes
 		FlatText,
 		Column,
 		InLine,
+		[Description("Utiliser un format court, si existant")]
 		Default = Shortest
 	}
 }

@@ -87,5 +87,7 @@ namespace VReport.Constantes
 		HaveEmbededPictures = 0, QtyOmmitZeroForSurveys = 0, QtyOmmitDisplayIfOneColumn = 0, UnlimitedLineSize = 0,
 		SoustartQtyOnZeroForSurveys = 0, Totals = 0, Group = 0, MultiFormats = 0, ShowColumnHeaders = 0,
 		ShowDocumentHeader = 0,
+		// Names of the top-sales photo report (velleMex): RemoveWhiteLine is ClearEmptyLines; the others are 0 as above.
+		RemoveWhiteLine = ClearEmptyLines, AutoBrowse = 0, ShowSlaveBandWhenEmpty = 0, NoDetails = 0,
 	}
 }

@@ -84,15 +84,21 @@ namespace VReport.Constantes
 		[ReportRelativeOpComportement(true, true, true)]
 		PercentageEcartMoyenneFromLevel,
 
-		// Names of the report designer (MReportDesigner) for the percentages above.
+		// Names of the report designer (MReportDesigner) for the percentages above, with their
+		// attributes: the name of a value may be any of its names.
+		[Description("En relatif du total général")]
 		[ReportRelativeOpComportement(false, true, false)]
 		Percent = RelativeFromTotal,
+		[Description("En relatif du total général")]
 		[ReportRelativeOpComportement(false, true, false)]
 		PercentOfVertical = RelativeFromTotal,
+		[Description("En relatif du total de colonne")]
 		[ReportRelativeOpComportement(false, true, false)]
 		PercentOfHorizontal = RelativeFromColumn,
+		[Description("En relatif du niveau supérieur")]
 		[ReportRelativeOpComportement(false, true, false)]
 		PercentOfGroup = RelativeFromLevel,
+		[Description("En relatif du niveau supérieur")]
 		[ReportRelativeOpComportement(false, true, false)]
 		PercentOfCategory = RelativeFromLevel
 	}

@@ -19,6 +19,7 @@ namespace VReport.Constantes
 		asc = Ascending,
 		ReportSortAsc = Ascending,
 		Descendant = Descending,
+		[Description("Pas de tri")]
 		DONT_ORDER = NotSorted,
 	}
 }

@@ -932,7 +932,7 @@ namespace VReport.ReportDatas
 							if (NewData != null)
 							{
 								DataExists = true;
-								ColMode = FieldDesc.Composantes[I].AgregatMode;
+								ColMode = FieldDesc.Composantes[I].AgregatMode.Base();
 								//Si le champs n'est pas null
 								if (ColumnsDatas[DIndexLoc] != null)
 								{

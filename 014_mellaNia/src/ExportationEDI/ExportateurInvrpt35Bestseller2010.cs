@@ -6,7 +6,7 @@ using RALRIFEN.RemotingLayer;
 using TemplateObjet;
 
 
-namespace mellaNia.ExportationEDI
+namespace fenroLix.ExportationEDI
 {
     /// <summary>
     /// Invrpt			
@@ -93,8 +93,9 @@ namespace mellaNia.ExportationEDI
         /// whenever the store changes. Every article line after that goes into the current _UNH, so
         /// the rows must arrive sorted by store.
         /// </summary>
-        protected override void Enregistrement(ProgressTraitment Traitement, EDI.Block.UNB UNB, List<EDI.Block.UNB> UNBs, List<object[]> ListDonnee)
+        protected override void Enregistrement(RepGestionBase.ContexteMetier ContexteMetier, EDI.Block.UNB UNB, List<EDI.Block.UNB> UNBs, List<object[]> ListDonnee)
         {
+            ProgressTraitment Traitement = ContexteMetier.ProgressTraitment;
             string MagasinEnCours = "";
             string MarqueEnCours = "";
 

@@ -1,5 +1,5 @@
 using Objetenumere;
-using mellaNia.EDI.Block;
+using fenroLix.EDI.Block;
 using RepGestionSQL;
 using System;
 using System.Collections.Generic;
@@ -7,7 +7,7 @@ using System.Linq;
 using System.Text;
 using TemplateObjet;
 
-namespace mellaNia.ExportationEDI
+namespace fenroLix.ExportationEDI
 {
     /// <summary>
     /// The second layout. It uses the UNOC syntax with a forced UNA, a single shared UNG, an IMD
@@ -63,8 +63,9 @@ namespace mellaNia.ExportationEDI
         /// <param name="Traitement">Traitement</param>
         /// <param name="UNB">UNB</param>
         /// <param name="ListDonnee">ListDonnee</param>
-        protected override void Enregistrement(ProgressTraitment Traitement, UNB UNB, List<UNB> UNBs, List<Object[]> ListDonnee)
+        protected override void Enregistrement(RepGestionBase.ContexteMetier ContexteMetier, UNB UNB, List<UNB> UNBs, List<Object[]> ListDonnee)
         {
+            ProgressTraitment Traitement = ContexteMetier.ProgressTraitment;
             string NoMarqueEnCours = "";
             string DateEnCours = "";
             string MagasinEnCours = "";

@@ -1,6 +1,6 @@
 using ICSharpCode.SharpZipLib.Tar;
 using Objetenumere;
-using mellaNia.EDI.Block;
+using fenroLix.EDI.Block;
 using RepGestionSQL;
 using System;
 using System.Collections.Generic;
@@ -8,7 +8,7 @@ using System.Linq;
 using System.Text;
 using TemplateObjet;
 
-namespace mellaNia.ExportationEDI
+namespace fenroLix.ExportationEDI
 {
     /// <summary>
     /// Builds one SLSRPT message per supplier identification, with a location block each time the
@@ -65,8 +65,9 @@ namespace mellaNia.ExportationEDI
         /// <param name="Traitement">Traitement</param>
         /// <param name="UNB">UNB</param>
         /// <param name="ListDonnee">ListDonnee</param>
-        protected override void Enregistrement(ProgressTraitment Traitement, UNB UNB, List<UNB> UNBs, List<Object[]> ListDonnee)
+        protected override void Enregistrement(RepGestionBase.ContexteMetier ContexteMetier, UNB UNB, List<UNB> UNBs, List<Object[]> ListDonnee)
         {
+            ProgressTraitment Traitement = ContexteMetier.ProgressTraitment;
             string NoMarqueEnCours = "";
             string DateEnCours = "";
             string MagasinEnCours = "";

@@ -28,7 +28,7 @@ namespace ImpressionDirect.Afficheur
         {
             if (this._CptDefilement == 0)
             {
-                if (this._TypeGestionLigne == DalvaFen.Constantes.Afficheur.TypeGestionLigne.ScrollHorizontal)
+                if (this._TypeGestionLigne == DalvaFen.Constantes.Afficheur.TypeGestionLigne.DHaut)
                 {
                     AfficheurEpson.TextLigne1(TemplateObjet.API.FormatString.PadRight(AfficheurUneLigne.Balise(_Lignes[_CptScroll]), AfficheurEpson.TailleX));
                     if (_CptScroll + 1 < _Lignes.Length)
@@ -40,7 +40,7 @@ namespace ImpressionDirect.Afficheur
                         AfficheurEpson.TextLigne2(" ".PadRight(AfficheurEpson.TailleX));
                     }
                 }
-                else if (this._TypeGestionLigne == DalvaFen.Constantes.Afficheur.TypeGestionLigne.ScrollVertical)
+                else if (this._TypeGestionLigne == DalvaFen.Constantes.Afficheur.TypeGestionLigne.DBas)
                 {
 
                     // Vertical mode walks the lines from last to first; at _CptScroll 0 the second

@@ -53,7 +53,7 @@ namespace ImpressionDirect.Afficheur
 
             switch (this._TypeAffichage)
             {
-                case DalvaFen.Constantes.Afficheur.TypeAffichage.Droit:
+                case DalvaFen.Constantes.Afficheur.TypeAffichage.Droite:
                     // Droit and Gauche both pad on the right, so both print left-aligned.
                     Result = FormatString.PadRight(Balise(_Ligne), AfficheurEpson.TailleX);
                     break;
@@ -70,7 +70,7 @@ namespace ImpressionDirect.Afficheur
                     }
                     Result = FormatString.PadRight(FormatString.PadLeft(Balise(_Ligne), AfficheurEpson.TailleX - gauche), AfficheurEpson.TailleX);
                     break;
-                case DalvaFen.Constantes.Afficheur.TypeAffichage.DefilementGauche:
+                case DalvaFen.Constantes.Afficheur.TypeAffichage.DGauche:
                     Result = Balise(_Ligne).PadRight(AfficheurEpson.TailleX);
 
                     // Scrolling left shows the text from _CptChaine onward and wraps to the start
@@ -84,7 +84,7 @@ namespace ImpressionDirect.Afficheur
                     Result = Reste1;
                     _CptChaine++;
                     break;
-                case DalvaFen.Constantes.Afficheur.TypeAffichage.DefilementDroit:
+                case DalvaFen.Constantes.Afficheur.TypeAffichage.DDroit:
                     Result = Balise(_Ligne).PadRight(AfficheurEpson.TailleX);
 
                     if (this._CptChaine >= Result.Length) { this._CptChaine = 0; }
@@ -198,8 +198,8 @@ namespace ImpressionDirect.Afficheur
             }
 
             this._CptDefilement -= AfficheurUneLigne.Delay;
-            if (this._TypeAffichage == DalvaFen.Constantes.Afficheur.TypeAffichage.DefilementDroit ||
-                this._TypeAffichage == DalvaFen.Constantes.Afficheur.TypeAffichage.DefilementGauche)
+            if (this._TypeAffichage == DalvaFen.Constantes.Afficheur.TypeAffichage.DDroit ||
+                this._TypeAffichage == DalvaFen.Constantes.Afficheur.TypeAffichage.DGauche)
             {
                 // Valeurs variables
                 if (this._CptDefilement - AfficheurUneLigne.Delay < -this._Defilement)

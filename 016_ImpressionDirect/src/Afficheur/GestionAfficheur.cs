@@ -150,7 +150,7 @@ namespace ImpressionDirect.Afficheur
                                     {
                                         _Cmd = this._CommandeInterne.CommandeAffichages[_NoCmd];
 
-                                        if (_Cmd.TypeGestionLigne == DalvaFen.Constantes.Afficheur.TypeGestionLigne.LigneParLigne)
+                                        if (_Cmd.TypeGestionLigne == DalvaFen.Constantes.Afficheur.TypeGestionLigne.UneAUne)
                                         {
                                             string[] Lignes = _Cmd.Text.Split(new string[] { "\n" }, StringSplitOptions.None);
                                             LigneUne.Init(_Cmd.TypeAffichage1, Lignes[0], _Cmd.Defilement1, _Cmd.Clignotement1, _Cmd.CliOff1, _Cmd.CliOn1);
@@ -166,7 +166,7 @@ namespace ImpressionDirect.Afficheur
                                             AfficheurScroll.Init(_Cmd.Text.Split(new string[] { "\n" }, StringSplitOptions.None), _Cmd.DefilementGestion, _Cmd.TypeGestionLigne);
                                         }
                                     }
-                                    if (_Cmd.TypeGestionLigne == DalvaFen.Constantes.Afficheur.TypeGestionLigne.LigneParLigne)
+                                    if (_Cmd.TypeGestionLigne == DalvaFen.Constantes.Afficheur.TypeGestionLigne.UneAUne)
                                     {
                                         LigneUne.Run1(_Afficheur);
                                         LigneDeux.Run2(_Afficheur);

@@ -70,7 +70,7 @@ namespace ImpressionDirect.BandeCaisse
                     else { WriteSommeBandeCaisseB(det.FormatDescriptif(), det.PVT); }
                     // The unit-price detail line is printed only for discounted lines, quantities
                     // other than one, or metric quantities.
-                    if ((det.QT_Vte * det.PV) > det.PVT || det.QT_Vte != 1 || det.SystemeMetrique != SystemeMetrique.Aucun)
+                    if ((det.QT_Vte * det.PV) > det.PVT || det.QT_Vte != 1 || det.SystemeMetrique != SystemeMetrique.Quantite)
                     {
                         SystemeMetrique sMetrique = det.SystemeMetrique;
                         int tailleEnVente = det.TailleEnVente;

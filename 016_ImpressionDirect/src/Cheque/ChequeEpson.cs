@@ -2,7 +2,7 @@ using System;
 using Port;
 using RepGestionBase;
 using LoadResources;
-using ParamIDirect;
+using static ImpressionDirect.ParamIDirect;
 using TemplateObjet.API;
 
 namespace ImpressionDirect.Cheque
@@ -33,7 +33,7 @@ namespace ImpressionDirect.Cheque
                 // No thousands separator in the amount, e.g. 1234.5 prints as 1234.50 with two
                 // decimals rather than 1 234,50.
                 _NumberFormatInfo.CurrencyGroupSeparator = "";
-                _NumberFormatInfo.CurrencyDecimalDigits = Parametre.Parametre.CurrentUser.Params.LocalComportement.TailleDecimal;
+                _NumberFormatInfo.CurrencyDecimalDigits = Parametre.CurrentUser.Params.LocalComportement.TailleDecimal;
                 // The option chooses between page-mode printing at configured positions and
                 // line-by-line printing.
                 if (OptionIDirect.ChVertical)

@@ -7,7 +7,7 @@ using TemplateObjet.API;
 using RepGestionSQL;
 using RepGestionBase;
 using DalvaFen;
-using ParamIDirect;
+using static ImpressionDirect.ParamIDirect;
 using Modele;
 using Type = RepGestionBase.Type;
 using Parametre;
@@ -52,7 +52,7 @@ namespace ImpressionDirect.Edition
                 ContexteMetier.SQLReader(string.Format("SELECT ma.code_magasin, ma.nom, ma.ville, ma.t_nomsociete FROM magasin AS ma  WHERE ma.no_magasin IN({0})", StringSQL.GenerationIN(Mags)),
                     delegate(SQLReaderResult data)
                     {
-                        string Magasin = ProcedureFormatage.PMagasin(Parametre.Parametre.CurrentUser.Params, null, data.DataReader.GetInt32(0), data.DataReader.GetString(1), data.DataReader.GetString(2),data.DataReader.GetString(3));
+                        string Magasin = ProcedureFormatage.PMagasin(Parametre.CurrentUser.Params, null, data.DataReader.GetInt32(0), data.DataReader.GetString(1), data.DataReader.GetString(2),data.DataReader.GetString(3));
                         if (!dicmagasin.ContainsKey(Magasin))
                             dicmagasin.Add(Magasin, Magasin);
                         return ;
@@ -174,7 +174,7 @@ namespace ImpressionDirect.Edition
                         Command(CodePos.FontBNormal);
                         SeparateurZB();
                         Command(CodePos.FontAGras);
-                        WriteCentreA(ProcedureFormatage.PMarque(Parametre.Parametre.CurrentUser.Params, null, Info.Fournisseur.ToUpper()));
+                        WriteCentreA(ProcedureFormatage.PMarque(Parametre.CurrentUser.Params, null, Info.Fournisseur.ToUpper()));
                         Command(CodePos.FontBNormal);
                         SeparateurZB();
                     }

@@ -184,8 +184,8 @@ namespace ImpressionDirect.Edition
                 case MetierCdeClient.TypeCdeClient.Reservation:
                     lib = LoadPack.Translate("Code de réservation : {0}");
                     break;
-                case MetierCdeClient.TypeCdeClient.Vente:
-                case MetierCdeClient.TypeCdeClient.Commande:
+                case MetierCdeClient.TypeCdeClient.Internet:
+                case MetierCdeClient.TypeCdeClient.Negoce:
                     lib = LoadPack.Translate("Code de commande : {0}");
                     break;
             }

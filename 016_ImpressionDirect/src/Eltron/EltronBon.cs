@@ -1,7 +1,7 @@
 using EditionsSpec.Etiquettes;
 using Filters;
 using logger;
-using ParamIDirect;
+using static ImpressionDirect.ParamIDirect;
 using piu_GestionStock.Metier.Mouvement;
 using Port;
 using RepClient;
@@ -168,7 +168,7 @@ namespace ImpressionDirect.Eltron
                 }
             }
 
-            if (OptionsBon.Mode == OptionBons.Modes.ARTICLE)
+            if (OptionsBon.Mode == OptionBons.Modes.Article)
             {
                 // Duplicate article numbers are merged into one query key and counted. For
                 // example, the list {A, A, B} with Qte 2 gives A 4 copies and B 2, from a single
@@ -421,7 +421,7 @@ namespace ImpressionDirect.Eltron
                     // that produces no SQL throws rather than printing the whole stock.
                     FilterComponent filterComponent = new UserFilterComponent(LienSGBDM.SGBDM.ListeConnexions, Parametre.CurrentUser.Params, "");
                     filterComponent.AddBuiltinCategories();
-                    EditionsSpec.Etiquettes.ConfigurationPlanche.AlterFilter(filterComponent, PlancheEtiquettes.TypePlanche.Stock, OptionsBon.TypeMvt);
+                    EditionsSpec.Etiquettes.ConfigurationPlanche.AlterFilter(filterComponent, PlancheEtiquettes.TypePlanche.BL, OptionsBon.TypeMvt);
                     filterComponent.FilterQuery(query.ToString());
                     filterComponent.XMLFilter = OptionsBon.XmlFilter;
                     if (filterComponent.SQLFilter != "")

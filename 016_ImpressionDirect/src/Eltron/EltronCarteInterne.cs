@@ -1,7 +1,7 @@
 using LoadResources;
 using logger;
 using Port;
-using ParamIDirect;
+using static ImpressionDirect.ParamIDirect;
 using evroBex;
 using RepGestionBase;
 using System;

@@ -1,9 +1,9 @@
 using ImpressionDirect.Ticket;
-using ImpressionDirect.Ticket.TicketEpson;
+using static ImpressionDirect.Ticket.TicketEpson;
 using LoadResources;
 using logger;
 using Port;
-using ParamIDirect;
+using static ImpressionDirect.ParamIDirect;
 using piu_GestionStock.Metier.Mouvement;
 using evroBex;
 using DalvaFen;

@@ -56,7 +56,7 @@ namespace ImpressionDirect.PlanchesEtiquettes
 					magSending.Add(magasinNo);
 
 					//Créé l'objet prepaimpression pour monter tout ça à l'enregistrement
-					var xmlObject = planche.PlancheEtiquette.GetTravailPrepare(ctx, ref p, ref g);
+					var xmlObject = planche.PlancheEtiquette.GetTravailPrepare(ctx, out p, out g);
 					// A sheet with no preparation object is skipped quietly, and its store still
 					// gets a notice.
 					if (xmlObject != null)

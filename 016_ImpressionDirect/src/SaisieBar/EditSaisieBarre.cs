@@ -432,7 +432,7 @@ namespace ImpressionDirect.SaisieBar
 
             switch (Params.OptionsEdition.TriCriteres)
             {
-                case ModesTriAffichageCritere.Code:
+                case ModesTriAffichageCritere.CodeModele:
                     orderby = "ORDER BY modele.code_modele, libtaille.ordre";
                     break;
                 case ModesTriAffichageCritere.Marque:
@@ -445,19 +445,19 @@ namespace ImpressionDirect.SaisieBar
 
             switch (Params.OptionsEdition.AffichageCriteres)
             {
-                case ModesAffichageCritere.All:
+                case ModesAffichageCritere.LesDeux:
                     orderby += ", critmod.libelle, niveau1.libelle, niveau2.libelle, niveau3.libelle, niveau4.libelle";
                     break;
-                case ModesAffichageCritere.Niveaux:
+                case ModesAffichageCritere.LibCritOuNiveaux:
                     orderby += ", critmod.libelle, niveau1.libelle, niveau2.libelle, niveau3.libelle, niveau4.libelle";
                     break;
-                case ModesAffichageCritere.Priorite:
+                case ModesAffichageCritere.LibelleCritere:
                     orderby += ", critmod.libelle";
                     break;
-                case ModesAffichageCritere.Certain:
+                case ModesAffichageCritere.LibellesDesNiveaux:
                     orderby += ", niveau1.libelle, niveau2.libelle, niveau3.libelle, niveau4.libelle";
                     break;
-                case ModesAffichageCritere.None:
+                case ModesAffichageCritere.Aucun:
                     break;
             }
 
@@ -488,21 +488,21 @@ namespace ImpressionDirect.SaisieBar
             string[] libcritline = new string[] { "", "" };
             switch (_Params.OptionsEdition.AffichageCriteres)
             {
-                case ModesAffichageCritere.All:
+                case ModesAffichageCritere.LesDeux:
                     if (_libcrit != string.Empty)
                         libcritline[0] = "  " + _libcrit.Style();
                     if (tiretag != string.Empty)
                         libcritline[1] = "  " + tiretag;
                     break;
-                case ModesAffichageCritere.Priorite:
+                case ModesAffichageCritere.LibelleCritere:
                     if (_libcrit != string.Empty)
                         libcritline[0] = "  " + _libcrit.Style();
                     break;
-                case ModesAffichageCritere.Certain:
+                case ModesAffichageCritere.LibellesDesNiveaux:
                     if (tiretag != string.Empty)
                         libcritline[0] = "  " + tiretag;
                     break;
-                case ModesAffichageCritere.Niveaux:
+                case ModesAffichageCritere.LibCritOuNiveaux:
                     if (_libcrit != string.Empty)
                     {
                         libcritline[0] = "  " + _libcrit.Style();
@@ -513,7 +513,7 @@ namespace ImpressionDirect.SaisieBar
                             libcritline[1] = "  " + tiretag;
                     }
                     break;
-                case ModesAffichageCritere.None:
+                case ModesAffichageCritere.Aucun:
                     break;
                 default:
                     // Any display mode not handled here stops the print rather than silently

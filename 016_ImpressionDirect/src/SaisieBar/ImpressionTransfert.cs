@@ -13,7 +13,7 @@ using LoadResources;
 using ImpressionDirect.Resources;
 using TemplateObjet.API;
 using piu_GestionStock.Metier.Mouvement;
-using ParamIDirect;
+using static ImpressionDirect.ParamIDirect;
 
 
 namespace ImpressionDirect.SaisieBar
@@ -421,26 +421,26 @@ namespace ImpressionDirect.SaisieBar
             string[] libcrit = new string[] { "", "" };
             switch (_Params.OptionsEdition.AffichageCriteres)
             {
-                case ModesAffichageCritere.CRITERE_NIVEAU:
+                case ModesAffichageCritere.LesDeux:
                     if (InfoModele._libcrit != string.Empty)
                         libcrit[0] = "  " + FormatString.Style(InfoModele._libcrit);
                     if (libniveau != string.Empty)
                         libcrit[1] = "  " + libniveau;
                     break;
 
-                case ModesAffichageCritere.CRITERE_UNIQUEMENT:
+                case ModesAffichageCritere.LibelleCritere:
                     if (InfoModele._libcrit != string.Empty)
                         libcrit[0] = "  " + FormatString.Style(InfoModele._libcrit);
                     break;
 
-                case ModesAffichageCritere.CRITERE_NIVEAU_UNIQUEMENT:
+                case ModesAffichageCritere.LibellesDesNiveaux:
                     if (libniveau != string.Empty)
                         libcrit[0] = "  " + libniveau;
                     break;
 
                 // In this mode the criterion label takes priority. The level labels appear only
                 // when the criterion label is empty.
-                case ModesAffichageCritere.CRITERE_NIVEAU_NIVEAU:
+                case ModesAffichageCritere.LibCritOuNiveaux:
                     if (InfoModele._libcrit != string.Empty)
                     {
                         libcrit[0] = "  " + FormatString.Style(InfoModele._libcrit);
@@ -455,7 +455,7 @@ namespace ImpressionDirect.SaisieBar
                 default:
                     throw new NotSupportedException(LoadPack.StringFormat("L'impression des codes barres ne gère pas l'option «{0}»", _Params.OptionsEdition.AffichageCriteres));
 
-                case ModesAffichageCritere.PAS_D_AFFICHAGE:
+                case ModesAffichageCritere.Aucun:
                     break;
             }
             if (libcrit[0] != _last_libcrit[0] || libcrit[1] != _last_libcrit[1])
@@ -481,34 +481,34 @@ namespace ImpressionDirect.SaisieBar
             queryTri = "ORDER BY mm.no_mvtmagasin, ";
             switch (Params.OptionsEdition.TriCriteres)
             {
-                case ModesTriAffichageCritere.CODE_MODELE:
+                case ModesTriAffichageCritere.CodeModele:
                     queryTri += "mo.code_modele, n1.libelle, n2.libelle, n3.libelle, n4.libelle, lt.ordre";
                     break;
 
-                case ModesTriAffichageCritere.MARQUES:
+                case ModesTriAffichageCritere.Marque:
                     queryTri += "ma.nom, mo.code_modele, n1.libelle, n2.libelle, n3.libelle, n4.libelle, lt.ordre";
                     break;
 
-                case ModesTriAffichageCritere.SOUS_FAMILLE:
+                case ModesTriAffichageCritere.SousFamille:
                     queryTri += "sf.code_rfs, mo.code_modele, n1.libelle, n2.libelle, n3.libelle, n4.libelle, lt.ordre";
                     break;
             }
 
             switch (Params.OptionsEdition.AffichageCriteres)
             {
-                case ModesAffichageCritere.CRITERE_NIVEAU:
+                case ModesAffichageCritere.LesDeux:
                     queryTri += ", c.libelle, n1.libelle, n2.libelle, n3.libelle, n4.libelle";
                     break;
 
-                case ModesAffichageCritere.CRITERE_NIVEAU_NIVEAU:
+                case ModesAffichageCritere.LibCritOuNiveaux:
                     queryTri += ", c.libelle, n1.libelle, n2.libelle, n3.libelle, n4.libelle";
                     break;
 
-                case ModesAffichageCritere.CRITERE_NIVEAU_UNIQUEMENT:
+                case ModesAffichageCritere.LibellesDesNiveaux:
                     queryTri += ", n1.libelle, n2.libelle, n3.libelle, n4.libelle";
                     break;
 
-                case ModesAffichageCritere.CRITERE_UNIQUEMENT:
+                case ModesAffichageCritere.LibelleCritere:
                     queryTri += ", c.libelle";
                     break;
             }

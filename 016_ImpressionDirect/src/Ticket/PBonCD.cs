@@ -3,7 +3,7 @@ using Port;
 using TemplateObjet;
 using LoadResources;
 using TemplateObjet.API;
-using ParamIDirect;
+using static ImpressionDirect.ParamIDirect;
 using RepGestionBase;
 using ImpressionDirect.Edition;
 using RepGestionSQL;
@@ -43,7 +43,7 @@ namespace ImpressionDirect.Ticket
                 Command(CodePos.FontANormal);
                 WriteLn(LoadResources.LoadPack.Translate("Bon de chèque différé"));
                 Command(CodePos.SautLigne);
-                WriteLn(ProcedureFormatage.PMagasin(Parametre.Parametre.CurrentUser.Params, null, metierJourneeVente.GetCodeMagasin(), metierJourneeVente.GetNomMagasin(), metierJourneeVente.GetVilleMagasin(), metierJourneeVente.GetNomSociete()));
+                WriteLn(ProcedureFormatage.PMagasin(Parametre.CurrentUser.Params, null, metierJourneeVente.GetCodeMagasin(), metierJourneeVente.GetNomMagasin(), metierJourneeVente.GetVilleMagasin(), metierJourneeVente.GetNomSociete()));
                 // D line carries the sale line number formatted for the document signature.
                 WriteLn(LoadPack.StringLangFormat(LoadPack.CurrentCulture, "D{0}", Signature.FormatNF525DocumentTicket(metierDebit.GetLigVteNoLigVte().Value)));
                 // E shows O when the sale line is marked external and N otherwise; the time is the
@@ -55,7 +55,7 @@ namespace ImpressionDirect.Ticket
                     torbeZo.MetierCarteClient MetierCarteClient = metierDebit.MetierCarteClient;
                     string Membre = MetierCarteClient.GetMembreIdent().ToUpper()
                                     + " "
-                                    + ProcedureFormatage.PMembre(Parametre.Parametre.CurrentUser.Params, null,
+                                    + ProcedureFormatage.PMembre(Parametre.CurrentUser.Params, null,
                                                                  MetierCarteClient.GetMembreNom(),
                                                                  MetierCarteClient.GetMembrePrenom());
                     // Trimmed so an empty identifier or name leaves no stray space.

@@ -1,4 +1,4 @@
-using evroBex.MetierDebit;
+using static evroBex.MetierDebit;
 using System;
 using System.Collections.Generic;
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Windows.Forms;
 
-using ImpressionDirect.ParamIDirect;
+using static ImpressionDirect.ParamIDirect;
 using InfosReaders;
 using LoadResources;
 using logger;

@@ -11,7 +11,7 @@ using piu_GestionStock.MetierService.Vente;
 using logger;
 using TemplateObjet;
 using TemplateObjet.API;
-using ParamIDirect;
+using static ImpressionDirect.ParamIDirect;
 
 namespace ImpressionDirect.Ticket
 {
@@ -89,7 +89,7 @@ namespace ImpressionDirect.Ticket
           System.Collections.Generic.List<MetierDebit.DetVte> LstDetVte = MetierDebit.GetDetVtes();
           if (LstDetVte.Count > 0)
           {
-            TimeSpan heure = LstDetVte[0].Heure;
+            TimeSpan heure = LstDetVte[0].Heure.TimeOfDay;
           }
           Command(Centrer);
           WriteLn(LoadPack.StringLangFormat(LoadPack.CurrentCulture, "D{0}", RepGestionBase.Signature.FormatNF525DocumentTicket((long)MetierDebit.GetLigVteNoLigVte())));

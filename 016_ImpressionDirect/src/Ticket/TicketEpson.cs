@@ -91,12 +91,12 @@ namespace ImpressionDirect.Ticket
 				switch (MetierDebit.GetLigVteTypeDebit())
 				{
 
-					case TypeDebit.FRAIS_DE_CAISSE:
+					case TypeDebit.FraisDeCaisse:
 						WriteLn(LoadPack.Translate("Frais de caisse"));
 						impCode = "FC";
 						break;
 
-					case TypeDebit.ANNULATION_VENTE:
+					case TypeDebit.Annulation:
 						impCode = "ANN";
 						break;
 
@@ -184,14 +184,14 @@ namespace ImpressionDirect.Ticket
 					// A type not listed leaves the message empty, which prints a blank line.
 					switch (entcdecli.TypeCommande)
 					{
-						case MetierCdeClient.TypeCdeClient.Confirmation:
+						case MetierCdeClient.TypeCdeClient.Reservation:
 							message = LoadPack.Translate("Code de réservation : {0}");
 							break;
-						case MetierCdeClient.TypeCdeClient.Validation:
-						case MetierCdeClient.TypeCdeClient.Indetermine:
+						case MetierCdeClient.TypeCdeClient.Negoce:
+						case MetierCdeClient.TypeCdeClient.Internet:
 							message = LoadPack.Translate("Code de commande : {0}");
 							break;
-						case MetierCdeClient.TypeCdeClient.Consultation:
+						case MetierCdeClient.TypeCdeClient.Devis:
 							message = LoadPack.Translate("Code de devis : {0}");
 							break;
 					}
@@ -266,7 +266,7 @@ namespace ImpressionDirect.Ticket
 					{
 						if (detvte.IsCritMod)
 						{
-							if (detvte.SystemeMetrique != SystemeMetrique.Unite)
+							if (detvte.SystemeMetrique != SystemeMetrique.Quantite)
 							{
 								nbArt++;
 							}
@@ -392,7 +392,7 @@ namespace ImpressionDirect.Ticket
 							WriteLn(string.Format(_NumberFormatInfo, "".PadRight(lsep + 1) + "Dont une Eco-participation de {0:c}", detvte.EcoTaxeTTC));
 						}
 					}
-					else if (detvte.IsCritMod && detvte.SystemeMetrique != SystemeMetrique.Unite)
+					else if (detvte.IsCritMod && detvte.SystemeMetrique != SystemeMetrique.Quantite)
 					{
 						WriteLn(string.Format(_NumberFormatInfo, "".PadRight(detvte.Code.Trim().Length + 1) + "x {0}",
 							ConvertionMetrique.AfficheQte(tmpconvm, detvte.QT_Vte, tmptail)));
@@ -451,10 +451,10 @@ namespace ImpressionDirect.Ticket
 						WriteModReg(string.Format(TemplateObjet.API.FormatString.Style(modreg.LibelleCourtReg),
 							MetierDebit.MetierJourneeVente.GetSecondeNomMonnaire()),
 							modreg.Date_Dif, modreg.ValeurDevise,
-							((modreg.ComportementReglement & ComportementReglement.SecondeMonnaie) == ComportementReglement.SecondeMonnaie) ?
+							((modreg.ComportementReglement & ComportementReglement.SDMonnaies) == ComportementReglement.SDMonnaies) ?
 							MetierDebit.MetierJourneeVente.GetSecondeSymboleMonnaire() : MetierDebit.MetierJourneeVente.GetSymboleMonnaire(modreg.No_Monnaies), modreg.Rg, modreg.Taux, modreg.LibelleDevise);
 
-						if ((modreg.ComportementReglement & ComportementReglement.EspecMonnaieF) == ComportementReglement.EspecMonnaieF)
+						if ((modreg.ComportementReglement & ComportementReglement.EspeceMonnaie) == ComportementReglement.EspeceMonnaie)
 						{
 							WriteDecaleTiketB(MetierDebit.GetLigVteLibelle());
 						}

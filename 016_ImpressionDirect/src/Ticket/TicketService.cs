@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using TemplateObjet;
 using TemplateObjet.API;
-using ParamIDirect;
+using static ImpressionDirect.ParamIDirect;
 using evroBex;
 using piu_GestionStock.MetierService.Vente;
 using LoadResources;
@@ -14,6 +14,7 @@ using InfosReaders;
 using DalvaFen;
 using torbeZo;
 using piu_GestionStock.Metier.Vente;
+using ralrifen_GestionStock.Metier.Vente;
 
 namespace ImpressionDirect.Ticket
 {

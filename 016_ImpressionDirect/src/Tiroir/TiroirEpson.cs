@@ -2,7 +2,7 @@ using Port;
 using RepGestionBase;
 using logger;
 using LoadResources;
-using ParamIDirect;
+using static ImpressionDirect.ParamIDirect;
 
 namespace ImpressionDirect.Tiroir
 {

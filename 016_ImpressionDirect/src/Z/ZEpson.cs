@@ -10,7 +10,7 @@ using Parametre;
 using TemplateObjet.API;
 using RepGestionSQL;
 using LienSGBDM;
-using ParamIDirect;
+using static ImpressionDirect.ParamIDirect;
 
 namespace ImpressionDirect.Z
 {

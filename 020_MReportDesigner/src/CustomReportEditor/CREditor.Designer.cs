@@ -60,7 +60,7 @@ namespace MReportDesigner.CustomReportEditor
             this.vButtonSyncParams = new VegaControl.VButton();
             this.vSeparator2 = new VegaControl.VSeparator();
             this.vBEDefault = new VegaControl.VButton();
-            this.crOptionsControl1 = new MReportDesigner.CustomReportEditor.CROptionsControl();
+            this.crOptionsControl1 = new MReportDesigner.CROptionsControl();
             this.folderBrowserDialog1 = new System.Windows.Forms.FolderBrowserDialog();
             ((System.ComponentModel.ISupportInitialize)(this.vSplitContainer1)).BeginInit();
             this.vSplitContainer1.Panel1.SuspendLayout();

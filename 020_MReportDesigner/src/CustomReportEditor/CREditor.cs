@@ -535,7 +535,7 @@ namespace MReportDesigner.CustomReportEditor
                 return null;
 
             PointF ptf = new PointF();
-            if (vPreviewControl1.ConvertPixelToPhysical(new Point(x, y), ref pageIndex, ref ptf)
+            if (vPreviewControl1.ConvertPixelToPhysical(new Point(x, y), out pageIndex, out ptf)
                 && debugBuffer.Pages.Count > pageIndex)
             {
                 DebugRenderedPage pg = debugBuffer.Pages[pageIndex];
@@ -643,7 +643,7 @@ namespace MReportDesigner.CustomReportEditor
                     PointF target2 = new PointF((float)((o.Bounds.X + o.Bounds.Width) / pg.PageWidth), (float)((o.Bounds.Y + o.Bounds.Height) / pg.PageHeight));
                     Point pt1 = new Point();
                     Point pt2 = new Point();
-                    if (vPreviewControl1.ConvertPhysicalToPixel(target1, pageIndex, ref pt1) && vPreviewControl1.ConvertPhysicalToPixel(target2, pageIndex, ref pt2))
+                    if (vPreviewControl1.ConvertPhysicalToPixel(target1, pageIndex, out pt1) && vPreviewControl1.ConvertPhysicalToPixel(target2, pageIndex, out pt2))
                     {
                         Rectangle r = new Rectangle(pt1.X, pt1.Y, pt2.X - pt1.X, pt2.Y - pt1.Y);
                         vPreviewControl1.AddHighlight(new VegaControl.PrintPreviewControlEx.Highlight(r, Pens.OrangeRed));

@@ -3,6 +3,7 @@ using ObnoTor;
 using IOLicence;
 using PlugIns;
 using LoadResources;
+using TemplateObjet.ParamsControl;
 using MReportDesigner.UI.Manager;
 using MReportDesigner.UI;
 
@@ -102,6 +103,15 @@ namespace ManagedReports
             // The base parameters are registered first, and the category "VReportDiv" is added
             // before the parameter that refers to it.
             base.SetParamsList(Params);
+            // Each category is keyed by its second argument, and children point to it by that key.
+            // So "VReportO" must exist before the parameters that reference it.
+            Params.AddCategory(new ParamCategory("Theme", "VReport",LoadPack.Translate("Analyses"),""));
+            Params.AddCategory(new ParamCategory("VReport", "VReportO",LoadPack.Translate("Options de dessin"),""));
+            // Parameters are stored per user (ParamLocation.User) and default to true. Renaming a
+            // key such as "VReport_Legends" drops every saved user value for it.
+            Params.AddParam(new Param("VReportO", "VReport_Legends", LoadPack.Translate("Légendes des données"), ParamType.Boolean, true, ParamLocation.User, LoadPack.Translate("Par défaut, édite les légendes des colonnes sur les éditions")));
+            Params.AddParam(new Param("VReportO", "VReport_Filters", LoadPack.Translate("Filtres des données"), ParamType.Boolean, true, ParamLocation.User, LoadPack.Translate("Par défaut, édite le résumé des filtres des données sur les éditions")));
+            Params.AddParam(new Param("VReportO", "VReport_NoEmptyLines", LoadPack.Translate("Oter les lignes vides des analyses"), ParamType.Boolean, true, ParamLocation.User, LoadPack.Translate("Par défaut, n'édite pas les lignes entièrement vierges lors des analyses")));
             Params.AddCategory(new TemplateObjet.ParamsControl.ParamCategory("VReport", "VReportDiv", LoadPack.Translate("Divers"), ""));
             // A global boolean that defaults to false, so the wheel scrolls vertically unless a
             // user turns this on.

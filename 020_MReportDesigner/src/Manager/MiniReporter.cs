@@ -152,7 +152,7 @@ namespace MReportDesigner.Manager
 
 			// Creates the report with its own context, then precomputes with the shared one,
 			// before the filter query is read from it.
-			Ana = BaseSetup.MetierDefinitions.CreateReport(new ContexteFrontEnd(src), reportId, null);
+			Ana = BaseSetup.MetierDefinitions.LoadFromDefinitions(contexte, reportId).CreateReport(new ContexteFrontEnd(src), null);
 
 			if (Ana == null)
 				throw new Exception("Analyse introuvable !");
@@ -494,7 +494,7 @@ namespace MReportDesigner.Manager
 						trait.BeginExecute(this.FindForm());
 					}
 				};
-			rs.ShowDialog(this.FindForm());
+			rs.ShowDialog((VForm)this.FindForm());
 		}
 
 		protected override void Dispose(bool disposing)

@@ -22,7 +22,6 @@ using IOLicence;
 using VegaControl.Templates;
 using CustomReports.Description;
 using CustomReports;
-using static MReportDesigner.UI.DrawableIcons.DimIcon;
 using piu_GestionStock.Metier.BaseSetup;
 using RepGestionBase;
 using ManagedReports.Elements;
@@ -230,7 +229,7 @@ namespace MReportDesigner.UI {
                 var rep = _CurrentSelection.SelectionManagedReport;
                 // Only a saved (non-empty No_Interne), non-public analysis can be deleted, and
                 // only by users who hold ANALYSEUR_MANAGER.
-                if (rep != null && rep.Parametres.No_Interne != null && rep.Parametres.No_Interne != "" && (rep.Parametres.EMOptions & EMOption.OptionEditionLibraryPublic) == 0) {
+                if (rep != null && rep.Parametres.No_Interne != null && rep.Parametres.No_Interne != "" && (rep.Parametres.EMOptions & ManagedReports.Constantes.EMEditionOptions.Public) == 0) {
                     if (SGBDM.Replicateur.CurrentRights.ContainsAll(CSTRights.ANALYSEUR_MANAGER)) ok = true;
                 }
 

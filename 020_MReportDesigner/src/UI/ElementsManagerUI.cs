@@ -169,7 +169,7 @@ namespace MReportDesigner.UI
 
         void browse_EventApresModification(object sender, EventRecord e)
         {
-            var ctrlModif = e.CtrlModif as Elements.IElementModif;
+            var ctrlModif = e.CtrlModif as MReportDesigner.Elements.IElementModif;
 
             if (!LienSGBDM.SGBDM.Replicateur.CurrentLicence.ContainsAllSpecifics("CUSTOM-REPORTS-EDITOR"))
             {

@@ -13,7 +13,6 @@ using ReportDesigner.UI.FormulaEditor;
 using ReportDesigner.Model;
 using ReportDesigner.UI.Paths;
 using ReportDesigner.UI.Wizards.TableSelection;
-using Report = ReportDesigner.Model.Report;
 using ReportDesigner.UI.Wizards.TableSelection.ExpressionACH;
 using ReportDesigner.Model.ReportElements.Sortings;
 using ReportDesigner.Model.ReportElements.ReportObjects;

@@ -58,7 +58,7 @@ namespace fenroLix.Common
         /// </summary>
         [Description("Groupe 3 (code sous-famille)")]
         [TagTImp(TImp.Modele | TImp.Commande | TImp.Reception | TImp.RecCde | TImp.ChangementPrix | TImp.Vente | TImp.Transfert | TImp.Solde | TImp.Disponibilite | TImp.DescriptionInternet | TImp.Reservation | TImp.CommandeTwo)]
-        [TagTypeRefMapping(MetierRefMapping.TypeRefMapping.SousFamille)]
+        [TagTypeRefMapping(MetierRefMapping.TypeRefMapping.Sous_Famille)]
         Groupe3 = 6,
 
         /// <summary>
@@ -66,7 +66,7 @@ namespace fenroLix.Common
         /// </summary>
         [Description("Categorie 1 (<Cat1>)")]
         [TagTImp(TImp.Modele | TImp.Commande | TImp.Reception | TImp.RecCde | TImp.ChangementPrix | TImp.Transfert | TImp.Solde | TImp.Disponibilite | TImp.DescriptionInternet | TImp.Reservation | TImp.CommandeTwo)]
-        [TagTypeRefMapping(MetierRefMapping.TypeRefMapping.Categorie1)]
+        [TagTypeRefMapping(MetierRefMapping.TypeRefMapping.categorie1)]
         Categorie1 = 7,
 
         /// <summary>
@@ -74,7 +74,7 @@ namespace fenroLix.Common
         /// </summary>
         [Description("Categorie 2 (<Cat2>)")]
         [TagTImp(TImp.Modele | TImp.Commande | TImp.Reception | TImp.RecCde | TImp.ChangementPrix | TImp.Transfert | TImp.Solde | TImp.Disponibilite | TImp.DescriptionInternet | TImp.Reservation | TImp.CommandeTwo)]
-        [TagTypeRefMapping(MetierRefMapping.TypeRefMapping.Categorie2)]
+        [TagTypeRefMapping(MetierRefMapping.TypeRefMapping.categorie2)]
         Categorie2 = 8,
 
         /// <summary>
@@ -82,7 +82,7 @@ namespace fenroLix.Common
         /// </summary>
         [Description("Categorie 3 (<Cat3>)")]
         [TagTImp(TImp.Modele | TImp.Commande | TImp.Reception | TImp.RecCde | TImp.ChangementPrix | TImp.Transfert | TImp.Solde | TImp.Disponibilite | TImp.DescriptionInternet | TImp.Reservation | TImp.CommandeTwo)]
-        [TagTypeRefMapping(MetierRefMapping.TypeRefMapping.Categorie3)]
+        [TagTypeRefMapping(MetierRefMapping.TypeRefMapping.categorie3)]
         Categorie3 = 9,
 
         /// <summary>
@@ -90,7 +90,7 @@ namespace fenroLix.Common
         /// </summary>
         [Description("Categorie 4 (<Cat4>)")]
         [TagTImp(TImp.Modele | TImp.Commande | TImp.Reception | TImp.RecCde | TImp.ChangementPrix | TImp.Transfert | TImp.Solde | TImp.Disponibilite | TImp.DescriptionInternet | TImp.Reservation | TImp.CommandeTwo)]
-        [TagTypeRefMapping(MetierRefMapping.TypeRefMapping.Categorie4)]
+        [TagTypeRefMapping(MetierRefMapping.TypeRefMapping.categorie4)]
         Categorie4 = 10,
 
         /// <summary>

@@ -919,7 +919,13 @@ namespace fenroLix.Common
         /// Mode récupération de données
         /// </summary>
         [System.ComponentModel.Description("Mode récupération de données")][TagTImp(TImp.Vente)][TagTParam(TypeParam.Boolean)]
-        Recuperation
+        Recuperation,
+        [System.ComponentModel.Description("Extraction du libellé de la catégorie 1")][TagTImp(TImp.Modele)][TagTParam(TypeParam.String)]
+        ExtractionLibelleCategorie1,
+        [System.ComponentModel.Description("Extraction du libellé du niveau 1")][TagTImp(TImp.Modele)][TagTParam(TypeParam.String)]
+        ExtractionLibelleNiveau1,
+        [System.ComponentModel.Description("Création automatique des niveaux")][TagTImp(TImp.Modele)][TagTParam(TypeParam.Boolean)]
+        AutoCreationNiveau,
     }
 
 

@@ -25,8 +25,15 @@ namespace fenroLix.ExportationEDI
         protected DateTime _Date = DateTime.UtcNow;
         protected List<long?> _Magasin = new List<long?>();
         protected List<long?> _Marque = new List<long?>();
-        protected Dictionary<long?, CronArgsExportEDI.DonneParMagasin> _DMagasin = new Dictionary<long?, CronArgsExportEDI.DonneParMagasin>();
-        protected Dictionary<long?, CronArgsExportEDI.DonneParMarque> _DMarque = new Dictionary<long?, CronArgsExportEDI.DonneParMarque>();
+        protected DictionaryNo<CronArgsExportEDI.DonneParMagasin> _DMagasin = new DictionaryNo<CronArgsExportEDI.DonneParMagasin>();
+        protected DictionaryNo<CronArgsExportEDI.DonneParMarque> _DMarque = new DictionaryNo<CronArgsExportEDI.DonneParMarque>();
+        /// <summary>
+        /// Par numéro, lu aussi par le numéro écrit en texte.
+        /// </summary>
+        protected class DictionaryNo<T> : Dictionary<long?, T>
+        {
+            public T this[string No] { get { return this[(long?)Convert.ToInt64(No)]; } }
+        }
         public bool RetourAlaLigne = true;
         /// <summary>
         /// Builds the export date and the active store and brand lists from the job arguments. A
@@ -236,6 +243,10 @@ namespace fenroLix.ExportationEDI
 
         
 
+        protected string CalCulNoEdi()
+        {
+            return CalCulNoEdi(_ParamExportEdi.ContexteMetier);
+        }
         protected string CalCulNoEdi(ContexteMetier ContexteMetier)
         {
             InstructionInsert Instruction = new InstructionInsert("refedi", new Field[0]);

@@ -5,6 +5,7 @@ using System.Text;
 using DalvaFen;
 using fenroLix.EDI.Block;
 using RepGestionBase;
+using Objetenumere;
 
 namespace fenroLix.ExportationEDI
 {

@@ -27,6 +27,12 @@ namespace fenroLix.ExportationEDI
         [Description("Vente Esprit(Slsrpt)")]
         SlsrptEsprit,
         [Description("Inventaire Bestseller (Invrpt)")]
-        Invrpt_35Bestseller
+        Invrpt_35Bestseller,
+        [Description("Inventaire Bestseller 2010 (Invrpt)")]
+        Invrpt_35Bestseller2010,
+        [Description("Vente Bestseller 2010 (Slsrpt)")]
+        Slsrpt_35Bestseller2010,
+        [Description("Vente Prinotro (Slsrpt)")]
+        Slsrpt_35Prinotro
     }
 }

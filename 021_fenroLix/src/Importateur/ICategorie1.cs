@@ -2,7 +2,7 @@ using LoadResources;
 using TemplateObjet.ParamsControl;
 using fenroLix.Common;
 using fenroLix.Utilitaire;
-using ralrifen_GestionStock.Metier.Import.MetierRefMapping;
+using static ralrifen_GestionStock.Metier.Import.MetierRefMapping;
 using Systeme.Metier;
 using Systeme.Metier.DataAccess;
 using Systeme;
@@ -26,7 +26,7 @@ namespace fenroLix.Importateur
         /// stay paired with CATEGORIE1 below.
         /// </summary>
         public override TImp TypeImport { get { return TImp.Cat1; } }
-        public override TypeRefMapping TypeRefMapping { get { return TypeRefMapping.CATEGORIE1; } }
+        public override TypeRefMapping TypeRefMapping { get { return TypeRefMapping.categorie1; } }
         /// <summary>
         /// Table, Nom and Code must name real columns of the same table, since the base builds its
         /// lookups from them.

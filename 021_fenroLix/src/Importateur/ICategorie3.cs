@@ -44,7 +44,7 @@ namespace fenroLix.Importateur
     {
       get
       {
-        return ralrifen_GestionStock.Metier.Import.MetierRefMapping.TypeRefMapping.Cat3;
+        return ralrifen_GestionStock.Metier.Import.MetierRefMapping.TypeRefMapping.categorie3;
       }
     }
 

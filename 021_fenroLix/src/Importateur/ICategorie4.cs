@@ -43,7 +43,7 @@ namespace fenroLix.Importateur
     {
       get
       {
-        return ralrifen_GestionStock.Metier.Import.MetierRefMapping.TypeRefMapping.Cat4;
+        return ralrifen_GestionStock.Metier.Import.MetierRefMapping.TypeRefMapping.categorie4;
       }
     }
 

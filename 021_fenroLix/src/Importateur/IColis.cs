@@ -1,4 +1,5 @@
 using ralrifen_GestionStock.Metier.BaseSetup;
+using fenroLix.Common;
 using DalvaFen;
 using RepGestionBase;
 using RepGestionBase.Replication;

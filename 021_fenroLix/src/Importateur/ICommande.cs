@@ -664,9 +664,9 @@ namespace fenroLix.Importateur
                                 {
                                     Int32 nbretour = 0;
                                     if ((Common.TBool)_InfoImportation[Common.OptionImportion.CritModCde].Donnee == Common.TBool.True)
-                                        metierentl = metierent.LoadOneLigneCritmod(ContexteMetier, Convert.ToInt64(lignecde.No_CritMod), ref nbretour, lignecde.DatePrev);
+                                        metierentl = metierent.LoadOneLigneCritmod(ContexteMetier, Convert.ToInt64(lignecde.No_CritMod), out nbretour, lignecde.DatePrev);
                                     else
-                                        metierentl = metierent.LoadOneLigneCritmod(ContexteMetier, Convert.ToInt64(lignecde.No_CritMod), ref nbretour, null);
+                                        metierentl = metierent.LoadOneLigneCritmod(ContexteMetier, Convert.ToInt64(lignecde.No_CritMod), out nbretour, null);
 
                                     // An ambiguous criterion stops the whole save with no commit,
                                     // so the transaction is left open.

@@ -1,10 +1,12 @@
 using logger;
+using fenroLix.Common;
 using ralrifen_GestionStock.Metier.Mouvement;
 using ralrifen_iCatalog;
 using DalvaFen;
 using RepGestionBase;
 using RepGestionBase.Replication;
 using RepMetier;
+using RepGestionSQL;
 using System;
 using System.Collections.Generic;
 using TemplateObjet.ParamsControl;
@@ -70,7 +72,7 @@ namespace fenroLix.Importateur
 		protected override void Import(ContexteMetier ContexteMetier, int Cpt, string Ligne)
 		{
 			string Cle = "";
-			string text = Gencod(Ligne, Traitement: true);
+			string text = Gencod(Ligne, true);
 			LignDescrip ligne = new LignDescrip();
 			string sQue = "";
 			if (_InfoImportation[fenroLix.Common.OptionImportion.RechercheModele].TBool == fenroLix.Common.TBool.True)

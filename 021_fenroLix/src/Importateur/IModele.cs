@@ -586,7 +586,7 @@ WHERE c.code = '{0}' AND {1}", gencod.Replace("'", "''"), DalvaFen.ConditionCode
 			stModele.NoMarque = ExtractChampNoInterne(ContexteMetier, ChampDImportation.Marque, ref ClefModele, _No_Marque);
 			stModele.NoSaison = ExtractChampNoInterne(ContexteMetier, ChampDImportation.Saison, ref ClefCritMod, _No_Saison);
 			stModele.NoMagasin = ExtractChampNoInterne(ContexteMetier, ChampDImportation.Magasin, ref ClefModele);
-			stModele.NoGrilleTaille = ExtractChampNoInterne(ContexteMetier, ChampDImportation.Grilles, ref ClefCritMod);
+			stModele.NoGrilleTaille = ExtractChampNoInterne(ContexteMetier, ChampDImportation.NomGrilleTaille, ref ClefCritMod);
 			stModele.NoCollection = ExtractChampNoInterne(ContexteMetier, ChampDImportation.Collection, ref ClefCritMod, _No_Collection);
 	
 			// 16384 is passed as the default number whenever the field is empty.

@@ -24,7 +24,7 @@ namespace fenroLix.Importateur
         {
             public long? No_CritMod = null;
             public StructNo NoMagasin;
-            public StructNo NoCollection;
+            public StructNo NoCollection = new StructNo((long?)null);
             public bool Pm = false;
             public Dictionary<long?, structureTaille> Tailles = new Dictionary<long?, structureTaille>();
             public DateTime DateActif = DateTime.Now;

@@ -1,4 +1,5 @@
 using logger;
+using fenroLix.Common;
 using ralrifen_GestionStock;
 using evroBex.CdeClient;
 using evroBex.Methode.Objet;
@@ -69,7 +70,7 @@ namespace fenroLix.Importateur
         private fenroLix.Utilitaire.RModele _RModele;
 
         public IReservation(fenroLix.Utilitaire.IExtracteur IExtracteur, IParamsValues UserParams, fenroLix.Common.OptionImp OptionImp, long No_Param_Referencier)
-            : base(IExtracteur, UserParams, OptionImp, No_Param_Referencier, null, isMulti: false)
+            : base(IExtracteur, UserParams, OptionImp, No_Param_Referencier, null)
         {
             _RModele = new fenroLix.Utilitaire.RModele(this);
             TitreTraitement = LoadResources.LoadPack.Translate("Importation des réservations");

@@ -633,7 +633,7 @@ namespace fenroLix.Importateur
                                     // added by sub-family, which must then be set.
                                     if (DTVente.Ean13 != "")
                                     {
-                                        OTeteVte = ODebit.AddDetail(ContexteMetier, DTVente.Ean13, ralrifen_GestionStock.QueVeuxTu.TAction.SaisieTexte, 1);
+                                        OTeteVte = ODebit.AddDetail(ContexteMetier, DTVente.Ean13, piu_GestionStock.QueVeuxTu.TAction.SaisieTexte, 1);
                                     }
                                     else
                                     {

@@ -5,6 +5,7 @@ using RepMetier.Client;
 using RepGestionBase;
 using RepClient;
 using DalvaFen;
+using DalvaFen.Constantes;
 using TemplateObjet.API;
 using TemplateObjet.ParamsControl;
 using fenroLix.Common;

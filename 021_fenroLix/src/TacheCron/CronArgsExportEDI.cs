@@ -32,6 +32,7 @@ namespace fenroLix.TacheCron
         public Boolean MessageEdi = false;
 
         public Boolean OneInsert = false;
+        public bool SansBuffer = false;
         /// <summary>
         /// Per-store and per-brand settings; only entries with Actif set are used.
         /// </summary>

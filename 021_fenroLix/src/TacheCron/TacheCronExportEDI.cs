@@ -9,6 +9,7 @@ using RepGestionBase.Replication;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using TemplateObjet;
 using static fenroLix.ExportationEDI.ExporteurRecadvZALTAZO;
 
 namespace fenroLix.TacheCron
@@ -27,6 +28,7 @@ namespace fenroLix.TacheCron
 
             ParamExportEdit.CronArgsExportEDI = _Configuration;
             ParamExportEdit.ContexteMetier = ContexteMetier;
+            this.SansBuffer = _Configuration.SansBuffer;
 
             using (ContexteMetier.UseLog("Exportation"))
             {
@@ -53,6 +55,15 @@ namespace fenroLix.TacheCron
                             break;
                         case TypeExportEdit.Invrpt_35Bestseller:
                             Exportating = new ExportateurInvrpt35Bestseller(ParamExportEdit, LastExecutionWithoutError);
+                            break;
+                        case TypeExportEdit.Invrpt_35Bestseller2010:
+                            Exportating = new ExportateurInvrpt35Bestseller2010(ParamExportEdit, LastExecutionWithoutError);
+                            break;
+                        case TypeExportEdit.Slsrpt_35Bestseller2010:
+                            Exportating = new ExporteurSlsrptBestseller2010(ParamExportEdit, LastExecutionWithoutError);
+                            break;
+                        case TypeExportEdit.Slsrpt_35Prinotro:
+                            Exportating = new ExporteurSlsrptPrinotro(ParamExportEdit, LastExecutionWithoutError);
                             break;
                         case TypeExportEdit.Slsrpt:
                             Exportating = new ExportationEDI.ExporteurSlsrpt(ParamExportEdit, LastExecutionWithoutError);
@@ -214,7 +225,7 @@ namespace fenroLix.TacheCron
                         {
                             // Passes the full lists, including empty files, with Delete set so the
                             // files are removed after sending.
-                            SendFiles(ContexteMetier, _Configuration.URL, _Configuration.EmailAddress, NoProfil, "", lSubject, Body.ToString(), Fichiers.ToArray(), Rapports.ToArray(), Delete: true, ArchiveOnly: false);
+                            SendFiles(ContexteMetier, _Configuration.URL, _Configuration.EmailAddress, NoProfil, "", lSubject, Body.ToString(), Fichiers.ToArray(), Rapports.ToArray(), true, false);
                         }
                     }
 

@@ -27,6 +27,22 @@ namespace fenroLix.TacheCron
     public class TacheCronImportation : CronTacheWithArgs<CronArgsImportation>
     {
         private static int CptArchive = 0;
+        /// <summary>
+        /// Le chemin est strictement dans le dossier (un nom distant avec "..\" n'en sort pas).
+        /// </summary>
+        private static bool EstDansDossier(string dossier, string chemin)
+        {
+            try
+            {
+                string dossierComplet = Path.GetFullPath(dossier).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+                string cheminComplet = Path.GetFullPath(chemin);
+                return cheminComplet.StartsWith(dossierComplet, StringComparison.OrdinalIgnoreCase) && cheminComplet.Length > dossierComplet.Length;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
         protected override void Run(ContexteReplicateur ContexteMetier, CronTacheRunOutArgs OutArgs)
         {
             DateTime LastDate = LastExecutionWithoutError.AddDays(-3);
@@ -68,6 +84,11 @@ namespace fenroLix.TacheCron
                                 {
                                     if (r.IsMatch(namefile.Name) && !dicNamefile.ContainsKey(namefile.Name))
                                     {
+                                        if (!EstDansDossier(TmpPath, TmpPath.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar + namefile.Name))
+                                        {
+                                            iei.Message(LoadPack.StringFormat("Nom de fichier ignoré : {0}", namefile.Name));
+                                            continue;
+                                        }
                                         if (namefile.Date >= LastDate || !_Configuration.NonReTelechargement)
                                         {
                                             dicNamefile.Add(namefile.Name, "");

@@ -65,8 +65,8 @@ namespace fenroLix.Utilitaire
 
         public abstract TImp TypeImport { get; }
 
-        public Extracteur(IExtracteur IExtracteur, IParamsValues UserParams, OptionImp OptionImp, long? No_Param_Referencier, long? No_Collection
-                          , bool ForcerMonnaies, long? No_Monnaies)
+        public Extracteur(IExtracteur IExtracteur, IParamsValues UserParams, OptionImp OptionImp, long? No_Param_Referencier, long? No_Collection = null
+                          , bool ForcerMonnaies = false, long? No_Monnaies = null)
         {
             _OptionImp = OptionImp;
             NoParamReferencier = No_Param_Referencier;
@@ -536,7 +536,7 @@ namespace fenroLix.Utilitaire
 							case MetierRefMapping.TypeRefMapping.categorie3:
 							case MetierRefMapping.TypeRefMapping.categorie4:
 								byte cat = (byte)Convert.ToInt32(TypeRefMapping.ToString().Replace("categorie", ""));
-								if (_InfoImportation[(OptionImportion)((int)OptionImportion.AutoCreationCategorie1StaticTBool + ((cat - 1) * 3))].TBool == TBool.True)
+								if (_InfoImportation[(OptionImportion)((int)OptionImportion.CreationCategorie1 + ((cat - 1) * 3))].TBool == TBool.True)
 								{
 									var ok = MetierCategorie.AutoLibelle(ContexteMetier
 										, _InfoImportation[(OptionImportion)((int)OptionImportion.ConstructionLibelleCategorie1 + ((cat - 1) * 3))].String
@@ -546,7 +546,7 @@ namespace fenroLix.Utilitaire
 								}
 
 								if (_InfoImportation[OptionImportion.AutoCreationCategorie].TBool == TBool.True
-								|| _InfoImportation[(OptionImportion)((int)OptionImportion.AutoCreationCategorie1StaticTBool + ((cat - 1) * 3))].TBool == TBool.True)
+								|| _InfoImportation[(OptionImportion)((int)OptionImportion.CreationCategorie1 + ((cat - 1) * 3))].TBool == TBool.True)
 								{
 									var Metier = MetierCategorie.LoadFromCategorieLabel(ContexteMetier, cat, Control);
 									Metier.SetCategorieLibelle(Control);
@@ -645,7 +645,7 @@ namespace fenroLix.Utilitaire
 							case MetierRefMapping.TypeRefMapping.niveau3:
 							case MetierRefMapping.TypeRefMapping.niveau4:
 								var Niveau = (byte)Convert.ToInt32(TypeRefMapping.ToString().Replace("niveau", ""));
-								if (_InfoImportation[(OptionImportion)((int)OptionImportion.AutoCreationNiveau1StaticTBool + ((Niveau - 1) * 2))].TBool == TBool.True)
+								if (_InfoImportation[(OptionImportion)((int)OptionImportion.CreationNiveau1 + ((Niveau - 1) * 2))].TBool == TBool.True)
 								{
 									var ok = MetierCategorie.AutoLibelle(ContexteMetier
 										, _InfoImportation[(OptionImportion)((int)OptionImportion.ConstructionLibelleNiveau1 + ((Niveau - 1) * 2))].String
@@ -655,7 +655,7 @@ namespace fenroLix.Utilitaire
 								}
 
 								if (_InfoImportation[(OptionImportion)((int)OptionImportion.AutoCreationNiveau + Niveau)].TBool == TBool.True
-								|| _InfoImportation[(OptionImportion)((int)OptionImportion.AutoCreationNiveau1StaticTBool + ((Niveau - 1) * 2))].TBool == TBool.True)
+								|| _InfoImportation[(OptionImportion)((int)OptionImportion.CreationNiveau1 + ((Niveau - 1) * 2))].TBool == TBool.True)
 								{
 									var Metier = MetierNiveau.LoadFromNiveau(ContexteMetier, Niveau, Control);
 									Metier.SetNiveauLibelle(Control);
@@ -743,7 +743,7 @@ namespace fenroLix.Utilitaire
 				return false;
 
 			//Calcul du md5 du fichier
-			MD5 = Md5Hash.FormatHash(Md5Hash.Hash(fileName));
+			MD5 = Md5Hash.FormatHash(Md5Hash.Hash(fileName), false);
 			FileInfo fileInfo = new FileInfo(fileName);
 
 			long? nb = (long?)ContexteMetier.SQLReader(String.Format(@"SELECT Count(*) FROM filecontrol WHERE md5 = '{0}' AND size = '{1}' AND type = '{2}'"
@@ -866,11 +866,11 @@ namespace fenroLix.Utilitaire
 			return Control;
 		}
 
-		protected void ProgressInit(ContexteMetier ContexteMetier, int count, bool ecriture = true)
+		protected void ProgressInit(ContexteMetier ContexteMetier, int count, bool isRecord = true)
 		{
 			ContexteMetier.ProgressTraitment.Stats.ClearSteps();
 			ContexteMetier.ProgressTraitment.Stats.AddStep(
-				new ProgressStep(TitreTraitement, ecriture ? LoadPack.Translate("Ecriture dans la base") : LoadPack.Translate("Préparation..."), true));
+				new ProgressStep(TitreTraitement, isRecord ? LoadPack.Translate("Ecriture dans la base") : LoadPack.Translate("Préparation..."), true));
 			ContexteMetier.ProgressTraitment.Stats.ChangeToStep(0, count);
 			ContexteMetier.ProgressTraitment.Stats.Invalidate();
 		}
@@ -880,7 +880,7 @@ namespace fenroLix.Utilitaire
 			InfoChamp info = _InfoImportation[ChampDImportation];
 			if (info.Actif)
 			{
-				return TagChamp.ALaBonneTaille(ContexteMetier, ChampDImportation, info.Champ.Split(' ').SansChaineVide());
+				return TagChamp.ALaBonneTaille(ContexteMetier, ChampDImportation, FormatString.SansChaineVide(info.Champ.Split(' ')));
 			}
 			if (obligatoire)
 				throw new FENBEZO_Exception(16777319, new object[] { EnumDescription.ReturnDescription(ChampDImportation) });

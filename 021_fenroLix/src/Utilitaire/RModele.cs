@@ -14,7 +14,7 @@ namespace fenroLix.Utilitaire
     {
         private Extracteur _Extracteur;
         private long? _No_Marque;
-        public RModele(Extracteur Extracteur, long? No_Marque)
+        public RModele(Extracteur Extracteur, long? No_Marque = null)
         {
             this._Extracteur = Extracteur;
             this._No_Marque = No_Marque;

@@ -28,7 +28,14 @@ namespace EditionsSpec.BalanceClients
         /// <summary>
         /// Avec les couleurs
         /// </summary>
-        AvecCouleur = 8
+        AvecCouleur = 8,
+
+        // Names of the balance panel (ElneVel.BalanceClientsArgsDesigner).
+        None = 0,
+        SoldeDebiteurCouleur = AvecCouleur,
+        SoldeZeroToujours = SoldeAvecZero,
+        AchatsSeulement = ExclureSoldeCrediteur,
+        AfficherClientsSoldeNull = ExclureSoldeNul
     }
 
     /// <summary>

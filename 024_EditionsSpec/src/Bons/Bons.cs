@@ -31,6 +31,13 @@ namespace EditionsSpec.Bons
         public string SqlAddWhere = "";
         public readonly FilterComponent Filter;
         public ParamMvtEdition Params;
+
+        /// <summary>Options des bons sous les noms de leur formateur : données de la société, talon d'exportation.</summary>
+        public static class TBonsParam
+        {
+            public const ParamMvtEdition Entreprise = ParamMvtEdition.Societe;
+            public const ParamMvtEdition Exp = ParamMvtEdition.Exp;
+        }
         public readonly string[] NoBons;
         private Dictionary<string, InfosMonnaie> _Monnaies = new Dictionary<string, InfosMonnaie>();
         /// <summary>

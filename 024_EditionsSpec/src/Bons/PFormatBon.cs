@@ -8,6 +8,7 @@ using VReport.Formaters.PrintableUtils;
 using VReport.ReportDatas;
 using VReport.Constantes;
 using LoadResources;
+using TemplateObjet.API;
 using System.Xml.Serialization;
 using VReport.Configuration;
 
@@ -253,7 +254,7 @@ namespace EditionsSpec.Bons
                 fs = 1;
             FontScale *= fs / Styles.BaseFont.Size;
             PrintableFontStyle.FontData StdFont = Styles.GetFont(new PFontModifier(FontScale));
-            PrintableFontStyle.FontData UnderFont = Styles.GetFont(new PFontModifier(FontScale * 0.9, PdfSharp.Drawing.XFontStyle.Bold));
+            PrintableFontStyle.FontData UnderFont = Styles.GetFont(new PFontModifier(FontScale * 0.9, XFontStyle.Bold));
 
             PdfSharp.Drawing.XStringFormat AlignLeft = new PdfSharp.Drawing.XStringFormat();
             AlignLeft.LineAlignment = PdfSharp.Drawing.XLineAlignment.Center;
@@ -302,7 +303,7 @@ namespace EditionsSpec.Bons
                 TitleT = LoadPack.Translate("Société:");
             }
 
-            PdfSharp.Drawing.XFont MagTitleFont = Styles.GetFont(new PFontModifier(0.8, PdfSharp.Drawing.XFontStyle.Bold)).Font;
+            PdfSharp.Drawing.XFont MagTitleFont = Styles.GetFont(new PFontModifier(0.8, XFontStyle.Bold)).Font;
             PdfSharp.Drawing.XStringFormat AlignLeft = new PdfSharp.Drawing.XStringFormat();
             AlignLeft.Alignment = PdfSharp.Drawing.XStringAlignment.Near;
             AlignLeft.LineAlignment = PdfSharp.Drawing.XLineAlignment.Center;
@@ -456,7 +457,7 @@ namespace EditionsSpec.Bons
                 PdfSharp.Drawing.XStringFormat Center = new PdfSharp.Drawing.XStringFormat();
                 Center.Alignment = PdfSharp.Drawing.XStringAlignment.Center;
                 Center.LineAlignment = PdfSharp.Drawing.XLineAlignment.Center;
-                PdfSharp.Drawing.XFont BroufFont = new PdfSharp.Drawing.XFont("arial", PageBounds.Width * 0.8 / 10, PdfSharp.Drawing.XFontStyle.Bold);
+                PdfSharp.Drawing.XFont BroufFont = new PdfSharp.Drawing.XFont("arial", PageBounds.Width * 0.8 / 10, XFontStyle.Bold);
 
                 // The state is saved and then restored in finally, so the rotation never carries
                 // over to later drawing on the page, even if drawing throws.
@@ -469,7 +470,7 @@ namespace EditionsSpec.Bons
                     (
                         Message,
                         new PdfSharp.Drawing.XFontFamily("arial"),
-                        PdfSharp.Drawing.XFontStyle.Bold, 48,
+                        XFontStyle.Bold, 48,
                         PageBounds,
                         Center
                     );
@@ -863,7 +864,7 @@ namespace EditionsSpec.Bons
                 TitleT2 = LoadPack.Translate("Société réceptrice:");
             }
 
-            PdfSharp.Drawing.XFont MagTitleFont = Styles.GetFont(new PFontModifier(0.8, PdfSharp.Drawing.XFontStyle.Bold)).Font;
+            PdfSharp.Drawing.XFont MagTitleFont = Styles.GetFont(new PFontModifier(0.8, XFontStyle.Bold)).Font;
             PdfSharp.Drawing.XStringFormat AlignLeft = new PdfSharp.Drawing.XStringFormat();
             AlignLeft.Alignment = PdfSharp.Drawing.XStringAlignment.Near;
             AlignLeft.LineAlignment = PdfSharp.Drawing.XLineAlignment.Center;

@@ -1,4 +1,4 @@
-using ManagedReports.Cron.CronArgsBrouillard;
+using static ManagedReports.Cron.CronArgsBrouillard;
 using DalvaFen;
 using RepGestionBase;
 using RepGestionSQL;
@@ -31,6 +31,15 @@ namespace EditionsSpec.Brouillard
         private const int CirculationSortieBq = 1048576;
         private const int CirculationCashDrawer = 5767168;
         private const int FlagMoneyBox = 4096;
+
+        /// <summary>Options du brouillard sous les noms de ses formateurs.</summary>
+        public static class OPTIONS
+        {
+            public const BrouillardOptions Z_JOURNALIER = BrouillardOptions.ModeTicket;
+            public const BrouillardOptions FORCE_TYPE_RENDERER = BrouillardOptions.ForceTypeRenderer;
+            public const BrouillardOptions PASSWORD_EDITION = BrouillardOptions.PasswordEdition;
+            public const BrouillardOptions AddComptable = BrouillardOptions.Comptable;
+        }
 
         /// <summary> Brouillard Options </summary>
         public BrouillardOptions BrouillardOptions

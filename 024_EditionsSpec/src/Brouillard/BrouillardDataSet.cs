@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using RepGestionBase.Serveur;
 using RepGestionBase.Serveur.Metier;
+using static ManagedReports.Cron.CronArgsBrouillard;
 using VReport.Configuration;
 using VReport.ReportDatas;
 using DalvaFen;

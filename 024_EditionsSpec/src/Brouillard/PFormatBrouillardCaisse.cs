@@ -8,6 +8,7 @@ using PdfSharp.Drawing;
 using VReport.Configuration;
 using VReport.Formaters;
 using VReport.Formaters.PrintableUtils;
+using PrintableUtils = VReport.Formaters.PrintableUtils;
 using VReport.Formaters.PrintableUtils.C;
 using VReport.Formaters.PrintableUtils.P;
 using VReport.ReportDatas;
@@ -65,8 +66,8 @@ namespace EditionsSpec.Brouillard
 		{
 			// The daily Z summary draws no page footer; its generated-by text is printed once by
 			// EndEditionRender instead.
-			if ((((BrouillardCaisse)Report).BrouillardOptions & BrouillardCaisse.Options.Z_JOURNALIER) ==
-			    BrouillardCaisse.Options.Z_JOURNALIER)
+			if ((((BrouillardCaisse)Report).BrouillardOptions & BrouillardCaisse.OPTIONS.Z_JOURNALIER) ==
+			    BrouillardCaisse.OPTIONS.Z_JOURNALIER)
 				return 0d;
 			return base.EndPage(Evaluate);
 		}
@@ -76,7 +77,7 @@ namespace EditionsSpec.Brouillard
 			//On précise les fontes utilisées
 			Styles.BaseFont = new PFont("Arial", 10);
 			Styles.TitleFont = new PFont("Arial", 12);
-			Styles.BigMama = Styles.BaseFont.AddStyle(PdfSharp.Drawing.XFontStyle.BoldItalic);
+			Styles.BigMama = Styles.BaseFont.AddStyle(XFontStyle.BoldItalic);
 			Styles.HLLSpace = 0;
 			Styles.RoundedAlternateLine = false;
 			double ratio = 1;
@@ -90,8 +91,8 @@ namespace EditionsSpec.Brouillard
 			List<XRect> PageBoundsList = new List<XRect>();
 			List<PSchema> MultiSchema = new List<PSchema>();
 
-			bool isZ = (((BrouillardCaisse)Report).BrouillardOptions & BrouillardCaisse.Options.Z_JOURNALIER) ==
-			           BrouillardCaisse.Options.Z_JOURNALIER;
+			bool isZ = (((BrouillardCaisse)Report).BrouillardOptions & BrouillardCaisse.OPTIONS.Z_JOURNALIER) ==
+			           BrouillardCaisse.OPTIONS.Z_JOURNALIER;
 
 			int BestIndex = 0;
 			XRect lastbounds = PageBounds;
@@ -343,8 +344,8 @@ namespace EditionsSpec.Brouillard
 
 		protected override double EndEditionRender(double Position, bool Simulate)
 		{
-			if ((((BrouillardCaisse)Report).BrouillardOptions & BrouillardCaisse.Options.Z_JOURNALIER) ==
-			    BrouillardCaisse.Options.Z_JOURNALIER)
+			if ((((BrouillardCaisse)Report).BrouillardOptions & BrouillardCaisse.OPTIONS.Z_JOURNALIER) ==
+			    BrouillardCaisse.OPTIONS.Z_JOURNALIER)
 			{
 				string reper = null;
 				string monn = BDataSet.LibelleMonnaie;
@@ -495,10 +496,10 @@ namespace EditionsSpec.Brouillard
 		protected override double BeginPageDrawFirstPageHeader(bool Evaluate, double Position)
 		{
 			BrouillardCaisse breport = (BrouillardCaisse)Report;
-			bool isZ = (breport.BrouillardOptions & BrouillardCaisse.Options.Z_JOURNALIER) ==
-			           BrouillardCaisse.Options.Z_JOURNALIER;
-			bool forcetype = (breport.BrouillardOptions & BrouillardCaisse.Options.FORCE_TYPE_RENDERER) ==
-			                 BrouillardCaisse.Options.FORCE_TYPE_RENDERER;
+			bool isZ = (breport.BrouillardOptions & BrouillardCaisse.OPTIONS.Z_JOURNALIER) ==
+			           BrouillardCaisse.OPTIONS.Z_JOURNALIER;
+			bool forcetype = (breport.BrouillardOptions & BrouillardCaisse.OPTIONS.FORCE_TYPE_RENDERER) ==
+			                 BrouillardCaisse.OPTIONS.FORCE_TYPE_RENDERER;
 			bool doitInter = true; //Intiteule
 
 			if (_IndexRender < BDataSet.BrouillardLines.Count)
@@ -507,8 +508,8 @@ namespace EditionsSpec.Brouillard
 				// Accounting document blocks in password edition get the short "Document
 				// comptable" title instead of the till title, and no column header.
 				if (nextType == (int)LType.DocumentComptable && (((BrouillardCaisse)BaseReport).BrouillardOptions &
-				    BrouillardCaisse.Options.PASSWORD_EDITION) ==
-				    BrouillardCaisse.Options.PASSWORD_EDITION)
+				    BrouillardCaisse.OPTIONS.PASSWORD_EDITION) ==
+				    BrouillardCaisse.OPTIONS.PASSWORD_EDITION)
 					doitInter = false;
 				// The schema is switched here to match the type of the line that opens the page,
 				// so the header and the rows use the same columns.

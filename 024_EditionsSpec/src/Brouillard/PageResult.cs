@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using DalvaFen;
 using TemplateObjet.API;
 using VReport;
 using VReport.ReportDatas;

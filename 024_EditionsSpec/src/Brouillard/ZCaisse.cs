@@ -969,6 +969,15 @@ namespace EditionsSpec.Brouillard
 			public int EnMoins;
 			public ComportementReglement Flag;
 			public string NomMonnaie2;
+
+			/// <summary>Drapeaux d'un règlement lus par le Z : devise, achat de devise, hors caisse, hors chiffre d'affaires.</summary>
+			public static class ReglementFlag
+			{
+				public const ComportementReglement devise = ComportementReglement.Devise;
+				public const ComportementReglement achat = ComportementReglement.SDMonnaies;
+				public const ComportementReglement horsCaisse = ComportementReglement.Virtuel;
+				public const ComportementReglement horsCA = ComportementReglement.SansAucunCompteur;
+			}
 			public decimal Devise;
 			public string No_Monnaies;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing.Printing;
-using BaseObjetsDLL;
-using BaseObjetsDLL.LoadResources;
+using Import = LoadResources.LoadPack;
 using PlugIns;
 using CustomReports;
 using ralrifen_GestionStock;

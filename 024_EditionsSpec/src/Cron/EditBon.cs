@@ -3,6 +3,8 @@ using RepGestionSQL;
 using NetworkLayer.Comm;
 using VReport.Constantes;
 using RepGestionBase.CrossContext;
+using norroZo.Utilitaire;
+using EditionsSpec.Common;
 using System.Globalization;
 using ManagedReports.Cron;
 using RepGestionBase;

@@ -69,7 +69,6 @@ namespace EditionsSpec.EditionsPhotos
 						if (SelectedStyle.BrushBackground != null) Renderer.DrawRectangle(SelectedStyle.BrushBackground, r2);
 						XStringFormat f = new XStringFormat();
 						f.Alignment = XStringAlignment.Far;
-						f.FormatFlags = SelectedStyle.StringFormat.FormatFlags;
 						f.LineAlignment = XLineAlignment.Center;
 						AdvancedDrawString(((PColumn)Args.Cell.BaseColumn).Schema.Styles, ((PColumn)Args.Cell.BaseColumn).Schema.Renderer, s, Font.Font, SelectedStyle.BrushForeground, PCell.RectMinusMarge(r2, Styles.HConvSpace, 0), f);
 					}

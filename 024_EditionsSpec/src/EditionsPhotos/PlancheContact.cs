@@ -44,7 +44,7 @@ namespace EditionsSpec.EditionsPhotos
 
 		public override VReportFormater CreateDefaultFormater()
 		{
-			StandardVReportFormater SVRF = new PlancheContactFormater(_ColumnsDescriber, OptionPresentation);
+			PlancheContactFormater SVRF = new PlancheContactFormater(_ColumnsDescriber, OptionPresentation);
 			SVRF.NbPointsParPixel = NbPointsParPixel;
 			return SVRF;
 		}

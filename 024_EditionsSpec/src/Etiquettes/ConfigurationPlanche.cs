@@ -25,14 +25,14 @@ namespace EditionsSpec.Etiquettes
             {
                 switch(TypeGeneration)
                 {
-                    case PlancheEtiquettes.TypePlanche.Client: return TypeEtiquette.CLIENT;
-                    case PlancheEtiquettes.TypePlanche.Mailing: return TypeEtiquette.CLIENT;
-                    case PlancheEtiquettes.TypePlanche.Article: return TypeEtiquette.ARTICLE;
-                    case PlancheEtiquettes.TypePlanche.BL: return TypeEtiquette.ARTICLE;
-                    case PlancheEtiquettes.TypePlanche.Zone: return TypeEtiquette.ZONE;
-                    case PlancheEtiquettes.TypePlanche.MagasinQRCode: return TypeEtiquette.MAGASINQRCODE;
-                    case PlancheEtiquettes.TypePlanche.TicketQRCode: return TypeEtiquette.TICKETQRCODE;
-                    case PlancheEtiquettes.TypePlanche.Solde: return TypeEtiquette.ARTICLE;
+                    case PlancheEtiquettes.TypePlanche.Client: return TypeEtiquette.Client;
+                    case PlancheEtiquettes.TypePlanche.Mailing: return TypeEtiquette.Client;
+                    case PlancheEtiquettes.TypePlanche.Article: return TypeEtiquette.Article;
+                    case PlancheEtiquettes.TypePlanche.BL: return TypeEtiquette.Article;
+                    case PlancheEtiquettes.TypePlanche.Zone: return TypeEtiquette.Zone;
+                    case PlancheEtiquettes.TypePlanche.MagasinQRCode: return TypeEtiquette.MagasinQRCode;
+                    case PlancheEtiquettes.TypePlanche.TicketQRCode: return TypeEtiquette.TicketQRCode;
+                    case PlancheEtiquettes.TypePlanche.Solde: return TypeEtiquette.Article;
                     default: throw new NotSupportedException();
                 }
             }

@@ -106,7 +106,7 @@ namespace EditionsSpec.Etiquettes
             }
             // Appending the default order lets every key appear even when the stored strings list
             // only some of them.
-            foreach (var currFld in SortEtiquettesAttribute.TriNormal())
+            foreach (SortEtiquettesStock currFld in SortEtiquettesAttribute.TriNormal())
             {
                 if (done.Contains(currFld))
                     continue;

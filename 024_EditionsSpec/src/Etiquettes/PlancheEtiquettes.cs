@@ -25,7 +25,7 @@ using System.Text;
 using TemplateObjet;
 using LoadResources;
 using System.Drawing;
-using EditionsSpec.Tri;
+using CalculOptions = DalvaFen.PlancheEtiquettesOptions;
 using RepGestionSQL.Agents.SQL;
 using Filters;
 using ralrifen_GestionStock.Metier.Mouvement;
@@ -424,7 +424,7 @@ namespace EditionsSpec.Etiquettes
 			emNoObject.SQLField = new EMSQLField();
 			emNoObject.SQLField.SQLField = toPrint.SQLField;
 
-			if (ConfigurationTravail.TypeEtiquette == TypeEtiquette.Articles)
+			if (ConfigurationTravail.TypeEtiquette == TypeEtiquette.Article)
 			{
 
 				switch (ConfigurationTravail.TypeMvt)
@@ -747,7 +747,7 @@ namespace EditionsSpec.Etiquettes
 			// On prépare l'arbre de tri
 			EMSQLElement emInter = null;
 
-			if (ConfigurationTravail.TypeEtiquette == TypeEtiquette.Articles)
+			if (ConfigurationTravail.TypeEtiquette == TypeEtiquette.Article)
 			{
 				emInter = this.CustomElement("{ETIQ_INTERCALAIRE}");
 				emInter.Type = ElementFieldType.text;
@@ -803,7 +803,7 @@ namespace EditionsSpec.Etiquettes
 
 
 			}
-			else if (ConfigurationTravail.TypeEtiquette == TypeEtiquette.Clients)
+			else if (ConfigurationTravail.TypeEtiquette == TypeEtiquette.Client)
 			{
 				// Ajout tri et regroupement client
 				string orderBy = SortEtiquettesSimpleAttribute.ReturnAttribute(this.ConfigurationTravail.SortingClient).SQLFieldToSort;

@@ -8,6 +8,7 @@ using VReport.Formaters;
 using VReport.Formaters.PrintableUtils;
 using PdfSharp.Drawing;
 using VReport.Configuration;
+using VReport.Constantes;
 using LoadResources;
 using DalvaFen;
 using TemplateObjet.API;

@@ -25,6 +25,9 @@ namespace EditionsSpec.Historiques
     /// </summary>
     public class HistoriquePar : EasyVReport
     {
+        /// <summary>Liens SQL en ligne : une option que ce moteur de rapports n'a pas.</summary>
+        const ReportOptions SQLInlineLinks = 0;
+
         public FilterComponent Filter;
         public int NbMonths = 12;
         public HistoriqueParChoix ChoixRef = HistoriqueParChoix.RFS;

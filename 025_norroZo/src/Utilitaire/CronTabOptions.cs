@@ -23,5 +23,15 @@ namespace norroZo.Utilitaire
         PushProgression = 0x20,
         /// <summary>Tâche du système (créée par le programme).</summary>
         SystemTask = 0x40,
+        /// <summary>Les utilisateurs connectés sont prévenus de l'exécution.</summary>
+        WebServiceNotify = 0x80,
+        // Names of the task editor and list (ElneVel.CronTabRecord, CronTab).
+        SendMailOnError = SendOnlyWhenError,
+        DebugModeJournaling = DebugMode,
+        OperationOSDAll = OSDInform,
+        OperationOSDProfil = PushProgression,
+        StopWhenTerminalKnowledge = DeleteAfterExecution,
+        NotInLate = DoNotIfInLate,
+        cb_NoDisplay = SystemTask,
     }
 }

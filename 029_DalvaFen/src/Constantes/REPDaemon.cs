@@ -44,6 +44,9 @@ namespace DalvaFen.Constantes
         SendUpdateLightBase = Standard,
         Unit = Standard,
         WithReplyJob = Standard,
+        ImpressionsDirecte = Standard,
+        UpdateMagasin = Standard,
+        EDI = Standard,
     }
 
     /// <summary>
@@ -108,5 +111,6 @@ namespace DalvaFen.Constantes
         Priority2 = Medium,
         QOS_Synchro = Low,
         SqlLight = Low,
+        InternalPriorite = High,
     }
 }

@@ -29,5 +29,10 @@ namespace DalvaFen.Constantes
         /// Set once the link is connected, authenticated and installed: the database may be used.
         /// </summary>
         FullConnected = 0x20,
+        /// <summary>
+        /// Names used by the program (TRANSPORT_LINK, RepLinkState): the link is open; the user is logged in.
+        /// </summary>
+        CONNECTION_OPENED = Connected,
+        LinkedReplicator = Authentificated,
     }
 }

@@ -81,6 +81,9 @@ namespace TemplateObjet.ParamsControl
         Serveur = RemoteConfig,
         Base = CurrentBase,
         local = CurrentMachine,
+        // Locations named by the hardware settings (ImpressionDirect): per store, per item (kept for the base).
+        Magasin = CurrentSite,
+        Article = CurrentBase,
     }
 
     /// <summary>
@@ -329,6 +332,11 @@ namespace TemplateObjet.ParamsControl
         FilePath,
 
         /// <summary>
+        /// Date et heure tenues à jour par une tâche
+        /// </summary>
+        AutoDateTime,
+
+        /// <summary>
         /// Noms des types employés par les plug-ins.
         /// </summary>
         boolean = Bool,
@@ -352,6 +360,13 @@ namespace TemplateObjet.ParamsControl
         ParamGT = GrilleTaille,
         ParamEtiquette = Etiquette,
         ParamSaison = Saison,
+        // Types named by the hardware settings (ImpressionDirect).
+        Logic = Bool,
+        ComPort = TypePort,
+        ComPortEltron = TypePortEltron,
+        TiroirPort = TypePortTiroir,
+        Affiche = Afficheur,
+        RegroupementTicket = Enum,
     }
 
 }

@@ -33,6 +33,7 @@ namespace RepGestionBase.Replication
 	[XmlInclude(typeof(InstMajDetvteMagic))]
 	[XmlInclude(typeof(InsRevEntite))]
 	[XmlInclude(typeof(InstInsToUpdate))]
+	[XmlInclude(typeof(InstUpdatePolaris))]
 	[XmlInclude(typeof(RepClient.Metier.InstBlockLienMagic))]
 	[XmlInclude(typeof(RepClient.Metier.InsertPhoto))]
 	public abstract class Instruction

@@ -61,29 +61,38 @@ namespace RepDaemon
 			return tache;
 		}
 
+		static bool _PluginsCharges;
+
 		/// <summary>
 		/// Les plug-ins du dossier du programme, chargés une fois.
 		/// </summary>
 		public static void LoadPlugins()
 		{
-			if (PluginManager.DefaultManager.Plugins.Length == 0)
+			if (!_PluginsCharges)
 			{
-				PluginManager.DefaultManager.LookForPlugins(AppDomain.CurrentDomain.BaseDirectory, "*.dll", true, null, true);
+				_PluginsCharges = true;
+				PluginManager.DefaultManager.LookForPlugins(Path.GetDirectoryName(typeof(CronHost).Assembly.Location), "*.dll", true, null, true);
 				PluginManager.DefaultManager.InitPlugins();
 			}
 		}
 
 		/// <summary>
 		/// Contexte du service sur la base des réglages, avec les paramètres que les plug-ins déclarent,
-		/// lus pour le magasin du service ; rendu à Dispose.
+		/// lus pour le magasin du service, et ses caches ; rendu à Dispose. Un contexte reprend les
+		/// paramètres de l'environnement du service à sa création : ils y sont posés d'abord.
 		/// </summary>
 		public ContexteReplicateur CreateContext(IOLicence.IOLicence Licence, Rights Rights)
 		{
-			ContexteReplicateur ctx = CreateDaemon(Licence, Rights).CreateContext(new ProgressTraitment(), null);
+			ReplicationDaemon daemon = CreateDaemon(Licence, Rights);
 			ParamsSet set = new ParamsSet();
 			PluginManager.DefaultManager.SetParamsList(set);
-			ctx.RepEnvironment.UserParams = MetierParametre.LoadFromAllMagasinProfil(ctx, Licence, set, Settings.NoMagasin, "");
-			return ctx;
+			SystemCaches.InitSystemCache(daemon.Caches, set);
+			using (ContexteReplicateur lecture = daemon.CreateContext(new ProgressTraitment(), null))
+			{
+				daemon.Caches.InvalidateAll(lecture);
+				daemon.Environment.UserParams = MetierParametre.LoadFromAllMagasinProfil(lecture, Licence, set, Settings.NoMagasin, "");
+			}
+			return daemon.CreateContext(new ProgressTraitment(), null);
 		}
 
 		/// <summary>

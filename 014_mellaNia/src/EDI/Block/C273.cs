@@ -1,6 +1,6 @@
 using System.Text;
 
-namespace mellaNia.EDI.Block
+namespace fenroLix.EDI.Block
 {
     internal class C273 : ISegment
     {

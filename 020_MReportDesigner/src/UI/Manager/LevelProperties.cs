@@ -7,7 +7,7 @@ using VReport.Configuration;
 using VReport.Constantes;
 using ManagedReports.Elements;
 using ManagedReports.Params;
-using ReportConfig;
+using static MReportDesigner.UI.Manager.ReportConfig;
 using LoadResources;
 using VegaControl;
 
@@ -256,10 +256,10 @@ namespace MReportDesigner.UI.Manager
 			this.vLabel5 = new VegaControl.VLabel();
 			this.avComboBoxEnum3 = new VegaControl.AvComboBoxEnum();
 			this.vCheckBox2 = new VegaControl.VCheckBox();
-			this.styleProperties1 = new ReportConfig.StyleProperties();
-			this.conditionProperties1 = new ReportConfig.ConditionProperties();
-			this.styleProperties2 = new ReportConfig.StyleProperties();
-			this.conditionProperties2 = new ReportConfig.ConditionProperties();
+			this.styleProperties1 = new StyleProperties();
+			this.conditionProperties1 = new ConditionProperties();
+			this.styleProperties2 = new StyleProperties();
+			this.conditionProperties2 = new ConditionProperties();
 			this.vGroupBoxLimit = new VegaControl.VGroupBox();
 			this.vLabel2 = new VegaControl.VLabel();
 			this.vNumericUpDown1 = new VegaControl.VNumericUpDown();

@@ -15,7 +15,6 @@ using System.Windows.Forms;
 using System.Xml;
 using System.Xml.XPath;
 using TemplateObjet;
-using log = logger.Logs;
 
 namespace MReportDesigner.UI.Manager
 {

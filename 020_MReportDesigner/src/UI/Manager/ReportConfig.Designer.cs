@@ -2214,7 +2214,9 @@ namespace MReportDesigner.UI.Manager
 			NeedRecompute = 2,
 			NeedReload = 4,
 			NeedRefreshEditionsList = 8,
-			NeedRefreshConditions = 16
+			NeedRefreshConditions = 16,
+			NeedConfirmDataSet = NeedRefreshConditions,
+			NeedReSortAndRecompute = NeedReload
 		}
 		#endregion
 	}

@@ -28,7 +28,7 @@ using ManagedReports.QueryComputer;
 using PlugIns;
 using DalvaFen;
 using RepGestionBase;
-using ReportBuilder;
+using static MReportDesigner.UI.Manager.ReportBuilder;
 using piu_GestionStock.Metier.BaseSetup;
 using Parametre;
 using Listes;
@@ -332,7 +332,7 @@ namespace MReportDesigner.UI.Manager {
 				EMEditionColumn ElEdition = GetColumnElement(item);
 				// Without the VISIBLE right, the element is left untouched and the box is forced
 				// back to unchecked, so the user cannot show it.
-				if(_CurrentReport.ElementsCollection.GetRight(SGBDM.CurrentRights(), ElEdition.TemplateElement, ManagedReports.Constantes.RIGHTS.VISIBLE)) {
+				if(_CurrentReport.ElementsCollection.GetRight(SGBDM.CurrentRights(), ElEdition.TemplateElement)) {
 					if(item.data[0].Check == System.Windows.Forms.CheckState.Checked) {
 						ElEdition.Visible = true;
 					} else {
@@ -348,7 +348,7 @@ namespace MReportDesigner.UI.Manager {
 		private void bListViewLevels_EvCheckBoxChange(object sender, EventArgsCheckBox e) {
 			foreach(BListViewItem item in e.Items) {
 				EMEditionLevel ElEdition = GetLevelElement(item);
-				if(_CurrentReport.ElementsCollection.GetRight(SGBDM.CurrentRights(), ElEdition.TemplateElement, ManagedReports.Constantes.RIGHTS.VISIBLE)) {
+				if(_CurrentReport.ElementsCollection.GetRight(SGBDM.CurrentRights(), ElEdition.TemplateElement)) {
 					if(item.data[0].Check == System.Windows.Forms.CheckState.Checked) {
 						ElEdition.Visible = true;
 					} else {
@@ -363,7 +363,7 @@ namespace MReportDesigner.UI.Manager {
 			// Every detail item is rescanned, not only the items named in the event arguments.
 			foreach(BListViewItem item in this.bListViewDetails.Items) {
 				EMEditionDetail ElEdition = GetDetailElement(item);
-				if(_CurrentReport.ElementsCollection.GetRight(SGBDM.CurrentRights(), ElEdition.TemplateElement, ManagedReports.Constantes.RIGHTS.VISIBLE)) {
+				if(_CurrentReport.ElementsCollection.GetRight(SGBDM.CurrentRights(), ElEdition.TemplateElement)) {
 					if(item.data[0].Check == CheckState.Checked) {
 						ElEdition.Visible = true;
 					} else {
@@ -419,20 +419,20 @@ namespace MReportDesigner.UI.Manager {
 					// BindElementProperties read it from there, so the last position must stay the
 					// element.
 					BListViewItem Item = new BListViewItem(new BListViewModule(Element), new BListViewModule(Element.TemplateElement.Name.ToString()), new BListViewModule(Element.TemplateElement.Legend.ToString()), new BListViewModule("[" + EnumDescription.ReturnDescription(Element.TemplateElement.ElementClass) + "]"), new BListViewModule(Element));
-					ApplyRights(Item, _CurrentReport.ElementsCollection.GetRight(AppRights, Element.TemplateElement, ManagedReports.Constantes.RIGHTS.VISIBLE), Element.Visible);
+					ApplyRights(Item, _CurrentReport.ElementsCollection.GetRight(AppRights, Element.TemplateElement), Element.Visible);
 					bListViewColumns.Items.Add(Item);
 				}
 				//On ajoute les niveaux
 				foreach(EMEditionLevel Element in _CurrentReport.Parametres.Levels) {
 					if(Element.TemplateElement == null) continue;
 					BListViewItem Item = new BListViewItem(new BListViewModule(Element.GetTitle().ToString()), new BListViewModule(Element.TemplateElement.Name.ToString()), new BListViewModule(Element.TemplateElement.Legend.ToString()), new BListViewModule("[" + EnumDescription.ReturnDescription(Element.TemplateElement.ElementClass) + "]"), new BListViewModule(Element));
-					ApplyRights(Item, _CurrentReport.ElementsCollection.GetRight(AppRights, Element.TemplateElement, ManagedReports.Constantes.RIGHTS.VISIBLE), Element.Visible);
+					ApplyRights(Item, _CurrentReport.ElementsCollection.GetRight(AppRights, Element.TemplateElement), Element.Visible);
 					bListViewLevels.Items.Add(Item);
 				}
 				foreach(EMEditionDetail element in _CurrentReport.Parametres.Details) {
 					if(element.TemplateElement == null) continue;
 					BListViewItem Item = new BListViewItem(new BListViewModule(element.GetTitle().ToString()), new BListViewModule(element.TemplateElement.Name.ToString()), new BListViewModule(element.TemplateElement.Legend.ToString()), new BListViewModule("[" + EnumDescription.ReturnDescription(element.TemplateElement.ElementClass) + "]"), new BListViewModule(element));
-					ApplyRights(Item, _CurrentReport.ElementsCollection.GetRight(AppRights, element.TemplateElement, ManagedReports.Constantes.RIGHTS.VISIBLE), element.Visible);
+					ApplyRights(Item, _CurrentReport.ElementsCollection.GetRight(AppRights, element.TemplateElement), element.Visible);
 					bListViewDetails.Items.Add(Item);
 				}
 			} finally {
@@ -2022,7 +2022,7 @@ namespace MReportDesigner.UI.Manager {
 				BindElementsLists();
 				RecomputeCurrentReport();
 			} else if((ComputionMethod & ReportConfig.ReportNeeds.NeedRefresh) > 0) {
-				_CurrentReport.InitializeElements(new ProgressTraitment(""));
+				_CurrentReport.InitializeElements(new ProgressTraitment(LString.From("")));
 				_CurrentReport.RefreshOptions();
 				if((ComputionMethod & ReportConfig.ReportNeeds.NeedConfirmDataSet) > 0 && _CurrentDataSet!=null) { 
 					_CurrentDataSet.RefreshConditions();
@@ -2046,7 +2046,7 @@ namespace MReportDesigner.UI.Manager {
 			if(EditionElement != null) {
 				Rights AppRights = SGBDM.CurrentRights();
 				ManagedReports.Elements.EMElement Element = EditionElement.GetTemplateElement();
-				if(Element!= null && _CurrentReport.ElementsCollection.GetRight(AppRights, Element, ManagedReports.Constantes.RIGHTS.VISIBLE)) {
+				if(Element!= null && _CurrentReport.ElementsCollection.GetRight(AppRights, Element)) {
 					// Only one properties window exists at a time. An open one is re-fed with the
 					// new element instead of opening another, and its Closed handler clears the
 					// field.
@@ -2399,7 +2399,7 @@ namespace MReportDesigner.UI.Manager {
 				if(_SelectedReport!=null) {
 					win.SetCurrentDef(_SelectedReport.def);
 				}
-				if(win.ShowDialog(FindForm())==DialogResult.OK && win.CreatedRev!= null) {
+				if(win.ShowDialog((VForm)FindForm())==DialogResult.OK && win.CreatedRev!= null) {
 					_SelectedReport = win.CreatedRev;
 					_CurrentReport.Parametres.EditionUID=def.GetDefinitionsUID();
 					// A pub value of "0" marks a revision as not yet published, which is the only
@@ -2430,7 +2430,7 @@ namespace MReportDesigner.UI.Manager {
 					CustomReportEditor.FileDefRelease select = null;
 
 					CustomReportEditor.ChooseFileFromStore win = new CustomReportEditor.ChooseFileFromStore(_MagLicence, selectedDef.title, selectedDef.id);
-					if(win.ShowDialog(FindForm()) == DialogResult.OK) {
+					if(win.ShowDialog((VForm)FindForm()) == DialogResult.OK) {
 						Traitment st = new Traitment();
 						st.TraitmentProc += delegate(Traitment Source2, ProgressStats Stats2) { 
 							var query = new ContexteFrontEnd(Source2);

@@ -224,9 +224,9 @@ namespace piu_GestionStock.Metier.Mouvement
 		{
 			if (!IsCreation()) return;
 			long no_ligvte = Convert.ToInt64(_Facture["no_ligvte"]);
-			ContexteMetier.SqlForEach("SELECT l.no_magasin, m.no_societe, l.no_rev_entite, (SELECT count(*) FROM detvte WHERE no_ligvte = l.no_ligvte), " +
+			ContexteMetier.SqlForEach("SELECT e.no_magasin, m.no_societe, l.no_rev_entite, (SELECT count(*) FROM detvte WHERE no_ligvte = l.no_ligvte), " +
 				"(SELECT coalesce(sum(pvtht), 0) FROM detvte WHERE no_ligvte = l.no_ligvte), (SELECT coalesce(sum(pvtttc), 0) FROM detvte WHERE no_ligvte = l.no_ligvte) " +
-				"FROM ligvte AS l LEFT JOIN magasin AS m ON (m.no_magasin = l.no_magasin) WHERE l.no_ligvte = {0}", d =>
+				"FROM ligvte AS l LEFT JOIN entvte AS e ON (e.no_entvte = l.no_entvte) LEFT JOIN magasin AS m ON (m.no_magasin = e.no_magasin) WHERE l.no_ligvte = {0}", d =>
 				{
 					System.Data.IDataRecord r = d;
 					_Facture["no_magasin"] = r.IsDBNull(0) ? null : (object)r.GetInt64(0);

@@ -1,0 +1,2 @@
+-- Report designer (MReportDesigner): its elements, analyses and custom reports are rows of definitions
+-- (sql/007_ManagedReports.sql, sql/piu_GestionStock.sql); it has no table of its own.

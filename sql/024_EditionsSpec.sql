@@ -1,0 +1,65 @@
+-- Special reports (024_EditionsSpec): cash journal and Z, daily sheet, stock vouchers, customer
+-- balance, label sheets, photo reports, bank deposits, invoices and data exports.
+
+-- Text helpers that the reports' SQL names: ADDSTR(a, sep, b) joins two values with the separator
+-- when both are given, EMPILESTR(a, b) stacks two texts on two lines, UCFIRST capitalizes the first
+-- letter, SDIV(a, b) divides or gives 0.
+CREATE OR REPLACE FUNCTION addstr(text, text, text) RETURNS text AS
+    'SELECT CASE WHEN COALESCE($1, '''') = '''' THEN COALESCE($3, '''') WHEN COALESCE($3, '''') = '''' THEN $1 ELSE $1 || $2 || $3 END'
+    LANGUAGE sql IMMUTABLE;
+CREATE OR REPLACE FUNCTION addstr(bigint, text, text) RETURNS text AS 'SELECT addstr($1::text, $2, $3)' LANGUAGE sql IMMUTABLE;
+CREATE OR REPLACE FUNCTION addstr(text, text, bigint) RETURNS text AS 'SELECT addstr($1, $2, $3::text)' LANGUAGE sql IMMUTABLE;
+CREATE OR REPLACE FUNCTION addstr(bigint, text, bigint) RETURNS text AS 'SELECT addstr($1::text, $2, $3::text)' LANGUAGE sql IMMUTABLE;
+CREATE OR REPLACE FUNCTION empilestr(text, text) RETURNS text AS 'SELECT addstr($1, E''\n'', $2)' LANGUAGE sql IMMUTABLE;
+CREATE OR REPLACE FUNCTION ucfirst(text) RETURNS text AS 'SELECT upper(left($1, 1)) || substr($1, 2)' LANGUAGE sql IMMUTABLE;
+CREATE OR REPLACE FUNCTION sdiv(numeric, numeric) RETURNS numeric AS
+    'SELECT CASE WHEN COALESCE($2, 0) = 0 THEN 0 ELSE $1 / $2 END' LANGUAGE sql IMMUTABLE;
+
+-- The cash journal reads its dates through UPPER, as text in ISO form.
+CREATE OR REPLACE FUNCTION upper(timestamp) RETURNS text AS 'SELECT to_char($1, ''YYYY-MM-DD HH24:MI:SS'')' LANGUAGE sql IMMUTABLE;
+
+-- Bank deposits: the deposit (entremisebanque) on a bank account (comptebancaire) of a bank
+-- (banque), and the payments it carries (remisebanque).
+CREATE TABLE IF NOT EXISTS banque (
+    no_banque bigint PRIMARY KEY,
+    nom varchar(64) NOT NULL DEFAULT '',
+    adresse1 varchar(64) NOT NULL DEFAULT '',
+    adresse2 varchar(64) NOT NULL DEFAULT '',
+    adresse3 varchar(64) NOT NULL DEFAULT '',
+    cp varchar(16) NOT NULL DEFAULT '',
+    ville varchar(64) NOT NULL DEFAULT '',
+    no_pays bigint
+);
+CREATE TABLE IF NOT EXISTS comptebancaire (
+    no_comptebancaire bigint PRIMARY KEY,
+    no_banque bigint,
+    rib varchar(64) NOT NULL DEFAULT ''
+);
+CREATE TABLE IF NOT EXISTS entremisebanque (
+    no_entremisebanque bigint PRIMARY KEY,
+    no_comptebancaire bigint,
+    code_remise varchar(32) NOT NULL DEFAULT '',
+    date_remise date,
+    libelle varchar(64) NOT NULL DEFAULT ''
+);
+CREATE TABLE IF NOT EXISTS remisebanque (
+    no_remisebanque bigint PRIMARY KEY,
+    no_entremisebanque bigint,
+    no_modreg bigint,
+    banque varchar(64) NOT NULL DEFAULT '',
+    nom varchar(64) NOT NULL DEFAULT '',
+    prenom varchar(64) NOT NULL DEFAULT '',
+    note text NOT NULL DEFAULT '',
+    date_vte date,
+    montant numeric(15,5) NOT NULL DEFAULT 0,
+    notedit boolean NOT NULL DEFAULT false
+);
+
+-- Visitor counts per store and day (the Z shows them): direction and number of passages.
+CREATE TABLE IF NOT EXISTS compterpassage (
+    no_compterpassage bigint PRIMARY KEY,
+    no_magasin bigint,
+    date timestamp,
+    sens integer NOT NULL DEFAULT 0,
+    passage integer NOT NULL DEFAULT 0
+);

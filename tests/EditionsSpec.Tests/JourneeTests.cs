@@ -1,0 +1,112 @@
+using System;
+using System.IO;
+using System.Linq;
+using DalvaFen;
+using Filters;
+using VReport.Constantes;
+using VReport.Formaters;
+using Xunit;
+
+namespace EditionsSpec.Tests
+{
+	/// <summary>
+	/// La journée de caisse : feuille de journée, brouillard et Z, leur tâche planifiée.
+	/// </summary>
+	public partial class EditionsSpecTests
+	{
+		static readonly DateTime _Jour = new DateTime(2031, 3, 14);
+
+		/// <summary>
+		/// Une journée de la caisse 2 d'un magasin : une vente de deux articles (un soldé) réglée en
+		/// espèces et par chèque, son fond de caisse ; rend le numéro du magasin.
+		/// </summary>
+		long Journee(out long NoEntVte)
+		{
+			long mag = Magasin("Halles", 0);
+			long mon = (long)Sql("SELECT no_monnaies FROM magasin WHERE no_magasin = @p0", mag);
+			NoEntVte = Ligne("entvte", "no_magasin, caisse, date_vte", mag, 2, _Jour);
+			long vendeur = Ligne("vendeur", "code_vendeur, nom", 7, "Lucie");
+			long mod = Ligne("modele", "code_modele, libelle", "PULL42", "Pull marin");
+			long crit = Ligne("critmod", "no_modele, libelle", mod, "Marine");
+			long vte = Ligne("ligvte", "no_entvte, n_debit, libelle, annulation, exterieur, flag, typevente", NoEntVte, 12, "Vente", false, false, 0, 0);
+			Ligne("detvte", "no_ligvte, no_critmod, no_vendeur, qt_vte, pv, pvt, remise, statutvte, defectueux, quarantaine, heure", vte, crit, vendeur, 2, 30m, 60m, 0m, 0, false, 0, _Jour.AddHours(10));
+			Ligne("detvte", "no_ligvte, no_critmod, no_vendeur, qt_vte, pv, pvt, remise, statutvte, defectueux, quarantaine, heure", vte, crit, vendeur, 1, 40m, 25m, 0m, 1, false, 0, _Jour.AddHours(10));
+			long esp = Ligne("reglement", "libelle, libellecourt, type_reg, flag", "Espèces", "ESP", "ESP", (int)ComportementReglement.Espece);
+			long chq = Ligne("reglement", "libelle, libellecourt, type_reg, flag", "Chèque", "CHQ", "CHQ", (int)ComportementReglement.Cheque);
+			Ligne("modreg", "no_ligvte, no_reglement, rg, quarantaine", vte, esp, 50m, 0);
+			Ligne("modreg", "no_ligvte, no_reglement, rg, quarantaine", vte, chq, 35m, 0);
+			Ligne("gestioncaisse", "no_entvte, no_monnaies, fondcaisse, remiseespece", NoEntVte, mon, 150m, 0m);
+			return mag;
+		}
+
+		/// <summary>
+		/// Les briques des lignes de vente que la feuille de journée nomme : vendeur, marque, RFS,
+		/// modèle-critère, taille.
+		/// </summary>
+		void BriquesDesVentes()
+		{
+			Brique("{6fb488cf-8689-493e-9576-d1826e110612}", "detvte.no_vendeur", ElementFieldType.Lib, "{519bf021-0f3b-41ea-902b-4ac3310ad7c3}", "SELECT no_vendeur, code_vendeur, nom FROM vendeur");
+			Brique("{d5ec042c-e1fe-4d17-aa07-f356643aed6d}", "modele.no_marque", ElementFieldType.Lib, "{d0285783-41e2-48af-b597-f87634facd44}", "SELECT no_marque, nom, nom FROM marque");
+			Brique("{c89dca8f-b44e-46be-ac46-c83b59352965}", "detvte.no_sous_famille", ElementFieldType.Lib, "{a4260d07-9418-4aa1-894c-3604a5bf440d}", "SELECT no_sous_famille, code_rfs, libelle FROM sous_famille");
+			Brique("{9a3f05c0-389a-45e6-be45-ca2c9b3f42cf}", "critmod.no_critmod", ElementFieldType.Lib, "{6ea3523a-52cc-419f-9640-221114d3fea5}", "SELECT c.no_critmod, m.code_modele, ADDSTR(m.libelle, ' ', c.libelle) FROM critmod AS c JOIN modele AS m USING (no_modele)");
+			Brique("{e6aba08d-ab2e-4949-9627-bd06008bd7b5}", "article.no_libtaille", ElementFieldType.Lib, "{66503acd-cca1-41a2-9fef-5db2ecf41a03}", "SELECT no_libtaille, ordre, libelle FROM libtaille");
+		}
+
+		FilterComponent FiltreJournee(long Mag)
+		{
+			return FilterComponent.CreateForEntvte(_Ctx.Pool, _Ctx.UserParams, _Jour, _Jour, false, 2, 2, new[] { Mag.ToString() });
+		}
+
+		[Fact]
+		public void The_daily_sheet_lists_the_days_sales_payments_and_float()
+		{
+			long mag = Journee(out long ent);
+			BriquesDesVentes();
+			FeuilleJournee.FeuilleJournee feuille = new FeuilleJournee.FeuilleJournee(_Ctx) { Filter = FiltreJournee(mag) };
+			string[] pages = Pdf((IPrintableFormater)feuille.Build(_Ctx, _Fr), "feuille");
+			Assert.Single(pages);
+			Assert.Contains("Lucie Pull marin Marine 2 60,00 60,00 Normale", pages[0]);
+			Assert.Contains("Lucie Pull marin Marine 1 40,00 25,00 15,00 Solde", pages[0]);
+			Assert.Contains("Total CA : 85.00", pages[0]);
+			Assert.Contains("Ancien fonds de caisse 150.00", pages[0]);
+			Assert.Contains("Encaissement espèces 50.00", pages[0]);
+		}
+	
+		[Fact]
+		public void The_cash_journal_gives_the_tickets_and_the_z_of_the_till()
+		{
+			long mag = Journee(out long ent);
+			Brouillard.BrouillardCaisse brouillard = new Brouillard.BrouillardCaisse(_Ctx) { Filters = FiltreJournee(mag) };
+			brouillard.BrouillardOptions = ManagedReports.Cron.CronArgsBrouillard.BrouillardOptions.Details | ManagedReports.Cron.CronArgsBrouillard.BrouillardOptions.LTickets;
+			string[] pages = Pdf((IPrintableFormater)brouillard.Build(_Ctx, _Fr), "brouillard");
+			Assert.Equal(2, pages.Length);
+			Assert.Contains("12-000000 Notes Vente Chèque 35 Espèces 50", pages[0]);
+			Assert.Contains("7 - 1 40 15 25", pages[0]);
+			Assert.Contains("7 - 2 60 60", pages[0]);
+			Assert.Contains("TOTAL C.A. T.T.C = 85", pages[1]);
+			Assert.Contains("Chq 1 35 Esp 1 50", pages[1]);
+			Assert.Contains("Nouveau Fonds 200", pages[1]);
+		}
+	
+		[Fact]
+		public void The_scheduled_cash_journal_and_daily_sheet_are_delivered_as_pdf_to_the_tasks_folder()
+		{
+			long mag = Journee(out long ent);
+			string depot = Path.Combine(_Dossier, "depot");
+			Directory.CreateDirectory(depot);
+			ManagedReports.Cron.CronArgsBrouillard args = new ManagedReports.Cron.CronArgsBrouillard { XMLFilters = FiltreJournee(mag).XMLFilter };
+			args.ReportOptions.FTP_URL = new NetworkLayer.Utilitaires.VNWURL { Protocol = "file", Path = depot };
+			args.ReportOptions.Name = "brouillard";
+			Reussie(Tache("EditionsSpec|EditionsSpec.Cron.EditBrouillard", args.ToXml()));
+			string[] pages = Texte(Path.Combine(depot, "brouillard.pdf"));
+			Assert.Equal(2, pages.Length);
+			Assert.Contains("Nouveau Fonds 200", pages[1]);
+
+			BriquesDesVentes();
+			args.FeuilleJournee = true;
+			args.ReportOptions.Name = "feuille";
+			Reussie(Tache("EditionsSpec|EditionsSpec.Cron.EditBrouillard", args.ToXml()));
+			Assert.Contains("Total CA : 85.00", Texte(Path.Combine(depot, "feuille.pdf"))[0]);
+		}
+	}
+}
