@@ -9,6 +9,7 @@ using PdfSharp.Drawing;
 using LoadResources;
 
 using RepClient.Editions.Designers;
+using ParamsControl = TemplateObjet.ParamsControl;
 
 
 
@@ -315,7 +316,7 @@ namespace velleMex
                     // The frame uses integer coordinates, so fractions are truncated. It is one
                     // space narrower than the box so that neighbouring frames do not overlap.
                     Renderer.DrawRectangle(new XPen(XColors.Black, 1),
-                    new System.Drawing.Rectangle((int)PositionX, (int)Top, (int)(EncartWidth - Styles.VConvSpace), (int)(PositionY - Top)));
+                    new XRect((int)PositionX, (int)Top, (int)(EncartWidth - Styles.VConvSpace), (int)(PositionY - Top)));
                 }
 
                 return PositionY - Top + 2;

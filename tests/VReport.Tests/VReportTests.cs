@@ -56,6 +56,7 @@ namespace VReport.Tests
 		{
 			Sql("DELETE FROM detvte WHERE no_ligvte BETWEEN @p0 AND @p1", _No, _No + 9);
 			Sql("DELETE FROM ligvte WHERE no_ligvte BETWEEN @p0 AND @p1", _No, _No + 9);
+			Sql("DELETE FROM entvte WHERE no_entvte BETWEEN @p0 AND @p1", _No, _No + 9);
 			Sql("DELETE FROM magasin WHERE no_magasin BETWEEN @p0 AND @p1", _No, _No + 9);
 			SGBDM.ListeConnexions.CloseConnections(new ProgressTraitment());
 			Set(SGBDM.Replicateur, "LinkState", StreamState.Disconnected);
@@ -153,7 +154,7 @@ namespace VReport.Tests
 				ean.ShowOnGraphics = false;
 				ColumnsDesc.Add(ean);
 				Options |= ReportOptions.PrimaryHistogramme;
-				_Query = "SELECT l.no_magasin, d.tva, d.pvtttc, 1, '3760123456789' FROM detvte AS d JOIN ligvte AS l ON (l.no_ligvte = d.no_ligvte)"
+				_Query = "SELECT e.no_magasin, d.tva, d.pvtttc, 1, '3760123456789' FROM detvte AS d JOIN ligvte AS l ON (l.no_ligvte = d.no_ligvte) JOIN entvte AS e ON (e.no_entvte = l.no_entvte)"
 					+ " WHERE l.no_ligvte BETWEEN " + No + " AND " + (No + 9);
 			}
 
@@ -188,7 +189,8 @@ namespace VReport.Tests
 		public void A_report_from_sql_queries_is_rendered_to_pdf_with_groups_totals_formats_a_barcode_and_a_chart()
 		{
 			Sql("INSERT INTO magasin (no_magasin, code_magasin, nom, ville) VALUES (@p0, 1, 'Lyon Centre', 'Lyon'), (@p1, 2, 'Nantes Gare', 'Nantes')", _No, _No + 1);
-			Sql("INSERT INTO ligvte (no_ligvte, no_magasin) VALUES (@p0, @p2), (@p1, @p3), (@p4, @p3)", _No, _No + 1, _No, _No + 1, _No + 2);
+			Sql("INSERT INTO entvte (no_entvte, no_magasin) VALUES (@p0, @p0), (@p1, @p1)", _No, _No + 1);
+			Sql("INSERT INTO ligvte (no_ligvte, no_entvte) VALUES (@p0, @p0), (@p1, @p1), (@p2, @p1)", _No, _No + 1, _No + 2);
 			Sql("INSERT INTO detvte (no_detvte, no_ligvte, tva, pvtttc) VALUES (@p0, @p0, '20', 1200.5), (@p1, @p1, '20', 100), (@p2, @p2, '5.5', 42.25)", _No, _No + 1, _No + 2);
 
 			VentesParMagasin report = new VentesParMagasin(_Ctx, _No);

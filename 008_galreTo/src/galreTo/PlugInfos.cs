@@ -26,6 +26,9 @@ namespace galreTo
         public override void SetParamsList( ParamsSet Params)
         {
             base.SetParamsList(Params);
+            Params.AddCategory(new ParamCategory("OptionsServices", "Garant", 0, LoadPack.Translate("MarketPlace Garant"), ""));
+            Params.AddParam(new Param("Garant", "ParamsGarantAdresseServeur", 100, LoadPack.Translate("Adresse Serveur"), ParamType.String, "https://api.dataexchange.example/api/", ParamLocation.Dossier, LoadPack.Translate("Adresse Serveur")));
+            Params.AddParam(new Param("Garant", "ParamsGarantAdresseServeurTest", 200, LoadPack.Translate("Adresse Serveur de test"), ParamType.String, "https://test.api.dataexchange.example/api/", ParamLocation.Dossier, LoadPack.Translate("Adresse Serveur de test")));
         }
 
         /// <summary>

@@ -18,6 +18,7 @@ using norroZo;
 using norroZo.ParamsControl;
 using norroZo.Utilitaire;
 using DalvaFen;
+using EmbeddedHttpServer.Utils;
 using RepGestionBase;
 using RepGestionSQL;
 using TemplateObjet;
@@ -52,6 +53,8 @@ namespace galreTo
         // Login and store list use a new instance, so the URL chosen from the test flag lives on
         // that object; only the result is kept in r.
         TacheAGFSFD obj = new TacheAGFSFD();
+        obj._URLPROD = ctx.UserParams.GetString("ParamsGarantAdresseServeur");
+        obj._URLTEST = ctx.UserParams.GetString("ParamsGarantAdresseServeurTest");
 
         string t = obj.login_check(_Configuration.User, _Configuration.MotDePasse, _Configuration.IsTest);
         r = obj.PostStores(t);

@@ -180,9 +180,9 @@ namespace VReport.Formaters.PrintableUtils
                     line = line.Substring(0, line.Length - 1);
                     while ((gfx.MeasureString(line + "…", font, stringFormat).Width > maxWidth))
                     {
-                        line = line.Substring(0, line.Length - 1);
                         if (line.Length == 0)
                             return "";
+                        line = line.Substring(0, line.Length - 1);
                     }
                     line += "…";
                 }
