@@ -924,7 +924,7 @@ namespace Listes
                     newCol.StyleCondition.IsActive = true;
                     newCol.StyleCondition.Operand1 = effetColonne.UID;
                     newCol.StyleCondition.Operand2 = "true";
-                    newCol.StyleCondition.Operator = ConditionOperator.Equals;
+                    newCol.StyleCondition.Operator = ConditionOperator.Equality;
                     CurrentReport.ColumnsDesc.Add(newCol);
                     iColCount++;
                 }

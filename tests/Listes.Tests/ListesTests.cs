@@ -10,13 +10,13 @@ namespace Listes.Tests
 {
     public class BrowseMemTests
     {
-        class Article
+        internal class Article
         {
             public string Code;
             public decimal Prix;
         }
 
-        static BrowseMem<Article> Liste(Form f, params Article[] Articles)
+        internal static BrowseMem<Article> Liste(Form f, params Article[] Articles)
         {
             BrowseMem<Article> b = new BrowseMem<Article>();
             b.Columns.Add(new BColumnHeader { Text = "Code", AutoTrie = true, ImageIndex = -1 });

@@ -41,6 +41,10 @@ namespace VReport.Configuration
                     case ElementFieldType.Percentage:
                     case ElementFieldType.Quantity:
                     case ElementFieldType.Decimal:
+                    case ElementFieldType.FieldTypeNumber:
+                    case ElementFieldType.FieldTypeCurrency:
+                    case ElementFieldType.FieldTypePercent:
+                    case ElementFieldType.FieldTypeDecimal:
                         return true;
                 }
                 return false;
@@ -694,6 +698,8 @@ namespace VReport.Configuration
                         return new PrintableString((string)Data);
                     return new PrintableString(Convert.ToString(Data));
                 case ElementFieldType.Texte:
+                case ElementFieldType.FieldTypeText:
+                case ElementFieldType.FieldTypeEffect:
                     if (Data is string)
                         return new PrintableString(TransformText((string)Data));
                     return new PrintableString(TransformText(Convert.ToString(Data)));
@@ -709,6 +715,7 @@ namespace VReport.Configuration
                     return new PrintableString(IconizeOrTranslate((bool)Data));
                 case ElementFieldType.Money:
                 case ElementFieldType.UnitPrice:
+                case ElementFieldType.FieldTypeCurrency:
                     // The "+" is added only to strictly positive values when differences are
                     // shown; zero and negatives keep the plain format.
                     if (!resolvedDataAreDiff || (decimal)Data <= decimal.Zero)
@@ -744,18 +751,21 @@ namespace VReport.Configuration
                         return new PrintableString(TransformText("+" + string.Format(MoneyCulture, "{0:c}", Data)));
                     }
                 case ElementFieldType.Percentage:
+                case ElementFieldType.FieldTypePercent:
                     if (!resolvedDataAreDiff || (decimal)Data <= decimal.Zero)
                     {
                         return new PrintableString(TransformText(string.Format(RenderCulture, "{0:p2}", Data)));
                     }
                     return new PrintableString(TransformText("+" + string.Format(RenderCulture, "{0:p2}", Data)));
                 case ElementFieldType.Quantity:
+                case ElementFieldType.FieldTypeNumber:
                     if (!resolvedDataAreDiff || (decimal)Data <= decimal.Zero)
                     {
                         return new PrintableString(TransformText(string.Format(RenderCulture, "{0:n0}", Data)));
                     }
                     return new PrintableString(TransformText("+" + string.Format(RenderCulture, "{0:n0}", Data)));
                 case ElementFieldType.Decimal:
+                case ElementFieldType.FieldTypeDecimal:
                     if (!resolvedDataAreDiff || (decimal)Data <= decimal.Zero)
                     {
                         return new PrintableString(TransformText(string.Format(RenderCulture, "{0:n" + UserParams.LocalComportement.TailleDecimal + "}", Data)));

@@ -136,5 +136,13 @@ namespace VReport.Constantes
 		Currency = Money,
 		Monetary = Money,
 		EnumInt32 = Enum,
+		// Types of the lists' print preview (Listes), each a value of its own (after QRCode),
+		// rendered like Texte, Quantity, Money, Percentage, Decimal and Texte.
+		FieldTypeText = 105,
+		FieldTypeNumber,
+		FieldTypeCurrency,
+		FieldTypePercent,
+		FieldTypeDecimal,
+		FieldTypeEffect,
 	}
 }

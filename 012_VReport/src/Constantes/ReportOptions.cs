@@ -89,5 +89,7 @@ namespace VReport.Constantes
 		ShowDocumentHeader = 0,
 		// Names of the top-sales photo report (velleMex): RemoveWhiteLine is ClearEmptyLines; the others are 0 as above.
 		RemoveWhiteLine = ClearEmptyLines, AutoBrowse = 0, ShowSlaveBandWhenEmpty = 0, NoDetails = 0,
+		// Names of the lists' print preview (Listes): PrintShowedFilters is Filters; the others are 0 as above.
+		PrintShowedFilters = Filters, AlwaysLandscape = 0, PrintNumLigne = 0, ColorElementQuarantine = 0, PrintGlobalHeaderText = 0,
 	}
 }

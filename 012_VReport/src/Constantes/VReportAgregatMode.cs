@@ -48,5 +48,6 @@ namespace VReport.Constantes
 		Concat,
 		Visible,
 		VReportAgregatModeHon,
+		NoAggregat,
 	}
 }

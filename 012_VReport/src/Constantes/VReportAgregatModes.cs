@@ -16,6 +16,7 @@ namespace VReport.Constantes
 				case VReportAgregatMode.Default:
 				case VReportAgregatMode.Normal:
 				case VReportAgregatMode.Groupby:
+				case VReportAgregatMode.NoAggregat:
 					return VReportAgregatMode.Invariant;
 				case VReportAgregatMode.Total:
 				case VReportAgregatMode.VRAM_Somme:

@@ -11,5 +11,6 @@ namespace VReport.Graphs
 		Histogramme,
 		Ligne,
 		Cote_A_Cote,
+		Colonne = Histogramme,
 	}
 }

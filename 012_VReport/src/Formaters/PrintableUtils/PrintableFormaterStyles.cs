@@ -434,6 +434,10 @@ namespace VReport.Formaters.PrintableUtils
                 case Constantes.ElementFieldType.Percentage:
                 case Constantes.ElementFieldType.Multiplic:
                 case Constantes.ElementFieldType.Decimal:
+                case Constantes.ElementFieldType.FieldTypeNumber:
+                case Constantes.ElementFieldType.FieldTypeCurrency:
+                case Constantes.ElementFieldType.FieldTypePercent:
+                case Constantes.ElementFieldType.FieldTypeDecimal:
                     _NewStyle.Normal.StringFormat.Alignment = XStringAlignment.Far;
                     break;
                 case Constantes.ElementFieldType.Date:
