@@ -206,6 +206,7 @@ namespace ralrifen_GestionStock
 			Params.AddParam(new Param("GestionStockBons", "ParamsAvoirsTextdebut", "ParamsAvoirsTextdebut", ParamType.Text, "", ParamLocation.USER, ""));
 			Params.AddParam(new Param("GestionStockBons", "ParamsAvoirsTextfin", "ParamsAvoirsTextfin", ParamType.Text, "", ParamLocation.USER, ""));
 			Params.AddParam(new Param("GestionStockBons", "ParamsAvoirsTitre", "ParamsAvoirsTitre", ParamType.Text, "", ParamLocation.USER, ""));
+			Params.AddParam(new Param("GestionStockBons", "ParamsBonNJ", "ParamsBonNJ", ParamType.Integer, 0, ParamLocation.USER, ""));
 			Params.AddParam(new Param("GestionStockBons", "ParamsBonscadeauxJour", "ParamsBonscadeauxJour", ParamType.Integer, 0, ParamLocation.USER, ""));
 			Params.AddParam(new Param("GestionStockBons", "ParamsBonscadeauxSupport", "ParamsBonscadeauxSupport", ParamType.Enum, OptionsBon.TSupport.Ticket, ParamLocation.USER, ""));
 			Params.AddParam(new Param("GestionStockBons", "ParamsBonscadeauxTextdebut", "ParamsBonscadeauxTextdebut", ParamType.Text, "", ParamLocation.USER, ""));

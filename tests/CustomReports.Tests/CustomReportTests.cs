@@ -7,9 +7,11 @@ using DalvaFen;
 using IOLicence;
 using ManagedReports.Elements;
 using NetworkLayer.Utilitaires;
+using norroZo.Parametre;
 using piu_GestionStock.Metier.BaseSetup;
 using RepGestionBase;
 using TemplateObjet;
+using TemplateObjet.ParamsControl;
 using UglyToad.PdfPig;
 using VReport.Constantes;
 using Xunit;
@@ -25,7 +27,7 @@ namespace CustomReports.Tests
 	{
 		readonly DbConnection _Cnx;
 		readonly string _Table = "cr_" + Guid.NewGuid().ToString("N").Substring(0, 10);
-		readonly ParamsUtilisateur _Params = new ParamsUtilisateur();
+		readonly MetierParametre _Params;
 		readonly ContexteReplicateur _Ctx;
 		string _Montant;
 
@@ -37,8 +39,19 @@ namespace CustomReports.Tests
 			_Cnx.Open();
 			Sql($"CREATE TABLE {_Table} (no_{_Table} bigint PRIMARY KEY, lot integer, magasin varchar(32), article varchar(32), montant numeric(10,2))");
 			Sql($"INSERT INTO {_Table} VALUES (1, 7, 'Lyon', 'Pull marin', 45.50), (2, 7, 'Lyon', 'Bonnet', 12), (3, 7, 'Nantes', 'Veste', 120), (4, 8, 'Nantes', 'Autre lot', 99)");
-			_Params.Valeurs["paramtailledecimal"] = 2;
-			RepEnvironment env = new RepEnvironment { UserParams = _Params, Rights = new Rights(true), NUR = 5, NoMagasin = "1" };
+			Sql("INSERT INTO profil (no_profil, utilisateur) VALUES (990301, 'test') ON CONFLICT DO NOTHING");
+			// The user's settings as the program makes them: those the plug-ins declare, with the test's reports,
+			// read for the store and the test's profile (its user name) through a first context
+			ParamsSet set = new ParamsSet();
+			new norroZo.PluginParametrage().SetParamsList(set);
+			new ralrifen_GestionStock.PluginParametres().SetParamsList(set);
+			set.AddParam(CustomReport.CreateParamsForReport("ventes"));
+			set.AddParam(CustomReport.CreateParamsForReport("inconnue"));
+			MetierParametre.ParamLocationParam tous = new MetierParametre.ParamLocationParam(ParamLocation.AllParam);
+			RepEnvironment env = new RepEnvironment { UserParams = MetierParametre.CreateFromMagasinProfil(true, null, set, tous, "1", null), Rights = new Rights(true), NUR = 5, NoMagasin = "1" };
+			using (ContexteReplicateur lecture = new ReplicationDaemon(null, env, null).CreateContext(new ProgressTraitment(), _Cnx))
+				env.UserParams = _Params = MetierParametre.CreateFromMagasinProfil(true, lecture, set, tous, "1", "990301");
+			_Params.SetValue("paramtailledecimal", 2);
 			_Ctx = new ReplicationDaemon(null, env, null).CreateContext(new ProgressTraitment(), _Cnx);
 		}
 
@@ -137,7 +150,7 @@ namespace CustomReports.Tests
 			CustomReportDesc desc = Maquette();
 			MetierDefinitions.Import(_Ctx, desc.ToXml(), desc.Id);
 			// Valeur par défaut que pose CreateParamsForReport : l'UID suivi du titre
-			_Params.Valeurs[CustomReport.GetParamName("ventes")] = desc.Id + "/Ventes du lot";
+			_Params.SetValue(CustomReport.GetParamName("ventes"), desc.Id + "/Ventes du lot");
 
 			Assert.Equal(desc.Id, CustomReport.GetConfigurationFor(_Ctx, "ventes").Id);
 			Assert.Null(CustomReport.GetConfigurationFor(_Ctx, "inconnue"));

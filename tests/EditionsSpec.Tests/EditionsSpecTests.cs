@@ -58,11 +58,11 @@ namespace EditionsSpec.Tests
 			_Daemon = new ReplicationDaemon(null, env, new SqlConnectionsPool { DbURL = VNWURL.FromString(url) });
 			_Daemon.Config.ZonePath = Path.Combine(_Dossier, "zone");
 			Directory.CreateDirectory(_Dossier);
-			_Daemon.Environment.UserParams = new ParamsUtilisateur();
-			_Ctx = _Daemon.CreateContext(new ProgressTraitment(), _Cnx);
 			// Les réglages de l'utilisateur : ceux que déclarent les plug-ins chargés
 			ParamsSet set = new ParamsSet();
 			PluginManager.DefaultManager.SetParamsList(set);
+			_Daemon.Environment.UserParams = MetierParametre.CreateFromMagasinProfil(true, null, set, new MetierParametre.ParamLocationParam(ParamLocation.AllParam), null, null);
+			_Ctx = _Daemon.CreateContext(new ProgressTraitment(), _Cnx);
 			long mag = Magasin("Siège", 0), prof = Poser("profil", Numero());
 			Sql("INSERT INTO profil (no_profil, utilisateur, no_magasin) VALUES (@p0, @p1, @p2)", prof, "edition" + prof, mag);
 			_Daemon.Environment.UserParams = MetierParametre.LoadFromAllMagasinProfil(_Ctx, null, set, mag.ToString(), prof.ToString());

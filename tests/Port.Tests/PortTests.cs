@@ -29,17 +29,18 @@ namespace Port.Tests
 		public PortTests()
 		{
 			Directory.CreateDirectory(_Dossier);
-			// The hardware settings are declared with the others, at their default values
+			// The hardware settings and the editions' are declared with the others, at their default values
 			ParamsSet declares = new ParamsSet();
 			_Materiel.SetParamsList(declares);
+			new EditionsSpec.Common.PlugInfos().SetParamsList(declares);
 			foreach (Param p in declares)
-			{
-				_B.Params.Set.AddParam(p);
-				_B.Params.SetValue(p.Name, p.DefaultValue);
-			}
-			ParamsUtilisateur utilisateur = new ParamsUtilisateur();
-			utilisateur.Valeurs["ParamTailleDecimal"] = 2;
-			Parametre.CurrentUser.Params = utilisateur;
+				if (_B.Params.Set[p.Name] == null)
+				{
+					_B.Params.Set.AddParam(p);
+					_B.Params.SetValue(p.Name, p.DefaultValue);
+				}
+			_B.Params.SetValue("ParamTailleDecimal", 2);
+			Parametre.CurrentUser.Params = _B.Params;
 			// A sale read back gets the till's hidden discount payments (online and offline)
 			foreach (var r in new[] { (Base.No(40), DalvaFen.ComportementReglement.RAndRemise), (Base.No(41), DalvaFen.ComportementReglement.RAndRemiseOff) })
 				foreach (string t in new[] { "rev_reglement", "reglement" })

@@ -6,8 +6,10 @@ using fenroLix.Common;
 using fenroLix.Utilitaire;
 using logger;
 using NetworkLayer.Utilitaires;
+using norroZo.Parametre;
 using RepGestionBase;
 using TemplateObjet;
+using TemplateObjet.ParamsControl;
 using DalvaFen;
 using IOLicence;
 using RepGestionSQL;
@@ -28,7 +30,7 @@ namespace fenroLix.Tests
 		public readonly DbConnection Cnx;
 		public readonly ReplicationDaemon Daemon;
 		public readonly ContexteReplicateur Ctx;
-		public readonly ParamsUtilisateur Params = new ParamsUtilisateur { No_Profil = "16384", No_Magasin = "16384" };
+		public readonly MetierParametre Params;
 		public readonly string Dossier = Path.Combine(Path.GetTempPath(), "fenrolix-" + Guid.NewGuid().ToString("N"));
 		public readonly List<string> Journal = new List<string>();
 		readonly List<string> _Nettoyage = new List<string>();
@@ -51,6 +53,11 @@ namespace fenroLix.Tests
 			Cnx = StringSQL.CreateConnection(VNWURL.FromString(url));
 			Cnx.Open();
 			Directory.CreateDirectory(Dossier);
+			// The user's settings as the program makes them: those the plug-ins declare, for the store and profile
+			ParamsSet set = new ParamsSet();
+			foreach (PlugIns.Plugin p in new PlugIns.Plugin[] { new norroZo.PluginParametrage(), new ralrifen_GestionStock.PluginParametres(), new torbeZo.PlugInfos(), new fenroLix.PlugInfos() })
+				p.SetParamsList(set);
+			Params = MetierParametre.CreateFromMagasinProfil(true, null, set, new MetierParametre.ParamLocationParam(ParamLocation.AllParam), "16384", "16384");
 			RepEnvironment env = new RepEnvironment { NUR = NUR, NoMagasin = "16384", UserParams = Params, Rights = new Rights(true) };
 			Daemon = new ReplicationDaemon(null, env, new SqlConnectionsPool { DbURL = VNWURL.FromString(url) });
 			Daemon.Config.TmpExePath = Dossier + Path.DirectorySeparatorChar;

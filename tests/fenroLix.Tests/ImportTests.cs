@@ -230,8 +230,8 @@ namespace fenroLix.Tests
 			string lib = "Chemises " + prm;
 			// The import defaults of the plug-in's settings (grid, label, season of new sub-families)
 			foreach (string p in new[] { "ParamsGTSousFamille", "ParamsEtipSousFamille", "ParamsSaisonSousFamille" })
-				_B.Params.Valeurs[p] = Base.No().ToString();
-			_B.Params.Valeurs["ParamTaxeDefault"] = Base.No().ToString();
+				_B.Params.SetValue(p, Base.No().ToString());
+			_B.Params.SetValue("ParamTaxeDefault", Base.No().ToString());
 			_B.Nettoyer("DELETE FROM classification WHERE libelle IN ('rayon " + prm + "', 'famille " + prm + "', '" + lib.ToLower() + "')");
 			string f = _B.Fichier("rfs.csv", "F" + prm + ";9;Rayon " + prm + ";8;Famille " + prm + ";77;" + lib + ";98\n");
 			IEReplicateur iei = _B.Extracteur(prm);
@@ -335,7 +335,7 @@ namespace fenroLix.Tests
 		public void A_gift_voucher_file_creates_the_vouchers_not_yet_known()
 		{
 			long prm = _B.Referencier(TImp.ChequeCad, i => Colonnes(i, ChampDImportation.Ean, ChampDImportation.MontantBon));
-			_B.Params.Valeurs["MonnaieDefaut"] = Base.No().ToString();
+			_B.Params.SetValue("MonnaieDefaut", Base.No().ToString());
 			string ean = Ean(prm, 11);
 			_B.Nettoyer("DELETE FROM bon WHERE no_code IN (SELECT no_code FROM code WHERE code = '" + ean + "'); DELETE FROM code WHERE code = '" + ean + "'");
 			string f = _B.Fichier("cheques.csv", ean + ";25\n");
@@ -385,9 +385,9 @@ namespace fenroLix.Tests
 			long prm = _B.Referencier(TImp.Client, i => Colonnes(i, ChampDImportation.NomClient, ChampDImportation.PrenomClient, ChampDImportation.email, ChampDImportation.Ville));
 			long pays = _B.Poser("pays", Base.No());
 			_B.Sql("INSERT INTO pays (no_pays, pays) VALUES (@p0, 'France')", pays);
-			_B.Params.Valeurs["PaysDefaut"] = pays.ToString();
-			_B.Params.Valeurs["SexeDefaut"] = TemplateObjet.Sexe.Inconnu;
-			_B.Params.Valeurs["ParamsCarteDefaut"] = Base.No().ToString();
+			_B.Params.SetValue("PaysDefaut", pays.ToString());
+			_B.Params.SetValue("SexeDefaut", TemplateObjet.Sexe.Inconnu);
+			_B.Params.SetValue("ParamsCarteDefaut", Base.No().ToString());
 			string mail = "marie" + prm + "@exemple.test";
 			long fam = _B.Poser("familleclient", Base.No()), mem = _B.Poser("membre", Base.No());
 			_B.Sql("INSERT INTO familleclient (no_familleclient) VALUES (@p0)", fam);
