@@ -1,5 +1,5 @@
 using Listes;
-using torbeZo.MetierCarteClient;
+using static torbeZo.MetierCarteClient;
 using DalvaFen;
 using System;
 using System.Collections.Generic;

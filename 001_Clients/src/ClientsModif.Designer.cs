@@ -1,3 +1,4 @@
+using torbeZo;
 namespace Clients
 {
     partial class ClientsModif

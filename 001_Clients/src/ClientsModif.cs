@@ -31,7 +31,7 @@ using Factures;
 using System.Collections.Generic;
 using System.Text;
 using IOLicence;
-using static TemplateObjet.API;
+using TemplateObjet.API;
 using static LienSGBDM.SGBDM;
 using RepClient;
 using Parametrage;

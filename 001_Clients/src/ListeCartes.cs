@@ -10,7 +10,7 @@ namespace Clients
     using ImpressionDirect;
     using Listes;
     using LienSGBDM;
-    using LienSGBDM.Impressions.VReporter;
+    using LienSGBDM.Impressions;
     using Parametrage;
     using Parametre;
     using Port;
@@ -81,7 +81,7 @@ namespace Clients
         {
             if (Parametre.CurrentUser.Params.GetBool("cf-use-windows-printer"))
             {
-                VReporter.LoadPrintEnvAndLaunch(parentForm, delegate (ContexteMetier ctx)
+                VReporter.LoadPrintEnvAndLaunch(parentForm as VForm, delegate (ContexteMetier ctx)
                 {
                     Dictionary<string, List<string>> cartesParType = new Dictionary<string, List<string>>();
                     Dictionary<string, CustomReportDesc> specificReports = new Dictionary<string, CustomReportDesc>();

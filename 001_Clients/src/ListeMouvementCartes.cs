@@ -8,7 +8,7 @@ using Listes;
 using Browse;
 using IOLicence;
 using TemplateObjet;
-using DalvaFen.ProcedureFormatage;
+using static DalvaFen.ProcedureFormatage;
 using LoadResources;
 using static torbeZo.MetierCarteClient;
 

@@ -46,7 +46,7 @@ namespace Clients
 
             // The opening balance is editable only with the right to set it; the privacy setting
             // below can further disable it.
-            vCompte.Enabled = SGBDM.Replicateur.CurrentRights.ContainsAll(CSTRights.Client.COMPTE_DEPART_SUPERIEUR_A_0);
+            vCompte.Enabled = SGBDM.Replicateur.CurrentRights.ContainsAll(IOLicence.CSTRights.Compte_comptedepart);
 
             // The list of offered titles comes from one parameter string, split on '|', ';' or
             // ','. Example: "Mr; Mme,Mlle" gives "Mr", "Mme", "Mlle".
@@ -143,7 +143,7 @@ namespace Clients
             base.OnOpeningCreation();
             vTextBoxIdent.Text = _MetierMembre.GetMembreIdent();
             avRechFileCarte.Choix = Parametre.CurrentUser.Params.LocalComportement.OptionClient.CarteDefaut;
-            avRechFileCarte.Enabled = SGBDM.Replicateur.CurrentRights.ContainsAll(CSTRights.Client.TYPECARTE);
+            avRechFileCarte.Enabled = SGBDM.Replicateur.CurrentRights.ContainsAll(IOLicence.CSTRights.Cartes);
 
             switch (_MetierMembre.GetMembreSexe())
             {
@@ -404,7 +404,7 @@ namespace Clients
             // not chosen again here.
             vGroupeCarte.Enabled = false;
             avRechFileCarte.NextGenChoix = _MetierMembre.GetNoTypeCarte();
-            avRechFileCarte.Enabled = SGBDM.Replicateur.CurrentRights.ContainsAll(CSTRights.Client.TYPECARTE);
+            avRechFileCarte.Enabled = SGBDM.Replicateur.CurrentRights.ContainsAll(IOLicence.CSTRights.Cartes);
         }
 
         protected override void PrepareData()

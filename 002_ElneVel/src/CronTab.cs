@@ -25,6 +25,8 @@ using Listes;
 using TemplateObjet.API;
 using norroZo.Utilitaire;
 using TemplateRecord;
+using ParamsControl = TemplateObjet.ParamsControl;
+using AutoSql = RepGestionSQL.AutoSql;
 
 namespace ElneVel
 {
@@ -362,7 +364,7 @@ namespace ElneVel
                                 NoReturns Nos = SerializableXml<NoReturns>.LoadFromXML(Data.StrErr);
                                 foreach (NoReturn One in Nos.ListReturn)
                                 {
-                                    nos.Add(One.No_Interne);
+                                    nos.Add(Convert.ToInt64(One.No_Interne));
                                 }
                             }
                         }

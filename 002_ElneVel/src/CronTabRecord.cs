@@ -245,7 +245,7 @@ namespace ElneVel
             ComputeNextTime();
 
             // New tasks default to the current service and the current user as owner.
-            avRechFile1.Choix = SGBDM.Replicateur.CurrentService.NoReplicateur;
+            avRechFile1.Choix = Convert.ToString(SGBDM.Replicateur.CurrentService.NoReplicateur);
             avRechFile2.Choix = SGBDM.Replicateur.CurrentUser.No_Profil;
 
             vRadioButton2.Checked = true;

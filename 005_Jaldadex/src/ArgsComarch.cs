@@ -32,7 +32,7 @@ namespace Jaldadex
             InitializeComponent();
             // Only the general-account control is limited to these three methods; the franchise
             // control keeps its own.
-            sendWorkControl1.ConsiderOnly(SendWorkMethods.Email | SendWorkMethods.URL| SendWorkMethods.File);
+            sendWorkControl1.ConsiderOnly(SendWorkMethods.Email | SendWorkMethods.FTP| SendWorkMethods.File);
             sendWorkControl1.NomDuChamp = LoadPack.Translate("Compte général");
 
             sendWorkControl2.NomDuChamp = LoadPack.Translate("Compte de la franchise");
@@ -107,7 +107,7 @@ namespace Jaldadex
                     _OptionJaldadex.URL2.Protocol = "file";
                     _OptionJaldadex.URL2.Path = sendWorkControl2.FilePath;
                     break;
-                case SendWorkMethods.URL:
+                case SendWorkMethods.FTP:
                     _OptionJaldadex.URL2 = sendWorkControl2.URLAddress;
                     break;
                 case SendWorkMethods.Email:
@@ -128,7 +128,7 @@ namespace Jaldadex
                     _OptionJaldadex.URL.Protocol = "file";
                     _OptionJaldadex.URL.Path = sendWorkControl1.FilePath;
                     break;
-                case SendWorkMethods.URL:
+                case SendWorkMethods.FTP:
                     _OptionJaldadex.URL = sendWorkControl1.URLAddress;
                     break;
                 case SendWorkMethods.Email:
@@ -267,7 +267,7 @@ namespace Jaldadex
             this.sendWorkControl2.MinimumSize = new System.Drawing.Size(398, 339);
             this.sendWorkControl2.Name = "sendWorkControl2";
             this.sendWorkControl2.SaisieFilename = false;
-            this.sendWorkControl2.SelectedMethod = RepGestionBase.Utilitaire.TacheCron.SendWorkMethods.URL;
+            this.sendWorkControl2.SelectedMethod = RepGestionBase.Utilitaire.TacheCron.SendWorkMethods.FTP;
             this.sendWorkControl2.Size = new System.Drawing.Size(448, 339);
             this.sendWorkControl2.Subject = "";
             this.sendWorkControl2.TabIndex = 47;
@@ -287,7 +287,7 @@ namespace Jaldadex
             this.sendWorkControl1.MinimumSize = new System.Drawing.Size(398, 339);
             this.sendWorkControl1.Name = "sendWorkControl1";
             this.sendWorkControl1.SaisieFilename = false;
-            this.sendWorkControl1.SelectedMethod = RepGestionBase.Utilitaire.TacheCron.SendWorkMethods.URL;
+            this.sendWorkControl1.SelectedMethod = RepGestionBase.Utilitaire.TacheCron.SendWorkMethods.FTP;
             this.sendWorkControl1.Size = new System.Drawing.Size(448, 345);
             this.sendWorkControl1.Subject = "";
             this.sendWorkControl1.TabIndex = 27;

@@ -254,7 +254,7 @@ namespace Jaldadex
             this.sendWorkControl1.MinimumSize = new System.Drawing.Size(398, 649);
             this.sendWorkControl1.Name = "sendWorkControl1";
             this.sendWorkControl1.SaisieFilename = false;
-            this.sendWorkControl1.SelectedMethod = RepGestionBase.Utilitaire.TacheCron.SendWorkMethods.Ftp;
+            this.sendWorkControl1.SelectedMethod = RepGestionBase.Utilitaire.TacheCron.SendWorkMethods.FTP;
             this.sendWorkControl1.Size = new System.Drawing.Size(451, 649);
             this.sendWorkControl1.Subject = "";
             this.sendWorkControl1.TabIndex = 27;

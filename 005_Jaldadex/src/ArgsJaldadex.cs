@@ -19,7 +19,7 @@ namespace Jaldadex
             // Only folder, FTP and e-mail are offered, which are the three methods SaveToString
             // handles.
             sendWorkControl1.ConsiderOnly(RepGestionBase.Utilitaire.TacheCron.SendWorkMethods.File
-                | RepGestionBase.Utilitaire.TacheCron.SendWorkMethods.Ftp
+                | RepGestionBase.Utilitaire.TacheCron.SendWorkMethods.FTP
                 | RepGestionBase.Utilitaire.TacheCron.SendWorkMethods.Email);
         }
 
@@ -91,7 +91,7 @@ namespace Jaldadex
                     _OptionJaldadex.URL.Protocol = "file";
                     _OptionJaldadex.URL.Path = sendWorkControl1.FilePath;
                     break;
-                case RepGestionBase.Utilitaire.TacheCron.SendWorkMethods.Ftp:
+                case RepGestionBase.Utilitaire.TacheCron.SendWorkMethods.FTP:
                     _OptionJaldadex.URL = sendWorkControl1.URLAddress;
                     break;
                 // The e-mail address and subject are updated only for e-mail; the other methods

@@ -58,7 +58,7 @@ namespace Jaldadex
             ((System.Windows.Forms.Control)sendWorkControl2).MinimumSize = new System.Drawing.Size(398, 400);
             ((System.Windows.Forms.Control)sendWorkControl2).Name = "sendWorkControl2";
             sendWorkControl2.SaisieFilename = false;
-            sendWorkControl2.SelectedMethod = RepGestionBase.Utilitaire.TacheCron.SendWorkMethods.URL;
+            sendWorkControl2.SelectedMethod = RepGestionBase.Utilitaire.TacheCron.SendWorkMethods.FTP;
             ((System.Windows.Forms.Control)sendWorkControl2).Size = new System.Drawing.Size(767, 400);
             sendWorkControl2.Subject = "";
             ((System.Windows.Forms.Control)sendWorkControl2).TabIndex = 28;
@@ -75,7 +75,7 @@ namespace Jaldadex
             ((System.Windows.Forms.Control)sendWorkControl1).MinimumSize = new System.Drawing.Size(398, 400);
             ((System.Windows.Forms.Control)sendWorkControl1).Name = "sendWorkControl1";
             sendWorkControl1.SaisieFilename = false;
-            sendWorkControl1.SelectedMethod = RepGestionBase.Utilitaire.TacheCron.SendWorkMethods.URL;
+            sendWorkControl1.SelectedMethod = RepGestionBase.Utilitaire.TacheCron.SendWorkMethods.FTP;
             ((System.Windows.Forms.Control)sendWorkControl1).Size = new System.Drawing.Size(767, 400);
             sendWorkControl1.Subject = "";
             ((System.Windows.Forms.Control)sendWorkControl1).TabIndex = 27;

@@ -14,8 +14,8 @@ namespace Jaldadex
         {
             InitializeComponent();
             // On n'autrorise pas le remplace profil par profil
-            sendWorkControl1.ConsiderOnly(SendWorkMethods.File | SendWorkMethods.URL);
-            sendWorkControl2.ConsiderOnly(SendWorkMethods.File | SendWorkMethods.URL);
+            sendWorkControl1.ConsiderOnly(SendWorkMethods.File | SendWorkMethods.FTP);
+            sendWorkControl2.ConsiderOnly(SendWorkMethods.File | SendWorkMethods.FTP);
         }
 
         public void LoadFromString(string XML)
@@ -56,7 +56,7 @@ namespace Jaldadex
                         _CronArgsJaldadexTopVente.URL.Protocol = "file";
                         _CronArgsJaldadexTopVente.URL.Path = sendWorkControl1.FilePath;
                         break;
-                    case SendWorkMethods.URL:
+                    case SendWorkMethods.FTP:
                         _CronArgsJaldadexTopVente.URL = sendWorkControl1.URLAddress;
                         break;
                 }
@@ -68,7 +68,7 @@ namespace Jaldadex
                         _CronArgsJaldadexTopVente.URL2.Protocol = "file";
                         _CronArgsJaldadexTopVente.URL2.Path = sendWorkControl2.FilePath;
                         break;
-                    case SendWorkMethods.URL:
+                    case SendWorkMethods.FTP:
                         _CronArgsJaldadexTopVente.URL2 = sendWorkControl2.URLAddress;
                         break;
                 }

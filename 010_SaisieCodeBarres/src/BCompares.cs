@@ -9,7 +9,7 @@ using TemplateObjet.ParamsControl;
 using System.Data.SqlClient;
 using Browse;
 using System.Windows.Forms;
-using CompareX;
+using static SaisieCodeBarres.CompareX;
 
 namespace SaisieCodeBarres
 {

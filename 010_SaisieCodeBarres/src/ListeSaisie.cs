@@ -52,6 +52,7 @@ namespace SaisieCodeBarres
             ChangementDePrix = 8,
             [Description("Retour fournisseur")]
             RetourFournisseur = 16,
+            All = Inventaire | Transfert | Reception | ChangementDePrix | RetourFournisseur,
         }
 
         private string _NoInvent = "";
@@ -1176,7 +1177,7 @@ namespace SaisieCodeBarres
             {
                 if (this.browseRet.SelectValide())
                 {
-                    TypeSaisie = Port.TypeSaisie.Retour;
+                    TypeSaisie = Port.TypeSaisie.RetourFournisseur;
                     NoEntetes.AddRange(this.browseRet.GetSelectedNoInterne());
                 }
                 else
@@ -1220,7 +1221,7 @@ namespace SaisieCodeBarres
             {
                 if (this.browsePrix.SelectValide())
                 {
-                    TypeSaisie = Port.TypeSaisie.ChangementDePrix;
+                    TypeSaisie = Port.TypeSaisie.ChangementdePrix;
                     NoEntetes.AddRange(this.browsePrix.GetSelectedNoInterne());
                 }
                 else

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using DesignProgress;
-using ImpressionDirect.ParamIDirect;
+using static ImpressionDirect.ParamIDirect;
 using LienSGBDM;
 using Parametre;
 using PlugIns;

@@ -944,7 +944,19 @@ namespace AvTextBox
             REPLICATEUR = Replicateurs,
             // Names of the Jaldadex panels (005): the referencer's settings.
             Referentiel1 = Referencier,
-            Parametre = Referencier
+            Parametre = Referencier,
+            // Names of the customer screens (Clients).
+            Carte = TypeCarte,
+            carte_type = TypeCarte,
+            nom = Membre,
+            // Names of the card, fiscal-export and service screens (015).
+            membre = Membre,
+            CltPrestataire = Membre,
+            cp_param = TypeCartePrePayee,
+            Societe = Société,
+            // Name of the sales-correction panel (Ventes): the sub-family search.
+            CodeFamille = Sous_famille,
+            monnaies = Monnaie
         }
         #endregion
         #region Methods Public--------------------------------------------------

@@ -11,7 +11,7 @@ using Browse;
 using Filters;
 using Filters.Extractor;
 using LienSGBDM;
-using piu_GestionStock.QueVeuxTu;
+using static piu_GestionStock.QueVeuxTu;
 using DalvaFen;
 using RepGestionSQL;
 using LoadResources;

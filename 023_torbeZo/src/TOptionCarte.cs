@@ -195,5 +195,8 @@ namespace torbeZo
         NBJour = 13,
         NbJour = 14,
         Reset = 15,
+        // Noms employés par la partie 015
+        Annuelle = DelaisApresPassage,
+        Script = ScriptDate,
     }
 }

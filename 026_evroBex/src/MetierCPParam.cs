@@ -16,6 +16,12 @@ namespace evroBex
     /// </summary>
     public class MetierCPParam : CMetier
     {
+        /// <summary>Error codes of ListCheckData.</summary>
+        public static class CError
+        {
+            public const int Libelle = 1, NoCritMod = 2, ScriptDateOnPerime = 3, JourOnPerime = 4, DateDebut = 5,
+                BonusDate = 6, MontantMax = 7, CodeGeneration = 8, CodeLecture = 9, Magasin = 10;
+        }
         internal TClassTable _CPParam;
         /// <summary>
         /// Maps each shop number to its currency number. It is filled only through the static

@@ -66,6 +66,11 @@ namespace DalvaFen
         Automatique = Ean13,
         Bizarre = CodeBizarre,
         DoublonSupport = Doublon,
+        PRINCIPAL = Ean13,
+        EAN13 = Gencod,
+        // Code kinds named by the barcode entries (SaisieCodeBarres).
+        PAP = 100,
+        PLU = 101,
     }
 
     #endregion
@@ -100,6 +105,8 @@ namespace DalvaFen
         PersonneParticuliere = Client,
         Entreprise = ClientMoral,
         PersonneMorale = ClientMoral,
+        particulier = Client,
+        professionnel = ClientMoral,
     }
     /// <summary>
     /// Aucune = -1 sits outside the A..F range, so code indexing by tariff letter must handle it
@@ -626,6 +633,15 @@ namespace DalvaFen
         /// </summary>
         [Description("ET = Demande d'étiquettes")]
         ET = TypeMvt.ET,
+        // Receipt kinds named by the barcode receipts (SaisieCodeBarres).
+        Achat = 4096,
+        Base = 4097,
+        Commande = 4098,
+        Reception = 4099,
+        ReceptionRapide = 4100,
+        Retour = 4101,
+        RetourCalibre = 4102,
+        Transfert = 4103,
     }
 
     public enum OpMvt
@@ -634,6 +650,8 @@ namespace DalvaFen
         RT = 0,
         [Description("AE = Correction de stock")]
         AJ = 1,
+        // Supplier return (SaisieCodeBarres).
+        Retour = RT,
     }
 
     /// <summary>
@@ -663,6 +681,10 @@ namespace DalvaFen
         iNull = Aucune,
         iStandBy = Totale,
         Modifier = Partielle,
+        // States named by the barcode entries (SaisieCodeBarres).
+        Modifie = 10,
+        QteOK = 11,
+        QteOkAjustENC = 12,
     }
     #endregion
 

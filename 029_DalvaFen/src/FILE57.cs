@@ -826,6 +826,11 @@ namespace DalvaFen
             [Description("Corriger en effectuant des transferts puis des corrections de stock")]
             TraAju = 3,
             TransfertEtAjustement = TraAju,
+            // Names of the sales-correction panel (Ventes): off, correction without transfers, with transfers.
+            Off = Aucun,
+            RIEN = Aucun,
+            ModifierSeul = Ajustement,
+            Valider = Transfert,
         }
     }
 

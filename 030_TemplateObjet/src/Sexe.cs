@@ -15,6 +15,10 @@ namespace TemplateObjet
         Homme,
 
         [Description("Femme")]
-        Femme
+        Femme,
+        Aucun = Inconnu,
+        Masculin = Homme,
+        Feminin = Femme,
+        Femenin = Femme
     }
 }

@@ -30,6 +30,8 @@ namespace TemplateObjet
         BaseUnique = 0,
         Chef = 1,
         BaseFusionne = 1,
-        User = -1
+        User = -1,
+        client = Chef,
+        client_membre = Compte
     }
 }

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using Listes;
-using evroBex.MetierDebit;
+using static evroBex.MetierDebit;
 
 namespace Ventes
 {

@@ -4,7 +4,7 @@ using AvTextBox;
 using Clients;
 using GestionVte.Tactile;
 using ImpressionDirect.Afficheur;
-using ImpressionDirect.ParamIDirect;
+using static ImpressionDirect.ParamIDirect;
 using Listes;
 using piu_ChangePrices;
 using DalvaFen;

@@ -8,7 +8,7 @@ using System.Collections.Generic;
 using System.Data.Common;
 using System.Text;
 using System.Windows.Forms;
-using ImpressionDirect.ParamIDirect;
+using static ImpressionDirect.ParamIDirect;
 using ImpressionDirect;
 using LienSGBDM;
 using PlugIns;
@@ -23,11 +23,11 @@ using AvControl;
 using LoadResources;
 using GestionVte;
 using Ventes.GestionVente;
-using evroBex.MetierDebit;
+using static evroBex.MetierDebit;
 using solsaVex;
 using RepMetier;
 using GestionVteBis;
-using piu_GestionStock.QueVeuxTu;
+using static piu_GestionStock.QueVeuxTu;
 
 
 namespace Ventes

@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 using LienSGBDM;
-using LienSGBDM.SGBDM;
+using static LienSGBDM.SGBDM;
 using RepGestionBase;
 using RepGestionSQL;
 using DAOMetier;

@@ -36,30 +36,6 @@ using System.Web;
 
 namespace Ventes
 {
-    public interface IVentesNF525
-    {
-        VTextBox ControlNote { get; }
-        AvControl.ControlCode ControlNDebit { get; }
-        Control RechercheParListeDebit { get; }
-        string Note { get; set; }
-        bool IsDisposed { get; }
-        BDetailVente ListDetvte { get; }
-        BReglementVente ListReglement { get; }
-        string InfoHtml { set; }
-        long ValeurNDebit { get; set; }
-        string ValeurCaissier { get; set; }
-        string ValeurRecherche { get; set; }
-        string TotalDebit { set; }
-        ControleTactile TactileBas { get; }
-        ControleTactile TactileDroite { get; }
-        SplitContainer SplitContainerDroite { get; }
-        SplitContainer SplitContainerBas { get; }
-        ObnoTor.VForm GetForm();
-        void SelectAllRecherche();
-        void InitNewDebit(long MaxNDebit);
-        Diaporama Diaporama { get; }
-        event EventHandler<EventArgProcessCmdKey> EventProcessCmdKey;
-    }
    public class StandardVentesNF525 :
         VForm, IVentesNF525
     {

@@ -9,7 +9,80 @@ namespace Browse
     {
         CodeMagasin, Etat, Libellé, Règlement, RFS, Color, color_Critmod, Critmod, Critere,
         FirstCategory, SecondCategory, ThirdCategory, ForthCategory, Saison, Collection, ProdSubFamily, Marque,
-        Mail = CodeMagasin
+        NoLibCarte,
+        Mail = CodeMagasin,
+        // Formats of the customer lists (Clients): the column keeps its field, only its casing is set.
+        None = 100, PhoneNumber, PhoneNumberCS, Fax, Telephone, Sexe, SexeEnum, TransfoPays, DropDownToolTip, Monetaire, Montant, Decimal,
+        // Formats named by the barcode entry lists (SaisieCodeBarres).
+        CATLIBRE_1 = 200,
+        CATLIBRE_2 = 201,
+        CATLIBRE_3 = 202,
+        CATLIBRE_4 = 203,
+        CATTARIF_1 = 204,
+        CODEREFERENCEARTICLE = 205,
+        CODE_MODELE = 206,
+        CategorieArticle1 = 207,
+        CategorieArticle2 = 208,
+        CategorieArticle3 = 209,
+        CategorieArticle4 = 210,
+        CodeFamilleArticle = 211,
+        CodeLib = 212,
+        CodeMarque = 213,
+        CodeModele = 214,
+        CodeModele5 = 215,
+        CodeRefArticle = 216,
+        CodeType = 217,
+        CritereRef = 218,
+        Desc6 = 219,
+        Description = 220,
+        EntBar = 221,
+        FamilleArticle = 222,
+        FormatSimple = 223,
+        FormatWithDefault = 224,
+        FormatWithType = 225,
+        Fournisseur = 226,
+        Information = 227,
+        IntituleCategorie1 = 228,
+        IntituleCategorie2 = 229,
+        IntituleCategorie3 = 230,
+        IntituleCategorie4 = 231,
+        LIBELLE_CRITERE = 232,
+        LIBELLE_FAMSTAT = 233,
+        LIBELLE_MARQUE = 234,
+        LIBELLE_MODELE = 235,
+        LibCategorie1 = 236,
+        LibCategorie2 = 237,
+        LibCategorie3 = 238,
+        LibCategorie4 = 239,
+        LibCritere = 240,
+        LibModele = 241,
+        LibRFS = 242,
+        Libelle = 243,
+        LibelleCat1 = 244,
+        LibelleCat2 = 245,
+        LibelleCat3 = 246,
+        LibelleCat4 = 247,
+        LibelleCritere = 248,
+        LibelleMarq = 249,
+        LibelleModele = 250,
+        LibelleSRfam = 251,
+        Magasin = 252,
+        MarqueArticle = 253,
+        Niveau1 = 254,
+        Niveau2 = 255,
+        Niveau3 = 256,
+        Niveau4 = 257,
+        PV = 258,
+        REF_ARTICLE = 259,
+        ReferenceArticle = 260,
+        Referenece = 261,
+        SousFamille = 262,
+        SousFamilleArticle = 263,
+        Text = 264,
+        // Formats of the waiting-sales list (Ventes).
+        Texte_Centre = 300,
+        Money1 = Monetaire,
+        AvCodePrenomNom = 301,
     }
 
     public static class AutoFormat
@@ -45,6 +118,17 @@ namespace Browse
                     Colonne.Text = "Sous-famille";
                     Colonne.ChampSQL = ProcedureFormatage.ChampSqlSousFamille(Alias[0]);
                     Colonne.procStyle = ProcedureFormatage.PSousFamille;
+                    break;
+                case FormatHeaderType.None: case FormatHeaderType.PhoneNumber: case FormatHeaderType.PhoneNumberCS:
+                case FormatHeaderType.Fax: case FormatHeaderType.Telephone: case FormatHeaderType.Sexe:
+                case FormatHeaderType.SexeEnum: case FormatHeaderType.TransfoPays: case FormatHeaderType.DropDownToolTip:
+                    Colonne.FormatChamp = ColumnCasing.Lower;
+                    break;
+                case FormatHeaderType.Monetaire: case FormatHeaderType.Montant:
+                    Colonne.FormatChamp = ColumnCasing.Monetaire;
+                    break;
+                case FormatHeaderType.Decimal:
+                    Colonne.FormatChamp = ColumnCasing.Numeric;
                     break;
                 default:
                     // The column keeps its own field and title (AvCritmod's view columns), the field put under the alias.

@@ -252,7 +252,7 @@ namespace Browse
         #endregion
 
         #region Requête
-        static readonly Regex _Agregat = new Regex(@"\b(sum|max|min|count|avg|array_agg|string_agg|bool_and|bool_or|every)\s*\(", RegexOptions.IgnoreCase | RegexOptions.Compiled);
+        static readonly Regex _Agregat = new Regex(@"\b(sum|max|min|count|avg|array_agg|array_accum|string_agg|bool_and|bool_or|every)\s*\(", RegexOptions.IgnoreCase | RegexOptions.Compiled);
         static readonly Regex _SousRequete = new Regex(@"\(\s*select\b", RegexOptions.IgnoreCase | RegexOptions.Compiled);
 
         /// <summary>

@@ -42,6 +42,15 @@ namespace GraphStat
 			}
 		}
 
+		/// <summary>
+		/// Redraws the graph from the series of Stat (when the control is shown again).
+		/// </summary>
+		public void BrowseGenListe()
+		{
+			BeginGraph();
+			EndGraph();
+		}
+
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			base.OnPaint(e);

@@ -76,8 +76,15 @@ namespace Parametrage
 					valeurs.Sauvegarde(ctx);
 			}).OnNoError(t =>
 			{
-				PlugIns.PluginManager.DefaultManager.ApplyOptions(valeurs);
-				Params.AppliquerTheme();
+				try
+				{
+					PlugIns.PluginManager.DefaultManager.ApplyOptions(valeurs);
+					Params.AppliquerTheme();
+				}
+				catch (Exception ex)
+				{
+					logger.ULog.AppLog.Error(ex, "Application des paramètres");
+				}
 				Close();
 			}).BeginExecute(this);
 		}

@@ -82,7 +82,7 @@ namespace VegaControl
             return t != null && t.IsEnum ? t : null;
         }
 
-        /// <summary>Lists only the given values, in the given order; the selection is kept when it stays listed.</summary>
+        /// <summary>Lists only the given values, in the given order; the selection is kept when it stays listed, else the first value is selected.</summary>
         public void Filter(params object[] values)
         {
             Filter((Array)values);
@@ -98,6 +98,8 @@ namespace VegaControl
             EndUpdate();
             if (selected != null && Items.Contains(selected))
                 SelectedItem = selected;
+            else if (Items.Count > 0)
+                SelectedIndex = 0;
         }
 
         /// <summary>The Description attribute of an enumeration's value, translated; else its name.</summary>

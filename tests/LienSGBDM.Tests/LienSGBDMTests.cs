@@ -89,7 +89,7 @@ namespace LienSGBDM.Tests
 			try
 			{
 				RepStream rs = new RepStream();
-				rs.OpenMultiHosts(new ProgressTraitment(), _Hosts, "", "", new OpenConfig());
+				rs.OpenMultiHosts(new ProgressTraitment(), _Hosts, "", "", new OpenConfig { bInstallMode = true });
 				RepMessage m = rs.Send(new ProgressTraitment(), "profiles");
 				rs.Close();
 
@@ -139,7 +139,7 @@ namespace LienSGBDM.Tests
 				// The link is opened without a user; the session and the logged-in state are set
 				// by the test itself.
 				RepStream rs = SGBDM.Replicateur;
-				rs.OpenMultiHosts(new ProgressTraitment(), _Hosts, "", "", new OpenConfig());
+				rs.OpenMultiHosts(new ProgressTraitment(), _Hosts, "", "", new OpenConfig { bInstallMode = true });
 				TcpClient client = (TcpClient)typeof(RepStream).GetField("_Client", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(rs);
 				string session = _Server.OpenSession((IPEndPoint)client.Client.LocalEndPoint);
 				Set(rs, "CurrentUser", new RepConnectedUser { No_Profil = "1", Name = "test", BaseParams = Url });

@@ -29,7 +29,7 @@ namespace TemplateRecord.Tests
             _Server = new RepDaemonServer(new RepDaemonSettings { Listen = "127.0.0.1", Port = 0, BaseURL = Url, LicenceFile = Path.GetTempFileName(), NUR = 5, NoMagasin = "1" });
             _Server.Start();
             RepStream rs = SGBDM.Replicateur;
-            rs.OpenMultiHosts(new ProgressTraitment(), "127.0.0.1:" + _Server.LocalEndPoint.Port, "", "", new OpenConfig());
+            rs.OpenMultiHosts(new ProgressTraitment(), "127.0.0.1:" + _Server.LocalEndPoint.Port, "", "", new OpenConfig { bInstallMode = true });
             TcpClient client = (TcpClient)typeof(RepStream).GetField("_Client", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(rs);
             string session = _Server.OpenSession((IPEndPoint)client.Client.LocalEndPoint);
             Set(rs, "CurrentUser", new RepConnectedUser { No_Profil = "1", Name = "test", BaseParams = Url });

@@ -155,7 +155,7 @@ namespace VegaControl.Tests
                 Assert.Equal(Saison.Ete, c.SelectedItem);
                 c.Filter(new Saison[] { Saison.Printemps });
                 Assert.Single(c.Items);
-                Assert.Null(c.SelectedItem);
+                Assert.Equal(Saison.Printemps, c.SelectedItem);
             }
         }
 

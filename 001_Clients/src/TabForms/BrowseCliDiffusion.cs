@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Listes;
 using VegaControl;
-using torbeZo.MetierClient;
+using static torbeZo.MetierClient;
 
 namespace Clients.TabForms
 {

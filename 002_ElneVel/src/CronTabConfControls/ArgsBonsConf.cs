@@ -10,7 +10,7 @@ namespace ElneVel.CronTabConfControls
         /// Rebuilt on every save and replaced on every load, so it never carries state from one
         /// call to the next.
         /// </summary>
-        private piu_GestionStock.Metier.CronArgsBon _data = null;
+        private ralrifen_GestionStock.Metier.CronArgsBon _data = null;
 
         public ArgsBonsConf()
         {
@@ -26,7 +26,7 @@ namespace ElneVel.CronTabConfControls
 
         public string SaveToString()
         {
-            _data = new piu_GestionStock.Metier.CronArgsBon();
+            _data = new ralrifen_GestionStock.Metier.CronArgsBon();
             // Aligns the report filter with the slip selection before the options are read, so the
             // saved report uses the same extraction as the chosen slips.
             cronReportConfig1.GetFilterComponent().MakeSameExtractionThan(bonsEditConfiguration1.GetSelectedFilter());
@@ -47,13 +47,13 @@ namespace ElneVel.CronTabConfControls
             {
                 // Unreadable XML gives null, which falls back to a new default object instead of
                 // failing.
-                _data = TemplateObjet.SerializableXml<piu_GestionStock.Metier.CronArgsBon>.LoadFromXML(XML);
+                _data = TemplateObjet.SerializableXml<ralrifen_GestionStock.Metier.CronArgsBon>.LoadFromXML(XML);
                 
-                if (_data == null) _data = new piu_GestionStock.Metier.CronArgsBon();
+                if (_data == null) _data = new ralrifen_GestionStock.Metier.CronArgsBon();
             }
             else
             {
-                _data = new piu_GestionStock.Metier.CronArgsBon();
+                _data = new ralrifen_GestionStock.Metier.CronArgsBon();
             }
 
             cronReportConfig1.Value = _data.ReportOptions;

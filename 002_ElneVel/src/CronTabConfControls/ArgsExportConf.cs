@@ -83,9 +83,9 @@ namespace ElneVel.CronTabConfControls
             {
                 // NFS delivery reuses the existing URL object, setting a file protocol and the
                 // local path.
-                case SendWorkMethods.NFS: _data.FTP_URL.Protocol = "file"; _data.FTP_URL.Path = sendWorkControl1.FilePath; break;
+                case SendWorkMethods.File: _data.FTP_URL.Protocol = "file"; _data.FTP_URL.Path = sendWorkControl1.FilePath; break;
                 case SendWorkMethods.FTP: _data.FTP_URL = sendWorkControl1.URLAddress; break;
-                case SendWorkMethods.EMail:
+                case SendWorkMethods.Email:
                     _data.FTP_URL = sendWorkControl1.URLAddress;
                     _data.EmailAddress = sendWorkControl1.EMail;
                     _data.EmailSubject = sendWorkControl1.Subject;

@@ -90,7 +90,7 @@ namespace ElneVel.CronTabConfControls
 					this._data.URL.Path = this.sendWorkControl1.FilePath;
 					break;
 				}
-				case SendWorkMethods.HttpPost:
+				case SendWorkMethods.FTP:
 				{
 					this._data.URL = this.sendWorkControl1.URLAddress;
 					break;

@@ -47,7 +47,7 @@ namespace ElneVel.CronTabConfControls
             this.sendWorkControl1.MinimumSize = new System.Drawing.Size(398, 649);
             this.sendWorkControl1.Name = "sendWorkControl1";
             this.sendWorkControl1.SaisieFilename = true;
-            this.sendWorkControl1.SelectedMethod = RepGestionBase.Utilitaire.TacheCron.SendWorkMethods.LOCAL;
+            this.sendWorkControl1.SelectedMethod = RepGestionBase.Utilitaire.TacheCron.SendWorkMethods.File;
             this.sendWorkControl1.Size = new System.Drawing.Size(626, 649);
             this.sendWorkControl1.Subject = "";
             this.sendWorkControl1.TabIndex = 0;

@@ -16,7 +16,7 @@ namespace ElneVel.CronTabConfControls
             InitializeComponent();
             // Only a local folder and FTP are offered. FTP is preselected and the file name
             // defaults to "database-{j}".
-            sendWorkControl1.ConsiderOnly(SendWorkMethods.LOCAL | SendWorkMethods.FTP);
+            sendWorkControl1.ConsiderOnly(SendWorkMethods.File | SendWorkMethods.FTP);
             sendWorkControl1.SelectedMethod = SendWorkMethods.FTP;
             sendWorkControl1.Filename = "database-{j}";
         }
@@ -35,7 +35,7 @@ namespace ElneVel.CronTabConfControls
             _data = new CronArgsSaveBDD();
             switch (sendWorkControl1.SelectedMethod)
             {
-                case SendWorkMethods.LOCAL:
+                case SendWorkMethods.File:
                     // A local target reuses the URL field, with protocol "file" and the folder as
                     // its path.
                     _data.FTP_URL.Protocol = "file";

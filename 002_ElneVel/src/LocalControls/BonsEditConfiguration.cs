@@ -37,14 +37,14 @@ namespace ElneVel.LocalControls
 			this.bonsQuickSelector1.SelectedTypeMvt = typeBon;
 		}
 
-		public void SaveTo(piu_GestionStock.Metier.CronArgsBon Args)
+		public void SaveTo(ralrifen_GestionStock.Metier.CronArgsBon Args)
 		{
 			// The selector is saved before the edit control; LoadFrom keeps the same order.
 			this.bonsQuickSelector1.SaveTo(Args);
 			this.bonsEditControl1.SaveTo(Args);
 		}
 
-		public void LoadFrom(piu_GestionStock.Metier.CronArgsBon Args)
+		public void LoadFrom(ralrifen_GestionStock.Metier.CronArgsBon Args)
 		{
 			this.bonsQuickSelector1.LoadFrom(Args);
 			this.bonsEditControl1.LoadFrom(Args);

@@ -14,7 +14,7 @@ using IOLicence;
 using Parametre;
 using ManagedReports.Elements;
 using LienSGBDM;
-using LienSGBDM.SGBDM;
+using static LienSGBDM.SGBDM;
 using LoadResources;
 using RepGestionBase;
 using LienSGBDM.Impressions;
@@ -206,14 +206,14 @@ namespace ElneVel.LocalControls
                 this.Height = 0;
 
                 // Custom format keys end with the numeric value of the movement type, then a slot
-                // number. For a type whose value is 3, the keys run from "BON_CR_TYPE3_10" down to
+                // number. For a type whose value is 3, the keys run from "BON_CR_TYPE3_9" down to
                 // "BON_CR_TYPE3_1".
                 String prefixCustomState = "BON_CR_TYPE" + Convert.ToInt32(_TypeBon).ToString() + "_";
 
                 // Docked-to-top controls stack with the last one added at the top, so walking the
-                // slots from 10 down to 1 shows slot 1 first. Legacy buttons added afterwards
+                // slots from 9 down to 1 (the slots that EditionsSpec declares) shows slot 1 first. Legacy buttons added afterwards
                 // appear above all custom formats.
-                for (Int32 i = 10; i > 0; i--)
+                for (Int32 i = 9; i > 0; i--)
                 {
                     String pName = prefixCustomState + i.ToString();
                     String paramValueDesign = Parametre.CurrentUser.Params.GetString(CustomReport.GetParamName(pName));

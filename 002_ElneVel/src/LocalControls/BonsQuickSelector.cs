@@ -228,7 +228,7 @@ namespace ElneVel.LocalControls
             HandleSelectionBon();
         }
 
-        public void SaveTo(piu_GestionStock.Metier.CronArgsBon Args)
+        public void SaveTo(ralrifen_GestionStock.Metier.CronArgsBon Args)
         {
             if (Args.ReportOptions != null)
             {
@@ -276,7 +276,7 @@ namespace ElneVel.LocalControls
         /// criteria can show the saved filter, the second copies its values into the quick
         /// controls. Assumes Args.ReportOptions is not null, unlike SaveTo, which checks it.
         /// </summary>
-        public void LoadFrom(CronArgsBon Args)
+        public void LoadFrom(ralrifen_GestionStock.Metier.CronArgsBon Args)
         {
             browseBonMvtType1.Selected = NeoBonMaker.GuessMvtTypeFromParamName(Args.FormatBon);
             FilterComponent filter = new FrontEndFilterComponent();

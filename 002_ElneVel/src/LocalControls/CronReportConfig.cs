@@ -11,7 +11,7 @@ using ManagedReports.Cron;
 using AvTextBox;
 using PdfSharp;
 using IOLicence;
-using LienSGBDM.SGBDM;
+using static LienSGBDM.SGBDM;
 using CustomReports.Description;
 using ExtractionWindow;
 using SendWorkMethods = RepGestionBase.Utilitaire.TacheCron.SendWorkMethods;
@@ -224,7 +224,7 @@ namespace ElneVel.LocalControls
                 {
                     // Folder delivery is stored as a URL with protocol "file" and the folder as
                     // its path.
-                    case SendWorkMethods.FileSystem:
+                    case SendWorkMethods.File:
                         i.FTP_URL.Protocol = "file";
                         i.FTP_URL.Path = sendWorkControl1.FilePath;
                         break;
@@ -236,7 +236,7 @@ namespace ElneVel.LocalControls
                         i.EmailAddress = sendWorkControl1.EMail;
                         i.EmailSubject = sendWorkControl1.Subject;
                         break;
-                    case SendWorkMethods.Message:
+                    case SendWorkMethods.IMsg:
                         // The "imsg" protocol marks internal-message delivery; the Value setter
                         // looks for this exact string to pick the Message method back.
                         i.FTP_URL.Protocol = "imsg";
@@ -264,7 +264,7 @@ namespace ElneVel.LocalControls
                 // Message method is already selected when the URL is applied.
                 if (i.FTP_URL.Protocol == "imsg")
                 {
-                    sendWorkControl1.SelectedMethod = SendWorkMethods.Message;
+                    sendWorkControl1.SelectedMethod = SendWorkMethods.IMsg;
                     // With a recipient number list, names are resolved through the form; without
                     // one, the stored recipient string is used as is.
                     if (i.NoDestinataire != "")
@@ -609,7 +609,7 @@ namespace ElneVel.LocalControls
             this.sendWorkControl1.MinimumSize = new System.Drawing.Size(398, 339);
             this.sendWorkControl1.Name = "sendWorkControl1";
             this.sendWorkControl1.SaisieFilename = true;
-            this.sendWorkControl1.SelectedMethod = SendWorkMethods.FileSystem;
+            this.sendWorkControl1.SelectedMethod = SendWorkMethods.File;
             this.sendWorkControl1.Size = new System.Drawing.Size(564, 339);
             this.sendWorkControl1.Subject = "";
             this.sendWorkControl1.TabIndex = 20;

@@ -15,6 +15,7 @@ using TemplateObjet;
 using TemplateObjet.API;
 using LienSGBDM.Impressions;
 using ImpressionDirect;
+using PlanchesEtiquettes = ImpressionDirect.PlanchesEtiquettes;
 using EditionsSpec.TravailPrepare;
 using RepGestionBase.Replication;
 using VegaControl.Templates;
@@ -89,7 +90,7 @@ namespace ElneVel.PreparationImpression
             Dictionary<string, ParamsImpression> nos_prepa = new Dictionary<string, ParamsImpression>();
             foreach (BListViewItem item in listeAvecBouton1.GetMultiSelect())
             {
-                if (Convert.ToInt32(((object[])item.data[bColStatut.Index].donnee)[0]) == (int)StatutImpression.Imprimee)
+                if (Convert.ToInt32(((object[])item.data[bColStatut.Index].donnee)[0]) == (int)StatutImpression.Printed)
                 {
                     string noPrepa = item.data[listeAvecBouton1.Columns.Count].donnee.ToString();
                     int nbPages = int.Parse(item.data[bColNbPages.Index].donnee.ToString());
@@ -108,7 +109,7 @@ namespace ElneVel.PreparationImpression
                     // One bulk update sets every collected job back to "to print"; any answer
                     // other than a modification is raised as an error.
                     RepClient.RepMessage mess = SGBDM.SendToReplicateur(Source, new RepGestionBase.Replication.InstructionUpdateMasse("prepaimpression", 
-                        new Field[] { new Field("statut", (int)StatutImpression.ToImprimer) }, 
+                        new Field[] { new Field("statut", (int)StatutImpression.ToPrint) }, 
                         new List<string>(nos_prepa.Keys)));
 
                     if (mess.AnswerCode != RepClient.RepMessage.eRetourResul.SucceedWithModification)
@@ -255,7 +256,7 @@ namespace ElneVel.PreparationImpression
                         // Re-read from the database because another user may have printed this job
                         // since the list was loaded. Users without the prepare right are refused
                         // such a job, even when the button was enabled.
-                        if (arg2.DataReader.GetInt32(1) == (int)StatutImpression.Imprimee)
+                        if (arg2.DataReader.GetInt32(1) == (int)StatutImpression.Printed)
                         {
                             if (!SGBDM.Replicateur.CurrentRights.ContainsAll(IOLicence.CSTRights.PreparerImpression))
                                 throw new Exception(Translate("La préparation vient d'être imprimée par un autre utilisateur !"));
@@ -310,7 +311,7 @@ namespace ElneVel.PreparationImpression
                             }
                             // On the direct printer, the status is set to printed before sending.
                             // A printer failure therefore still leaves the job marked as printed.
-                            var mess = SGBDM.SendToReplicateur(Source, new RepGestionBase.Replication.InstructionUpdate("prepaimpression", new Field[] { new Field("statut", (int)StatutImpression.Imprimee), new Field("dateimpression", DateTime.Now) }, impression.Key));
+                            var mess = SGBDM.SendToReplicateur(Source, new RepGestionBase.Replication.InstructionUpdate("prepaimpression", new Field[] { new Field("statut", (int)StatutImpression.Printed), new Field("dateimpression", DateTime.Now) }, impression.Key));
                             if (mess.AnswerCode != RepClient.RepMessage.eRetourResul.SucceedWithModification)
                                 throw new RepGestionBase.RepException(mess);
 
@@ -323,7 +324,7 @@ namespace ElneVel.PreparationImpression
                             // The sheets are generated before the status update, so a generation
                             // failure leaves the job printable. A print failure after the update
                             // does not.
-                            var mess = SGBDM.SendToReplicateur(Source, new RepGestionBase.Replication.InstructionUpdate("prepaimpression", new Field[] { new Field("statut", (int)StatutImpression.Imprimee), new Field("dateimpression", DateTime.Now) }, impression.Key));
+                            var mess = SGBDM.SendToReplicateur(Source, new RepGestionBase.Replication.InstructionUpdate("prepaimpression", new Field[] { new Field("statut", (int)StatutImpression.Printed), new Field("dateimpression", DateTime.Now) }, impression.Key));
                             if (mess.AnswerCode != RepClient.RepMessage.eRetourResul.SucceedWithModification)
                                 throw new RepGestionBase.RepException(mess);
 
@@ -384,7 +385,7 @@ namespace ElneVel.PreparationImpression
 
                                 // In this branch, the status is updated only after the PDF has
                                 // been sent to the reader.
-                                var mess = SGBDM.SendToReplicateur(Source, new RepGestionBase.Replication.InstructionUpdate("prepaimpression", new Field[] { new Field("statut", (int)StatutImpression.Imprimee), new Field("dateimpression", DateTime.Now) }, impression.Key));
+                                var mess = SGBDM.SendToReplicateur(Source, new RepGestionBase.Replication.InstructionUpdate("prepaimpression", new Field[] { new Field("statut", (int)StatutImpression.Printed), new Field("dateimpression", DateTime.Now) }, impression.Key));
                                 if (mess.AnswerCode != RepClient.RepMessage.eRetourResul.SucceedWithModification)
                                     throw new RepGestionBase.RepException(mess);
                             }
@@ -637,7 +638,7 @@ namespace ElneVel.PreparationImpression
                     // selection changes during the loop.
                     foreach (BListViewItem item in new List<BListViewItem>(listeAvecBouton1.GetMultiSelect()))
                     {
-                        if (((object[])item.data[bColStatut.Index].donnee)[0].ToString() == ((int)StatutImpression.Imprimee).ToString())
+                        if (((object[])item.data[bColStatut.Index].donnee)[0].ToString() == ((int)StatutImpression.Printed).ToString())
                         {
                             vButtonImprimer.Enabled = false;
                             return;

@@ -20,6 +20,7 @@ using Browse;
 
 namespace SaisieCodeBarres.ChangementPrix
 {
+	using Templates = VegaControl.Templates;
     public class SaisieChgPrix : ObnoTor.VForm
     {
         #region Properties

@@ -1,5 +1,5 @@
 using DesignProgress;
-using ListeSaisie;
+using static SaisieCodeBarres.ListeSaisie;
 using LoadResources;
 using logger;
 using Port;

@@ -25,7 +25,7 @@ using RepGestionBase;
 using ImpressionDirect;
 using DalvaFen;
 using LienSGBDModels;
-using static SaisieCodeBarres.Communication.ListeSaisie;
+using static SaisieCodeBarres.ListeSaisie;
 using SaisieCodeBarres.MajBar;
 
 namespace SaisieCodeBarres.Communication

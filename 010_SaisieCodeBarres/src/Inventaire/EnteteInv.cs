@@ -319,7 +319,7 @@ namespace SaisieCodeBarres.Inventaire
                 throw new RepException(m);
             }
         }
-        public Replication.Instruction InstructionsDelete(string reference, string Quarantaine)
+        public RepGestionBase.Replication.Instruction InstructionsDelete(string reference, string Quarantaine)
         {
             return Delete.EntInvBar(reference, Quarantaine);
         }

@@ -3,7 +3,7 @@ using ObnoTor;
 using System;
 using Browse;
 using Listes;
-using piu_GestionStock.QueVeuxTu;
+using static piu_GestionStock.QueVeuxTu;
 using System.Windows.Forms;
 using RepGestionBase.Replication;
 using GestionBase;

@@ -15,13 +15,14 @@ using RepClient;
 using RepGestionBase;
 using RepGestionBase.Replication;
 using VegaControl;
+using VegaControl.Templates;
 using Listes;
 using Browse;
 using LienSGBDM.UIs;
 using LienSGBDM.UIs.WithDBGrid;
 using LectureCodeBarres;
 using piu_GestionStock;
-using piu_GestionStock.QueVeuxTu;
+using static piu_GestionStock.QueVeuxTu;
 using LoadResources;
 using TemplateObjet;
 

@@ -14,6 +14,7 @@ using LoadResources;
 using DesignProgress;
 using LienSGBDM;
 using piu_GestionStock.Metier.Mouvement;
+using piu_GestionStock;
 using LectureCodeBarres;
 using TemplateObjet;
 using Listes;
@@ -25,7 +26,7 @@ using RepGestionBase.Replication.Script;
 using IOLicence;
 using IOLicence.Protection;
 using RepGestionSQL;
-using piu_GestionStock.QueVeuxTu;
+using static piu_GestionStock.QueVeuxTu;
 using Parametre;
 
 namespace SaisieCodeBarres.Transfert

@@ -156,7 +156,7 @@ namespace GestionVteBis.Cartepaiement
 
                 // The card type is loaded inside Action, and the second delegate applies it
                 // afterwards, so the form is only updated once metiercpparam has been filled.
-                this.FindForm().Action(c => metiercpparam = MetierCPParam.LoadFromCPParam(c, no_cp_param),
+                SGBDM.Action(this.FindForm(), c => metiercpparam = MetierCPParam.LoadFromCPParam(c, no_cp_param),
                                        (Traitment t) =>
                                        {
                                            _MetierCPCarte.SetMetierCPParam(metiercpparam);
@@ -187,7 +187,7 @@ namespace GestionVteBis.Cartepaiement
                 // produced no number prints nothing.
                 if (_MetierCPCarte.GetCPCarteNoCPCarte() != null)
                 {
-                    WindowsManager.Manager.MainWindow.Action(c => ParamIDirect.OptionIDirect.PortEltronCarte.PrintEtiquetteCarteInterne(c, _MetierCPCarte.GetCPCarteNoCPCarte().ToString()));
+                    SGBDM.Action(WindowsManager.Manager.MainWindow, c => ParamIDirect.OptionIDirect.PortEltronCarte.PrintEtiquetteCarteInterne(c, _MetierCPCarte.GetCPCarteNoCPCarte().ToString()));
                 }
             }
 

@@ -4,6 +4,7 @@ namespace GestionVteBis.ControleFiscal
     using AvTextBox;
     using DesignProgress;
     using ICSharpCode.SharpZipLib.Zip;
+    using EmbeddedHttpServer.Utils;
     using LoadResources;
     using NetworkLayer.Utilitaires;
     using DalvaFen;

@@ -1,6 +1,6 @@
 using Listes;
 using AvSaisie.Lieur;
-using evroBex.CdeClient.MetierCdeClient;
+using static evroBex.CdeClient.MetierCdeClient;
 
 namespace GestionVteBis.Reservation
 {

@@ -7,7 +7,7 @@ namespace GestionVteBis.Reservation
     using CustomReports;
     using DesignProgress;
     using Filters;
-    using ImpressionDirect.ParamIDirect;
+    using static ImpressionDirect.ParamIDirect;
     using LectureCodeBarres;
     using Listes;
     using LienSGBDM;
@@ -15,10 +15,10 @@ namespace GestionVteBis.Reservation
     using LienSGBDM.UIs;
     using LoadResources;
     using piu_GestionStock;
-    using piu_GestionStock.QueVeuxTu;
+    using static piu_GestionStock.QueVeuxTu;
     using evroBex.CdeClient;
     using DalvaFen;
-    using DalvaFen.ProcedureFormatage;
+    using static DalvaFen.ProcedureFormatage;
     using RepGestionBase;
     using RepMetier;
     using System;

@@ -6,7 +6,7 @@ using LoadResources;
 using Listes;
 using piu_GestionStock;
 using piu_GestionStock.Metier.Vente;
-using piu_GestionStock.QueVeuxTu;
+using static piu_GestionStock.QueVeuxTu;
 using Port;
 using RepGestionBase;
 using RepGestionSQL;

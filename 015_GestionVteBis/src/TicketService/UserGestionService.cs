@@ -21,7 +21,7 @@ using TemplateObjet;
 using TemplateObjet.API;
 using TemplateObjet.ModifObjet;
 using TemplateObjet.ParamsControl;
-using TemplateObjet.ProgressTraitment;
+using static TemplateObjet.ProgressTraitment;
 using VegaControl;
 using VegaControl.Templates;
 

@@ -36,6 +36,7 @@ namespace EditionsSpec.Etiquettes
         /// </summary>
         [SortEtiquettes("ADDSTR(_view_u_adresses_facturation.pays, '', ADDSTR(_view_u_adresses_facturation.code_postal, '', ADDSTR(_view_u_adresses_facturation.ville, '', membre.nom)))")]
         [Description("Par géolocalisation")]
-        CodePostalVille
+        CodePostalVille,
+        ByCPTown = CodePostalVille
     }
 }

@@ -47,6 +47,15 @@ namespace DalvaFen.Constantes
         ImpressionsDirecte = Standard,
         UpdateMagasin = Standard,
         EDI = Standard,
+        // Named by the barcode entries (SaisieCodeBarres).
+        JobCB = Standard,
+        JobMAJDonnees = Standard,
+        JobUser_Plugin = Standard,
+        JtTableUpdate = Standard,
+        Modification = Standard,
+        Normal = Standard,
+        WriteData = Standard,
+        _RessourceProcess = Standard,
     }
 
     /// <summary>
@@ -112,5 +121,9 @@ namespace DalvaFen.Constantes
         QOS_Synchro = Low,
         SqlLight = Low,
         InternalPriorite = High,
+        // Named by the barcode entries (SaisieCodeBarres).
+        ToBeShowed = Medium,
+        WarmFront = Medium,
+        _Normal = Medium,
     }
 }

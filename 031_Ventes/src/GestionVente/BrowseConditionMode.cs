@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Listes;
-using solsaVex.ExternalApi.SolPayApi;
+using static solsaVex.ExternalApi.SolPayApi;
 
 namespace Ventes.GestionVente
 {

@@ -1,5 +1,5 @@
 using Listes;
-using solsaVex.ExternalApi.SolPayApi;
+using static solsaVex.ExternalApi.SolPayApi;
 using System;
 using System.Windows.Forms;
 

@@ -1,5 +1,6 @@
 using DalvaFen;
 using RepMetier;
+using evroBex;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -20,8 +20,8 @@ namespace RepDaemon
 	/// <summary>
 	/// Remplaçant du service de réplication : il parle le protocole de RepClient sur 127.0.0.1,
 	/// rend la liste des profils (table profil) et répond au PING. La licence du service est lue
-	/// par IOLicence à chaque connexion d'un utilisateur et à chaque INSTALL ; sans licence
-	/// vérifiable le refus porte l'erreur 33554491. WRITEBASE, TRANSACTION, COMMIT et ROLLBACK ne
+	/// par IOLicence à chaque ouverture de liaison (avec ou sans utilisateur, hors installation
+	/// d'une licence) et à chaque INSTALL ; sans licence vérifiable le refus porte l'erreur 33554491. WRITEBASE, TRANSACTION, COMMIT et ROLLBACK ne
 	/// sont exécutés (ContexteReplicateur) que sur une liaison dont la session a été ouverte par
 	/// OpenSession, appel fait dans le même processus.
 	/// </summary>
@@ -135,12 +135,12 @@ namespace RepDaemon
 		}
 
 		/// <summary>
-		/// Un utilisateur vide ouvre la liaison sans session ; un utilisateur demande la licence
-		/// du service.
+		/// Un utilisateur vide ouvre la liaison sans session ; comme un utilisateur, il demande la
+		/// licence du service, sauf pour installer une licence (bInstallMode).
 		/// </summary>
 		private RepMessage _Login(RepLogin Login)
 		{
-			if (string.IsNullOrEmpty(Login.User))
+			if (string.IsNullOrEmpty(Login.User) && Login.Config.bInstallMode)
 				return RepMessage.BuildAnswer(RepAnswerCode.OK, "");
 			try
 			{
@@ -151,6 +151,8 @@ namespace RepDaemon
 			{
 				return RepMessage.BuildError(ErreurLicence, _Message(ex));
 			}
+			if (string.IsNullOrEmpty(Login.User))
+				return RepMessage.BuildAnswer(RepAnswerCode.OK, "");
 			return RepMessage.BuildAnswer(RepAnswerCode.Error, "Ce remplaçant du service n'ouvre pas de session utilisateur");
 		}
 

@@ -1,0 +1,4 @@
+-- 015_GestionVteBis: the files in the build read and write cp_param, cp_carte, code, critcode, critmod,
+-- modele, niveau1-4, libtaille, membre, magasin, ts_params, ts_suivis, si_entcdecli/si_ligcdecli/si_detcdecli,
+-- entvte/ligvte/detvte, code_postal. All are defined, with the columns this part uses, by schema.sql and the
+-- files of parts 007, 012, 023 and 026 (loaded after this one), so nothing is declared here.
