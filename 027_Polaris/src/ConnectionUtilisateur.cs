@@ -23,6 +23,8 @@ using System.Threading;
 using System.Windows.Forms;
 using TemplateObjet;
 using TemplateObjet.API;
+using Rensaren.Utilitaires;
+using LinkStateKind = DalvaFen.Constantes.StreamState;
 
 namespace Polaris
 {

@@ -13,6 +13,7 @@ using ObnoTor;
 using LoadResources.Constantes;
 using LoadResources;
 using LienSGBDM;
+using RepLinkState = DalvaFen.Constantes.StreamState;
 
 namespace Polaris
 {

@@ -17,6 +17,7 @@ using System.Security.Cryptography.X509Certificates;
 using System.Drawing.Imaging;
 using ULOG = logger.ULog;
 using LienSGBDM;
+using TRANSPORT_LINK = DalvaFen.Constantes.StreamState;
 
 namespace Polaris
 {

@@ -45,6 +45,8 @@ using SqlPhotosCollection;
 using TemplateObjet;
 using TemplateObjet.API;
 using utilitaires;
+using RepLinkStatus = DalvaFen.Constantes.StreamState;
+using ParamsControl = TemplateObjet.ParamsControl;
 
 namespace Polaris;
 
@@ -242,7 +244,7 @@ public class formPolaris : VForm
 					{
 						try
 						{
-							_ = ctx.APIs.GetApi<ClientCore>().TerminalPostMetrics(metrics, idp);
+							ctx.APIs.GetApi<ClientCore>().TerminalPostMetrics(metrics, idp);
 						}
 						catch (Exception ex5)
 						{

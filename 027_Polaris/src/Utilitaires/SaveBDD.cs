@@ -17,7 +17,7 @@ using RepDaemon.WebService2.CoreAPI.Bdd;
 
 using TemplateObjet;
 
-using static RepClient.Constantes;
+using RepClient.Constantes;
 
 namespace Polaris.Utilitaires {
   /// <summary>

@@ -1,0 +1,116 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using BaseSetup;
+using BaseSetup.Profils;
+using LienSGBDM;
+using ObnoTor;
+using Parametrage;
+using Xunit;
+
+namespace Polaris.Tests
+{
+	/// <summary>
+	/// Les règles sur lesquelles reposent les entrées du programme, derrière la licence.
+	/// </summary>
+	public class RegleTests : IClassFixture<Session>, IDisposable
+	{
+		readonly Session _S;
+		public RegleTests(Session s) { _S = s; }
+
+		public void Dispose()
+		{
+			foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != _S.Principale).ToArray())
+				f.Close();
+			Application.DoEvents();
+			SGBDM.Replicateur.CurrentService.IsMasterRep = false;
+		}
+
+		static Form Ouverte(string Fenetre)
+		{
+			for (int i = 0; i < 50; i++)
+			{
+				Application.DoEvents();
+				System.Threading.Thread.Sleep(20);
+			}
+			return Application.OpenForms.Cast<Form>().FirstOrDefault(o => o.GetType().Name == Fenetre);
+		}
+
+		[Fact]
+		public void La_restauration_ne_s_ouvre_que_sur_le_poste_maitre()
+		{
+			PlugIns.PluginEntry entree = Session.Plugins.GetAllEntries().First(e => e.Name == "&Utilitaires|&Base de données|R&estauration de la base");
+			entree.Launch();
+			Assert.Null(Ouverte("RestoreBDD"));
+
+			SGBDM.Replicateur.CurrentService.IsMasterRep = true;
+			entree.Launch();
+			Assert.NotNull(Ouverte("RestoreBDD"));
+		}
+
+		/// <summary>
+		/// La copie d'écran (et la demande de support qui la joint) se fait sans connexion : l'image
+		/// porte alors «?» au lieu de la licence.
+		/// </summary>
+		[Theory]
+		[InlineData("&Utilitaires|&Impression écran", "Screenshot")]
+		[InlineData("&Utilitaires|&Support technique", "SupportForm")]
+		public void La_copie_d_ecran_s_ouvre_hors_connexion(string Entree, string Fenetre)
+		{
+			System.Reflection.PropertyInfo etat = typeof(RepClient.RepStream).GetProperty("LinkState");
+			object avant = etat.GetValue(SGBDM.Replicateur);
+			etat.GetSetMethod(true).Invoke(SGBDM.Replicateur, new object[] { DalvaFen.Constantes.StreamState.Disconnected });
+			try
+			{
+				Assert.True(Session.Menu(Entree, Fenetre).Visible);
+			}
+			finally
+			{
+				etat.GetSetMethod(true).Invoke(SGBDM.Replicateur, new[] { avant });
+			}
+		}
+
+		[Fact]
+		public void L_onglet_des_taches_de_la_fiche_utilisateur_liste_celles_de_l_utilisateur()
+		{
+			long no = DateTime.Now.Ticks % 1000000000L;
+			Session.Sql("INSERT INTO profil (no_profil, utilisateur) VALUES (@p0, 'tâches')", no);
+			Session.Sql("INSERT INTO crontab (no_crontab, no_profil, libelle, operation) VALUES (@p0, @p1, 'Sauvegarde du soir', 'A|B'), (@p2, @p3, 'Autre', 'A|B')", no, no, no + 1, no + 1);
+			try
+			{
+				ParamProfilsModif fiche = new ParamProfilsModif();
+				Form hote = new Form();
+				hote.Controls.Add(fiche);
+				typeof(TemplateRecord.RecordObjectControl).GetField("_Reference", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(fiche, no.ToString());
+				CronTabUserList onglet = new CronTabUserList { Dock = DockStyle.Bottom, Height = 150 };
+				hote.Controls.Add(onglet);
+				hote.Show();
+				onglet.OnPluginInserted(hote);
+				Session.Attendre(() => onglet.browse.Items.Count > 0, "liste des tâches");
+				Assert.Equal(new[] { "Sauvegarde du soir" }, onglet.browse.Items.Cast<Listes.BListViewItem>().Select(i => Convert.ToString(i.data[0].donnee)).ToArray());
+				hote.Close();
+			}
+			finally
+			{
+				Session.Sql("DELETE FROM crontab WHERE no_crontab IN (@p0, @p1)", no, no + 1);
+				Session.Sql("DELETE FROM profil WHERE no_profil = @p0", no);
+			}
+		}
+
+		[Fact]
+		public void Les_parametrages_ecrivent_la_valeur_changee_au_niveau_du_profil()
+		{
+			Session.Sql("DELETE FROM parametre WHERE no_profil = 1 AND nom = 'generalenablenotifyicon'");
+			WinParams f = (WinParams)Session.Menu("S&ystème|&Paramétrages", "WinParams");
+			// Les noms des réglages sont gardés en minuscules.
+			DataGridViewRow ligne = f.vGrille.Rows.Cast<DataGridViewRow>().Single(r => ((TemplateObjet.ParamsControl.Param)r.Tag).Name == "generalenablenotifyicon");
+			Assert.Equal("False", ligne.Cells[2].Value);
+			ligne.Cells[2].Value = "True";
+			f.vButtonOK.PerformClick();
+			Session.Attendre(() => f.IsDisposed, "enregistrement");
+			Assert.Equal("True", Session.Sql("SELECT valeur FROM parametre WHERE no_profil = 1 AND nom = 'generalenablenotifyicon'"));
+			Assert.True(Parametre.CurrentUser.Params.GetBool("GeneralEnableNotifyIcon"));
+			Session.Sql("DELETE FROM parametre WHERE no_profil = 1 AND nom = 'generalenablenotifyicon'");
+		}
+	}
+}

@@ -1,0 +1,108 @@
+using System;
+using System.Data.Common;
+using System.Linq;
+using System.Windows.Forms;
+using DalvaFen;
+using LienSGBDM;
+using NetworkLayer.Utilitaires;
+using norroZo.Parametre;
+using ObnoTor;
+using PlugIns;
+using RepGestionSQL;
+using TemplateObjet;
+using TemplateObjet.ParamsControl;
+using TemplateRecord.Tests;
+using Xunit;
+
+namespace Polaris.Tests
+{
+	/// <summary>
+	/// Le programme derrière la licence, sur la base de test (PGTEST_URL) : le lien posé par le test
+	/// (ServiceTest), les plug-ins du programme chargés comme au démarrage, les réglages de
+	/// l'utilisateur connecté.
+	/// </summary>
+	public class Session : IDisposable
+	{
+		public static readonly string Url = Environment.GetEnvironmentVariable("PGTEST_URL");
+		public static readonly PluginManager Plugins = PluginManager.DefaultManager;
+		readonly SqlConnectionsPool _Pool = SGBDM.ListeConnexions;
+		readonly ServiceTest _Service;
+		public readonly Form Principale = new Form();
+
+		static Session()
+		{
+			Registre.Preparer();
+			foreach (Type t in new[] { typeof(MasterPlugin), typeof(LienSGBDM.PlugInfosUtils), typeof(norroZo.PluginParametrage), typeof(ralrifen_GestionStock.PluginParametres) })
+				Plugins.LoadPlugins(t.Assembly, true);
+			Plugins.InitPlugins();
+		}
+
+		public Session()
+		{
+			if (string.IsNullOrEmpty(Url)) throw new InvalidOperationException("PGTEST_URL n'est pas défini");
+			Parametre.Params.DesignMode = false;
+			SGBDM.ListeConnexions = new SqlConnectionsPool { DbURL = VNWURL.FromString(Url) };
+			_Service = new ServiceTest(Url);
+			// Les réglages déclarés par les plug-ins, comme au démarrage (Params.Set).
+			Plugins.SetParamsList(Parametre.Params.Set);
+			Parametre.CurrentUser.Params = MetierParametre.CreateFromMagasinProfil(true, null, Parametre.Params.Set, new MetierParametre.ParamLocationParam(ParamLocation.AllParam), "1", "1");
+			Parametre.CurrentUser.ConfortParams = new UtilisateurParam("polaris-test-" + Guid.NewGuid().ToString("N"), false);
+			Principale.Show();
+			WindowsManager.Manager.SetMainWindow(Principale);
+		}
+
+		public void Dispose()
+		{
+			foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != Principale).ToArray())
+				f.Close();
+			Principale.Close();
+			SGBDM.ListeConnexions.CloseConnections(new ProgressTraitment());
+			SGBDM.ListeConnexions = _Pool;
+			_Service.Dispose();
+			Parametre.CurrentUser.ConfortParams = null;
+			Parametre.CurrentUser.Params = null;
+		}
+
+		public static object Sql(string Sql, params object[] Args)
+		{
+			using (DbConnection cnx = StringSQL.CreateConnection(VNWURL.FromString(Url)))
+			{
+				cnx.Open();
+				using (DbCommand cmd = cnx.CreateCommand())
+				{
+					cmd.CommandText = Sql;
+					for (int i = 0; i < Args.Length; i++)
+					{
+						DbParameter p = cmd.CreateParameter();
+						p.ParameterName = "p" + i;
+						p.Value = Args[i];
+						cmd.Parameters.Add(p);
+					}
+					object o = cmd.ExecuteScalar();
+					return o is DBNull ? null : o;
+				}
+			}
+		}
+
+		public static void Attendre(Func<bool> Condition, string Quoi)
+		{
+			DateTime fin = DateTime.Now.AddSeconds(30);
+			while (!Condition())
+			{
+				Assert.True(DateTime.Now < fin, "Délai dépassé : " + Quoi);
+				Application.DoEvents();
+				System.Threading.Thread.Sleep(20);
+			}
+		}
+
+		/// <summary>Lance l'entrée de menu comme le fait le menu et rend la fenêtre ouverte du type nommé.</summary>
+		public static Form Menu(string Nom, string Fenetre)
+		{
+			PluginEntry entree = Plugins.GetAllEntries().First(e => e.Name == Nom);
+			entree.Launch();
+			Form f = null;
+			Attendre(() => (f = Application.OpenForms.Cast<Form>().FirstOrDefault(o => o.GetType().Name == Fenetre)) != null, Fenetre);
+			return f;
+		}
+	}
+}
