@@ -307,12 +307,16 @@ namespace Browse
         }
 
         /// <summary>
-        /// Champ de quarantaine : la colonne quarantaine de la table du champ de référence.
+        /// Champ de quarantaine : la colonne quarantaine de la table du champ de référence (sans table
+        /// nommée, la première table de SqlAddTable, par son alias).
         /// </summary>
         string ChampQuarantaine()
         {
             Match m = Regex.Match(_SqlChampDeReference, @"([A-Za-z_][A-Za-z0-9_]*)\.[A-Za-z_][A-Za-z0-9_]*");
-            return m.Success ? m.Groups[1].Value + ".quarantaine" : "quarantaine";
+            if (m.Success)
+                return m.Groups[1].Value + ".quarantaine";
+            m = Regex.Match(_SqlAddTable, @"^\s*([A-Za-z_]\w*)(?:\s+(?:AS\s+)?(?!(?:LEFT|RIGHT|INNER|FULL|CROSS|JOIN|NATURAL|WHERE)\b)([A-Za-z_]\w*))?\s+(?:LEFT|RIGHT|INNER|FULL|CROSS|JOIN|NATURAL)\b", RegexOptions.IgnoreCase);
+            return m.Success ? (m.Groups[2].Success ? m.Groups[2].Value : m.Groups[1].Value) + ".quarantaine" : "quarantaine";
         }
 
         /// <summary>
@@ -435,9 +439,10 @@ namespace Browse
                         int Pos = 0;
                         for (int i = 0; i < NbColonnes; i++)
                         {
-                            if (NbChamps[i] == 1)
+                            // Une colonne montrée par sa procédure garde ses champs en tableau, même seul.
+                            if (NbChamps[i] == 1 && Columns[i].procStyle == null)
                                 Item.data[i].donnee = Valeur(Donnees, Pos);
-                            else if (NbChamps[i] > 1)
+                            else if (NbChamps[i] >= 1)
                             {
                                 object[] Valeurs = new object[NbChamps[i]];
                                 for (int j = 0; j < Valeurs.Length; j++)
