@@ -157,8 +157,8 @@ namespace EmbeddedHttpServer.Core
 
 
 		/// <summary>
-		/// The status starts at 404, so a handler that never configures a body answers NotFound
-		/// instead of an empty 200. Keep-alive starts from what the client asked for.
+		/// The status starts at 404 (the client slot sets 200 before a found resource's handler
+		/// runs). Keep-alive starts from what the client asked for.
 		/// </summary>
 		internal HttpResponse ( HttpRequest originalRequest )
 		{
