@@ -3,6 +3,8 @@ using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Polaris.Tests
 {
 	/// <summary>
@@ -16,6 +18,12 @@ namespace Polaris.Tests
 
 		public void Dispose()
 		{
+			// Les lectures que les fenêtres ont lancées finissent avant qu'elles ne se ferment.
+			for (int i = 0; i < 25; i++)
+			{
+				Application.DoEvents();
+				System.Threading.Thread.Sleep(20);
+			}
 			foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != _S.Principale).ToArray())
 				f.Close();
 			Application.DoEvents();

@@ -7,14 +7,12 @@ using System.Windows.Forms;
 using IOLicence;
 using LienSGBDM;
 using Parametre;
-using Polaris.Utilitaires;
+using Polaris;
 using RepDaemon;
 using VegaControl;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
-namespace Polaris.Tests
+namespace PolarisDemarrage.Tests
 {
 	/// <summary>
 	/// Le démarrage du programme comme le fait Main, face au remplaçant du service (sans licence)
