@@ -41,6 +41,13 @@ namespace RepDaemon
 			public ContexteReplicateur Contexte;
 		}
 
+		static RepDaemonServer()
+		{
+			// Les instructions de gestion que les postes envoient (WRITEBASE) s'inscrivent auprès du sérialiseur des jobs.
+			foreach (Type t in new[] { typeof(ralrifen_GestionStock.Metier.Gestion.InsGrandTicket), typeof(ralrifen_GestionStock.Metier.Gestion.InstMajBon), typeof(ralrifen_GestionStock.Metier.Gestion.InstMajCdeCliMagic), typeof(ralrifen_GestionStock.Metier.Gestion.InstQuanrantaineWithCondition) })
+				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+		}
+
 		public RepDaemonServer(RepDaemonSettings Settings)
 		{
 			this.Settings = Settings;

@@ -15,6 +15,8 @@ namespace ralrifen_GestionStock.Metier.Gestion
 	public class InsGrandTicket : InsInsertMagic
 	{
 		public const int VERSION = 8;
+		// Connue du sérialiseur des jobs envoyés au service (WRITEBASE), que RepGestionBase ne peut citer.
+		static InsGrandTicket() { TemplateObjet.SerializableXml<RepJob>.AddInheritance(typeof(InsGrandTicket)); }
 		public InsGrandTicket() { }
 		public InsGrandTicket(MagicField No_LigVte)
 			: base("grandticket", new MagicField("no_ligvte", No_LigVte.Value, No_LigVte.MagicNumber), new Field("version", VERSION))

@@ -8,6 +8,8 @@ namespace ralrifen_GestionStock.Metier.Gestion
 	/// </summary>
 	public class InstMajBon : InstructionUpdate
 	{
+		// Connue du sérialiseur des jobs envoyés au service (WRITEBASE), que RepGestionBase ne peut citer.
+		static InstMajBon() { TemplateObjet.SerializableXml<RepJob>.AddInheritance(typeof(InstMajBon)); }
 		public InstMajBon() { }
 		public InstMajBon(long No_Bon, bool Retour)
 			: base("bon", Retour

@@ -10,6 +10,8 @@ namespace ralrifen_GestionStock.Metier.Gestion
 	{
 		// MetierCdeClient.CdeClientState.Finie (traitée)
 		public const int ETAT_LIVRE = 40;
+		// Connue du sérialiseur des jobs envoyés au service (WRITEBASE), que RepGestionBase ne peut citer.
+		static InstMajCdeCliMagic() { TemplateObjet.SerializableXml<RepJob>.AddInheritance(typeof(InstMajCdeCliMagic)); }
 		public InstMajCdeCliMagic() { }
 		public InstMajCdeCliMagic(string No_Si_EntCdeCli, MagicField No_LigVte)
 			: base("si_entcdecli", new Field[] { new MagicField("no_ligvte", No_LigVte.Value, No_LigVte.MagicNumber), new Field("etat", ETAT_LIVRE) }, No_Si_EntCdeCli)
