@@ -58,7 +58,7 @@ namespace evroBex.Tests
 			Sql("INSERT INTO sous_famille (no_sous_famille, libelle, no_groupe_taxe) VALUES (@p0, 'Divers', @p1) ON CONFLICT DO NOTHING", SousFamille, GroupeTaxe);
 			// An article: its model (sub-family, tax group), model-and-colour, size and stock in the store
 			Sql("INSERT INTO collection (no_collection, libelle) VALUES (@p0, 'Été') ON CONFLICT DO NOTHING", Collection);
-			Sql("INSERT INTO modele (no_modele, code_modele, libelle, no_sous_famille, no_groupe_taxe, no_collection) VALUES (@p0, 'M26', 'Chemise', @p1, @p2, @p3) ON CONFLICT DO NOTHING", Modele, SousFamille, GroupeTaxe, Collection);
+			Sql("INSERT INTO modele (no_modele, code_modele, libelle, no_sous_famille, no_groupe_taxe) VALUES (@p0, 'M26', 'Chemise', @p1, @p2) ON CONFLICT DO NOTHING", Modele, SousFamille, GroupeTaxe);
 			for (int n = 1; n <= 4; n++)
 				Sql("INSERT INTO niveau" + n + " (no_niveau" + n + ", libelle) VALUES (@p0, @p1) ON CONFLICT DO NOTHING", Critmod, "Niveau " + n);
 			Sql("INSERT INTO critmod (no_critmod, no_modele, libelle, no_collection, no_niveau1, no_niveau2, no_niveau3, no_niveau4) VALUES (@p0, @p1, 'Chemise bleue', @p2, @p0, @p0, @p0, @p0) ON CONFLICT DO NOTHING", Critmod, Modele, Collection);
@@ -67,7 +67,7 @@ namespace evroBex.Tests
 			Sql("INSERT INTO code (no_code, code, type) VALUES (@p0, '2600001', 0) ON CONFLICT DO NOTHING", Code);
 			Sql("INSERT INTO critcode (no_critcode, no_critmod, no_libtaille, no_code) VALUES (@p0, @p1, @p2, @p0) ON CONFLICT DO NOTHING", Code, Critmod, Taille);
 			// The prepaid card's article (50.00)
-			Sql("INSERT INTO modele (no_modele, code_modele, libelle, no_sous_famille, no_groupe_taxe, no_collection) VALUES (@p0, 'C26', 'Carte cadeau', @p1, @p2, @p3) ON CONFLICT DO NOTHING", ModeleCarte, SousFamille, GroupeTaxe, Collection);
+			Sql("INSERT INTO modele (no_modele, code_modele, libelle, no_sous_famille, no_groupe_taxe) VALUES (@p0, 'C26', 'Carte cadeau', @p1, @p2) ON CONFLICT DO NOTHING", ModeleCarte, SousFamille, GroupeTaxe);
 			Sql("INSERT INTO critmod (no_critmod, no_modele, libelle, no_collection, no_niveau1, no_niveau2, no_niveau3, no_niveau4) VALUES (@p0, @p1, 'Carte cadeau', @p2, @p3, @p3, @p3, @p3) ON CONFLICT DO NOTHING", CritmodCarte, ModeleCarte, Collection, Critmod);
 			Sql("INSERT INTO article (no_article, no_critmod, no_libtaille, no_magasin, pva) VALUES (@p0, @p1, @p2, @p3, 50) ON CONFLICT DO NOTHING", ArticleCarte, CritmodCarte, Taille, Magasin);
 			Sql("INSERT INTO code (no_code, code, type) VALUES (@p0, '2600050', 0) ON CONFLICT DO NOTHING", CodeCarte);
@@ -86,7 +86,6 @@ namespace evroBex.Tests
 			foreach (PlugIns.Plugin p in new PlugIns.Plugin[] { new norroZo.PluginParametrage(), new ralrifen_GestionStock.PluginParametres(), new PlugInfos(), new solsaVex.PluginpiuClient() })
 				p.SetParamsList(set);
 			Params = MetierParametre.CreateFromMagasinProfil(true, null, set, new MetierParametre.ParamLocationParam(ParamLocation.AllParam), Magasin.ToString(), Profil.ToString());
-			Params.LimitDate = new DateTime(2000, 1, 1);
 			Params.SetValue("ParamsArrondiRemise", TemplateObjet.ParamsControl.TypeParametre.Arrondi.Empty());
 			Params.SetValue("ParamsArrondiSolde", TemplateObjet.ParamsControl.TypeParametre.Arrondi.Empty());
 			RepEnvironment env = new RepEnvironment { NUR = NUR, NoMagasin = Magasin.ToString(), CodeCaisse = 1, UserParams = Params, Rights = new Rights(true) };

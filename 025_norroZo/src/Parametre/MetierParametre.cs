@@ -46,9 +46,10 @@ namespace norroZo.Parametre
         public TokenKind? ProfilToken { get; private set; }
         public DateTime ValidityDate { get; private set; } = DateTime.Now;
         /// <summary>
-        /// Date avant laquelle les données sont closes (aucune tant qu'une clôture ne l'a pas posée).
+        /// Date avant laquelle les données sont closes (aucune tant qu'une clôture ne l'a pas posée :
+        /// un mois au-dessus du minimum, que les contrôles des ventes reculent d'un mois).
         /// </summary>
-        public DateTime LimitDate { get; set; } = DateTime.MinValue;
+        public DateTime LimitDate { get; set; } = DateTime.MinValue.AddMonths(1);
         /// <summary>
         /// Date d'exercice de la société du magasin (societe.date_exercice).
         /// </summary>
