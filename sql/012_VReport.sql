@@ -15,17 +15,13 @@ ALTER TABLE critmod ADD COLUMN IF NOT EXISTS no_niveau1 bigint;
 ALTER TABLE critmod ADD COLUMN IF NOT EXISTS no_niveau2 bigint;
 ALTER TABLE critmod ADD COLUMN IF NOT EXISTS no_niveau3 bigint;
 ALTER TABLE critmod ADD COLUMN IF NOT EXISTS no_niveau4 bigint;
--- The query joins each level on its no_niveau1 column.
 CREATE TABLE IF NOT EXISTS niveau1 (no_niveau1 bigint PRIMARY KEY);
 ALTER TABLE niveau1 ADD COLUMN IF NOT EXISTS libelle varchar(64) NOT NULL DEFAULT '';
 CREATE TABLE IF NOT EXISTS niveau2 (no_niveau2 bigint PRIMARY KEY);
-ALTER TABLE niveau2 ADD COLUMN IF NOT EXISTS no_niveau1 bigint;
 ALTER TABLE niveau2 ADD COLUMN IF NOT EXISTS libelle varchar(64) NOT NULL DEFAULT '';
 CREATE TABLE IF NOT EXISTS niveau3 (no_niveau3 bigint PRIMARY KEY);
-ALTER TABLE niveau3 ADD COLUMN IF NOT EXISTS no_niveau1 bigint;
 ALTER TABLE niveau3 ADD COLUMN IF NOT EXISTS libelle varchar(64) NOT NULL DEFAULT '';
 CREATE TABLE IF NOT EXISTS niveau4 (no_niveau4 bigint PRIMARY KEY);
-ALTER TABLE niveau4 ADD COLUMN IF NOT EXISTS no_niveau1 bigint;
 ALTER TABLE niveau4 ADD COLUMN IF NOT EXISTS libelle varchar(64) NOT NULL DEFAULT '';
 
 -- Size grids and their sizes (GrTaillesSurveyParameter).

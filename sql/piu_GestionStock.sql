@@ -64,9 +64,8 @@ ALTER TABLE facture ADD COLUMN IF NOT EXISTS ac_siret varchar(32) NOT NULL DEFAU
 ALTER TABLE facture ADD COLUMN IF NOT EXISTS ac_tvaintra varchar(32) NOT NULL DEFAULT '';
 ALTER TABLE facture ADD COLUMN IF NOT EXISTS quarantaine smallint NOT NULL DEFAULT 0;
 
--- Sales (read by the invoice: customer, store, revision).
+-- Sales (read by the invoice: revision; its customer is the card's, carte.no_membre by ligvte.no_carte).
 CREATE TABLE IF NOT EXISTS ligvte (no_ligvte bigint PRIMARY KEY);
-ALTER TABLE ligvte ADD COLUMN IF NOT EXISTS no_membre bigint;
 ALTER TABLE ligvte ADD COLUMN IF NOT EXISTS no_rev_entite bigint;
 
 -- Sale lines (read by the invoice: totals per tax rate).

@@ -87,11 +87,11 @@ CREATE TABLE IF NOT EXISTS ligcde (
     code_ligne integer NOT NULL DEFAULT 0,
     date_liv date
 );
+-- An order detail's size is its article's (009 joins libtaille USING(no_libtaille) after detcde and article).
 CREATE TABLE IF NOT EXISTS detcde (
     no_detcde bigint PRIMARY KEY,
     no_ligcde bigint,
     no_article bigint,
-    no_libtaille bigint,
     qt_cde integer NOT NULL DEFAULT 0,
     qt_liv integer NOT NULL DEFAULT 0,
     qt_ann integer NOT NULL DEFAULT 0,

@@ -168,7 +168,6 @@ CREATE TABLE rfs (
 CREATE TABLE modele (
     no_modele bigint PRIMARY KEY,
     code_modele varchar(32) NOT NULL DEFAULT '',
-    no_collection bigint,
     no_etiquette bigint,
     no_rfs bigint,
     quarantaine smallint NOT NULL DEFAULT 0

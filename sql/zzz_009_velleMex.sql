@@ -12,3 +12,7 @@ ALTER TABLE ref_collection ADD COLUMN IF NOT EXISTS no_param_referencier bigint;
 ALTER TABLE ref_collection ADD COLUMN IF NOT EXISTS code_collection varchar(32) NOT NULL DEFAULT '';
 ALTER TABLE ref_collection ADD COLUMN IF NOT EXISTS quarantaine integer NOT NULL DEFAULT 0;
 ALTER TABLE entvte ADD COLUMN IF NOT EXISTS compta boolean NOT NULL DEFAULT false;
+-- Footfall counters that the Comarch sync exports (TRAFIC): machine, sensor, date of last change.
+ALTER TABLE compterpassage ADD COLUMN IF NOT EXISTS idmachine integer NOT NULL DEFAULT 0;
+ALTER TABLE compterpassage ADD COLUMN IF NOT EXISTS idcapteur integer NOT NULL DEFAULT 0;
+ALTER TABLE compterpassage ADD COLUMN IF NOT EXISTS t_lastmodif timestamp NOT NULL DEFAULT now();

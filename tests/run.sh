@@ -26,7 +26,7 @@ dlls=$(dotnet sln Polaris.sln list | sed -n 's#^tests/[^/]*/\(.*\)\.csproj$#test
 # One process per test assembly: the program's statics (SGBDM, ULog, ...) are not shared between assemblies.
 rm -f tests/bin/results-*.xml
 for dll in $dlls; do
-  timeout 900 xvfb-run -a -s "-screen 0 1280x1024x24" mono "$runner" "$dll" -noappdomain -noshadow -xml "tests/bin/results-$(basename "$dll" .dll).xml"
+  xvfb-run -a -s "-screen 0 1280x1024x24" timeout -k 30 900 mono "$runner" "$dll" -noappdomain -noshadow -xml "tests/bin/results-$(basename "$dll" .dll).xml"
 done
 python3 - <<'PY'
 import glob, xml.etree.ElementTree as ET

@@ -166,6 +166,29 @@ namespace ObnoTor
         {
         }
 
+        /// <summary>
+        /// Place asked for the balloon; it places itself beside the control (Left_CENTER).
+        /// </summary>
+        public enum LocationType
+        {
+            Left_CENTER
+        }
+
+        /// <summary>
+        /// Signale le texte Titre sur le contrôle ; avec Fermeture, le signalement se ferme après Delai ms.
+        /// </summary>
+        public VCtrlHotSpot(Control ControlOnError, string Titre, LocationType Location, int Delai, bool Fermeture)
+        {
+            Init(ControlOnError, Titre, "");
+            if (Fermeture && _CloseTimer == null && Delai > 0)
+            {
+                _CloseTimer = new Timer();
+                _CloseTimer.Tick += new EventHandler(myCloseTimer_Tick);
+                _CloseTimer.Interval = Delai;
+                _CloseTimer.Start();
+            }
+        }
+
         public VCtrlHotSpot(Control ControlOnError, string Titre, string Description, VCtrlHotSpotMode ModeSpot)
         {
             this._Mode = ModeSpot;

@@ -13,8 +13,8 @@ using TemplateObjet.Logs;
 using DalvaFen.Constantes;
 using RepGestionBase.RepLib.Facture;
 using System.IO;
-using mellaNia.Utilitaire;
-using mellaNia.Common;
+using fenroLix.Utilitaire;
+using fenroLix.Common;
 using System.Windows.Forms;
 using RepResources;
 using System.Data.SqlClient;
@@ -27,7 +27,7 @@ using NetworkLayer;
 using mellaNia;
 using mellaNia.Common.Donnees.Table;
 using mellaNia.Common.Donnees.Ligne;
-using mellaNia.Importateur;
+using fenroLix.Importateur;
 using System.Text.RegularExpressions;
 using RepGestionBase.RepLib.CLD;
 using RepGestionBase.GestionVente;
@@ -357,7 +357,7 @@ namespace velleMex
                     // This unpacks any archives among the fetched files into dir and reports the
                     // extracted names in list. The listing of d below is taken after it, so
                     // extracted files take part in the import steps.
-                    mellaNia.Utilitaire.Extracteur.DecompressionLocal(dir, listecsv, list);
+                    fenroLix.Utilitaire.Extracteur.DecompressionLocal(dir, listecsv, list);
 
                     foreach (string ss in list)
                     {
@@ -376,22 +376,22 @@ namespace velleMex
                     // All patterns are lowercased to match the lowercased file names. Matiere.csv
                     // feeds four different imports.
                     dicregex = new Dictionary<TImp, Regex>();
-                    dicregex.Add(TImp.Categorie1, new Regex("^Theme.csv$".ToLower()));
-                    dicregex.Add(TImp.Categorie2, new Regex("^Collections.csv$".ToLower()));
-                    dicregex.Add(TImp.Categorie3, new Regex("^Matiere.csv$".ToLower()));
-                    dicregex.Add(TImp.Niveau1, new Regex("^Matiere.csv$".ToLower()));
-                    dicregex.Add(TImp.Niveau3, new Regex("^Matiere.csv$".ToLower()));
-                    dicregex.Add(TImp.Niveau4, new Regex("^Matiere.csv$".ToLower()));
+                    dicregex.Add(TImp.Cat1, new Regex("^Theme.csv$".ToLower()));
+                    dicregex.Add(TImp.Cat2, new Regex("^Collections.csv$".ToLower()));
+                    dicregex.Add(TImp.Cat3, new Regex("^Matiere.csv$".ToLower()));
+                    dicregex.Add(TImp.Niv1, new Regex("^Matiere.csv$".ToLower()));
+                    dicregex.Add(TImp.Niv3, new Regex("^Matiere.csv$".ToLower()));
+                    dicregex.Add(TImp.Niv4, new Regex("^Matiere.csv$".ToLower()));
                     dicregex.Add(TImp.Taille, new Regex("^EchelleTaille.csv$".ToLower()));
                     dicregex.Add(TImp.Colis, new Regex("^ColisStandard.csv$".ToLower()));
-                    dicregex.Add(TImp.Dispo, new Regex("^DISPR2-(.*).csv$".ToLower()));
-                    dicregex.Add(TImp.Cde, new Regex("^CDEACQ-(.*).csv$".ToLower()));
+                    dicregex.Add(TImp.Disponibilite, new Regex("^DISPR2-(.*).csv$".ToLower()));
+                    dicregex.Add(TImp.Commande, new Regex("^CDEACQ-(.*).csv$".ToLower()));
                     dicregex.Add(TImp.RecCde, new Regex("^CDEANN-(.*).csv$".ToLower()));
                     dicregex.Add(TImp.Reception, new Regex("^LIVPRE-(.*).csv$".ToLower()));
                     dicregex.Add(TImp.RetourFournisseur, new Regex("^LIVREE-(.*).csv$".ToLower()));
-                    dicregex.Add(TImp.Prix, new Regex("^CHGPRI-(.*).csv$".ToLower()));
+                    dicregex.Add(TImp.ChangementPrix, new Regex("^CHGPRI-(.*).csv$".ToLower()));
                     dicregex.Add(TImp.Solde, new Regex("^INFOPR-(.*).csv$".ToLower()));
-                    dicregex.Add(TImp.Lien, new Regex("^NOMEN2-(.*).csv$".ToLower()));
+                    dicregex.Add(TImp.Modele, new Regex("^NOMEN2-(.*).csv$".ToLower()));
                     // The default tariff/brand is the lowest no_marque linked to the supplier of
                     // parameter set 1. It is null-safe through Convert.ToString, and an empty
                     // string results when nothing is linked.
@@ -410,7 +410,7 @@ namespace velleMex
                                 // The column that holds the product code is 6 in CDEACQ and 3 in
                                 // LIVPRE and CHGPRI. Files of any other type are left untouched.
                                 int idcol = -1;
-                                if (dicregex[TImp.Cde].IsMatch(ffs.Name.ToLower()))
+                                if (dicregex[TImp.Commande].IsMatch(ffs.Name.ToLower()))
                                 {
                                     idcol = 6;
                                 }
@@ -418,7 +418,7 @@ namespace velleMex
                                 {
                                     idcol = 3;
                                 }
-                                else if (dicregex[TImp.Prix].IsMatch(ffs.Name.ToLower()))
+                                else if (dicregex[TImp.ChangementPrix].IsMatch(ffs.Name.ToLower()))
                                 {
                                     idcol = 3;
                                 }
@@ -457,7 +457,7 @@ namespace velleMex
                         // throws and stops the import.
                         foreach (var ffs in dh)
                         {
-                            if ((ffs.Attributes & FileAttributes.Directory) != FileAttributes.Directory && dicregex[TImp.Lien].IsMatch(ffs.Name.ToLower()))
+                            if ((ffs.Attributes & FileAttributes.Directory) != FileAttributes.Directory && dicregex[TImp.Modele].IsMatch(ffs.Name.ToLower()))
                             {
                                 int idcol = 2;
                                 StreamWriter tmp = new StreamWriter(ffs.FullName + ".tmp", false);
@@ -518,7 +518,7 @@ namespace velleMex
                             if ((ffs.Attributes & FileAttributes.Directory) != FileAttributes.Directory)
                             {
                                 int idcol = -1;
-                                if (dicregex[TImp.Cde].IsMatch(ffs.Name.ToLower()))
+                                if (dicregex[TImp.Commande].IsMatch(ffs.Name.ToLower()))
                                 {
                                     idcol = 6;
                                 }
@@ -526,7 +526,7 @@ namespace velleMex
                                 {
                                     idcol = 3;
                                 }
-                                else if (dicregex[TImp.Prix].IsMatch(ffs.Name.ToLower()))
+                                else if (dicregex[TImp.ChangementPrix].IsMatch(ffs.Name.ToLower()))
                                 {
                                     idcol = 3;
                                 }
@@ -674,11 +674,11 @@ namespace velleMex
                     // IMPORTATIONS
 
                     //IMPORT CATEGORIE1
-                    if ((TSeparateur)Extracteur.OptionImp[TImp.Categorie1][OptionImportion.Statu].Donnee == TSeparateur.Visibilite)
+                    if ((TSeparateur)Extracteur.OptionImp[TImp.Cat1][OptionImportion.Statu].Donnee == TSeparateur.Visibilite)
                     {
                         foreach (var ffs in dh)
                         {
-                            if ((ffs.Attributes & FileAttributes.Directory) != FileAttributes.Directory && dicregex[TImp.Categorie1].IsMatch(ffs.Name.ToLower()))
+                            if ((ffs.Attributes & FileAttributes.Directory) != FileAttributes.Directory && dicregex[TImp.Cat1].IsMatch(ffs.Name.ToLower()))
                             {
                                 new ICategorie1(Extracteur, ctx.UserParams, Extracteur.OptionImp, _Configuration.No_Param_Referencier1).Importer(ffs.FullName, ctx.ProgressTraitment);
                             }
@@ -686,11 +686,11 @@ namespace velleMex
                     }
 
                     //IMPORT CATEGORIE2
-                    if ((TSeparateur)Extracteur.OptionImp[TImp.Categorie2][OptionImportion.Statu].Donnee == TSeparateur.Visibilite)
+                    if ((TSeparateur)Extracteur.OptionImp[TImp.Cat2][OptionImportion.Statu].Donnee == TSeparateur.Visibilite)
                     {
                         foreach (var ffs in dh)
                         {
-                            if ((ffs.Attributes & FileAttributes.Directory) != FileAttributes.Directory && dicregex[TImp.Categorie2].IsMatch(ffs.Name.ToLower()))
+                            if ((ffs.Attributes & FileAttributes.Directory) != FileAttributes.Directory && dicregex[TImp.Cat2].IsMatch(ffs.Name.ToLower()))
                             {
                                 new ICategorie2(Extracteur, ctx.UserParams, Extracteur.OptionImp, _Configuration.No_Param_Referencier1).Importer(ffs.FullName, ctx.ProgressTraitment);
                             }
@@ -700,11 +700,11 @@ namespace velleMex
 
 
                     //IMPORT CATEGORIE3
-                    if ((TSeparateur)Extracteur.OptionImp[TImp.Categorie3][OptionImportion.Statu].Donnee == TSeparateur.Visibilite)
+                    if ((TSeparateur)Extracteur.OptionImp[TImp.Cat3][OptionImportion.Statu].Donnee == TSeparateur.Visibilite)
                     {
                         foreach (var ffs in dh)
                         {
-                            if ((ffs.Attributes & FileAttributes.Directory) != FileAttributes.Directory && dicregex[TImp.Categorie3].IsMatch(ffs.Name.ToLower()))
+                            if ((ffs.Attributes & FileAttributes.Directory) != FileAttributes.Directory && dicregex[TImp.Cat3].IsMatch(ffs.Name.ToLower()))
                             {
                                 new ICategorie3(Extracteur, ctx.UserParams, Extracteur.OptionImp, _Configuration.No_Param_Referencier1).Importer(ffs.FullName, ctx.ProgressTraitment);
                             }
@@ -722,33 +722,33 @@ namespace velleMex
                     }
 
                     //IMPORT NIVEAU 1
-                    if ((TSeparateur)Extracteur.OptionImp[TImp.Niveau1][OptionImportion.Statu].Donnee == TSeparateur.Visibilite)
+                    if ((TSeparateur)Extracteur.OptionImp[TImp.Niv1][OptionImportion.Statu].Donnee == TSeparateur.Visibilite)
                     {
                         foreach (var ffs in dh)
                         {
-                            if ((ffs.Attributes & FileAttributes.Directory) != FileAttributes.Directory && dicregex[TImp.Niveau1].IsMatch(ffs.Name.ToLower()))
+                            if ((ffs.Attributes & FileAttributes.Directory) != FileAttributes.Directory && dicregex[TImp.Niv1].IsMatch(ffs.Name.ToLower()))
                             {
                                 new INiveau1(Extracteur, ctx.UserParams, Extracteur.OptionImp, _Configuration.No_Param_Referencier1).Importer(ffs.FullName, ctx.ProgressTraitment);
                             }
                         }
                     }
                     //IMPORT NIVEAU 3
-                    if ((TSeparateur)Extracteur.OptionImp[TImp.Niveau3][OptionImportion.Statu].Donnee == TSeparateur.Visibilite)
+                    if ((TSeparateur)Extracteur.OptionImp[TImp.Niv3][OptionImportion.Statu].Donnee == TSeparateur.Visibilite)
                     {
                         foreach (var ffs in dh)
                         {
-                            if ((ffs.Attributes & FileAttributes.Directory) != FileAttributes.Directory && dicregex[TImp.Niveau3].IsMatch(ffs.Name.ToLower()))
+                            if ((ffs.Attributes & FileAttributes.Directory) != FileAttributes.Directory && dicregex[TImp.Niv3].IsMatch(ffs.Name.ToLower()))
                             {
                                 new INiveau3(Extracteur, ctx.UserParams, Extracteur.OptionImp, _Configuration.No_Param_Referencier1).Importer(ffs.FullName, ctx.ProgressTraitment);
                             }
                         }
                     }
                     //IMPORT NIVEAU 4
-                    if ((TSeparateur)Extracteur.OptionImp[TImp.Niveau4][OptionImportion.Statu].Donnee == TSeparateur.Visibilite)
+                    if ((TSeparateur)Extracteur.OptionImp[TImp.Niv4][OptionImportion.Statu].Donnee == TSeparateur.Visibilite)
                     {
                         foreach (var ffs in dh)
                         {
-                            if ((ffs.Attributes & FileAttributes.Directory) != FileAttributes.Directory && dicregex[TImp.Niveau4].IsMatch(ffs.Name.ToLower()))
+                            if ((ffs.Attributes & FileAttributes.Directory) != FileAttributes.Directory && dicregex[TImp.Niv4].IsMatch(ffs.Name.ToLower()))
                             {
                                 new INiveau4(Extracteur, ctx.UserParams, Extracteur.OptionImp, _Configuration.No_Param_Referencier1).Importer(ffs.FullName, ctx.ProgressTraitment);
                             }
@@ -766,7 +766,7 @@ namespace velleMex
                     // IMPORT LIEN
                     foreach (var ffs in dh)
                     {
-                        if ((ffs.Attributes & FileAttributes.Directory) != FileAttributes.Directory && dicregex[TImp.Lien].IsMatch(ffs.Name.ToLower()))
+                        if ((ffs.Attributes & FileAttributes.Directory) != FileAttributes.Directory && dicregex[TImp.Modele].IsMatch(ffs.Name.ToLower()))
                         {
                             new IModele(Extracteur, ctx.UserParams, Extracteur.OptionImp, _Configuration.No_Param_Referencier1, ctx.UserParams.LocalComportement.CollectionDefaut, tarifdef, "16384", _Configuration.ListMagasin, true, "16384").Importer(ffs.FullName, ctx.ProgressTraitment);
                         }
@@ -778,17 +778,17 @@ namespace velleMex
                         if ((ffs.Attributes & FileAttributes.Directory) != FileAttributes.Directory && dicregex[TImp.RecCde].IsMatch(ffs.Name.ToLower()))
                         {
                             new ICommande(Extracteur, ctx.UserParams, Extracteur.OptionImp, _Configuration.No_Param_Referencier1, ctx.UserParams.LocalComportement.CollectionDefaut,
-                                tarifdef, "16384", DateTime.Now, 1, DateTime.Now, TypeCde.Standard, false, "16384").Importer(ffs.FullName, ctx.ProgressTraitment);
+                                tarifdef, "16384", DateTime.Now, 1, DateTime.Now, TypeCde.BonCom, false, "16384").Importer(ffs.FullName, ctx.ProgressTraitment);
                         }
                     }
 
                     //IMPORT COMMANDE
                     foreach (var ffs in dh)
                     {
-                        if ((ffs.Attributes & FileAttributes.Directory) != FileAttributes.Directory && dicregex[TImp.Cde].IsMatch(ffs.Name.ToLower()))
+                        if ((ffs.Attributes & FileAttributes.Directory) != FileAttributes.Directory && dicregex[TImp.Commande].IsMatch(ffs.Name.ToLower()))
                         {
                             new ICommande(Extracteur2, ctx.UserParams, Extracteur2.OptionImp, _Configuration.No_Param_Referencier2, ctx.UserParams.LocalComportement.CollectionDefaut,
-                                tarifdef, "16384", DateTime.Now, 1, DateTime.Now, TypeCde.Standard, false, "16384").Importer(ffs.FullName, ctx.ProgressTraitment);
+                                tarifdef, "16384", DateTime.Now, 1, DateTime.Now, TypeCde.BonCom, false, "16384").Importer(ffs.FullName, ctx.ProgressTraitment);
                         }
                     }
 
@@ -843,11 +843,11 @@ namespace velleMex
                     }
 
                     //IMPORT PRIX
-                    if ((TSeparateur)Extracteur.OptionImp[TImp.Prix][OptionImportion.Statu].Donnee == TSeparateur.Visibilite)
+                    if ((TSeparateur)Extracteur.OptionImp[TImp.ChangementPrix][OptionImportion.Statu].Donnee == TSeparateur.Visibilite)
                     {
                         foreach (var ffs in dh)
                         {
-                            if ((ffs.Attributes & FileAttributes.Directory) != FileAttributes.Directory && dicregex[TImp.Prix].IsMatch(ffs.Name.ToLower()))
+                            if ((ffs.Attributes & FileAttributes.Directory) != FileAttributes.Directory && dicregex[TImp.ChangementPrix].IsMatch(ffs.Name.ToLower()))
                             {
                                 new IPrix(Extracteur, ctx.UserParams, Extracteur.OptionImp, _Configuration.No_Param_Referencier1, ctx.UserParams.LocalComportement.CollectionDefaut,
                                     tarifdef, _Configuration.ListMagasin, DateTime.Now, false, "16384").Importer(ffs.FullName, ctx.ProgressTraitment);
@@ -856,11 +856,11 @@ namespace velleMex
                     }
 
                     //IMPORT PRIX
-                    if ((TSeparateur)Extracteur2.OptionImp[TImp.Prix][OptionImportion.Statu].Donnee == TSeparateur.Visibilite)
+                    if ((TSeparateur)Extracteur2.OptionImp[TImp.ChangementPrix][OptionImportion.Statu].Donnee == TSeparateur.Visibilite)
                     {
                         foreach (var ffs in dh)
                         {
-                            if ((ffs.Attributes & FileAttributes.Directory) != FileAttributes.Directory && dicregex[TImp.Lien].IsMatch(ffs.Name.ToLower()))
+                            if ((ffs.Attributes & FileAttributes.Directory) != FileAttributes.Directory && dicregex[TImp.Modele].IsMatch(ffs.Name.ToLower()))
                             {
                                 new IPrix(Extracteur2, ctx.UserParams, Extracteur2.OptionImp, _Configuration.No_Param_Referencier2, ctx.UserParams.LocalComportement.CollectionDefaut,
                                     tarifdef, _Configuration.ListMagasin, DateTime.Now, false, "16384").Importer(ffs.FullName, ctx.ProgressTraitment);
@@ -869,11 +869,11 @@ namespace velleMex
                     }
 
                     //IMPORT DISPO
-                    if ((TSeparateur)Extracteur.OptionImp[TImp.Dispo][OptionImportion.Statu].Donnee == TSeparateur.Visibilite)
+                    if ((TSeparateur)Extracteur.OptionImp[TImp.Disponibilite][OptionImportion.Statu].Donnee == TSeparateur.Visibilite)
                     {
                         foreach (var ffs in dh)
                         {
-                            if ((ffs.Attributes & FileAttributes.Directory) != FileAttributes.Directory && dicregex[TImp.Dispo].IsMatch(ffs.Name.ToLower()))
+                            if ((ffs.Attributes & FileAttributes.Directory) != FileAttributes.Directory && dicregex[TImp.Disponibilite].IsMatch(ffs.Name.ToLower()))
                             {
                                 new IDispo(Extracteur, ctx.UserParams, Extracteur.OptionImp, _Configuration.No_Param_Referencier1, tarifdef).Importer(ffs.FullName, ctx.ProgressTraitment);
                             }

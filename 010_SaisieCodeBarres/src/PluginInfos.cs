@@ -1,3 +1,6 @@
+using IOLicence;
+using LoadResources;
+using ObnoTor;
 using PlugIns;
 
 namespace SaisieCodeBarres
@@ -10,6 +13,21 @@ namespace SaisieCodeBarres
         protected override string GetName()
         {
             return "SaisieCodeBarres";
+        }
+
+        /// <summary>
+        /// The other barcode entry lists, under Stock as the transfer list (PluginInfos2).
+        /// </summary>
+        protected override PluginEntry[] GetEntries()
+        {
+            string menu = LoadPack.Translate("&Stock") + "|";
+            return new PluginEntry[]
+                {
+                    new VFormPluginEntry(LoadPack.Translate("&Saisie par code barres|&Inventaire"), menu + LoadPack.Translate("&Inventaires") + "|" + LoadPack.Translate("Saisie par code barres"), "inventaire", typeof(ListeSaisieInv), CSTRights.SaisieParCodeBarre_Inventaire),
+                    new VFormPluginEntry(LoadPack.Translate("&Saisie par code barres|&Réception"), menu + LoadPack.Translate("&Réceptions") + "|" + LoadPack.Translate("Saisie par code barres"), "reception", typeof(ListeSaisieRecept), CSTRights.SaisieParCodeBarre_Reception),
+                    new VFormPluginEntry(LoadPack.Translate("&Saisie par code barres|Retour &fournisseur"), menu + LoadPack.Translate("Retours &fournisseurs") + "|" + LoadPack.Translate("Saisie par code barres"), "retour", typeof(ListeSaisieRetour), CSTRights.SaisieParCodeBarre_RetourFournisseur),
+                    new VFormPluginEntry(LoadPack.Translate("&Saisie par code barres|&Changement de prix"), menu + LoadPack.Translate("&Changements de prix") + "|" + LoadPack.Translate("Saisie par code barres"), "changementprix", typeof(ListeSaisieChangement), CSTRights.SaisieParCodeBarre_ChangementPrix)
+                };
         }
     }
 }

@@ -1059,7 +1059,7 @@ namespace AvTextBox
             }
         }
 
-        public bool CheckMustExist(bool bAlert)
+        public bool CheckMustExist(bool bAlert = true)
         {
             Boolean _Retour;
             lock (this)

@@ -38,7 +38,10 @@ namespace AvTextBox
             /// <summary>
             /// Suffixe d = les magasins ou se trouvent les documents (emetteur)
             /// </summary>
-            Magasind
+            Magasind,
+            // Names of the transfer screen (010): receiving and sending stores.
+            Recepteur = Magasinc,
+            Emetteur = Magasind
         }
 
         private System.ComponentModel.Container components;

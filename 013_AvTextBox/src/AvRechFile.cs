@@ -948,6 +948,7 @@ namespace AvTextBox
             // Names of the customer screens (Clients).
             Carte = TypeCarte,
             carte_type = TypeCarte,
+            CarteFid = TypeCarte,
             nom = Membre,
             // Names of the card, fiscal-export and service screens (015).
             membre = Membre,
@@ -956,7 +957,26 @@ namespace AvTextBox
             Societe = Société,
             // Name of the sales-correction panel (Ventes): the sub-family search.
             CodeFamille = Sous_famille,
-            monnaies = Monnaie
+            monnaies = Monnaie,
+            // Names of the sale sheet (031): its sellers, its cashier.
+            Vendeurs = Vendeur,
+            Caissier = VendeurActif,
+            // Names of the barcode entry screens (010).
+            collection = Collection,
+            collectis = Collection,
+            gacollection = Collection,
+            magasin = Magasin,
+            apmagasin = Magasin,
+            type_magasin = Magasin,
+            inventaire = Inventaire,
+            INVENTAIRE = Inventaire,
+            apsolde = PlanSolde,
+            // Names of the reservation and service-ticket screens (015).
+            Magasins = Magasin,
+            TRT_LIEUX = Magasin,
+            Membres = Membre,
+            Table_CLIENTS = Membre,
+            TS_PARAMS = ts_params
         }
         #endregion
         #region Methods Public--------------------------------------------------

@@ -99,6 +99,22 @@ namespace ImpressionDirect
         /// </summary>
         public static ParamIDirect OptionIDirect = new ParamIDirect();
 
+        /// <summary>
+        /// Payment flags read by the Z: the store's second currency (ZCaisse's FLAG_DEVISE, 256), the
+        /// foreign currencies taken at a parity (counted in the other currencies' funds).
+        /// </summary>
+        public TRepSuperETF RepSuperETF = new TRepSuperETF();
+        public class TRepSuperETF
+        {
+            public TFLAGS FLAGS = new TFLAGS();
+            public class TFLAGS
+            {
+                public readonly DalvaFen.ComportementReglement RGC_MULTIMONNAIE = DalvaFen.ComportementReglement.SDMonnaies;
+                public readonly DalvaFen.ComportementReglement RGC_DEV_TRFINT = DalvaFen.ComportementReglement.Devise;
+                public readonly DalvaFen.ComportementReglement RGC_DEVISES = DalvaFen.ComportementReglement.Devise;
+            }
+        }
+
         public TInformationEpson InformationEpson = new TInformationEpson();
         public class TInformationEpson
         {

@@ -206,7 +206,7 @@ namespace Listes
 			this.data[0].donnee = donnee;
 		}
 
-		public BListViewItem(object[] donnee)
+		public BListViewItem(params object[] donnee)
 		{
 			this.data = new BListViewModule[donnee.Length];
 			for(int i = 0;i < donnee.Length; i++)

@@ -298,7 +298,8 @@ namespace Listes
         /// </summary>
         protected override void OnPaint(PaintEventArgs pe)
         {
-            if (List._ImediateModification == false) return; 
+            // A header just taken off its list (ListColumnHeader.OnClear) can still be repainted: it has no list then.
+            if (Parent == null || List._ImediateModification == false) return; 
             CalBuffPaint();
             if (_BufferControl != null)
                 pe.Graphics.DrawImageUnscaled(_BufferControl, 0, 0);

@@ -821,7 +821,8 @@ namespace Listes
 
             // When a right is configured, it replaces whatever was assigned to
             // AutorisationDeModification.
-            if (_Rights != IOLicence.CSTRights.No)
+            // A combination of generic flags (Lecture | Creation ...) past the last right names no right of the user: it leaves it as is.
+            if (_Rights != IOLicence.CSTRights.No && (int)_Rights <= (int)System.Linq.Enumerable.Max(System.Linq.Enumerable.Cast<IOLicence.CSTRights>(Enum.GetValues(typeof(IOLicence.CSTRights)))))
             {
                 _AutorisationDeModification = LienSGBDM.SGBDM.Replicateur.CurrentRights[_Rights];
             }

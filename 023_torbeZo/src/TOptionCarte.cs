@@ -38,6 +38,14 @@ namespace torbeZo
         POINT_FLOTTANT = 9,
         Passage = 10,
         Points = 11,
+        // Card actions shown by the sale panels of 031 (HTMLCarte, HTMLAlerte).
+        [Description("Carte commune")]
+        CarteCommun = 12,
+        [Description("Carte bon d'achat")]
+        CarteBonAchat = 13,
+        [Description("Carte cadeau")]
+        CarteCadeau = 14,
+        PointCredit = CartePoint,
     }
 
     /// <summary>

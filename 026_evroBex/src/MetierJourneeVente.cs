@@ -80,6 +80,14 @@ namespace evroBex
             Warning = 0,
             Ok = 1,
             Saisie = Warning,
+            // Names of the sale sheet (031 OVentesNF525).
+            VenteTerminee = InterditFinDeJournee,
+            PasAPasEcole = InterditModeEcole,
+            ModificationInterdite = InterditNUR,
+            Cloture = InterditCloture,
+            NonGere = Warning,
+            PasAPasModeNormal = Ok,
+            PasAPasModeNormalPeutInterrompre = 2,
         }
 
         /// <summary>
@@ -215,6 +223,12 @@ namespace evroBex
         /// </summary>
         /// <param name="ContexteMetier"></param>
         /// <returns></returns>
+        /// <summary>An existing day being changed, not one being created.</summary>
+        public bool IsModification()
+        {
+            return !IsCreation();
+        }
+
         public EtatVente IsAutoriseSaisie(ContexteMetier ContexteMetier)
         {
             int CodeCaisse = ContexteMetier.RepCaisse;

@@ -34,6 +34,10 @@ namespace DalvaFen
         /// </summary>
         Mask = 0x000F ,
         TypePresentation = 0x0003,
+        // Names of the sales forms (GestionVteBis), with their value's description (Enum.GetName may give either name).
+        [Description("Normal")] MODELE_NORMAL = Normal,
+        [Description("Lot")] MODELE_LOT = Lot,
+        [Description("Service")] MODELE_SERVICE = Service,
     }
     #endregion
 
@@ -71,6 +75,8 @@ namespace DalvaFen
         // Code kinds named by the barcode entries (SaisieCodeBarres).
         PAP = 100,
         PLU = 101,
+        // Code recorded by a barcode entry whose article data is missing (ImpressionDirect.SaisieBar).
+        SaisiBarre = 102,
     }
 
     #endregion
@@ -186,6 +192,9 @@ namespace DalvaFen
         Article = 3,
         ProduitSimple = 4,
         TEXT = 5,
+        // Kinds named by the card-type settings (Clients): a threshold's child row, a discount percentage.
+        Fils = 6,
+        Remise = 7,
     }
 
     #endregion
@@ -251,7 +260,8 @@ namespace DalvaFen
     {
         Normal = 0,
         FraisDeCaisse,
-        Annulation
+        Annulation,
+        Vente = Normal,
     }
 
     /// <summary>
@@ -472,6 +482,11 @@ namespace DalvaFen
         RemiseCaisse = Remise,
         SoldeMag = Solde,
         Remarque = Remise,
+        [Description("Soldé")] PromoSolde = Solde,
+        [Description("Remise article")] RemiseTarif = Remise,
+        // Sale sheet of 031 (OVentesNF525, ListArticle): line discount, goods returned for a credit note.
+        RemiseArticle = Remise,
+        [Description("Avoir retour marchandise")] AvoirRetourMarchandise = 10,
     }
 
     /// <summary>
@@ -545,6 +560,7 @@ namespace DalvaFen
         [Description("Au litre")]
         Litre,
         SimpleUnite = Quantite,
+        [Description("Quantité")] Nil = Quantite,
         Dimension = 6,
     }
 
@@ -642,6 +658,9 @@ namespace DalvaFen
         Retour = 4101,
         RetourCalibre = 4102,
         Transfert = 4103,
+        // The supplier choice of the barcode returns: on order or direct.
+        OpCom = RC,
+        OpLei = RD,
     }
 
     public enum OpMvt
@@ -887,6 +906,7 @@ namespace DalvaFen
         Existe = Disable,
         AEnvoyer = Disable,
         NonQuarantaine = Disable,
+        Neutre = Disable,
     }
     #endregion
 

@@ -20,6 +20,7 @@ namespace DalvaFen
 		/// </summary>
 		[Description("Oui")]
 		Oui = 1,
+		OuiDefectueux = Oui,
 	}
 
 	/// <summary>
@@ -277,6 +278,40 @@ namespace DalvaFen
 		ccUpper = 1012,
 		date = 1013,
 		numeric = 1014,
+		// Formats of the customer screens (Clients).
+		PadLeftZero7 = 1015,
+		ftNumeric = Numeric,
+		ftInteger = Integer,
+		ftDecimal = Decimal,
+		ftDate = Date,
+		ftDateTime = DateTime,
+		ftText = String,
+		ftNone = Lower,
+		ftUpper = Upper,
+		ftCapitalize = Normal,
+		Uppercase = Upper,
+		MinuscPremMaj = Normal,
+		FirstMajuscule = Normal,
+		Inchange = Lower,
+		Currency = Monetaire,
+		PXAchatAffichage = Monetaire,
+		QteAchatEntier = QuantiteEntiere,
+		// Formats of the sales forms (GestionVteBis): product help, reservations, service tickets.
+		Metric = Numeric,
+		Num4_2 = Numeric,
+		UpCase = Upper,
+		DUpCase = Upper,
+		FormatMoney = Monetaire,
+		FormatMoneyRecalcul = Monetaire,
+		FormatNombreEntier = Entier,
+		Capitalize_Words = Normal,
+		NomPropre = Style,
+		FormatDate = Date,
+		SqlBool = Boolean,
+		MultiLine = String,
+		Format_NF525_Code_8 = String,
+		PictureStock = ProcString,
+		Transforme = ProcString,
 	}
 
 
@@ -518,6 +553,15 @@ namespace DalvaFen
 		CreditCadeau = 0x08000000,
 		Ameli = 0x10000000,
 		Rp = 0x10000000,
+		// Payment kinds read by the customer account tab (Clients).
+		flag_pour_vte = Type_Reglement,
+		avoir_client = Avoir,
+		credit_client = Credit,
+		acompte_client = Acompte,
+		perte = Arrhes,
+		bon_escompte = BonCadeaux,
+		cheque_cadeaux = ChequeCadeaux,
+		gere_suppression_mobilite_client = OperationSupprimer,
 		Monnaie1 = 2 << 19,
 		BonPourcentage = 3 << 19,
 		DteBonPointE = 9 << 19,
@@ -531,6 +575,33 @@ namespace DalvaFen
 		Carte = CarteInterne,
 		Prepaye = CarteInterne,
 		AjoutMoins = 43 << 19,
+		// Account items listed by 031 HTMLReglement (credit, credit note, deposit, down payment, deferred).
+		eEnCredit = Credit,
+		eEnAvoir = Avoir,
+		eEnArrhes = Arrhes,
+		eEnAcompte = Acompte,
+		eEnDifferes = Date,
+		// Sale sheet of 031 (OVentesNF525): rate entry, automatic validation, comment and loyalty-card kinds, external modules.
+		TypeDevise = Devise,
+		TauxFlottant = unchecked((int)0x80000000),
+		AbandonAuto = SaisieAuto,
+		TypeRemise = Remise,
+		Commentaire = 19 << 19,
+		NoCartePoint = 20 << 19,
+		AppelModuleExterne = Type_Reglement,
+		AppelRechercheCodePostal = 21 << 19,
+		AppelReglementFinanceur = 22 << 19,
+		AppelReglementDetaxe = Detaxe,
+		// Payment kinds the sale sheet tests (TypeReglementBase in OVentesNF525): card terminal, bank card, tax-free refund, loyalty.
+		Tpe = 23 << 19,
+		CarteBancaire = CarteCredit,
+		DetaxeRemboursement = 24 << 19,
+		NoCarteFidélité = 25 << 19,
+		PointFidelité = 26 << 19,
+		BonPack10 = 27 << 19,
+		BonDegressifPourc = 28 << 19,
+		BonDegressifMnt = 29 << 19,
+		CartePointFidèlité = 30 << 19,
 		AddMoins = AjoutMoins,
 		RemisePoucentage = 32 << 19,
 		RemisePoucentageTotal = 33 << 19,
@@ -590,6 +661,16 @@ namespace DalvaFen
 		Res_Esp = 77 << 19,
 		Res_Carte0 = 78 << 19,
 		Res_Carte1 = 79 << 19,
+		// Invoice slip (ImpressionDirect.Facturette): article promotion and discount payment types, the
+		// payment types listed with the sale's label or paid by stamp, the second-currency mode.
+		Promo = 80 << 19,
+		PromoArt = 81 << 19,
+		RemiseArt = 82 << 19,
+		AListe = 83 << 19,
+		PayementTimbre = 84 << 19,
+		PayementTimbreParallele = 85 << 19,
+		ModeDevise = SDMonnaies,
+		Nil = Normal,
 	}
 
 	/// <summary>

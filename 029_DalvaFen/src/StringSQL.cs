@@ -32,7 +32,9 @@ namespace DalvaFen
             [Description("Microsoft SQL Server")]
             MSSqlServer ,
             [Description("Inconnue")]
-            Unknown      
+            Unknown      ,
+            // A full database server (statistics of 031 need one): PostgreSQL here.
+            Full = PostgreSQL8
         }
         public static DataTable GetSchema(DbConnection Connector)
         {

@@ -11,7 +11,7 @@ using RepGestionBase;
 using RepMetier;
 using Listes;
 using DesignProgress;
-using ZalvarenControl;
+using VegaControl;
 using PlugIns;
 using piu_Client;
 using ExtractionWindow;

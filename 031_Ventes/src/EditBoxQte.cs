@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using Listes;
+using GestionVte.Client;
 
 namespace Ventes
 {

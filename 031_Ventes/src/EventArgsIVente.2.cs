@@ -9,7 +9,7 @@ using AvTextBox;
 using GestionVte.Tactile;
 using SQL;
 using SqlPhotosCollection;
-using Ventes.Clients;
+using Clients;
 using Ventes.Properties;
 using VegaControl;
 
@@ -106,7 +106,9 @@ namespace Ventes
     {
         EnAttente = 0,
         CodeCassier = 1,
-        Vente = 2
+        Vente = 2,
+        Connexion = CodeCassier,
+        PasEncore = EnAttente
     }
 
     /// <summary>

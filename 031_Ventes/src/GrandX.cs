@@ -13,8 +13,8 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 using TemplateObjet.ParamsControl;
-using ZalvarenControl;
-using ZalvarenControl.Templates;
+using VegaControl;
+using VegaControl.Templates;
 
 namespace Ventes
 {

@@ -3,7 +3,7 @@ using PlugIns;
 using System;
 using System.Windows.Forms;
 using System.Drawing;
-using ZalvarenControl;
+using VegaControl;
 using DesignProgress;
 using LienSGBDM;
 using LoadResources;

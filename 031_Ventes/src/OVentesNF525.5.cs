@@ -227,7 +227,7 @@ namespace Ventes
                         {
                             // A terminal-level profile may not open another shop's day, and there
                             // is no confirmation for this.
-                            if (Parametre.CurrentUser.Profil.Token == TokenKind.NiveauAccesPoste &&
+                            if (SGBDM.Replicateur.CurrentUser.ProfilToken == TokenKind.NiveauAccesPoste &&
                                 Parametre.CurrentUser.Params.No_Magasin != MetierJourneeVente.GetEntVteNoMagasin().ToString())
                             {
                                 MessageBox.Show(Form, "Un poste caisse ne peut pas modifier une journée de ventes d'un autre magasin", "Attention", MessageBoxButtons.OK, MessageBoxIcon.Hand);

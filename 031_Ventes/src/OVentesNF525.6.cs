@@ -38,6 +38,7 @@ using IOLicence;
 using solsaVex;
 using torbeZo;
 using Clients.Fiche;
+using TypeReglementBase = DalvaFen.ComportementReglement;
 
 
 namespace Ventes

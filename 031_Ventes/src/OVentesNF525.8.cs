@@ -35,6 +35,7 @@ namespace Ventes {
 	using solsaVex;
 	using DesignProgress;
 	using LectureCodeBarres;
+	using piu_GestionStock;
 	
 	public partial class OVentesNF525 : IOVentesNF525 
 	{

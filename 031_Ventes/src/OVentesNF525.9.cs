@@ -14,7 +14,7 @@ using LienSGBDM;
 using PlugIns;
 using TemplateObjet;
 using DesignProgress;
-using VForm = AvForm.VForm;
+using VForm = ObnoTor.VForm;
 using DalvaFen;
 using RepGestionBase;
 using RepGestionSQL;

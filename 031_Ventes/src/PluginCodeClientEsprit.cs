@@ -47,7 +47,7 @@ namespace Ventes
                                     bool isMatch = false;
                                     foreach (long Code in TypeCarte.GetMagasins())                                            // Parcours le multi-select des magasin associé à la carte de fidélité
                                     {
-                                        if (Code == _QueVeuxTu.No_Magasin)
+                                        if (Code.ToString() == _QueVeuxTu.No_Magasin)
                                         {
                                             isMatch = true;
                                             break;

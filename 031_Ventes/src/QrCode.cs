@@ -38,7 +38,7 @@ namespace Ventes
 
             ContexteFrontEnd Contexte2 = new ContexteFrontEnd(new TemplateObjet.ProgressTraitment((LoadResources.LString)null, null, null));
 
-            Magasin Mag = Contexte2.UserParams.SystemCache.Magasins.GetByNo((long)Contexte2.UserParams.No_Magasin); 
+            Magasin Mag = Contexte2.UserParams.SystemCache.Magasins.GetByNo(Convert.ToInt64(Contexte2.UserParams.No_Magasin)); 
             string strTextMagasin = "";
 
             // A store missing from the cache still shows a label, with "Magasin inconnu" in place

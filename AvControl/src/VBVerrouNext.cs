@@ -51,6 +51,29 @@ namespace AvControl
             base.OnClick(e);
         }
 
+        /// <summary>
+        /// Runs Accorde when the user holds Droit, or holds Question and confirms; the log records the grant.
+        /// Otherwise the user is told and Refuse runs.
+        /// </summary>
+        public static void Autorisation(ContexteFrontEnd Contexte, CSTRights Droit, CSTRights Question, Form Parent, RepMetier.MsgLog.UMsgLogCSTRights Log, Action Accorde, Action Refuse = null)
+        {
+            Rights droits = SGBDM.CurrentRights();
+            bool accorde = droits != null && droits.ContainsAll(Droit);
+            if (!accorde && droits != null && droits.ContainsAll(Question))
+                accorde = MessageBox.Show(Parent, LoadPack.Translate("Voulez-vous vraiment continuer ?"), LoadPack.Translate("Autorisation"),
+                    MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.Yes;
+            if (accorde)
+            {
+                Log?.InsertLog();
+                Accorde?.Invoke();
+            }
+            else
+            {
+                MessageBox.Show(Parent, LoadPack.Translate("Vous n'avez pas le droit de faire cette opération"), LoadPack.Translate("Droits insuffisants"), MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                Refuse?.Invoke();
+            }
+        }
+
         private bool Autorise()
         {
             Rights droits = SGBDM.CurrentRights();

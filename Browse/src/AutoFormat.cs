@@ -1,3 +1,4 @@
+using System;
 using DalvaFen;
 
 namespace Browse
@@ -83,6 +84,25 @@ namespace Browse
         Texte_Centre = 300,
         Money1 = Monetaire,
         AvCodePrenomNom = 301,
+        // Formats of the customer lists (Clients): columns that keep their field, text, whole numbers, amounts.
+        ftText = 400, ftVarchar, chaine_de_caractere_unicode_10, chaine_de_caractere_unicode_20, chaine_de_caractere_unicode_30,
+        chaine_de_caractere_unicode_50, chaine_de_caractere_unicode_100, modele_fournisseur, nomprenom_lignes,
+        raisonsocialedesfournissseurs, reference_modele_et_couleur,
+        return_no_facture = 415,
+        ftInteger = 420, entier10,
+        decimal_standard_pm = 430, ResultSum,
+        magasin = CodeMagasin,
+        // Formats of the sales forms (GestionVteBis): product help, reservations, customer balances.
+        TYPE_MAGASIN = 500, TYPE_RFS, TYPE_MODELE_SAISON, TYPE_MODELE_CATEGORIE1, TYPE_MODELE_CATEGORIE2, TYPE_MODELE_CATEGORIE3,
+        TYPE_MODELE_CATEGORIE4, TYPE_MODELE_LIB, TYPE_CRITERE_LIB, TYPE_MODELE_COL, TYPE_MODELE_MARQ, TYPE_MODELE_CODE, TYPE_MODELE_LTA,
+        TYPE_CRITERE_CODE, Modeles, Collections, Genre, Fournisseurs, CodeCritereModele, Saisons, Marques, CodeFournisseur,
+        ReferencesFournisseurs, Brand, Category1, Category2, Category3, Category4, Criterion, ModelCode, ModelName, PriceCurrency,
+        PriceUnitRetail, ReferenceCode, Season, SizeName, MagasinFixe, PVSoldeClient, PVTTCQte,
+        MagasinIntReference, FloatCurency, FormatedTEL, FormatedTEL2,
+        // Formats of the sales lists and statistics (Ventes): amounts, whole numbers, texts.
+        numberwithdecimal = Decimal, c15dd = Decimal, Numerique = ftInteger, Longueur = ftInteger,
+        Chaine = ftText, c10 = chaine_de_caractere_unicode_10, nom = ftText, vendcode = ftText, marqutname = ftText,
+        deprtype = ftText, servichainedesciprt = ftText,
     }
 
     public static class AutoFormat
@@ -124,20 +144,53 @@ namespace Browse
                 case FormatHeaderType.SexeEnum: case FormatHeaderType.TransfoPays: case FormatHeaderType.DropDownToolTip:
                     Colonne.FormatChamp = ColumnCasing.Lower;
                     break;
+                case FormatHeaderType.modele_fournisseur:
+                    // The model's code then the labels of its four levels (aliases: model, niveau1 to niveau4).
+                    Colonne.ChampSQL = Alias[0] + ".code_modele, " + Alias[1] + ".libelle, " + Alias[2] + ".libelle, " + Alias[3] + ".libelle, " + Alias[4] + ".libelle";
+                    Colonne.FormatChamp = ColumnCasing.Lower;
+                    break;
+                case FormatHeaderType.return_no_facture:
+                    // The invoice code, its fields kept as an array (the lists read the first).
+                    Colonne.procStyle = (UserParams, Transform, Reader) => Convert.ToString(Reader[0]);
+                    break;
+                case FormatHeaderType f when f >= FormatHeaderType.ftText && f <= FormatHeaderType.reference_modele_et_couleur:
+                    Colonne.FormatChamp = ColumnCasing.Lower;
+                    break;
+                case FormatHeaderType.ftInteger: case FormatHeaderType.entier10:
+                    Colonne.FormatChamp = ColumnCasing.Integer;
+                    break;
                 case FormatHeaderType.Monetaire: case FormatHeaderType.Montant:
+                case FormatHeaderType.decimal_standard_pm: case FormatHeaderType.ResultSum:
                     Colonne.FormatChamp = ColumnCasing.Monetaire;
                     break;
                 case FormatHeaderType.Decimal:
                     Colonne.FormatChamp = ColumnCasing.Numeric;
                     break;
                 default:
-                    // The column keeps its own field and title (AvCritmod's view columns), the field put under the alias.
+                    // The column keeps its own field and title (AvCritmod's view columns), the field put under the alias unless it names its table.
                     if (string.IsNullOrEmpty(Colonne.Text))
                         Colonne.Text = Format.ToString();
-                    Colonne.ChampSQL = a + (string.IsNullOrEmpty(Colonne.ChampSQL) ? "libelle" : Colonne.ChampSQL);
+                    Colonne.ChampSQL = string.IsNullOrEmpty(Colonne.ChampSQL) ? a + "libelle" : Colonne.ChampSQL.Contains(".") ? Colonne.ChampSQL : a + Colonne.ChampSQL;
                     Colonne.FormatChamp = ColumnCasing.Style;
                     break;
             }
+        }
+
+        /// <summary>
+        /// Colonne d'une liste en mémoire (BrowseMem) : le titre et l'affichage du format, sans champ SQL.
+        /// </summary>
+        public static void ForceFormat(this Listes.BColumnHeader Colonne, FormatHeaderType Format, params string[] Alias)
+        {
+            if (Colonne is BrowseColumnHeader b)
+            {
+                b.ForceFormat(Format, Alias);
+                return;
+            }
+            BrowseColumnHeader c = new BrowseColumnHeader { Text = Colonne.Text };
+            c.ForceFormat(Format, Alias);
+            Colonne.Text = c.Text;
+            Colonne.FormatChamp = c.FormatChamp;
+            Colonne.procStyle = c.procStyle;
         }
     }
 }

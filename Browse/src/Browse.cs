@@ -44,6 +44,15 @@ namespace Browse
         /// </summary>
         public PTransformeGT procGT;
 
+        /// <summary>Raised once, when the list's control is first created (as a form's Load).</summary>
+        public event EventHandler Load;
+
+        protected override void OnCreateControl()
+        {
+            base.OnCreateControl();
+            Load?.Invoke(this, EventArgs.Empty);
+        }
+
         public Browse()
             : base()
         {

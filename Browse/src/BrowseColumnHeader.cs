@@ -7,7 +7,7 @@ namespace Browse
     /// <summary>
     /// Colonne de Browse : une colonne de liste liée à un ou plusieurs champs SQL.
     /// </summary>
-    public class BrowseColumnHeader : BColumnHeader
+    public class BrowseColumnHeader : Listes.Headers.BaseHeader
     {
         private string _ChampSQL = "";
 

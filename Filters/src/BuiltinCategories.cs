@@ -39,7 +39,7 @@ namespace Filters
                 Liste("Mailing", "Mailings", "SELECT no_mailing, libelle FROM mailing ORDER BY libelle", "mailing.no_mailing", "mailingmembre.no_mailing"),
                 Liste("Modele", "Modèles", "SELECT no_modele, code_modele FROM modele ORDER BY code_modele", "modele.no_modele", "critmod.no_modele", "detvte.no_modele", "article.no_modele"),
                 Liste("Article", "Articles", null, "article.no_article", "detvte.no_article", "ligmvt.no_article", "ligcde.no_article", "mvtlig.no_article"),
-                Liste("Collection", "Collections", "SELECT no_collection, libelle FROM collection ORDER BY libelle", "collection.no_collection", "modele.no_collection", "entmvt.no_collection", "entcde.no_collection", "mvtmagasin.no_collection"),
+                Liste("Collection", "Collections", "SELECT no_collection, libelle FROM collection ORDER BY libelle", "collection.no_collection", "critmod.no_collection", "entmvt.no_collection", "entcde.no_collection", "mvtmagasin.no_collection"),
                 Liste("Etiquettes", "Etiquettes", "SELECT no_etiquette, libelle FROM etiquette ORDER BY libelle", "modele.no_etiquette"),
                 Liste("RFS", "Rayons / familles", "SELECT no_rfs, libelle FROM rfs ORDER BY libelle", "rfs.no_rfs", "modele.no_rfs"),
                 Liste("Caisse", "Caisses", null, "entvte.caisse"),

@@ -107,6 +107,12 @@ namespace Filters
             }
         }
 
+        public void AddImpossibleExtraction(System.Collections.Generic.IEnumerable<string> Ids)
+        {
+            foreach (string id in Ids)
+                _Impossibles.Add(id);
+        }
+
         public void AddImpossibleExtraction(params string[] Ids)
         {
             foreach (string id in Ids)

@@ -73,7 +73,9 @@ namespace piu_GestionStock
 			taFacteur = 1L << 54,
 			taRegAuto = 1L << 55,
 			taRegAutoEtLigne = 1L << 56,
-			taCommande = 1L << 57
+			taCommande = 1L << 57,
+			// No action asked (the sale sheet of 031 then takes its default).
+			DEFAUT = 0
 		}
 
 		public enum TypeInformation
@@ -114,10 +116,12 @@ namespace piu_GestionStock
 
 		public class RetourArticle : RetourRecherche
 		{
-			public enum Actions
+			/// <summary>
+			/// Action of a code read, compared with Action: a plain read of an item carries none (0).
+			/// </summary>
+			public class Actions
 			{
-				LectureCodeBarresReadItem,
-				LectureCodeBarresReadList
+				public const int LectureCodeBarresReadItem = 0;
 			}
 
 			public TAction Action;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data.Common;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using DalvaFen;
@@ -233,6 +234,10 @@ namespace RepGestionBase
 		{
 			return ProgressTraitment.UseLog(logName, sendLog, changeCtx, changeProcess, permanent);
 		}
+		public ProgressTraitment.LogSwitch UseLog(string logName, bool? sendLog, bool changeCtx, bool changeProcess, bool permanent, string logTxt, params object[] args)
+		{
+			return ProgressTraitment.UseLog(logName, sendLog, changeCtx, changeProcess, permanent, logTxt, args);
+		}
 		public ProgressTraitment.LogSwitch UseLog(ULog log, bool permanent = false)
 		{
 			return ProgressTraitment.UseLog(log, permanent);
@@ -315,15 +320,26 @@ namespace RepGestionBase
 		}
 
 		/// <summary>
-		/// Requête dont les {0}, {1}... deviennent des paramètres.
+		/// Requête dont les {0}, {1}... deviennent des paramètres ; un tableau (autre que d'octets)
+		/// en donne un par élément, pour « IN ({0}) ».
 		/// </summary>
 		static SQLQuery _Requete(string SQL, object[] Args)
 		{
 			if (Args == null || Args.Length == 0)
 				return new SQLQuery(0, SQL);
-			SQLQuery q = new SQLQuery(0, Regex.Replace(SQL, @"\{(\d+)\}", m => "@a" + m.Groups[1].Value));
+			SQLQuery q = new SQLQuery(0, Regex.Replace(SQL, @"\{(\d+)\}", m =>
+			{
+				int n = int.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture);
+				if (n < Args.Length && Args[n] is Array liste && !(liste is byte[]))
+					return liste.Length == 0 ? "NULL" : string.Join(", ", Enumerable.Range(0, liste.Length).Select(j => "@a" + n + "_" + j));
+				return "@a" + m.Groups[1].Value;
+			}));
 			for (int i = 0; i < Args.Length; i++)
-				q.Parameters.Add(new KeyValuePair<string, object>("a" + i.ToString(CultureInfo.InvariantCulture), Args[i] ?? DBNull.Value));
+				if (Args[i] is Array liste && !(liste is byte[]))
+					for (int j = 0; j < liste.Length; j++)
+						q.Parameters.Add(new KeyValuePair<string, object>("a" + i + "_" + j, liste.GetValue(j) ?? DBNull.Value));
+				else
+					q.Parameters.Add(new KeyValuePair<string, object>("a" + i.ToString(CultureInfo.InvariantCulture), Args[i] ?? DBNull.Value));
 			return q;
 		}
 		static T _Convertir<T>(object Valeur)

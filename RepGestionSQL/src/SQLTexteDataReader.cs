@@ -12,7 +12,8 @@ namespace RepGestionSQL
     /// <summary>
     /// Lecteur remis par SQLReaderResult : tout passe au lecteur du fournisseur, sauf GetString qui rend aussi
     /// les colonnes non texte (numéros no_x, montants...) sous forme de texte, et null pour NULL (les appelants le testent) ;
-    /// GetDateTime rend DateTime.MinValue pour NULL (une date de différé absente) ; les lectures typées
+    /// GetDateTime rend DateTime.MinValue pour NULL (une date de différé absente), GetInt32 et GetInt64 0 (un code
+    /// sans article d'une jointure externe) ; les lectures typées
     /// convertissent la valeur (un smallint lu en int...), qu'elle vienne du fournisseur ou de lignes déjà lues.
     /// </summary>
     internal sealed class SQLTexteDataReader : DbDataReader
@@ -56,8 +57,8 @@ namespace RepGestionSQL
         public override float GetFloat(int ordinal) => Convert.ToSingle(_Reader.GetValue(ordinal), CultureInfo.InvariantCulture);
         public override Guid GetGuid(int ordinal) => _Reader.GetGuid(ordinal);
         public override short GetInt16(int ordinal) => Convert.ToInt16(_Reader.GetValue(ordinal), CultureInfo.InvariantCulture);
-        public override int GetInt32(int ordinal) => Convert.ToInt32(_Reader.GetValue(ordinal), CultureInfo.InvariantCulture);
-        public override long GetInt64(int ordinal) => Convert.ToInt64(_Reader.GetValue(ordinal), CultureInfo.InvariantCulture);
+        public override int GetInt32(int ordinal) => _Reader.IsDBNull(ordinal) ? 0 : Convert.ToInt32(_Reader.GetValue(ordinal), CultureInfo.InvariantCulture);
+        public override long GetInt64(int ordinal) => _Reader.IsDBNull(ordinal) ? 0 : Convert.ToInt64(_Reader.GetValue(ordinal), CultureInfo.InvariantCulture);
         public override string GetName(int ordinal) => _Reader.GetName(ordinal);
         public override int GetOrdinal(string name) => _Reader.GetOrdinal(name);
         public override object GetValue(int ordinal) => _Reader.GetValue(ordinal);

@@ -118,6 +118,20 @@ namespace RepMetier
 				this.ContexteDeSauvegarde = ContexteDeSauvegarde;
 			}
 		}
+		/// <summary>Codes of CheckData errors that the forms mark on their controls (MetierAdresses: 2, 15, 16).</summary>
+		public static class CheckDataErrorEnum
+		{
+			public const int NoPayNull = 2;
+			public const int NoTel1Invalid = 15;
+			public const int NoTelFaxInvalid = 16;
+		}
+		/// <summary>Codes of CheckData errors that the reservation record marks on its controls (MetierCdeClient: 1, 2; 4 a price).</summary>
+		public static class ErreurType
+		{
+			public const int ReferenceClient = 1;
+			public const int ReferenceMagasin = 2;
+			public const int TarifIncoherant = 4;
+		}
 		public class CheckDataEventArgs : EventArgs
 		{
 			public readonly int Erreur;

@@ -152,6 +152,9 @@ namespace TemplateRecord
             if (f != null && !f.IsDisposed)
             {
                 f.ForceClose = true;
+                // Une fiche fermée après son enregistrement rend OK à qui l'a ouverte (ApresParentReactive).
+                if (_ValidatedRecord)
+                    f.DialogResult = DialogResult.OK;
                 f.Close();
             }
         }

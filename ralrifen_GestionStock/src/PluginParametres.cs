@@ -184,6 +184,10 @@ namespace ralrifen_GestionStock
 			Params.AddParam(new Param("OptionsVente", "ParamsP100Remise", "ParamsP100Remise", ParamType.Integer, 0, ParamLocation.USER, ""));
 			Params.AddParam(new Param("OptionsVente", "ParamsP100Solde", "ParamsP100Solde", ParamType.Integer, 0, ParamLocation.USER, ""));
 			Params.AddParam(new Param("OptionsVente", "ParamsRechercheArticlePhoto", "ParamsRechercheArticlePhoto", ParamType.Bool, false, ParamLocation.USER, ""));
+			Params.AddParam(new Param("OptionsVente", "ParamsAideListeDesMagasin", "ParamsAideListeDesMagasin", ParamType.Bool, true, ParamLocation.USER, ""));
+			Params.AddParam(new Param("OptionsVente", "ParamsAideLigneCommande", "ParamsAideLigneCommande", ParamType.Bool, true, ParamLocation.USER, ""));
+			Params.AddParam(new Param("OptionsVente", "ParamsAideLigneDateCommande", "ParamsAideLigneDateCommande", ParamType.Bool, true, ParamLocation.USER, ""));
+			Params.AddParam(new Param("OptionsVente", "ParamsAideLigneVente", "ParamsAideLigneVente", ParamType.Bool, true, ParamLocation.USER, ""));
 			Params.AddParam(new Param("OptionsVente", "ParamsRFSInconnue", "ParamsRFSInconnue", ParamType.Bool, false, ParamLocation.USER, ""));
 			Params.AddParam(new Param("OptionsVente", "ParamsSeuilRb", "ParamsSeuilRb", ParamType.Decimal, 0m, ParamLocation.USER, ""));
 			Params.AddParam(new Param("OptionsVente", "ParamsTauxFlottant", "ParamsTauxFlottant", ParamType.Bool, false, ParamLocation.USER, ""));

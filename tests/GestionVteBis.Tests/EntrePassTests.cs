@@ -1,10 +1,10 @@
-using System.Reflection;
 using System.Windows.Forms;
 using GestionVteBis.Cartepaiement;
 using Xunit;
 
 namespace GestionVteBis.Tests
 {
+    [Collection("Session")]
     public class EntrePassTests
     {
         /// <summary>
@@ -13,10 +13,6 @@ namespace GestionVteBis.Tests
         [Fact]
         public void LeBonMotDePasseDeLaCarteFermeLaDemandeSurOk()
         {
-            // Le poste de l'utilisateur connecté (positions des fenêtres).
-            Parametre.CurrentUser.ConfortParams = new TemplateObjet.UtilisateurParam("gestionvtebis-test-" + System.Guid.NewGuid().ToString("N"), false);
-            try
-            {
             using (EntrePass f = new EntrePass("1234"))
             {
                 f.Show();
@@ -24,13 +20,11 @@ namespace GestionVteBis.Tests
                 ((Button)Champ(f, "vOk")).PerformClick();
                 Assert.Equal(DialogResult.OK, f.DialogResult);
             }
-            }
-            finally { Parametre.CurrentUser.ConfortParams = null; }
         }
 
         static object Champ(Form f, string Nom)
         {
-            return f.GetType().GetField(Nom, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f);
+            return Session.Champ<object>(f, Nom);
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
+using LienSGBDM;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -65,6 +66,44 @@ namespace Polaris.Tests
 		{
 			Form f = Session.Menu(Entree, Fenetre);
 			Assert.True(f.Visible);
+		}
+
+		/// <summary>
+		/// L'article de menu « Fenêtres actives », tel que le menu le crée, liste à son ouverture la
+		/// fenêtre principale et les fenêtres ouvertes ; en choisir une la rend à l'écran.
+		/// </summary>
+		[Fact]
+		public void Les_fenetres_actives_se_listent_sous_leur_entree_et_s_activent()
+		{
+			Form ouverte = Session.Menu("&Utilitaires|&Base de données|&Schéma de la base", "FormBaseInfo");
+			ouverte.WindowState = FormWindowState.Minimized;
+			ObnoTor.PluginMenuEntry entree = (ObnoTor.PluginMenuEntry)Session.Plugins.GetAllEntries().First(e => e.Name == "S&ystème|&Fenêtres actives");
+			VegaControl.VMMenuItem article = entree.CreateMenuItem();
+			typeof(MenuItem).GetMethod("OnPopup", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(article, new object[] { EventArgs.Empty });
+			Assert.Same(_S.Principale, article.MenuItems[0].Tag);
+			MenuItem ligne = article.MenuItems.Cast<MenuItem>().Single(m => m.Tag == ouverte);
+			Assert.Equal(ouverte.Text, ligne.Text);
+			ligne.PerformClick();
+			Assert.Equal(FormWindowState.Normal, ouverte.WindowState);
+		}
+
+		/// <summary>
+		/// Le banc d'essai de la base dimensionne sa charge sur la licence du poste avant tout : sans
+		/// licence (aucune ne peut être faite) il ne s'ouvre pas.
+		/// </summary>
+		[Fact]
+		public void Le_banc_d_essai_de_la_base_lit_la_licence_avant_de_s_ouvrir()
+		{
+			Assert.Null(SGBDM.Replicateur.CurrentLicence);
+			Assert.ThrowsAny<Exception>(() => Session.Plugins.GetAllEntries().First(e => e.Name == "&Utilitaires|&Base de données|&Benchmark SGBDM").Launch());
+			Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => f.GetType().Name == "SGBDMBenchMark");
+		}
+
+		/// <summary>L'assistance à distance n'est offerte que là où msra.exe (Windows) existe.</summary>
+		[Fact]
+		public void L_assistance_a_distance_n_est_offerte_qu_avec_msra()
+		{
+			Assert.DoesNotContain(Session.Plugins.GetAllEntries(), e => e.Name == "&?|&Assistance à distance...");
 		}
 	}
 }

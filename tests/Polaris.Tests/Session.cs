@@ -32,7 +32,7 @@ namespace Polaris.Tests
 		static Session()
 		{
 			Registre.Preparer();
-			foreach (Type t in new[] { typeof(MasterPlugin), typeof(LienSGBDM.PlugInfosUtils), typeof(norroZo.PluginParametrage), typeof(ralrifen_GestionStock.PluginParametres) })
+			foreach (Type t in new[] { typeof(MasterPlugin), typeof(LienSGBDM.PlugInfosUtils), typeof(norroZo.PluginParametrage), typeof(ralrifen_GestionStock.PluginParametres), typeof(evroBex.TacheCronControleVentes) })
 				Plugins.LoadPlugins(t.Assembly, true);
 			Plugins.InitPlugins();
 		}

@@ -25,9 +25,11 @@ namespace PolarisDemarrage.Tests
 			Registre.Preparer();
 		}
 
-		static Control Champ(object Objet, string Nom)
+		static T Champ<T>(object Objet, string Nom)
 		{
-			return (Control)Objet.GetType().GetField(Nom, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Objet);
+			for (Type t = Objet.GetType(); ; t = t.BaseType)
+				if (t.GetField(Nom, BindingFlags.NonPublic | BindingFlags.Instance) is FieldInfo c)
+					return (T)c.GetValue(Objet);
 		}
 
 		[Fact]
@@ -54,10 +56,10 @@ namespace PolarisDemarrage.Tests
 				Assert.Contains("S&ystème", menus);
 				Assert.Contains("&Utilitaires", menus);
 				Assert.Contains("&?", menus);
-				// Sans licence ni droits, seules restent les entrées qui n'en demandent pas.
-				MenuItem systeme = menu.MenuItems.Cast<MenuItem>().First(m => m.Text == "S&ystème");
-				Assert.True(systeme.MenuItems.Cast<MenuItem>().Single(m => m.Text == "Se &connecter...").Visible);
-				Assert.False(systeme.MenuItems.Cast<MenuItem>().Single(m => m.Text == "&Paramétrages").Visible);
+				// Sans licence ni droits, seules restent les entrées des plug-ins du programme qui n'en demandent pas.
+				string[] visibles = menu.MenuItems.Cast<MenuItem>().Where(m => new[] { "S&ystème", "&Stock", "&Utilitaires", "&?" }.Contains(m.Text))
+					.SelectMany(m => m.MenuItems.Cast<MenuItem>()).Where(m => m.Visible && m.Text != "-").Select(m => m.Text).ToArray();
+				Assert.Equal(new[] { "&Fenêtres actives", "Se &connecter...", "&Quitter", "&Impression écran", "&Support technique", "&A propos..." }, visibles);
 
 				// Le service usuel des réglages : celui-ci.
 				CurrentUser.Params.SetValue("ParamsRepLinkHost", "127.0.0.1");
@@ -74,9 +76,42 @@ namespace PolarisDemarrage.Tests
 				Assert.NotNull(boite);
 				Assert.NotNull(Application.OpenForms.OfType<ConnectionUtilisateur>().FirstOrDefault());
 				// La boîte montre l'empreinte du poste du service (le code de déblocage) et son NUR.
-				Assert.Equal(new IOLicenceKeeper().GetMagicNumber(), Champ(boite, "vLabelCDeblock").Text);
-				Assert.Equal("PNUR : 7", Champ(boite, "vLabelNUR").Text);
+				Assert.Equal(new IOLicenceKeeper().GetMagicNumber(), Champ<Control>(boite, "vLabelCDeblock").Text);
+				Assert.Equal("PNUR : 7", Champ<Control>(boite, "vLabelNUR").Text);
 				Assert.Null(SGBDM.Replicateur.CurrentUser);
+
+				// Un fichier licence qui ne peut être vérifié y est refusé : la boîte reste sans licence
+				// et ne se valide pas, clé saisie. Le choix du fichier est répondu comme l'utilisateur le ferait.
+				string fichier = Path.Combine(dossier, "licence-client.xml");
+				File.WriteAllText(fichier, "<licence hash=\"AAAA\"><options><Serial>L-01-02</Serial><Name>Test</Name></options></licence>");
+				using (System.Windows.Forms.Timer choix = new System.Windows.Forms.Timer { Interval = 200 })
+				{
+					choix.Tick += (o, e) =>
+					{
+						foreach (Form d in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "DialogForm" && f.Visible).ToArray())
+						{
+							object dialogue = Champ<object>(d, "owner");
+							Champ<ComboBox>(dialogue, "fileNameComboBox").Text = fichier;
+							Champ<Button>(dialogue, "openSaveButton").PerformClick();
+						}
+					};
+					choix.Start();
+					Champ<Button>(boite, "vButtonSearchLicence").PerformClick();
+				}
+				Assert.Equal("(aucun)", Champ<Control>(boite, "vLicence").Text);
+				foreach (string cle in new[] { "vTBKey0", "vTBKey1", "vTBKey2", "vTBKey3", "vTBKey4" })
+					Champ<Control>(boite, cle).Text = "AB";
+				Assert.False(Champ<Control>(boite, "vButtonOK").Enabled);
+
+				// La console du programme (réglage « Journal d'application fenêtré ») montre les lignes du journal.
+				CurrentUser.Params.SetValue("ParamsVegaLogsIntoWindows", true);
+				principale.UpdateLogsLayer();
+				logger.ULog.AppLog.Info("Essai de la console");
+				Form console = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "LogWindow");
+				Assert.NotNull(console);
+				Assert.Contains(Champ<Listes.BListView>(console, "bListLog").Items.Cast<Listes.BListViewItem>(), i => i.data[4].Text.Contains("Essai de la console"));
+				CurrentUser.Params.SetValue("ParamsVegaLogsIntoWindows", false);
+				principale.UpdateLogsLayer();
 			}
 			finally
 			{

@@ -20,7 +20,7 @@ namespace Port.Tests
 	/// each driver by its type name, and the driver writes to the port: the stand-in's file holds what
 	/// the device received.
 	/// </summary>
-	public class PortTests : IDisposable
+	public partial class PortTests : IDisposable
 	{
 		readonly Base _B = new Base();
 		readonly string _Dossier = Path.Combine(Path.GetTempPath(), "port-" + Guid.NewGuid().ToString("N"));
@@ -53,6 +53,8 @@ namespace Port.Tests
 		public void Dispose()
 		{
 			Parametre.CurrentUser.Params = null;
+			if (_AncienPool != null)
+				LienSGBDM.SGBDM.ListeConnexions = _AncienPool;
 			_B.Dispose();
 			Directory.Delete(_Dossier, true);
 		}

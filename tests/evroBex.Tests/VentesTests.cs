@@ -169,7 +169,7 @@ namespace evroBex.Tests
 			long carte = (long)_B.Sql("SELECT no_cp_carte FROM cp_carte WHERE no_cp_param = @p0", type.GetCPParamNoCPParam());
 			Assert.Equal(true, _B.Sql("SELECT vendue FROM cp_carte WHERE no_cp_carte = @p0", carte));
 			Assert.Equal(50m, (decimal)_B.Sql("SELECT valeur FROM cp_carte WHERE no_cp_carte = @p0", carte));
-			string code = (string)_B.Sql("SELECT code FROM code JOIN cp_carte USING(no_code) WHERE no_cp_carte = @p0", carte);
+			string code = (string)_B.Sql("SELECT code.code FROM code JOIN cp_carte USING(no_code) WHERE no_cp_carte = @p0", carte);
 			Assert.Matches("^270026[0-9]{7}$", code);
 
 			// Then it pays 30.00 of a sale

@@ -116,7 +116,7 @@ namespace fenroLix.Tests
 
 			Assert.Contains(_B.Journal, l => l.Contains("(" + Ean(prm, 4) + ") n'existe pas dans la base"));
 			Assert.Equal(four, _B.Sql("SELECT no_fournisseur FROM entcde WHERE tag = @p0 AND no_magasin = @p1", tag, mag));
-			Assert.Equal(5, _B.Sql("SELECT d.qt_cde FROM detcde AS d JOIN ligcde AS l USING (no_ligcde) WHERE l.no_critmod = @p0 AND d.no_libtaille = @p1", crit, tai));
+			Assert.Equal(5, _B.Sql("SELECT d.qt_cde FROM detcde AS d JOIN ligcde AS l USING (no_ligcde) JOIN article AS a ON (a.no_article = d.no_article) WHERE l.no_critmod = @p0 AND a.no_libtaille = @p1", crit, tai));
 			Assert.Equal(31.5m, _B.Sql("SELECT d.pcf FROM detcde AS d JOIN ligcde AS l USING (no_ligcde) WHERE l.no_critmod = @p0", crit));
 		}
 	

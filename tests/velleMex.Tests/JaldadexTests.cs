@@ -6,12 +6,15 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using DalvaFen;
+using fenroLix.Common;
+using fenroLix.Importateur;
+using fenroLix.Utilitaire;
 using IOLicence;
 using logger;
 using Logger.Tests;
 using NetworkLayer.Tests;
 using NetworkLayer.Utilitaires;
-using norroZo.Parametre;
+using RepDaemon;
 using norroZo.Utilitaire;
 using RepGestionBase;
 using RepGestionSQL;
@@ -22,16 +25,14 @@ using Xunit;
 namespace velleMex.Tests
 {
 	/// <summary>
-	/// The Jaldadex export task (TacheJaldadex) run once behind the licence, on the test base
-	/// (PGTEST_URL): the service's context, its settings and the rows are set by the test; the files
-	/// go to an FTP server on 127.0.0.1. Its plug-in (ExempleExportParamsJaldadex.cs) is not in the
-	/// build yet, so the task is made as the cron host makes it from its entry (new, Config) and the
-	/// test declares the plug-in's setting «datevteeram».
+	/// The tasks of the Jaldadex plug-in (ExempleExportParamsJaldadex.cs), each loaded by the cron
+	/// host from its entry and run once behind the host's licence check, on the test base
+	/// (PGTEST_URL): the rows are set by the test; the files go to an FTP server on 127.0.0.1.
 	/// </summary>
+	[Collection("velleMex")]
 	public class JaldadexTests : IDisposable
 	{
 		readonly DbConnection _Cnx;
-		readonly ReplicationDaemon _Daemon;
 		readonly List<string> _Nettoyage = new List<string>();
 		readonly string _Dossier = Path.Combine(Path.GetTempPath(), "jaldadex-" + Guid.NewGuid().ToString("N"));
 		static readonly Random _Hasard = new Random();
@@ -42,9 +43,7 @@ namespace velleMex.Tests
 			if (string.IsNullOrEmpty(url)) throw new InvalidOperationException("PGTEST_URL n'est pas défini");
 			_Cnx = StringSQL.CreateConnection(VNWURL.FromString(url));
 			_Cnx.Open();
-			_Daemon = new ReplicationDaemon(null, new RepEnvironment { NUR = 9, NoMagasin = "1", Rights = new Rights(true) }, new SqlConnectionsPool { DbURL = VNWURL.FromString(url) });
 			Directory.CreateDirectory(_Dossier);
-			_Daemon.Config.TmpExePath = _Dossier + Path.DirectorySeparatorChar;
 			_Nettoyage.Add("DELETE FROM parametre WHERE nom = 'datevteeram' AND no_magasin IS NULL AND no_profil IS NULL");
 		}
 
@@ -132,7 +131,7 @@ namespace velleMex.Tests
 			using (FtpResponder ftp = new FtpResponder("polaris", "secret"))
 			{
 				CronArgsJaldadex args = new CronArgsJaldadex { ExportCde = true, ExportVente = true, ExportStock = true, ExportReste = true, No_Param_Referencier = referencier.ToString(), ListMagasin = new List<string> { mag.ToString() }, URL = VNWURL.FromString("pftp://polaris:secret@127.0.0.1:" + ftp.Port + "/jaldadex/") };
-				CronTache.CronTacheRunOutArgs sortie = Executer(new TacheJaldadex { Config = args.ToXml() });
+				CronTache.CronTacheRunOutArgs sortie = Executer("ralrifen-Jaldadex|velleMex.TacheJaldadex", args.ToXml());
 
 				Assert.False(sortie.IsError, sortie.Message);
 				string jour = string.Format("{0:dd/MM/yyyy}", DateTime.Today), haut = (commande >> 14).ToString("X7"), tag = (commande & 0x3FFF).ToString("X3") + haut.Substring(haut.Length - 7);
@@ -158,7 +157,7 @@ namespace velleMex.Tests
 			using (FtpResponder ftp = new FtpResponder("polaris", "secret"))
 			{
 				CronArgsJaldadex args = new CronArgsJaldadex { ExportCde = true, ExportStock = true, No_Param_Referencier = _Referencier.ToString(), ListMagasin = new List<string> { _Magasin.ToString() }, URL = VNWURL.FromString("pftp://polaris:secret@127.0.0.1:" + ftp.Port + "/jaldadex/") };
-				CronTache.CronTacheRunOutArgs sortie = Executer(new TacheJaldadex { Config = args.ToXml() });
+				CronTache.CronTacheRunOutArgs sortie = Executer("ralrifen-Jaldadex|velleMex.TacheJaldadex", args.ToXml());
 
 				Assert.True(sortie.IsError);
 				Assert.Equal("Code de taille en erreur sur le modèle : JX1 de la taille M\n", sortie.Message);
@@ -167,32 +166,110 @@ namespace velleMex.Tests
 			}
 		}
 
-		/// <summary>
-		/// La tâche exécutée une fois dans son journal, avec les réglages du service (le repère des
-		/// ventes «datevteeram», que déclare le plug-in de la tâche).
-		/// </summary>
-		CronTache.CronTacheRunOutArgs Executer(CronTache Tache)
+		[Fact]
+		public void The_top_sales_import_names_its_work_folder_after_the_services_licence_and_stops_without_one()
 		{
-			ParamsSet set = new ParamsSet();
-			set.AddParam(new Param("Jaldadex", "datevteeram", "Date de vente", ParamType.AutoDateTime, "", ParamLocation.Base, ""));
-			using (ContexteReplicateur lecture = _Daemon.CreateContext(new ProgressTraitment(), _Cnx))
-				_Daemon.Environment.UserParams = MetierParametre.LoadFromAllMagasinProfil(lecture, null, set, "", "");
+			CronArgsJaldadexTopVente args = new CronArgsJaldadexTopVente { URL = VNWURL.FromString("file:///" + _Dossier), URL2 = VNWURL.FromString("file:///" + _Dossier) };
+			File.WriteAllText(Path.Combine(_Dossier, "VENTOP-e24-1.csv"), "1;42;JX1;3\n");
+			CronTache.CronTacheRunOutArgs sortie = Executer("ralrifen-Jaldadex|velleMex.TacheJaldadexTopVente", args.ToXml());
+
+			Assert.True(sortie.IsError);
+			Assert.Empty(Directory.GetDirectories(_Dossier, "TopVte-*"));
+		}
+
+		[Fact]
+		public void The_Comarch_sync_sends_the_stores_stock_in_the_referencers_codes_then_its_import_stops_without_the_services_licence()
+		{
+			Donnees("TAIL038");
+			Sql("UPDATE param_referencier SET donneexml = @p0 WHERE no_param_referencier = @p1", new OptionImp().ToXml(), _Referencier);
+			using (FtpResponder ftp = new FtpResponder("polaris", "secret"))
+			{
+				CronArgsComarch args = new CronArgsComarch { No_Param_Referencier1 = _Referencier.ToString(), No_Param_Referencier2 = _Referencier.ToString(), ListMagasin = new List<string> { _Magasin.ToString() }, URL2 = VNWURL.FromString("pftp://polaris:secret@127.0.0.1:" + ftp.Port + "/comarch/") };
+				CronTache.CronTacheRunOutArgs sortie = Executer("ralrifen-Jaldadex|velleMex.TacheComarch", args.ToXml());
+
+				string jour = string.Format("{0:dd/MM/yyyy}", DateTime.Today);
+				Dictionary<string, string> f = ftp.Files.ToDictionary(e => Path.GetFileName(e.Key).Substring(0, 6), e => Encoding.ASCII.GetString(e.Value));
+				Assert.Equal("00;00042;" + jour + ";JX1;038;+00004" + Environment.NewLine, f["STOSUI"]);
+				Assert.True(sortie.IsError);
+				Assert.Empty(Directory.GetDirectories(_Dossier, "import-*"));
+			}
+		}
+
+		[Fact]
+		public void The_Comarch_import_runs_fenroLix_importers_in_the_form_014_declares_on_the_referencers_settings()
+		{
+			OptionImp options = new OptionImp();
+			InfoImportation info = options[TImp.Cat1];
+			info[OptionImportion.Separateur].Donnee = TSeparateur.PointVirgule;
+			info[OptionImportion.Encoding].Donnee = TEncoding.UTF8;
+			info[OptionImportion.Statu].Donnee = TSeparateur.Visibilite;
+			info[ChampDImportation.Code_Fournisseur].Colonne = 1;
+			info[ChampDImportation.Code_Polaris].Colonne = 2;
+			info.InfoChamps.RemoveAll(c => typeof(ChampDImportation).GetField(c.TypeChamp.ToString()).IsDefined(typeof(ObsoleteAttribute), false));
+			long referencier = Ligne("param_referencier", "libelle", "Jaldadex", "no_fournisseur", Ligne("fournisseur", "nom", "Jaldadex"), "donneexml", options.ToXml());
+			string theme = "Theme " + referencier, fichier = Path.Combine(_Dossier, "theme.csv");
+			File.WriteAllText(fichier, "C01;" + theme + " A\nC02;" + theme + " B\n");
+			_Nettoyage.Add("DELETE FROM categorie1 WHERE libelle LIKE '" + theme.ToLower() + "%'");
+			_Nettoyage.Add("DELETE FROM ref_mapping WHERE no_param_referencier = " + referencier);
+			_Nettoyage.Add("DELETE FROM filecontrol WHERE md5 = '" + Md5Hash.FormatHash(Md5Hash.Hash(fichier), false) + "'");
+			Hote(ctx =>
+			{
+				IEReplicateur extracteur = new IEReplicateur(ctx.ProgressTraitment, ctx.SqlConnection, ctx.RepEnvironment, referencier.ToString());
+				extracteur.SetLog(ctx.Logs);
+				Assert.Equal(TSeparateur.Visibilite, (TSeparateur)extracteur.OptionImp[TImp.Cat1][OptionImportion.Statu].Donnee);
+				new ICategorie1(extracteur, ctx.UserParams, extracteur.OptionImp, referencier.ToString()).Importer(fichier, ctx.ProgressTraitment);
+			});
+
+			long categorie = Convert.ToInt64(Sql("SELECT no_categorie1 FROM categorie1 WHERE libelle = @p0", theme.ToLower() + " a"));
+			Assert.Equal(categorie, Sql("SELECT no_categorie1 FROM ref_mapping WHERE no_param_referencier = @p0 AND code_mapping = 'c01'", referencier));
+			Assert.Equal(2L, Sql("SELECT count(*) FROM categorie1 WHERE libelle LIKE @p0", theme.ToLower() + "%"));
+		}
+
+		/// <summary>
+		/// The task of the entry as the cron host loads it, run once in its log in a context of the
+		/// host (the settings the plug-ins declare, the service's NF525 trail where exports and
+		/// imports are audited); what it throws ends the run in error, as the host's Run reports it.
+		/// </summary>
+		CronTache.CronTacheRunOutArgs Executer(string Entree, string Config)
+		{
+			CronTache tache = CronHost.LoadTask(Entree, Config);
 			CronTache.CronTacheRunOutArgs sortie = new CronTache.CronTacheRunOutArgs();
-			using (ContexteReplicateur ctx = _Daemon.CreateContext(new ProgressTraitment(), _Cnx))
-			using (ctx.UseLog(ctx.Logs.OpenLog("velleMex|velleMex.TacheJaldadex", null, false), false))
+			Hote(ctx =>
+			{
+				using (ctx.UseLog(ctx.Logs.OpenLog(tache.LogName, null, false), false))
+				try
+				{
+					typeof(CronTache).GetMethod("Run", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tache, new object[] { ctx, sortie });
+				}
+				catch (TargetInvocationException e)
+				{
+					sortie.IsError = true;
+					sortie.Message = e.InnerException.ToString();
+				}
+			});
+			return sortie;
+		}
+
+		/// <summary>
+		/// A context of the cron host, behind its licence check (no licence is made), its work
+		/// folder in the test's.
+		/// </summary>
+		void Hote(Action<ContexteReplicateur> Action)
+		{
+			CronHost hote = new CronHost(new RepDaemonSettings { BaseURL = Environment.GetEnvironmentVariable("PGTEST_URL"), NUR = 9, NoMagasin = "1" });
+			using (ContexteReplicateur ctx = hote.CreateContext(null, new Rights(true)))
 			try
 			{
-				// The service's NF525 trail, where the export is audited
+				ctx.Daemon.Config.TmpExePath = _Dossier + Path.DirectorySeparatorChar;
 				TestKey.Install();
 				ctx.Logs.LogSystem.OpenAuditNF525(new GestionnaireAuditNF525(9, Path.Combine(_Dossier, "piste")));
-				typeof(CronTache).GetMethod("Run", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Tache, new object[] { ctx, sortie });
+				Action(ctx);
 			}
 			finally
 			{
 				ctx.Logs.LogSystem.OpenAuditNF525(null);
 				TestKey.Remove();
 			}
-			return sortie;
 		}
 	}
 }

@@ -68,6 +68,10 @@ namespace ManagedReports.Cron
             TotalGeneral = ZA4,
             GroupByCaisseInDocComptable = GroupCaisseOnComptable,
             RBsurZ = RemiseBanque,
+            // Names of the end of day (031 FinJourneeNF525).
+            DetailCaisse = Details,
+            Vendeur = Vendeurs,
+            DocCompta = Comptable,
             AAAemis = Bons,
             RBespecesSurZ = RemiseEs,
             TotalDetail = Details | ZA4,

@@ -294,7 +294,7 @@ namespace SaisieCodeBarres.ChangementPrix
                 // same update.
                 if (_OpenSaisie == false)
                 {
-                    ((AddInstr as InstructionIU).Fields as TChamps<Field>).Add(new Field("maj", 0));
+                    (AddInstr as InstructionIU).Fields.Add(new Field("maj", 0));
                 }
                 SGBDM.SendToReplicateur(FindForm(), LoadPack.Translate("Modification de l'entête"), ApresUpdateCB, DalvaFen.Constantes.JobTypes.Modification, AddInstr);
             }

@@ -49,7 +49,7 @@ namespace SaisieCodeBarres.Inventaire
         /// <param name="Code"></param>
         /// <param name="Qty"></param>
         /// <returns></returns>
-        public RepGestionBase.Replication.Instruction GetInstructionAdd(string Code, Int32 Qty)
+        public RepGestionBase.Replication.Instruction GetInstructionAdd(string Code, Int32 Qty = 0)
         {
             // An empty inventory number is sent as the literal "%nil%" rather than as an empty
             // string.

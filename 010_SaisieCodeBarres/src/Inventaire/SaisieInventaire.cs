@@ -127,7 +127,7 @@ namespace SaisieCodeBarres.Inventaire
 		private void browseCb_EventSuppression(object sender, BrowseEventDataArgs e)
 		{
 			RepGestionBase.Replication.Instructions instructions = new RepGestionBase.Replication.Instructions();
-			ArrayList listID = browseCb.GetSelectedNoInterne();
+			ArrayList listID = new ArrayList(browseCb.GetSelectedNoInterne());
 			foreach (string no_inv in listID)
 			{
 				string No_Code = "";

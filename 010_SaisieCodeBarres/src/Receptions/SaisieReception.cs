@@ -181,7 +181,7 @@ namespace SaisieCodeBarres.Receptions
         {
             Instructions inss = new Instructions();
 
-            for (int i = 0; i < browseCb.GetSelectedNoInterne().Count; i++)
+            for (int i = 0; i < browseCb.GetSelectedNoInterne().Length; i++)
             {
                 string RemplCode = "";
 

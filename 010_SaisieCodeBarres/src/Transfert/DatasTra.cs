@@ -79,7 +79,7 @@ namespace SaisieCodeBarres.Transfert
             set { _MAJ = value;}
         }
 
-        public Instruction GetInstructionAdd(string Code, int Qty,string MagEmet, string MagRecept)
+        public Instruction GetInstructionAdd(string Code = "", int Qty = 0, string MagEmet = "", string MagRecept = "")
         {
             // An empty collection is sent as "%nil%" rather than as an empty string.
             string noColl = "%nil%";

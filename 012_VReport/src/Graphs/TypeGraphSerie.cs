@@ -12,5 +12,7 @@ namespace VReport.Graphs
 		Ligne,
 		Cote_A_Cote,
 		Colonne = Histogramme,
+		Normal = Histogramme,
+		Line = Ligne,
 	}
 }

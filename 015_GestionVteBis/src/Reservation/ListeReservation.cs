@@ -1,9 +1,10 @@
+using Browse;
+
 namespace GestionVteBis.Reservation
 {
     using ObnoTor;
     using AvSaisie;
     using AvSaisie.Lieur;
-    using Browse;
     using CustomReports;
     using DesignProgress;
     using Filters;
@@ -33,7 +34,6 @@ namespace GestionVteBis.Reservation
     using TemplateObjet.ParamsControl;
     using VegaControl;
     using static GestionVteBis.Reservation.ModifReservation;
-    using static IOLicence.Commun;
 
     public class ListeReservation : ManagingWindowDouble
     {
@@ -430,7 +430,7 @@ namespace GestionVteBis.Reservation
                     {
                         nosByType.Add(Type, new List<string>());
                     }
-                    nosByType[Type].Add(browse.GetNoReference(item).ToString());
+                    nosByType[Type].Add(browse.GetChampDeReference(item).ToString());
                 }
 
                 CustomReportFormater liasse = null;
@@ -542,7 +542,7 @@ namespace GestionVteBis.Reservation
                     {
                         nosByType.Add(Type, new List<string>());
                     }
-                    nosByType[Type].Add(browse.GetNoReference(item).ToString());
+                    nosByType[Type].Add(browse.GetChampDeReference(item).ToString());
                 }
 
                 CustomReportFormater liasse = null;

@@ -362,10 +362,10 @@ namespace GestionVteBis.Reservation
 				switch (e.Erreur)
 				{
 				case CMetier.ErreurType.ReferenceClient:
-					((AvAbstractRecherche)avClient).CheckMustExist(be: true);
+					((AvAbstractRecherche)avClient).CheckMustExist(bAlert: true);
 					break;
 				case CMetier.ErreurType.ReferenceMagasin:
-					((AvAbstractRecherche)avRechMagasin).CheckMustExist(be: true);
+					((AvAbstractRecherche)avRechMagasin).CheckMustExist(bAlert: true);
 					break;
 				case CMetier.ErreurType.TarifIncoherant:
 					_VCtrlHotSpot = new VCtrlHotSpot((Control)(object)browseReservation1, 150994945);

@@ -6,6 +6,7 @@ using LoadResources;
 using Listes;
 using piu_GestionStock;
 using piu_GestionStock.Metier.Vente;
+using ralrifen_GestionStock.Metier.Vente;
 using static piu_GestionStock.QueVeuxTu;
 using Port;
 using RepGestionBase;

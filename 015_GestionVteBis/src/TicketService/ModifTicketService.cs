@@ -10,6 +10,7 @@ using Mailing;
 using piu_GestionStock.DAL;
 using piu_GestionStock.Metier;
 using piu_GestionStock.Metier.Vente;
+using ralrifen_GestionStock.Metier.Vente;
 using evroBex.Factures;
 using DalvaFen;
 using DalvaFen.DataIntegrite;

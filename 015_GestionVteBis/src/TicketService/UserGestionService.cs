@@ -10,6 +10,7 @@ using LoadResources;
 using LienSGBDM;
 using Parametre;
 using piu_GestionStock.Metier.Vente;
+using ralrifen_GestionStock.Metier.Vente;
 using DalvaFen;
 using RepGestionBase;
 using System;

@@ -5,6 +5,7 @@ using evroBex;
 using static evroBex.MetierDebit;
 using Port;
 using DalvaFen;
+using Constantes = DalvaFen.Constantes;
 using RepGestionBase;
 using System;
 using System.Collections.Generic;

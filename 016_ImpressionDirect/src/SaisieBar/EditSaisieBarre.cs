@@ -13,6 +13,7 @@ namespace ImpressionDirect.SaisieBar
     using System.IO.Ports;
     using RepGestionBase.LocalComportement;
     using System.Globalization;
+    using TypeCodes = DalvaFen.TTypeDeCode;
 
     /// <summary>
     /// Prints one ticket per document number of a barcode entry: header (date, label, draft mark),

@@ -15,12 +15,14 @@ using torbeZo;
 using TemplateObjet;
 using System.Windows.Forms;
 using System.Drawing;
-using ParamIDirect;
+using static ImpressionDirect.ParamIDirect;
+using TypeParametre = TemplateObjet.ParamsControl.TypeParametre;
 using RepGestionSQL;
 using DalvaFen;
 using TemplateObjet.ParamsControl.TypeParametre;
 using evroBex.CdeClient;
 using TemplateObjet.API;
+using Port;
 
 namespace ImpressionDirect.Ticket
 {
@@ -70,7 +72,7 @@ namespace ImpressionDirect.Ticket
       {
         // Falls back to the receipt roll whenever no cheque port is configured, even if the
         // options ask for the cheque form.
-        if (OptionsBon.Support == TypeParametre.OptionsBon.TSupport.ticket || OptionIDirect.PortCheque == null)
+        if (OptionsBon.Support == TypeParametre.OptionsBon.TSupport.Ticket || OptionIDirect.PortCheque == null)
         {
           _Bon_Ticket(ContexteMetier,Bon, Membre, OptionsBon,no_magasin);
         }

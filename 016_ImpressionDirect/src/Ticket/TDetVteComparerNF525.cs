@@ -37,7 +37,8 @@ namespace ImpressionDirect.Ticket
     {
         Aucun,
         RFS,
-        Marque
+        Marque,
+        Auto = Aucun
     }
     /// <summary>
     /// Orders sale lines by edit group first, then by the grouping chosen in Sort within a group.

@@ -50,6 +50,12 @@ namespace LienSGBDM.Impressions
         {
             BuildAndPreview(Parent, new VReport[] {Report}, RenderCulture);
         }
+
+        /// <summary>Same, under the main window (WindowsManager.Manager.MainWindow, a Form).</summary>
+        public static void BuildAndPreview(Form Parent, VReport Report, CultureInfo RenderCulture = null)
+        {
+            BuildAndPreview(Parent as VForm, new VReport[] {Report}, RenderCulture);
+        }
                        
         /// <summary>
         /// Construit une liste de VReport, mais convertie en PrintableFormater, pour l'afficher dans une fenêtre de prévisualisation.

@@ -49,7 +49,8 @@ namespace LienSGBDM.UIs
     /// Retourne ou défini comment doit être formaté le champs
     /// </summary>
     public enum TAffichage { Normal, Style, Prenom, Lower, Upper, Telephone,
-      UpperCase = Upper, Capitalize = Prenom, NOM = Style, PRENOM = Prenom, TEL = Telephone, INTERNET = Normal, Mail = Normal, Vide = Normal };
+      UpperCase = Upper, Capitalize = Prenom, NOM = Style, PRENOM = Prenom, TEL = Telephone, INTERNET = Normal, Mail = Normal, Vide = Normal,
+      PremiereLn = Prenom };
 
     private TAffichage _Affichage = TAffichage.Style;
     private FileSchema _FileSchema;

@@ -212,6 +212,9 @@ namespace fenroLix.Common
         [DescriptionAttribute("Commandes 2 (DESADV)")]
         [TagEdi(TypeEDIImport.ORDERS, TypeEDIImport.ORDRSP, TypeEDIImport.DESADV)]
         CommandeTwo = (1L << 34),
+        [DescriptionAttribute("Retours fournisseur")]
+        [TagEdi("")]
+        RetourFournisseur = (1L << 35),
 
 
         /// <summary>
@@ -248,7 +251,9 @@ namespace fenroLix.Common
         [Description("Espace")]
         Espace,
         [Description("Tube")]
-        Tube
+        Tube,
+        [Description("Visibilité")]
+        Visibilite
     }
 
     /// <summary>

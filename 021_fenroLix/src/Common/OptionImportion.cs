@@ -926,6 +926,8 @@ namespace fenroLix.Common
         ExtractionLibelleNiveau1,
         [System.ComponentModel.Description("Création automatique des niveaux")][TagTImp(TImp.Modele)][TagTParam(TypeParam.Boolean)]
         AutoCreationNiveau,
+        [System.ComponentModel.Description("Statut")][TagTImp(TImp.Cat1 | TImp.Cat2 | TImp.Cat3 | TImp.Niv1 | TImp.Niv3 | TImp.Niv4 | TImp.Reception | TImp.ChangementPrix | TImp.Disponibilite | TImp.Solde)][TagTParam(TypeParam.Separateur)]
+        Statu,
     }
 
 

@@ -12,6 +12,7 @@ namespace fenroLix.Importateur
 {
     public  class ICategorie1 :IBaseGeneral
     {
+        public ICategorie1(IExtracteur IExtracteur, IParamsValues UserParams, OptionImp OptionImp, string No_Param_Referencier) : this(IExtracteur, UserParams, OptionImp, ToNo(No_Param_Referencier)) { }
         public ICategorie1(IExtracteur IExtracteur, IParamsValues UserParams, OptionImp OptionImp, long No_Param_Referencier)
         : base(IExtracteur, UserParams, OptionImp, No_Param_Referencier)
         {

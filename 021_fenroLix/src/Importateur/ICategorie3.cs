@@ -12,6 +12,7 @@ namespace fenroLix.Importateur
   /// </summary>
   public class ICategorie3 : IBaseGeneral
   {
+    public ICategorie3(IExtracteur IExtracteur, IParamsValues UserParams, OptionImp OptionImp, string No_Param_Referencier) : this(IExtracteur, UserParams, OptionImp, ToNo(No_Param_Referencier)) { }
     /// <summary>
     /// Constructeur
     /// </summary>

@@ -43,6 +43,7 @@ namespace fenroLix.Importateur
 
         private Dictionary<string, LignColis> _DicLignes;
 
+        public IColis(fenroLix.Utilitaire.IExtracteur IExtracteur, IParamsValues UserParams, fenroLix.Common.OptionImp OptionImp, string No_Param_Referencier) : this(IExtracteur, UserParams, OptionImp, ToNo(No_Param_Referencier)) { }
         public IColis(fenroLix.Utilitaire.IExtracteur IExtracteur, IParamsValues UserParams, fenroLix.Common.OptionImp OptionImp, long No_Param_Referencier)
             : base(IExtracteur, UserParams, OptionImp, No_Param_Referencier)
         {

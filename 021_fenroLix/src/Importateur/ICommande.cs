@@ -71,6 +71,8 @@ namespace fenroLix.Importateur
         private decimal _Coef_Pa = 1;
         private DateTime _DateRec = DateTime.MinValue;
 
+        public ICommande(IExtracteur IExtracteur, IParamsValues UserParams, fenroLix.Common.OptionImp OptionImp, string No_Param_Referencier, string No_Collection, string No_Marque, string No_Magasin, DateTime DateBon, decimal Coef_Pa, DateTime DateRec, TypeCde TypeCde, bool ForcerMonnaies, string No_Monnaies)
+            : this(IExtracteur, UserParams, OptionImp, ToNo(No_Param_Referencier), ToNo(No_Collection), ToNo(No_Marque), ToNo(No_Magasin), DateBon, Coef_Pa, DateRec, TypeCde, ForcerMonnaies, ToNo(No_Monnaies)) { }
         public ICommande(
             IExtracteur IExtracteur, 
             IParamsValues UserParams, 

@@ -63,6 +63,7 @@ namespace fenroLix.Importateur
         Dictionary<string, LignDispo> _DicLignes;
         RModele _RModele;
 
+        public IDispo(IExtracteur IExtracteur, IParamsValues UserParams, OptionImp OptionImp, string No_Param_Referencier, string No_Marque) : this(IExtracteur, UserParams, OptionImp, ToNo(No_Param_Referencier), ToNo(No_Marque)) { }
         public IDispo(IExtracteur IExtracteur,
                     IParamsValues UserParams,
                     OptionImp OptionImp,

@@ -403,6 +403,8 @@ namespace fenroLix.Importateur
 
 		#region Constructors
 
+		public IModele(Utilitaire.IExtracteur IExtracteur, IParamsValues UserParams, OptionImp OptionImp, string No_Param_Referencier, string No_Collection, string No_Marque, string No_Saison, List<string> ListMagasin, bool ForcerMonnaies, string No_Monnaies)
+			: this(IExtracteur, UserParams, OptionImp, ToNo(No_Param_Referencier), ToNo(No_Collection), ToNo(No_Marque), ToNo(No_Saison), ListMagasin.ConvertAll(ToNo), ForcerMonnaies, ToNo(No_Monnaies)) { }
 		public IModele(Utilitaire.IExtracteur IExtracteur, IParamsValues UserParams, OptionImp OptionImp, Int64 No_Param_Referencier, Int64 No_Collection, Int64 No_Marque, Int64 No_Saison, List<Int64> ListMagasin, bool ForcerMonnaies, Int64 No_Monnaies) :
 			base(IExtracteur, UserParams, OptionImp, No_Param_Referencier, No_Collection, ForcerMonnaies, No_Monnaies)
 		{

@@ -52,6 +52,8 @@ namespace fenroLix.Importateur
         private DateTime _DateBon;
         private RModele _RModele;
 
+        public IPrix(IExtracteur IExtracteur, TemplateObjet.ParamsControl.IParamsValues UserParams, OptionImp OptionImp, string No_Param_Referencier, string No_Collection, string No_Marque, List<string> ListMagasin, DateTime DateBon, bool ForcerMonnaies, string No_Monnaies)
+            : this(IExtracteur, UserParams, OptionImp, ToNo(No_Param_Referencier), ToNo(No_Collection), ToNo(No_Marque), ListMagasin.ConvertAll(ToNo), DateBon, ForcerMonnaies, ToNo(No_Monnaies)) { }
         public IPrix(IExtracteur IExtracteur, TemplateObjet.ParamsControl.IParamsValues UserParams, OptionImp OptionImp, long No_Param_Referencier, long No_Collection, long No_Marque, List<long> ListMagasin, DateTime DateBon, bool ForcerMonnaies, long No_Monnaies)
             : base(IExtracteur, UserParams, OptionImp, No_Param_Referencier, No_Collection,ForcerMonnaies, (long?)No_Monnaies)
         {

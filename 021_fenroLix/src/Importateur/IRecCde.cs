@@ -30,6 +30,8 @@ namespace fenroLix.Importateur
         private RModele _RModele;
         private bool erreurcode;
 
+        public IRecCde(IExtracteur IExtracteur, TemplateObjet.ParamsControl.IParamsValues UserParams, OptionImp OptionImp, string No_Param_Referencier, string No_Collection, string No_Marque, string No_Magasin, DateTime DateBon, decimal Coef_Pa, decimal Frais, bool ForcerMonnaies, string No_Monnaies)
+            : this(IExtracteur, UserParams, OptionImp, ToNo(No_Param_Referencier), ToNo(No_Collection), ToNo(No_Marque), ToNo(No_Magasin), DateBon, Coef_Pa, Frais, ForcerMonnaies, ToNo(No_Monnaies)) { }
         /// <summary>
         /// Class fournissant les fonction d'importation des réceptions sur commandes
         /// </summary>

@@ -62,6 +62,8 @@ namespace fenroLix.Importateur
 		private DateTime _DateBon = DateTime.MinValue;
 		private decimal _Coef_Pa = 1M;
 		#endregion Déclarations
+		public IReception(IExtracteur IExtracteur, IParamsValues UserParams, OptionImp OptionImp, string No_Param_Referencier, string No_Collection, string No_Marque, string No_Magasin, DateTime DateBon, decimal Coef_Pa, decimal Frais, bool ForcerMonnaies, string No_Monnaies)
+			: this(IExtracteur, UserParams, OptionImp, ToNo(No_Param_Referencier), ToNo(No_Collection), ToNo(No_Marque), ToNo(No_Magasin), DateBon, Coef_Pa, Frais, ForcerMonnaies, ToNo(No_Monnaies)) { }
 		public IReception(IExtracteur IExtracteur, IParamsValues UserParams, OptionImp OptionImp, long No_Param_Referencier, long No_Collection, long No_Marque, long No_Magasin, DateTime DateBon, decimal Coef_Pa, decimal Frais, bool ForcerMonnaies, long No_Monnaies)
 			: base(IExtracteur, UserParams, OptionImp, No_Param_Referencier, No_Collection, ForcerMonnaies, No_Monnaies)
 		{

@@ -79,6 +79,8 @@ namespace fenroLix.Importateur
         public string _Code_Promo = "";
 
 
+        public ISolde(Utilitaire.IExtracteur IExtracteur, IParamsValues UserParams, Common.OptionImp OptionImp, string No_Param_Referencier, string No_Marque, List<string> ListMagasin, DateTime DateDebut, DateTime DateFin, bool ForcerMonnaies, string No_Monnaies, bool Promo, bool TypeMagasin, bool TypeInternet, string Code_Promo)
+            : this(IExtracteur, UserParams, OptionImp, ToNo(No_Param_Referencier), ToNo(No_Marque), ListMagasin.ConvertAll(ToNo), DateDebut, DateFin, ForcerMonnaies, ToNo(No_Monnaies), Promo, TypeMagasin, TypeInternet, Code_Promo) { }
         public ISolde(Utilitaire.IExtracteur IExtracteur, IParamsValues UserParams, Common.OptionImp OptionImp, long No_Param_Referencier, long No_Marque, List<long> ListMagasin, DateTime DateDebut, DateTime DateFin, bool ForcerMonnaies, long No_Monnaies, bool Promo, bool TypeMagasin, bool TypeInternet, string Code_Promo)
             : base(IExtracteur, UserParams, OptionImp, No_Param_Referencier, null, ForcerMonnaies, No_Monnaies)
         {

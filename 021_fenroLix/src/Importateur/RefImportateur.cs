@@ -23,6 +23,7 @@ namespace fenroLix.Importateur
 {
     public class ITaille : IBaseGeneral
     {
+        public ITaille(IExtracteur IExtracteur, IParamsValues UserParams, OptionImp OptionImp, string No_Param_Referencier) : this(IExtracteur, UserParams, OptionImp, ToNo(No_Param_Referencier)) { }
         public ITaille(IExtracteur IExtracteur, IParamsValues UserParams, OptionImp OptionImp, long No_Param_Referencier) : base(IExtracteur, UserParams, OptionImp, No_Param_Referencier)
         {
             TitreTraitement = LoadResources.LoadPack.Translate("Importation des codes taille");
@@ -177,6 +178,7 @@ namespace fenroLix.Importateur
     /// </summary>
     public class INiveau4 : IBaseGeneral
     {
+        public INiveau4(IExtracteur IExtracteur, IParamsValues UserParams, OptionImp OptionImp, string No_Param_Referencier) : this(IExtracteur, UserParams, OptionImp, ToNo(No_Param_Referencier)) { }
         public INiveau4(IExtracteur IExtracteur, IParamsValues UserParams, OptionImp OptionImp, long No_Param_Referencier) : base(IExtracteur, UserParams, OptionImp, No_Param_Referencier)
         {
             TitreTraitement = LoadResources.LoadPack.Translate("Importation des niveaux 4");
@@ -211,6 +213,7 @@ namespace fenroLix.Importateur
 
     public class INiveau3 : IBaseGeneral
     {
+        public INiveau3(IExtracteur IExtracteur, IParamsValues UserParams, OptionImp OptionImp, string No_Param_Referencier) : this(IExtracteur, UserParams, OptionImp, ToNo(No_Param_Referencier)) { }
         public INiveau3(IExtracteur IExtracteur, IParamsValues UserParams, OptionImp OptionImp, long No_Param_Referencier) : base(IExtracteur, UserParams, OptionImp, No_Param_Referencier)
         {
             TitreTraitement = LoadResources.LoadPack.Translate("Importation des niveaux 3");
@@ -279,6 +282,7 @@ namespace fenroLix.Importateur
 
     public class INiveau1 : IBaseGeneral
     {
+        public INiveau1(IExtracteur IExtracteur, IParamsValues UserParams, OptionImp OptionImp, string No_Param_Referencier) : this(IExtracteur, UserParams, OptionImp, ToNo(No_Param_Referencier)) { }
         public INiveau1(IExtracteur IExtracteur, IParamsValues UserParams, OptionImp OptionImp, long No_Param_Referencier) : base(IExtracteur, UserParams, OptionImp, No_Param_Referencier)
         {
             TitreTraitement = LoadResources.LoadPack.Translate("Importation des niveaux 1");

@@ -102,6 +102,13 @@ namespace fenroLix.Utilitaire
             }
         }
 
+        public virtual void Importer(string FileName, ProgressTraitment Source)
+        {
+            using (ContexteMetier ContexteMetier = _IExtracteur.CreateContexteMetier(Source))
+                Importer(FileName, ContexteMetier);
+        }
+        protected static long ToNo(string No) { return string.IsNullOrEmpty(No) ? 0 : Convert.ToInt64(No); }
+
         public virtual void Importer(string FileName, ContexteMetier ContexteMetier)
         {
 			lock (this)

@@ -11,6 +11,15 @@ namespace fenroLix.Utilitaire
     {
         private InfoTables _InfoTables = null;
         public Common.OptionImp OptionImp { get; private set; }
+        private RepEnvironment _RepEnvironment;
+        private System.Data.Common.DbConnection _SqlConnection;
+        public IEReplicateur(ProgressTraitment CronTraitment, System.Data.Common.DbConnection SqlConnection, RepEnvironment RepEnvironment, string No_Param_Referencier)
+            : this(new ContexteReplicateur(CronTraitment, RepEnvironment, SqlConnection), No_Param_Referencier)
+        {
+            this._RepEnvironment = RepEnvironment;
+            this._SqlConnection = SqlConnection;
+        }
+        public override ContexteMetier CreateContexteMetier(ProgressTraitment CronTraitment) => new ContexteReplicateur(CronTraitment, this._RepEnvironment, this._SqlConnection);
         public IEReplicateur(ContexteMetier ContexteMetier, string No_Param_Referencier)
         {
             if (No_Param_Referencier != null && No_Param_Referencier.StartsWith("res://"))

@@ -26,6 +26,7 @@ namespace fenroLix.Utilitaire
         public abstract bool Graphique { get; }
         public abstract DalvaFen.InfoTables InfoTables { get; }
         public abstract string TmpPath { get; }
+        public abstract RepGestionBase.ContexteMetier CreateContexteMetier(TemplateObjet.ProgressTraitment CronTraitment);
         public string NomImportation = "";
         public IExtracteur()
         {

@@ -970,11 +970,11 @@ namespace EditionsSpec.Brouillard
 			public ComportementReglement Flag;
 			public string NomMonnaie2;
 
-			/// <summary>Drapeaux d'un règlement lus par le Z : devise, achat de devise, hors caisse, hors chiffre d'affaires.</summary>
+			/// <summary>Drapeaux d'un règlement lus par le Z : devise, la seconde monnaie du magasin (FLAG_DEVISE) ; achat, une devise prise à sa parité ; hors caisse, hors chiffre d'affaires.</summary>
 			public static class ReglementFlag
 			{
-				public const ComportementReglement devise = ComportementReglement.Devise;
-				public const ComportementReglement achat = ComportementReglement.SDMonnaies;
+				public const ComportementReglement devise = (ComportementReglement)FLAG_DEVISE;
+				public const ComportementReglement achat = ComportementReglement.Devise;
 				public const ComportementReglement horsCaisse = ComportementReglement.Virtuel;
 				public const ComportementReglement horsCA = ComportementReglement.SansAucunCompteur;
 			}

@@ -45,6 +45,17 @@ namespace evroBex.CdeClient
 			/// <summary> Devis : peut être transformé en commande </summary>
 			[Description("Devis")]
 			Devis = 3,
+			// Names of the voucher slip (ImpressionDirect.Ticket.PBon), with their value's description.
+			[Description("Internet")] EnInternetAttente = Internet,
+			[Description("Réservation")] EnReservation = Reservation,
+			[Description("Commande client")] EnCommande = Negoce,
+			[Description("Devis")] EnDevis = Devis,
+			// Names of the reservation forms (GestionVteBis.Reservation), with their value's description (Enum.GetName may give either name).
+			[Description("Internet")] CDE_INET = Internet,
+			[Description("Réservation")] RESERVATION = Reservation,
+			[Description("Commande client")] CDE_CLIENT = Negoce,
+			[Description("Commande client")] Commande = Negoce,
+			[Description("Devis")] DEVIS = Devis,
 		}
 
 		/// <summary>
@@ -94,6 +105,11 @@ namespace evroBex.CdeClient
 			/// </summary>
 			[Description("Partiellement Annulée")]
 			PartiellementAnnulee = 51,
+			// Names of the reservation forms (GestionVteBis.Reservation): the open state and the three closed ones, with their value's description.
+			[Description("Nouvelle")] EN_COURS = Nouvelle,
+			[Description("Traitée")] LIVRE = Finie,
+			[Description("Annulée")] ANNULE = Annulee,
+			[Description("Partiellement Annulée")] TERMINE = PartiellementAnnulee,
 		}
 
 		/// <summary>

@@ -56,6 +56,13 @@ namespace DalvaFen.Constantes
         Normal = Standard,
         WriteData = Standard,
         _RessourceProcess = Standard,
+        User = Standard,
+        Redux = Standard,
+        Program = Standard,
+        et_Mouvement = Standard,
+        et_Inventaire = Inventaire,
+        ImportCodeBarres = Standard,
+        ImportInventaire = Inventaire,
     }
 
     /// <summary>
@@ -112,6 +119,8 @@ namespace DalvaFen.Constantes
         CPLevel1 = High,
         Huge = Low,
         Bas = Low,
+        Basse = Low,
+        Modele = Low,
         HighPriorityEcriture = High,
         Interactive = High,
         JourneeDeVente = Medium,
@@ -125,5 +134,8 @@ namespace DalvaFen.Constantes
         ToBeShowed = Medium,
         WarmFront = Medium,
         _Normal = Medium,
+        NowReplicate = High,
+        SuperHighNoCompression = Urgent,
+        Default = Medium,
     }
 }

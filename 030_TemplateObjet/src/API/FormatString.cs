@@ -337,7 +337,7 @@ namespace TemplateObjet.API
             return rst.Trim();
         }
 
-        public static string FormatageCodeBarre(string Code)
+        public static string FormatageCodeBarre(this string Code)
         {
             if (Code == null)
                 return "";

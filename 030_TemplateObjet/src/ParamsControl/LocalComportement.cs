@@ -850,6 +850,27 @@ namespace TemplateObjet.ParamsControl
                 get { return _IParamsValues.GetBool("OptionsPromoEnsemble"); }
             }
 
+            /// <summary>Lines of the product help (GestionVteBis.AideArticle): stock per store, orders, order dates, sales.</summary>
+            public bool ListeDesMagasin
+            {
+                get { return _IParamsValues.GetBool("ParamsAideListeDesMagasin"); }
+            }
+
+            public bool LigneCommande
+            {
+                get { return _IParamsValues.GetBool("ParamsAideLigneCommande"); }
+            }
+
+            public bool LigneDateCommande
+            {
+                get { return _IParamsValues.GetBool("ParamsAideLigneDateCommande"); }
+            }
+
+            public bool LigneVente
+            {
+                get { return _IParamsValues.GetBool("ParamsAideLigneVente"); }
+            }
+
             public int P100Solde
             {
                 get { return _IParamsValues.GetInt32("ParamsP100Solde"); }
@@ -1037,6 +1058,37 @@ namespace TemplateObjet.ParamsControl
                 }
                 return OptionsBon;
             }
+
+            // Sale-screen options of 031 Ventes (till, keypads, end of day reports), under "ParamsVente" + name.
+            public bool AutoCaissier { get { return _IParamsValues.GetBool("ParamsVenteAutoCaissier"); } }
+            public bool AutoFT { get { return _IParamsValues.GetBool("ParamsVenteAutoFT"); } }
+            public bool AutoVendeur { get { return _IParamsValues.GetBool("ParamsVenteAutoVendeur"); } }
+            public bool Bons { get { return _IParamsValues.GetBool("ParamsVenteBons"); } }
+            public bool ClientBrouillard { get { return _IParamsValues.GetBool("ParamsVenteClientBrouillard"); } }
+            public bool DesactiverLeChangementDeDebitEnAttente { get { return _IParamsValues.GetBool("ParamsVenteDesactiverLeChangementDeDebitEnAttente"); } }
+            public bool DetailVendeur { get { return _IParamsValues.GetBool("ParamsVenteDetailVendeur"); } }
+            public bool Detailcaisse { get { return _IParamsValues.GetBool("ParamsVenteDetailcaisse"); } }
+            public bool DocComptable { get { return _IParamsValues.GetBool("ParamsVenteDocComptable"); } }
+            public bool EmpecherChangementDeDebitEnAttente { get { return _IParamsValues.GetBool("ParamsVenteEmpecherChangementDeDebitEnAttente"); } }
+            public bool ForceLaSaisieDUnClient { get { return _IParamsValues.GetBool("ParamsVenteForceLaSaisieDUnClient"); } }
+            public bool ForceSaisieLocalisation { get { return _IParamsValues.GetBool("ParamsVenteForceSaisieLocalisation"); } }
+            public bool Localisation { get { return _IParamsValues.GetBool("ParamsVenteLocalisation"); } }
+            public bool OpenClavier { get { return _IParamsValues.GetBool("ParamsVenteOpenClavier"); } }
+            public bool RefuserLesArticleInexistant { get { return _IParamsValues.GetBool("ParamsVenteRefuserLesArticleInexistant"); } }
+            public bool RemiseEs { get { return _IParamsValues.GetBool("ParamsVenteRemiseEs"); } }
+            public bool SortieBanque { get { return _IParamsValues.GetBool("ParamsVenteSortieBanque"); } }
+            public bool SortieBouillard { get { return _IParamsValues.GetBool("ParamsVenteSortieBouillard"); } }
+            public bool SortieFeuilleJournee { get { return _IParamsValues.GetBool("ParamsVenteSortieFeuilleJournee"); } }
+            public bool SortieZ { get { return _IParamsValues.GetBool("ParamsVenteSortieZ"); } }
+            public bool ZA4 { get { return _IParamsValues.GetBool("ParamsVenteZA4"); } }
+            public bool EnAveugle { get { return _IParamsValues.GetBool("ParamsVenteEnAveugle"); } set { _IParamsValues.SetValue("ParamsVenteEnAveugle", value); } }
+            public bool TactileBas { get { return _IParamsValues.GetBool("ParamsVenteTactileBas"); } set { _IParamsValues.SetValue("ParamsVenteTactileBas", value); } }
+            public bool TactileDroite { get { return _IParamsValues.GetBool("ParamsVenteTactileDroite"); } set { _IParamsValues.SetValue("ParamsVenteTactileDroite", value); } }
+            public bool ValiderLeCodeDebit { get { return _IParamsValues.GetBool("ParamsVenteValiderLeCodeDebit"); } set { _IParamsValues.SetValue("ParamsVenteValiderLeCodeDebit", value); } }
+            public string No_Caissier { get { return _IParamsValues.GetString("ParamsVenteNo_Caissier"); } }
+            public string No_TactileBas { get { return _IParamsValues.GetString("ParamsVenteNo_TactileBas"); } }
+            public string No_TactileDroite { get { return _IParamsValues.GetString("ParamsVenteNo_TactileDroite"); } }
+            public string TaxeVenteDefaut { get { return _IParamsValues.GetString("ParamsVenteTaxeVenteDefaut"); } }
         }
 
         public class TParamCodeBarres

@@ -33,16 +33,16 @@ namespace Ventes.GestionVente
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            this.vAnnuler = new ZalvarenControl.Templates.VButtonTemplate();
+            this.vAnnuler = new VegaControl.Templates.VButtonTemplate();
             this.fileSchema1 = new FileSchema(this.components);
             this.bDetailVenteSelect1 = new Ventes.GestionVente.BDetailVenteSelect();
-            this.vRetour = new ZalvarenControl.VButton();
-            this.vRetourD = new ZalvarenControl.VButton();
+            this.vRetour = new VegaControl.VButton();
+            this.vRetourD = new VegaControl.VButton();
             this.SuspendLayout();
             // 
             // vAnnuler
             // 
-            this.vAnnuler.ButtonTemplate = ZalvarenControl.Templates.VButtonTemplateType.Cancel;
+            this.vAnnuler.ButtonTemplate = VegaControl.Templates.VButtonTemplateType.Cancel;
             this.vAnnuler.Location = new System.Drawing.Point(459, 371);
             this.vAnnuler.Name = "vAnnuler";
             this.vAnnuler.TabIndex = 3;
@@ -148,9 +148,9 @@ namespace Ventes.GestionVente
         #endregion
 
         private BDetailVenteSelect bDetailVenteSelect1;
-        private ZalvarenControl.Templates.VButtonTemplate vAnnuler;
+        private VegaControl.Templates.VButtonTemplate vAnnuler;
         private FileSchema fileSchema1;
-        private ZalvarenControl.VButton vRetour;
-        private ZalvarenControl.VButton vRetourD;
+        private VegaControl.VButton vRetour;
+        private VegaControl.VButton vRetourD;
     }
 }

@@ -89,11 +89,11 @@ namespace Ventes.GestionVente
 
 			// The slot just past the visible columns holds the bound RemiseAvengle. An edit writes
 			// straight into that object.
-			this.ValideChampSaisie += delegate (Listes.BListView.PEdit sender, Listes.EventArgsEdit e)
+			this.ValideChampSaisie += delegate (object sender, Listes.EventArgsEdit e)
 			{
 				(this.Items[e.Ligne].data[this.Columns.Count].donnee as evroBex.MetierRBAvengle.RemiseAvengle).Montant = Convert.ToDecimal((e.ControlSaisie.Donnee as object[])[0]);
 			};
-			this.CanEditLine += delegate (Listes.BListView.PEdit sender, Listes.EventArgsEdit e)
+			this.CanEditLine += delegate (object sender, Listes.EventArgsEdit e)
 			{
 				// Cash totals are not typed here. inject() fills them from the denomination count.
 				if ((this.Items[e.Ligne].data[this.Columns.Count].donnee as evroBex.MetierRBAvengle.RemiseAvengle).IsEspece())
@@ -250,7 +250,7 @@ namespace Ventes.GestionVente
 			// The currency comes from the count control. With null, that count uses the day's own
 			// currency.
 			long? no_monnaie = saisieMonnaies1.GetGestionCaisse().No_Monnaies;
-			DalvaFen.UNumberFormat nbFormat = _MetierJourneeVente.GetNumberFormatInfo(no_monnaie);
+			System.Globalization.NumberFormatInfo nbFormat = _MetierJourneeVente.GetNumberFormatInfo(no_monnaie);
 			evroBex.MetierJourneeVente.DonneesRemiseBanque donnees = null;
 			SGBDM.Action(FindForm(), c =>
 			{ 

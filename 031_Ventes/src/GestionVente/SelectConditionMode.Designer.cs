@@ -30,8 +30,8 @@ namespace Ventes.GestionVente
         /// </summary>
         private void InitializeComponent()
         {
-            this.vAnnule = new ZalvarenControl.Templates.VButtonTemplate();
-            this.vOk = new ZalvarenControl.Templates.VButtonTemplate();
+            this.vAnnule = new VegaControl.Templates.VButtonTemplate();
+            this.vOk = new VegaControl.Templates.VButtonTemplate();
             this.browseConditionMode1 = new Ventes.GestionVente.BrowseConditionMode();
             this.bCondition = new Listes.BColumnHeader();
             this.bMode = new Listes.BColumnHeader();
@@ -41,7 +41,7 @@ namespace Ventes.GestionVente
             // 
             // vAnnule
             // 
-            this.vAnnule.ButtonTemplate = ZalvarenControl.Templates.VButtonTemplateType.Cancel;
+            this.vAnnule.ButtonTemplate = VegaControl.Templates.VButtonTemplateType.Cancel;
             this.vAnnule.Location = new System.Drawing.Point(411, 379);
             this.vAnnule.Name = "vAnnule";
             this.vAnnule.TabIndex = 2;
@@ -51,7 +51,7 @@ namespace Ventes.GestionVente
             // 
             // vOk
             // 
-            this.vOk.ButtonTemplate = ZalvarenControl.Templates.VButtonTemplateType.Validation;
+            this.vOk.ButtonTemplate = VegaControl.Templates.VButtonTemplateType.Validation;
             this.vOk.Location = new System.Drawing.Point(330, 379);
             this.vOk.Name = "vOk";
             this.vOk.TabIndex = 1;
@@ -176,8 +176,8 @@ namespace Ventes.GestionVente
         #endregion
 
         private BrowseConditionMode browseConditionMode1;
-        private ZalvarenControl.Templates.VButtonTemplate vAnnule;
-        private ZalvarenControl.Templates.VButtonTemplate vOk;
+        private VegaControl.Templates.VButtonTemplate vAnnule;
+        private VegaControl.Templates.VButtonTemplate vOk;
         private Listes.BColumnHeader bCondition;
         private Listes.BColumnHeader bMode;
         private Listes.BColumnHeader bRembourcement;

@@ -142,7 +142,7 @@ namespace Ventes.HtmlFormat
 
       if (MetierDebit.IsMembre())
       {
-        ContexteFrontEnd ctx = new ContexteFrontEnd(null);
+        ContexteFrontEnd ctx = new ContexteFrontEnd((TemplateObjet.ProgressTraitment)null);
         // The e-mail receipt warning applies only when tickets go to a virtual port or by mail,
         // and not for remote sales, which already disable tickets.
         if (ParamIDirect.OptionIDirect.PortTicket.IsVirtuel || ctx.OptionsTicketMail)
@@ -234,10 +234,10 @@ namespace Ventes.HtmlFormat
         // below.
         int point = MetierDebit.GetTotalPoint();
 
-        decimal montant;
+        decimal montant = 0;
         // These four branches are exclusive: an active or deactivated loyalty discount hides the
         // "advantages" and "gift" prompts, and the points prompt is tested before the gift one.
-        if (MetierDebit.IsFidActive(out montant))
+        if (MetierDebit.IsFidActive(ref montant))
         {
           cpt++;
           html.Tr();
@@ -251,7 +251,7 @@ namespace Ventes.HtmlFormat
           html.TdFin();
           html.TrFin();
         }
-        else if (MetierDebit.IsFidDesActive(out montant))
+        else if (MetierDebit.IsFidDesActive(ref montant))
         {
           cpt++;
           html.Tr();

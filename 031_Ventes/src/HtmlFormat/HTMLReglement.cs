@@ -47,7 +47,7 @@ namespace Ventes.HtmlFormat
         /// Masks the bits of Comportement that classify an account item, so other flags set on the
         /// same value do not stop the equality tests below from matching.
         /// </summary>
-        private const evroBex.MetierReglement.Comportement MasqueEnCompte = (evroBex.MetierReglement.Comportement)0x7F80000;
+        private const DalvaFen.ComportementReglement MasqueEnCompte = (DalvaFen.ComportementReglement)0x7F80000;
         #endregion
 
         #region CSS
@@ -143,7 +143,7 @@ namespace Ventes.HtmlFormat
                 {
                     // The equality test on the masked bits lets an item appear in at most one of
                     // the first four tables.
-                    if ((Compte.ComportementReglement & MasqueEnCompte) == evroBex.MetierReglement.Comportement.eEnCredit)
+                    if ((Compte.ComportementReglement & MasqueEnCompte) == DalvaFen.ComportementReglement.eEnCredit)
                     {
                         HTMLReglements.Tr();
                         HTMLReglements.TdClass(eReglement.Date.ToString());
@@ -207,7 +207,7 @@ namespace Ventes.HtmlFormat
 
                 foreach (evroBex.MetierDebit.EnCompte Compte in MetierDebit.Comptes)
                 {
-                    if ((Compte.ComportementReglement & MasqueEnCompte) == evroBex.MetierReglement.Comportement.eEnAvoir)
+                    if ((Compte.ComportementReglement & MasqueEnCompte) == DalvaFen.ComportementReglement.eEnAvoir)
                     {
                         HTMLReglements.Tr();
                         HTMLReglements.TdClass(eReglement.Date.ToString());
@@ -266,7 +266,7 @@ namespace Ventes.HtmlFormat
 
                 foreach (evroBex.MetierDebit.EnCompte Compte in MetierDebit.Comptes)
                 {
-                    if ((Compte.ComportementReglement & MasqueEnCompte) == evroBex.MetierReglement.Comportement.eEnArrhes)
+                    if ((Compte.ComportementReglement & MasqueEnCompte) == DalvaFen.ComportementReglement.eEnArrhes)
                     {
                         HTMLReglements.Tr();
                         HTMLReglements.TdClass(eReglement.Date.ToString());
@@ -324,7 +324,7 @@ namespace Ventes.HtmlFormat
 
                 foreach (evroBex.MetierDebit.EnCompte Compte in MetierDebit.Comptes)
                 {
-                    if ((Compte.ComportementReglement & MasqueEnCompte) == evroBex.MetierReglement.Comportement.eEnAcompte)
+                    if ((Compte.ComportementReglement & MasqueEnCompte) == DalvaFen.ComportementReglement.eEnAcompte)
                     {
                         HTMLReglements.Tr();
                         HTMLReglements.TdClass(eReglement.Date.ToString());
@@ -389,7 +389,7 @@ namespace Ventes.HtmlFormat
                 {
                     // Here the test is on a single flag rather than an exact masked value, so any
                     // item with eEnDifferes set is listed, whatever its other bits.
-                    if ((Compte.ComportementReglement & evroBex.MetierReglement.Comportement.eEnDifferes) != 0)
+                    if ((Compte.ComportementReglement & DalvaFen.ComportementReglement.eEnDifferes) != 0)
                     {
                         HTMLReglements.Tr();
                         HTMLReglements.TdClass("d_" + eReglement.Date.ToString());

@@ -31,6 +31,9 @@ namespace RepGestionBase.Replication
 		/// Valeur vide : numéro à générer (clé de la table) ou dernier numéro de la table référencée.
 		/// </summary>
 		[XmlIgnore]
+		public string Champ { get { return Name; } }
+
+		[XmlIgnore]
 		public bool IsAuto { get { return Value == ""; } }
 
 		public static string ToText(object Value)

@@ -131,11 +131,13 @@ namespace RepGestionBase.Replication
 		public Fields ConditionFields = new Fields();
 		public InstructionUpdateWithCondition() { }
 		public InstructionUpdateWithCondition(string Table, Field[] Fields, string Where) : this(Table, Fields, Where, null) { }
+		public InstructionUpdateWithCondition(string Table, Field Field, string Where) : this(Table, new Field[] { Field }, Where, null) { }
 		public InstructionUpdateWithCondition(string Table, Field[] Fields, string Where, Field[] ConditionFields) : base(Table, Fields)
 		{
 			this.Where = Where;
 			if (ConditionFields != null) this.ConditionFields.AddRange(ConditionFields);
 		}
+		public InstructionUpdateWithCondition(string Table, Field[] Fields, string Where, bool Erreur) : this(Table, Fields, Where, null, Erreur) { }
 		public InstructionUpdateWithCondition(string Table, Field[] Fields, string Where, Field[] ConditionFields, bool Erreur) : this(Table, Fields, Where, ConditionFields)
 		{
 			this.Erreur = Erreur;

@@ -37,7 +37,8 @@ namespace GestionBase
 		{
 			Instruction i = new InsInsertMagic("entinvbar", new Field("libelle", Libelle), new Field("no_invent", Valeur.De(No_Invent)),
 				new Field("no_magasin", Valeur.De(No_Magasin)), new Field("date", Date), new Field("maj", 0), new Field("quarantaine", 0));
-			i.Instructions.Add(InvCode(Code, Qte, null));
+			if (!string.IsNullOrEmpty(Code))
+				i.Instructions.Add(InvCode(Code, Qte, null));
 			return i;
 		}
 		public static Instruction RecCode(string Code, int Qte, decimal PA, decimal PV, string No_EntRecBar)
@@ -50,7 +51,8 @@ namespace GestionBase
 			Instruction i = new InsInsertMagic("entrecbar", new Field("libelle", Libelle), new Field("no_collection", Valeur.De(No_Collection)),
 				new Field("no_magasin", Valeur.De(No_Magasin)), new Field("date", Date), new Field("coef_pa", Coef_Pa), new Field("flag", (int)Type),
 				new Field("maj", 0), new Field("quarantaine", 0));
-			i.Instructions.Add(RecCode(Code, Qte, PA, PV, null));
+			if (!string.IsNullOrEmpty(Code))
+				i.Instructions.Add(RecCode(Code, Qte, PA, PV, null));
 			Update.LiensRec(i, null, CdesLiees);
 			return i;
 		}

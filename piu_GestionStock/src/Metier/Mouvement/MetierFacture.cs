@@ -140,6 +140,30 @@ namespace piu_GestionStock.Metier.Mouvement
 				" ORDER BY no_facture DESC LIMIT 1", Convert.ToInt64(No_LigVte));
 			return no?.ToString();
 		}
+
+		/// <summary>
+		/// Les états des factures données, mis en page par le modèle CustomReport "FACTURE_DEFAUT" (CustomReports, chargé
+		/// par son nom : il dépend de ce module). NonPaye passe à vrai si une vente n'est pas réglée de tout le montant de sa
+		/// facture ; un motif (duplicata) est noté au journal.
+		/// </summary>
+		public static dynamic[] GetFacturesReports(ContexteMetier ContexteMetier, IEnumerable<string> NoFactures, ref bool NonPaye, string Motif)
+		{
+			Type type = Type.GetType("CustomReports.CustomReport, CustomReports", true);
+			List<dynamic> etats = new List<dynamic>();
+			foreach (string no in NoFactures)
+			{
+				long noFacture = Convert.ToInt64(no);
+				decimal reste = ContexteMetier.SqlQueryScalar<decimal?>("SELECT f.pvttc - COALESCE((SELECT SUM(mr.rg) FROM modreg AS mr WHERE mr.no_ligvte = f.no_ligvte), 0) FROM facture AS f WHERE f.no_facture = {0}", noFacture) ?? 0m;
+				if (reste > 0m)
+					NonPaye = true;
+				if (!string.IsNullOrEmpty(Motif))
+					ContexteMetier.Logs.Info(LoadPack.StringFormat("Duplicata de la facture {0} : {1}"), no, Motif);
+				dynamic etat = Activator.CreateInstance(type, ContexteMetier, "FACTURE_DEFAUT");
+				etat.Build(ContexteMetier, null, null, new string[] { no });
+				etats.Add(etat);
+			}
+			return etats.ToArray();
+		}
 		#endregion
 
 		#region Création
@@ -150,7 +174,7 @@ namespace piu_GestionStock.Metier.Mouvement
 		public static MetierFacture CreateOrFacture(ContexteMetier ContexteMetier, string No_LigVte, bool Sauvegarde, DateTime? DateExigibilite)
 		{
 			MetierFacture f = _Ouvrir(ContexteMetier, No_LigVte);
-			long? membre = ContexteMetier.SqlQueryScalar<long?>("SELECT no_membre FROM ligvte WHERE no_ligvte = {0}", Convert.ToInt64(No_LigVte));
+			long? membre = ContexteMetier.SqlQueryScalar<long?>("SELECT c.no_membre FROM ligvte AS l JOIN carte AS c ON (c.no_carte = l.no_carte) WHERE l.no_ligvte = {0}", Convert.ToInt64(No_LigVte));
 			if (membre != null)
 				f._AdresseMembre(ContexteMetier, membre.Value);
 			f._Facture["date_exigibilite"] = DateExigibilite;

@@ -44,13 +44,14 @@ namespace piu_GestionStock.Metier.Mouvement
 		}
 
 		/// <summary>
-		/// Nouvelle saisie de transfert avec sa première ligne.
+		/// Nouvelle saisie de transfert avec sa première ligne (sans code : l'en-tête seul).
 		/// </summary>
 		public static Instruction EntTraBar(string Libelle, string No_Collection, DateTime Date, decimal Coef_Pa, TypeUniversalMvt Type, string Code, int Qte, string No_MagasinE, string No_MagasinR)
 		{
 			Instruction i = new InsInsertMagic("enttrabar", new Field("libelle", Libelle), new Field("no_collection", _No(No_Collection)), new Field("date", Date),
 				new Field("coef_pa", Coef_Pa), new Field("soustype", (int)Type), new Field("maj", (int)OpMaj.Aucune), new Field("quarantaine", 0));
-			i.Instructions.Add(TraCode(Code, Qte, No_MagasinE, No_MagasinR, null));
+			if (!string.IsNullOrEmpty(Code))
+				i.Instructions.Add(TraCode(Code, Qte, No_MagasinE, No_MagasinR, null));
 			return i;
 		}
 		public static Instruction EntTraBar(string Libelle, string No_Collection, TypeUniversalMvt Type, DateTime Date, decimal Coef_Pa, string No_EntTraBar)

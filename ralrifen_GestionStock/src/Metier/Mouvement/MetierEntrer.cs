@@ -229,7 +229,15 @@ namespace ralrifen_GestionStock.Metier.Mouvement
 				TClassTables lignes = new TClassTables(ent, new Ref_Lig(_L, _D));
 				lignes.Read(ContexteMetier, new ChampWhere(_L, "", _L + ".code_ligne", ""));
 				foreach (TClassTable lig in lignes)
+				{
 					new TClassTables(lig, new TRefTable(_D)).Read(ContexteMetier, new ChampWhere(_D, ""));
+					// Taille d'un détail sans colonne no_libtaille (detcde) : celle de son article
+					foreach (TClassTable d in lig.GetTables(_D).Where(x => x["no_libtaille"] == null && x["no_article"] != null))
+					{
+						Articles.Lire(ContexteMetier, Convert.ToInt64(d["no_article"]), out long critmod, out long libtaille, out long magasin);
+						d["no_libtaille"] = libtaille;
+					}
+				}
 			}
 		}
 

@@ -167,6 +167,14 @@ namespace ralrifen_GestionStock.Metier.Vente
 		public void SetBonFlag(int Flag) { _Bon["flag"] = Flag; }
 		public long? GetBonNoMembre() { return (long?)_Bon["no_membre"]; }
 		public void SetBonNoMembre(long? No_Membre) { _Bon["no_membre"] = No_Membre; }
+		/// <summary>
+		/// Carte du client du bon (première carte de son membre), null pour un bon sans client.
+		/// </summary>
+		public torbeZo.MetierCarteClient GetMetierCarteClient(ContexteMetier ContexteMetier)
+		{
+			var cartes = GetBonNoMembre() is long no ? torbeZo.MetierCarteClient.LoadFromCarteClient(ContexteMetier, null, no, null) : null;
+			return cartes != null && cartes.Count > 0 ? cartes[0] : null;
+		}
 		public long? GetBonNoMonnaies() { return (long?)_Bon["no_monnaies"]; }
 		public void SetBonNoMonnaies(long No_Monnaies) { _Bon["no_monnaies"] = No_Monnaies; }
 		public string GetBonLibelle() { return (string)_Bon["libelle"] ?? ""; }

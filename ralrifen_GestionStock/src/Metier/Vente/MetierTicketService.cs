@@ -8,7 +8,7 @@ using TemplateObjet;
 namespace ralrifen_GestionStock.Metier.Vente
 {
 	/// <summary>
-	/// Service vendu au ticket (table tsparams) : l'article qui le porte (no_critmod) et le ticket
+	/// Service vendu au ticket (table ts_params) : l'article qui le porte (no_critmod) et le ticket
 	/// de service à imprimer (InfoService, gardé en XML dans infoservice).
 	/// </summary>
 	public class MetierTicketService : CMetier
@@ -42,7 +42,7 @@ namespace ralrifen_GestionStock.Metier.Vente
 			public void Load(ContexteMetier ContexteMetier)
 			{
 				_Services.Clear();
-				foreach (long no in ContexteMetier.SqlList<long>("SELECT no_tsparams FROM tsparams WHERE no_critmod IS NOT NULL AND quarantaine = 0 ORDER BY no_tsparams"))
+				foreach (long no in ContexteMetier.SqlList<long>("SELECT no_ts_params FROM ts_params WHERE no_critmod IS NOT NULL AND quarantaine = 0 ORDER BY no_ts_params"))
 				{
 					MetierTicketService m = LoadFromTicketService(ContexteMetier, no);
 					_Services[m.GetTicketServiceNoCritMod().Value] = m;
@@ -72,13 +72,13 @@ namespace ralrifen_GestionStock.Metier.Vente
 
 		protected override TClassTable[] NewClass(TClassTable Parent, ContexteCMetier ContexteCMetier)
 		{
-			return new[] { new TClassTable(Parent, new TRefTable("tsparams"), ContexteCMetier) };
+			return new[] { new TClassTable(Parent, new TRefTable("ts_params"), ContexteCMetier) };
 		}
 
 		public static MetierTicketService LoadFromTicketService(ContexteMetier ContexteMetier, long No_TSParams)
 		{
 			MetierTicketService m = new MetierTicketService();
-			m.Load(ContexteMetier, new ChampWhere("tsparams", "tsparams.no_tsparams = " + No_TSParams));
+			m.Load(ContexteMetier, new ChampWhere("ts_params", "ts_params.no_ts_params = " + No_TSParams));
 			return m;
 		}
 		public static MetierTicketService LoadFromTicketService(ContexteMetier ContexteMetier, string No_TSParams)
@@ -86,7 +86,7 @@ namespace ralrifen_GestionStock.Metier.Vente
 			return LoadFromTicketService(ContexteMetier, Convert.ToInt64(No_TSParams));
 		}
 
-		public long? GetTicketServiceNoTSParams() { return (long?)ClassTables[0]["no_tsparams"]; }
+		public long? GetTicketServiceNoTSParams() { return (long?)ClassTables[0]["no_ts_params"]; }
 		public string GetTicketServiceLibelle() { return (string)ClassTables[0]["libelle"] ?? ""; }
 		public void SetTicketServiceLibelle(string Libelle) { ClassTables[0]["libelle"] = Libelle ?? ""; }
 		public long? GetTicketServiceNoCritMod() { return (long?)ClassTables[0]["no_critmod"]; }

@@ -1,0 +1,89 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using Listes;
+using ObnoTor;
+using TemplateRecord;
+using Xunit;
+
+namespace GestionVteBis.Tests
+{
+	/// <summary>
+	/// Un type de carte interne (15001) et une carte de 50 (15001) au code 27000000150015.
+	/// </summary>
+	public class BaseCartePrepayee : IDisposable
+	{
+		public BaseCartePrepayee()
+		{
+			Vider();
+			Session.Sql("INSERT INTO cp_param (no_cp_param, libelle) VALUES (15001, 'Carte cadeau')");
+			Session.Sql("INSERT INTO code (no_code, type, code) VALUES (15002, 12, '2700000150015')");
+			Session.Sql("INSERT INTO cp_carte (no_cp_carte, no_cp_param, no_code, valeur, date_emit, date_depart, code) VALUES (15001, 15001, 15002, 50, current_date, current_date, '1234')");
+		}
+
+		void Vider()
+		{
+			Session.Sql("DELETE FROM cp_carte WHERE no_cp_carte = 15001");
+			Session.Sql("DELETE FROM code WHERE no_code = 15002");
+			Session.Sql("DELETE FROM cp_param WHERE no_cp_param = 15001");
+		}
+
+		public void Dispose()
+		{
+			Vider();
+		}
+	}
+
+	[Collection("Session")]
+	public class CarteTests : IClassFixture<BaseCartePrepayee>
+	{
+		readonly Session _S;
+		public CarteTests(Session s, BaseCartePrepayee b) { _S = s; }
+
+		/// <summary>
+		/// La fiche d'une carte, ouverte comme la liste des cartes internes de 001 l'ouvre (son TypeFormSaisie) :
+		/// elle montre le code et le montant de la carte, le code et le type ne se changent plus ; verrouillée avec
+		/// un nouveau mot de passe, elle s'enregistre.
+		/// </summary>
+		[Fact]
+		public void LaFicheDUneCarteLaVerrouilleAvecUnNouveauMotDePasse()
+		{
+			IBrowseRecordFormTemplate fiche = (IBrowseRecordFormTemplate)Activator.CreateInstance(Type.GetType("GestionVteBis.Cartepaiement.ModifCartePaiement, GestionVteBis"));
+			VForm f = fiche.CreateRecordWindow(_S.Caisse);
+			f.Owner = _S.Caisse;
+			fiche.LoadData("15001", false, "");
+			Session.Attendre(() => f.IsShown && f.Enabled && Session.Champ<Control>(fiche, "vCodeBarre").Text != "", "la carte");
+			Assert.Equal("2700000150015", Session.Champ<Control>(fiche, "vCodeBarre").Text);
+			Assert.False(Session.Champ<Control>(fiche, "vCodeBarre").Enabled);
+			Assert.False(Session.Champ<Control>(fiche, "avRechTypeCarte").Enabled);
+			Session.Champ<CheckBox>(fiche, "vVerrou").Checked = true;
+			Session.Champ<Control>(fiche, "vPass1").Text = "9876";
+			Session.Champ<Control>(fiche, "vPass2").Text = "9876";
+			f.AcceptButton.PerformClick();
+			Session.Attendre(() => f.IsDisposed, "l'enregistrement de la carte");
+			Assert.Equal(1L, Session.Sql("SELECT count(*) FROM cp_carte WHERE no_cp_carte = 15001 AND verrou AND code = '9876' AND valeur = 50"));
+		}
+
+		/// <summary>
+		/// Deux mots de passe différents : la fiche refuse l'enregistrement et reste ouverte.
+		/// </summary>
+		[Fact]
+		public void DeuxMotsDePasseDifferentsNeSEnregistrentPas()
+		{
+			IBrowseRecordFormTemplate fiche = (IBrowseRecordFormTemplate)Activator.CreateInstance(Type.GetType("GestionVteBis.Cartepaiement.ModifCartePaiement, GestionVteBis"));
+			VForm f = fiche.CreateRecordWindow(_S.Caisse);
+			f.Owner = _S.Caisse;
+			fiche.LoadData("15001", false, "");
+			Session.Attendre(() => f.IsShown && f.Enabled && Session.Champ<Control>(fiche, "vCodeBarre").Text != "", "la carte");
+			Session.Champ<Control>(fiche, "vPass1").Text = "1111";
+			Session.Champ<Control>(fiche, "vPass2").Text = "2222";
+			f.AcceptButton.PerformClick();
+			Session.Calme();
+			Assert.False(f.IsDisposed);
+			Assert.False(fiche.GetIfRecordValidated());
+			f.Close();
+			Session.Calme();
+			Assert.Equal("1234", Session.Sql("SELECT code FROM cp_carte WHERE no_cp_carte = 15001"));
+		}
+	}
+}

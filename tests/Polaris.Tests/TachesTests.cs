@@ -1,0 +1,145 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Windows.Forms;
+using ElneVel;
+using IOLicence;
+using LienSGBDM;
+using RepClient;
+using RepDaemon;
+using Xunit;
+
+namespace Polaris.Tests
+{
+	/// <summary>
+	/// Le gestionnaire des tâches automatisées (« Système|Gestion des tâches automatisées... ») :
+	/// lancer une tâche tout de suite par l'hôte des tâches du service, l'exporter en `.crons` puis
+	/// la réimporter.
+	/// </summary>
+	public class TachesTests : IClassFixture<Session>, IDisposable
+	{
+		const string Controle = "evroBex|evroBex.TacheCronControleVentes";
+		readonly Session _S;
+		readonly long _No = DateTime.Now.Ticks % 1000000000L;
+		/// <summary>Les boîtes de message affichées, fermées aussitôt.</summary>
+		readonly List<string> _Messages = new List<string>();
+		readonly Timer _Boites = new Timer { Interval = 200 };
+		FileDialog _Dialogue;
+		string _Fichier;
+
+		public TachesTests(Session s)
+		{
+			_S = s;
+			long service = Convert.ToInt64(SGBDM.Replicateur.CurrentService.NoReplicateur);
+			Session.Sql("INSERT INTO rep_replicateur (no_rep_replicateur, url) VALUES (@p0, 'service') ON CONFLICT DO NOTHING", service);
+			// Une tâche enregistrée par le programme porte toujours ses dates d'exécution (InstructionSave).
+			Session.Sql("INSERT INTO crontab (no_crontab, no_profil, no_rep_replicateur, libelle, operation, lastexecution, nextexecution) VALUES (@p0, 1, @p1, 'contrôle du soir', @p2, '2020-01-01', '2020-01-02')", _No, service, Controle);
+			// Le choix du fichier et les messages, répondus comme l'utilisateur le ferait.
+			_Boites.Tick += (o, e) =>
+			{
+				if (_Dialogue != null && Champ<Form>(_Dialogue, "form").Visible)
+				{
+					Champ<ComboBox>(_Dialogue, "fileNameComboBox").Text = _Fichier;
+					Button ok = Champ<Button>(_Dialogue, "openSaveButton");
+					_Dialogue = null;
+					ok.PerformClick();
+				}
+				foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray())
+				{
+					_Messages.Add(Convert.ToString(f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f)));
+					f.Close();
+				}
+			};
+			_Boites.Start();
+		}
+
+		public void Dispose()
+		{
+			_Boites.Dispose();
+			for (int i = 0; i < 25; i++)
+			{
+				Application.DoEvents();
+				System.Threading.Thread.Sleep(20);
+			}
+			foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != _S.Principale).ToArray())
+				f.Close();
+			Application.DoEvents();
+			Session.Sql("DELETE FROM crontab WHERE no_crontab = @p0 OR libelle = 'contrôle du soir'", _No);
+		}
+
+		static T Champ<T>(object Objet, string Nom)
+		{
+			for (Type t = Objet.GetType(); ; t = t.BaseType)
+				if (t.GetField(Nom, BindingFlags.NonPublic | BindingFlags.Instance) is FieldInfo c)
+					return (T)c.GetValue(Objet);
+		}
+
+		/// <summary>La liste générale des tâches, la tâche du test choisie.</summary>
+		CronTab Liste()
+		{
+			CronTab f = (CronTab)Session.Menu("S&ystème|Gestion des &tâches automatisées...", "GeneralCronTab");
+			Browse.Browse b = Champ<Browse.Browse>(f, "browse");
+			Session.Attendre(() => b.IndexReference(_No.ToString()) >= 0, "liste des tâches");
+			b.SetSelected(_No.ToString());
+			return f;
+		}
+
+		/// <summary>
+		/// Le bouton « lancer » demande l'exécution à l'API du service, dont l'hôte des tâches exécute
+		/// la tâche et la date ; sans la licence du service (aucune ne peut être faite) la tâche y est
+		/// refusée : elle n'a pas de dernière exécution sans erreur.
+		/// </summary>
+		[Fact]
+		public void Lancer_une_tache_la_fait_executer_par_l_hote_des_taches_du_service()
+		{
+			TcpListener libre = new TcpListener(IPAddress.Loopback, 0);
+			libre.Start();
+			int port = ((IPEndPoint)libre.LocalEndpoint).Port;
+			libre.Stop();
+			RepDaemonSettings reglages = new RepDaemonSettings { Listen = "127.0.0.1", ApiPort = port, BaseURL = Session.Url, NoMagasin = "1", HostName = "service-test" };
+			// L'hôte des tâches du service prend les plug-ins déjà chargés dans le processus (ceux du programme).
+			typeof(CronHost).GetField("_PluginsCharges", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
+			PropertyInfo web = typeof(RepStream).GetProperty("WebAPI");
+			object avant = web.GetValue(SGBDM.Replicateur);
+			using (ApiHost api = new ApiHost(reglages, new CronHost(reglages).CreateDaemon(null, new Rights(true))))
+			{
+				api.Start();
+				web.GetSetMethod(true).Invoke(SGBDM.Replicateur, new object[] { new WebAPI(api.WebServiceURI, api.OpenSession(new Rights(true))) });
+				try
+				{
+					CronTab f = Liste();
+					Session.Attendre(() => Champ<Button>(f, "vButtonRun").Enabled, "bouton lancer");
+					Champ<Button>(f, "vButtonRun").PerformClick();
+					Session.Attendre(() => (DateTime)Session.Sql("SELECT lastexecution FROM crontab WHERE no_crontab = @p0", _No) > new DateTime(2020, 1, 1), "exécution de la tâche");
+					Assert.Null(Session.Sql("SELECT lastexecution_we FROM crontab WHERE no_crontab = @p0", _No));
+				}
+				finally
+				{
+					web.GetSetMethod(true).Invoke(SGBDM.Replicateur, new[] { avant });
+				}
+			}
+		}
+
+		[Fact]
+		public void Une_tache_exportee_en_crons_se_reimporte_pour_l_utilisateur_et_le_service()
+		{
+			_Fichier = Path.Combine(Path.GetTempPath(), "polaris-" + Guid.NewGuid().ToString("N") + ".crons");
+			CronTab f = Liste();
+			_Dialogue = Champ<FileDialog>(f, "saveFileDialog1");
+			Champ<ToolStripMenuItem>(f, "toolStripMenuItemExport").PerformClick();
+			Session.Attendre(() => _Messages.Contains("Les tâches sélectionnées ont bien été exportées !"), "export");
+			Assert.Contains("contrôle du soir", File.ReadAllText(_Fichier));
+
+			Session.Sql("DELETE FROM crontab WHERE no_crontab = @p0", _No);
+			_Dialogue = Champ<FileDialog>(f, "openFileDialog1");
+			Champ<ToolStripMenuItem>(f, "toolStripMenuItemImport").PerformClick();
+			Session.Attendre(() => _Messages.Contains("Toutes les tâches ont bien été importées depuis le fichier !"), "import");
+			Assert.Equal(Controle, Session.Sql("SELECT operation FROM crontab WHERE libelle = 'contrôle du soir' AND no_profil = 1 AND no_rep_replicateur = @p0", Convert.ToInt64(SGBDM.Replicateur.CurrentService.NoReplicateur)));
+			File.Delete(_Fichier);
+		}
+	}
+}
