@@ -32,7 +32,9 @@ namespace AvControl
             _Arbre.Dock = DockStyle.Fill;
             _Arbre.HideSelection = false;
             _Arbre.ImageList = _Images;
-            _Arbre.AfterSelect += (s, e) => SelectedChange?.Invoke(this, EventArgs.Empty);
+            // Seul le choix de l'utilisateur (souris, clavier) est dit : un choix fait par le code (SelectedEntry, une fiche
+            // qui recharge le choix enregistré, l'arbre qui reprend son choix à la création de sa fenêtre) laisse les champs.
+            _Arbre.AfterSelect += (s, e) => { if (e.Action != TreeViewAction.Unknown) SelectedChange?.Invoke(this, EventArgs.Empty); };
             _Arbre.NodeMouseDoubleClick += (s, e) => { if (e.Node.Tag != null) DoubleClic?.Invoke(this, EventArgs.Empty); };
             _Arbre.ItemDrag += Arbre_ItemDrag;
             _Arbre.DragOver += Arbre_DragOver;

@@ -88,8 +88,8 @@ namespace AvControl.Tests
         }
 
         /// <summary>
-        /// Les éléments se rangent par chemin ; SelectedEntry choisit un élément permis et le dit par
-        /// SelectedChange ; un élément que les droits refusent ne se choisit pas.
+        /// Les éléments se rangent par chemin ; SelectedEntry choisit un élément permis sans lever
+        /// SelectedChange (réservé au choix de l'utilisateur) ; un élément que les droits refusent ne se choisit pas.
         /// </summary>
         [Fact]
         public void Categoriseur_ChoisitLesElementsPermis()
@@ -109,7 +109,7 @@ namespace AvControl.Tests
                 c.GenListe();
                 Assert.True(c.SelectedEntry("a"));
                 Assert.Equal("Export", c.SelectedItem.Titre);
-                Assert.Equal(1, choix);
+                Assert.Equal(0, choix);
                 Assert.False(c.SelectedEntry("b"));
                 Assert.False(c.SelectedEntry("z"));
                 Assert.Equal("a", c.SelectedItem.Id);

@@ -124,6 +124,36 @@ namespace Polaris.Tests
 			}
 		}
 
+		/// <summary>
+		/// « Modifier » ouvre la fiche de la tâche choisie ; son plan changé et validé réécrit la ligne,
+		/// son libellé gardé. La liste des types de tâches de la fiche est remplie comme le fait
+		/// FillList quand la licence accepte les plug-ins.
+		/// </summary>
+		[Fact]
+		public void Modifier_une_tache_reecrit_son_plan_et_garde_son_libelle()
+		{
+			Session.Sql("UPDATE crontab SET heures = '0' WHERE no_crontab = @p0", _No);
+			Session.Sql("INSERT INTO profil (no_profil, utilisateur) VALUES (1, 'test') ON CONFLICT DO NOTHING");
+			CronTab f = Liste();
+			CronTabRecord fiche = null;
+			Champ<Browse.Browse>(f, "browse").EventApresModification += (o, e) =>
+			{
+				fiche = (CronTabRecord)e.CtrlModif;
+				AvControl.Categoriseur types = Champ<AvControl.Categoriseur>(fiche, "bListTasks");
+				foreach (PlugIns.PluginCronTache t in Session.Plugins.CronTasks)
+					types.AddItem(SGBDM.Replicateur.CurrentRights, t);
+				types.GenListe();
+			};
+			Champ<Button>(f, "vButtonModify").PerformClick();
+			Session.Attendre(() => fiche != null && Champ<AvTextBox.AvRechFile>(fiche, "avRechFile1").Text != "" && Champ<AvTextBox.AvRechFile>(fiche, "avRechFile2").Text != "", "service et propriétaire");
+			Listes.BListView heures = Champ<Listes.BListView>(fiche, "bListViewHeures");
+			heures.Items[6].data[0].Check = CheckState.Checked;
+			Champ<Button>(fiche.FindForm(), "vButtonOk").PerformClick();
+			Session.Attendre(() => Convert.ToString(Session.Sql("SELECT heures FROM crontab WHERE no_crontab = @p0", _No)) == "0,6", "tâche enregistrée");
+			Assert.Equal("contrôle du soir", Session.Sql("SELECT libelle FROM crontab WHERE no_crontab = @p0", _No));
+			Assert.Equal(Controle, Session.Sql("SELECT operation FROM crontab WHERE no_crontab = @p0", _No));
+		}
+
 		[Fact]
 		public void Une_tache_exportee_en_crons_se_reimporte_pour_l_utilisateur_et_le_service()
 		{
