@@ -16,3 +16,5 @@ ALTER TABLE entvte ADD COLUMN IF NOT EXISTS compta boolean NOT NULL DEFAULT fals
 ALTER TABLE compterpassage ADD COLUMN IF NOT EXISTS idmachine integer NOT NULL DEFAULT 0;
 ALTER TABLE compterpassage ADD COLUMN IF NOT EXISTS idcapteur integer NOT NULL DEFAULT 0;
 ALTER TABLE compterpassage ADD COLUMN IF NOT EXISTS t_lastmodif timestamp NOT NULL DEFAULT now();
+-- The top-sales photo report (PhotoTop) joins a sub-family to its family.
+ALTER TABLE sous_famille ADD COLUMN IF NOT EXISTS no_famille bigint;

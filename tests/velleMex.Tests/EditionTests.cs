@@ -1,6 +1,10 @@
 using System;
+using System.Collections.Generic;
+using System.Data.Common;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using DalvaFen;
 using LienSGBDM;
 using norroZo.Parametre;
 using ObnoTor;
@@ -10,6 +14,8 @@ using TemplateObjet;
 using TemplateObjet.ParamsControl;
 using TemplateRecord.Tests;
 using NetworkLayer.Utilitaires;
+using UglyToad.PdfPig;
+using VReport.Constantes;
 using Xunit;
 
 namespace velleMex.Tests
@@ -25,10 +31,13 @@ namespace velleMex.Tests
 		readonly SqlConnectionsPool _Pool = SGBDM.ListeConnexions;
 		readonly ServiceTest _Service;
 		readonly Form _Principale = new Form();
+		readonly DbConnection _Cnx;
+		readonly List<string> _Nettoyage = new List<string>();
+		static readonly Random _Hasard = new Random();
 
 		static EditionTests()
 		{
-			foreach (Type t in new[] { typeof(norroZo.PluginParametrage), typeof(ralrifen_GestionStock.PluginParametres), typeof(Jaldadex.PluginParametrage) })
+			foreach (Type t in new[] { typeof(norroZo.PluginParametrage), typeof(ralrifen_GestionStock.PluginParametres), typeof(Jaldadex.PluginParametrage), typeof(VReport.ParametresPlugin), typeof(ManagedReports.PluginInfosElement) })
 				PluginManager.DefaultManager.LoadPlugins(t.Assembly, true);
 			PluginManager.DefaultManager.InitPlugins();
 		}
@@ -39,6 +48,8 @@ namespace velleMex.Tests
 			Parametre.Params.DesignMode = false;
 			SGBDM.ListeConnexions = new SqlConnectionsPool { DbURL = VNWURL.FromString(url) };
 			_Service = new ServiceTest(url);
+			_Cnx = StringSQL.CreateConnection(VNWURL.FromString(url));
+			_Cnx.Open();
 			ParamsSet set = new ParamsSet();
 			PluginManager.DefaultManager.SetParamsList(set);
 			Parametre.CurrentUser.Params = MetierParametre.CreateFromMagasinProfil(true, null, set, new MetierParametre.ParamLocationParam(ParamLocation.AllParam), "1", "1");
@@ -55,23 +66,82 @@ namespace velleMex.Tests
 			SGBDM.ListeConnexions.CloseConnections(new ProgressTraitment());
 			SGBDM.ListeConnexions = _Pool;
 			_Service.Dispose();
+			_Nettoyage.Reverse();
+			foreach (string sql in _Nettoyage)
+				Sql(sql);
+			_Cnx.Dispose();
 			Parametre.CurrentUser.ConfortParams = null;
 			Parametre.CurrentUser.Params = null;
 		}
 
+		object Sql(string Requete, params object[] Args)
+		{
+			using (DbCommand cmd = _Cnx.CreateCommand())
+			{
+				cmd.CommandText = Requete;
+				for (int i = 0; i < Args.Length; i++)
+				{
+					DbParameter p = cmd.CreateParameter();
+					p.ParameterName = "p" + i;
+					p.Value = Args[i];
+					cmd.Parameters.Add(p);
+				}
+				return cmd.ExecuteScalar();
+			}
+		}
+
+		/// <summary>Une ligne de Table (ses colonnes et valeurs, le numéro en premier), effacée à la fin.</summary>
+		long Ligne(string Table, string Colonnes, params object[] Valeurs)
+		{
+			long no;
+			lock (_Hasard)
+				no = ((long)_Hasard.Next(1, int.MaxValue) << 14) | 1;
+			object[] args = new object[] { no }.Concat(Valeurs).ToArray();
+			Sql(string.Format("INSERT INTO {0} (no_{0}, {1}) VALUES ({2})", Table, Colonnes, string.Join(", ", args.Select((v, i) => "@p" + i))), args);
+			_Nettoyage.Add(string.Format("DELETE FROM {0} WHERE no_{0} = {1}", Table, no));
+			return no;
+		}
+
 		/// <summary>
-		/// The edit builds 009's PhotoTop, whose columns are elements of the analyses read from the
-		/// base (EMElementLibrary.CreateFromBdd); the test base holds none, so the report stops at the
-		/// family level's element and says so in a box, closed by the test.
+		/// Une brique d'édition de la bibliothèque (definitions, catégorie 16), sous l'UID que
+		/// PhotoTop nomme, avec sa requête de libellés (comme tests/EditionsSpec.Tests).
+		/// </summary>
+		void Brique(string Uid, string Champ, ElementFieldType Type, string UidLibelle = null, string RequeteLibelle = null)
+		{
+			ManagedReports.Elements.EMSQLElement brique = new ManagedReports.Elements.EMSQLElement { UID = Uid, SQLField = new ManagedReports.Elements.EMSQLField(Champ), Type = Type, Name = new LoadResources.LocalizableString(Champ) };
+			if (UidLibelle != null)
+				brique.SQLGetRowLibs = new[] { new ManagedReports.Elements.EMSQLQuery { UID = UidLibelle, SQLQuery = RequeteLibelle } };
+			Ligne("definitions", "category, def, uid", 16, brique.ExportToXml(), Uid);
+		}
+
+		/// <summary>
+		/// The edit builds 009's PhotoTop on the elements of the analyses read from the base
+		/// (the family, the photo and the price, set here as the program's base holds them) and on
+		/// the top sales; the window previews it, and the previewed report, rendered to PDF,
+		/// holds a box per model under its zone and family.
 		/// </summary>
 		[Fact]
-		public void The_top_photos_entry_opens_the_report_window_whose_edit_builds_the_top_sales_report_on_the_bases_elements()
+		public void The_top_photos_entry_opens_the_report_window_whose_edit_previews_the_top_sales_by_zone_and_family()
 		{
+			Brique("{204db0d9-616e-4f13-88ef-bad35e74c5d1}", "famille.no_famille", ElementFieldType.Lib, "{a2c1a547-6194-497b-815b-81aa113520c2}", "SELECT no_famille, code_famille, libelle FROM famille");
+			Brique("{f1636086-1128-41be-8211-2c614b4ac796}", "critmod.no_sequencephoto", ElementFieldType.RefPhoto);
+			Brique("{9b4351b5-cd33-4393-8609-673e84c6427e}", "article.pva", ElementFieldType.Money);
+			long famille = Ligne("famille", "code_famille, libelle", "ESC", "Escarpins");
+			long sousFamille = Ligne("sous_famille", "code_rfs, libelle, no_famille", "ESC1", "Escarpins cuir", famille);
+			foreach (var (code, position, pva) in new[] { ("ESC-ROUGE", 1, 90m), ("ESC-NOIR", 2, 80m) })
+			{
+				long modele = Ligne("modele", "code_modele, libelle, no_sous_famille", code, "Escarpin", sousFamille);
+				long critmod = Ligne("critmod", "no_modele, libelle", modele, "Cuir");
+				Ligne("article", "no_critmod, pva", critmod, pva);
+				Ligne("topvente", "description, info1, info2, position", code, "Top", "Paris Opéra", position);
+			}
+
 			PluginManager.DefaultManager.GetAllEntries().Single(e => e.Name == "A&nalyses|&Top photos").Launch();
 			Application.DoEvents();
 			Form fenetre = WindowsManager.Manager.Search(typeof(Jaldadex.PluginParametrage).Assembly.GetType("Jaldadex.EditionsPhotoTop")).Single();
 			Assert.True(((RadioButton)fenetre.Controls.Find("vFamille", true).Single()).Checked);
 
+			// A box (a failed build) is noted and closed, so the test never waits on it
 			string boite = null;
 			using (Timer t = new Timer { Interval = 200 })
 			{
@@ -79,17 +149,29 @@ namespace velleMex.Tests
 				{
 					foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray())
 					{
-						boite = f.Text + " : " + f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(f);
+						boite = f.Text;
 						f.Close();
 					}
 				};
 				t.Start();
 				((Button)fenetre.Controls.Find("vButtonTemplateEdit", true).Single()).PerformClick();
-				for (DateTime fin = DateTime.Now.AddSeconds(30); boite == null && DateTime.Now < fin; System.Threading.Thread.Sleep(20))
+				for (DateTime fin = DateTime.Now.AddSeconds(30); boite == null && !Application.OpenForms.OfType<LienSGBDM.Impressions.VPreviewWindow>().Any() && DateTime.Now < fin; System.Threading.Thread.Sleep(20))
 					Application.DoEvents();
 			}
-			Assert.Equal("Top des ventes Jaldadex : Impossible de trouver l'élément «{204db0d9-616e-4f13-88ef-bad35e74c5d1}» !", boite);
-			Assert.Empty(Application.OpenForms.OfType<LienSGBDM.Impressions.VPreviewWindow>());
+			Assert.Null(boite);
+			LienSGBDM.Impressions.VPreviewWindow apercu = Application.OpenForms.OfType<LienSGBDM.Impressions.VPreviewWindow>().Single();
+			Assert.Equal("Top des ventes Jaldadex", apercu.Text);
+
+			// The previewed report, rendered to PDF through VReport (its preview lays out no page here)
+			string pdf = Path.Combine(Path.GetTempPath(), "phototop-" + Guid.NewGuid().ToString("N") + ".pdf");
+			new VReport.Renderer.PDF(((LienSGBDM.Impressions.VPreviewControl)apercu.Controls.Find("vPreviewControl1", true).Single()).Formater).Render(Parametre.CurrentUser.Params, pdf, "phototop");
+			string page;
+			using (PdfDocument doc = PdfDocument.Open(pdf))
+				page = string.Join(" ", doc.GetPages().Select(p => string.Join(" ", p.GetWords().Select(w => w.Text))));
+			File.Delete(pdf);
+			// The zone and the family over the count, then a box per model: position, code, photo, price
+			Assert.Contains("PARIS OPÉRA ESCARPINS Nombre de modèles : 2.00 1.00 ESC-ROUGE 2.00 ESC-NOIR (Pas de photo.) (Pas de photo.) ¤90.00 ¤80.00", page);
+			apercu.Close();
 			fenetre.Close();
 		}
 	}
