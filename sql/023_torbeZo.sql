@@ -40,7 +40,7 @@ CREATE TABLE IF NOT EXISTS adresses (
     quarantaine integer NOT NULL DEFAULT 0
 );
 
--- Member (person) of a household; membre is in schema.sql with no_membre, nom, no_magasin.
+-- Member (person) of a household; membre is in schema.sql with no_membre, nom (the store is the household's).
 ALTER TABLE membre ADD COLUMN IF NOT EXISTS no_familleclient bigint;
 ALTER TABLE membre ADD COLUMN IF NOT EXISTS chef boolean NOT NULL DEFAULT false;
 ALTER TABLE membre ADD COLUMN IF NOT EXISTS ident varchar(16) NOT NULL DEFAULT '';

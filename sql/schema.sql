@@ -141,8 +141,7 @@ CREATE TABLE operations (
 -- Lists of the built-in filter categories (Filters) and the salesmen list (InfosReaders).
 CREATE TABLE membre (
     no_membre bigint PRIMARY KEY,
-    nom varchar(64) NOT NULL DEFAULT '',
-    no_magasin bigint
+    nom varchar(64) NOT NULL DEFAULT ''
 );
 
 CREATE TABLE mailing (

@@ -2,3 +2,11 @@
 -- Columns the customer tabs read: the internal cards' last use (ListeCarteInterne), the invoice total (ListeFactures).
 ALTER TABLE cp_carte ADD COLUMN IF NOT EXISTS date_passage timestamp;
 ALTER TABLE facture ADD COLUMN IF NOT EXISTS pvtttc numeric;
+-- The Dorrilix vouchers of a member (ListeDorrilix): label, code, amount, change, shop and classification.
+ALTER TABLE dorrilix ADD COLUMN IF NOT EXISTS libelle varchar NOT NULL DEFAULT '';
+ALTER TABLE dorrilix ADD COLUMN IF NOT EXISTS code varchar NOT NULL DEFAULT '';
+ALTER TABLE dorrilix ADD COLUMN IF NOT EXISTS pvttc numeric;
+ALTER TABLE dorrilix ADD COLUMN IF NOT EXISTS montantch numeric;
+ALTER TABLE dorrilix ADD COLUMN IF NOT EXISTS quarantaine integer NOT NULL DEFAULT 0;
+ALTER TABLE dorrilix ADD COLUMN IF NOT EXISTS no_classification bigint;
+ALTER TABLE dorrilix ADD COLUMN IF NOT EXISTS no_magasin bigint;

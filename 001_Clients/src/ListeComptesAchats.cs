@@ -355,7 +355,7 @@ namespace Clients
                 {
                     if ((ContextControl as Browse.Browse).SelectValide() == true)
                     {
-                        champ = (ContextControl as Browse.Browse).ChampDeReference;
+                        champ = Convert.ToString((ContextControl as Browse.Browse).ChampDeReference);
                         ListeClients temp = (ListeClients)ContextControl.FindForm();
                         string query = "";
                         // When the checkbox is ticked, only the selected member's own cards are

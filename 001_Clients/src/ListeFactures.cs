@@ -344,7 +344,7 @@ namespace Clients
 			// The invoice column decides the button's role: an empty or DBNull value means the
 			// line is unbilled and can be invoiced; any value means an invoice exists, so the
 			// button opens it and duplicates can be printed.
-			var v = browseFactures.SelectedItem.data[bFacture.Index].donnee[0];
+			var v = ((object[])browseFactures.SelectedItem.data[bFacture.Index].donnee)[0];
 			if (v == null || v == DBNull.Value)
 			{
 				vEdition.Enabled = false;

@@ -8,6 +8,7 @@ using Listes;
 using Browse;
 using IOLicence;
 using TemplateObjet;
+using ParamsControl = TemplateObjet.ParamsControl;
 using static DalvaFen.ProcedureFormatage;
 using LoadResources;
 using static torbeZo.MetierCarteClient;

@@ -147,7 +147,7 @@ namespace Clients
             // replication token.
             VBVerrouNext.Autorisation(new ContexteFrontEnd((ProgressTraitment)Source), Droit_Forcage, Droit_Temporaire,
                                       FindForm(),
-                                      new MetierJourneeVente.UMsgLogEntVte(ULog.AppLog, DateTime.Now, SGBDM.Magasins.GetByNo(SGBDM.Replicateur.CurrentToken.NoMagasin).CodeMagasin, SGBDM.Replicateur.CurrentToken.CodeCaisse, true),
+                                      new MetierJourneeVente.UMsgLogEntVte(ULog.AppLog, DateTime.Now, Convert.ToInt32(SGBDM.Magasins.GetByNo(SGBDM.Replicateur.CurrentToken.NoMagasin).CodeMagasin), SGBDM.Replicateur.CurrentToken.CodeCaisse, true),
                                       delegate
                                       {
                                           // A local flag is given to the base, so whatever the

@@ -1,5 +1,9 @@
 // Namespaces that the files import (using) and take no type from: declared here, empty, so that
 // those using directives resolve.
+namespace AvSaisie.Base { }
+namespace AvSaisie.Intf { }
+namespace AvSaisie.MVP { }
+namespace Browse.Constantes { }
 namespace Browse.Requetage { }
 namespace Clients.Fiche { }
 namespace DalvaFen.Design { }
@@ -10,10 +14,13 @@ namespace Factures { }
 namespace GestionVte { }
 namespace IOLicence.Modules.Clients { }
 namespace LienSGBDM.SQLClasses { }
+namespace Listes.API { }
 namespace Listes.ListeCommune { }
 namespace LocalResources { }
 namespace logger.Browse { }
+namespace ObnoTor.API { }
 namespace Parametrage.Controls { }
+namespace PlugIns.API { }
 namespace RepGestionBase.Utilitaires { }
 namespace Saisies { }
 namespace TemplateObjet.PStructComponent { }

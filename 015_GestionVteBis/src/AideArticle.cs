@@ -438,7 +438,7 @@ namespace GestionVteBis
         {
 
 
-            string No_Magasin = Reader.GetString(Reader.GetOrdinal("no_magasin"));
+            string No_Magasin = Convert.ToString(Reader.GetValue(Reader.GetOrdinal("no_magasin")));
             if (No_Magasin != _OldMagasin)
             {
                 // Removes the raw line the browse appended for this row. The per-store lines take
@@ -848,13 +848,13 @@ namespace GestionVteBis
         {
             // Applies the initial state of "show per store" before the first display.
             vAfficher_CheckedChanged(sender, e);
-            piu_GestionStock.Metier.BaseSetup.MetierMagasin metiermagasin = null;
+            ralrifen_GestionStock.Metier.BaseSetup.MetierMagasin metiermagasin = null;
             SGBDM.Action(this.FindForm(),
                 delegate(ContexteFrontEnd context)
                 {
                      // The store is loaded in the first callback. The second callback runs after
                      // that, so metiermagasin is already set when it is read there.
-                     metiermagasin = piu_GestionStock.Metier.BaseSetup.MetierMagasin.LoadFromMagasin(context, _No_Magasin, null, null, null);
+                     metiermagasin = ralrifen_GestionStock.Metier.BaseSetup.MetierMagasin.LoadFromMagasin(context, Convert.ToInt64(_No_Magasin));
 
                 },
                 delegate(Traitment Source)

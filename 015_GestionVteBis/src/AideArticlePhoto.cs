@@ -25,6 +25,7 @@ using Color = System.Drawing.Color;
 using DesignProgress;
 using Filters.Extractor;
 using piu_GestionStock.Metier.BaseSetup;
+using MetierMagasin = ralrifen_GestionStock.Metier.BaseSetup.MetierMagasin;
 
 namespace GestionVteBis
 {
@@ -542,7 +543,7 @@ namespace GestionVteBis
       MetierMagasin metiermagasin = null;
       SGBDM.Action(this.FindForm(), c2 =>
       {
-        metiermagasin = MetierMagasin.LoadFromMagasin(c2, _No_Magasin);
+        metiermagasin = MetierMagasin.LoadFromMagasin(c2, Convert.ToInt64(_No_Magasin));
       }, t =>
       {
         // The price-without-tax column is shown only for stores that sell with prices without tax.

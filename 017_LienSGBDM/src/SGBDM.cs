@@ -647,6 +647,18 @@ namespace LienSGBDM
             traitement.BeginExecute(ParentWindow);
         }
 
+        /// <summary>
+        /// Runs Faire in the background with the traitment's own handlers, Fin at the end.
+        /// </summary>
+        public static void Action(Form ParentWindow, DesignProgress.Traitment.TraitmentEventHandler Faire, DesignProgress.Traitment.TraitmentCompleteEventHandler Fin)
+        {
+            var traitement = new DesignProgress.Traitment();
+            traitement.TraitmentProc += Faire;
+            if (Fin != null)
+                traitement.TraitmentComplete += Fin;
+            traitement.BeginExecute(ParentWindow);
+        }
+
         public static void ActionTraitement(Form ParentWindow, Action<ContexteFrontEnd, DesignProgress.Traitment> Faire = null,
                              Action<DesignProgress.Traitment> Succes = null,
                              Func<DesignProgress.Traitment, Exception, bool> Erreur = null,

@@ -688,6 +688,10 @@ namespace torbeZo
             return (long?)_CarteClient["no_membre"];
         }
 
+        public long? No_Carte { get { return GetCarteClientNoCarte(); } }
+
+        public long? No_Membre { get { return GetCarteClientNoMembre(); } }
+
         public long? GetCarteClientFamilleClient()
         {
             return (long?)_CarteClient.GetTable("membre")["no_familleclient"];

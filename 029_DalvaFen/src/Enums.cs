@@ -312,6 +312,8 @@ namespace DalvaFen
 		Format_NF525_Code_8 = String,
 		PictureStock = ProcString,
 		Transforme = ProcString,
+		// The product help's type and size cells (GestionVteBis), shown by their procedure.
+		Format = ProcString,
 	}
 
 

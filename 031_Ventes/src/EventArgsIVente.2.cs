@@ -12,6 +12,7 @@ using SqlPhotosCollection;
 using Clients;
 using Ventes.Properties;
 using VegaControl;
+using evroBex;
 
 namespace Ventes
 {
@@ -97,6 +98,16 @@ namespace Ventes
         /// cashier code, then sale.
         /// </summary>
         void ChangementDePhase(PhaseDeVente PhaseDeVente);
+
+        bool ModeAvoir { get; }
+
+        VForm ListReservation { get; set; }
+
+        void RenvoyerDepart();
+
+        void EntrerCommeVendeur(long No_Vendeur);
+
+        void AfficheNouveauMetier(MetierDebit MetierDebit, bool MettreEnAttente);
     }
 
     /// <summary>

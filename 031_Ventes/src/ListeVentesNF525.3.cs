@@ -394,7 +394,7 @@ namespace Ventes
       }
       , t =>
       {
-        ContexteFrontEnd context = new ContexteFrontEnd(null);
+        ContexteFrontEnd context = new ContexteFrontEnd((ProgressTraitment)null);
         // With ticket mail enabled the user can choose print or e-mail; membership fills in the
         // address and member number when known.
         if(context.OptionsTicketMail)

@@ -67,7 +67,7 @@ namespace Ventes
             if (Recherche.ToLower() == "eb")
                 Recherche = "eh";
             QueVeuxTuTA c = new QueVeuxTuTA();
-            c.No_Magasin = _MetierJourneeVente.GetEntVteNoMagasin();
+            c.No_Magasin = _MetierJourneeVente.GetEntVteNoMagasin().ToString();
             //  Ajout de la condition sinon erreur dans les prod quand on vient de la factures avoir
             if (_FenetreVente.ListDetvte.SelectValide())
             {
@@ -255,7 +255,7 @@ namespace Ventes
                                     if (_PhaseDeVente == PhaseDeVente.Vente)
                                     {
                                         AvControl.VBVerrouNext.Autorisation(new ContexteFrontEnd(new Traitment()), CSTRights.Retour, CSTRights.Avoir, _FenetreVente.GetForm(),
-                                            _MetierJourneeVente.GetUMsgLogEntVte(), new TemplateDelegate(() => _DebitEnAttenteVendeur(j.Nom)));
+                                            _MetierJourneeVente.GetUMsgLogEntVte(), new Action(() => _DebitEnAttenteVendeur(j.Nom)));
                                     }
                                     else
                                         _DebitEnAttenteVendeur(j.Nom);

@@ -60,7 +60,7 @@ namespace Ventes
                 {
                   GestionVteBis.TicketService.ImpressionService impressionService = new GestionVteBis.TicketService.ImpressionService();
                   impressionService.Init(metierTicketService);
-                  ((VForm)impressionService).ShowDialog((IWin32Window)this._FenetreVente.GetForm());
+                  ((VForm)impressionService).ShowDialog(this._FenetreVente.GetForm());
                   if (((Form)impressionService).DialogResult == DialogResult.OK)
                   {
                     string[] message = impressionService.Message;
@@ -104,7 +104,7 @@ namespace Ventes
                 long? nullable = new long?();
                 if (metierdebit.IsMembre())
                   nullable = metierdebit.MetierCarteClient.GetCarteClientNoMembre();
-                ((RecordObjectControl)impressionService).SetBrowseContext((object)new long?[5]{ new long?(metierTicketService.GetTicketServiceNoTSParams()), new long?(this._MetierJourneeVente.GetEntVteNoMagasin()), nullable, new long?(Convert.ToInt64(System.Math.Truncate(detVte.PVTSaisie / (decimal)detVte.QT_Vte * new Decimal(1000)))), detVte.GetNoDetVte()});
+                ((RecordObjectControl)impressionService).SetBrowseContext((object)new long?[5]{ metierTicketService.GetTicketServiceNoTSParams(), new long?(this._MetierJourneeVente.GetEntVteNoMagasin()), nullable, new long?(Convert.ToInt64(System.Math.Truncate(detVte.PVTSaisie / (decimal)detVte.QT_Vte * new Decimal(1000)))), detVte.GetNoDetVte()});
                 impressionService.Init(metierTicketService);
                 ((RecordObjectControl)impressionService).SetAgainFlag(false);
                 // The follow-up tickets print only after the record window closes with OK, because
@@ -250,7 +250,7 @@ namespace Ventes
                   {
                     // Vouchers carrying flag 4 are skipped.
                     if (((int)metierBon.GetBonFlag() & 4) == 0 && typedeImpressionTicket < 3 && typedeImpressionTicket > 0)
-                      ListeBon.PrintBon((ContexteMetier)c, metierBon, metierdebit.MetierJourneeVente.GetEntVteNoMagasin().ToString(), email, metierdebit, ((ContexteMetier)this.parametreOnly).OptionsTicketMail && typedeImpressionTicket == 1);
+                      ParamIDirect.OptionIDirect.PortTicket.PrintBon((ContexteMetier)c, metierBon, metierdebit.MetierJourneeVente.GetEntVteNoMagasin().ToString(), email, metierdebit, ((ContexteMetier)this.parametreOnly).OptionsTicketMail && typedeImpressionTicket == 1);
                   }
                 }
                 if (((ContexteMetier)c).UserParams.GetBool("ParamsSiliconSaladUse"))

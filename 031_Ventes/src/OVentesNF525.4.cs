@@ -26,7 +26,7 @@ namespace Ventes
 {
     public partial class OVentesNF525 : IOVentesNF525
     {
-        internal LienSGBDM.ContexteFrontEnd parametreOnly = new LienSGBDM.ContexteFrontEnd(null);
+        internal LienSGBDM.ContexteFrontEnd parametreOnly = new LienSGBDM.ContexteFrontEnd((ProgressTraitment)null);
         public string FinTransaction = "FT";
 
         long _MaxNDebit = 1;

@@ -572,7 +572,7 @@ namespace Ventes
 		}
 
         //Méthode "à risque" pour piloter les fins de transactions, peut passer sur une seule ligne.
-		private void _ControleFT(bool Force)
+		private void _ControleFT(bool Force = false)
 		{
 			if (_MetierDebit == null)
 				return;

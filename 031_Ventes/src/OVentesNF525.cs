@@ -981,7 +981,7 @@ namespace Ventes
 			List<MetierCarteClient> CartesFamille = null;
 			List<MetierCarteClient> CartesNonAjoutés = null;
 			List<MetierCarteClient> CartesIncompatibles = null;
-			_MetierDebit.TriDesCarte(new ContexteFrontEnd(new TemplateObjet.ProgressTraitment(null, null, null)), Cartes, ref CartesIncompatibles, ref CartesFamille, ref CartesNonAjoutés);
+			_MetierDebit.TriDesCarte(new ContexteFrontEnd(new TemplateObjet.ProgressTraitment(null, null, null)), Cartes, out CartesIncompatibles, out CartesFamille, out CartesNonAjoutés);
 			if (CartesIncompatibles.Count == 1)
 			{
 				_NouvelleCarte(CartesIncompatibles[0]);

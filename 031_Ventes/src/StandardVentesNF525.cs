@@ -244,6 +244,25 @@ namespace Ventes
             vCheckBox1.Checked = piu_ChangePrices.ParamVente.OptionVente.ValiderLeCodeDebit;
         }
 
+        public bool ModeAvoir { get; set; }
+
+        public VForm ListReservation { get; set; }
+
+        public void RenvoyerDepart()
+        {
+            _OVentes.InitNewDebit();
+        }
+
+        public void EntrerCommeVendeur(long No_Vendeur)
+        {
+            ValeurCaissier = No_Vendeur.ToString();
+        }
+
+        public void AfficheNouveauMetier(MetierDebit MetierDebit, bool MettreEnAttente)
+        {
+            _OVentes.AfficheNouveauMetier(MetierDebit, MettreEnAttente);
+        }
+
         public int Ticket
         {
             get { return ttypeTicket.SelectedIndex; }

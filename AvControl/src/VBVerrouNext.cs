@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 using IOLicence;
@@ -72,6 +73,37 @@ namespace AvControl
                 MessageBox.Show(Parent, LoadPack.Translate("Vous n'avez pas le droit de faire cette opération"), LoadPack.Translate("Droits insuffisants"), MessageBoxButtons.OK, MessageBoxIcon.Stop);
                 Refuse?.Invoke();
             }
+        }
+
+        /// <summary>
+        /// Every right of Droits is needed: the first one missing is asked as above (Question lets the user confirm).
+        /// </summary>
+        public static void Autorisation(ContexteFrontEnd Contexte, CSTRights[] Droits, CSTRights Question, Form Parent, RepMetier.MsgLog.UMsgLogCSTRights Log, Action Accorde, Action Refuse = null)
+        {
+            Rights droits = SGBDM.CurrentRights();
+            CSTRights droit = Droits.Length == 0 ? CSTRights.Connected : Droits[0];
+            foreach (CSTRights d in Droits)
+                if (droits == null || !droits.ContainsAll(d))
+                {
+                    droit = d;
+                    break;
+                }
+            Autorisation(Contexte, droit, Question, Parent, Log, Accorde, Refuse);
+        }
+
+        /// <summary>
+        /// Each QDroit of the list is asked in turn (DroitRc, or QuestionRc confirmed); Accorde runs once all are granted.
+        /// </summary>
+        public static void Autorisation(ContexteFrontEnd Contexte, List<QDroit> Droits, Form Parent, RepMetier.MsgLog.UMsgLogCSTRights Log, Action Accorde, Action Refuse = null)
+        {
+            if (Droits == null || Droits.Count == 0)
+            {
+                Log?.InsertLog();
+                Accorde?.Invoke();
+                return;
+            }
+            Autorisation(Contexte, Droits[0].DroitRc, Droits[0].QuestionRc, Parent, null,
+                () => Autorisation(Contexte, Droits.GetRange(1, Droits.Count - 1), Parent, Log, Accorde, Refuse), Refuse);
         }
 
         private bool Autorise()

@@ -118,7 +118,7 @@ namespace Browse
             Colonne.procStyle = null;
             switch (Format)
             {
-                case FormatHeaderType.CodeMagasin:
+                case FormatHeaderType.CodeMagasin: case FormatHeaderType.TYPE_MAGASIN: case FormatHeaderType.MagasinFixe:
                     Colonne.Text = "Magasin";
                     Colonne.ChampSQL = ProcedureFormatage.ChampSqlMagasin(Alias);
                     Colonne.procStyle = ProcedureFormatage.PMagasin;

@@ -21,7 +21,7 @@ namespace Browse
     /// la référence en texte en Columns.Count, la quarantaine en Columns.Count + 1 et les champs de
     /// SqlAddColSelect ensuite (GetCustomData).
     /// </summary>
-    public class Browse : ListeAvecBouton
+    public partial class Browse : ListeAvecBouton
     {
         private string _SqlAddColSelect = "";
         private string _SqlAddTable = "";

@@ -34,7 +34,7 @@ namespace Filters
             return new ExtractCategory[]
             {
                 Liste("Magasin", "Magasins", "SELECT no_magasin, nom FROM magasin ORDER BY nom",
-                    "magasin.no_magasin", "entvte.no_magasin", "mvtmagasin.no_magasin", "entmvt.no_magasin", "entcde.no_magasin", "soldemagasin.no_magasin", "lotplanmagasin.no_magasin", "cartemagasin.no_magasin", "membre.no_magasin"),
+                    "magasin.no_magasin", "entvte.no_magasin", "mvtmagasin.no_magasin", "entmvt.no_magasin", "entcde.no_magasin", "soldemagasin.no_magasin", "lotplanmagasin.no_magasin", "cartemagasin.no_magasin"),
                 Liste("Client", "Clients", "SELECT no_membre, nom FROM membre ORDER BY nom", "membre.no_membre", "entvte.no_membre", "carte.no_membre", "mailingmembre.no_membre"),
                 Liste("Mailing", "Mailings", "SELECT no_mailing, libelle FROM mailing ORDER BY libelle", "mailing.no_mailing", "mailingmembre.no_mailing"),
                 Liste("Modele", "Modèles", "SELECT no_modele, code_modele FROM modele ORDER BY code_modele", "modele.no_modele", "critmod.no_modele", "detvte.no_modele", "article.no_modele"),

@@ -212,6 +212,25 @@ namespace Filters
             RAWFilter.GetOrCreateFilter(CategoryId).ExcludeAll();
         }
 
+        // Une catégorie d'une sous-extraction (Modele, Article, Taille) : son identifiant est le chemin joint par des points.
+        public void ExcludeAll(string Extraction, string SousExtraction, string CategoryId)
+        {
+            ExcludeAll(Extraction + "." + SousExtraction + "." + CategoryId);
+        }
+
+        public void Include(string Extraction, string SousExtraction, string CategoryId, string Key)
+        {
+            Include(Extraction + "." + SousExtraction + "." + CategoryId, Key);
+        }
+
+        public DecimalFilter GetRawDecimalFilter(string Extraction, string SousExtraction, string CategoryId, bool Create)
+        {
+            string Id = Extraction + "." + SousExtraction + "." + CategoryId;
+            if (Create && !RAWFilter.ContainsKey(Id))
+                RAWFilter.Add(Id, new DecimalFilter(Id));
+            return GetRawFilter(Id) as DecimalFilter;
+        }
+
         public Filter GetRawFilter(string CategoryId)
         {
             Filter filter;

@@ -139,8 +139,8 @@ namespace piu_GestionStock
 			public string Niveau2;
 			public string Niveau3;
 			public string Niveau4;
-			public decimal? Stock;
-			public bool Quarantaine;
+			public int Stock;
+			public TypeQuarantaine Quarantaine;
 			public object Tag;
 		}
 
@@ -162,7 +162,7 @@ namespace piu_GestionStock
 			public decimal Valeur;
 			public DateTime? Date_Depart;
 			public DateTime? Date_Validite;
-			public string No_Magasins;
+			public string[] No_Magasins = new string[0];
 			public bool Vendue;
 			public bool Verrou;
 		}
@@ -226,8 +226,8 @@ namespace piu_GestionStock
 		public TAction Action;
 		public string No_Magasin;
 		public decimal P100;
-		public string SystemeMetrique;
-		public string Taille;
+		public SystemeMetrique SystemeMetrique;
+		public int Taille;
 		public readonly List<ParamPlugRecherche> ParamsPlug = new List<ParamPlugRecherche>();
 		public readonly List<RetourRecherche> Informations = new List<RetourRecherche>();
 
@@ -254,7 +254,7 @@ namespace piu_GestionStock
 				return;
 			Lire(Traitment, Pool, LireArticle,
 				"SELECT cc.no_critmod, cc.no_libtaille, c.code, m.code_modele, m.libelle, n1.libelle, n2.libelle, n3.libelle, n4.libelle, "
-				+ "cm.libelle, lt.libelle, m.no_modele, c.type, COALESCE(cm.quarantaine, 0) <> 0 FROM code AS c "
+				+ "cm.libelle, lt.libelle, m.no_modele, c.type, COALESCE(cm.quarantaine, 0) FROM code AS c "
 				+ "JOIN critcode AS cc ON (cc.no_code = c.no_code) LEFT JOIN critmod AS cm ON (cm.no_critmod = cc.no_critmod) "
 				+ "LEFT JOIN niveau1 AS n1 ON (n1.no_niveau1 = cm.no_niveau1) LEFT JOIN niveau2 AS n2 ON (n2.no_niveau2 = cm.no_niveau2) "
 				+ "LEFT JOIN niveau3 AS n3 ON (n3.no_niveau3 = cm.no_niveau3) LEFT JOIN niveau4 AS n4 ON (n4.no_niveau4 = cm.no_niveau4) "
@@ -301,7 +301,7 @@ namespace piu_GestionStock
 			ra.LibelleTaille = Texte(r, 10);
 			ra.No_Modele = Texte(r, 11);
 			ra.TypeCode = (TTypeDeCode)Convert.ToInt32(r.GetValue(12));
-			ra.Quarantaine = r.GetBoolean(13);
+			ra.Quarantaine = (TypeQuarantaine)Convert.ToInt32(r.GetValue(13));
 			return ra;
 		}
 

@@ -47,6 +47,14 @@ namespace TemplateRecord
             }
         }
 
+        /// <summary>
+        /// Les compléments (onglets des plug-ins) de la fenêtre sont ceux de la fiche qu'elle porte.
+        /// </summary>
+        protected override string GetNameForPlugin()
+        {
+            return _Child != null ? _Child.GetType().ToString() : base.GetNameForPlugin();
+        }
+
         public RecordObjectControl Child
         {
             get { return _Child; }

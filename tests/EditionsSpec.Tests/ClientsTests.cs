@@ -18,7 +18,7 @@ namespace EditionsSpec.Tests
 		long Credit(out long Mag)
 		{
 			long mag = Mag = Magasin("Halles", 0);
-			long membre = Ligne("membre", "nom, prenom, no_magasin", "martin", "marie", mag);
+			long membre = Ligne("membre", "nom, prenom", "martin", "marie");
 			long carte = Ligne("carte", "no_membre", membre);
 			long ec = Ligne("reglement", "libelle, libellecourt, type_reg, flag", "Crédit émis", "EC", "ec", (int)ComportementReglement.Credit);
 			long rc = Ligne("reglement", "libelle, libellecourt, type_reg, flag", "Crédit remboursé", "RC", "rc", (int)ComportementReglement.Credit);

@@ -42,6 +42,10 @@ namespace GestionVteBis.Tests
 			new ralrifen_GestionStock.PluginParametres().SetParamsList(set);
 			Parametre.CurrentUser.Params = MetierParametre.CreateFromMagasinProfil(true, null, set, new MetierParametre.ParamLocationParam(ParamLocation.AllParam), "1", "1");
 			Parametre.CurrentUser.ConfortParams = new TemplateObjet.UtilisateurParam("gestionvtebis-test-" + Guid.NewGuid().ToString("N"), false);
+			// Les caches du système (magasins, monnaies...), posés comme à la connexion et chargés au premier usage.
+			SystemCaches.InitSystemCache(SGBDM.Caches, set);
+			Caches();
+			logger.ULog.AppLog.LogSystem.LogsCallback = l => Console.WriteLine("journal : " + l.ErrorNo + " " + l.Message + " " + l.FinalException);
 			Caisse.Show();
 			ObnoTor.WindowsManager.Manager.SetMainWindow(Caisse);
 			_Boites.Tick += (o, e) =>
@@ -68,6 +72,12 @@ namespace GestionVteBis.Tests
 			_Service.Dispose();
 			Parametre.CurrentUser.ConfortParams = null;
 			Parametre.CurrentUser.Params = null;
+		}
+
+		/// <summary>Recharge les caches du système (après l'ajout d'un magasin par le test).</summary>
+		public static void Caches()
+		{
+			SGBDM.Caches.InvalidateAll(new ContexteFrontEnd(new TemplateObjet.ProgressTraitment()));
 		}
 
 		public static object Sql(string Sql, params object[] Args)

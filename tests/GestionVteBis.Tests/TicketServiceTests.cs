@@ -20,7 +20,7 @@ namespace GestionVteBis.Tests
 		{
 			Vider();
 			Session.Sql("INSERT INTO magasin (no_magasin, code_magasin, nom) VALUES (15001, 151, 'Retouches')");
-			Session.Sql("INSERT INTO membre (no_membre, nom, no_magasin) VALUES (15001, 'DURAND', 15001)");
+			Session.Sql("INSERT INTO membre (no_membre, nom) VALUES (15001, 'DURAND')");
 			Session.Sql("INSERT INTO ts_params (no_ts_params, libelle, no_critmod, infoservice) VALUES (15001, 'Ourlet', 15001, @p0)",
 				new MetierTicketService.CInfoService { Titre = "Retouche", NombreDeCopy = 2, Suivi = true }.ToXml());
 		}

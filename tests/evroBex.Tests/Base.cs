@@ -72,7 +72,7 @@ namespace evroBex.Tests
 			Sql("INSERT INTO article (no_article, no_critmod, no_libtaille, no_magasin, pva) VALUES (@p0, @p1, @p2, @p3, 50) ON CONFLICT DO NOTHING", ArticleCarte, CritmodCarte, Taille, Magasin);
 			Sql("INSERT INTO code (no_code, code, type) VALUES (@p0, '2600050', 0) ON CONFLICT DO NOTHING", CodeCarte);
 			Sql("INSERT INTO critcode (no_critcode, no_critmod, no_libtaille, no_code) VALUES (@p0, @p1, @p2, @p0) ON CONFLICT DO NOTHING", CodeCarte, CritmodCarte, Taille);
-			Sql("INSERT INTO membre (no_membre, nom, no_magasin) VALUES (@p0, 'Client test', @p1) ON CONFLICT DO NOTHING", Membre, Magasin);
+			Sql("INSERT INTO membre (no_membre, nom) VALUES (@p0, 'Client test') ON CONFLICT DO NOTHING", Membre);
 			// Payment types: cash (with and without change), bank card, a discount, and the prepaid
 			// card's sale and payment; the flag holds the type (ComportementReglement)
 			Reglement(EspecesRendu, "esp", "Espèces", ComportementReglement.Especes | ComportementReglement.Rendu);

@@ -77,7 +77,7 @@ namespace solsaVex.Tests
 		{
 			long mag = Magasin("Marché");
 			long membre = Poser("membre", Numero());
-			Sql("INSERT INTO membre (no_membre, nom, prenom, mail, no_magasin) VALUES (@p0, 'Martin', 'Marie', 'marie@example.test', @p1)", membre, mag);
+			Sql("INSERT INTO membre (no_membre, nom, prenom, mail) VALUES (@p0, 'Martin', 'Marie', 'marie@example.test')", membre);
 			ApiClientsManager apis = Session(mag, out string uri, new DalvaFen.WebConnectConfig { Prefix = "web" });
 
 			var clients = apis.GetApi<ClientWebConnect>().ClientsGetClients(new WebConnectFiltreClient { Nos = new[] { membre } });

@@ -10,14 +10,14 @@ using System.Text;
 using RepGestionBase.Replication;
 using DalvaFen;
 using ObnoTor;
-using static TemplateObjet.API;
+using TemplateObjet.API;
 using static DalvaFen.StringSQL;
-using static DalvaFen.Constantes;
+using DalvaFen.Constantes;
 using PlugIns;
-using static PlugIns.API;
-using static ObnoTor.API;
-using static Listes.API;
-using static Browse.Constantes;
+using PlugIns.API;
+using ObnoTor.API;
+using Listes.API;
+using Browse.Constantes;
 using AvForm.VirtualForms;
 
 namespace Clients.Masse
@@ -788,7 +788,7 @@ namespace Clients.Masse
                         // Instructions go out in batches of ten, and progress advances by the size
                         // of each batch. With 23 instructions, for example, the sends carry 10, 10
                         // and then the last 3, and the counter reads 10, 20, 23.
-                        foreach (Instruction inst in (CollectionBase)instructions)
+                        foreach (Instruction inst in instructions)
                         {
                             maListe.Add((Instruction)inst);
                             if (maListe.Count >= 10)

@@ -144,15 +144,15 @@ namespace GestionVteBis.Reservation
 		public ModifReservation()
 		{
 			InitializeComponent();
-			AutoFormat.ForceFormat((BaseHeader)(object)bCat1, FormatHeaderType.Modeles, new string[0]);
-			AutoFormat.ForceFormat((BaseHeader)(object)bCat2, FormatHeaderType.Collections, new string[0]);
-			AutoFormat.ForceFormat((BaseHeader)(object)bCat3, FormatHeaderType.Genre, new string[0]);
-			AutoFormat.ForceFormat((BaseHeader)(object)bCat4, FormatHeaderType.Fournisseurs, new string[0]);
-			AutoFormat.ForceFormat((BaseHeader)(object)bCodeModele, FormatHeaderType.CodeCritereModele, new string[0]);
-			AutoFormat.ForceFormat((BaseHeader)(object)bCollection, FormatHeaderType.Saisons, new string[0]);
-			AutoFormat.ForceFormat((BaseHeader)(object)bMarque, FormatHeaderType.Marques, new string[0]);
-			AutoFormat.ForceFormat((BaseHeader)(object)bCodeRef, FormatHeaderType.CodeFournisseur, new string[0]);
-			AutoFormat.ForceFormat((BaseHeader)(object)bRFS, FormatHeaderType.ReferencesFournisseurs, new string[0]);
+			AutoFormat.ForceFormat(bCat1, FormatHeaderType.Modeles, new string[0]);
+			AutoFormat.ForceFormat(bCat2, FormatHeaderType.Collections, new string[0]);
+			AutoFormat.ForceFormat(bCat3, FormatHeaderType.Genre, new string[0]);
+			AutoFormat.ForceFormat(bCat4, FormatHeaderType.Fournisseurs, new string[0]);
+			AutoFormat.ForceFormat(bCodeModele, FormatHeaderType.CodeCritereModele, new string[0]);
+			AutoFormat.ForceFormat(bCollection, FormatHeaderType.Saisons, new string[0]);
+			AutoFormat.ForceFormat(bMarque, FormatHeaderType.Marques, new string[0]);
+			AutoFormat.ForceFormat(bCodeRef, FormatHeaderType.CodeFournisseur, new string[0]);
+			AutoFormat.ForceFormat(bRFS, FormatHeaderType.ReferencesFournisseurs, new string[0]);
 			((ListeAvecBouton)browseReservation1).ActiveFocus = false;
 			_GenericLieurFiche = (GenericLieurFiche)new GenericLieurFicheR(browseReservation1);
 			avTypeCde.Filter(new object[3]
@@ -175,12 +175,12 @@ namespace GestionVteBis.Reservation
 			_Menu.MenuItems.Add((MenuItem)(object)_CdeClient);
 			bQte.FormatChamp = ColumnCasing.Metric;
 			bQte.procStyle = ProcedureFormatage.PSaisieMetrique;
-			AutoFormat.ForceFormat((BaseHeader)(object)bPv, FormatHeaderType.Monetaire, new string[1]
+			AutoFormat.ForceFormat(bPv, FormatHeaderType.Monetaire, new string[1]
 			{
 				""
 			});
 			bPv.procStyle = _AfficherPv;
-			AutoFormat.ForceFormat((BaseHeader)(object)bPvt, FormatHeaderType.Monetaire, new string[1]
+			AutoFormat.ForceFormat(bPvt, FormatHeaderType.Monetaire, new string[1]
 			{
 				""
 			});
