@@ -25,7 +25,13 @@ runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.conso
 dlls=$(dotnet sln Polaris.sln list | sed -n 's#^tests/[^/]*/\(.*\)\.csproj$#tests/bin/\1.dll#p')
 # One process per test assembly: the program's statics (SGBDM, ULog, ...) are not shared between assemblies.
 rm -f tests/bin/results-*.xml
+n=0
 for dll in $dlls; do
+  # With the private cluster, each assembly gets its own copy of the loaded database: no test sees another's rows.
+  if [ -n "${port:-}" ]; then
+    n=$((n+1)); psql -h 127.0.0.1 -p "$port" -U postgres -q -c "CREATE DATABASE polaris_test_$n TEMPLATE polaris_test" postgres
+    export PGTEST_URL="postgresql://postgres:@127.0.0.1:$port/polaris_test_$n"
+  fi
   xvfb-run -a -s "-screen 0 1280x1024x24" timeout -k 30 900 mono "$runner" "$dll" -noappdomain -noshadow -xml "tests/bin/results-$(basename "$dll" .dll).xml"
 done
 python3 - <<'PY'
