@@ -99,16 +99,50 @@ namespace Clients.Tests
 			Assert.True(Session.Menu(Entree, Fenetre).Visible);
 		}
 
-		/// <summary>
-		/// La liste des types de cartes montre le type fait par son objet métier (sa fiche ParamTypeCarteModif attend
-		/// la ressource d'AvTextBox.AvCritmod, partie 013).
-		/// </summary>
+		/// <summary>La liste des types de cartes montre le type fait par son objet métier.</summary>
 		[Fact]
 		public void La_liste_des_types_de_cartes_montre_les_types()
 		{
 			Form f = Session.Menu("&Clients|F&idélisation|&Type des cartes", "ParamTypeCarte");
 			Browse.Browse liste = Session.Sous<Browse.Browse>(f).First();
 			Session.Attendre(() => liste.Items.Cast<Listes.BListViewItem>().Any(i => "fidélité test".Equals(Convert.ToString(i.data[0].donnee).ToLower())), "types");
+		}
+
+		/// <summary>Un type de carte choisi dans la liste des types s'ouvre dans sa fiche (avec ses choix de modèles AvCritmod) ; son libellé modifié est enregistré.</summary>
+		[Fact]
+		public void Un_type_de_carte_modifie_dans_sa_fiche_est_enregistre()
+		{
+			torbeZo.MetierTypeCarteClient type = new torbeZo.MetierTypeCarteClient();
+			type.SetTypeCarteLibelle(_Nom);
+			type.SetMagasin(new System.Collections.Generic.List<long> { 1 });
+			type.GetOptionCarte();
+			type.Sauvegarde(new LienSGBDM.ContexteFrontEnd(new TemplateObjet.ProgressTraitment()));
+			long no = Convert.ToInt64(Session.Sql("SELECT no_typecarte FROM typecarte WHERE libelle = @p0", _Nom));
+			try
+			{
+				Form l = Session.Menu("&Clients|F&idélisation|&Type des cartes", "ParamTypeCarte");
+				Browse.Browse liste = Session.Sous<Browse.Browse>(l).First();
+				Session.Attendre(() => liste.Items.Count > 0 && ((Control)liste.BModifier).Enabled, "liste lue");
+				liste.SqlAddWhere = "no_typecarte = " + no;
+				liste.GeneListe(no);
+				Session.Attendre(() => liste.Items.Count == 1 && liste.SelectValide() && ((Control)liste.BModifier).Enabled, "types");
+				liste.BModifier.PerformClick();
+				RecordObjectContainer f = null;
+				Session.Attendre(() => (f = l.OwnedForms.OfType<RecordObjectContainer>().FirstOrDefault()) != null && f.IsShown, "fiche");
+				// Les magasins du type se lisent quand leur onglet se montre.
+				TabPage magasins = Session.Champ<TabPage>(f.Child, "vmMagasin");
+				((TabControl)magasins.Parent).SelectedTab = magasins;
+				Session.Attendre(() => Session.Champ<AvControl.AvMultiMag>(f.Child, "avMultiMagasin").GetListMags().Contains("1"), "magasins");
+				Session.Champ<Control>(f.Child, "vLibelle").Text = _Nom + "b";
+				Session.Valider(f);
+				Session.Attendre(() => f.IsDisposed, "écriture");
+				Assert.Equal(_Nom + "b", (string)Session.Sql("SELECT lower(libelle) FROM typecarte WHERE no_typecarte = @p0", no));
+			}
+			finally
+			{
+				Session.Sql("DELETE FROM cartemagasin WHERE no_typecarte = @p0", no);
+				Session.Sql("DELETE FROM typecarte WHERE no_typecarte = @p0", no);
+			}
 		}
 
 		[Fact]

@@ -25,7 +25,7 @@ namespace TemplateObjet.Tests
             using (DbCommand cmd = cnx.CreateCommand())
             {
                 cmd.CommandText = "SELECT current_database()";
-                Assert.Equal("polaris_test", cmd.ExecuteScalar());
+                Assert.Equal(new Uri(Environment.GetEnvironmentVariable("PGTEST_URL")).AbsolutePath.Trim('/'), cmd.ExecuteScalar());
                 Assert.Equal(StringSQL.BaseType.PostgreSQL8, StringSQL.GetConnectionType(VNWURL.FromString(Environment.GetEnvironmentVariable("PGTEST_URL"))));
             }
         }
