@@ -231,6 +231,7 @@ namespace Listes
             //
             // BListeEnum
             //
+            base.Columns.AddRange(new BColumnHeader[] { new BColumnHeader() });
             ColumnMove = false;
             HeaderCliquable = false;
             MenuSauve = false;

@@ -111,49 +111,10 @@ namespace Ventes
     }
 
     /// <summary>
-    /// Explicit values keep the numbers stable if members are reordered.
-    /// </summary>
-    public enum PhaseDeVente
-    {
-        EnAttente = 0,
-        CodeCassier = 1,
-        Vente = 2,
-        Connexion = CodeCassier,
-        PasEncore = EnAttente
-    }
-
-    /// <summary>
     /// Types implementing this expose a way to return to their default state.
     /// </summary>
     public interface iDefaut
     {
         void Defaut();
-    }
-}
-
-namespace Ventes.GestionVente
-{
-    /// <summary>
-    /// Values are not contiguous; 4 and 7 are unused, so code must not treat them as indexes. The
-    /// number in each description matches the value.
-    /// </summary>
-    public enum ActionF8
-    {
-        [Description("1 - Ticket")]
-        Ticket = 1,
-        [Description("2 - Facture A4")]
-        Facture = 2,
-        [Description("3 - Tiroir")]
-        Tiroir = 3,
-
-        [Description("5 - Ticket sans prix")]
-        SansPVTicket = 5,
-        [Description("6 - Bon de réception A4")]
-        BonReception = 6,
-        /// <summary>
-        /// Empty description, unlike the other choices.
-        /// </summary>
-        [Description("")]
-        Facturette = 8
     }
 }

@@ -13,7 +13,8 @@ namespace AvControl
 {
     /// <summary>
     /// Choix de plusieurs magasins, cochés dans la liste des magasins de la base (lus avec le filtre
-    /// LiaisonFiltre). La liste se lit en tâche de fond à l'affichage ou par GeneListe, puis BrowseGenerated.
+    /// LiaisonFiltre). La liste se lit en tâche de fond à l'affichage ou par GeneListe, puis BrowseGenerated ;
+    /// un choix lu avant tout affichage la lit sur place.
     /// Un choix donné avant la lecture s'applique à la liste lue.
     /// </summary>
     public class AvMultiMag : UserControl
@@ -46,9 +47,15 @@ namespace AvControl
 
         public void GeneListe()
         {
+            GeneListe(false);
+        }
+
+        /// <summary>Attendre : lit dans le thread appelant (choix demandé avant tout affichage).</summary>
+        private void GeneListe(bool Attendre)
+        {
             _Generation = true;
             InfosMagasins magasins = null;
-            new Traitment(LoadPack.Translate("Lecture des magasins"))
+            Traitment lecture = new Traitment(LoadPack.Translate("Lecture des magasins"))
                 .OnDo((Source, Stats) => magasins = InfosMagasin.CreateFromBase(Source, SGBDM.ListeConnexions, LiaisonFiltre))
                 .OnEnd((Traitment Source, Exception Error, ref bool ExceptionHandled) =>
                 {
@@ -63,8 +70,11 @@ namespace AvControl
                         Cocher(_ChoixEnAttente);
                     _ChoixEnAttente = null;
                     BrowseGenerated?.Invoke(this, EventArgs.Empty);
-                })
-                .BeginExecute(this);
+                });
+            if (Attendre)
+                lecture.Execute();
+            else
+                lecture.BeginExecute(this);
         }
 
         /// <summary>Coche les magasins de ces numéros (et eux seuls).</summary>
@@ -106,6 +116,8 @@ namespace AvControl
         {
             if (!_Generee && _ChoixEnAttente != null)
                 return new List<string>(_ChoixEnAttente);
+            if (!_Generee && !_Generation && !Parametre.Params.DesignMode)
+                GeneListe(true);
             List<string> res = new List<string>();
             foreach (InfosMagasin m in _Liste.CheckedItems)
                 res.Add(m.NoMagasin);

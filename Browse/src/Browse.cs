@@ -321,6 +321,9 @@ namespace Browse
         /// </summary>
         string ChampQuarantaine()
         {
+            // A derived table "( ... ) AS h" whose query reads no quarantine flag has none.
+            if (_SqlAddTable.TrimStart().StartsWith("(") && _SqlAddTable.IndexOf("quarantaine", StringComparison.OrdinalIgnoreCase) < 0)
+                return "0";
             Match m = Regex.Match(_SqlChampDeReference, @"([A-Za-z_][A-Za-z0-9_]*)\.[A-Za-z_][A-Za-z0-9_]*");
             if (m.Success)
                 return m.Groups[1].Value + ".quarantaine";
@@ -409,6 +412,13 @@ namespace Browse
         {
             if (_SqlAddTable.Trim().Length == 0 || Columns == null)
                 return;
+            // The forms' Majuscule (or FirstPetit, a Normal) with a procedure is a column shown by it, their DateTime a date and
+            // time (Listes shows Majuscule as upper-cased text only, DateTime as a future date only).
+            for (int i = 0; i < Columns.Count; i++)
+                if (Columns[i].procStyle != null && (Columns[i].FormatChamp == ColumnCasing.Majuscule || Columns[i].FormatChamp == ColumnCasing.Normal))
+                    Columns[i].FormatChamp = ColumnCasing.Procedure;
+                else if (Columns[i].FormatChamp == ColumnCasing.DateTime)
+                    Columns[i].FormatChamp = ColumnCasing.DateHeure;
             List<string> Champs;
             int[] NbChamps = ChampsParColonne(out Champs);
             int NbColonnes = Columns.Count;

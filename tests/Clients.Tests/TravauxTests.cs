@@ -108,7 +108,7 @@ namespace Clients.Tests
 			Session.Attendre(() => liste.Items.Cast<Listes.BListViewItem>().Any(i => "fidélité test".Equals(Convert.ToString(i.data[0].donnee).ToLower())), "types");
 		}
 
-		/// <summary>Un type de carte choisi dans la liste des types s'ouvre dans sa fiche (avec ses choix de modèles AvCritmod) ; son libellé modifié est enregistré.</summary>
+		/// <summary>Un type de carte choisi dans la liste des types s'ouvre dans sa fiche (avec ses choix de modèles AvCritmod) ; son libellé modifié est enregistré, avec ses magasins, sans que leur onglet se montre.</summary>
 		[Fact]
 		public void Un_type_de_carte_modifie_dans_sa_fiche_est_enregistre()
 		{
@@ -129,14 +129,11 @@ namespace Clients.Tests
 				liste.BModifier.PerformClick();
 				RecordObjectContainer f = null;
 				Session.Attendre(() => (f = l.OwnedForms.OfType<RecordObjectContainer>().FirstOrDefault()) != null && f.IsShown, "fiche");
-				// Les magasins du type se lisent quand leur onglet se montre.
-				TabPage magasins = Session.Champ<TabPage>(f.Child, "vmMagasin");
-				((TabControl)magasins.Parent).SelectedTab = magasins;
-				Session.Attendre(() => Session.Champ<AvControl.AvMultiMag>(f.Child, "avMultiMagasin").GetListMags().Contains("1"), "magasins");
 				Session.Champ<Control>(f.Child, "vLibelle").Text = _Nom + "b";
 				Session.Valider(f);
 				Session.Attendre(() => f.IsDisposed, "écriture");
 				Assert.Equal(_Nom + "b", (string)Session.Sql("SELECT lower(libelle) FROM typecarte WHERE no_typecarte = @p0", no));
+				Assert.Equal(1L, Convert.ToInt64(Session.Sql("SELECT no_magasin FROM cartemagasin WHERE no_typecarte = @p0", no)));
 			}
 			finally
 			{

@@ -64,6 +64,12 @@ namespace Ventes.Tests
 				// the older closing are left out
 				Assert.Contains(lignes, l => l.Contains("120.50 120.50 120.50"));
 				Assert.Contains(lignes, l => l.Contains("250.00 250.00 129.50"));
+				// Code, closing time (date and time) and ticket code are shown, the codes by the column's procedure
+				Func<int, string, string> texte = (i, titre) => Enumerable.Range(0, liste.Columns.Count).Select(c => liste.Columns[c]).Where(c => c.Text == titre).Select(c => liste.Items[i].data[c.Index].formatText(c)).Single();
+				int ligne = texte(0, "Code du ticket") == "11" ? 0 : 1;
+				Assert.Equal((_Base + _NUR).ToString(), texte(ligne, "Code"));
+				Assert.Equal("11", texte(ligne, "Code du ticket"));
+				Assert.StartsWith(DateTime.Now.ToString("d", LoadResources.LoadPack.CurrentCulture), texte(ligne, "Horodatage"));
 				f.Close();
 				ObnoTor.WindowsManager.Manager.SetMainWindow(null);
 			}

@@ -18,7 +18,7 @@ namespace Ventes.GestionVente
         private evroBex.MetierJourneeVente _MetierJourneeVente = null;
         private evroBex.MetierDebit _MetierDebit = null;
 
-        private PhaseDeVente _PhaseDeVente = null;
+        private PhaseDeVente? _PhaseDeVente = null;
 
         private HTMLReglement _HTMLReglement = new HTMLReglement();
         private HTMLCarte _HTMLCarte = new HTMLCarte();
@@ -266,7 +266,7 @@ namespace Ventes.GestionVente
                     }
 
                     LectureCodeBarres.QueVeuxTuTA QueVeuxTu = new LectureCodeBarres.QueVeuxTuTA();
-                    QueVeuxTu.No_Magasin = _MetierJourneeVente.GetEntVteNoMagasin();
+                    QueVeuxTu.No_Magasin = _MetierJourneeVente.GetEntVteNoMagasin().ToString();
                     // The query is the Client marker, then the separator, then the code. The name
                     // search below builds the same query with the raw text instead.
                     QueVeuxTu.Rechercher(this, new DesignProgress.Traitment.TraitmentCompleteEventHandler(this._Traitment_TraitmentComplete_Add), QueVeuxTu.Client.ToString() + QueVeuxTu.Separateur.ToString() + codeBarre);
@@ -274,7 +274,7 @@ namespace Ventes.GestionVente
                 else//Recherche par nom / prénom et code postale
                 {
                     LectureCodeBarres.QueVeuxTuTA QueVeuxTu = new LectureCodeBarres.QueVeuxTuTA();
-                    QueVeuxTu.No_Magasin = _MetierJourneeVente.GetEntVteNoMagasin();
+                    QueVeuxTu.No_Magasin = _MetierJourneeVente.GetEntVteNoMagasin().ToString();
                     QueVeuxTu.Rechercher(this, new DesignProgress.Traitment.TraitmentCompleteEventHandler(this._Traitment_TraitmentComplete_Add), QueVeuxTu.Client.ToString() + QueVeuxTu.Separateur.ToString() + vClient.Text.Trim());
                 }
             }

@@ -26,7 +26,7 @@ namespace Ventes.GestionVente
 
 	public class UtilitaireCaisseNF525 : VForm
 	{
-		internal ContexteFrontEnd parametreOnly = new ContexteFrontEnd(null);
+		internal ContexteFrontEnd parametreOnly = new ContexteFrontEnd((ProgressTraitment)null);
 
 		public MetierJourneeVente _MetierJourneeVente;
 		public MetierDebit _MetierDebit;
@@ -305,7 +305,7 @@ namespace Ventes.GestionVente
 				case ActionF8.Tiroir:
 					// The drawer only opens after the rights check passes. Both the in-session and
 					// out-of-session rights are handed to the check.
-					VBVerrouNext.Autorisation(new ContexteFrontEnd(new Traitment()), IOLicence.CSTRights.Caisse_SansVente, IOLicence.CSTRights.Caisse_SansVente_hors_session, FindForm(), _MetierJourneeVente.GetUMsgLogEntVte(),
+					VBVerrouNext.Autorisation(new ContexteFrontEnd(new Traitment()), CSTRights.Caisse_SansVente, CSTRights.Caisse_SansVente_hors_session, FindForm(), _MetierJourneeVente.GetUMsgLogEntVte(),
 						delegate
 						{
 							var owner = this.Owner;
@@ -387,7 +387,7 @@ namespace Ventes.GestionVente
 						bool unpaid = false;
 						// unpaid is filled by the call. An isolated context, school mode or an
 						// unpaid invoice each cause the render to be marked "SPECIMEN".
-						CustomReport[] FCustRep = MetierFacture.GetFacturesReports(ctx, new string[] {_MetierFacture.GetFactureNoFacture().ToString()}, ref unpaid, Motif);
+						var FCustRep = MetierFacture.GetFacturesReports(ctx, new string[] {_MetierFacture.GetFactureNoFacture().ToString()}, ref unpaid, Motif);
 
 						if (FCustRep != null && FCustRep.Length > 0)
 						{
@@ -435,7 +435,7 @@ namespace Ventes.GestionVente
 					// When a member is chosen, the fields cannot be fixed one by one here. The
 					// cashier is sent back to the member field with a single message.
 					new VCtrlHotSpot(avRechMembre, LoadPack.Translate("Informations manquantes"), LoadPack.Translate("Adresse du client incomplète, veuillez compléter l'adresse du client avant de continuer !"),
-						ObnoTor.HotSpot.VCtrlHotSpotMode.OK);
+						AvForm.HotSpot.VCtrlHotSpotMode.OK);
 					return false;
 				}
 			}
@@ -488,7 +488,7 @@ namespace Ventes.GestionVente
 					else
 					{
 						new VCtrlHotSpot(avRechMembre, LoadPack.Translate("Informations manquantes"), LoadPack.Translate("Adresse du client incomplète, veuillez compléter l'adresse du client avant de continuer !"),
-							ObnoTor.HotSpot.VCtrlHotSpotMode.OK);
+							AvForm.HotSpot.VCtrlHotSpotMode.OK);
 						return false;
 					}
 				}
@@ -1036,7 +1036,7 @@ namespace Ventes.GestionVente
 									bool unpaid = false;
 									// The cancelled invoice is printed with an empty motive and
 									// uses the same SPECIMEN rule as a normal print.
-									CustomReport[] FCustRep = MetierFacture.GetFacturesReports(ctx, new string[] { noCancelFact }, ref unpaid, "");
+									var FCustRep = MetierFacture.GetFacturesReports(ctx, new string[] { noCancelFact }, ref unpaid, "");
 
 									if (FCustRep != null && FCustRep.Length > 0)
 									{
