@@ -68,8 +68,6 @@ namespace Polaris.Tests
 			foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != _S.Principale).ToArray())
 				f.Close();
 			Application.DoEvents();
-			// Après la boucle modale des boîtes de fichier, Mono laisse la fenêtre principale sans les clics des fenêtres suivantes.
-			_S.Principale.Enabled = true;
 			Session.Sql("DELETE FROM crontab WHERE no_crontab = @p0 OR libelle = 'contrôle du soir'", _No);
 		}
 
