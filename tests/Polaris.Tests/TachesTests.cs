@@ -145,7 +145,8 @@ namespace Polaris.Tests
 				types.GenListe();
 			};
 			Champ<Button>(f, "vButtonModify").PerformClick();
-			Session.Attendre(() => fiche != null && Champ<AvTextBox.AvRechFile>(fiche, "avRechFile1").Text != "" && Champ<AvTextBox.AvRechFile>(fiche, "avRechFile2").Text != "", "service et propriétaire");
+			// La fiche est remplie avant d'être montrée : son bouton ne prend le clic qu'une fois visible.
+			Session.Attendre(() => fiche != null && fiche.FindForm() is Form r && r.Visible && Champ<AvTextBox.AvRechFile>(fiche, "avRechFile1").Text != "" && Champ<AvTextBox.AvRechFile>(fiche, "avRechFile2").Text != "", "service et propriétaire");
 			Listes.BListView heures = Champ<Listes.BListView>(fiche, "bListViewHeures");
 			heures.Items[6].data[0].Check = CheckState.Checked;
 			Champ<Button>(fiche.FindForm(), "vButtonOk").PerformClick();
