@@ -220,7 +220,7 @@ CREATE TABLE IF NOT EXISTS bon (
     n_retour integer NOT NULL DEFAULT 0,
     cptimp integer NOT NULL DEFAULT 0,
     flag integer NOT NULL DEFAULT 0,
-    reservation boolean NOT NULL DEFAULT false,
+    reservation integer NOT NULL DEFAULT 0,
     no_membre bigint,
     no_monnaies bigint,
     no_ligvte bigint,

@@ -124,6 +124,14 @@ namespace ObnoTor
             Show();                                                     //Affichage
         }
 
+        /// <summary>
+        /// A hint (translated) shown on the control.
+        /// </summary>
+        public static VCtrlHotSpot ShowTooltip(Control ControlOnError, string Titre)
+        {
+            return new VCtrlHotSpot(ControlOnError, LoadPack.Translate(Titre));
+        }
+
         public VCtrlHotSpot(Control ControlOnError, FENBEZO_Error Error)
         {
             Init(ControlOnError, Error.Titre, Error.Cause);

@@ -648,6 +648,18 @@ namespace LienSGBDM
         }
 
         /// <summary>
+        /// Runs Faire at once in the calling thread (no progress window) and returns its value; an error is thrown back.
+        /// </summary>
+        public static T Action<T>(Form ParentWindow, Func<ContexteFrontEnd, T> Faire)
+        {
+            T valeur = default(T);
+            var traitement = new DesignProgress.Traitment { ThrowErrors = true };
+            traitement.TraitmentProc += (Source, Stats) => valeur = Faire(new ContexteFrontEnd(Source));
+            traitement.Execute();
+            return valeur;
+        }
+
+        /// <summary>
         /// Runs Faire in the background with the traitment's own handlers, Fin at the end.
         /// </summary>
         public static void Action(Form ParentWindow, DesignProgress.Traitment.TraitmentEventHandler Faire, DesignProgress.Traitment.TraitmentCompleteEventHandler Fin)

@@ -12,6 +12,8 @@ namespace Listes
 		public object[] ChampsDeSelection;
 		public object[] Quarantaines;
 		public object BrowseContext;
+		/// <summary>The record chosen, converted by the reader into the type it expects.</summary>
+		public dynamic Reference { get { return ChampDeSelection; } }
 
 		public BrowseEventDataArgs()
     {

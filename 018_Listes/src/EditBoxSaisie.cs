@@ -16,7 +16,7 @@ namespace Listes
 		/// </summary>
 		public override Font Font { get { return _Edit.Font; } set { _Edit.Font = value; } }
 		public override Color BackColor { get { return _Edit.BackColor; } set { _Edit.BackColor = value; } }
-		private object _Donnee = "";
+		protected object _Donnee = "";
 		/// <summary>
 		/// Holds the edited value. Setting it also writes its text form to the box. Any typing
 		/// afterwards replaces it with the box's string.

@@ -68,6 +68,18 @@ namespace logger
       }
     }
 
+    /// <summary>Text of the hint shown when no customer answers the search.</summary>
+    public const String UnknowClient = "Client inconnu";
+
+    /// <summary>
+    /// An unexpected failure of the program, shown to the user and logged.
+    /// </summary>
+    public static void ProgramFailureMessage(Exception ex)
+    {
+      ULog.AppLog.Error(ex);
+      System.Windows.Forms.MessageBox.Show(ex.Message, LoadResources.LoadPack.Translate("Erreur du programme"), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+    }
+
     public override String ToString()
     {
       String sRslt = "";

@@ -868,6 +868,20 @@ namespace torbeZo
             return codeCarte;
         }
 
+        /// <summary>
+        /// Premier code (code-barres) de la carte, celui qui la désigne auprès des partenaires ; null sans code.
+        /// </summary>
+        public string GetCarteBanqueCode()
+        {
+            foreach (TClassTable table in _CarteClient.GetTables("codecarte").A_Afficher)
+            {
+                string code = (string)table.GetTable("code")["code"];
+                if (!string.IsNullOrEmpty(code))
+                    return code.Trim();
+            }
+            return null;
+        }
+
         public List<CartePointFlottant> GetPointFlottants()
         {
             List<CartePointFlottant> PointFlottants = new List<CartePointFlottant>();

@@ -34,7 +34,9 @@ namespace Port
         public enum Modes
         {
             Article,
-            Mouvements
+            Mouvements,
+            // Name of 031's return labels (one label per article of the list).
+            Edition = Article
         }
 
         /// <summary>

@@ -831,6 +831,8 @@ namespace DalvaFen
             RIEN = Aucun,
             ModifierSeul = Ajustement,
             Valider = Transfert,
+            // Default of the statistics and utilities window (031 UtilitairesNF525): full correction.
+            REEDITEZ = TraAju,
         }
     }
 

@@ -80,9 +80,9 @@ namespace Ventes
             System.Windows.Forms.SendKeys.Flush();
             c.P100 = p100;
             c.Rechercher(control, new Traitment.TraitmentCompleteEventHandler(
-                delegate (object sender, TraitmentCompleteEventArgs e)
+                delegate (Traitment Source, Exception Error, ref bool ExceptionHandled)
                 {
-                    switch (e.Traitment.Traitmentstate)
+                    switch (Error is CancelException ? Traitment.TraitmentResult.TraitmentAbort : Error != null || c.Informations.Count == 0 ? Traitment.TraitmentResult.TraitmentError : Traitment.TraitmentResult.TraitmentOk)
                     {
                         case Traitment.TraitmentResult.TraitmentError:
                             // A search error means the code is unknown. It is then refused or
@@ -92,7 +92,7 @@ namespace Ventes
                         case Traitment.TraitmentResult.TraitmentAbort:
                             break;
                         case Traitment.TraitmentResult.TraitmentOk:
-                            Add(e.Traitment.RetourRecherche as QueVeuxTu.RetourRecherche, p100);
+                            Add(c.Informations[0], p100);
                             break;
                     }
                 }), Recherche);

@@ -443,7 +443,7 @@ namespace Ventes
           }
           else
           {
-            VReporter.LoadPrintEnvAndLaunch((Form)this._FenetreVente.GetForm(), new VReporter.LaunchHandler(ctx =>
+            VReporter.LoadPrintEnvAndLaunch(this._FenetreVente.GetForm(), new VReporter.LaunchHandler(ctx =>
             {
               DateTime? nullable = new DateTime?();
               if (metierdebit.RechercherReg("ec") != null)

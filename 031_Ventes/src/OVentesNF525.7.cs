@@ -246,11 +246,11 @@ namespace Ventes
 							// RepriseArticleReservation.
 							Dictionary<string, string> dic = new Dictionary<string, string>();
                             Traitment t = new Traitment();
-                            t.TraitmentProc += delegate(object TargetProc, object[] ParamsProc)
+                            t.TraitmentProc += delegate(Traitment TargetProc, ProgressStats ParamsProc)
                             {
-                                _MetierDebit.RepriseArticleReservation((ContexteMetier)TargetProc, source as IGestionVenteTemplate, (ListeDebit.TravelDebit)e.Reference, dic);
+                                _MetierDebit.RepriseArticleReservation(new ContexteFrontEnd(TargetProc), source as IGestionVenteTemplate, (ListeDebit.TravelDebit)e.Reference, dic);
                             };
-                            t.TraitmentComplete += delegate(object TargetProc, Exception Erreur)
+                            t.TraitmentComplete += delegate(Traitment TargetProc, Exception Erreur, ref bool ExceptionHandled)
                             {
                                 // The debit is refreshed when the background job completes,
                                 // whether or not it failed, since Erreur is ignored.

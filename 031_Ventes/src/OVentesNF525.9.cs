@@ -50,7 +50,7 @@ namespace Ventes
                 // customer request, and 2 or 3 mean email. It starts at 0 so that any path that
                 // does not set it triggers no printing.
                 int typedeImpressionTicket = 0;
-                GestionVente.AppelImpression f = new GestionVente.AppelImpression(_MetierDebit.IsCsvRequired(), isemail, isprint, Convert.ToBoolean(Parametre.REPTICKER));
+                GestionVente.AppelImpression f = new GestionVente.AppelImpression(_MetierDebit.IsCsvRequired(), isemail, isprint, Parametre.CurrentUser.Params.GetBool("REPTICKER"));
                 f.ApresParentReactive += delegate (object sender2, EventArgs e2)
                 {
                     // OK, Yes, Abort and Cancel all complete the sale through FinImpressionTicket.
@@ -325,7 +325,7 @@ namespace Ventes
                             dic.Add(key, SqlDataResult.DataReader.GetString(0).Trim());
                     }
                 };
-                sdr.Execute(new object[] { source });
+                sdr.Execute(null, new object[] { source });
             }, delegate (Traitment Source, Exception Error, ref bool ExceptionHandled)
             {
                 // If loading failed, nothing is added to the sale.

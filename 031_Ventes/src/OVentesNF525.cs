@@ -13,6 +13,7 @@ using DalvaFen;
 using RepGestionBase;
 using TemplateObjet;
 using Ventes.GestionVente;
+using solsaVex.ExternalApi;
 
 namespace Ventes
 {
@@ -310,6 +311,7 @@ namespace Ventes
 								}
 								Cp.ApresParentReactive += (sender, e) =>
 								{
+									if (Cp.DialogResult == DialogResult.OK) _MetierDebit.SetLigVteCodePostal(Cp.CP);
 									string locapostal = _MetierDebit.GetEntVteLocalisationPostal();
 									_MetierDebit.SetEntVteContact(null, null, locapostal, locapostal, null, null);
 									_FenetreVente.ControlRecherche.Text = "";

@@ -785,7 +785,7 @@ namespace Ventes
         private void StandardVentes_ApresLectureXml(object sender, EventArgs e)
         {
             WOption option = (WOption)SerializableXml<WOption>.LoadFromXML(
-                Parametre.CurrentUser.ConfortParams.GetParam(NomDeSauveGarde, "WOption", new WOption().ToXml()));
+                Convert.ToString(Parametre.CurrentUser.ConfortParams.GetParam(NomDeSauveGarde, "WOption", new WOption().ToXml())));
             if (option == null)
             {
                 option = new WOption();

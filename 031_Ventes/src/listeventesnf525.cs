@@ -57,6 +57,15 @@ namespace Ventes
 		/// 1 gives descending date order by default (see OrdreArbre).
 		/// </summary>
 		private int _OrdreArbre = 1;
+		/// <summary>
+		/// Niveaux (NiveauAbs) de l'arbre de browse1 : journée, magasin, ligne de caisse.
+		/// </summary>
+		public enum MonTreeEnum
+		{
+			TreeJournee = 1,
+			TreeMagasin = 2,
+			TreeLigne = 3
+		}
 		private BStyle bMagasin;
 		private BStyle bJournee;
 		private System.Windows.Forms.ImageList imageList;

@@ -432,6 +432,7 @@ namespace Browse
             BListViewItem Selection = null;
             int Pmax = _Pmax;
             string Sql = Requete();
+            _NoeudsArbre = null;
 
             SqlConnectionsPool Pool = SGBDM.ListeConnexions;
             SQLDirectReader Lecteur = new SQLDirectReader(Pool, Sql);
@@ -478,7 +479,9 @@ namespace Browse
                         for (int j = 0; j < NbCustom; j++)
                             Item.data[PosCustom + j].donnee = Valeur(Donnees, PosReference + (AvecQuarantaine ? 2 : 1) + j);
 
-                        if (TreeColumn != null)
+                        if (TreeColumn != null && _TreeFormat != null)
+                            AjouteArbre(ItemsTrie, Item, NbColonnes, AvecQuarantaine);
+                        else if (TreeColumn != null)
                             ItemsTrie.AddTree(Item, null, true);
                         else
                             ItemsTrie.Add(Item);

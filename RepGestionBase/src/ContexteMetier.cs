@@ -285,6 +285,19 @@ namespace RepGestionBase
 		}
 
 		/// <summary>
+		/// Traitement reçoit le résultat une fois et lit lui-même les lignes, que les Get de la requête lisent.
+		/// </summary>
+		public void SQLReader(RequeteSQL SQL, Action<SQLReaderResult> Traitement)
+		{
+			SQLDirectReader reader = new SQLDirectReader(Pool, SQL);
+			reader.DatasTraitment += (r, data) =>
+			{
+				SQL.Reader = data.DataReader;
+				Traitement(data);
+			};
+			reader.Execute(ProgressTraitment);
+		}
+		/// <summary>
 		/// Traitement reçoit le lecteur et son résultat une fois, et lit lui-même les lignes.
 		/// </summary>
 		public void SQLReader(string SQL, Action<SQLDirectReader, SQLReaderResult> Traitement)

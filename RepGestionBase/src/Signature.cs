@@ -40,6 +40,21 @@ namespace RepGestionBase
 		{
 			return No.ToString(CultureInfo.InvariantCulture);
 		}
+		/// <summary>
+		/// Numéro de vente d'un ticket saisi : en chiffres seuls (FormatNF525DocumentTicket) ou en
+		/// numéro interne NUR-compteur (FormatNF525DocumentNoInterne) ; null s'il n'en est pas un.
+		/// </summary>
+		public static long? FormatTicketNF525Document(string Ticket)
+		{
+			string[] parts = Ticket.Trim().Split('-');
+			long no, compteur;
+			if (parts.Length == 1 && long.TryParse(parts[0], NumberStyles.None, CultureInfo.InvariantCulture, out no))
+				return no;
+			if (parts.Length == 2 && long.TryParse(parts[0], NumberStyles.None, CultureInfo.InvariantCulture, out no) && no < 16384
+				&& long.TryParse(parts[1], NumberStyles.None, CultureInfo.InvariantCulture, out compteur))
+				return (compteur << 14) | no;
+			return null;
+		}
 
 		/// <summary>
 		/// Colonnes signées d'une table ; les autres tables signent toutes leurs colonnes.

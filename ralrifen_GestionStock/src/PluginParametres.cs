@@ -153,6 +153,12 @@ namespace ralrifen_GestionStock
 			Params.AddParam(new Param("GestionStockMail", "usermail", "usermail", ParamType.Text, "", ParamLocation.USER, ""));
 
 			Params.AddParam(new Param("OptionsVente", "FactDebitDelay", "FactDebitDelay", ParamType.Integer, 0, ParamLocation.USER, ""));
+			Params.AddParam(new Param("OptionsVente", "CodeJournalVente", "CodeJournalVente", ParamType.Text, "", ParamLocation.USER, ""));
+			Params.AddParam(new Param("OptionsVente", "TicketCsv", "TicketCsv", ParamType.Bool, false, ParamLocation.USER, ""));
+			Params.AddParam(new Param("OptionsVente", "UrlChallenger", "UrlChallenger", ParamType.Text, "", ParamLocation.USER, ""));
+			Params.AddParam(new Param("OptionsVente", "UrlVente", "UrlVente", ParamType.Text, "", ParamLocation.USER, ""));
+			Params.AddParam(new Param("OptionsVente", "REPTICKER", "REPTICKER", ParamType.Bool, false, ParamLocation.USER, ""));
+			Params.AddParam(new Param("OptionsVente", "ParamsAppelControllerExtension", "ParamsAppelControllerExtension", ParamType.Bool, false, ParamLocation.USER, ""));
 			Params.AddParam(new Param("OptionsVente", "iParamsP100Remise", "iParamsP100Remise", ParamType.Bool, false, ParamLocation.USER, ""));
 			Params.AddParam(new Param("OptionsVente", "iParamsP100Solde", "iParamsP100Solde", ParamType.Bool, false, ParamLocation.USER, ""));
 			Params.AddParam(new Param("OptionsVente", "ModeGestionCaisses", "ModeGestionCaisses", ParamType.Integer, 0, ParamLocation.USER, ""));

@@ -75,6 +75,11 @@ namespace ManagedReports.Cron
             AAAemis = Bons,
             RBespecesSurZ = RemiseEs,
             TotalDetail = Details | ZA4,
+            // Names of the statistics and utilities window (031 UtilitairesNF525).
+            InformationsFactures = Client,
+            Articles = Details,
+            CommununicationAll = ZA4,
+            ModeDesTickets = ModeTicket,
         }
 
         public CronArgsReport ReportOptions = new CronArgsReport();

@@ -35,7 +35,7 @@ namespace GestionVteBis.Reservation
     using VegaControl;
     using static GestionVteBis.Reservation.ModifReservation;
 
-    public class ListeReservation : ManagingWindowDouble
+    public partial class ListeReservation : ManagingWindowDouble
     {
         private AvSaisie.Lieur.GenericLieurFiche _GenericLieurFiche;
 

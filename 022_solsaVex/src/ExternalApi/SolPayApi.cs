@@ -16,7 +16,7 @@ using System.Web;
 
 namespace solsaVex.ExternalApi
 {
-    public class SolPayApi
+    public partial class SolPayApi
     {
         [DataContract]
         public class POSSoftVenteTaxe
@@ -65,7 +65,7 @@ namespace solsaVex.ExternalApi
         /// and each mode has its own refund and to-pay amounts.
         /// </summary>
         [DataContract]
-        public class POSSoftBeginRequestDetaxResult
+        public partial class POSSoftBeginRequestDetaxResult
         {
             [DataContract]
             public class Condition
@@ -125,7 +125,7 @@ namespace solsaVex.ExternalApi
             }
 
             [DataMember(EmitDefaultValue = false, IsRequired = false)]
-            public Condition[] Conditions;
+            public List<Condition> Conditions;
 
             /// <summary>
             /// This returns every mode of every condition, in response order. It returns an empty

@@ -850,6 +850,12 @@ namespace TemplateObjet.ParamsControl
                 get { return _IParamsValues.GetBool("OptionsPromoEnsemble"); }
             }
 
+            /// <summary>The controller extension (RemoteRegulator) is called after each sale.</summary>
+            public bool AppelControllerExtension
+            {
+                get { return _IParamsValues.GetBool("ParamsAppelControllerExtension"); }
+            }
+
             /// <summary>Lines of the product help (GestionVteBis.AideArticle): stock per store, orders, order dates, sales.</summary>
             public bool ListeDesMagasin
             {

@@ -114,6 +114,19 @@ namespace Ventes.GestionVente
             _MetierDebit = MetierDebit;
         }
 
+        /// <summary>
+        /// The choice proposed first at the till: the e-mail when asked, else the print; the saved
+        /// e-mail also when a CSV receipt is required, the QR code when the settings ask for it.
+        /// </summary>
+        public AppelImpression(bool Csv, bool Email, bool Impression, bool RepTicker) :
+            this()
+        {
+            Caisse = true;
+            AcceptButton = Email ? vPoste : Impression ? vImprimer : null;
+            vPostMailSauve.Enabled = Csv || Email;
+            vQR_Code.Visible = RepTicker;
+        }
+
         private void vImprimer_Click(object sender, System.EventArgs e)
         {
 

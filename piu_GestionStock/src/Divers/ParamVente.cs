@@ -31,6 +31,43 @@ namespace piu_ChangePrices
 		}
 
 		/// <summary>
+		/// La caisse de ce poste, donnée à la connexion.
+		/// </summary>
+		public static long NoCaisse
+		{
+			get { return LienSGBDM.SGBDM.Replicateur.CurrentToken.CodeCaisse; }
+		}
+		/// <summary>
+		/// Le magasin pour lequel la caisse (partagée) saisit, pris de la vente reprise.
+		/// </summary>
+		public static long? NoMagasin { get; private set; }
+		public static void NoMagasinDepuisCaisse(long No_Magasin)
+		{
+			NoMagasin = No_Magasin;
+		}
+
+		/// <summary>
+		/// Les adresses web appelées autour de la vente (réglages « UrlChallenger » et « UrlVente »).
+		/// </summary>
+		public static readonly UrlVente IUrl = new UrlVente();
+
+		/// <summary>
+		/// Règle 2173 (BSC0005) : la vente est validée en une seule transaction.
+		/// </summary>
+		public static void _2173_BSC0005(RepGestionBase.ContexteMetier ContexteMetier, Action Valider)
+		{
+			ContexteMetier.Transaction(true);
+			try
+			{
+				Valider();
+			}
+			finally
+			{
+				ContexteMetier.Commit();
+			}
+		}
+
+		/// <summary>
 		/// Les claviers tactiles de la vente ont changé.
 		/// </summary>
 		public static event EventHandler ChangementDeClavier;

@@ -143,10 +143,10 @@ namespace piu_GestionStock.Metier.Mouvement
 
 		/// <summary>
 		/// Les états des factures données, mis en page par le modèle CustomReport "FACTURE_DEFAUT" (CustomReports, chargé
-		/// par son nom : il dépend de ce module). NonPaye passe à vrai si une vente n'est pas réglée de tout le montant de sa
+		/// par son nom : il dépend de ce module), en tableau de CustomReport. NonPaye passe à vrai si une vente n'est pas réglée de tout le montant de sa
 		/// facture ; un motif (duplicata) est noté au journal.
 		/// </summary>
-		public static dynamic[] GetFacturesReports(ContexteMetier ContexteMetier, IEnumerable<string> NoFactures, ref bool NonPaye, string Motif)
+		public static dynamic GetFacturesReports(ContexteMetier ContexteMetier, IEnumerable<string> NoFactures, ref bool NonPaye, string Motif, object Bibliotheque = null)
 		{
 			Type type = Type.GetType("CustomReports.CustomReport, CustomReports", true);
 			List<dynamic> etats = new List<dynamic>();
@@ -159,10 +159,14 @@ namespace piu_GestionStock.Metier.Mouvement
 				if (!string.IsNullOrEmpty(Motif))
 					ContexteMetier.Logs.Info(LoadPack.StringFormat("Duplicata de la facture {0} : {1}"), no, Motif);
 				dynamic etat = Activator.CreateInstance(type, ContexteMetier, "FACTURE_DEFAUT");
-				etat.Build(ContexteMetier, null, null, new string[] { no });
+				etat.Build(ContexteMetier, (dynamic)Bibliotheque, null, new string[] { no });
 				etats.Add(etat);
 			}
-			return etats.ToArray();
+			// Un tableau de CustomReport, comme le lisent les appelants qui le typent.
+			Array tableau = Array.CreateInstance(type, etats.Count);
+			for (int i = 0; i < etats.Count; i++)
+				tableau.SetValue(etats[i], i);
+			return tableau;
 		}
 		#endregion
 

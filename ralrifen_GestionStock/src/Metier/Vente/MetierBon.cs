@@ -186,7 +186,7 @@ namespace ralrifen_GestionStock.Metier.Vente
 		public void SetBonNoSiEntCdeCli(long? No_Si_EntCdeCli) { _Bon["no_si_entcdecli"] = No_Si_EntCdeCli; }
 		public void SetBonNoSiEntCdeCli(MagicField No_Si_EntCdeCli) { _Bon.SetMagicField("no_si_entcdecli", No_Si_EntCdeCli); }
 		public TypeQuarantaine GetBonQuarantaine() { return (TypeQuarantaine)Convert.ToInt32(_Bon["quarantaine"] ?? 0); }
-		public bool GetBonReserve() { return _Bon["reservation"] is bool b && b; }
+		public int GetBonReserve() { return Convert.ToInt32(_Bon["reservation"] ?? 0); }
 		#endregion
 
 		/// <summary>
