@@ -67,9 +67,7 @@ CREATE TABLE IF NOT EXISTS gestioncaisse (
     totalculcul numeric(15,5) NOT NULL DEFAULT 0,
     remisebanquetotalculcul numeric(15,5) NOT NULL DEFAULT 0,
     detailfc text NOT NULL DEFAULT '',
-    detailre text NOT NULL DEFAULT '',
-    tempsdetailfc timestamp,
-    tempsdetailre timestamp
+    detailre text NOT NULL DEFAULT ''
 );
 CREATE TABLE IF NOT EXISTS his_gestioncaisse (
     no_his_gestioncaisse bigint PRIMARY KEY,

@@ -598,7 +598,7 @@ namespace evroBex
             TClassTable Caissier = _LigVte.GetTable("rev_caissier");
             // GetCaissier rebuilds the seller from the stored row. It expects no_vendeur and
             // no_rev_user to hold long values and the names to be strings.
-            return new Vendeur(Convert.ToInt32(Caissier["code_user"]), (String)Caissier["nom"], (String)Caissier["prenom"], (long)_LigVte["no_vendeur"], (long)_LigVte["no_rev_user"]);
+            return new Vendeur(Convert.ToInt32(Caissier["code_user"]), (String)Caissier["nom"], (String)Caissier["prenom"], (long)_LigVte["no_vendeur"], (long)Caissier["no_rev_user"]);
         }
 
         #region Bons

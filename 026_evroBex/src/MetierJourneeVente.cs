@@ -2029,7 +2029,7 @@ namespace evroBex
                                                        "WHERE e.no_magasin = {2} AND e.caisse % 100 = {3} AND e.date_vte = '{4}' and  r.flag & {0} = {1} ",
                                                        133693440, 1048576, GetEntVteNoMagasin(), GetEntVteCaisse() % 100, StringSQL.FormatSQLDate(GetEntVteDateVte())), (data) =>
                 {
-                    totalfc = data.DataReader.GetDecimal(0);
+                    totalfc = data.DataReader.IsDBNull(0) ? 0 : data.DataReader.GetDecimal(0);
                 });
                 ContexteMetier.SQLReader(string.Format("SELECT sum(rg) FROM modreg \r\n" +
                                                        "LEFT JOIN ligvte USING(no_ligvte)\r\n" +
@@ -2038,7 +2038,7 @@ namespace evroBex
                                                        "WHERE e.no_magasin = {2} AND e.caisse % 100 = {3} AND e.date_vte = '{4}' and  r.flag & {0} = {1} and  (ligvte.typevente & {5}) <> {5}",
                                                        133693440, 2097152, GetEntVteNoMagasin(), GetEntVteCaisse() % 100, StringSQL.FormatSQLDate(GetEntVteDateVte()), 1), (data) =>
                 {
-                    totales = data.DataReader.GetDecimal(0);
+                    totales = data.DataReader.IsDBNull(0) ? 0 : data.DataReader.GetDecimal(0);
                 });
             }
             else
@@ -2052,7 +2052,7 @@ namespace evroBex
                                                            "WHERE e.no_magasin = {2} AND e.caisse % 100 = {3}  AND e.date_vte = '{4}' and  r.flag & {1} = {1} and NOT (r.flag & {0} = {5} OR r.flag & {0} = {6}) ",
                                                            133693440, 256, GetEntVteNoMagasin(), GetEntVteCaisse() % 100, StringSQL.FormatSQLDate(GetEntVteDateVte()), 3145728, 2621440), (data) =>
                     {
-                        totales = data.DataReader.GetDecimal(0);
+                        totales = data.DataReader.IsDBNull(0) ? 0 : data.DataReader.GetDecimal(0);
                     });
                 }
                 ContexteMetier.SQLReader(string.Format("SELECT sum(valeurdevise) FROM modreg \r\n" +
@@ -2062,7 +2062,7 @@ namespace evroBex
                                                        "WHERE e.no_magasin = {2} AND e.caisse % 100 = {3}  AND e.date_vte = '{4}' and r.no_monnaies = {1} and  NOT (r.flag & {0} = {5} OR r.flag & {6} = {6})  ",
                                                        133693440, No_Monnaies, GetEntVteNoMagasin(), GetEntVteCaisse() % 100, StringSQL.FormatSQLDate(GetEntVteDateVte()), 3145728, 4096), (data) =>
                 {
-                    totales += data.DataReader.GetDecimal(0);
+                    totales += data.DataReader.IsDBNull(0) ? 0 : data.DataReader.GetDecimal(0);
                 });
             }
 

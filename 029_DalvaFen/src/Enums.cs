@@ -233,7 +233,8 @@ namespace DalvaFen
 		PremiereMajuscule = Normal,
 		Texte = String,
 		Texte_Centre,
-		ET = DateHeure,
+		// The tree column of the sales list holds the text of each level (day, store, till).
+		ET = String,
 		Money = Monetaire,
 		MoneyHT = Monetaire,
 		EuroAvecMonnaie = SymboleMonetaire,

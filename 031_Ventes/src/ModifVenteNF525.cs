@@ -746,6 +746,8 @@ namespace Ventes {
         }
 
         private void vLibelle_DataChanged(object sender, EventArgs e) {
+            if (_Init)
+                return;
             _MetierJourneeVente.SetEntVteLibelle(vLibelle.Text);
         }
     }

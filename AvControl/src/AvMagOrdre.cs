@@ -16,8 +16,11 @@ namespace AvControl
     {
         public class DonneeMag
         {
-            public readonly int Code_Magasin;
+            // Written and read back in the settings (XmlSerializer): a field that can be set, a constructor without arguments.
+            public int Code_Magasin;
             public bool Check;
+
+            public DonneeMag() { }
 
             public DonneeMag(int Code_Magasin, bool Check)
             {

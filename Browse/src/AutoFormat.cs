@@ -100,9 +100,12 @@ namespace Browse
         PriceUnitRetail, ReferenceCode, Season, SizeName, MagasinFixe, PVSoldeClient, PVTTCQte,
         MagasinIntReference, FloatCurency, FormatedTEL, FormatedTEL2,
         // Formats of the sales lists and statistics (Ventes): amounts, whole numbers, texts.
-        numberwithdecimal = Decimal, c15dd = Decimal, Numerique = ftInteger, Longueur = ftInteger,
-        Chaine = ftText, c10 = chaine_de_caractere_unicode_10, nom = ftText, vendcode = ftText, marqutname = ftText,
+        numberwithdecimal = Decimal, Numerique = ftInteger,
+        Chaine = ftText, nom = ftText, vendcode = ftText, marqutname = ftText,
         deprtype = ftText, servichainedesciprt = ftText,
+        // The sales list (Ventes): an amount followed by the currency symbol, the store's fields (ordermagasin, code,
+        // name, town, company), a code shown by the procedure the column is then given.
+        c15dd = 600, Longueur, c10,
     }
 
     public static class AutoFormat
@@ -165,6 +168,18 @@ namespace Browse
                     break;
                 case FormatHeaderType.Decimal:
                     Colonne.FormatChamp = ColumnCasing.Numeric;
+                    break;
+                case FormatHeaderType.c15dd:
+                    Colonne.FormatChamp = ColumnCasing.Procedure;
+                    Colonne.procStyle = (UserParams, Transform, Reader) => Reader.Length > 1 ? ProcedureFormatage.PPrix(UserParams, Transform, Reader) : Convert.ToString(Reader[0]);
+                    break;
+                case FormatHeaderType.Longueur:
+                    Colonne.FormatChamp = ColumnCasing.Procedure;
+                    Colonne.procStyle = ProcedureFormatage.PMagasin;
+                    break;
+                case FormatHeaderType.c10:
+                    Colonne.FormatChamp = ColumnCasing.Procedure;
+                    Colonne.procStyle = (UserParams, Transform, Reader) => Convert.ToString(Reader[0]);
                     break;
                 default:
                     // The column keeps its own field and title (AvCritmod's view columns), the field put under the alias unless it names its table.

@@ -263,6 +263,10 @@ namespace piu_GestionStock
 			Lire(Traitment, Pool, LireClient, SelectClient
 				+ "JOIN codecarte AS cc ON (cc.no_carte = ca.no_carte) JOIN code AS c ON (c.no_code = cc.no_code) "
 				+ "WHERE c.code = @code AND " + ConditionCode.RetourWhereClient("c") + " ORDER BY me.nom, me.no_membre", code);
+			// Sinon un code de règlement (type_reg, celui que l'aide aux règlements met dans la saisie)
+			if (Informations.Count == 0)
+				Lire(Traitment, Pool, r => new RetourReglement { TypeInformation = TypeInformation.tiReglement, No_Reglement = Convert.ToInt64(r.GetValue(0)) },
+					"SELECT no_reglement FROM reglement WHERE lower(type_reg) = lower(@code) ORDER BY no_reglement LIMIT 1", saisie);
 		}
 
 		const string SelectClient = "SELECT me.no_membre, ca.no_carte, me.nom, me.prenom FROM carte AS ca JOIN membre AS me ON (me.no_membre = ca.no_membre) ";

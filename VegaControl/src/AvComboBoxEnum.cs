@@ -102,6 +102,19 @@ namespace VegaControl
                 SelectedIndex = 0;
         }
 
+        /// <summary>The value selected; a value that is not listed leaves the selection as it is.</summary>
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public new object SelectedItem
+        {
+            get { return base.SelectedItem; }
+            set
+            {
+                if (value == null || Items.Contains(value))
+                    base.SelectedItem = value;
+            }
+        }
+
         /// <summary>The Description attribute of an enumeration's value, translated; else its name.</summary>
         private static string Description(object value)
         {

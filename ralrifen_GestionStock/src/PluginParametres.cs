@@ -153,6 +153,11 @@ namespace ralrifen_GestionStock
 			Params.AddParam(new Param("GestionStockMail", "usermail", "usermail", ParamType.Text, "", ParamLocation.USER, ""));
 
 			Params.AddParam(new Param("OptionsVente", "FactDebitDelay", "FactDebitDelay", ParamType.Integer, 0, ParamLocation.USER, ""));
+			// The sale screen's options (LocalComportement.TOptionVente reads them as "ParamsVente" + name).
+			foreach (string n in "AutoCaissier AutoFT AutoVendeur Bons ClientBrouillard DesactiverLeChangementDeDebitEnAttente DetailVendeur Detailcaisse DocComptable EmpecherChangementDeDebitEnAttente ForceLaSaisieDUnClient ForceSaisieLocalisation Localisation OpenClavier RefuserLesArticleInexistant RemiseEs SortieBanque SortieBouillard SortieFeuilleJournee SortieZ ZA4 EnAveugle TactileBas TactileDroite ValiderLeCodeDebit".Split(' '))
+				Params.AddParam(new Param("OptionsVente", "ParamsVente" + n, n, ParamType.Bool, false, ParamLocation.USER, ""));
+			foreach (string n in new[] { "No_Caissier", "No_TactileBas", "No_TactileDroite", "TaxeVenteDefaut" })
+				Params.AddParam(new Param("OptionsVente", "ParamsVente" + n, n, ParamType.Text, "", ParamLocation.USER, ""));
 			Params.AddParam(new Param("OptionsVente", "CodeJournalVente", "CodeJournalVente", ParamType.Text, "", ParamLocation.USER, ""));
 			Params.AddParam(new Param("OptionsVente", "TicketCsv", "TicketCsv", ParamType.Bool, false, ParamLocation.USER, ""));
 			Params.AddParam(new Param("OptionsVente", "UrlChallenger", "UrlChallenger", ParamType.Text, "", ParamLocation.USER, ""));

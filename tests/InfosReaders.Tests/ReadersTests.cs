@@ -46,6 +46,7 @@ namespace InfosReaders.Tests
             Run("CREATE TABLE membre (no_membre bigint PRIMARY KEY, nom varchar(60), prenom varchar(60))");
             Run("CREATE TABLE carte (no_carte bigint PRIMARY KEY, no_membre bigint)");
             Run("CREATE TABLE codecarte (no_carte bigint, no_code bigint)");
+            Run("CREATE TABLE reglement (no_reglement bigint PRIMARY KEY, type_reg varchar(8))");
             Run("INSERT INTO modele VALUES (100,'M100','Chemise'); INSERT INTO niveau1 VALUES (1,'Homme')");
             Run("INSERT INTO critmod VALUES (500,100,1,NULL,NULL,NULL,'Bleu',0); INSERT INTO libtaille VALUES (40,'M',2), (41,'L',3)");
             Run("INSERT INTO code VALUES (1,'3012345678901',3), (2,'299999000017',7), (3,'777',3)");

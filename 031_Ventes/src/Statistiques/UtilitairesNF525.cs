@@ -68,6 +68,19 @@ namespace Ventes.Statistiques
         private VCheckBox vBon;
         private VCheckBox vCheckEs;
 
+        public UtilitairesNF525()
+        {
+            this.InitializeComponent();
+            // Only the tools whose right (TagDroit) the user holds are offered.
+            this.avAction.Enumeration = typeof(ListAction).AssemblyQualifiedName;
+            List<object> outils = new List<object>();
+            foreach (ListAction outil in Enum.GetValues(typeof(ListAction)))
+                if (SGBDM.Replicateur.CurrentRights.ContainsAll(TagDroit.Return(outil)))
+                    outils.Add(outil);
+            this.avAction.Filter(outils.ToArray());
+            this.etiqSelecteur1.DataChanged += new EventHandler(this.SauveTriEtiquettes);
+        }
+
         private void vAnnuler_Click(object sender, EventArgs e) => 
             base.Close();
 

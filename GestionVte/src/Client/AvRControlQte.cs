@@ -12,5 +12,18 @@ namespace GestionVte.Client
 		public SystemeMetrique SystemeMetrique { get; set; }
 		public int Taille { get; set; } = 1;
 		public int TailleConvert { get; set; } = 1;
+
+		/// <summary>
+		/// The typed quantity becomes { quantity, "" }, as the grids' handlers read it; a text that is
+		/// not a whole number is refused.
+		/// </summary>
+		public override bool OnValidating()
+		{
+			int qte;
+			if (!int.TryParse(_Edit.Text.Trim(), out qte))
+				return false;
+			_Donnee = new object[] { qte, "" };
+			return true;
+		}
 	}
 }

@@ -113,12 +113,28 @@ namespace RepGestionBase.Replication
 		string _Empreinte()
 		{
 			Instructions tmp = Instructions;
-			var ser = new XmlSerializer(typeof(Instructions));
+			// Les instructions des parties plus hautes (AddInheritance) sont connues par leur type.
+			Type[] types = Types(tmp).Distinct().OrderBy(t => t.FullName).ToArray();
+			string cle = string.Join(";", types.Select(t => t.AssemblyQualifiedName));
+			XmlSerializer ser;
+			lock (_Serialiseurs)
+				if (!_Serialiseurs.TryGetValue(cle, out ser))
+					_Serialiseurs[cle] = ser = new XmlSerializer(typeof(Instructions), types);
 			using (var sw = new System.IO.StringWriter())
 			{
 				ser.Serialize(sw, tmp);
 				using (SHA256 sha = SHA256.Create())
 					return Convert.ToBase64String(sha.ComputeHash(Encoding.UTF8.GetBytes(sw.ToString())));
+			}
+		}
+		static readonly Dictionary<string, XmlSerializer> _Serialiseurs = new Dictionary<string, XmlSerializer>();
+		static IEnumerable<Type> Types(Instructions Liste)
+		{
+			foreach (Instruction i in Liste)
+			{
+				yield return i.GetType();
+				foreach (Type t in Types(i.Instructions))
+					yield return t;
 			}
 		}
 		public void ComputeSecurity()

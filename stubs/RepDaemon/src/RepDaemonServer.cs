@@ -33,6 +33,8 @@ namespace RepDaemon
 		private readonly TcpListener _Listener;
 		private readonly Dictionary<IPEndPoint, Session> _Sessions = new Dictionary<IPEndPoint, Session>();
 		private string _MagicNumber;
+		/// <summary>Heure de la dernière écriture exécutée (au départ, celle du départ : ce qui est en base est à relire).</summary>
+		private DateTime _DerniereEcriture = DateTime.Now;
 
 		private class Session
 		{
@@ -118,6 +120,10 @@ namespace RepDaemon
 						return _Profiles();
 					case "PING":
 						return RepMessage.BuildAnswer(RepAnswerCode.OK, "");
+					case "querycache":
+						// Dernière modification des tables demandées : celle de la dernière écriture du service.
+						string derniere = StringSQL.FormatSQLDateTime(_DerniereEcriture);
+						return RepMessage.BuildAnswer(RepAnswerCode.OK, "", Query.Datas ?? "", derniere, derniere);
 					case "INSTALL":
 						return _Install(Query.Datas);
 					case "WRITEBASE":
@@ -130,7 +136,11 @@ namespace RepDaemon
 						if (session == null)
 							return RepMessage.BuildAnswer(RepAnswerCode.Error, "Aucune session ouverte sur cette liaison");
 						lock (session)
-							return _Execute(session.Contexte, Query);
+						{
+							RepMessage reponse = _Execute(session.Contexte, Query);
+							_DerniereEcriture = DateTime.Now;
+							return reponse;
+						}
 					default:
 						return RepMessage.BuildAnswer(RepAnswerCode.Error, "Commande inconnue : " + Query.Query);
 				}

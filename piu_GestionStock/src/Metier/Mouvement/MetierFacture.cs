@@ -138,7 +138,7 @@ namespace piu_GestionStock.Metier.Mouvement
 			if (string.IsNullOrEmpty(No_LigVte)) return null;
 			object no = ContexteMetier.SqlQueryScalar<object>("SELECT no_facture FROM facture WHERE no_ligvte = {0}" + (Derniere ? " AND no_last_facture IS NULL" : "") +
 				" ORDER BY no_facture DESC LIMIT 1", Convert.ToInt64(No_LigVte));
-			return no?.ToString();
+			return no?.ToString() ?? "";
 		}
 
 		/// <summary>
@@ -205,7 +205,7 @@ namespace piu_GestionStock.Metier.Mouvement
 			if (string.IsNullOrEmpty(No_LigVte))
 				throw new LException(LoadPack.Translate("Aucune vente à facturer"));
 			string no = GetNoFactureFromLigVte(ContexteMetier, No_LigVte, true);
-			if (no != null)
+			if (!string.IsNullOrEmpty(no))
 				return ModifyFromNoFacture(ContexteMetier, no);
 			MetierFacture f = new MetierFacture();
 			f._Facture["no_ligvte"] = Convert.ToInt64(No_LigVte);

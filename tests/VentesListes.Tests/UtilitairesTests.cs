@@ -1,0 +1,84 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using Listes;
+using Ventes.Statistiques;
+using Xunit;
+
+namespace VentesListes.Tests
+{
+	/// <summary>
+	/// « Statistiques et utilitaires » de la liste des ventes (UtilitairesNF525) sur la journée choisie :
+	/// le Z sur l'imprimante ticket, une analyse du C.A.
+	/// </summary>
+	[Collection("Session")]
+	public class UtilitairesTests : IDisposable
+	{
+		readonly Session _S;
+		readonly Jeu _J = new Jeu();
+
+		public UtilitairesTests(Session s)
+		{
+			_S = s;
+			_J.Poser();
+		}
+
+		public void Dispose()
+		{
+			try { _S.Fermer(); }
+			finally { _J.Enlever(); }
+		}
+
+		/// <summary>La liste des ventes, la journée du test choisie, puis « Statistiques et utilitaires » avec l'outil donné.</summary>
+		UtilitairesNF525 Utilitaires(ListAction Outil)
+		{
+			Form f = Session.Menu("&Ventes|&Liste des ventes", "ListeVentesNF525");
+			Browse.Browse arbre = Session.Champ<Browse.Browse>(f, "browse1");
+			Session.Attendre(() => arbre.IndexReference(_J.NoJour.ToString()) >= 0 && Session.Libre(arbre), "journée");
+			arbre.SetSelected(_J.NoJour.ToString());
+			Session.Champ<Button>(f, "vStat").PerformClick();
+			UtilitairesNF525 u = null;
+			Session.Attendre(() => (u = Application.OpenForms.OfType<UtilitairesNF525>().FirstOrDefault(o => o.Visible)) != null, "utilitaires");
+			Session.Attendre(() => Session.Champ<AvControl.AvMultiMag>(u, "avMagasin").GetListMags().Contains(_J.No.ToString()), "magasin choisi");
+			Session.Champ<AvTextBox.AvListEnum>(u, "avAction").SelectedItem = Outil;
+			return u;
+		}
+
+		[Fact]
+		public void Le_z_de_la_journee_sort_sur_l_imprimante_ticket()
+		{
+			Session.Recu();
+			UtilitairesNF525 u = Utilitaires(ListAction.Z);
+			Session.Champ<Button>(u, "vOk").PerformClick();
+			string z = "";
+			Session.Attendre(() => (z += Session.Recu()).Contains("TOTAL C.A."), "Z imprimé");
+			Session.Calme();
+			z += Session.Recu();
+			Assert.Contains("TOTAL C.A. T.T.C        =      42.50", z);
+		}
+
+		[Fact]
+		public void Le_ca_general_de_la_journee_s_affiche()
+		{
+			UtilitairesNF525 u = Utilitaires(ListAction.CAGeneral);
+			Session.Champ<Button>(u, "vOk").PerformClick();
+			AnalyseGeneral a = null;
+			Session.Attendre(() => (a = Application.OpenForms.OfType<AnalyseGeneral>().FirstOrDefault(o => o.Visible)) != null, "C.A. général");
+			ListeAvecBouton articles = Session.Champ<ListeAvecBouton>(a, "bLArticle"), reglements = Session.Champ<ListeAvecBouton>(a, "bLReglement");
+			Session.Attendre(() => articles.Items.Count > 0 && reglements.Items.Count > 0, "C.A. lu");
+			Session.Calme();
+			// Par type de règlement et au total encaissé : le nombre de débits et le montant entré
+			string ligne(ListeAvecBouton l, string Type, int Nombre, int Montant)
+			{
+				BListViewItem r = Enumerable.Range(0, l.Items.Count).Select(i => l.Items[i]).Single(i => i.data[0].formatText(l.Columns[0]) == Type);
+				return r.data[Nombre].formatText(l.Columns[Nombre]) + " " + Convert.ToDecimal(((object[])r.data[Montant].donnee)[0]).ToString("0.00", System.Globalization.CultureInfo.InvariantCulture);
+			}
+			Assert.Equal("1 30.00", ligne(reglements, "ESPÈCES", 1, 3));
+			Assert.Equal("1 12.50", ligne(reglements, "CARTE BANCAIRE", 1, 3));
+			Assert.Equal("2 42.50", ligne(reglements, "C.A. ENCAISSÉ", 1, 3));
+			// Les articles vendus : 3 pièces pour 42.50
+			Assert.Equal("3 42.50", ligne(articles, "ARTICLES", 4, 1));
+			a.Close();
+		}
+	}
+}
