@@ -517,3 +517,14 @@ CREATE OR REPLACE FUNCTION controlevente(bigint) RETURNS text AS $$
         OR COALESCE((SELECT sum(d.pvtttc) FROM detvte d WHERE d.no_ligvte = l.no_ligvte), 0)
         <> COALESCE((SELECT sum(m.rg) FROM modreg m WHERE m.no_ligvte = l.no_ligvte AND m.quarantaine = 0), 0))
 $$ LANGUAGE sql STABLE;
+-- The sales' pieces in the NF330 journals (MetierDebit.WriteNfPiece, signed after the previous one) and the
+-- sale's piece status (MetierDebit.UpdateStatus).
+CREATE TABLE IF NOT EXISTS nf_piece (
+    no_nf_piece bigint PRIMARY KEY,
+    journal varchar(16) NOT NULL DEFAULT '',
+    no_ligvte bigint,
+    pvtttc numeric(15,5) NOT NULL DEFAULT 0,
+    heure timestamp,
+    signature text
+);
+ALTER TABLE ligvte ADD COLUMN IF NOT EXISTS statut_piece integer;

@@ -12,3 +12,5 @@ ALTER TABLE his_gestioncaisse ADD COLUMN IF NOT EXISTS caisse smallint;
 ALTER TABLE his_gestioncaisse ADD COLUMN IF NOT EXISTS typemodif integer;
 ALTER TABLE his_gestioncaisse ADD COLUMN IF NOT EXISTS t_lastmodif timestamp;
 ALTER TABLE gestioncaisse ADD COLUMN IF NOT EXISTS t_lastmodif timestamp;
+-- Sales list (ListeVentesNF525) and till statistics (AnalyseCaTrancheHoraire): footfall counter rows in quarantine are left out.
+ALTER TABLE compterpassage ADD COLUMN IF NOT EXISTS quarantaine smallint NOT NULL DEFAULT 0;
