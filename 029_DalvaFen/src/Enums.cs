@@ -237,7 +237,8 @@ namespace DalvaFen
 		ET = String,
 		Money = Monetaire,
 		MoneyHT = Monetaire,
-		EuroAvecMonnaie = SymboleMonetaire,
+		// The payments grid of the till (031 BReglementVente): amounts formatted by the column's procedure.
+		EuroAvecMonnaie = ProcedureObject,
 		Nombre = Numeric,
 		Number = Numeric,
 		Percent = Pourcentage,

@@ -273,6 +273,10 @@ namespace Ventes.Tests
 			Regler(vente, "rem", null, 10m);
 			Regler(vente, "esp2", 20m);
 			Regler(vente, "chq");
+			// The payments grid shows each amount through its column's procedure
+			BReglementVente reglements = vente.ListReglement;
+			string[] montants = reglements.Items.Cast<Listes.BListViewItem>().Select(l => l.data[reglements.Montant.Index].formatText(reglements.Montant)).ToArray();
+			Assert.True(montants.Any(m => m.Contains("20.00")) && montants.Any(m => m.Contains("43.00")), string.Join(" | ", montants));
 			Terminer(vente);
 			Caisse.Attendre(() => _C.Recu("ParamsITicket").Contains("TOTAL"), "le ticket");
 
