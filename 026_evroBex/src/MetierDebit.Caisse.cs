@@ -14,8 +14,7 @@ namespace evroBex
 	/// </summary>
 	public enum PieceStatus
 	{
-		EN_COURS,
-		VALIDE
+		EN_COURS
 	}
 
 	/// <summary>

@@ -16,7 +16,8 @@ namespace GestionVteBis.Reservation
 	}
 
 	/// <summary>
-	/// The loyalty card of a reservation's customer: the member it belongs to, and the household's.
+	/// The loyalty card of a reservation's customer: the member it belongs to (a card of a household member or of
+	/// a cash customer is not told apart here).
 	/// </summary>
 	public class CarteReservation
 	{

@@ -38,12 +38,11 @@ namespace piu_ChangePrices
 			get { return LienSGBDM.SGBDM.Replicateur.CurrentToken.CodeCaisse; }
 		}
 		/// <summary>
-		/// Le magasin pour lequel la caisse (partagée) saisit, pris de la vente reprise.
+		/// La caisse (partagée) saisit désormais pour le magasin de la vente reprise.
 		/// </summary>
-		public static long? NoMagasin { get; private set; }
 		public static void NoMagasinDepuisCaisse(long No_Magasin)
 		{
-			NoMagasin = No_Magasin;
+			LienSGBDM.SGBDM.Replicateur.CurrentToken.NoMagasin = No_Magasin.ToString();
 		}
 
 		/// <summary>
