@@ -1,7 +1,7 @@
 #!/usr/bin/env bash
 # Builds the solution and runs every test assembly under Mono with xunit's console runner.
 # Starts a private PostgreSQL cluster on 127.0.0.1 for the database tests unless PGTEST_URL is given.
-# Last line: "N passed, N failed".
+# Last line: "N passed, N failed". With arguments (e.g. tests/run.sh Ventes.Tests), only those test assemblies run.
 set -uo pipefail
 cd "$(dirname "$0")/.."
 root=$(pwd)
@@ -23,6 +23,7 @@ fi
 
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 dlls=$(dotnet sln Polaris.sln list | sed -n 's#^tests/[^/]*/\(.*\)\.csproj$#tests/bin/\1.dll#p')
+[ $# -gt 0 ] && dlls=$(for a in "$@"; do echo "tests/bin/$a.dll"; done)
 # One process per test assembly: the program's statics (SGBDM, ULog, ...) are not shared between assemblies.
 rm -f tests/bin/results-*.xml
 n=0
