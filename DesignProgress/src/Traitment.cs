@@ -167,17 +167,23 @@ namespace DesignProgress
         /// </summary>
         public void Restart(Control Owner, int QuietTime)
         {
-            if (_Thread != null && _Thread.IsAlive)
+            // Relancé de plusieurs threads à la fois (une liste rechargée deux fois), le dernier relance le traitement.
+            lock (_Relance)
             {
-                SystemCancel();
-                EndExecute();
+                if (_Thread != null && _Thread.IsAlive)
+                {
+                    SystemCancel();
+                    EndExecute();
+                }
+                _Run++;
+                CloseProgressWindow();
+                RestoreOwner();
+                this.QuietTime = QuietTime;
+                BeginExecute(Owner);
             }
-            _Run++;
-            CloseProgressWindow();
-            RestoreOwner();
-            this.QuietTime = QuietTime;
-            BeginExecute(Owner);
         }
+
+        readonly object _Relance = new object();
 
         public void Cancel()
         {

@@ -112,14 +112,18 @@ namespace VentesListes.Tests
 		}
 
 		/// <summary>Ce que l'imprimante ticket a reçu depuis le dernier appel.</summary>
+		/// Le fichier n'est pas effacé : le port peut le tenir ouvert, et ce qu'il écrirait après l'effacement serait perdu.
 		public static string Recu()
 		{
 			if (!System.IO.File.Exists(Ticket))
 				return "";
-			string r = System.Text.Encoding.GetEncoding(28591).GetString(System.IO.File.ReadAllBytes(Ticket));
-			System.IO.File.Delete(Ticket);
+			byte[] b = System.IO.File.ReadAllBytes(Ticket);
+			string r = System.Text.Encoding.GetEncoding(28591).GetString(b, (int)_Lus, b.Length - (int)_Lus);
+			_Lus = b.Length;
 			return r;
 		}
+
+		static long _Lus;
 
 		/// <summary>Ferme les fenêtres ouvertes par un test.</summary>
 		public void Fermer()

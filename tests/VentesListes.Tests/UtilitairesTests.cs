@@ -35,10 +35,17 @@ namespace VentesListes.Tests
 			Form f = Session.Menu("&Ventes|&Liste des ventes", "ListeVentesNF525");
 			Browse.Browse arbre = Session.Champ<Browse.Browse>(f, "browse1");
 			Session.Attendre(() => arbre.IndexReference(_J.NoJour.ToString()) >= 0 && Session.Libre(arbre), "journée");
-			arbre.SetSelected(_J.NoJour.ToString());
-			Session.Champ<Button>(f, "vStat").PerformClick();
 			UtilitairesNF525 u = null;
-			Session.Attendre(() => (u = Application.OpenForms.OfType<UtilitairesNF525>().FirstOrDefault(o => o.Visible)) != null, "utilitaires");
+			// Une relecture de la liste encore en cours peut remplacer la sélection : choisie de nouveau tant que la fenêtre n'est pas ouverte
+			Session.Attendre(() =>
+			{
+				if ((u = Application.OpenForms.OfType<UtilitairesNF525>().FirstOrDefault(o => o.Visible)) == null && arbre.IndexReference(_J.NoJour.ToString()) >= 0)
+				{
+					arbre.SetSelected(_J.NoJour.ToString());
+					Session.Champ<Button>(f, "vStat").PerformClick();
+				}
+				return u != null;
+			}, "utilitaires");
 			Session.Attendre(() => Session.Champ<AvControl.AvMultiMag>(u, "avMagasin").GetListMags().Contains(_J.No.ToString()), "magasin choisi");
 			Session.Champ<AvTextBox.AvListEnum>(u, "avAction").SelectedItem = Outil;
 			return u;
