@@ -1,7 +1,8 @@
 #!/usr/bin/env bash
 # Starts the program after the build (tests/run.sh, or dotnet build Polaris.sln): a private PostgreSQL
 # cluster on 127.0.0.1 with sql/ loaded, the replicator stand-in (bin/RepDaemon.exe) on 127.0.0.1:3000
-# pointed at it, then Polaris (bin/Polaris.exe) in a working folder of its own. All stops when Polaris
+# pointed at it, the page printer (stubs/cups-pdf.sh: CUPS with its PDF printer as the default), then
+# Polaris (bin/Polaris.exe) in a working folder of its own. All stops when Polaris
 # closes. The stand-in has no licence, so it refuses Polaris's link: the login window ends on the
 # licence box. Run it in a desktop session, or under xvfb-run -a.
 set -euo pipefail
@@ -30,6 +31,8 @@ sed "s#<BaseURL>.*</BaseURL>#<BaseURL>postgresql://postgres:@127.0.0.1:$port/pol
 (cd "$run" && exec mono "$root/bin/RepDaemon.exe" "$run/repdaemon.xml" > "$run/repdaemon.log" 2>&1) &
 service=$!
 for i in $(seq 50); do (exec 3<>/dev/tcp/127.0.0.1/3000) 2>/dev/null && break; sleep 0.2; done
+
+stubs/cups-pdf.sh || true
 
 # Polaris's working folder. Mono cannot set Windows folder rights, with which the program creates
 # its Cache, Local and update-tmp folders: they are made here, as an installer would. Mono has no

@@ -1,6 +1,7 @@
 #!/usr/bin/env bash
 # Builds the solution and runs every test assembly under Mono with xunit's console runner.
-# Starts a private PostgreSQL cluster on 127.0.0.1 for the database tests unless PGTEST_URL is given.
+# Starts a private PostgreSQL cluster on 127.0.0.1 for the database tests unless PGTEST_URL is given,
+# and the page printer (stubs/cups-pdf.sh: CUPS with its PDF printer as the default).
 # Last line: "N passed, N failed". With arguments (e.g. tests/run.sh Ventes.Tests), only those test assemblies run.
 set -uo pipefail
 cd "$(dirname "$0")/.."
@@ -21,6 +22,7 @@ if [ -z "${PGTEST_URL:-}" ]; then
   [ -d sql ] && for f in sql/schema.sql $(ls sql/*.sql | grep -v "^sql/schema.sql$"); do psql -h 127.0.0.1 -p "$port" -U postgres -q -v ON_ERROR_STOP=1 -f "$f" polaris_test >/dev/null || exit 1; done
 fi
 
+stubs/cups-pdf.sh
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 dlls=$(dotnet sln Polaris.sln list | sed -n 's#^tests/[^/]*/\(.*\)\.csproj$#tests/bin/\1.dll#p')
 [ $# -gt 0 ] && dlls=$(for a in "$@"; do echo "tests/bin/$a.dll"; done)

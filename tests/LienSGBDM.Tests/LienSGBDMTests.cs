@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Data.Common;
+using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
@@ -13,6 +15,7 @@ using DesignProgress;
 using DalvaFen.Constantes;
 using IOLicence;
 using LienSGBDM;
+using LienSGBDM.Impressions;
 using LienSGBDM.UIs;
 using logger;
 using NetworkLayer.Utilitaires;
@@ -23,6 +26,11 @@ using RepGestionBase.Replication;
 using RepGestionSQL;
 using TemplateObjet;
 using TemplateObjet.ParamsControl;
+using UglyToad.PdfPig;
+using VReport.Configuration;
+using VReport.Constantes;
+using VReport.Formaters;
+using VReport.ReportDatas;
 using Xunit;
 
 namespace LienSGBDM.Tests
@@ -415,6 +423,81 @@ namespace LienSGBDM.Tests
 				Parametre.CurrentUser.Params = null;
 				PoolDeconnecte();
 				Sql($"DROP TABLE {t}");
+			}
+		}
+
+		/// <summary>
+		/// Two articles and their prices.
+		/// </summary>
+		class Articles : global::VReport.VReport
+		{
+			public Articles(RepGestionBase.ContexteMetier ctx) : base(ctx)
+			{
+				CultureInfo c = LoadResources.LoadPack.CurrentCulture;
+				SetName("Articles");
+				LevelsDesc.Add(new LevelParameter(c, 0, "{CODE}", "Code", "Code", "", ElementFieldType.Texte));
+				ColumnsDesc.Add(new ColumnParameter(c, 0, "{PRIX}", "Prix", "Prix", "", ElementFieldType.Money, VReportAgregatMode.Sum));
+			}
+
+			protected override DataSet OnBuild(RepGestionBase.ContexteMetier ctx, CultureInfo RenderCulture)
+			{
+				DataSet ds = new DataSet(ctx, this, RenderCulture);
+				ds.AddData("PULLMARIN", 45m);
+				ds.AddData("BONNETRAYE", 12m);
+				return ds;
+			}
+		}
+
+		/// <summary>
+		/// The print preview (VPreviewWindow) on the machine's page printer (stubs/cups-pdf.sh), whose
+		/// page it takes: its Export menu writes the report as a PDF.
+		/// </summary>
+		[Fact]
+		public void The_print_preview_exports_its_report_to_pdf_on_the_default_printers_page()
+		{
+			// Logged in (set by the test), with the report settings that the VReport plug-in declares
+			RepStream rs = SGBDM.Replicateur;
+			Set(rs, "CurrentUser", new RepConnectedUser { No_Profil = "1", Name = "test" });
+			Set(rs, "CurrentToken", new Token(new OriginalToken("TEST", DateTime.Today.AddDays(1), TokenKind.Profil)) { NoMagasin = "1" });
+			Set(rs, "CurrentService", new RepServerInfos());
+			Parametre.CurrentUser.Params = new global::VReport.Tests.ParamsEditions();
+			CultureInfo fr = CultureInfo.GetCultureInfo("fr-FR"), culture = LoadResources.LoadPack.CurrentCulture;
+			LoadResources.LoadPack.CurrentCulture = fr;
+			string pdf = Path.Combine(Path.GetTempPath(), "apercu-" + Guid.NewGuid().ToString("N") + ".pdf");
+			try
+			{
+				ContexteFrontEnd ctx = new ContexteFrontEnd(new ProgressTraitment());
+				PrintableFormater formater = (PrintableFormater)new Articles(ctx).Build(ctx, fr);
+
+				// The preview's Export menu, a PDF file chosen
+				using (Form principale = new Form())
+				{
+					ObnoTor.WindowsManager.Manager.SetMainWindow(principale);
+					VPreviewWindow fenetre = VPreviewWindow.CreatePreviewBox(formater);
+					VPreviewControl apercu = (VPreviewControl)typeof(VPreviewWindow).GetField("vPreviewControl1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fenetre);
+					Assert.Equal("PolarisPDF", apercu.Document.PrinterSettings.PrinterName);
+					apercu.ExportToPDF(pdf);
+					Attendre(() => File.Exists(pdf) && fenetre.Enabled);
+					fenetre.Close();
+				}
+				using (PdfDocument doc = PdfDocument.Open(pdf))
+				{
+					string texte = string.Join(" ", doc.GetPages().SelectMany(p => p.GetWords()).Select(w => w.Text));
+					Assert.Contains("PULLMARIN", texte);
+					Assert.Contains("BONNETRAYE", texte);
+					Assert.Contains("TOTAL GÉNÉRAL 57", texte);
+					// A4, the default printer's page
+					Assert.Equal(595, (int)Math.Round(doc.GetPage(1).Width));
+				}
+			}
+			finally
+			{
+				Parametre.CurrentUser.Params = null;
+				Set(rs, "CurrentUser", null);
+				Set(rs, "CurrentToken", null);
+				Set(rs, "CurrentService", null);
+				LoadResources.LoadPack.CurrentCulture = culture;
+				File.Delete(pdf);
 			}
 		}
 	}
