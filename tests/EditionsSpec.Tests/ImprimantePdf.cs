@@ -21,9 +21,9 @@ namespace EditionsSpec.Tests
 		}
 
 		/// <summary>
-		/// Le texte, page par page, du PDF que l'imprimante écrit pour ce qu'Imprimer lui envoie (30 s au plus).
+		/// Le PDF que l'imprimante écrit pour ce qu'Imprimer lui envoie (30 s au plus).
 		/// </summary>
-		public static string[] Imprime(Action Imprimer)
+		public static string Imprime(Action Imprimer)
 		{
 			HashSet<string> avant = new HashSet<string>(Fichiers());
 			Imprimer();
@@ -40,8 +40,8 @@ namespace EditionsSpec.Tests
 						throw new TimeoutException("rien n'est sorti de l'imprimante PDF dans " + Dossier);
 					continue;
 				}
-				using (PdfDocument doc = PdfDocument.Open(f))
-					return doc.GetPages().Select(p => string.Join(" ", p.GetWords().Select(w => w.Text))).ToArray();
+				using (PdfDocument.Open(f))
+					return f;
 			}
 		}
 	}
