@@ -1,11 +1,14 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 
 using IOLicence;
 using LienSGBDM;
+using LienSGBDM.Impressions;
 using norroZo.Parametre;
 using RepClient;
 using RepClient.RepMessaging;
@@ -20,14 +23,27 @@ namespace Listes.Tests
 {
     public class ApercuTests
     {
+        static void Attendre(Func<bool> Fini)
+        {
+            DateTime limite = DateTime.Now.AddSeconds(20);
+            while (!Fini() && DateTime.Now < limite)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+            Assert.True(Fini());
+        }
+
         static void Set(object Target, string Property, object Value)
         {
             Target.GetType().GetProperty(Property).GetSetMethod(true).Invoke(Target, new[] { Value });
         }
 
         /// <summary>
-        /// The print preview of a list (its menu's print entry) builds the report of the list's rows,
-        /// which the engine renders to a PDF as the preview window shows it.
+        /// The print preview of a list (its menu's print entry) opens the preview window on the
+        /// report of the list's rows, on the default printer (stubs/cups-pdf.sh). Its pages are drawn
+        /// through PDFsharp's Windows drawing (XGraphics.FromGraphics), which no served PDFsharp has:
+        /// they stay blank and the error is logged. Its Export menu writes the rows as a PDF.
         /// </summary>
         [Fact]
         public void LApercuDImpressionDUneListeMontreSesLignesDansLePdf()
@@ -43,17 +59,26 @@ namespace Listes.Tests
             Parametre.CurrentUser.Params = MetierParametre.CreateFromMagasinProfil(true, null, set, new MetierParametre.ParamLocationParam(ParamLocation.AllParam), "1", "1");
             LoadResources.LoadPack.CurrentCulture = CultureInfo.GetCultureInfo("fr-FR");
             string pdf = Path.Combine(Path.GetTempPath(), "apercu-" + Guid.NewGuid().ToString("N") + ".pdf");
+            List<Exception> erreurs = new List<Exception>();
+            logger.ULog.AppLog.LogSystem.LogsCallback = l => { lock (erreurs) erreurs.Add(l.FinalException); };
             try
             {
                 using (Form f = new Form { Text = "Articles" })
                 {
+                    ObnoTor.WindowsManager.Manager.SetMainWindow(f);
                     BrowseMem<BrowseMemTests.Article> b = BrowseMemTests.Liste(f, new BrowseMemTests.Article { Code = "PULLMARIN", Prix = 45.5m },
                         new BrowseMemTests.Article { Code = "BONNETRAYE", Prix = 12m });
                     f.Show();
                     b.GeneListeNonThread();
-                    VReport.Formaters.PrintableFormater printable = new VReport.Formaters.PrintableFormater();
-                    printable.Render(b.ConstructReport());
-                    new VReport.Renderer.PDF(printable).Render(Parametre.CurrentUser.Params, pdf, "Articles");
+                    b.PrintPreview();
+                    Attendre(() => ObnoTor.WindowsManager.Manager.Search(typeof(VPreviewWindow)).Length > 0);
+                    VPreviewWindow fenetre = (VPreviewWindow)ObnoTor.WindowsManager.Manager.Search(typeof(VPreviewWindow))[0];
+                    VPreviewControl apercu = (VPreviewControl)typeof(VPreviewWindow).GetField("vPreviewControl1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fenetre);
+                    Assert.Equal("PolarisPDF", apercu.Document.PrinterSettings.PrinterName);
+                    Attendre(() => erreurs.Any(e => e is NotSupportedException));
+                    apercu.ExportToPDF(pdf);
+                    Attendre(() => File.Exists(pdf) && fenetre.Enabled);
+                    fenetre.Close();
                 }
                 using (PdfDocument doc = PdfDocument.Open(pdf))
                 {
@@ -65,6 +90,7 @@ namespace Listes.Tests
             }
             finally
             {
+                logger.ULog.AppLog.LogSystem.LogsCallback = null;
                 Parametre.CurrentUser.Params = null;
                 File.Delete(pdf);
             }

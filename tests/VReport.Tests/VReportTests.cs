@@ -143,13 +143,21 @@ namespace VReport.Tests
 			}
 		}
 
-		[Fact]
-		public void A_report_from_sql_queries_is_rendered_to_pdf_with_groups_totals_formats_a_barcode_and_a_chart()
+		/// <summary>
+		/// Trois lignes de vente dans deux magasins.
+		/// </summary>
+		void Ventes()
 		{
 			Sql("INSERT INTO magasin (no_magasin, code_magasin, nom, ville) VALUES (@p0, 1, 'Lyon Centre', 'Lyon'), (@p1, 2, 'Nantes Gare', 'Nantes')", _No, _No + 1);
 			Sql("INSERT INTO entvte (no_entvte, no_magasin) VALUES (@p0, @p0), (@p1, @p1)", _No, _No + 1);
 			Sql("INSERT INTO ligvte (no_ligvte, no_entvte) VALUES (@p0, @p0), (@p1, @p1), (@p2, @p1)", _No, _No + 1, _No + 2);
 			Sql("INSERT INTO detvte (no_detvte, no_ligvte, tva, pvtttc) VALUES (@p0, @p0, '20', 1200.5), (@p1, @p1, '20', 100), (@p2, @p2, '5.5', 42.25)", _No, _No + 1, _No + 2);
+		}
+
+		[Fact]
+		public void A_report_from_sql_queries_is_rendered_to_pdf_with_groups_totals_formats_a_barcode_and_a_chart()
+		{
+			Ventes();
 
 			VentesParMagasin report = new VentesParMagasin(_Ctx, _No);
 			PrintableFormater formater = (PrintableFormater)report.Build(_Ctx, LoadResources.LoadPack.CurrentCulture);
@@ -167,6 +175,33 @@ namespace VReport.Tests
 			Assert.Contains("342,75", texte);
 			// Le code en EAN 13, encodé pour la police code-barres des éditions
 			Assert.Contains(TemplateObjet.API.Ean13.FormatEan("3760123456789"), texte);
+		}
+
+		/// <summary>
+		/// Imprimée sur l'imprimante par défaut (l'imprimante PDF de la machine) comme 002 imprime ses
+		/// planches : le travail y arrive, mais chaque page se dessine par le dessin Windows de PDFsharp
+		/// (XGraphics.FromGraphics), qu'aucune version servie n'a : l'erreur est journalisée et la page
+		/// sort blanche.
+		/// </summary>
+		[Fact]
+		public void A_printed_report_reaches_the_printer_as_a_blank_page_for_want_of_pdfsharps_windows_drawing()
+		{
+			Ventes();
+			List<Exception> erreurs = new List<Exception>();
+			logger.ULog.AppLog.LogSystem.LogsCallback = l => { lock (erreurs) erreurs.Add(l.FinalException); };
+			string pdf = EditionsSpec.Tests.ImprimantePdf.Imprime(() => LienSGBDM.Impressions.VReporter.BuildAndPrint(new ProgressTraitment(), new VentesParMagasin(_Ctx, _No)));
+			try
+			{
+				Assert.Contains(erreurs, e => e is NotSupportedException);
+				int pages;
+				Assert.Equal("", Texte(pdf, out pages));
+				Assert.Equal(1, pages);
+			}
+			finally
+			{
+				logger.ULog.AppLog.LogSystem.LogsCallback = null;
+				File.Delete(pdf);
+			}
 		}
 
 		/// <summary>
