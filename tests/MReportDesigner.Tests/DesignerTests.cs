@@ -184,16 +184,23 @@ namespace MReportDesigner.Tests
 
 			// Conçu : la maquette sur la table, prévisualisée sur le lot 7
 			object vide = apercu.Formater;
+			System.Collections.Generic.List<Exception> erreurs = new System.Collections.Generic.List<Exception>();
+			logger.ULog.AppLog.LogSystem.LogsCallback = l => { lock (erreurs) erreurs.Add(l.FinalException); };
 			editeur.ChangeReportDesc(maquette);
 			Attendre(() => apercu.Formater != vide && editeur.Enabled, "aperçu du rapport");
+			// À l'écran, l'aperçu met ses pages au format de l'imprimante par défaut (stubs/cups-pdf.sh) et
+			// les dessine par le dessin Windows de PDFsharp (XGraphics.FromGraphics), qu'aucune version
+			// servie n'a : elles restent blanches, l'erreur est journalisée
+			Assert.Equal("PolarisPDF", apercu.Document.PrinterSettings.PrinterName);
+			Attendre(() => erreurs.Any(e => e is NotSupportedException), "dessin de l'aperçu");
+			logger.ULog.AppLog.LogSystem.LogsCallback = null;
 
 			// Enregistré : le bouton Exporter écrit la maquette dans le fichier choisi
 			string xml = Path.Combine(_Dossier, "articles.xml");
 			DialogueFichier(xml, () => Controle<Button>(editeur, "vButton2").PerformClick());
 			Assert.Equal("Articles du lot", CustomReportDesc.LoadFromXmlFileWithError(xml).Title.ToString());
 
-			// Imprimé en PDF : le rendu PDF du programme sur le document de l'aperçu (en A4 : sans
-			// imprimante installée, l'export de l'aperçu ne peut pas lire le format de sa page)
+			// Imprimé en PDF : le rendu PDF du programme sur le document de l'aperçu
 			string pdf = Path.Combine(_Dossier, "articles.pdf");
 			new VReport.Renderer.PDF(apercu.Formater).Render(Parametre.CurrentUser.Params, pdf, "Articles du lot");
 			using (PdfDocument doc = PdfDocument.Open(pdf))
