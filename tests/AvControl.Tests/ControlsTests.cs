@@ -96,13 +96,6 @@ namespace AvControl.Tests
                 f.Show();
                 p.Refresh();
                 Assert.Equal(new[] { "start", "fin" }, evts);
-                if (PrinterSettings.InstalledPrinters.Count == 0)
-                {
-                    // Without any printer the framework cannot lay out pages: the preview shows
-                    // no page, so no point converts.
-                    Assert.False(p.ConvertPixelToPhysical(new Point(300, 200), out _, out _));
-                    return;
-                }
                 Point px;
                 Assert.True(p.ConvertPhysicalToPixel(new PointF(0.5f, 0.25f), 2, out px));
                 Assert.False(p.ConvertPhysicalToPixel(new PointF(0.5f, 0.25f), 0, out _));
