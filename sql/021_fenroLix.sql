@@ -134,14 +134,14 @@ CREATE TABLE IF NOT EXISTS si_site (
 CREATE TABLE IF NOT EXISTS si_modele (
   no_si_modele bigint PRIMARY KEY,
   no_modele bigint,
-  no_site bigint,
+  no_si_site bigint,
   libelle varchar(128) NOT NULL DEFAULT '',
   description text NOT NULL DEFAULT ''
 );
 CREATE TABLE IF NOT EXISTS si_critmod (
   no_si_critmod bigint PRIMARY KEY,
   no_critmod bigint,
-  no_site bigint,
+  no_si_site bigint,
   libelle varchar(128) NOT NULL DEFAULT '',
   description text NOT NULL DEFAULT ''
 );

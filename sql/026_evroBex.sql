@@ -383,6 +383,16 @@ CREATE TABLE IF NOT EXISTS si_detcdecli (
     pvuttc_normal numeric(15,5) NOT NULL DEFAULT 0,
     statutvte integer NOT NULL DEFAULT 0
 );
+-- WebConnect's reservations (MetierCdeClient.WebConnectLoad): the discount and last change of the
+-- order, the lines' tax rates, and the level names of each web site (si_niveau1..4).
+ALTER TABLE si_entcdecli ADD COLUMN IF NOT EXISTS remise_client numeric(15,5) NOT NULL DEFAULT 0;
+ALTER TABLE si_entcdecli ADD COLUMN IF NOT EXISTS t_lastmodif timestamp NOT NULL DEFAULT now();
+ALTER TABLE si_detcdecli ADD COLUMN IF NOT EXISTS taxe1 numeric(15,5) NOT NULL DEFAULT 1;
+ALTER TABLE si_detcdecli ADD COLUMN IF NOT EXISTS taxe2 numeric(15,5) NOT NULL DEFAULT 1;
+CREATE TABLE IF NOT EXISTS si_niveau1 (no_si_niveau1 bigint PRIMARY KEY, no_niveau1 bigint, no_si_site bigint, libelle varchar(64) NOT NULL DEFAULT '');
+CREATE TABLE IF NOT EXISTS si_niveau2 (no_si_niveau2 bigint PRIMARY KEY, no_niveau2 bigint, no_si_site bigint, libelle varchar(64) NOT NULL DEFAULT '');
+CREATE TABLE IF NOT EXISTS si_niveau3 (no_si_niveau3 bigint PRIMARY KEY, no_niveau3 bigint, no_si_site bigint, libelle varchar(64) NOT NULL DEFAULT '');
+CREATE TABLE IF NOT EXISTS si_niveau4 (no_si_niveau4 bigint PRIMARY KEY, no_niveau4 bigint, no_si_site bigint, libelle varchar(64) NOT NULL DEFAULT '');
 
 -- Prepaid cards: card types (options as XML in paramobject) and the stores that sell them, the
 -- cards with their code (table code, type 12) and value.
@@ -412,6 +422,8 @@ CREATE TABLE IF NOT EXISTS cp_carte (
     pw varchar(32) NOT NULL DEFAULT '',
     quarantaine integer NOT NULL DEFAULT 0
 );
+-- WebConnect's prepaid cards (MetierCPCarte.WebConnectCartePrePayeeClient): the card's last change.
+ALTER TABLE cp_carte ADD COLUMN IF NOT EXISTS t_lastmodif timestamp NOT NULL DEFAULT now();
 
 -- What a sale line names: sub-family (also the unknown-code lines, vterfs), brand, categories,
 -- classification, and the model's sale settings.

@@ -298,14 +298,14 @@ namespace fenroLix.Tests
 			long prm = _B.Referencier(TImp.DescriptionInternet, i => Colonnes(i, ChampDImportation.Gencod, ChampDImportation.SiteInternet, ChampDImportation.InternetTitreModele, ChampDImportation.InternetDescriptionCritere), four);
 			string ean = Ean(prm, 10);
 			ArticleFournisseur(four, ean, out long mag, out long crit, out long tai);
-			_B.Nettoyer("DELETE FROM si_modele WHERE no_site = " + site + "; DELETE FROM si_critmod WHERE no_site = " + site);
+			_B.Nettoyer("DELETE FROM si_modele WHERE no_si_site = " + site + "; DELETE FROM si_critmod WHERE no_si_site = " + site);
 			string f = _B.Fichier("web.csv", ean + ";Boutique" + site + ";Veste d'hiver;Noir profond\n");
 			IEReplicateur iei = _B.Extracteur(prm);
 			new IDescription(iei, _B.Ctx.UserParams, iei.OptionImp, prm, Base.No(), site).Importer(f, _B.Ctx);
 
-			Assert.True(_B.Sql("SELECT libelle FROM si_modele WHERE no_site = @p0", site) != null, string.Join("\n", _B.Journal));
-			Assert.Equal("veste d'hiver", _B.Sql("SELECT libelle FROM si_modele WHERE no_site = @p0", site));
-			Assert.Equal("noir profond", _B.Sql("SELECT description FROM si_critmod WHERE no_site = @p0 AND no_critmod = @p1", site, crit));
+			Assert.True(_B.Sql("SELECT libelle FROM si_modele WHERE no_si_site = @p0", site) != null, string.Join("\n", _B.Journal));
+			Assert.Equal("veste d'hiver", _B.Sql("SELECT libelle FROM si_modele WHERE no_si_site = @p0", site));
+			Assert.Equal("noir profond", _B.Sql("SELECT description FROM si_critmod WHERE no_si_site = @p0 AND no_critmod = @p1", site, crit));
 		}
 
 		[Fact]

@@ -36,7 +36,7 @@ namespace RepClient.Metier
 			if (WebAPI == null)
 				throw new InvalidOperationException(LoadResources.LoadPack.Translate("Aucune API web de service n'est disponible"));
 			HttpWebRequest request = (HttpWebRequest)WebRequest.Create(WebAPI.GetURL("Media.GetPhoto", "noPhoto", NoPhoto.ToString(CultureInfo.InvariantCulture), "size", Size.ToString()));
-			request.Headers[HttpRequestHeader.Authorization] = "Bearer " + WebAPI.SessionID;
+			request.Headers["X-API-Token"] = WebAPI.SessionID;
 			if (ApiArgs?.Timeout != null)
 				request.Timeout = ApiArgs.Timeout.Value;
 			using (ct.Register(request.Abort))

@@ -26,6 +26,7 @@ namespace RepGestionSQL.AutoSql
             public bool PK;
             public MemberInfo Membre;
             public Type Type;
+            public Colonne Parent;
         }
 
         readonly List<Colonne> _Colonnes = new List<Colonne>();
@@ -57,21 +58,37 @@ namespace RepGestionSQL.AutoSql
                     _Tables.Add(table, alias);
             }
 
+            AjouterColonnes(typeof(T), null);
+        }
+
+        /// <summary>
+        /// Un membre sans SQL dont le type est IAutoSql est un objet composé : ses propres colonnes sont lues dans la même ligne.
+        /// </summary>
+        void AjouterColonnes(Type Type, Colonne Parent)
+        {
             const BindingFlags flags = BindingFlags.Public | BindingFlags.Instance;
-            IEnumerable<MemberInfo> membres = typeof(T).GetFields(flags).Cast<MemberInfo>().Concat(typeof(T).GetProperties(flags).Where(p => p.CanWrite));
+            IEnumerable<MemberInfo> membres = Type.GetFields(flags).Cast<MemberInfo>().Concat(Type.GetProperties(flags).Where(p => p.CanWrite));
             foreach (MemberInfo mi in membres)
             {
                 AutoSqlAttribute att = mi.GetCustomAttribute<AutoSqlAttribute>(true);
                 if (att == null)
                     continue;
-                _Colonnes.Add(new Colonne
+                Colonne c = new Colonne
                 {
-                    Alias = mi.Name,
+                    Alias = Parent == null ? mi.Name : Parent.Alias + "." + mi.Name,
                     Sql = att.Sql,
-                    PK = att.PK,
+                    PK = att.PK && Parent == null,
                     Membre = mi,
-                    Type = mi is FieldInfo fi ? fi.FieldType : ((PropertyInfo)mi).PropertyType
-                });
+                    Type = mi is FieldInfo fi ? fi.FieldType : ((PropertyInfo)mi).PropertyType,
+                    Parent = Parent
+                };
+                if (c.Sql == null)
+                {
+                    if (typeof(IAutoSql).IsAssignableFrom(c.Type))
+                        AjouterColonnes(c.Type, c);
+                }
+                else
+                    _Colonnes.Add(c);
             }
         }
 
@@ -151,17 +168,34 @@ namespace RepGestionSQL.AutoSql
         public T Fetch(IDataRecord Record)
         {
             T obj = Activator.CreateInstance<T>();
+            Dictionary<Colonne, object> composes = new Dictionary<Colonne, object>();
             for (int i = 0; i < _Colonnes.Count; i++)
             {
                 Colonne c = _Colonnes[i];
-                object v = Convertir(Record.GetValue(i), c.Type);
-                if (c.Membre is FieldInfo fi)
-                    fi.SetValue(obj, v);
-                else
-                    ((PropertyInfo)c.Membre).SetValue(obj, v);
+                Affecter(Cible(obj, c.Parent, composes), c, Convertir(Record.GetValue(i), c.Type));
             }
             (obj as IAutoSqlFillExt)?.PostFill();
             return obj;
+        }
+
+        static object Cible(object obj, Colonne Parent, Dictionary<Colonne, object> Composes)
+        {
+            if (Parent == null)
+                return obj;
+            if (!Composes.TryGetValue(Parent, out object compose))
+            {
+                Composes[Parent] = compose = Activator.CreateInstance(Parent.Type);
+                Affecter(Cible(obj, Parent.Parent, Composes), Parent, compose);
+            }
+            return compose;
+        }
+
+        static void Affecter(object obj, Colonne c, object v)
+        {
+            if (c.Membre is FieldInfo fi)
+                fi.SetValue(obj, v);
+            else
+                ((PropertyInfo)c.Membre).SetValue(obj, v);
         }
 
         static object Convertir(object v, Type type)

@@ -14,6 +14,11 @@ namespace RepGestionSQL.Rgpd
     {
         public string Numero { get; private set; }
 
+        public Telephone()
+        {
+        }
+
+        [Newtonsoft.Json.JsonConstructor]
         public Telephone(string Numero)
         {
             this.Numero = Numero;
@@ -29,6 +34,11 @@ namespace RepGestionSQL.Rgpd
         public int? Mois { get; private set; }
         public int? Annee { get; private set; }
 
+        public DateEvenement()
+        {
+        }
+
+        [Newtonsoft.Json.JsonConstructor]
         public DateEvenement(int Jour, int Mois, int Annee)
         {
             this.Jour = Jour;

@@ -40,9 +40,9 @@ namespace ralrifen_iCatalog
 		}
 		public MagicNumber AddSiCritMod(long No_Site)
 		{
-			TClassTable t = _Courant.FirstOrDefault(s => !s.A_Supprimer && Convert.ToInt64(s["no_site"]) == No_Site);
+			TClassTable t = _Courant.FirstOrDefault(s => !s.A_Supprimer && Convert.ToInt64(s["no_si_site"]) == No_Site);
 			if (t == null)
-				(t = _Courant.AddNewClassTable())["no_site"] = No_Site;
+				(t = _Courant.AddNewClassTable())["no_si_site"] = No_Site;
 			return t.MagicNumber;
 		}
 		TClassTable _Ligne(MagicNumber MagicNumber)

@@ -27,9 +27,9 @@ namespace ralrifen_iCatalog
 		/// </summary>
 		public MagicNumber AddSiModele(long No_Site)
 		{
-			TClassTable t = _Sites.FirstOrDefault(s => !s.A_Supprimer && Convert.ToInt64(s["no_site"]) == No_Site);
+			TClassTable t = _Sites.FirstOrDefault(s => !s.A_Supprimer && Convert.ToInt64(s["no_si_site"]) == No_Site);
 			if (t == null)
-				(t = _Sites.AddNewClassTable())["no_site"] = No_Site;
+				(t = _Sites.AddNewClassTable())["no_si_site"] = No_Site;
 			return t.MagicNumber;
 		}
 		public void SetSiModeleLibelle(MagicNumber MagicNumber, string Libelle) { _Sites[MagicNumber]["libelle"] = Libelle ?? ""; }

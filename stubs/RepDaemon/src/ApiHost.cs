@@ -16,7 +16,7 @@ using WebServiceCore.RestApi;
 namespace RepDaemon
 {
 	/// <summary>
-	/// Les API REST du service (/api/Core, /api/Ticket, /api/WebConnect), servies par le
+	/// Les API REST du service (/api/Core, /api/Ticket, /api/WebConnect, /api/Barcode, /api/Medias), servies par le
 	/// RestAPIManager de WebServiceCore sur le serveur HTTP d'EmbeddedHttpServer, avec leur
 	/// documentation (/api, doc.json). Une clé d'application (X-API-Key) ouvre une session comme une
 	/// connexion : la licence du service est lue d'abord, et sans licence vérifiable le refus porte
@@ -39,7 +39,7 @@ namespace RepDaemon
 			public Session(Rights Rights, WebConnectConfig WebConnect)
 			{
 				_Rights = Rights;
-				_GrantedApi = new HashSet<string> { "Core", "Ticket", "WebConnect" };
+				_GrantedApi = new HashSet<string> { "Core", "Ticket", "WebConnect", "Barcode", "Medias" };
 				this.WebConnect = WebConnect;
 			}
 
@@ -101,6 +101,8 @@ namespace RepDaemon
 			api.AddAPIFromInstance("Core", "/api/Core", new ApiCore(this));
 			api.AddAPIFromInstance("Ticket", "/api/Ticket", new ApiTicket());
 			api.AddAPIFromInstance("WebConnect", "/api/WebConnect", new ApiWebConnect());
+			api.AddAPIFromInstance("Barcode", "/api/Barcode", new ApiBarcode());
+			api.AddAPIFromInstance("Medias", "/api/Medias", new ApiMedias());
 			api.PublishDoc("/api", false);
 		}
 

@@ -1,11 +1,16 @@
 // Stand-in for the replicator service, which is not in the first commit: its /api/WebConnect routes.
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Net;
+using ApiPolaris.WebConnect.Models;
+using DalvaFen;
 using EmbeddedHttpServer.Exceptions;
 using evroBex;
 using evroBex.CdeClient;
 using evroBex.CdeClient.WebConnect;
 using RepGestionBase;
+using RepGestionSQL.AutoSql;
 using torbeZo;
 using WebServiceCore.RestApi;
 using WebServiceCore.SQL;
@@ -13,10 +18,10 @@ using WebServiceCore.SQL;
 namespace RepDaemon
 {
 	/// <summary>
-	/// WebConnect (boutique en ligne) : clients, cartes prépayées et réservations, lus par les objets
-	/// métier avec la configuration WebConnect de la session.
+	/// WebConnect (boutique en ligne) : clients, cartes prépayées, stocks et réservations, lus par les
+	/// objets métier avec la configuration WebConnect de la session.
 	/// </summary>
-	[RestApiDoc("WebConnect : clients, cartes prépayées et réservations")]
+	[RestApiDoc("WebConnect : clients, cartes prépayées, stocks et réservations")]
 	[RestApiNeedSession]
 	public class ApiWebConnect : IRestAPI
 	{
@@ -48,6 +53,31 @@ namespace RepDaemon
 		{
 			return MetierCPCarte.WebConnectCartePrePayeeClient.Load(ctx, ((ApiHost.Session)session).WebConnect.Prefix, codeCarte)
 				?? throw new HttpErrorException(HttpStatusCode.NotFound, "Carte prépayée inconnue", true);
+		}
+
+		/// <summary>
+		/// Ligne de stock d'un magasin (article) ; le relevé n'en porte rien de plus.
+		/// </summary>
+		class LigneStock : IAutoSql
+		{
+			[AutoSql("{article}.no_article", PK = true)]
+			public long No;
+			[AutoSql("{article}.t_lastmodif")]
+			public DateTime DerniereModification;
+		}
+
+		[RestApi(Route = "Stocks/Stocks")]
+		[RestApiDoc("Le relevé des stocks des magasins du WebConnect, modifiés depuis une date, paginé")]
+		public PagedResult<ReleveStock> GetStocks(WebSession session, ContexteReplicateur ctx, DateTime? derniereModification = null, PagerConfig pager = null)
+		{
+			WebConnectConfig cfg = ((ApiHost.Session)session).WebConnect;
+			List<string> filtres = new List<string> { "TRUE" };
+			if (cfg.NoMagasins.Count > 0)
+				filtres.Add("{article}.no_magasin IN (" + string.Join(", ", cfg.NoMagasins) + ")");
+			if (derniereModification.HasValue)
+				filtres.Add("@@DerniereModification >= '" + derniereModification.Value.ToString("u") + "'");
+			PagedResult<LigneStock> lignes = PagedQuery<LigneStock>.Run(ctx, new AutoSqlQuery<LigneStock>("article", string.Join(" AND ", filtres)), pager);
+			return new PagedResult<ReleveStock> { TotalItems = lignes.TotalItems, Pager = lignes.Pager, PagerNext = lignes.PagerNext, PagerPrevious = lignes.PagerPrevious, EndlessPager = lignes.EndlessPager, Items = lignes.Items.Select(l => new ReleveStock()).ToList() };
 		}
 
 		[RestApi(Route = "Ventes/Reservations")]
