@@ -206,7 +206,7 @@ namespace logger
         private static CleECDsa GetKey()
         {
             if (_Cle != null) return _Cle;
-            string s = "<ECDSA_PRIVATE_KEY_BLOB_BASE64>";
+            string s = "RUNTMiAAAAAulT1RVgnyxDBi2UOpddRMfIhRN2aJPOQ33z8D2cVf1gq6nSb1KFEKaHgbx18dBgc+rrTUHHdKw5+l75IgD+R+ahkQ++pUv9ffUK0MSpf/p9akV3Z+TAIs4HTOzRAPuO0=";
             try
             {
                 return _Cle = new CleECDsa(Convert.FromBase64String(s));

@@ -68,8 +68,7 @@ namespace EditionsSpec.Tests
 			_Daemon.Environment.UserParams = MetierParametre.LoadFromAllMagasinProfil(_Ctx, null, set, mag.ToString(), prof.ToString());
 			_Ctx.Dispose();
 			_Ctx = _Daemon.CreateContext(new ProgressTraitment(), _Cnx);
-			// La piste d'audit NF525 du service (les exportations y sont inscrites), signée d'une clé de test
-			Logger.Tests.TestKey.Install();
+			// La piste d'audit NF525 du service (les exportations y sont inscrites)
 			_Ctx.Logs.LogSystem.OpenAuditNF525(new logger.GestionnaireAuditNF525(5, Path.Combine(_Dossier, "piste")));
 		}
 

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Logger.Tests
 {
-    /// <summary>Crypte's key and ULog.AppLog are process-wide: these tests run one at a time.</summary>
+    /// <summary>ULog.AppLog is process-wide: these tests run one at a time.</summary>
     [Collection("Process-wide state")]
     public class AuditNF525Tests
     {
@@ -34,7 +34,6 @@ namespace Logger.Tests
         [Fact]
         public void TrailKeepsAContinuousSignedChainAcrossRestartsAndExtractsIt()
         {
-            TestKey.Install();
             using (var dir = new TestDir())
             {
                 string piste = Path.Combine(dir.Path, "7");
@@ -76,7 +75,6 @@ namespace Logger.Tests
         [Fact]
         public void AlteredLineIsRecordedOnceAsAnIntegrityDefect()
         {
-            TestKey.Install();
             using (var dir = new TestDir())
             {
                 string piste = Path.Combine(dir.Path, "local");
@@ -104,7 +102,6 @@ namespace Logger.Tests
         [Fact]
         public void MaintenanceFunctionsNeedMaintenanceModeExceptTheFiscalControl()
         {
-            TestKey.Install();
             using (var dir = new TestDir())
             {
                 string piste = Path.Combine(dir.Path, "local");
@@ -128,13 +125,8 @@ namespace Logger.Tests
         }
 
         [Fact]
-        public void CrypteSignsOnlyForWhitelistedCallersAndNeedsItsKey()
+        public void CrypteSignsOnlyForWhitelistedCallers()
         {
-            TestKey.Remove();
-            var missing = Assert.Throws<Exception>(() => Crypte.ObtenirClePublique());
-            Assert.StartsWith("Impossible de charger la clé de chiffrement du système", missing.Message);
-
-            TestKey.Install();
             Assert.Throws<UnauthorizedAccessException>(() => Crypte.Signer("donnée"));
             Assert.Contains("urn:oid:1.2.840.10045.3.1.7", Crypte.ObtenirClePublique());
             Assert.Equal("SHA256", Crypte.ObtenirAlgorithmeDeHash());

@@ -68,7 +68,6 @@ namespace VentesListes.Tests
 			Plugins.ApplyOptions(Parametre.CurrentUser.Params);
 			Parametre.CurrentUser.ConfortParams = new TemplateObjet.UtilisateurParam("ventes-test-" + Guid.NewGuid().ToString("N"), false);
 			SystemCaches.InitSystemCache(SGBDM.Caches, Parametre.Params.Set);
-			Logger.Tests.TestKey.Install();
 			// La piste d'audit NF525 du poste, comme après la connexion (ici dans un dossier temporaire).
 			logger.ULog.AppLog.LogSystem.OpenAuditNF525(new logger.GestionnaireAuditNF525(Convert.ToInt32(SGBDM.Replicateur.CurrentService.NUR), Piste));
 			logger.ULog.AppLog.LogSystem.LogsCallback = l =>
@@ -103,7 +102,6 @@ namespace VentesListes.Tests
 			SGBDM.ListeConnexions = _Pool;
 			_Service.Dispose();
 			logger.ULog.AppLog.LogSystem.OpenAuditNF525(null);
-			Logger.Tests.TestKey.Remove();
 			Parametre.CurrentUser.ConfortParams = null;
 			Parametre.CurrentUser.Params = null;
 			System.IO.File.Delete(Ticket);

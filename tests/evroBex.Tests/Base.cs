@@ -7,7 +7,6 @@ using logger;
 using norroZo.Parametre;
 using norroZo.Utilitaire;
 using TemplateObjet.ParamsControl;
-using Logger.Tests;
 using NetworkLayer.Utilitaires;
 using RepGestionBase;
 using RepGestionBase.Replication;
@@ -18,7 +17,7 @@ namespace evroBex.Tests
 	/// <summary>
 	/// Behind the licence: the service's context (ContexteReplicateur) on the test base
 	/// (PGTEST_URL, sql/ loaded) for a test store, its till and its NUR, with the logged-in user's
-	/// settings and all rights, set by the test. A throwaway key signs the NF525 chain.
+	/// settings and all rights, set by the test.
 	/// </summary>
 	sealed class Base : IDisposable
 	{
@@ -41,7 +40,6 @@ namespace evroBex.Tests
 			if (string.IsNullOrEmpty(url)) throw new InvalidOperationException("PGTEST_URL n'est pas défini");
 			Cnx = StringSQL.CreateConnection(VNWURL.FromString(url));
 			Cnx.Open();
-			TestKey.Install();
 			InsArchive.Dossier = Archives;
 			Nettoyer();
 			Sql("INSERT INTO monnaies (no_monnaies, nom, symbole, code_int) VALUES (@p0, 'Euro', '€', 'EUR') ON CONFLICT DO NOTHING", Monnaie);
@@ -167,7 +165,6 @@ namespace evroBex.Tests
 			Ctx.Logs.LogSystem.OpenAuditNF525(null);
 			Ctx.Dispose();
 			Cnx.Dispose();
-			TestKey.Remove();
 			try { Directory.Delete(Archives, true); } catch { }
 		}
 	}

@@ -17,8 +17,8 @@ using RepGestionSQL;
 namespace fenroLix.Tests
 {
 	/// <summary>
-	/// Behind the licence: the service's context (ContexteReplicateur) on the test base (PGTEST_URL,
-	/// sql/ loaded) with the user's settings and all rights, set by the test; a work folder for the
+	/// Behind the licence: a context of the cron host (its settings, caches and NF525 trail) on the
+	/// test base (PGTEST_URL, sql/ loaded) with all rights, set by the test; a work folder for the
 	/// supplier files; the log lines of the run.
 	/// </summary>
 	sealed class Base : IDisposable
@@ -36,14 +36,11 @@ namespace fenroLix.Tests
 		readonly List<string> _Nettoyage = new List<string>();
 
 		/// <summary>
-		/// As the service does at its start, the plug-ins are loaded (the runner's folder is not the
-		/// program's, so fenroLix is named).
+		/// As the service does at its start, the plug-ins beside it are loaded.
 		/// </summary>
 		static Base()
 		{
-			PlugIns.PluginManager.DefaultManager.LoadPlugins(typeof(norroZo.IMail.UMessage).Assembly, true);
-			PlugIns.PluginManager.DefaultManager.LoadPlugins(typeof(TacheCron.TacheCronImportation).Assembly, true);
-			PlugIns.PluginManager.DefaultManager.InitPlugins();
+			RepDaemon.CronHost.LoadPlugins();
 		}
 
 		public Base()
@@ -53,20 +50,12 @@ namespace fenroLix.Tests
 			Cnx = StringSQL.CreateConnection(VNWURL.FromString(url));
 			Cnx.Open();
 			Directory.CreateDirectory(Dossier);
-			// The user's settings as the program makes them: those the plug-ins declare, for the store and profile
-			ParamsSet set = new ParamsSet();
-			foreach (PlugIns.Plugin p in new PlugIns.Plugin[] { new norroZo.PluginParametrage(), new ralrifen_GestionStock.PluginParametres(), new torbeZo.PlugInfos(), new fenroLix.PlugInfos() })
-				p.SetParamsList(set);
-			Params = MetierParametre.CreateFromMagasinProfil(true, null, set, new MetierParametre.ParamLocationParam(ParamLocation.AllParam), "16384", "16384");
-			RepEnvironment env = new RepEnvironment { NUR = NUR, NoMagasin = "16384", UserParams = Params, Rights = new Rights(true) };
-			Daemon = new ReplicationDaemon(null, env, new SqlConnectionsPool { DbURL = VNWURL.FromString(url) });
+			Ctx = new RepDaemon.CronHost(new RepDaemon.RepDaemonSettings { BaseURL = url, NUR = NUR, NoMagasin = "16384" }).CreateContext(null, new Rights(true));
+			Daemon = Ctx.Daemon;
 			Daemon.Config.TmpExePath = Dossier + Path.DirectorySeparatorChar;
-			Ctx = Daemon.CreateContext(new ProgressTraitment(), Cnx);
+			Params = (MetierParametre)Daemon.Environment.UserParams;
 			Parametre.CurrentUser.Params = Params;
 			Ctx.Logs.LogSystem.LogsCallback = l => { lock (Journal) Journal.Add(l.Message); };
-			// A throwaway key signs the NF525 trail of the imports and exports
-			Logger.Tests.TestKey.Install();
-			Ctx.Logs.LogSystem.OpenAuditNF525(new GestionnaireAuditNF525(NUR, Path.Combine(Dossier, "piste")));
 		}
 
 		/// <summary>
@@ -151,9 +140,7 @@ namespace fenroLix.Tests
 		public void Dispose()
 		{
 			Ctx.Logs.LogSystem.LogsCallback = null;
-			Ctx.Logs.LogSystem.OpenAuditNF525(null);
 			Parametre.CurrentUser.Params = null;
-			Logger.Tests.TestKey.Remove();
 			Ctx.Dispose();
 			_Nettoyage.Reverse();
 			foreach (string s in _Nettoyage)

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using fenroLix.Common;
 using fenroLix.Importateur;
 using fenroLix.Utilitaire;
@@ -93,6 +94,12 @@ namespace fenroLix.Tests
 			Assert.Equal(2L, _B.Sql("SELECT count(*) FROM article AS a JOIN critmod AS c USING (no_critmod) JOIN modele AS m USING (no_modele) WHERE m.code_modele = @p0 AND a.no_magasin = @p1", code, mag));
 			Assert.Equal(49.9m, _B.Sql("SELECT a.pv FROM article AS a JOIN libtaille AS t USING (no_libtaille) JOIN critmod AS c USING (no_critmod) JOIN modele AS m USING (no_modele) WHERE m.code_modele = @p0 AND t.libelle = 'm'", code));
 			Assert.Equal(ean2, _B.Sql("SELECT co.code FROM code AS co JOIN critcode AS cc USING (no_code) JOIN libtaille AS t USING (no_libtaille) JOIN critmod AS c ON (c.no_critmod = cc.no_critmod) JOIN modele AS m USING (no_modele) WHERE m.code_modele = @p0 AND t.libelle = 'm'", code));
+			// The import is written in the cron host's NF525 trail, signed with the system's key
+			string piste = null;
+			_B.Ctx.Logs.NF525.Extraction(s => piste = new System.IO.StreamReader(s).ReadToEnd(), false);
+			logger.LigneAuditNF525 ligne = new logger.LigneAuditNF525(piste.Split('\n').Last(l => l.Contains(f)).TrimEnd('\r'));
+			Assert.Equal(logger.OperationAuditNF525._140_ImportationDonnees, ligne.Operation);
+			Assert.True(ligne.VerifierSignature());
 		}
 	
 		static void Colonnes(InfoImportation Info, params ChampDImportation[] Champs)

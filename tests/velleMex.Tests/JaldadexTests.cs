@@ -11,7 +11,6 @@ using fenroLix.Importateur;
 using fenroLix.Utilitaire;
 using IOLicence;
 using logger;
-using Logger.Tests;
 using NetworkLayer.Tests;
 using NetworkLayer.Utilitaires;
 using RepDaemon;
@@ -258,17 +257,9 @@ namespace velleMex.Tests
 		{
 			CronHost hote = new CronHost(new RepDaemonSettings { BaseURL = Environment.GetEnvironmentVariable("PGTEST_URL"), NUR = 9, NoMagasin = "1" });
 			using (ContexteReplicateur ctx = hote.CreateContext(null, new Rights(true)))
-			try
 			{
 				ctx.Daemon.Config.TmpExePath = _Dossier + Path.DirectorySeparatorChar;
-				TestKey.Install();
-				ctx.Logs.LogSystem.OpenAuditNF525(new GestionnaireAuditNF525(9, Path.Combine(_Dossier, "piste")));
 				Action(ctx);
-			}
-			finally
-			{
-				ctx.Logs.LogSystem.OpenAuditNF525(null);
-				TestKey.Remove();
 			}
 		}
 	}

@@ -101,6 +101,7 @@ namespace RepDaemon
 			api.AddAPIFromInstance("Core", "/api/Core", new ApiCore(this));
 			api.AddAPIFromInstance("Ticket", "/api/Ticket", new ApiTicket());
 			api.AddAPIFromInstance("WebConnect", "/api/WebConnect", new ApiWebConnect());
+			api.AddAPIFromInstance("Logs", "/api/Logs", new ApiLogs(this));
 			api.PublishDoc("/api", false);
 		}
 

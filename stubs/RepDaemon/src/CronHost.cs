@@ -96,12 +96,13 @@ namespace RepDaemon
 		}
 
 		/// <summary>
-		/// Le service sur la base des réglages.
+		/// Le service sur la base des réglages, sa piste d'audit NF525 ouverte.
 		/// </summary>
 		public ReplicationDaemon CreateDaemon(IOLicence.IOLicence Licence, Rights Rights)
 		{
 			VNWURL url = VNWURL.FromString(Settings.BaseURL);
 			RepEnvironment env = new RepEnvironment { NUR = Settings.NUR, NoReplicateur = Settings.NoReplicateur, NoMagasin = Settings.NoMagasin, Rights = Rights };
+			ULog.AppLog.LogSystem.OpenAuditNF525(PisteAudit.Ouvrir(Settings));
 			return new ReplicationDaemon(Licence, env, new SqlConnectionsPool { DbURL = url });
 		}
 	}

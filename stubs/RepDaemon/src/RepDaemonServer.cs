@@ -64,6 +64,7 @@ namespace RepDaemon
 		public void Start()
 		{
 			_MagicNumber = new IOLicenceKeeper().GetMagicNumber();
+			logger.ULog.AppLog.LogSystem.OpenAuditNF525(PisteAudit.Ouvrir(Settings));
 			_Listener.Start();
 			new Thread(_Accept) { IsBackground = true, Name = "RepDaemon" }.Start();
 		}

@@ -5,7 +5,7 @@ namespace RepDaemon
 {
 	/// <summary>
 	/// Réglages du remplaçant du service de réplication (repdaemon.xml) : adresse d'écoute (et port de l'API web), URL
-	/// de la base, fichier de licence du service et identité rendue aux clients.
+	/// de la base, fichier de licence du service, dossier de sa piste d'audit NF525 et identité rendue aux clients.
 	/// </summary>
 	public class RepDaemonSettings : SerializableXml<RepDaemonSettings>
 	{
@@ -14,6 +14,7 @@ namespace RepDaemon
 		public int ApiPort = 3001;
 		public string BaseURL = "";
 		public string LicenceFile = "licence.xml";
+		public string AuditPath = "audit";
 		public string HostName = "repdaemon";
 		public int NUR;
 		public int NoReplicateur;
