@@ -39,7 +39,7 @@ namespace RepDaemon
 			public Session(Rights Rights, WebConnectConfig WebConnect)
 			{
 				_Rights = Rights;
-				_GrantedApi = new HashSet<string> { "Core", "Ticket", "WebConnect", "Barcode", "Medias" };
+				_GrantedApi = new HashSet<string> { "Core", "Ticket", "WebConnect", "Barcode", "Medias", "Logs" };
 				this.WebConnect = WebConnect;
 			}
 
@@ -103,6 +103,7 @@ namespace RepDaemon
 			api.AddAPIFromInstance("WebConnect", "/api/WebConnect", new ApiWebConnect());
 			api.AddAPIFromInstance("Barcode", "/api/Barcode", new ApiBarcode());
 			api.AddAPIFromInstance("Medias", "/api/Medias", new ApiMedias());
+			api.AddAPIFromInstance("Logs", "/api/Logs", new ApiLogs(this));
 			api.PublishDoc("/api", false);
 		}
 
