@@ -397,7 +397,7 @@ namespace fenroLix.EDI
         {
             bool ERRMessageFormat = false;
 
-            StreamReader File = null;
+            StreamReader File = new StreamReader(_NameFile, _Encoding());
             UNA UNA;
             // Set only when UNZ is reached. The finally block reports a missing UNZ when this is
             // still false.
@@ -414,7 +414,7 @@ namespace fenroLix.EDI
             {
                 File.Close();
             }
-
+            File = StreamReader;
 
             try
             {
