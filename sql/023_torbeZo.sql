@@ -3,6 +3,9 @@
 -- Plain types as the code reads them: (short) smallint, (int) integer, (long) bigint, (decimal)
 -- numeric, (bool) boolean; text NOT NULL DEFAULT ''.
 
+-- The duplicate-customer search (MetierClient.CreateQuery) ranks the fields by their Levenshtein distance.
+CREATE EXTENSION IF NOT EXISTS fuzzystrmatch;
+
 -- Customer (household): its main address and store; flag bit 0 = account type, bits 1-4 = client type.
 CREATE TABLE IF NOT EXISTS familleclient (
     no_familleclient bigint PRIMARY KEY,

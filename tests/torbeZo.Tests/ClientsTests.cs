@@ -275,5 +275,23 @@ namespace torbeZo.Tests
 			Assert.Equal(10m, regle.OptionChAuto.Paliers[0].Remise);
 			Assert.Null(MetierParamCHAuto.LoadFromParamCHAuto(_Ctx, _Magasin, DateTime.Today.AddDays(11)));
 		}
+
+		/// <summary>
+		/// The duplicate-customer search (ListeDesClientAFusionner) on names: two customers whose names differ by a
+		/// letter are given as a pair, a third customer is not.
+		/// </summary>
+		[Fact]
+		public void The_duplicate_search_pairs_two_customers_whose_names_differ_by_a_letter()
+		{
+			long type = TypeCarte(5);
+			long a = Client("Lemarchand", type).GetMembreNoMembre().Value, b = Client("Lemarchant", type).GetMembreNoMembre().Value;
+			long autre = Client("Rousseau", type).GetMembreNoMembre().Value;
+			List<MetierClient.ClientDouble> doublons = MetierClient.RetourClientEnDoublon(_Ctx, MetierClient.RechercheCorrespondance.NomPrenom);
+
+			MetierClient.ClientDouble paire = doublons.Find(d => d.No_Membre == a || d.No_Membre == b);
+			Assert.NotNull(paire);
+			Assert.Equal(a + b - paire.No_Membre, paire.MembreFusion.Find(m => m.No_Membre == a || m.No_Membre == b).No_Membre);
+			Assert.DoesNotContain(doublons, d => d.No_Membre == autre || d.MembreFusion.Exists(m => m.No_Membre == autre));
+		}
 	}
 }
