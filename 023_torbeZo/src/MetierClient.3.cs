@@ -861,10 +861,8 @@ namespace torbeZo
                 Query.Append(" + ");
             }
 
-            // No space separates the maximum from FROM; AppendFormat puts " 0, max" right before
-            // it.
             Query.AppendFormat(" 0, {0}", ToleranceMax);
-            Query.Append("FROM membre AS m ");
+            Query.Append(" FROM membre AS m ");
             Query.Append("LEFT JOIN familleclient AS fc USING(no_familleclient) ");
             Query.Append("LEFT JOIN adresses AS ad USING(no_adresses) ");
             Query.Append("WHERE ");
