@@ -64,6 +64,7 @@ namespace VReport
 		public void AddShowedComparativeFilter(IEnumerable<Filters.FilterShowData> Filters) { foreach (global::Filters.FilterShowData Filter in Filters) TextualShowedComparativeFilters.Add(Filter); }
 
 		// Procédures d'initialisation
+		public VReport() { }
 		public VReport(ContexteMetier ctx)
 		{
 			UserParams = ctx.UserParams;

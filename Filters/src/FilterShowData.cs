@@ -8,9 +8,10 @@ namespace Filters
     /// </summary>
     public class FilterShowData
     {
-        public readonly string Category;
-        public readonly string List;
+        public string Category;
+        public string List;
 
+        public FilterShowData() { }
         public FilterShowData(string Category, string List)
         {
             this.Category = Category;

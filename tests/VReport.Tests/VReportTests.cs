@@ -212,6 +212,48 @@ namespace VReport.Tests
 		}
 
 		/// <summary>
+		/// Une définition d'édition enregistrée en XML (SerializableXml) se relit avec ses niveaux, ses colonnes et ses
+		/// options.
+		/// </summary>
+		[Fact]
+		public void A_report_definition_is_saved_as_xml_and_read_back()
+		{
+			CultureInfo c = LoadResources.LoadPack.CurrentCulture;
+			VReport rapport = new VReport(_Ctx);
+			rapport.Description[c] = "Les ventes de chaque magasin";
+			rapport.LevelsDesc.Add(new LevelParameter(c, 0, "{MAG}", "Magasin", "Magasin", "", ElementFieldType.Reference));
+			rapport.ColumnsDesc.Add(new ColumnParameter(c, 0, "{TTC}", "Montant TTC", "Montant TTC", "", ElementFieldType.Money, VReportAgregatMode.Sum));
+			rapport.Options |= ReportOptions.PrimaryHistogramme;
+
+			VReport lu = TemplateObjet.SerializableXml<VReport>.LoadFromXMLWithError(rapport.ToXml());
+			Assert.Equal("Les ventes de chaque magasin", lu.Description[c]);
+			Assert.Equal("{MAG}", lu.LevelsDesc.Single().UID);
+			Assert.Equal("Montant TTC", lu.ColumnsDesc.Single().Title[c]);
+			Assert.Equal(rapport.Options, lu.Options);
+		}
+
+		/// <summary>
+		/// L'export XML de l'édition : un élément par magasin, ses lignes par taux de TVA et leurs montants.
+		/// </summary>
+		[Fact]
+		public void A_report_is_exported_as_xml_with_its_groups_and_amounts()
+		{
+			Sql("INSERT INTO magasin (no_magasin, code_magasin, nom, ville) VALUES (@p0, 3, 'Lille Flandres', 'Lille')", _No);
+			Sql("INSERT INTO entvte (no_entvte, no_magasin) VALUES (@p0, @p0)", _No);
+			Sql("INSERT INTO ligvte (no_ligvte, no_entvte) VALUES (@p0, @p0), (@p1, @p0)", _No, _No + 1);
+			Sql("INSERT INTO detvte (no_detvte, no_ligvte, tva, pvtttc) VALUES (@p0, @p0, '20', 80), (@p1, @p1, '5.5', 12.5)", _No, _No + 1);
+			string xml = Path.Combine(Path.GetTempPath(), "vreport-" + _No + ".xml");
+			new VentesParMagasin(_Ctx, _No).Build(_Ctx, LoadResources.LoadPack.CurrentCulture, new XMLFormater(xml));
+
+			System.Xml.Linq.XElement magasin = System.Xml.Linq.XDocument.Load(xml).Root.Descendants("magasin").Single();
+			Assert.Contains("Lille Flandres", magasin.Attribute("name").Value);
+			Dictionary<decimal, string> taux = magasin.Elements("tva").ToDictionary(t => decimal.Parse(t.Attribute("name").Value, CultureInfo.InvariantCulture), t => t.Element("montant_ttc").Value);
+			Assert.Equal("80,00", taux[20m]);
+			Assert.Equal("12,50", taux[5.5m]);
+			File.Delete(xml);
+		}
+
+		/// <summary>
 		/// Une planche d'étiquettes 60 x 30 mm : le nom en texte, le code en QR code.
 		/// </summary>
 		class PlancheArticles : VReport

@@ -81,6 +81,7 @@ namespace VReport.Configuration
         [XmlIgnore]
         internal bool resolvedIsPercentage;
 
+        [XmlIgnore]
         public DynamicMathFormula DynFormula;
 
 

@@ -83,6 +83,7 @@ namespace VReport.Configuration
         /// <summary>
         /// Paramètres utilisateurs associés à l'élement pour la génération du rapport
         /// </summary>
+        [XmlIgnore]
         public IParamsValues UserParams;
 
         /// <summary>

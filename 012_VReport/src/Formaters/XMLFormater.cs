@@ -163,6 +163,7 @@ namespace VReport.Formaters
         public override void Render(DataSet DataSet)
         {
             base.Render(DataSet);
+            BeginRender();
 
             char[] Permitted = new char[] {
                     'a','b','c','d','e','f','g','h','i',
@@ -199,6 +200,7 @@ namespace VReport.Formaters
 
                 _Cache.Clear();
                 while (RenderPage(false) == false);
+                EndRender();
 
                 // Closes one open element per level. This assumes each level still has exactly one
                 // element open.
