@@ -85,5 +85,23 @@ namespace GestionVteBis.Tests
 			Session.Calme();
 			Assert.Equal("1234", Session.Sql("SELECT code FROM cp_carte WHERE no_cp_carte = 15001"));
 		}
+
+		/// <summary>
+		/// Les types de cartes internes, ouverts comme le champ de type d'une carte les ouvre (AvRechFile sur cp_param) :
+		/// la liste de gestion lit les types de la base.
+		/// </summary>
+		[Fact]
+		public void LaListeDesTypesDeCartesSOuvreDuChampDeTypeEtMontreLeType()
+		{
+			AvTextBox.AvRechFile champ = new AvTextBox.AvRechFile { TableToUse = AvTextBox.AvRechFile.table.cp_param };
+			_S.Caisse.Controls.Add(champ);
+			champ.onClick_vBRecherche();
+			Form liste = null;
+			Session.Attendre(() => (liste = _S.Caisse.OwnedForms.FirstOrDefault(f => f.GetType().Name == "TCartePaiement")) != null, "la liste des types");
+			Browse.Browse types = Session.Champ<Browse.Browse>(liste, "browse");
+			Session.Attendre(() => types.IndexReference("15001") >= 0, "le type de carte");
+			liste.Close();
+			_S.Caisse.Controls.Remove(champ);
+		}
 	}
 }

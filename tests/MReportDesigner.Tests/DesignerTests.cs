@@ -204,5 +204,23 @@ namespace MReportDesigner.Tests
 				Assert.DoesNotContain("autre lot", texte.ToLower());
 			}
 		}
+
+		/// <summary>
+		/// L'export des éléments, lancé par son menu : la fenêtre prend ses valeurs de conception de ses ressources,
+		/// puis l'éditeur proposé est le nom de la licence du client, qu'un test ne peut avoir : elle s'arrête là.
+		/// </summary>
+		[Fact]
+		public void L_export_des_elements_lance_par_son_menu_lit_la_licence_du_client_et_s_arrete_sans_elle()
+		{
+			PluginManager m = new PluginManager();
+			m.LoadPlugins(typeof(MReportDesigner.PluginInfos).Assembly, true);
+			m.InitPlugins();
+			string nom = LoadPack.Translate("&Base de travail") + "|" + LoadPack.Translate("&Configuration des analyses") + "|" + LoadPack.Translate("&Exporter des éléments");
+			Exception e = Record.Exception(() => m.GetAllEntries().Single(x => x.Name == nom).Launch());
+			while (e?.InnerException != null)
+				e = e.InnerException;
+			Assert.IsType<NullReferenceException>(e);
+			Assert.Contains("ElementExportForm..ctor", e.StackTrace);
+		}
 	}
 }
