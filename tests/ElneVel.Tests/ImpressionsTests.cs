@@ -119,5 +119,38 @@ namespace ElneVel.Tests
 			Assert.True(Parametre.CurrentUser.Params.GetBool("etq_conf_nocb"));
 			Assert.Equal(PlancheEtiquettesOptions.WithoutCodeBarres, new EditionsSpec.Etiquettes.ParamsEtiqEdit(Parametre.CurrentUser.Params).PlancheOptions & PlancheEtiquettesOptions.WithoutCodeBarres);
 		}
+
+		/// <summary>
+		/// Le panneau des étiquettes sur un bon de commande fournisseur : limité aux formats de la sélection, il propose
+		/// le format d'étiquette du modèle de la ligne qui reste à recevoir.
+		/// </summary>
+		[Fact]
+		public void Les_etiquettes_d_une_commande_fournisseur_se_limitent_au_format_de_ses_lignes()
+		{
+			long n = Numero() + 10, format = n + 7;
+			Sql("INSERT INTO modele (no_modele, code_modele, libelle, no_etiquette) VALUES (@p0, @p1, 'Veste', @p2)", n, "CF" + n, format);
+			Sql("INSERT INTO critmod (no_critmod, no_modele, libelle) VALUES (@p0, @p0, 'Noire')", n);
+			Sql("INSERT INTO article (no_article, no_critmod, no_magasin) VALUES (@p0, @p0, @p1)", n, _Mag);
+			Sql("INSERT INTO entcde (no_entcde, no_magasin, code_ent) VALUES (@p0, @p1, 71)", n, _Mag);
+			Sql("INSERT INTO ligcde (no_ligcde, no_entcde, no_critmod) VALUES (@p0, @p0, @p0)", n);
+			Sql("INSERT INTO detcde (no_detcde, no_ligcde, no_article, qt_cde, qt_liv) VALUES (@p0, @p0, @p0, 5, 2)", n);
+			try
+			{
+				VForm bons = new VForm();
+				bons.Show();
+				EtiquettesEditControl panneau = null;
+				bons.OpenIntegratedToolbox("Etiquettes des bons", ancien => panneau = new EtiquettesEditControl(),
+					ctrl => ((EtiquettesEditControl)ctrl).Init(MetierMvt.TypeRealMvt.Commande, bons, new[] { n.ToString() }));
+				AvTextBox.AvRechFile formats = Controle<AvTextBox.AvRechFile>(panneau, "avRechFileTypeEtiToPrint");
+				Controle<CheckBox>(panneau, "vCheckBoxRestrictToEtq").Checked = true;
+				Attendre(() => formats.Enabled, "formats d'étiquettes de la commande");
+				Assert.Equal("AND TypeEtiquette = '0' AND no_etiquette IN (" + format + ")", formats.GetSQLAddCondition());
+			}
+			finally
+			{
+				foreach (string t in new[] { "detcde", "ligcde", "entcde", "article", "critmod", "modele" })
+					Sql("DELETE FROM " + t + " WHERE no_" + t + " = @p0", n);
+			}
+		}
 	}
 }

@@ -485,6 +485,7 @@ namespace EditionsSpec.Etiquettes
                 case MetierMvt.TypeRealMvt.ENTREE_TRANSFERT:
                     return "SDIV(detmvt.qt_liv, detmvt.metriqueqte)";
                 case MetierMvt.TypeRealMvt.ENTREE_CDE_FOURNISSEUR:
+                case MetierMvt.TypeRealMvt.Commande:
                     return "SDIV((detcde.qt_cde - detcde.qt_liv - detcde.qt_ann), detcde.metriqueqte)";
                 case MetierMvt.TypeRealMvt.ENTREE_RETOUR_MARCHANDISE:
                 case MetierMvt.TypeRealMvt.ENTREE_RETOUR_RESERVATION:
