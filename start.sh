@@ -34,13 +34,15 @@ for i in $(seq 50); do (exec 3<>/dev/tcp/127.0.0.1/3000) 2>/dev/null && break; s
 # Polaris's working folder. Mono cannot set Windows folder rights, with which the program creates
 # its Cache, Local and update-tmp folders: they are made here, as an installer would. Mono has no
 # Windows registry: a private one (MONO_REGISTRY_PATH) says that the Visual C++ runtime, which the
-# program checks for at start and which it does not use under Mono, is there.
+# program checks for at start and which it does not use under Mono, is there; it has the 32-bit view
+# (Wow6432Node) that the print preparations look in.
 mkdir -p "$run/polaris/Cache" "$run/polaris/Local" "$run/polaris/update-tmp"
 for arch in x64 x86; do
   key="$run/registry/LocalMachine/software/microsoft/visualstudio/14.0/vc/runtimes/$arch"
   mkdir -p "$key"
   printf '<values>\n<value name="Installed"\ntype="int">1</value>\n</values>\n' > "$key/values.xml"
 done
+mkdir -p "$run/registry/LocalMachine/software/wow6432node"   # as on every 64-bit Windows
 # No host/user/pass arguments: the login window opens on the usual service (settings
 # ParamsRepLinkHost/ParamsRepLinkPort, localhost:3000 by default).
 (cd "$run/polaris" && MONO_REGISTRY_PATH="$run/registry" mono "$root/bin/Polaris.exe" "$@")

@@ -31,3 +31,12 @@ CREATE TABLE IF NOT EXISTS libtaille (no_libtaille bigint PRIMARY KEY);
 ALTER TABLE libtaille ADD COLUMN IF NOT EXISTS no_grille_taille bigint;
 ALTER TABLE libtaille ADD COLUMN IF NOT EXISTS libelle varchar(16) NOT NULL DEFAULT '';
 ALTER TABLE libtaille ADD COLUMN IF NOT EXISTS ordre integer NOT NULL DEFAULT 0;
+
+-- Label formats (Etiquettes.SqlFields): the layouts as XML, then the print corrections (reduction in
+-- percent, start and offset in margin units) and the preferred printer and paper.
+ALTER TABLE etiquette ADD COLUMN IF NOT EXISTS xml_def text NOT NULL DEFAULT '';
+ALTER TABLE etiquette ADD COLUMN IF NOT EXISTS reduction double precision NOT NULL DEFAULT 0;
+ALTER TABLE etiquette ADD COLUMN IF NOT EXISTS debut_edition double precision NOT NULL DEFAULT 0;
+ALTER TABLE etiquette ADD COLUMN IF NOT EXISTS decalage double precision NOT NULL DEFAULT 0;
+ALTER TABLE etiquette ADD COLUMN IF NOT EXISTS defaultprinter text NOT NULL DEFAULT '';
+ALTER TABLE etiquette ADD COLUMN IF NOT EXISTS defaultpaper text NOT NULL DEFAULT '';

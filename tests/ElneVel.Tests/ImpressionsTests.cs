@@ -152,5 +152,43 @@ namespace ElneVel.Tests
 					Sql("DELETE FROM " + t + " WHERE no_" + t + " = @p0", n);
 			}
 		}
+
+		/// <summary>
+		/// « Imprimer » une préparation d'étiquettes d'une commande fournisseur, sur un poste sans lecteur PDF (le
+		/// registre est celui d'une installation, comme le fait start.sh) : les planches de ses lignes sont faites et la
+		/// préparation passe à imprimée ; leur impression lit ensuite la licence du client.
+		/// </summary>
+		[Fact]
+		public void Une_preparation_d_etiquettes_imprimee_sans_lecteur_pdf_passe_par_les_planches_et_devient_imprimee()
+		{
+			long n = Numero() + 20, format = n + 7, prepa = n + 8;
+			Sql("INSERT INTO etiquette (no_etiquette, libelle, xml_def) VALUES (@p0, 'Format test', @p1)", format, new VReport.Etiquette.Etiquettes().ToXml());
+			Sql("INSERT INTO modele (no_modele, code_modele, libelle, no_etiquette) VALUES (@p0, @p1, 'Veste', @p2)", n, "PI" + n, format);
+			Sql("INSERT INTO critmod (no_critmod, no_modele, libelle) VALUES (@p0, @p0, 'Noire')", n);
+			Sql("INSERT INTO article (no_article, no_critmod, no_magasin) VALUES (@p0, @p0, @p1)", n, _Mag);
+			Sql("INSERT INTO entcde (no_entcde, no_magasin, code_ent) VALUES (@p0, @p1, 72)", n, _Mag);
+			Sql("INSERT INTO ligcde (no_ligcde, no_entcde, no_critmod) VALUES (@p0, @p0, @p0)", n);
+			Sql("INSERT INTO detcde (no_detcde, no_ligcde, no_article, qt_cde) VALUES (@p0, @p0, @p0, 3)", n);
+			EditionsSpec.TravailPrepare.TravailImpressionPreparee travail = new EditionsSpec.TravailPrepare.TravailImpressionPreparee { TypeMvt = MetierMvt.TypeRealMvt.Commande, No_Etiquette = format.ToString() };
+			travail.NoLigBons.Add(n.ToString());
+			Sql("INSERT INTO prepaimpression (no_prepaimpression, statut, no_magasin, libelle, typeimpression, paramsxml, nbpages, nbetiquettes, datepreparation) VALUES (@p0, 1, @p1, 'Planche vestes', 0, @p2, 1, 3, now())", prepa, _Mag, travail.ToXml());
+			try
+			{
+				Form f = Menu(MenusPolaris.Preparations, typeof(PrepasImpression));
+				ListeAvecBouton liste = Controle<ListeAvecBouton>(f, "listeAvecBouton1");
+				Attendre(() => liste.IndexReference(prepa.ToString()) >= 0, "la préparation");
+				liste.Selected = liste.IndexReference(prepa.ToString());
+				liste.AddMultiCheck(liste.Selected);
+				Controle<Button>(f, "vButtonImprimer").PerformClick();
+				Attendre(() => Convert.ToInt32(Sql("SELECT statut FROM prepaimpression WHERE no_prepaimpression = @p0", prepa)) == (int)StatutImpression.Printed, "préparation imprimée");
+				Calme(f);
+			}
+			finally
+			{
+				foreach (string t in new[] { "detcde", "ligcde", "entcde", "article", "critmod", "modele" })
+					Sql("DELETE FROM " + t + " WHERE no_" + t + " = @p0", n);
+				Sql("DELETE FROM etiquette WHERE no_etiquette = @p0", format);
+			}
+		}
 	}
 }

@@ -33,6 +33,8 @@ namespace ElneVel.Tests
 
 		static Session()
 		{
+			// Le registre du poste, comme l'installation le fait (Polaris.Tests), avant tout accès
+			Polaris.Tests.Registre.Preparer();
 			foreach (Type t in new[] { typeof(PluginInfos), typeof(MenusPolaris), typeof(EditionsSpec.Cron.EditBon), typeof(solsaVex.Tache.MetaParametre), typeof(norroZo.PluginParametrage), typeof(ralrifen_GestionStock.PluginParametres), typeof(ManagedReports.PluginInfos), typeof(ImpressionDirect.PluginParametrage) })
 				PluginManager.DefaultManager.LoadPlugins(t.Assembly, true);
 			PluginManager.DefaultManager.InitPlugins();

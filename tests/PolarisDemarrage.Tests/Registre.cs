@@ -5,7 +5,8 @@ namespace PolarisDemarrage.Tests
 {
 	/// <summary>
 	/// Le registre que Mono donne au processus (MONO_REGISTRY_PATH), posé avant tout accès : le
-	/// moteur Visual C++ que le programme vérifie au démarrage y est présent, comme le fait start.sh.
+	/// moteur Visual C++ que le programme vérifie au démarrage y est présent, et la vue 32 bits (Wow6432Node)
+	/// de tout Windows 64 bits, comme le fait start.sh.
 	/// </summary>
 	static class Registre
 	{
@@ -23,6 +24,7 @@ namespace PolarisDemarrage.Tests
 				Directory.CreateDirectory(cle);
 				File.WriteAllText(Path.Combine(cle, "values.xml"), "<values>\n<value name=\"Installed\"\ntype=\"int\">1</value>\n</values>\n");
 			}
+			Directory.CreateDirectory(Path.Combine(registre, "LocalMachine", "software", "wow6432node"));
 			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", registre);
 		}
 	}
