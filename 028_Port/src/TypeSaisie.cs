@@ -11,6 +11,6 @@ namespace Port
 		Transfert,
 		ChangementdePrix,
 		MajTransfert,
-		saisie_renouvellement
+		saisie_renouvellement = MajTransfert
 	}
 }

@@ -87,5 +87,44 @@ namespace SaisieCodeBarres.Tests
 			Assert.Equal(2, taille.Saisie);
 			Assert.Equal(4, comparaison.CptBARInconnus);
 		}
+
+		/// <summary>
+		/// La mise à jour d'un transfert saisi, lancée comme la saisie la lance à sa fermeture (ListeSaisie.MajTransfert,
+		/// avec impression) sur un poste dont l'imprimante de tickets est paramétrée (le remplaçant de port, sur un
+		/// fichier) : le bordereau des mouvements de stock créés s'imprime, avec le code transféré.
+		/// </summary>
+		[Fact]
+		public void Le_bordereau_de_la_mise_a_jour_d_un_transfert_imprime_ses_mouvements()
+		{
+			long n = (DateTime.Now.Ticks / 10) % 1000000000000L;
+			Magasins(n);
+			string code = Article(n, n);
+			// Son code EAN 13, que le bordereau imprime
+			Sql("INSERT INTO code (no_code, code, type) VALUES (@p0, @p1, 0)", n + 5, "3" + n);
+			Sql("INSERT INTO critcode (no_critcode, no_code, no_critmod, no_libtaille) VALUES (@p0, @p0, @p1, @p1)", n + 5, n);
+			Sql("INSERT INTO enttrabar (no_enttrabar, libelle) VALUES (@p0, 'Transfert imprimé')", n);
+			Sql("INSERT INTO tracode (no_tracode, no_enttrabar, code, qte_d, no_magasin, no_magasinlien) VALUES (@p0, @p0, @p1, 2, @p0, @p2)", n, code, n + 1);
+			string ticket = Path.GetTempFileName();
+			PortStandIn.TOptionFichier.Inscrire();
+			Parametre.CurrentUser.Params.SetValue("ParamsITicket", Port.SerialiseurOption.LoadFromXML(new Port.SerialiseurOption(new PortStandIn.TOptionFichier { Fichier = ticket }).ToXml()));
+			PlugIns.PluginManager.DefaultManager.ApplyOptions(Parametre.CurrentUser.Params);
+			try
+			{
+				ListeSaisie.MajTransfert(_Session.Principale, null, new System.Collections.Generic.List<string> { n.ToString() }, false, true, true);
+				Form reglages = null;
+				Attendre(() => (reglages = Application.OpenForms.OfType<ParametrageEditionCodesBarres>().FirstOrDefault()) != null, "réglages du bordereau");
+				Champ<Button>(reglages, "vButtonPrint").PerformClick();
+				Attendre(() => reglages.IsDisposed, "impression du bordereau");
+				string imprime = File.ReadAllText(ticket, System.Text.Encoding.GetEncoding(28591));
+				Assert.Contains("TRANSFERTS DE MARCHANDISES", imprime);
+				Assert.Contains("3" + n, imprime);
+			}
+			finally
+			{
+				Parametre.CurrentUser.Params.SetValue("ParamsITicket", Port.SerialiseurOption.Default);
+				PlugIns.PluginManager.DefaultManager.ApplyOptions(Parametre.CurrentUser.Params);
+				File.Delete(ticket);
+			}
+		}
 	}
 }
