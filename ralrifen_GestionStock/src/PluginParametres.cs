@@ -263,7 +263,7 @@ namespace ralrifen_GestionStock
 			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDInfoLivraison", "AutorisationRGPDInfoLivraison", ParamType.Bool, false, ParamLocation.USER, ""));
 			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDMagasin", "AutorisationRGPDMagasin", ParamType.Bool, false, ParamLocation.USER, ""));
 			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDMembre", "AutorisationRGPDMembre", ParamType.Bool, false, ParamLocation.USER, ""));
-			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDMemo", "AutorisationRGPDMemo", ParamType.Bool, false, ParamLocation.USER, ""));
+			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDMemo", "AutorisationRGPDMemo", ParamType.Bool, true, ParamLocation.USER, ""));
 			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDNAF", "AutorisationRGPDNAF", ParamType.Bool, false, ParamLocation.USER, ""));
 			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDPays", "AutorisationRGPDPays", ParamType.Bool, false, ParamLocation.USER, ""));
 			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDRaisonSociale", "AutorisationRGPDRaisonSociale", ParamType.Bool, false, ParamLocation.USER, ""));

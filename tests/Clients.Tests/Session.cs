@@ -70,6 +70,8 @@ namespace Clients.Tests
 			// Le magasin autorise la gestion des membres d'un foyer (réglage RGPD).
 			Parametre.CurrentUser.Params.SetValue("AutorisationRGPDMembre", true);
 			Parametre.CurrentUser.ConfortParams = new UtilisateurParam("clients-test-" + Guid.NewGuid().ToString("N"), false);
+			// Les magasins que le programme lit après la connexion (formPolaris), dont celui du jeton.
+			SGBDM.Magasins = InfosReaders.InfosMagasin.CreateFromBase(new ProgressTraitment(), SGBDM.ListeConnexions, new ExtractionWindow.FrontEndFilterComponent());
 			SystemCaches.InitSystemCache(SGBDM.Caches, Parametre.Params.Set);
 			// Les caches du système se chargent au premier usage par le contexte qu'on leur a donné.
 			SGBDM.Caches.InvalidateAll(new ContexteFrontEnd(new ProgressTraitment()));
@@ -97,6 +99,7 @@ namespace Clients.Tests
 			WindowsManager.Manager.SetMainWindow(_AnciennePrincipale);
 			SGBDM.ListeConnexions.CloseConnections(null);
 			_Service.Dispose();
+			SGBDM.Magasins = InfosReaders.InfosMagasins.Empty;
 			Parametre.CurrentUser.ConfortParams = null;
 			Parametre.CurrentUser.Params = null;
 		}

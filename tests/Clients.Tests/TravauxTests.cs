@@ -192,5 +192,59 @@ namespace Clients.Tests
 			Session.Attendre(() => fini, "retour");
 			Assert.Equal(Session.Sql("SELECT no_membre FROM membre WHERE nom = @p0", _Nom), ((piu_GestionStock.QueVeuxTu.RetourClient)recherche.Informations.Single()).No_Membre);
 		}
+
+		/// <summary>La fiche d'une carte ouverte par le bouton Modifier d'une liste de cartes, une fois montrée.</summary>
+		static RecordObjectContainer FicheCarte(Browse.Browse Cartes)
+		{
+			Session.Attendre(() => Cartes.Items.Count == 1 && Cartes.SelectValide() && ((Control)Cartes.BModifier).Enabled, "carte");
+			Cartes.BModifier.PerformClick();
+			RecordObjectContainer f = null;
+			Session.Attendre(() => (f = Application.OpenForms.OfType<RecordObjectContainer>().FirstOrDefault(c => c.Child is ModifCarte)) != null && f.Visible, "fiche de la carte");
+			Assert.Equal(LoadResources.LoadPack.Translate("Modification d'une carte"), f.Text);
+			return f;
+		}
+
+		/// <summary>
+		/// La fiche d'une carte s'ouvre de l'onglet des cartes du client et de la liste de toutes les cartes ; le nombre
+		/// de passages modifié s'enregistre.
+		/// </summary>
+		[Fact]
+		public void La_fiche_d_une_carte_s_ouvre_des_listes_de_cartes_et_s_enregistre()
+		{
+			ListeClients l = Client(out long no);
+			RecordObjectContainer f = FicheCarte(Onglet<ListeCartes>(l, "browseCartes"));
+			Session.Champ<LienSGBDM.UIs.SchemaNumericUpDown>(f.Child, "vNPassage").ValueInt = 3;
+			Session.Valider(f);
+			Session.Attendre(() => f.IsDisposed, "écriture");
+			Assert.Equal(3, Convert.ToInt32(Session.Sql("SELECT n_passage FROM carte WHERE no_membre = @p0", no)));
+
+			AllCartes toutes = (AllCartes)Session.Menu("&Clients|F&idélisation|&Liste des cartes", "AllCartes");
+			Browse.Browse liste = Session.Sous<Browse.Browse>(toutes).Single();
+			Session.Attendre(() => liste.Items.Count > 0 && ((Control)liste.BModifier).Enabled, "cartes");
+			liste.SqlAddWhere = "c.no_membre = " + no;
+			liste.GeneListe();
+			FicheCarte(liste).Close();
+		}
+
+		/// <summary>
+		/// L'onglet mémo de la fiche d'un client (le réglage RGPD du mémo à sa valeur par défaut) : le mémo tapé s'enregistre
+		/// avec le client.
+		/// </summary>
+		[Fact]
+		public void Le_memo_tape_dans_l_onglet_de_la_fiche_client_s_enregistre()
+		{
+			ListeClients l = Client(out long no);
+			Session.Champ<Browse.Browse>(l, "browse1").BModifier.PerformClick();
+			RecordObjectContainer f = null;
+			Session.Attendre(() => (f = l.OwnedForms.OfType<RecordObjectContainer>().FirstOrDefault()) != null && f.IsShown, "fiche");
+			ListeMemo memo = Session.Champ<object[]>(f, "_LoadedAddons").OfType<ListeMemo>().Single();
+			TabPage page = Assert.IsAssignableFrom<TabPage>(memo.Parent);
+			((TabControl)page.Parent).SelectedTab = page;
+			Session.Patienter(20);
+			Session.Champ<Control>(memo, "vTextBox1").Text = "Préfère le bleu";
+			Session.Valider(f);
+			Session.Attendre(() => f.IsDisposed, "écriture");
+			Assert.Equal("Préfère le bleu", Session.Sql("SELECT memo FROM membre WHERE no_membre = @p0", no));
+		}
 	}
 }
