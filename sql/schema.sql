@@ -94,7 +94,8 @@ CREATE TABLE magasin (
     quarantaine smallint NOT NULL DEFAULT 0
 );
 
--- Profiles: the replicator's profile list (quarantined ones left out), rights, mail, data filters.
+-- Profiles: the replicator's profile list (quarantined ones left out), rights, mail, data filters,
+-- the password as the service keeps it (SHA-256 of the profile number and the password, empty: none).
 -- type_prog holds a TokenKind value.
 CREATE TABLE profil (
     no_profil bigint PRIMARY KEY,
@@ -106,6 +107,7 @@ CREATE TABLE profil (
     rights text NOT NULL DEFAULT '',
     type_prog integer NOT NULL DEFAULT 0,
     datafilters text NOT NULL DEFAULT '',
+    motdepasse varchar(64) NOT NULL DEFAULT '',
     quarantaine smallint NOT NULL DEFAULT 0
 );
 

@@ -12,8 +12,8 @@ using VegaControl;
 namespace AvControl
 {
     /// <summary>
-    /// Les destinataires d'un message interne : des noms d'utilisateur (profils de la base) séparés par « ; ».
-    /// Le bouton propose les profils lus par Init.
+    /// Les destinataires d'un message interne : des utilisateurs (profils de la base) séparés par « ; »,
+    /// chacun sous la forme « imsg://nom » que reconnaît la messagerie interne. Le bouton propose les profils lus par Init.
     /// </summary>
     public class IMailDestinataires : UserControl
     {
@@ -53,6 +53,7 @@ namespace AvControl
 
         private void Ajouter(string Nom)
         {
+            Nom = "imsg://" + Nom;
             List<string> res = Destinataires();
             if (!res.Contains(Nom))
                 res.Add(Nom);

@@ -16,7 +16,7 @@ namespace RepClient
 	/// <summary>
 	/// L'API web du service (WebServiceURI, rendue à la connexion) : la méthode «A.B» est
 	/// WebServiceURI/api/A/B, ses arguments vont en paires nom, valeur dans la requête, la
-	/// session en «Authorization: Bearer SessionID».
+	/// session en en-tête «X-API-Token: SessionID», que lit le RestAPIManager du service.
 	/// </summary>
 	public class WebAPI
 	{
@@ -51,7 +51,7 @@ namespace RepClient
 		internal HttpClient CreateClient()
 		{
 			HttpClient client = new HttpClient();
-			client.Headers[HttpRequestHeader.Authorization] = "Bearer " + SessionID;
+			client.Headers["X-API-Token"] = SessionID;
 			return client;
 		}
 
@@ -62,7 +62,7 @@ namespace RepClient
 		{
 			Traitment.CancelCheck();
 			HttpWebRequest request = (HttpWebRequest)WebRequest.Create(GetURL(Method, Args));
-			request.Headers[HttpRequestHeader.Authorization] = "Bearer " + SessionID;
+			request.Headers["X-API-Token"] = SessionID;
 			return (HttpWebResponse)request.GetResponse();
 		}
 

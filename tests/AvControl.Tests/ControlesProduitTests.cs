@@ -193,7 +193,7 @@ namespace AvControl.Tests
                     dest.SetDestinatairesList("dupont; ");
                     dest.AddDestinataireWithNo("5");
                     dest.AddDestinataireWithNo("5");
-                    Assert.Equal("dupont;durand", dest.GetDestinatairesList());
+                    Assert.Equal("dupont;imsg://durand", dest.GetDestinatairesList());
                 }
             }
             finally

@@ -22,19 +22,20 @@ namespace TemplateRecord.Tests
     /// </summary>
     public class ServiceTest : IDisposable
     {
-        readonly RepDaemonServer _Server;
+        public readonly RepDaemonServer Server;
 
-        public ServiceTest(string Url)
+        /// <summary>Le service du magasin NoMagasin ; l'utilisateur connecté est le profil 1.</summary>
+        public ServiceTest(string Url, string NoMagasin = "1")
         {
-            _Server = new RepDaemonServer(new RepDaemonSettings { Listen = "127.0.0.1", Port = 0, BaseURL = Url, LicenceFile = Path.GetTempFileName(), NUR = 5, NoMagasin = "1" });
-            _Server.Start();
+            Server = new RepDaemonServer(new RepDaemonSettings { Listen = "127.0.0.1", Port = 0, BaseURL = Url, LicenceFile = Path.GetTempFileName(), NUR = 5, NoMagasin = NoMagasin });
+            Server.Start();
             RepStream rs = SGBDM.Replicateur;
-            rs.OpenMultiHosts(new ProgressTraitment(), "127.0.0.1:" + _Server.LocalEndPoint.Port, "", "", new OpenConfig { bInstallMode = true });
+            rs.OpenMultiHosts(new ProgressTraitment(), "127.0.0.1:" + Server.LocalEndPoint.Port, "", "", new OpenConfig { bInstallMode = true });
             TcpClient client = (TcpClient)typeof(RepStream).GetField("_Client", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(rs);
-            string session = _Server.OpenSession((IPEndPoint)client.Client.LocalEndPoint);
+            string session = Server.OpenSession((IPEndPoint)client.Client.LocalEndPoint, "1");
             Set(rs, "CurrentUser", new RepConnectedUser { No_Profil = "1", Name = "test", BaseParams = Url });
             Set(rs, "CurrentRights", new Rights(true));
-            Set(rs, "CurrentToken", new Token(new OriginalToken("TEST", DateTime.Today.AddDays(1), TokenKind.Profil)) { NoMagasin = "1" });
+            Set(rs, "CurrentToken", new Token(new OriginalToken("TEST", DateTime.Today.AddDays(1), TokenKind.Profil)) { NoMagasin = NoMagasin });
             Set(rs, "WebAPI", new WebAPI("http://127.0.0.1:1", session));
             Set(rs, "LinkState", StreamState.Connected | StreamState.Authentificated | StreamState.Installed | StreamState.FullConnected);
             SGBDM.ListeConnexions.DbURL = VNWURL.FromString(Url);
@@ -48,7 +49,7 @@ namespace TemplateRecord.Tests
         public void Dispose()
         {
             SGBDM.Replicateur.Close();
-            _Server.Dispose();
+            Server.Dispose();
         }
     }
 }

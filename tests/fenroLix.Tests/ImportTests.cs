@@ -11,7 +11,7 @@ namespace fenroLix.Tests
 	/// calls them (its temporary folder is named after the licence, which tests cannot have).
 	/// </summary>
 	[Collection("fenroLix")]
-	public class ImportTests : IDisposable
+	public partial class ImportTests : IDisposable
 	{
 		readonly Base _B = new Base();
 

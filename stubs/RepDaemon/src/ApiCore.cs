@@ -40,7 +40,9 @@ namespace RepDaemon
 			if (def == null)
 				throw new HttpErrorException(HttpStatusCode.NotFound, "Tâche planifiée inconnue : " + noTask, true);
 			CronHost.LoadPlugins();
-			CronTache.CreateFromDefinition(def).Run(ctx, _Host.Settings.HostName);
+			CronTache tache = CronTache.CreateFromDefinition(def);
+			using (ContexteReplicateur proprietaire = new CronHost(_Host.Settings).CreateContext(_Host.Daemon.Licence, _Host.Daemon.Environment.Rights, tache.NoProfil))
+				tache.Run(proprietaire, _Host.Settings.HostName);
 		}
 
 		[RestApi(Route = "Terminal/Metrics")]

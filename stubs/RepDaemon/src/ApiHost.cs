@@ -39,7 +39,7 @@ namespace RepDaemon
 			public Session(Rights Rights, WebConnectConfig WebConnect)
 			{
 				_Rights = Rights;
-				_GrantedApi = new HashSet<string> { "Core", "Ticket", "WebConnect" };
+				_GrantedApi = new HashSet<string> { "Core", "Ticket", "WebConnect", "Bdd", "Files" };
 				this.WebConnect = WebConnect;
 			}
 
@@ -101,6 +101,8 @@ namespace RepDaemon
 			api.AddAPIFromInstance("Core", "/api/Core", new ApiCore(this));
 			api.AddAPIFromInstance("Ticket", "/api/Ticket", new ApiTicket());
 			api.AddAPIFromInstance("WebConnect", "/api/WebConnect", new ApiWebConnect());
+			api.AddAPIFromInstance("Bdd", "/api/Bdd", new ApiBdd(this));
+			api.AddAPIFromInstance("Files", "/api/Files", new ApiFiles(this));
 			api.PublishDoc("/api", false);
 		}
 

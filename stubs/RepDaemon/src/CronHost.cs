@@ -3,6 +3,7 @@ using System;
 using System.Data.Common;
 using System.IO;
 using DalvaFen;
+using DalvaFen.IO;
 using IOLicence;
 using logger;
 using NetworkLayer.Utilitaires;
@@ -46,7 +47,7 @@ namespace RepDaemon
 				throw new FENBEZO_Exception(ex, RepDaemonServer.ErreurLicence);
 			}
 			CronTache tache = LoadTask(EntryName, Config);
-			using (ContexteReplicateur ctx = CreateContext(licence, new Rights(true)))
+			using (ContexteReplicateur ctx = CreateContext(licence, new Rights(true), tache.NoProfil))
 				return tache.Run(ctx, Settings.HostName);
 		}
 
@@ -77,22 +78,33 @@ namespace RepDaemon
 		}
 
 		/// <summary>
-		/// Contexte du service sur la base des réglages, avec les paramètres que les plug-ins déclarent,
-		/// lus pour le magasin du service, et ses caches ; rendu à Dispose. Un contexte reprend les
-		/// paramètres de l'environnement du service à sa création : ils y sont posés d'abord.
+		/// Contexte du service sur la base des réglages pour une tâche de NoProfil, avec ses paramètres
+		/// (LoadParams), qui sont aussi, comme dans le programme après la connexion, ceux de
+		/// l'utilisateur courant ; rendu à Dispose.
 		/// </summary>
-		public ContexteReplicateur CreateContext(IOLicence.IOLicence Licence, Rights Rights)
+		public ContexteReplicateur CreateContext(IOLicence.IOLicence Licence, Rights Rights, string NoProfil = "")
 		{
 			ReplicationDaemon daemon = CreateDaemon(Licence, Rights);
+			LoadParams(daemon, NoProfil);
+			Parametre.CurrentUser.Params = daemon.Environment.UserParams;
+			return daemon.CreateContext(new ProgressTraitment(), null);
+		}
+
+		/// <summary>
+		/// Les paramètres que les plug-ins déclarent, lus pour le magasin du service et le profil
+		/// NoProfil, et les caches du service. Un contexte reprend les paramètres de l'environnement
+		/// du service à sa création : ils y sont posés d'abord.
+		/// </summary>
+		public void LoadParams(ReplicationDaemon daemon, string NoProfil)
+		{
 			ParamsSet set = new ParamsSet();
 			PluginManager.DefaultManager.SetParamsList(set);
 			SystemCaches.InitSystemCache(daemon.Caches, set);
 			using (ContexteReplicateur lecture = daemon.CreateContext(new ProgressTraitment(), null))
 			{
 				daemon.Caches.InvalidateAll(lecture);
-				daemon.Environment.UserParams = MetierParametre.LoadFromAllMagasinProfil(lecture, Licence, set, Settings.NoMagasin, "");
+				daemon.Environment.UserParams = MetierParametre.LoadFromAllMagasinProfil(lecture, daemon.Licence, set, Settings.NoMagasin, NoProfil ?? "");
 			}
-			return daemon.CreateContext(new ProgressTraitment(), null);
 		}
 
 		/// <summary>
@@ -102,7 +114,9 @@ namespace RepDaemon
 		{
 			VNWURL url = VNWURL.FromString(Settings.BaseURL);
 			RepEnvironment env = new RepEnvironment { NUR = Settings.NUR, NoReplicateur = Settings.NoReplicateur, NoMagasin = Settings.NoMagasin, Rights = Rights };
-			return new ReplicationDaemon(Licence, env, new SqlConnectionsPool { DbURL = url });
+			ReplicationDaemon daemon = new ReplicationDaemon(Licence, env, new SqlConnectionsPool { DbURL = url });
+			daemon.Config.RemoteConfiguration = new RepRemoteConfig { SmtpHost = Settings.SmtpHost, SmtpPort = Settings.SmtpPort };
+			return daemon;
 		}
 	}
 }

@@ -33,6 +33,8 @@ namespace RepDaemon
 			using (RepDaemonServer server = new RepDaemonServer(settings))
 			using (ApiHost api = new ApiHost(settings, new CronHost(settings).CreateDaemon(null, new Rights(false))))
 			{
+				// Les plug-ins du dossier du programme : les travaux confiés au service (ENQUEUE) en sont.
+				CronHost.LoadPlugins();
 				server.Start();
 				api.Start();
 				Console.WriteLine("RepDaemon : écoute sur {0}, base {1}", server.LocalEndPoint, settings.BaseURL);

@@ -25,7 +25,7 @@ namespace RepDaemon
 	/// sont exécutés (ContexteReplicateur) que sur une liaison dont la session a été ouverte par
 	/// OpenSession, appel fait dans le même processus.
 	/// </summary>
-	public class RepDaemonServer : IDisposable
+	public partial class RepDaemonServer : IDisposable
 	{
 		public const int ErreurLicence = 33554491;
 
@@ -39,6 +39,7 @@ namespace RepDaemon
 		private class Session
 		{
 			public string Id;
+			public string NoProfil;
 			public DbConnection Connection;
 			public ContexteReplicateur Contexte;
 		}
@@ -65,6 +66,7 @@ namespace RepDaemon
 		{
 			_MagicNumber = new IOLicenceKeeper().GetMagicNumber();
 			_Listener.Start();
+			_DemarrerFile();
 			new Thread(_Accept) { IsBackground = true, Name = "RepDaemon" }.Start();
 		}
 
@@ -92,8 +94,9 @@ namespace RepDaemon
 				using (client)
 				{
 					NetworkStream stream = client.GetStream();
-					RepServerInfos infos = new RepServerInfos { HostName = Settings.HostName, NUR = Settings.NUR, BaseNUR = Settings.NUR, NoReplicateur = Settings.NoReplicateur, NoMagasin = Settings.NoMagasin };
-					RepMessage.BuildAnswer(RepAnswerCode.Hello, _MagicNumber, infos.ToXml()).WriteTo(stream);
+					lock (_Clients)
+						_Clients[peer] = stream;
+					RepMessage.BuildAnswer(RepAnswerCode.Hello, _MagicNumber, _Infos().ToXml()).WriteTo(stream);
 					RepMessage query;
 					while ((query = RepMessage.ReadFrom(stream)) != null)
 						_Answer(peer, query).WriteTo(stream);
@@ -104,6 +107,8 @@ namespace RepDaemon
 			}
 			finally
 			{
+				lock (_Clients)
+					_Clients.Remove(peer);
 				_CloseSession(peer);
 			}
 		}
@@ -126,6 +131,12 @@ namespace RepDaemon
 						return RepMessage.BuildAnswer(RepAnswerCode.OK, "", Query.Datas ?? "", derniere, derniere);
 					case "INSTALL":
 						return _Install(Query.Datas);
+					case "PASSWORD":
+					case "LIVEMSG":
+					case "ISOLATION":
+					case "MODEECOLE":
+					case "ENQUEUE":
+						return _Commande(Peer, Query);
 					case "WRITEBASE":
 					case "TRANSACTION":
 					case "COMMIT":
@@ -244,14 +255,14 @@ namespace RepDaemon
 		}
 
 		/// <summary>
-		/// Ouvre une session sur la liaison venue de Client (le poste vu par le service) : ses
-		/// écritures vont à la base des réglages. Rend l'identifiant de la session.
+		/// Ouvre une session sur la liaison venue de Client (le poste vu par le service), pour le
+		/// profil NoProfil : ses écritures vont à la base des réglages. Rend l'identifiant de la session.
 		/// </summary>
-		public string OpenSession(IPEndPoint Client)
+		public string OpenSession(IPEndPoint Client, string NoProfil = "")
 		{
 			DbConnection cnx = _Connect();
 			RepEnvironment env = new RepEnvironment { NUR = Settings.NUR, NoReplicateur = Settings.NoReplicateur, NoMagasin = Settings.NoMagasin };
-			Session session = new Session { Id = Guid.NewGuid().ToString("N"), Connection = cnx, Contexte = new ContexteReplicateur(new ProgressTraitment(), env, cnx) };
+			Session session = new Session { Id = Guid.NewGuid().ToString("N"), NoProfil = NoProfil, Connection = cnx, Contexte = new ContexteReplicateur(new ProgressTraitment(), env, cnx) };
 			lock (_Sessions)
 			{
 				_CloseSession(Client);
@@ -279,6 +290,7 @@ namespace RepDaemon
 		public void Dispose()
 		{
 			_Listener.Stop();
+			_File?.Dispose();
 			List<IPEndPoint> clients;
 			lock (_Sessions)
 				clients = new List<IPEndPoint>(_Sessions.Keys);

@@ -5,7 +5,7 @@ namespace RepDaemon
 {
 	/// <summary>
 	/// Réglages du remplaçant du service de réplication (repdaemon.xml) : adresse d'écoute (et port de l'API web), URL
-	/// de la base, fichier de licence du service et identité rendue aux clients.
+	/// de la base, fichier de licence du service, identité rendue aux clients et passerelle mail des messages.
 	/// </summary>
 	public class RepDaemonSettings : SerializableXml<RepDaemonSettings>
 	{
@@ -18,5 +18,7 @@ namespace RepDaemon
 		public int NUR;
 		public int NoReplicateur;
 		public string NoMagasin = "";
+		public string SmtpHost = "127.0.0.1";
+		public int SmtpPort = 25;
 	}
 }
