@@ -16,7 +16,7 @@ namespace RepClient
 	/// <summary>
 	/// L'API web du service (WebServiceURI, rendue à la connexion) : la méthode «A.B» est
 	/// WebServiceURI/api/A/B, ses arguments vont en paires nom, valeur dans la requête, la
-	/// session en en-tête «X-API-Token: SessionID», que lit le RestAPIManager du service.
+	/// session en «X-API-Token: SessionID».
 	/// </summary>
 	public class WebAPI
 	{
