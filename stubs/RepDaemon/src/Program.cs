@@ -30,11 +30,11 @@ namespace RepDaemon
 					return 1;
 				}
 			}
+			// Les plug-ins du dossier du programme : les travaux confiés au service en sont, et leurs paramètres sont ceux du service.
+			CronHost.LoadPlugins();
 			using (RepDaemonServer server = new RepDaemonServer(settings))
-			using (ApiHost api = new ApiHost(settings, new CronHost(settings).CreateDaemon(null, new Rights(false))))
+			using (ApiHost api = new ApiHost(settings, server.Daemon))
 			{
-				// Les plug-ins du dossier du programme : les travaux confiés au service (ENQUEUE) en sont.
-				CronHost.LoadPlugins();
 				server.Start();
 				api.Start();
 				Console.WriteLine("RepDaemon : écoute sur {0}, base {1}", server.LocalEndPoint, settings.BaseURL);

@@ -33,7 +33,8 @@ namespace RepDaemon
 		private Timer _File;
 
 		/// <summary>
-		/// Le service vu par les travaux qu'on lui confie : ses paramètres, ceux de son magasin, lus à la première demande.
+		/// Le service vu par les travaux qu'on lui confie et par son API web : ses paramètres, ceux de son
+		/// magasin, lus à la première demande ; sa file est exécutée chaque seconde.
 		/// </summary>
 		public ReplicationDaemon Daemon
 		{
