@@ -22,17 +22,18 @@ namespace TemplateRecord.Tests
     /// </summary>
     public class ServiceTest : IDisposable
     {
-        public readonly RepDaemonServer Server;
+        readonly RepDaemonServer _Server;
+        public RepDaemonServer Server { get { return _Server; } }
 
         /// <summary>Le service du magasin NoMagasin ; l'utilisateur connecté est le profil 1.</summary>
         public ServiceTest(string Url, string NoMagasin = "1")
         {
-            Server = new RepDaemonServer(new RepDaemonSettings { Listen = "127.0.0.1", Port = 0, BaseURL = Url, LicenceFile = Path.GetTempFileName(), NUR = 5, NoMagasin = NoMagasin });
-            Server.Start();
+            _Server = new RepDaemonServer(new RepDaemonSettings { Listen = "127.0.0.1", Port = 0, BaseURL = Url, LicenceFile = Path.GetTempFileName(), NUR = 5, NoMagasin = NoMagasin });
+            _Server.Start();
             RepStream rs = SGBDM.Replicateur;
-            rs.OpenMultiHosts(new ProgressTraitment(), "127.0.0.1:" + Server.LocalEndPoint.Port, "", "", new OpenConfig { bInstallMode = true });
+            rs.OpenMultiHosts(new ProgressTraitment(), "127.0.0.1:" + _Server.LocalEndPoint.Port, "", "", new OpenConfig { bInstallMode = true });
             TcpClient client = (TcpClient)typeof(RepStream).GetField("_Client", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(rs);
-            string session = Server.OpenSession((IPEndPoint)client.Client.LocalEndPoint, "1");
+            string session = _Server.OpenSession((IPEndPoint)client.Client.LocalEndPoint, "1");
             Set(rs, "CurrentUser", new RepConnectedUser { No_Profil = "1", Name = "test", BaseParams = Url });
             Set(rs, "CurrentRights", new Rights(true));
             Set(rs, "CurrentToken", new Token(new OriginalToken("TEST", DateTime.Today.AddDays(1), TokenKind.Profil)) { NoMagasin = NoMagasin });
@@ -49,7 +50,7 @@ namespace TemplateRecord.Tests
         public void Dispose()
         {
             SGBDM.Replicateur.Close();
-            Server.Dispose();
+            _Server.Dispose();
         }
     }
 }
