@@ -30,8 +30,10 @@ namespace RepDaemon
 					return 1;
 				}
 			}
+			// Les plug-ins du dossier du programme : les travaux confiés au service en sont, et leurs paramètres sont ceux du service.
+			CronHost.LoadPlugins();
 			using (RepDaemonServer server = new RepDaemonServer(settings))
-			using (ApiHost api = new ApiHost(settings, new CronHost(settings).CreateDaemon(null, new Rights(false))))
+			using (ApiHost api = new ApiHost(settings, server.Daemon))
 			{
 				server.Start();
 				api.Start();

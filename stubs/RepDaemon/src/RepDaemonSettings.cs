@@ -5,7 +5,7 @@ namespace RepDaemon
 {
 	/// <summary>
 	/// Réglages du remplaçant du service de réplication (repdaemon.xml) : adresse d'écoute (et port de l'API web), URL
-	/// de la base, fichier de licence du service, dossier de sa piste d'audit NF525 et identité rendue aux clients.
+	/// de la base, fichier de licence du service, dossier de sa piste d'audit NF525, identité rendue aux clients et passerelle mail des messages.
 	/// </summary>
 	public class RepDaemonSettings : SerializableXml<RepDaemonSettings>
 	{
@@ -19,5 +19,7 @@ namespace RepDaemon
 		public int NUR;
 		public int NoReplicateur;
 		public string NoMagasin = "";
+		public string SmtpHost = "127.0.0.1";
+		public int SmtpPort = 25;
 	}
 }
