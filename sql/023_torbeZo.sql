@@ -103,6 +103,8 @@ CREATE TABLE IF NOT EXISTS clidiffusionlien (
     dateentrer timestamp,
     PRIMARY KEY (no_clidiffusion, no_membre)
 );
+-- Last change of a subscription: the meta-central export of customers dates a family by it (MetierClient.Client).
+ALTER TABLE clidiffusionlien ADD COLUMN IF NOT EXISTS t_lastmaj timestamp NOT NULL DEFAULT now();
 
 -- Pairs of members marked as not duplicates.
 CREATE TABLE IF NOT EXISTS membrenotdouble (

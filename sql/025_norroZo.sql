@@ -140,6 +140,8 @@ CREATE TABLE IF NOT EXISTS listesequencephoto (
     index integer NOT NULL DEFAULT 0,
     PRIMARY KEY (no_sequencephoto, no_photo)
 );
+-- Its own number, by which a photo taken out of a sequence is deleted (the record's delete instruction).
+ALTER TABLE listesequencephoto ADD COLUMN IF NOT EXISTS no_listesequencephoto bigint;
 CREATE TABLE IF NOT EXISTS photo (
     no_photo bigint PRIMARY KEY,
     data text NOT NULL DEFAULT '',

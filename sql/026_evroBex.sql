@@ -85,7 +85,9 @@ CREATE TABLE IF NOT EXISTS caisses_log (
     tiroir integer NOT NULL DEFAULT 0,
     datetiroir date
 );
--- Blind bank deposit per payment type.
+-- Blind bank deposit per payment type; the payment types counted blind at the end of the day carry
+-- remiseaveugle (MetierRBAvengle).
+ALTER TABLE reglement ADD COLUMN IF NOT EXISTS remiseaveugle boolean NOT NULL DEFAULT false;
 CREATE TABLE IF NOT EXISTS remiseaveugle (
     no_remiseaveugle bigint PRIMARY KEY,
     no_entvte bigint,

@@ -125,6 +125,9 @@ CREATE TABLE IF NOT EXISTS entmvt (
     maj integer NOT NULL DEFAULT 0,
     t_lastmodif timestamp NOT NULL DEFAULT now()
 );
+-- The meta-central tag of an order or reception (025 MetaCentral.MaxTagMouvement reads the highest).
+ALTER TABLE entcde ADD COLUMN IF NOT EXISTS tagmeta varchar(64) NOT NULL DEFAULT '';
+ALTER TABLE entmvt ADD COLUMN IF NOT EXISTS tagmeta varchar(64) NOT NULL DEFAULT '';
 CREATE TABLE IF NOT EXISTS ligmvt (
     no_ligmvt bigint PRIMARY KEY,
     no_entmvt bigint,
@@ -176,6 +179,9 @@ CREATE TABLE IF NOT EXISTS taxe (
     t_taxe2 numeric(9,4) NOT NULL DEFAULT 0,
     t_federale numeric(9,4) NOT NULL DEFAULT 0
 );
+-- The default tax group (1 << 14 | NUR 0) that a sale line without a model falls back to when the setting
+-- ParamTaxeDefault is not set (026 MetierDebit.AddDetail); it has no rate until one is given for a country.
+INSERT INTO groupe_taxe (no_groupe_taxe, libelle) VALUES (1 << 14, 'Taxe par défaut');
 
 -- Store tasks (internet sales to invoice or to prepare).
 CREATE TABLE IF NOT EXISTS task (

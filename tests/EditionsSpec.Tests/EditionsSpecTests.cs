@@ -126,19 +126,6 @@ namespace EditionsSpec.Tests
 			}
 		}
 
-		/// <summary>
-		/// Une brique d'édition de la bibliothèque (table definitions, catégorie 16), sous l'UID que
-		/// les éditions nomment, avec sa requête de libellés.
-		/// </summary>
-		void Brique(string Uid, string Champ, ElementFieldType Type, string UidLibelle = null, string RequeteLibelle = null)
-		{
-			ManagedReports.Elements.EMSQLElement brique = new ManagedReports.Elements.EMSQLElement { UID = Uid, SQLField = new ManagedReports.Elements.EMSQLField(Champ), Type = Type, Name = new LoadResources.LocalizableString(Champ) };
-			if (UidLibelle != null)
-				brique.SQLGetRowLibs = new[] { new ManagedReports.Elements.EMSQLQuery { UID = UidLibelle, SQLQuery = RequeteLibelle } };
-			long no = Poser("definitions", Numero());
-			Sql("INSERT INTO definitions (no_definitions, category, def, uid) VALUES (@p0, 16, @p1, @p2)", no, brique.ExportToXml(), Uid);
-		}
-
 		static long Numero()
 		{
 			lock (_Hasard)

@@ -39,19 +39,6 @@ namespace EditionsSpec.Tests
 			return mag;
 		}
 
-		/// <summary>
-		/// Les briques des lignes de vente que la feuille de journée nomme : vendeur, marque, RFS,
-		/// modèle-critère, taille.
-		/// </summary>
-		void BriquesDesVentes()
-		{
-			Brique("{6fb488cf-8689-493e-9576-d1826e110612}", "detvte.no_vendeur", ElementFieldType.Lib, "{519bf021-0f3b-41ea-902b-4ac3310ad7c3}", "SELECT no_vendeur, code_vendeur, nom FROM vendeur");
-			Brique("{d5ec042c-e1fe-4d17-aa07-f356643aed6d}", "modele.no_marque", ElementFieldType.Lib, "{d0285783-41e2-48af-b597-f87634facd44}", "SELECT no_marque, nom, nom FROM marque");
-			Brique("{c89dca8f-b44e-46be-ac46-c83b59352965}", "detvte.no_sous_famille", ElementFieldType.Lib, "{a4260d07-9418-4aa1-894c-3604a5bf440d}", "SELECT no_sous_famille, code_rfs, libelle FROM sous_famille");
-			Brique("{9a3f05c0-389a-45e6-be45-ca2c9b3f42cf}", "critmod.no_critmod", ElementFieldType.Lib, "{6ea3523a-52cc-419f-9640-221114d3fea5}", "SELECT c.no_critmod, m.code_modele, ADDSTR(m.libelle, ' ', c.libelle) FROM critmod AS c JOIN modele AS m USING (no_modele)");
-			Brique("{e6aba08d-ab2e-4949-9627-bd06008bd7b5}", "article.no_libtaille", ElementFieldType.Lib, "{66503acd-cca1-41a2-9fef-5db2ecf41a03}", "SELECT no_libtaille, ordre, libelle FROM libtaille");
-		}
-
 		FilterComponent FiltreJournee(long Mag)
 		{
 			return FilterComponent.CreateForEntvte(_Ctx.Pool, _Ctx.UserParams, _Jour, _Jour, false, 2, 2, new[] { Mag.ToString() });
@@ -61,7 +48,6 @@ namespace EditionsSpec.Tests
 		public void The_daily_sheet_lists_the_days_sales_payments_and_float()
 		{
 			long mag = Journee(out long ent);
-			BriquesDesVentes();
 			FeuilleJournee.FeuilleJournee feuille = new FeuilleJournee.FeuilleJournee(_Ctx) { Filter = FiltreJournee(mag) };
 			string[] pages = Pdf((IPrintableFormater)feuille.Build(_Ctx, _Fr), "feuille");
 			Assert.Single(pages);
@@ -102,7 +88,6 @@ namespace EditionsSpec.Tests
 			Assert.Equal(2, pages.Length);
 			Assert.Contains("Nouveau Fonds 200", pages[1]);
 
-			BriquesDesVentes();
 			args.FeuilleJournee = true;
 			args.ReportOptions.Name = "feuille";
 			Reussie(Tache("EditionsSpec|EditionsSpec.Cron.EditBrouillard", args.ToXml()));

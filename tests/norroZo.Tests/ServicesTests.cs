@@ -236,5 +236,29 @@ namespace norroZo.Tests
 			Assert.Equal("", Sql("SELECT data FROM photo WHERE no_photo = @p0", noPhoto));
 			Assert.Equal(originale, MetierSequencePhoto.GetPhotoFile(ctx, noPhoto, PhotoSize.Full));
 		}
+
+		[Fact]
+		public void A_photo_deleted_from_a_saved_sequence_leaves_the_others_in_their_order()
+		{
+			long mag = Magasin("Magasin", 0);
+			ContexteReplicateur ctx = Utilisateur("luc" + mag, mag, out long prof);
+			MetierSequencePhoto seq = new MetierSequencePhoto(ctx.UserParams);
+			seq.SetSequencePhotoNom("Vitrine");
+			foreach (int largeur in new[] { 10, 20, 30 })
+				using (Bitmap b = new Bitmap(largeur, 10))
+					seq.AddPhoto(b, ImageFormat.Png);
+			seq.Sauvegarde(ctx);
+			long no = seq.GetSequencePhotoNoSequencePhoto();
+			_Nettoyage.Add("DELETE FROM listesequencephoto WHERE no_sequencephoto = " + no);
+			Poser("sequencephoto", no);
+
+			MetierSequencePhoto lue = MetierSequencePhoto.LoadFromSequencePhoto(ctx, no.ToString());
+			lue.DeletePhoto(lue.GetPhotos()[1].No_Photo);
+			lue.Sauvegarde(ctx);
+
+			List<MetierSequencePhoto.Photo> photos = MetierSequencePhoto.LoadFromSequencePhoto(ctx, no.ToString()).GetPhotos();
+			Assert.Equal(new[] { 10, 30 }, new[] { photos[0].Image.Width, photos[1].Image.Width });
+			Assert.Equal(2L, Sql("SELECT count(*) FROM listesequencephoto WHERE no_sequencephoto = @p0", no));
+		}
 	}
 }

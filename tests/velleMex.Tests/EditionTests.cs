@@ -103,30 +103,12 @@ namespace velleMex.Tests
 		}
 
 		/// <summary>
-		/// Une brique d'édition de la bibliothèque (definitions, catégorie 16), sous l'UID que
-		/// PhotoTop nomme, avec sa requête de libellés (comme tests/EditionsSpec.Tests).
+		/// Two top-selling models of a family of the shoes department in the Paris Opéra zone.
 		/// </summary>
-		void Brique(string Uid, string Champ, ElementFieldType Type, string UidLibelle = null, string RequeteLibelle = null)
+		void Ventes()
 		{
-			ManagedReports.Elements.EMSQLElement brique = new ManagedReports.Elements.EMSQLElement { UID = Uid, SQLField = new ManagedReports.Elements.EMSQLField(Champ), Type = Type, Name = new LoadResources.LocalizableString(Champ) };
-			if (UidLibelle != null)
-				brique.SQLGetRowLibs = new[] { new ManagedReports.Elements.EMSQLQuery { UID = UidLibelle, SQLQuery = RequeteLibelle } };
-			Ligne("definitions", "category, def, uid", 16, brique.ExportToXml(), Uid);
-		}
-
-		/// <summary>
-		/// The edit builds 009's PhotoTop on the elements of the analyses read from the base
-		/// (the family, the photo and the price, set here as the program's base holds them) and on
-		/// the top sales; the window previews it, and the previewed report, rendered to PDF,
-		/// holds a box per model under its zone and family.
-		/// </summary>
-		[Fact]
-		public void The_top_photos_entry_opens_the_report_window_whose_edit_previews_the_top_sales_by_zone_and_family()
-		{
-			Brique("{204db0d9-616e-4f13-88ef-bad35e74c5d1}", "famille.no_famille", ElementFieldType.Lib, "{a2c1a547-6194-497b-815b-81aa113520c2}", "SELECT no_famille, code_famille, libelle FROM famille");
-			Brique("{f1636086-1128-41be-8211-2c614b4ac796}", "critmod.no_sequencephoto", ElementFieldType.RefPhoto);
-			Brique("{9b4351b5-cd33-4393-8609-673e84c6427e}", "article.pva", ElementFieldType.Money);
-			long famille = Ligne("famille", "code_famille, libelle", "ESC", "Escarpins");
+			long rayon = Ligne("rayon", "code_rayon, libelle", "CHA", "Chaussures");
+			long famille = Ligne("famille", "code_famille, libelle, no_rayon", "ESC", "Escarpins", rayon);
 			long sousFamille = Ligne("sous_famille", "code_rfs, libelle, no_famille", "ESC1", "Escarpins cuir", famille);
 			foreach (var (code, position, pva) in new[] { ("ESC-ROUGE", 1, 90m), ("ESC-NOIR", 2, 80m) })
 			{
@@ -135,11 +117,19 @@ namespace velleMex.Tests
 				Ligne("article", "no_critmod, pva", critmod, pva);
 				Ligne("topvente", "description, info1, info2, position", code, "Top", "Paris Opéra", position);
 			}
+		}
 
+		/// <summary>
+		/// The entry's window, its level chosen (Niveau: the radio button), edited: the previewed
+		/// report rendered to PDF, as text.
+		/// </summary>
+		string Apercu(string Niveau)
+		{
 			PluginManager.DefaultManager.GetAllEntries().Single(e => e.Name == "A&nalyses|&Top photos").Launch();
 			Application.DoEvents();
 			Form fenetre = WindowsManager.Manager.Search(typeof(Jaldadex.PluginParametrage).Assembly.GetType("Jaldadex.EditionsPhotoTop")).Single();
 			Assert.True(((RadioButton)fenetre.Controls.Find("vFamille", true).Single()).Checked);
+			((RadioButton)fenetre.Controls.Find(Niveau, true).Single()).Checked = true;
 
 			// A box (a failed build) is noted and closed, so the test never waits on it
 			string boite = null;
@@ -169,10 +159,29 @@ namespace velleMex.Tests
 			using (PdfDocument doc = PdfDocument.Open(pdf))
 				page = string.Join(" ", doc.GetPages().Select(p => string.Join(" ", p.GetWords().Select(w => w.Text))));
 			File.Delete(pdf);
-			// The zone and the family over the count, then a box per model: position, code, photo, price
-			Assert.Contains("PARIS OPÉRA ESCARPINS Nombre de modèles : 2.00 1.00 ESC-ROUGE 2.00 ESC-NOIR (Pas de photo.) (Pas de photo.) ¤90.00 ¤80.00", page);
 			apercu.Close();
 			fenetre.Close();
+			return page;
+		}
+
+		/// <summary>
+		/// The edit builds 009's PhotoTop on the analysis elements that the base ships (family,
+		/// photo, price) and on the top sales; the previewed report holds a box per model under its
+		/// zone and family.
+		/// </summary>
+		[Fact]
+		public void The_top_photos_entry_opens_the_report_window_whose_edit_previews_the_top_sales_by_zone_and_family()
+		{
+			Ventes();
+			// The zone and the family over the count, then a box per model: position, code, photo, price
+			Assert.Contains("PARIS OPÉRA ESCARPINS Nombre de modèles : 2.00 1.00 ESC-ROUGE 2.00 ESC-NOIR (Pas de photo.) (Pas de photo.) ¤90.00 ¤80.00", Apercu("vFamille"));
+		}
+
+		[Fact]
+		public void By_department_the_top_sales_are_grouped_under_the_department_of_their_family()
+		{
+			Ventes();
+			Assert.Contains("PARIS OPÉRA CHAUSSURES Nombre de modèles : 2.00 1.00 ESC-ROUGE 2.00 ESC-NOIR", Apercu("vRayon"));
 		}
 	}
 }
