@@ -192,5 +192,37 @@ namespace evroBex.Tests
 			Assert.ThrowsAny<Exception>(() => md.Sauvegarde(_B.Ctx));
 			Assert.Equal(0L, Convert.ToInt64(_B.Sql("SELECT count(*) FROM ligvte WHERE no_entvte = @p0", jv.GetEntVteNoEntVte())));
 		}
+		[Fact]
+		public void A_line_typed_by_a_code_of_no_article_is_sold_in_the_default_tax_group()
+		{
+			MetierJourneeVente jv = OuvrirJournee();
+			MetierDebit md = jv.CreateDebit(_B.Ctx, Base.Vendeur);
+			md.AddDetail(_B.Ctx, "Z2899", TAction.PdtNormal, 1, 15m);
+			md.AddModReg("esp2", 15m);
+			md.SetNomLogiciel("caisse test");
+			md.Sauvegarde(_B.Ctx);
+			Assert.Equal(15m, (decimal)_B.Sql("SELECT pvtttc FROM detvte WHERE no_ligvte = @p0 AND code = 'Z2899'", md.GetLigVteNoLigVte().Value));
+		}
+		[Fact]
+		public void The_blind_deposit_lists_the_payment_types_counted_blind_with_the_days_takings()
+		{
+			long cheque = Base.No(40);
+			foreach (string t in new[] { "rev_reglement", "reglement" })
+				_B.Sql("INSERT INTO " + t + " (no_rev_reglement, no_reglement, type_reg, libelle, flag) VALUES (@p0, @p0, 'chqa', 'Chèque compté', @p1) ON CONFLICT DO NOTHING", cheque, (int)ComportementReglement.Cheque);
+			_B.Sql("UPDATE reglement SET remiseaveugle = true WHERE no_reglement = @p0", cheque);
+			MetierJourneeVente jv = OuvrirJournee();
+			MetierDebit md = jv.CreateDebit(_B.Ctx, Base.Vendeur);
+			md.AddDetail(_B.Ctx, (long?)Base.SousFamille, 1, 30m, "a5", "Article 5");
+			md.AddModReg("chqa", 30m);
+			md.SetNomLogiciel("caisse test");
+			md.Sauvegarde(_B.Ctx);
+
+			MetierRBAvengle.RemiseAvengle remise = jv.CreateMetierRBAvengle(_B.Ctx).GetRemiseAvengles().Single();
+			Assert.Equal("Chèque compté", remise.Libelle);
+			remise.Montant = 25m;
+			Assert.False(remise.IsCorrecte());
+			remise.Montant = 30m;
+			Assert.True(remise.IsCorrecte());
+		}
 	}
 }

@@ -153,6 +153,19 @@ namespace norroZo.Tests
 		}
 
 		[Fact]
+		public void The_server_state_gives_the_highest_meta_central_tags_of_the_calling_licence()
+		{
+			Sql("INSERT INTO internaldatas (data_name, data_value) VALUES ('IDMETA', 'serveur28') ON CONFLICT DO NOTHING");
+			_Nettoyage.Add("DELETE FROM internaldatas WHERE data_name = 'IDMETA' AND data_value = 'serveur28'");
+			foreach (var (table, tag) in new[] { ("entcde", "lic28+00000000005"), ("entmvt", "lic28+00000000007"), ("mvtmagasin", "lic28+00000000003"), ("ligvte", "lic28+00000000009"), ("entmvt", "autre+00000000099") })
+				Sql(string.Format("INSERT INTO {0} (no_{0}, tagmeta) VALUES (@p0, @p1)", table), Poser(table, Numero()), tag);
+
+			MetaCentral.EtatServeur etat = MetaCentral.RechercheEtatServeur(_Ctx, new MetaCentral.MetaComportement(), "LIC28");
+			Assert.Equal("lic28+00000000007", etat.TagMouvement);
+			Assert.Equal("lic28+00000000009", etat.TagVente);
+		}
+
+		[Fact]
 		public void A_countrys_save_recomputes_its_phone_checks_and_renaming_it_revises_its_stores()
 		{
 			MetierPays pays = new MetierPays();
