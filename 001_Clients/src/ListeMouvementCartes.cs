@@ -552,7 +552,7 @@ namespace Clients
             // bDebit
             // 
             this.bDebit.AutoGt = true;
-            this.bDebit.ChampSQL = "h.n_.debit";
+            this.bDebit.ChampSQL = "h.n_debit";
             this.bDebit.ColFont = new Font("Microsoft Sans Serif", 8.25F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
             this.bDebit.ColForeColor = Color.Black;
             this.bDebit.Font = new Font("Microsoft Sans Serif", 8.25F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));

@@ -36,7 +36,7 @@ namespace Clients.Tests
 		static Session()
 		{
 			// Les clients et les assemblages qu'ils nomment, qui déclarent leurs réglages (comme Polaris charge bin/).
-			foreach (Type t in new[] { typeof(PlugInfos), typeof(norroZo.PluginParametrage), typeof(ralrifen_GestionStock.PluginParametres), typeof(torbeZo.PlugInfos) })
+			foreach (Type t in new[] { typeof(PlugInfos), typeof(norroZo.PluginParametrage), typeof(ralrifen_GestionStock.PluginParametres), typeof(torbeZo.PlugInfos), typeof(ManagedReports.PluginInfosElement) })
 				Plugins.LoadPlugins(t.Assembly, true);
 			foreach (AssemblyName n in typeof(PlugInfos).Assembly.GetReferencedAssemblies().Where(n => Plugins.Plugins.All(p => p.GetType().Assembly.GetName().Name != n.Name) && System.IO.File.Exists(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(PlugInfos).Assembly.Location), n.Name + ".dll"))))
 				Plugins.LoadPlugins(Assembly.Load(n), true);

@@ -22,9 +22,14 @@ namespace Clients.Tests
 
 		public TravauxTests(Session s) { _S = s; }
 
+		readonly System.Collections.Generic.List<string> _Nettoyage = new System.Collections.Generic.List<string>();
+
 		public void Dispose()
 		{
 			_S.Fermer();
+			_Nettoyage.Reverse();
+			foreach (string sql in _Nettoyage)
+				Session.Sql(sql);
 			FicheClientsTests.Nettoyer(_Nom);
 		}
 
@@ -77,6 +82,70 @@ namespace Clients.Tests
 			Assert.Equal(0, achats.Items.Count);
 			Assert.Equal(0, factures.Items.Count);
 			Session.Sql("DELETE FROM code WHERE code = @p0", _Nom);
+		}
+
+		/// <summary>
+		/// Une vente faite avec la carte du client, réglée et facturée, et un mouvement de points à la main : l'onglet
+		/// des comptes montre son règlement, celui des factures sa vente, celui des mouvements la vente, le mouvement
+		/// et l'état de la carte.
+		/// </summary>
+		[Fact]
+		public void Les_onglets_des_comptes_des_factures_et_des_mouvements_montrent_la_vente_faite_avec_la_carte()
+		{
+			ListeClients l = Client(out long no);
+			long carte = Convert.ToInt64(Session.Sql("SELECT no_carte FROM carte WHERE no_membre = @p0", no));
+			long Ligne(string Table, string Colonnes, params object[] Valeurs)
+			{
+				long n = Convert.ToInt64(Session.Sql(string.Format("SELECT COALESCE(MAX(no_{0}), 0) + 1 FROM {0}", Table)));
+				Session.Sql(string.Format("INSERT INTO {0} (no_{0}, {1}) VALUES (@p0{2})", Table, Colonnes, string.Concat(Valeurs.Select((v, i) => ", @p" + (i + 1)))), new object[] { n }.Concat(Valeurs).ToArray());
+				_Nettoyage.Add(string.Format("DELETE FROM {0} WHERE no_{0} = {1}", Table, n));
+				return n;
+			}
+			long reglement = Ligne("reglement", "type_reg, libelle", "chq", "Chèque");
+			long jour = Ligne("entvte", "no_magasin, caisse, date_vte", 1L, 1, DateTime.Today);
+			long vente = Ligne("ligvte", "no_entvte, no_carte, n_debit, libelle, version, heureutc, no_rev_profil", jour, carte, 4242L, "Vente test", 600000000000000000L, DateTime.UtcNow, 1L);
+			Ligne("modreg", "no_ligvte, no_reglement, rg", vente, reglement, 42m);
+			Ligne("facture", "no_ligvte, codefacture, pvtttc", vente, "FA-4242", 42m);
+			Ligne("his_carte", "no_carte, no_rev_user, typemodif, heure, n_point", carte, 1L, 3, DateTime.Now, 10);
+
+			Browse.Browse comptes = Onglet<ListeComptesAchats>(l, "browseComptes");
+			Session.Attendre(() => comptes.Items.Count == 1, "comptes");
+			Browse.Browse factures = Onglet<ListeFactures>(l, "browseFactures");
+			Session.Attendre(() => factures.Items.Count == 1, "factures");
+			Browse.Browse mouvements = Onglet<ListeMouvementCartes>(l, "browseCartes");
+			// La vente, chaque ligne d'historique de la carte (dont celle de sa création), son état
+			long historique = Convert.ToInt64(Session.Sql("SELECT count(*) FROM his_carte WHERE no_carte = @p0", carte));
+			Session.Attendre(() => mouvements.Items.Count == historique + 2, "mouvements");
+			Assert.DoesNotContain(Session.Boites, b => b.StartsWith("journal"));
+		}
+
+		/// <summary>Sur l'imprimante de pages, la carte du client choisie dans son onglet sort dans le format des cartes de fidélité.</summary>
+		[Fact]
+		public void La_carte_choisie_s_imprime_dans_le_format_des_cartes_de_fidelite()
+		{
+			Parametre.CurrentUser.Params.SetValue("cf-use-windows-printer", true);
+			try
+			{
+				ListeClients l = Client(out long no);
+				Browse.Browse cartes = Onglet<ListeCartes>(l, "browseCartes");
+				Session.Attendre(() => cartes.Items.Count == 1 && cartes.SelectValide(), "cartes");
+				ListeCartes onglet = Session.Champ<object[]>(l, "_LoadedAddons").OfType<ListeCartes>().Single();
+				Session.Champ<VButton>(onglet, "vButton1").PerformClick();
+				LienSGBDM.Impressions.VPreviewWindow apercu = null;
+				Session.Attendre(() => (apercu = Application.OpenForms.OfType<LienSGBDM.Impressions.VPreviewWindow>().FirstOrDefault()) != null, "aperçu");
+				string pdf = System.IO.Path.GetTempFileName();
+				new VReport.Renderer.PDF(Session.Champ<LienSGBDM.Impressions.VPreviewControl>(apercu, "vPreviewControl1").Formater).Render(Parametre.CurrentUser.Params, pdf, "carte");
+				string texte;
+				using (UglyToad.PdfPig.PdfDocument doc = UglyToad.PdfPig.PdfDocument.Open(pdf))
+					texte = string.Join(" ", doc.GetPages().Select(p => string.Join(" ", p.GetWords().Select(w => w.Text))));
+				System.IO.File.Delete(pdf);
+				apercu.Close();
+				Assert.Contains(_Nom, texte);
+			}
+			finally
+			{
+				Parametre.CurrentUser.Params.SetValue("cf-use-windows-printer", false);
+			}
 		}
 
 		[Fact]
