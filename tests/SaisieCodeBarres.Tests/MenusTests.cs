@@ -39,5 +39,28 @@ namespace SaisieCodeBarres.Tests
 			Assert.False(f.Visible);
 			f.Close();
 		}
+
+		/// <summary>
+		/// Le choix de l'inventaire d'une saisie (le sélecteur des inventaires que porte l'entête EnteteInv, qui lit la
+		/// licence à son ouverture) trouve l'inventaire par son libellé.
+		/// </summary>
+		[Fact]
+		public void Le_choix_de_l_inventaire_d_une_saisie_trouve_l_inventaire_par_son_libelle()
+		{
+			long n = (DateTime.Now.Ticks / 10) % 1000000000000L;
+			Sql("INSERT INTO invent (no_invent, date, libelle) VALUES (@p0, current_date, @p1)", n, "Inventaire " + n);
+			Form f = new Form { Owner = _Session.Principale };
+			AvTextBox.AvRechFile inventaire = new AvTextBox.AvRechFile { TableToUse = AvTextBox.AvRechFile.table.inventaire };
+			f.Controls.Add(inventaire);
+			f.Controls.Add(new TextBox());
+			f.Show();
+			inventaire.vSaisieText.Focus();
+			inventaire.vSaisieText.Text = "Inventaire " + n;
+			Message tab = Message.Create(inventaire.vSaisieText.Handle, 0x0100, (IntPtr)Keys.Tab, IntPtr.Zero);
+			inventaire.vSaisieText.PreProcessMessage(ref tab);
+			Assert.True(inventaire.CheckMustExist(true));
+			Assert.Equal(n.ToString(), inventaire.Choix);
+			f.Close();
+		}
 	}
 }

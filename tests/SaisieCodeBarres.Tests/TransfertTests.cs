@@ -87,5 +87,28 @@ namespace SaisieCodeBarres.Tests
 			Assert.Equal(2, taille.Saisie);
 			Assert.Equal(4, comparaison.CptBARInconnus);
 		}
+
+		/// <summary>
+		/// Le choix des transferts à lier à une saisie (SelectionTransfert, comme l'ouvre le bouton de l'entête EnteteTra) :
+		/// les transferts émis qui attendent encore des quantités.
+		/// </summary>
+		[Fact]
+		public void Le_choix_des_transferts_montre_les_transferts_emis_en_attente()
+		{
+			long n = (DateTime.Now.Ticks / 10) % 1000000000000L;
+			Magasins(n);
+			Sql("INSERT INTO mvtent (no_mvtent, libelle) VALUES (@p0, @p1)", n, "Attente " + n);
+			Sql("INSERT INTO mvtmagasin (no_mvtmagasin, no_mvtent, typeent, no_magasin, no_magasinlien, maj, t_qt_cde) VALUES (@p0, @p0, 32, @p0, @p1, 2, 3)", n, n + 1);
+			Form entete = new Form { Owner = _Session.Principale };
+			entete.Show();
+			SelectionTransfert choix = new SelectionTransfert(piu_GestionStock.Metier.Mouvement.MetierMvt.TypeUniversalMvt.MvtTranfertEmis);
+			choix.ShowOwned(entete);
+			Calme(choix);
+			ListTransfert liste = Champ<ListTransfert>(choix, "_Liste");
+			Champ<CheckBox>(liste, "vMonmagasin").Checked = false;
+			Attendre(() => liste.BrowseTra.Items.Cast<Listes.BListViewItem>().Any(i => i.data.Any(d => Convert.ToString(d.donnee) == "Attente " + n)), "transfert en attente");
+			choix.Close();
+			entete.Close();
+		}
 	}
 }
