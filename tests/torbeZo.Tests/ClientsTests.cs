@@ -169,6 +169,38 @@ namespace torbeZo.Tests
 			Assert.Equal("annie|Bâtiment B", Sql("SELECT m.prenom || '|' || a.adresse2 FROM membre m JOIN familleclient f USING(no_familleclient) JOIN adresses a ON a.no_adresses = f.no_adresses WHERE m.no_membre = @p0", no));
 		}
 
+		/// <summary>
+		/// The customers as the meta-central export takes them (MetierClient.Client.GetClient): the
+		/// household with its address, dated by its last change, with its members and their mailing lists.
+		/// </summary>
+		[Fact]
+		public void The_meta_central_export_gives_a_customer_with_its_address_and_mailing_lists()
+		{
+			MetierClient c = Client("Martin", TypeCarte(3));
+			long no = c.GetMembreNoMembre().Value;
+			long liste = Numero() & ~16383L;
+			// The installation's meta-central id, that the export names the member's keys after
+			Sql("INSERT INTO internaldatas (data_name, data_value) VALUES ('IDMETA', 'polaris23') ON CONFLICT DO NOTHING");
+			Sql("INSERT INTO clidiffusion (no_clidiffusion, libelle) VALUES (@p0, 'Lettre')", liste);
+			Sql("INSERT INTO clidiffusionlien (no_clidiffusion, no_membre) VALUES (@p0, @p1)", liste, no);
+			try
+			{
+				MetierClient.Client exporte = MetierClient.Client.GetClient(_Ctx, new norroZo.MetaCentral.MetaComportement { PrefixClient = "T" }, null, no);
+				Assert.Equal("3 rue Haute", exporte.Adresse1);
+				Assert.NotNull(exporte.DateModif);
+				MetierClient.Client.Membre membre = Assert.Single(exporte.Membres);
+				Assert.Equal("martin", membre.Nom);
+				Assert.Equal(new[] { liste }, membre.LDDefaut);
+				Assert.Single(membre.Cles);
+			}
+			finally
+			{
+				Sql("DELETE FROM cachemembre WHERE no_membre = @p0", no);
+				Sql("DELETE FROM clidiffusionlien WHERE no_clidiffusion = @p0", liste);
+				Sql("DELETE FROM clidiffusion WHERE no_clidiffusion = @p0", liste);
+			}
+		}
+
 		[Fact]
 		public void A_member_without_a_name_is_refused_then_joins_the_household_with_a_card()
 		{
