@@ -26,6 +26,14 @@ ALTER TABLE mvtdet ADD COLUMN IF NOT EXISTS qt_mvtcde integer NOT NULL DEFAULT 0
 ALTER TABLE mvtdet ADD COLUMN IF NOT EXISTS pvht numeric(15,5) NOT NULL DEFAULT 0;
 ALTER TABLE mvtdet ADD COLUMN IF NOT EXISTS pvttc numeric(15,5) NOT NULL DEFAULT 0;
 ALTER TABLE mvtdet ADD COLUMN IF NOT EXISTS t_taxe1 numeric(15,5) NOT NULL DEFAULT 1;
+-- A label format (PlancheEtiquettes.LoadEtiquetteFormat): its layouts as XML (VReport's Etiquettes), the
+-- size reduction, start and offset of the print, the printer and paper it prints on.
+ALTER TABLE etiquette ADD COLUMN IF NOT EXISTS xml_def text NOT NULL DEFAULT '';
+ALTER TABLE etiquette ADD COLUMN IF NOT EXISTS reduction double precision NOT NULL DEFAULT 0;
+ALTER TABLE etiquette ADD COLUMN IF NOT EXISTS debut_edition double precision NOT NULL DEFAULT 0;
+ALTER TABLE etiquette ADD COLUMN IF NOT EXISTS decalage double precision NOT NULL DEFAULT 0;
+ALTER TABLE etiquette ADD COLUMN IF NOT EXISTS defaultprinter varchar(128) NOT NULL DEFAULT '';
+ALTER TABLE etiquette ADD COLUMN IF NOT EXISTS defaultpaper varchar(64) NOT NULL DEFAULT '';
 -- The analysis elements that the daily sheet names (FeuilleJournee: seller, brand, RFS, model and colour, size;
 -- their label queries give key, code, label; the RFS's second label query is the one the history and photo
 -- reports name), as MetierDefinitions keeps them: XML of an SQL element (category 16), delivered with the
