@@ -131,6 +131,8 @@ CREATE TABLE IF NOT EXISTS si_site (
   no_si_site bigint PRIMARY KEY,
   libelle varchar(64) NOT NULL DEFAULT ''
 );
+-- The web-site picker (013 AvRechFile) leaves out the sites in quarantine.
+ALTER TABLE si_site ADD COLUMN IF NOT EXISTS quarantaine integer NOT NULL DEFAULT 0;
 CREATE TABLE IF NOT EXISTS si_modele (
   no_si_modele bigint PRIMARY KEY,
   no_modele bigint,

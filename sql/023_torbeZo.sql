@@ -190,6 +190,8 @@ CREATE TABLE IF NOT EXISTS cartepointflottant (
     datecreation timestamp,
     quarantaine integer NOT NULL DEFAULT 0
 );
+-- The sale that gave floating points: its cancellation puts them in quarantine (026 MetierDebit).
+ALTER TABLE cartepointflottant ADD COLUMN IF NOT EXISTS no_ligvte bigint;
 CREATE TABLE IF NOT EXISTS his_carte (
     no_his_carte bigint PRIMARY KEY,
     no_carte bigint,

@@ -428,6 +428,8 @@ CREATE TABLE IF NOT EXISTS marque (
     no_marque bigint PRIMARY KEY,
     nom varchar(64) NOT NULL DEFAULT ''
 );
+-- The brand picker (013 AvRechFile) leaves out the brands in quarantine.
+ALTER TABLE marque ADD COLUMN IF NOT EXISTS quarantaine integer NOT NULL DEFAULT 0;
 CREATE TABLE IF NOT EXISTS categorie1 (no_categorie1 bigint PRIMARY KEY, libelle varchar(64) NOT NULL DEFAULT '');
 CREATE TABLE IF NOT EXISTS categorie2 (no_categorie2 bigint PRIMARY KEY, libelle varchar(64) NOT NULL DEFAULT '');
 CREATE TABLE IF NOT EXISTS categorie3 (no_categorie3 bigint PRIMARY KEY, libelle varchar(64) NOT NULL DEFAULT '');

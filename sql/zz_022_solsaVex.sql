@@ -11,6 +11,8 @@ CREATE TABLE IF NOT EXISTS fournisseur (
     nom varchar(64) NOT NULL DEFAULT '',
     tagmeta varchar(64) NOT NULL DEFAULT ''
 );
+-- The supplier picker (013 AvRechFile) leaves out the suppliers in quarantine.
+ALTER TABLE fournisseur ADD COLUMN IF NOT EXISTS quarantaine integer NOT NULL DEFAULT 0;
 CREATE TABLE IF NOT EXISTS compteurpassage (
     no_compteurpassage bigint PRIMARY KEY,
     no_magasin bigint,

@@ -164,5 +164,31 @@ namespace AvTextBox.Tests
 				Sql("DELETE FROM monnaies WHERE no_monnaies IN (@p0, @p1)", _No, _No + 1);
 			}
 		}
+
+		[Fact]
+		public void Brand_picker_finds_the_typed_brand()
+		{
+			string nom = "Marque" + _No;
+			Sql("INSERT INTO marque (no_marque, nom) VALUES (@p0, @p1)", _No, nom);
+			try
+			{
+				using (Form f = new Form())
+				{
+					AvRechFile marque = new AvRechFile { TableToUse = AvRechFile.table.Marque };
+					f.Controls.Add(marque);
+					f.Controls.Add(new TextBox());
+					ObnoTor.WindowsManager.Manager.SetMainWindow(f);
+					f.Show();
+
+					Tape(marque, nom);
+					Assert.True(marque.CheckMustExist(true));
+					Assert.Equal(_No.ToString(), marque.Choix);
+				}
+			}
+			finally
+			{
+				Sql("DELETE FROM marque WHERE no_marque = @p0", _No);
+			}
+		}
 	}
 }

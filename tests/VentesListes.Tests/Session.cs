@@ -42,7 +42,7 @@ namespace VentesListes.Tests
 
 		static Session()
 		{
-			foreach (Type t in new[] { typeof(norroZo.PluginParametrage), typeof(ralrifen_GestionStock.PluginParametres), typeof(Ventes.PluginParametrage), typeof(ImpressionDirect.PluginParametrage), typeof(evroBex.PlugInfos) })
+			foreach (Type t in new[] { typeof(norroZo.PluginParametrage), typeof(ralrifen_GestionStock.PluginParametres), typeof(Ventes.PluginParametrage), typeof(ImpressionDirect.PluginParametrage), typeof(evroBex.PlugInfos), typeof(ManagedReports.PluginInfos), typeof(VReport.ParametresPlugin) })
 				Plugins.LoadPlugins(t.Assembly, true);
 			Plugins.InitPlugins();
 			// Une exception dans la boucle des messages est notée (sans gestionnaire, Mono ferme toutes les fenêtres).

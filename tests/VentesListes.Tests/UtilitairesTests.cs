@@ -57,6 +57,24 @@ namespace VentesListes.Tests
 			Assert.Contains("TOTAL C.A. T.T.C        =      42.50", z);
 		}
 
+		/// <summary>La feuille de journée, bâtie sur les briques d'analyse que la base livre, s'ouvre en aperçu avec le C.A. de la journée.</summary>
+		[Fact]
+		public void La_feuille_de_journee_s_affiche_avec_le_ca_de_la_journee()
+		{
+			UtilitairesNF525 u = Utilitaires(ListAction.FeuilleJournee);
+			Session.Champ<Button>(u, "vOk").PerformClick();
+			LienSGBDM.Impressions.VPreviewWindow apercu = null;
+			Session.Attendre(() => (apercu = Application.OpenForms.OfType<LienSGBDM.Impressions.VPreviewWindow>().FirstOrDefault()) != null, "feuille de journée");
+			string pdf = System.IO.Path.GetTempFileName();
+			new VReport.Renderer.PDF(Session.Champ<LienSGBDM.Impressions.VPreviewControl>(apercu, "vPreviewControl1").Formater).Render(Parametre.CurrentUser.Params, pdf, "feuille");
+			string texte;
+			using (UglyToad.PdfPig.PdfDocument doc = UglyToad.PdfPig.PdfDocument.Open(pdf))
+				texte = string.Join(" ", doc.GetPages().Select(p => string.Join(" ", p.GetWords().Select(w => w.Text))));
+			System.IO.File.Delete(pdf);
+			apercu.Close();
+			Assert.Contains("Total CA : 42.50", texte);
+		}
+
 		[Fact]
 		public void Le_ca_general_de_la_journee_s_affiche()
 		{
