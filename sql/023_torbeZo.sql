@@ -106,6 +106,8 @@ CREATE TABLE IF NOT EXISTS clidiffusionlien (
     dateentrer timestamp,
     PRIMARY KEY (no_clidiffusion, no_membre)
 );
+-- Last change of a subscription: the meta-central export of customers dates a family by it (MetierClient.Client).
+ALTER TABLE clidiffusionlien ADD COLUMN IF NOT EXISTS t_lastmaj timestamp NOT NULL DEFAULT now();
 
 -- Pairs of members marked as not duplicates.
 CREATE TABLE IF NOT EXISTS membrenotdouble (
@@ -191,6 +193,8 @@ CREATE TABLE IF NOT EXISTS cartepointflottant (
     datecreation timestamp,
     quarantaine integer NOT NULL DEFAULT 0
 );
+-- The sale that gave floating points: its cancellation puts them in quarantine (026 MetierDebit).
+ALTER TABLE cartepointflottant ADD COLUMN IF NOT EXISTS no_ligvte bigint;
 CREATE TABLE IF NOT EXISTS his_carte (
     no_his_carte bigint PRIMARY KEY,
     no_carte bigint,

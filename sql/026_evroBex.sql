@@ -85,7 +85,9 @@ CREATE TABLE IF NOT EXISTS caisses_log (
     tiroir integer NOT NULL DEFAULT 0,
     datetiroir date
 );
--- Blind bank deposit per payment type.
+-- Blind bank deposit per payment type; the payment types counted blind at the end of the day carry
+-- remiseaveugle (MetierRBAvengle).
+ALTER TABLE reglement ADD COLUMN IF NOT EXISTS remiseaveugle boolean NOT NULL DEFAULT false;
 CREATE TABLE IF NOT EXISTS remiseaveugle (
     no_remiseaveugle bigint PRIMARY KEY,
     no_entvte bigint,
@@ -438,6 +440,8 @@ CREATE TABLE IF NOT EXISTS marque (
     no_marque bigint PRIMARY KEY,
     nom varchar(64) NOT NULL DEFAULT ''
 );
+-- The brand picker (013 AvRechFile) leaves out the brands in quarantine.
+ALTER TABLE marque ADD COLUMN IF NOT EXISTS quarantaine integer NOT NULL DEFAULT 0;
 CREATE TABLE IF NOT EXISTS categorie1 (no_categorie1 bigint PRIMARY KEY, libelle varchar(64) NOT NULL DEFAULT '');
 CREATE TABLE IF NOT EXISTS categorie2 (no_categorie2 bigint PRIMARY KEY, libelle varchar(64) NOT NULL DEFAULT '');
 CREATE TABLE IF NOT EXISTS categorie3 (no_categorie3 bigint PRIMARY KEY, libelle varchar(64) NOT NULL DEFAULT '');
