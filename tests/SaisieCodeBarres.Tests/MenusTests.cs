@@ -10,7 +10,7 @@ namespace SaisieCodeBarres.Tests
 {
 	/// <summary>
 	/// Les entrées de la partie dans le menu de Polaris (PluginInfos2 : le transfert ; PluginInfos : l'inventaire, la
-	/// réception, le retour fournisseur, le changement de prix), lancées comme le fait le menu.
+	/// réception, le retour fournisseur, le changement de prix, toutes les saisies), lancées comme le fait le menu.
 	/// </summary>
 	public class MenusTests : IDisposable
 	{
@@ -31,6 +31,7 @@ namespace SaisieCodeBarres.Tests
 		[InlineData("&Stock|&Réceptions|Saisie par code barres", typeof(ListeSaisieRecept))]
 		[InlineData("&Stock|Retours &fournisseurs|Saisie par code barres", typeof(ListeSaisieRetour))]
 		[InlineData("&Stock|&Changements de prix|Saisie par code barres", typeof(ListeSaisieChangement))]
+		[InlineData("&Stock|&Saisies par code barres", typeof(ListeSaisieAll))]
 		public void Une_entree_construit_sa_liste_qui_lit_la_licence_a_son_chargement(string Entree, Type Fenetre)
 		{
 			Assert.Null(SGBDM.Replicateur.CurrentLicence);

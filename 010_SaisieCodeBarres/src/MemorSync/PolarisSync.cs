@@ -640,6 +640,78 @@ namespace SaisieCodeBarres.MemorSync {
 			return sb.ToString();
 		}
 
+		/// <summary>
+		/// The records of one file ("code;quantité", or "code;prix" for a price change) become the barcode entry of
+		/// the header's type: the header with the first record, then the other records by blocks of _BlocInstructions.
+		/// A sale becomes a stock correction that takes its quantities out of the store. The entry is queued for
+		/// FinDeTraitement; the answer given for the file (_Answers: the inventory, or the markdown of sale prices) is
+		/// taken when there is one.
+		/// </summary>
+		private void TraitementFichier(Traitment Source, toEntete hdl, ArrayList results) {
+			string No_Magasin = "%nil%";
+			string No_MagasinR = "%nil%";
+			if (hdl.Type == WMTypeFile.Transfert) {
+				string magE = hdl.Magasin.Substring(hdl.Magasin.IndexOf('D') + 1, 3);
+				string magR = hdl.Magasin.Substring(hdl.Magasin.IndexOf('C') + 1, 3);
+				LoadMagasins(Source, magE + "," + magR);
+				No_Magasin = GetMagasin(Convert.ToInt32(magE));
+				No_MagasinR = GetMagasin(Convert.ToInt32(magR));
+			}
+			else if (!(hdl.Type == WMTypeFile.ChgPrix && hdl.AllMags)) {
+				LoadMagasins(Source, hdl.Magasin);
+				No_Magasin = GetMagasin(Convert.ToInt32(hdl.Magasin));
+			}
+			string Reponse;
+			if (!_Answers.TryGetValue(hdl.Filename, out Reponse)) Reponse = "%nil%";
+			string Collection = Parametre.CurrentUser.Params.LocalComportement.CollectionDefaut;
+			DalvaFen.Constantes.JobTypes JobTypes = hdl.Type == WMTypeFile.Inventaire ? DalvaFen.Constantes.JobTypes.ImportInventaire : DalvaFen.Constantes.JobTypes.ImportCodeBarres;
+			string No_Ent = "";
+			string TableEntete = "";
+			Instructions Instrs = new Instructions();
+			foreach (object record in results) {
+				Source.CancelCheck();
+				string[] champs = Convert.ToString(record).Split(';');
+				if (champs.Length < 2 || champs[0].Trim() == "") continue;
+				string Code = champs[0].Trim();
+				bool Entete = No_Ent == "";
+				Instruction Instr = null;
+				switch (hdl.Type) {
+					case WMTypeFile.Inventaire:
+						TableEntete = "entinvbar";
+						Instr = Entete ? GestionBase.Add.EntInvBar(hdl.Libelle, Reponse, No_Magasin, hdl.Date, Code, Convert.ToInt32(champs[1])) : GestionBase.Add.InvCode(Code, Convert.ToInt32(champs[1]), No_Ent);
+						break;
+					case WMTypeFile.ChgPrix:
+						TableEntete = "entprixbar";
+						decimal PV = Convert.ToDecimal(getprix(champs[1]), System.Globalization.CultureInfo.InvariantCulture);
+						Instr = Entete ? GestionBase.Add.EntPrixBar(hdl.Libelle, Collection, No_Magasin, hdl.Date, hdl.PSoldes ? Reponse : "%nil%", Code, PV, 1) : GestionBase.Add.PrixCode(Code, PV, No_Ent);
+						break;
+					case WMTypeFile.Vente:
+					case WMTypeFile.RetourFournisseur:
+						TableEntete = "entmvtbar";
+						int Qte = hdl.Type == WMTypeFile.Vente ? -Convert.ToInt32(champs[1]) : Convert.ToInt32(champs[1]);
+						Instr = Entete ? GestionBase.Add.EntMvtBar(hdl.Libelle, Collection, No_Magasin, hdl.Date, hdl.Type == WMTypeFile.Vente ? OpMvt.AJ : OpMvt.Retour, Code, Qte) : GestionBase.Add.MvtCode(Code, Qte, No_Ent);
+						break;
+					case WMTypeFile.Reception:
+						TableEntete = "entrecbar";
+						Instr = Entete ? GestionBase.Add.EntRecBar(hdl.Libelle, Collection, No_Magasin, hdl.Date, 1.0m, OpRec.Reception, Code, Convert.ToInt32(champs[1]), 0.0m, 0.0m, new List<string>()) : GestionBase.Add.RecCode(Code, Convert.ToInt32(champs[1]), 0.0m, 0.0m, No_Ent);
+						break;
+					case WMTypeFile.Transfert:
+						TableEntete = "enttrabar";
+						Instr = Entete ? piu_GestionStock.Metier.Mouvement.MetierMvt.EntTraBar(hdl.Libelle, Collection, hdl.Date, 1.0m, piu_GestionStock.Metier.Mouvement.MetierMvt.TypeUniversalMvt.TransferLivre, Code, Convert.ToInt32(champs[1]), No_Magasin, No_MagasinR) : piu_GestionStock.Metier.Mouvement.MetierMvt.TraCode(Code, Convert.ToInt32(champs[1]), No_Magasin, No_MagasinR, No_Ent);
+						break;
+				}
+				if (Entete) No_Ent = WriteEntetes(Source, Instr, TableEntete, JobTypes);
+				else Instrs.Add(Instr);
+				if (Instrs.Count >= _BlocInstructions) {
+					WriteBarCodes(Source, Instrs, JobTypes);
+					Instrs = new Instructions();
+				}
+			}
+			if (Instrs.Count > 0) WriteBarCodes(Source, Instrs, JobTypes);
+			// The sale's stock correction is an entmvtbar, opened as the supplier returns are.
+			if (No_Ent != "") _BonsToUpdate.Add(new DonneeFile(No_Ent, hdl.Libelle, hdl.Type == WMTypeFile.Vente ? WMTypeFile.RetourFournisseur : hdl.Type));
+		}
+
 		#region WriteInstructions
 		bool WriteBarCodes(ProgressTraitment Source, Instructions Instrs, DalvaFen.Constantes.JobTypes JobTypes) {
 			RepMessage msg = SGBDM.SendToReplicateur(Source, "", Instrs, Constantes.RepPriorities.Default, JobTypes, null, false);
@@ -758,7 +830,7 @@ namespace SaisieCodeBarres.MemorSync {
 		private void PolarisSync_Shown(object sender, EventArgs e) {
 			// Without the licence option the window is closed at once, before any file is touched
 			// or any connection is made.
-			if (LienSGBDM.SGBDM.Replicateur.CurrentLicence.HaveOption(IOLicence.IOLicenceOptions.SaisieCodeBarr) == false) {
+			if (LienSGBDM.SGBDM.Replicateur.CurrentLicence.HaveOption(IOLicenceOptions.SaisieCodeBarr) == false) {
 				MessageBox.Show(FindForm(), LoadResources.LoadPack.Translate("Ce module est disponible sur option, si vous souhaitez utiliser ce module contactez votre revendeur."), LoadResources.LoadPack.Translate("Option indisponible"));
 				base.Kill();
 				return;

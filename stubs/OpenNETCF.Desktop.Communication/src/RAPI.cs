@@ -69,7 +69,8 @@ namespace OpenNETCF.Desktop.Communication
 			if (Directory.Exists(dir))
 				foreach (string f in Directory.GetFiles(dir, Path.GetFileName(Local(pattern))))
 					list.Add(new FileInformation { FileName = Path.GetFileName(f) });
-			return list;
+			// As RAPI's file search: null when nothing matches.
+			return list.Count > 0 ? list : null;
 		}
 	}
 }
