@@ -799,6 +799,16 @@ namespace Port
 			edit.Print(Source, OptionCheque);
 		}
 
+		public virtual void PrintFacturette(ContexteMetier Source, MetierDebit MetierDebit, MetierFacture MetierFacture)
+		{
+			if (!IsParametrage)
+				return;
+
+			IEditPort edit = Activator.CreateInstance(Type.GetType(ParamPort.OptionPort.Assembly[(int)TypePortParam].Facturette)) as IEditPort;
+			edit.Port = CreatePort();
+			edit.Print(Source, MetierDebit, MetierFacture);
+		}
+
 		public virtual void PrintZ(ContexteMetier Source, DateTime DateDeb, DateTime DateFin, List<String> ListMags, Boolean TouteCaisse, Int32 CaisseDeb, Int32 CaisseFin, Boolean RemiseBanque, Boolean Bons, Boolean RemiseEs, bool CumuleZ = false)
 		{
 			if (!IsParametrage)

@@ -103,10 +103,7 @@ namespace Port.Tests
 			MetierDebit md = Vente();
 			MetierFacture f = MetierFacture.CreateOrFacture(_B.Ctx, md.GetLigVteNoLigVte().ToString(), true, DateTime.Today, null, "Durand", "1 rue Haute", "", "", "Lyon", "69000", "France", "", "", "", "");
 			Ports("ParamsIFacturette");
-			TOptionPort port = ParamIDirect.OptionIDirect.PortFacturette;
-			IEditPort edit = (IEditPort)Activator.CreateInstance(Type.GetType(ParamPort.OptionPort.Assembly[(int)port.TypePortParam].Facturette));
-			edit.Port = port.CreatePort();
-			edit.Print(_B.Ctx, md, f);
+			ParamIDirect.OptionIDirect.PortFacturette.PrintFacturette(_B.Ctx, md, f);
 
 			string s = Recu("ParamsIFacturette");
 			Assert.StartsWith("\x1B@", s);

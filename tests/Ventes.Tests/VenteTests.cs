@@ -64,7 +64,7 @@ namespace Ventes.Tests
 			MetierParametre p = MetierParametre.CreateFromMagasinProfil(true, null, set, new MetierParametre.ParamLocationParam(ParamLocation.AllParam), Base.Magasin.ToString(), Base.Profil.ToString());
 			p.SetValue("ParamsArrondiRemise", TemplateObjet.ParamsControl.TypeParametre.Arrondi.Empty());
 			p.SetValue("ParamsArrondiSolde", TemplateObjet.ParamsControl.TypeParametre.Arrondi.Empty());
-			foreach (string cle in new[] { "ParamsITicket", "ParamsIBande", "ParamsITiroir" })
+			foreach (string cle in new[] { "ParamsITicket", "ParamsIBande", "ParamsITiroir", "ParamsIFacturette" })
 				p.SetValue(cle, Port.SerialiseurOption.LoadFromXML(new Port.SerialiseurOption(new TOptionFichier { Fichier = Path.Combine(Dossier, cle) }).ToXml()));
 			p.SetValue("ParamsVenteTaxeVenteDefaut", Base.GroupeTaxe.ToString());
 			// The till's cashier is set: the sale starts without asking for one
@@ -409,6 +409,38 @@ namespace Ventes.Tests
 			Assert.Contains("Duplicata Nb : 1 du ", copie);
 			// The copy is recorded with its reason (NF525)
 			Assert.Equal("Ticket perdu:1", _C.B.Sql("SELECT string_agg(motif || ':' || ticket, ' ') FROM duplicata WHERE no_ligvte IN " + Ventes));
+		}
+
+		[Fact]
+		public void La_facturette_du_ticket_precedent_s_imprime_par_les_utilitaires_de_caisse()
+		{
+			StandardVentesNF525 vente = Vendre();
+			Saisir(vente, "2600011");
+			Regler(vente, "esp2", 40m);
+			Terminer(vente);
+			Caisse.Attendre(() => _C.Recu("ParamsITicket").Contains("TOTAL"), "le ticket");
+			Parametre.CurrentUser.Params.SetValue("ParamsVenteAutoCaissier", false);
+			Caisse.Attendre(() => vente.ControlNDebit.Enabled, "le numéro du débit suivant");
+			Caisse.Touche(vente.ControlNDebit, Keys.Tab);
+			Caisse.Attendre(() => vente.ControlCaissier.Enabled, "le caissier");
+			Caisse.Touche(vente, Keys.F8);
+			GestionVente.UtilitaireCaisseNF525 utilitaires = Caisse.Fenetre<GestionVente.UtilitaireCaisseNF525>();
+			Caisse.Attendre(() => utilitaires._MetierDebit != null, "le dernier ticket");
+			// "Facturette": the sale's invoice, for the customer typed, printed on the invoice station of the ticket printer
+			Caisse.Champ<AvTextBox.AvListEnum>(utilitaires, "avAction").SelectedItem = GestionVente.ActionF8.Facturette;
+			Caisse.Champ<TextBox>(utilitaires, "vTextBoxNomClient").Text = "Durand";
+			Caisse.Champ<TextBox>(utilitaires, "vTextBoxAddr1").Text = "1 rue Haute";
+			Caisse.Champ<TextBox>(utilitaires, "vTextBoxCodePostal").Text = "69000";
+			Caisse.Champ<TextBox>(utilitaires, "vTextBoxVille").Text = "Lyon";
+			Caisse.Champ<AvTextBox.AvRechFile>(utilitaires, "avRechFilePays").ChoixNo = Base.Pays;
+			Caisse.Champ<Button>(utilitaires, "vOk").PerformClick();
+			Caisse.Attendre(() => _C.Recu("ParamsIFacturette").Contains("Durand"), "la facturette");
+
+			string facturette = _C.Recu("ParamsIFacturette");
+			Assert.Contains("69000 Lyon", facturette);
+			Assert.Contains("[2 600 011]", facturette);
+			Assert.Contains("TOTAL                                  40.00", facturette);
+			Assert.Equal("Durand", _C.B.Sql("SELECT string_agg(ac_nom, ' ') FROM facture WHERE no_ligvte IN " + Ventes));
 		}
 	}
 }

@@ -244,8 +244,11 @@ namespace Ventes.GestionVente
 					break;
 
 				case ActionF8.Facture:
+				case ActionF8.Facturette:
 					if (_MetierDebit != null && _MetierDebit.GetLigVteNoLigVte() != null)
 					{
+						// The slip is the same invoice, printed on the invoice station of the ticket printer.
+						bool facturette = (ActionF8)avAction.SelectedItem == ActionF8.Facturette;
 						// Member and address checks apply only when a new invoice will be created
 						// or an existing one is being amended. A plain reprint of an existing
 						// invoice skips them.
@@ -269,14 +272,14 @@ namespace Ventes.GestionVente
 								string Motif = FAppelImpression.Motif;
 								if (FAppelImpression.DialogResult == DialogResult.OK)
 								{
-									ImpressionFacture(Motif, choixNoMembre, haveToChangeFact, nomMembre, addr1, addr2, addr3, ville, codePostal, pays, raisonsociale, NAF, siret, tva_intra);
+									ImpressionFacture(Motif, choixNoMembre, haveToChangeFact, nomMembre, addr1, addr2, addr3, ville, codePostal, pays, raisonsociale, NAF, siret, tva_intra, facturette);
 								}
 							};
 
 							FAppelImpression.ShowOwned(this.FindForm());
 						}
 						else
-							ImpressionFacture("", choixNoMembre, haveToChangeFact, nomMembre, addr1, addr2, addr3, ville, codePostal, pays, raisonsociale, NAF, siret, tva_intra);
+							ImpressionFacture("", choixNoMembre, haveToChangeFact, nomMembre, addr1, addr2, addr3, ville, codePostal, pays, raisonsociale, NAF, siret, tva_intra, facturette);
 					}
 					else
 						new VCtrlHotSpot(vCode, 150994948);
@@ -316,7 +319,7 @@ namespace Ventes.GestionVente
 			}
 		}
 
-		private void ImpressionFacture(string Motif, string choixNoMembre, bool haveToChangeFact, string nomMembre, string addr1, string addr2, string addr3, string ville, string codePostal, string pays, string raisonsociale, string NAF, string siret, string tva_intra)
+		private void ImpressionFacture(string Motif, string choixNoMembre, bool haveToChangeFact, string nomMembre, string addr1, string addr2, string addr3, string ville, string codePostal, string pays, string raisonsociale, string NAF, string siret, string tva_intra, bool facturette = false)
 		{
 			VReporter.LoadPrintEnvAndLaunch(this,
 				delegate(ContexteMetier ctx)
@@ -384,6 +387,12 @@ namespace Ventes.GestionVente
 
 					if (_MetierFacture != null)
 					{
+						if (facturette)
+						{
+							// Nothing to preview: the slip is printed and the window stays open.
+							ParamIDirect.OptionIDirect.PortFacturette.PrintFacturette(ctx, _MetierDebit, _MetierFacture);
+							return null;
+						}
 						bool unpaid = false;
 						// unpaid is filled by the call. An isolated context, school mode or an
 						// unpaid invoice each cause the render to be marked "SPECIMEN".
