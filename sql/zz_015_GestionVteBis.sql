@@ -24,3 +24,16 @@ CREATE OR REPLACE FUNCTION qteachat(integer, numeric, integer, integer) RETURNS 
 CREATE OR REPLACE FUNCTION afficheqte(integer, integer, integer) RETURNS text AS 'SELECT $2::text' LANGUAGE sql IMMUTABLE;
 -- The product help's per-store grid reads the store's label (m.libelle): its name.
 ALTER TABLE magasin ADD COLUMN IF NOT EXISTS libelle varchar GENERATED ALWAYS AS (nom) STORED;
+-- The towns' geocoding (GeoVentes/CreationVilles) marks a postcode that is a post office only (bureau).
+ALTER TABLE code_postal ADD COLUMN IF NOT EXISTS bureau boolean NOT NULL DEFAULT false;
+-- The fiscal export (controleFiscaux) writes the inventories of the company's stores in the period: the inventory
+-- (its date), its stores, the articles and models it created.
+CREATE TABLE IF NOT EXISTS invent (no_invent bigint PRIMARY KEY);
+ALTER TABLE invent ADD COLUMN IF NOT EXISTS date timestamp;
+CREATE TABLE IF NOT EXISTS invmagasin (no_invmagasin bigint PRIMARY KEY);
+ALTER TABLE invmagasin ADD COLUMN IF NOT EXISTS no_invent bigint;
+ALTER TABLE invmagasin ADD COLUMN IF NOT EXISTS no_magasin bigint;
+CREATE TABLE IF NOT EXISTS invnewarticle (no_invnewarticle bigint PRIMARY KEY);
+ALTER TABLE invnewarticle ADD COLUMN IF NOT EXISTS no_invmagasin bigint;
+CREATE TABLE IF NOT EXISTS invnewcritmod (no_invnewcritmod bigint PRIMARY KEY);
+ALTER TABLE invnewcritmod ADD COLUMN IF NOT EXISTS no_invent bigint;

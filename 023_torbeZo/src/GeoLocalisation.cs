@@ -67,7 +67,7 @@ namespace torbeZo
                     return new Localisation(); //ignore la requete
             }
 
-            url = new StringBuilder("http://maps.google.com/maps/api/geocode/xml?address=");
+            url = new StringBuilder(ContexteMetier.UserParams.GetString("ParamsAdresseServiceCartes") + "/maps/api/geocode/xml?address=");
             isCP = false;
 
             if (cp != "")
@@ -172,7 +172,7 @@ namespace torbeZo
             try
             {
                 HttpRequestCachePolicy noCachePolicy = new HttpRequestCachePolicy(HttpRequestCacheLevel.NoCacheNoStore);
-                HttpWebRequest webRequest = (HttpWebRequest)HttpWebRequest.Create("http://maps.google.fr/");
+                HttpWebRequest webRequest = (HttpWebRequest)HttpWebRequest.Create(Parametre.CurrentUser.Params.GetString("ParamsAdresseServiceCartes") + "/");
                 webRequest.Method = "GET";
                 webRequest.CachePolicy = noCachePolicy;
                 webRequest.Timeout = 3000;

@@ -90,6 +90,18 @@ namespace Ventes
 				new VFormPluginEntry("", text + LoadResources.LoadPack.Translate("&Tâches à réaliser (WebApp)"), "rss32", typeof(WebAppTask), new CSTRights[]
 				{
 					(CSTRights)389
+				}),
+				new VFormPluginEntry("", text + LoadResources.LoadPack.Translate("&Carte des ventes"), "", typeof(GestionVteBis.GeoVentes.GeoVentes), new CSTRights[]
+				{
+					(CSTRights)251
+				}),
+				new VFormPluginEntry("", text + LoadResources.LoadPack.Translate("Création des &villes de la carte"), "", typeof(GestionVteBis.GeoVentes.CreationVilles.CreationVilles), new CSTRights[]
+				{
+					(CSTRights)251
+				}),
+				new VFormPluginEntry("", text + LoadResources.LoadPack.Translate("&Contrôles fiscaux"), "", typeof(GestionVteBis.ControleFiscal.controleFiscaux), new CSTRights[]
+				{
+					(CSTRights)64
 				})
 			};
 		}

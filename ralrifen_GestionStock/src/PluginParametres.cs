@@ -46,6 +46,8 @@ namespace ralrifen_GestionStock
 			Params.AddParam(new Param("System", "ParamsAllowUsingMetrics", "ParamsAllowUsingMetrics", ParamType.Bool, false, ParamLocation.USER, ""));
 
 			Params.AddParam(new Param("GestionStockDefauts", "AutoLocalisation", "AutoLocalisation", ParamType.Bool, false, ParamLocation.USER, ""));
+			// The maps service (geocoding of towns, the sales map of 015): a stand-in on 127.0.0.1 in the tests.
+			Params.AddParam(new Param("GestionStockDefauts", "ParamsAdresseServiceCartes", "ParamsAdresseServiceCartes", ParamType.Text, "http://maps.google.com", ParamLocation.USER, ""));
 			Params.AddParam(new Param("GestionStockDefauts", "DepotDefaut", "DepotDefaut", ParamType.Text, "", ParamLocation.USER, ""));
 			Params.AddParam(new Param("GestionStockDefauts", "JourDebutSemaine", "JourDebutSemaine", ParamType.Integer, 0, ParamLocation.USER, ""));
 			Params.AddParam(new Param("GestionStockDefauts", "MonnaieDefaut", "MonnaieDefaut", ParamType.Text, "", ParamLocation.USER, ""));

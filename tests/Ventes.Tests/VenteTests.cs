@@ -196,7 +196,7 @@ namespace Ventes.Tests
 		}
 	}
 
-	public class VenteTests : IDisposable
+	public partial class VenteTests : IDisposable
 	{
 		readonly Caisse _C = new Caisse();
 

@@ -79,8 +79,7 @@ namespace GestionVteBis.GeoVentes
             //de connexion sur google Map
             if (GeoLocalisation.CheckConnexionMaps() == false)
             {
-                vWebBrowserCarte.Document.OpenNew(true);
-                vWebBrowserCarte.Document.Write("<p>Google Maps est injoignable ! Vérifiez votre connexion internet puis relancez cette fenêtre.</p>");
+                vWebBrowserCarte.DocumentText = "<p>Google Maps est injoignable ! Vérifiez votre connexion internet puis relancez cette fenêtre.</p>";
                 deco = true;
             }
 
@@ -451,8 +450,9 @@ namespace GestionVteBis.GeoVentes
                     Magasin mag = new Magasin();
 
                     mag.Nom = FormatString.Style(SqlDataResult.DataReader.GetString(0));
-                    mag.Lat = SqlDataResult.DataReader.GetDecimal(1);
-                    mag.Lng = SqlDataResult.DataReader.GetDecimal(2);
+                    // A shop whose town is not in code_postal has no coordinates: 0, as the map expects.
+                    mag.Lat = SqlDataResult.DataReader.IsDBNull(1) ? 0 : SqlDataResult.DataReader.GetDecimal(1);
+                    mag.Lng = SqlDataResult.DataReader.IsDBNull(2) ? 0 : SqlDataResult.DataReader.GetDecimal(2);
                     mag.Adresse1 = FormatString.Style(SqlDataResult.DataReader.GetString(3));
                     mag.Code_postal = SqlDataResult.DataReader.GetString(4);
                     mag.Ville = FormatString.Style(SqlDataResult.DataReader.GetString(5));
@@ -620,11 +620,9 @@ namespace GestionVteBis.GeoVentes
                         {
                             StreamReader reader = new StreamReader(resource);
                             string html = reader.ReadToEnd();
-                            vWebBrowserCarte.Document.OpenNew(true);
-
                             // The HTML page finds its data in this hidden paragraph. It must be
                             // written after the page body so that both go into the same document.
-                            vWebBrowserCarte.Document.Write(html + "<p style='display:none'>" + _Xml + "</p>");
+                            vWebBrowserCarte.DocumentText = html + "<p style='display:none'>" + _Xml + "</p>";
 
                         }
                         finally

@@ -28,7 +28,7 @@ namespace GestionVteBis.GeoVentes.CreationVilles
 	/// <summary>
 	/// Description résumée de CreationVilles.
 	/// </summary>
-    internal class CreationVilles : VForm
+    public class CreationVilles : VForm
     {
         private VLabel vLabel1;
 
@@ -80,7 +80,7 @@ namespace GestionVteBis.GeoVentes.CreationVilles
                 ULog.AppLog.Debug("Code postal à venir : {0}", cp);
 
 
-                string url = "http://maps.google.com/maps/api/geocode/xml?address=postal_code:" + cp + ";country:" + belgium + "&region=" + bewest + "&sensor=false&language=fr";
+                string url = Parametre.CurrentUser.Params.GetString("ParamsAdresseServiceCartes") + "/maps/api/geocode/xml?address=postal_code:" + cp + ";country:" + belgium + "&region=" + bewest + "&sensor=false&language=fr";
                 // Disables HTTP caching so every postcode gets a fresh answer from the service.
                 HttpRequestCachePolicy noCachePolicy = new HttpRequestCachePolicy(HttpRequestCacheLevel.NoCacheNoStore);
                 HttpWebRequest req;
