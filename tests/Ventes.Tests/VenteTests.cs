@@ -434,13 +434,16 @@ namespace Ventes.Tests
 			Caisse.Champ<TextBox>(utilitaires, "vTextBoxVille").Text = "Lyon";
 			Caisse.Champ<AvTextBox.AvRechFile>(utilitaires, "avRechFilePays").ChoixNo = Base.Pays;
 			Caisse.Champ<Button>(utilitaires, "vOk").PerformClick();
-			Caisse.Attendre(() => _C.Recu("ParamsIFacturette").Contains("Durand"), "la facturette");
+			// (the slip is written to its end, then the window, which stays open, is given back)
+			Caisse.Attendre(() => _C.Recu("ParamsIFacturette").Contains("Signature") && utilitaires.Enabled, "la facturette");
 
 			string facturette = _C.Recu("ParamsIFacturette");
 			Assert.Contains("69000 Lyon", facturette);
 			Assert.Contains("[2 600 011]", facturette);
 			Assert.Contains("TOTAL                                  40.00", facturette);
+			Assert.Contains("Durand", facturette);
 			Assert.Equal("Durand", _C.B.Sql("SELECT string_agg(ac_nom, ' ') FROM facture WHERE no_ligvte IN " + Ventes));
+			utilitaires.Close();
 		}
 	}
 }
