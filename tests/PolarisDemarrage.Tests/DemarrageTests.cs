@@ -56,8 +56,9 @@ namespace PolarisDemarrage.Tests
 				Assert.Contains("S&ystème", menus);
 				Assert.Contains("&Utilitaires", menus);
 				Assert.Contains("&?", menus);
-				// Les entrées de la vente (031), cachées sans droits.
-				Assert.Equal(new[] { "&Vendre", "&Liste des ventes", "&Analyse du C.A.", "&Grands totaux", "&QR-Code de téléchargement de ticket", "&Tâches à réaliser (WebApp)" },
+				// Les entrées de la vente (031, avec les fenêtres de 015 qu'elle ouvre), cachées sans droits.
+				Assert.Equal(new[] { "&Vendre", "&Liste des ventes", "&Analyse du C.A.", "&Grands totaux", "&QR-Code de téléchargement de ticket", "&Tâches à réaliser (WebApp)",
+					"&Carte des ventes", "Création des &villes de la carte", "&Contrôles fiscaux" },
 					menu.MenuItems.Cast<MenuItem>().First(m => m.Text == "&Ventes").MenuItems.Cast<MenuItem>().Select(m => m.Text).Where(t => t != "-").ToArray());
 				// Sans licence ni droits, seules restent les entrées des plug-ins du programme qui n'en demandent pas.
 				string[] visibles = menu.MenuItems.Cast<MenuItem>().Where(m => new[] { "S&ystème", "&Stock", "&Utilitaires", "&?" }.Contains(m.Text))
