@@ -33,7 +33,7 @@ namespace ExtractionWindow
         public event EventHandler BeforeDisplayMenu;
 
         public FilterButtonType ButtonType { get; set; }
-        public bool IsFiltre { get; set; }
+        public bool IsFiltre { get { return _FilterComponent != null && _FilterComponent.SQLFilter != ""; } }
 
         public FilterComponent FilterComponent
         {
@@ -59,7 +59,7 @@ namespace ExtractionWindow
         {
             string titre = ButtonType == FilterButtonType.Comparative ? LoadPack.Translate("Filtres comparatifs")
                 : ButtonType == FilterButtonType.Magasin ? LoadPack.Translate("Magasins") : LoadPack.Translate("Filtres");
-            bool actif = _FilterComponent != null && _FilterComponent.SQLFilter != "";
+            bool actif = IsFiltre;
             Text = actif ? titre + " *" : titre;
             Font = new Font(Font, actif ? FontStyle.Bold : FontStyle.Regular);
         }

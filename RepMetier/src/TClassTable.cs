@@ -331,7 +331,7 @@ namespace RepMetier
 			{
 				foreach (TClassTable e in apres) e._Supprimer(ContexteMetier, Instructions);
 				if (!IsCreation && _Ecriture)
-					Instructions.Add(new InstructionDelete(Table, Convert.ToInt64(this[ChampCle]).ToString()));
+					Instructions.Add(RefTable.TypeInsWrite == TypeInsWrite.noinsert ? _SupprimerLien() : new InstructionDelete(Table, Convert.ToInt64(this[ChampCle]).ToString()));
 				foreach (TClassTable e in avant)
 					if (e.A_Supprimer) e.Instructions(ContexteMetier, Instructions);
 				return;
@@ -340,6 +340,14 @@ namespace RepMetier
 			Instruction ins = _Instruction(ContexteMetier, avant);
 			if (ins != null) Instructions.Add(ins);
 			foreach (TClassTable e in apres) e.Instructions(ContexteMetier, Instructions);
+		}
+		/// <summary>
+		/// Ligne d'une table de liens (sans numéro propre) : effacée par les numéros lus qu'elle porte.
+		/// </summary>
+		Instruction _SupprimerLien()
+		{
+			Field[] nos = _Origines.Where(o => o.Key.StartsWith("no_") && o.Value != null).Select(o => new Field(o.Key, o.Value)).ToArray();
+			return new InstructionDeleteWithCondition(Table, string.Join(" AND ", nos.Select((n, i) => n.Name + " = {" + i + "}")), nos);
 		}
 		internal virtual void _Supprimer(ContexteMetier ContexteMetier, Instructions Instructions)
 		{
@@ -390,7 +398,7 @@ namespace RepMetier
 			TypeInsWrite type = RefTable.TypeInsWrite;
 			if (IsCreation)
 			{
-				if (type == TypeInsWrite.noinsert || type == TypeInsWrite.NO) return null;
+				if (type == TypeInsWrite.NO) return null;
 				bool cle = colonnes.Contains(ChampCle);
 				if (type == TypeInsWrite.GetOrCreate || type == TypeInsWrite.InsertIfNotFind)
 				{
@@ -669,11 +677,11 @@ namespace RepMetier
 			}
 		}
 		/// <summary>
-		/// Revient aux valeurs lues.
+		/// N'est plus à supprimer et revient aux valeurs lues ; une ligne créée garde les siennes.
 		/// </summary>
 		public virtual void Restore()
 		{
-			_Valeurs.Clear();
+			if (!IsCreation) _Valeurs.Clear();
 			foreach (var kv in _Origines) _Valeurs[kv.Key] = kv.Value;
 			A_Supprimer = false;
 			foreach (TClassTable e in _Enfants) e.Restore();

@@ -10,7 +10,7 @@ namespace RepMetier
 		/// <summary>Lignes ajoutées seulement, jamais mises à jour.</summary>
 		Insert = 1,
 		Ins = 2,
-		/// <summary>Jamais ajoutée : mise à jour seulement.</summary>
+		/// <summary>Table de liens, sans numéro propre : ajoutée avec les numéros qu'elle porte, effacée par eux.</summary>
 		noinsert = 3,
 		NO = 4,
 		Update = 5,

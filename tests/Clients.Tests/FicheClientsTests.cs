@@ -78,6 +78,52 @@ namespace Clients.Tests
 			Session.Attendre(() => liste.Items.Count == 1, "liste");
 		}
 
+		/// <summary>
+		/// Les listes de diffusion cochées dans la fiche d'un nouveau client sont celles où il est inscrit ; décochées
+		/// dans sa fiche modifiée, il n'y est plus.
+		/// </summary>
+		[Fact]
+		public void Les_listes_de_diffusion_cochees_dans_la_fiche_sont_enregistrees()
+		{
+			long diffusion = Convert.ToInt64(Session.Sql("SELECT (COALESCE(MAX(no_clidiffusion) >> 14, 0) + 1) << 14 | 1 FROM clidiffusion"));
+			Session.Sql("INSERT INTO clidiffusion (no_clidiffusion, libelle) VALUES (@p0, @p1)", diffusion, _Nom);
+			Func<long, object> inscrit = no => Session.Sql("SELECT count(*) FROM clidiffusionlien WHERE no_clidiffusion = @p0 AND no_membre = @p1", diffusion, no);
+			try
+			{
+				ListeClients l = (ListeClients)Session.Menu("&Clients|&Fiche clients", "ListeClients");
+				Browse.Browse liste = Session.Champ<Browse.Browse>(l, "browse1");
+				Session.Attendre(() => ((Control)liste.BCreer).Enabled, "liste lue");
+				liste.BCreer.PerformClick();
+				RecordObjectContainer f = null;
+				Session.Attendre(() => (f = l.OwnedForms.OfType<RecordObjectContainer>().FirstOrDefault()) != null && f.IsShown, "fiche");
+				Session.Champ<Control>(f.Child, "vTextBoxNom").Text = _Nom;
+				Listes.BListView listes = Session.Champ<Listes.BListView>(f.Child, "browseCliDiffusion1");
+				Session.Attendre(() => listes.Items.Count > 0, "listes de diffusion");
+				listes.CheckBoxAll(listes.Columns[0]);
+				Session.Valider(f);
+				Session.Attendre(() => f.IsDisposed, "écriture");
+				long no = Convert.ToInt64(Session.Sql("SELECT no_membre FROM membre WHERE nom = @p0 AND chef", _Nom));
+				Assert.Equal(1L, inscrit(no));
+
+				liste.SqlAddWhere = "m.no_membre = " + no;
+				liste.GeneListe(no);
+				Session.Attendre(() => liste.Items.Count == 1 && liste.SelectValide() && ((Control)liste.BModifier).Enabled, "liste");
+				liste.BModifier.PerformClick();
+				Session.Attendre(() => (f = l.OwnedForms.OfType<RecordObjectContainer>().FirstOrDefault(o => !o.IsDisposed)) != null && f.IsShown, "fiche modifiée");
+				listes = Session.Champ<Listes.BListView>(f.Child, "browseCliDiffusion1");
+				Session.Attendre(() => listes.Items.Count > 0, "listes du client");
+				listes.UnCheckBoxAll(listes.Columns[0]);
+				Session.Valider(f);
+				Session.Attendre(() => f.IsDisposed, "écriture modifiée");
+				Assert.Equal(0L, inscrit(no));
+			}
+			finally
+			{
+				Session.Sql("DELETE FROM clidiffusionlien WHERE no_clidiffusion = @p0", diffusion);
+				Session.Sql("DELETE FROM clidiffusion WHERE no_clidiffusion = @p0", diffusion);
+			}
+		}
+
 		[Fact]
 		public void La_recherche_modifie_puis_supprime_le_client()
 		{

@@ -142,6 +142,62 @@ namespace Clients.Tests
 			}
 		}
 
+		/// <summary>
+		/// Une fiche de type de carte ou de bon automatique, créée sur tous les magasins, refusée sans libellé puis
+		/// validée une seconde fois avec son libellé, s'enregistre avec ses magasins.
+		/// </summary>
+		[Theory]
+		[InlineData("&Clients|F&idélisation|&Type des cartes", "ParamTypeCarte", "typecarte", "cartemagasin")]
+		[InlineData("&Clients|F&idélisation|&Bons de remise en automatique en fin de ticket", "ChAuto", "paramchauto", "paramchautomagasin")]
+		public void Une_fiche_refusee_puis_completee_s_enregistre_avec_ses_magasins(string Entree, string Fenetre, string Table, string Magasins)
+		{
+			Form l = Session.Menu(Entree, Fenetre);
+			Browse.Browse liste = Session.Sous<Browse.Browse>(l).First();
+			Session.Attendre(() => ((Control)liste.BCreer).Enabled, "liste lue");
+			liste.BCreer.PerformClick();
+			RecordObjectContainer f = null;
+			Session.Attendre(() => (f = l.OwnedForms.OfType<RecordObjectContainer>().FirstOrDefault()) != null && f.IsShown, "fiche");
+			Session.Patienter(50);
+			Session.Valider(f);
+			Session.Patienter(30);
+			Assert.False(f.IsDisposed);
+			Session.Champ<Control>(f.Child, "vLibelle").Text = _Nom;
+			Session.Valider(f);
+			Session.Attendre(() => f.IsDisposed, "écriture");
+			object no = Session.Sql("SELECT no_" + Table + " FROM " + Table + " WHERE lower(libelle) = @p0", _Nom);
+			try
+			{
+				Assert.Equal(1L, Session.Sql("SELECT count(*) FROM " + Magasins + " WHERE no_" + Table + " = @p0 AND no_magasin = 1", no));
+			}
+			finally
+			{
+				Session.Sql("DELETE FROM " + Magasins + " WHERE no_" + Table + " = @p0", no);
+				Session.Sql("DELETE FROM " + Table + " WHERE no_" + Table + " = @p0", no);
+			}
+		}
+
+		/// <summary>
+		/// La modification massive, sur le filtre d'un client choisi dans ses filtres, change la date anniversaire de ce
+		/// client.
+		/// </summary>
+		[Fact]
+		public void La_modification_massive_change_les_clients_du_filtre()
+		{
+			ListeClients l = Client(out long no);
+			Session.Plugins.GetAllEntries().First(e => e.Name == LoadResources.LoadPack.Translate("Modification massive des clients")).Launch();
+			Masse.ModificationMassif m = null;
+			Session.Attendre(() => (m = Application.OpenForms.OfType<Masse.ModificationMassif>().FirstOrDefault(e => e.Visible)) != null, "modification massive");
+			Filters.FilterComponent filtre = Session.Champ<ExtractionWindow.FiltreBouton>(m, "filtreBouton1").FilterComponent;
+			filtre.ExcludeAll("Client");
+			filtre.Include("Client", no.ToString());
+			Session.Champ<VCheckBox>(m, "vCheckBoxDateAnniv2").Checked = true;
+			Session.Champ<DateTimePicker>(m, "vDateTimeDateAnniv2").Value = new DateTime(1990, 5, 17);
+			Button ok = Session.Champ<Button>(m, "vOk");
+			Session.Attendre(() => ok.CanSelect, "fenêtre prête");
+			ok.PerformClick();
+			Session.Attendre(() => "17/5/1990".Equals(Session.Sql("SELECT jj2 || '/' || mm2 || '/' || aa2 FROM membre WHERE no_membre = @p0", no)), "modification");
+		}
+
 		[Fact]
 		public void La_modification_massive_et_les_etiquettes_s_ouvrent_sur_le_client_choisi()
 		{
