@@ -52,7 +52,7 @@ namespace IMailer
 					MetierMsg msg = new MetierMsg();
 					msg.Load(ctx, choix[0]);
 					msg.MarkReaded(ctx);
-					t.ContextReturnData = msg.Subject + Environment.NewLine + Environment.NewLine + msg.MessageBody;
+					t.ContextReturnData = msg.Subject + Environment.NewLine + Environment.NewLine + UMessage.ConvertHtmlMsg(msg.MessageBody.Replace("</p>", Environment.NewLine).Replace("<br/>", Environment.NewLine));
 				}
 			}).OnNoError(t => vTextBoxMessage.Text = (string)t.ContextReturnData).BeginExecute(this);
 		}

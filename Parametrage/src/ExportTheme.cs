@@ -42,7 +42,7 @@ namespace Parametrage
 		internal static bool EstDuTheme(Param Param)
 		{
 			ParamCategory c = Params.Set.GetTopRootCategory(Param);
-			return c != null && c.Name == "Theme";
+			return c != null && c.Name == "theme";
 		}
 
 		public static void Exporter(string Fichier)

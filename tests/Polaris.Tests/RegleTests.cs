@@ -103,6 +103,65 @@ namespace Polaris.Tests
 			}
 		}
 
+		/// <summary>
+		/// « Exporter mon thème graphique » écrit les réglages du thème de l'utilisateur dans le fichier choisi ;
+		/// « Importer un thème graphique » les lui rend.
+		/// </summary>
+		[Fact]
+		public void Le_theme_graphique_exporte_se_reimporte()
+		{
+			string fichier = System.IO.Path.GetTempFileName();
+			try
+			{
+				System.Drawing.Color avant = Parametre.CurrentUser.Params.GetColor("ParamsCouleurSelect");
+				ExportTheme export = (ExportTheme)Session.Menu("&Utilitaires|Exporter mon &thème graphique...", "ExportTheme");
+				export.avFichier.Fichier = fichier;
+				export.vButtonOK.PerformClick();
+				Assert.Contains(System.Xml.Linq.XElement.Load(fichier).Elements("param"), p => (string)p.Attribute("name") == "paramscouleurselect");
+
+				Parametre.CurrentUser.Params.SetValue("ParamsCouleurSelect", System.Drawing.Color.Red);
+				ImportTheme import = (ImportTheme)Session.Menu("&Utilitaires|Importer un &thème graphique...", "ImportTheme");
+				import.avFichier.Fichier = fichier;
+				import.vButtonOK.PerformClick();
+				Session.Attendre(() => import.IsDisposed, "import");
+				Assert.Equal(avant.ToArgb(), Parametre.CurrentUser.Params.GetColor("ParamsCouleurSelect").ToArgb());
+			}
+			finally
+			{
+				System.IO.File.Delete(fichier);
+				Session.Sql("DELETE FROM parametre WHERE no_profil = 1 AND nom = 'paramscouleurselect'");
+			}
+		}
+
+		/// <summary>« Ma messagerie » montre le texte du message reçu choisi, sans ses balises.</summary>
+		[Fact]
+		public void La_messagerie_montre_le_texte_du_message_choisi()
+		{
+			string sujet = "Réunion " + Guid.NewGuid().ToString("N").Substring(0, 6);
+			// Le profil de l'utilisateur connecté (n° 1), destinataire du message
+			bool profil = Session.Sql("SELECT 1 FROM profil WHERE no_profil = 1") == null;
+			if (profil)
+				Session.Sql("INSERT INTO profil (no_profil, utilisateur) VALUES (1, 'test')");
+			try
+			{
+				norroZo.IMail.MetierMsg msg = new norroZo.IMail.MetierMsg("Alice", sujet);
+				msg.AppendLine("Demain à 9 h.");
+				msg.AppendLine("Salle B.");
+				msg.SendToNoProfil(new ContexteFrontEnd(new TemplateObjet.ProgressTraitment()), "1");
+				IMailer.MsgReceiptBox f = (IMailer.MsgReceiptBox)Session.Menu("S&ystème|&Ma messagerie", "MsgReceiptBox");
+				int ligne = -1;
+				Session.Attendre(() => (ligne = Enumerable.Range(0, f.browse.Items.Count).Where(i => sujet.Equals(f.browse.Items[i].data[2].donnee)).DefaultIfEmpty(-1).First()) >= 0, "message");
+				f.browse.Selected = ligne;
+				Session.Attendre(() => f.vTextBoxMessage.Text.StartsWith(sujet), "lecture");
+				Assert.Equal(sujet + Environment.NewLine + Environment.NewLine + "Demain à 9 h." + Environment.NewLine + "Salle B." + Environment.NewLine, f.vTextBoxMessage.Text);
+			}
+			finally
+			{
+				if (profil)
+					Session.Sql("DELETE FROM profil WHERE no_profil = 1");
+			}
+		}
+
 		[Fact]
 		public void Les_parametrages_ecrivent_la_valeur_changee_au_niveau_du_profil()
 		{
