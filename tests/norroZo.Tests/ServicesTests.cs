@@ -177,6 +177,27 @@ namespace norroZo.Tests
 			Assert.Equal(RepDaemonServer.ErreurLicence, ex.UError.IdErr);
 		}
 
+		/// <summary>
+		/// A task's result sent to a folder's URL (file:///dossier/) is moved into that folder under its final name.
+		/// </summary>
+		[Fact]
+		public void A_tasks_result_sent_to_a_folder_url_lands_in_that_folder()
+		{
+			CronTache tache = CronHost.LoadTask("evroBex|evroBex.TacheCronControleVentes", "");
+			string depot = Path.Combine(Path.GetTempPath(), "envoi" + Numero()), resultat = Path.GetTempFileName();
+			Directory.CreateDirectory(depot);
+			File.WriteAllText(resultat, "ventes");
+			try
+			{
+				tache.SendFiles(_Ctx, NetworkLayer.Utilitaires.VNWURL.FromString("file://" + depot + "/"), "", "", "", "Ventes", "", new[] { resultat }, new[] { "ventes.csv" });
+				Assert.Equal("ventes", File.ReadAllText(Path.Combine(depot, "ventes.csv")));
+			}
+			finally
+			{
+				Directory.Delete(depot, true);
+			}
+		}
+
 		[Fact]
 		public void A_cron_task_loaded_by_the_host_runs_in_its_log_and_reports_the_sales_days_to_check()
 		{

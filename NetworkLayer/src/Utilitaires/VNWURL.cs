@@ -8,7 +8,8 @@ namespace NetworkLayer.Utilitaires
     /// Adresse réseau de la forme protocole://utilisateur:motdepasse@hôte:port/chemin.
     /// Chaque partie est facultative : "hôte:port" seul est accepté. Les champs valent "" et le
     /// port 0 (non précisé) tant qu'ils ne sont pas renseignés. Le chemin est gardé sans le '/'
-    /// qui le sépare de l'hôte (nom de la base pour une URL de base de données).
+    /// qui le sépare de l'hôte (nom de la base pour une URL de base de données) ; sans hôte
+    /// ("file:///dossier/"), il garde sa racine.
     /// </summary>
     public class VNWURL
     {
@@ -50,7 +51,7 @@ namespace NetworkLayer.Utilitaires
             if (pos >= 0)
             {
                 authority = rest.Substring(0, pos);
-                url.Path = rest.Substring(pos + 1);
+                url.Path = rest.Substring(pos == 0 ? 0 : pos + 1);
             }
 
             // Le dernier '@' sépare les identifiants de l'hôte, le premier ':' l'utilisateur du mot de passe
