@@ -35,7 +35,10 @@ namespace ralrifen_GestionStock
 
 			Params.AddParam(new Param("OptionsListes", "ParamsFiltreMag", "ParamsFiltreMag", ParamType.Bool, false, ParamLocation.USER, ""));
 			Params.AddParam(new Param("OptionsListes", "ParamsPrincipauxFiltre", "ParamsPrincipauxFiltre", ParamType.Text, "", ParamLocation.USER, ""));
-			Params.AddParam(new Param("OptionsListes", "SepOptionsListes", "SepOptionsListes", ParamType.Text, "", ParamLocation.USER, ""));
+			Params.AddParam(new Param("OptionsListes", "SepOptionsListes", "SepOptionsListes", ParamType.Text, ";", ParamLocation.USER, ""));
+			// Couleurs des colonnes d'analyse des listes (Listes.CouleurAnalyse), une par InfoCouleur
+			for (int i = 0; i <= 26; i++)
+				Params.AddParam(new Param("ThemeListesColors", "EcritureLinecolor" + i, "EcritureLinecolor" + i, ParamType.Color, Color.Black, ParamLocation.USER, ""));
 
 			Params.AddParam(new Param("ThemeWindows", "ParamsCouleurfond2", "ParamsCouleurfond2", ParamType.Color, Color.Empty, ParamLocation.USER, ""));
 

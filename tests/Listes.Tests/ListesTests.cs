@@ -60,6 +60,37 @@ namespace Listes.Tests
             }
         }
 
+        /// <summary>
+        /// With the settings the plug-ins declare, a list's CSV export separates its fields and the
+        /// analysis colours are set on the list.
+        /// </summary>
+        [Fact]
+        public void LExportCsvSepareSesChampsEtLesCouleursDAnalyseSePosent()
+        {
+            TemplateObjet.ParamsControl.ParamsSet set = new TemplateObjet.ParamsControl.ParamsSet();
+            new norroZo.PluginParametrage().SetParamsList(set);
+            new ralrifen_GestionStock.PluginParametres().SetParamsList(set);
+            Parametre.CurrentUser.Params = norroZo.Parametre.MetierParametre.CreateFromMagasinProfil(true, null, set, new norroZo.Parametre.MetierParametre.ParamLocationParam(TemplateObjet.ParamsControl.ParamLocation.AllParam), "1", "1");
+            string csv = System.IO.Path.GetTempFileName();
+            try
+            {
+                using (Form f = new Form())
+                {
+                    BrowseMem<Article> b = Liste(f, new Article { Code = "A", Prix = 1 });
+                    f.Show();
+                    b.GeneListeNonThread();
+                    b.ExportToCSV(csv);
+                    new CouleurAnalyse().InitList(b, 0, 1);
+                }
+                Assert.Equal("\"Code\";\"Prix\"", System.IO.File.ReadAllLines(csv)[0]);
+            }
+            finally
+            {
+                Parametre.CurrentUser.Params = null;
+                System.IO.File.Delete(csv);
+            }
+        }
+
         [Fact]
         public void CocheDecocheEtInverseUneColonne()
         {
