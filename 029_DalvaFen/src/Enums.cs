@@ -142,7 +142,6 @@ namespace DalvaFen
 		DateToCalculer,
 		DefiniChaine,
 		DefiniChaineIn,
-		Enum,
 		FullDate,
 		Integer,
 		Logical,
@@ -239,6 +238,8 @@ namespace DalvaFen
 		MoneyHT = Monetaire,
 		// The payments grid of the till (031 BReglementVente): amounts formatted by the column's procedure.
 		EuroAvecMonnaie = ProcedureObject,
+		// The enumeration lists (018 BListeEnum): each value shown by the column's procedure.
+		Enum = ProcedureDonnee,
 		Nombre = Numeric,
 		Number = Numeric,
 		Percent = Pourcentage,
@@ -298,8 +299,9 @@ namespace DalvaFen
 		Currency = Monetaire,
 		PXAchatAffichage = Monetaire,
 		QteAchatEntier = QuantiteEntiere,
-		// Formats of the sales forms (GestionVteBis): product help, reservations, service tickets.
-		Metric = Numeric,
+		// Formats of the sales forms (GestionVteBis): product help, reservations (its quantity shown by its procedure),
+		// service tickets.
+		Metric = Procedure,
 		Num4_2 = Numeric,
 		UpCase = Upper,
 		DUpCase = Upper,

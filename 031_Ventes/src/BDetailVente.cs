@@ -32,8 +32,8 @@ namespace Ventes
 			PVTT = Colonne("Total TTC", 80, 0, false);
 			base.AppelLigneParLigne += delegate(List<DetVte> Liste, DetVte d, BListViewItem Ligne)
 			{
-				Ligne.data[RFS.Index].donnee = d.Code_RFS;
-				Ligne.data[Libelle.Index].donnee = d.Libelle;
+				Ligne.data[RFS.Index].donnee = d.LibelleRFS;
+				Ligne.data[Libelle.Index].donnee = d.FormatDescriptif();
 				Ligne.data[Qte.Index].donnee = d.QT_Vte;
 				Ligne.data[PVU.Index].donnee = d.PVUSaisie;
 				Ligne.data[RemSolde.Index].donnee = d.PourcentageDeRemiseArticle;

@@ -117,7 +117,7 @@ namespace Browse
         public static void ForceFormat(this BrowseColumnHeader Colonne, FormatHeaderType Format, params string[] Alias)
         {
             string a = Alias != null && Alias.Length > 0 && Alias[0].Trim() != "" ? Alias[0].Trim() + "." : "";
-            Colonne.FormatChamp = ColumnCasing.ProcString;
+            Colonne.FormatChamp = ColumnCasing.Procedure;
             Colonne.procStyle = null;
             switch (Format)
             {
@@ -152,6 +152,17 @@ namespace Browse
                     Colonne.ChampSQL = Alias[0] + ".code_modele, " + Alias[1] + ".libelle, " + Alias[2] + ".libelle, " + Alias[3] + ".libelle, " + Alias[4] + ".libelle";
                     Colonne.FormatChamp = ColumnCasing.Lower;
                     break;
+                case FormatHeaderType.CodeCritereModele:
+                    // The reservation lines (GestionVteBis): the model's code and its four levels, the
+                    // sub-family's code and label, the model's and criterion's references.
+                    Colonne.procStyle = ProcedureFormatage.PCritere;
+                    break;
+                case FormatHeaderType.ReferencesFournisseurs:
+                    Colonne.procStyle = ProcedureFormatage.PSousFamille;
+                    break;
+                case FormatHeaderType.CodeFournisseur:
+                    Colonne.procStyle = ProcedureFormatage.PCodeRef;
+                    break;
                 case FormatHeaderType.return_no_facture:
                     // The invoice code, its fields kept as an array (the lists read the first).
                     Colonne.procStyle = (UserParams, Transform, Reader) => Convert.ToString(Reader[0]);
@@ -162,14 +173,15 @@ namespace Browse
                 case FormatHeaderType.ftInteger: case FormatHeaderType.entier10:
                     Colonne.FormatChamp = ColumnCasing.Integer;
                     break;
-                case FormatHeaderType.Monetaire: case FormatHeaderType.Montant:
                 case FormatHeaderType.decimal_standard_pm: case FormatHeaderType.ResultSum:
                     Colonne.FormatChamp = ColumnCasing.Monetaire;
                     break;
                 case FormatHeaderType.Decimal:
                     Colonne.FormatChamp = ColumnCasing.Numeric;
                     break;
-                case FormatHeaderType.c15dd:
+                case FormatHeaderType.c15dd: case FormatHeaderType.Monetaire: case FormatHeaderType.Montant:
+                case FormatHeaderType.PriceUnitRetail: case FormatHeaderType.PriceCurrency: case FormatHeaderType.PVTTCQte: case FormatHeaderType.PVSoldeClient:
+                    // An amount, followed by its currency symbol when the column reads it.
                     Colonne.FormatChamp = ColumnCasing.Procedure;
                     Colonne.procStyle = (UserParams, Transform, Reader) => Reader.Length > 1 ? ProcedureFormatage.PPrix(UserParams, Transform, Reader) : Convert.ToString(Reader[0]);
                     break;

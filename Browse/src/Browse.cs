@@ -412,10 +412,10 @@ namespace Browse
         {
             if (_SqlAddTable.Trim().Length == 0 || Columns == null)
                 return;
-            // The forms' Majuscule (or FirstPetit, a Normal) with a procedure is a column shown by it, their DateTime a date and
-            // time (Listes shows Majuscule as upper-cased text only, DateTime as a future date only).
+            // A column with a procedure is shown by it whatever the forms' casing (Listes calls it for its Procedure casings
+            // only), their DateTime a date and time (Listes shows DateTime as a future date only).
             for (int i = 0; i < Columns.Count; i++)
-                if (Columns[i].procStyle != null && (Columns[i].FormatChamp == ColumnCasing.Majuscule || Columns[i].FormatChamp == ColumnCasing.Normal))
+                if (Columns[i].procStyle != null && Columns[i].FormatChamp != ColumnCasing.NestedListView)
                     Columns[i].FormatChamp = ColumnCasing.Procedure;
                 else if (Columns[i].FormatChamp == ColumnCasing.DateTime)
                     Columns[i].FormatChamp = ColumnCasing.DateHeure;

@@ -14,13 +14,19 @@ namespace RepGestionBase
 	/// </summary>
 	public static class Signature
 	{
+		/// <summary>
+		/// Montant en centimes : 85.50 donne "8550".
+		/// </summary>
 		public static string FormatNF525DocumentDecimal(decimal Valeur)
 		{
-			return Valeur.ToString("0.00", CultureInfo.InvariantCulture);
+			return (Valeur * 100).ToString("0", CultureInfo.InvariantCulture);
 		}
+		/// <summary>
+		/// Taux d'une taxe donnée par son coefficient (taxe1), en dix-millièmes : 1.20 donne "2000".
+		/// </summary>
 		public static string FormatNF525DocumentTaxe(decimal Valeur)
 		{
-			return Valeur.ToString("0.00", CultureInfo.InvariantCulture);
+			return ((Valeur - 1) * 10000).ToString("0", CultureInfo.InvariantCulture);
 		}
 		public static string FormatNF525DocumentGDH(DateTime Valeur)
 		{

@@ -48,6 +48,9 @@ namespace ElneVel.Tests
 			int imprimee = liste.IndexReference(_Imprimee.ToString()), aImprimer = liste.IndexReference(_AImprimer.ToString());
 			Assert.Equal("Imprimé", liste.Items[imprimee].data[statut].formatText((BColumnHeader)liste.Columns[statut]));
 			Assert.Equal("A imprimer", liste.Items[aImprimer].data[statut].formatText((BColumnHeader)liste.Columns[statut]));
+			// Le magasin de destination, par la procédure de sa colonne
+			BColumnHeader magasin = Enumerable.Range(0, liste.Columns.Count).Select(i => liste.Columns[i]).Single(c => c.Text == "Magasin");
+			Assert.Equal("12 Halles", liste.Items[imprimee].data[magasin.Index].formatText(magasin));
 
 			// Ré-imprimer : seules les préparations déjà imprimées de la sélection repassent à imprimer
 			liste.Selected = imprimee;

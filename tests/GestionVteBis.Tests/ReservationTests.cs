@@ -19,9 +19,10 @@ namespace GestionVteBis.Tests
 		public BaseReservation()
 		{
 			Vider();
-			Session.Sql("INSERT INTO magasin (no_magasin, code_magasin, nom, ordermagasin, ville, t_nomsociete, quarantaine) VALUES (15101, 1511, 'Vestiaire', 1, 'Lyon', 'Vestiaire SA', 0)");
+			Session.Sql("INSERT INTO magasin (no_magasin, code_magasin, nom, ordermagasin, ville, t_nomsociete, t_symbole, quarantaine) VALUES (15101, 1511, 'Vestiaire', 1, 'Lyon', 'Vestiaire SA', '€', 0)");
 			Session.Sql("INSERT INTO membre (no_membre, nom, prenom) VALUES (15101, 'MARTIN', 'Paul')");
-			Session.Sql("INSERT INTO modele (no_modele, code_modele, libelle, quarantaine, tailleenvente, tailleenachat) VALUES (15101, 'V15101', 'Veste', 0, 1, 1)");
+			Session.Sql("INSERT INTO rfs (no_rfs, code_rfs, libelle) VALUES (15101, 'V1', 'vestes')");
+			Session.Sql("INSERT INTO modele (no_modele, code_modele, libelle, no_rfs, quarantaine, tailleenvente, tailleenachat) VALUES (15101, 'V15101', 'Veste', 15101, 0, 1, 1)");
 			Session.Sql("INSERT INTO critmod (no_critmod, no_modele, libelle, quarantaine, t_n_artenstock) VALUES (15101, 15101, 'Bleu', 0, 1)");
 			Session.Sql("INSERT INTO libtaille (no_libtaille, libelle, ordre, quarantaine) VALUES (15101, 'M', 1, 0), (15102, 'L', 2, 0)");
 			Session.Sql("INSERT INTO code (no_code, code, type) VALUES (15101, '" + CodeM + "', 3), (15102, '2000001510122', 3)");
@@ -42,6 +43,7 @@ namespace GestionVteBis.Tests
 			Session.Sql("DELETE FROM libtaille WHERE no_libtaille IN (15101, 15102)");
 			Session.Sql("DELETE FROM critmod WHERE no_critmod = 15101");
 			Session.Sql("DELETE FROM modele WHERE no_modele = 15101");
+			Session.Sql("DELETE FROM rfs WHERE no_rfs = 15101");
 			Session.Sql("DELETE FROM membre WHERE no_membre = 15101");
 			Session.Sql("DELETE FROM magasin WHERE no_magasin = 15101");
 		}
@@ -84,6 +86,10 @@ namespace GestionVteBis.Tests
 			vModele.Selected = modele;
 			int taille = -1;
 			Session.Attendre(() => (taille = Ligne(vTaille, Session.Champ<Listes.BColumnHeader>(aa, "bCode").Index, BaseReservation.CodeM)) >= 0, "les tailles du modèle");
+			// La sous-famille du modèle et le prix de la taille, avec la monnaie du magasin
+			BColumnHeader rfs = Session.Champ<BColumnHeader>(aa, "bRfs"), pv = Session.Champ<BColumnHeader>(aa, "bPv");
+			Assert.Equal("V1 Vestes", vModele.Items[modele].data[rfs.Index].formatText(rfs));
+			Assert.Equal("€49.90", vTaille.Items[taille].data[pv.Index].formatText(pv));
 			vTaille.Selected = taille;
 			Session.Champ<IButtonControl>(aa, "vSelect").PerformClick();
 			Session.Attendre(() => ret != null, "la fermeture de l'aide");
@@ -166,6 +172,8 @@ namespace GestionVteBis.Tests
 			Session.Champ<IButtonControl>(aa, "vSelect").PerformClick();
 			var lignes = Session.Champ<ListeAvecBouton>(fiche, "browseReservation1");
 			Session.Attendre(() => lignes.Items.Count == 1, "la ligne ajoutée");
+			// La ligne : modèle, quantité, prix et sous-famille, chacun par la procédure de sa colonne
+			Assert.Equal(new[] { "V15101", "1", "49.90", "Sous-famille par défaut" }, new[] { "bCodeModele", "bQte", "bPv", "bRFS" }.Select(c => Session.Champ<BColumnHeader>(fiche, c)).Select(c => lignes.Items[0].data[c.Index].formatText(c)).ToArray());
 			Session.Champ<ComboBox>(fiche, "avTypeCde").SelectedItem = evroBex.CdeClient.MetierCdeClient.TypeCdeClient.Reservation;
 			Session.Champ<IButtonControl>(fiche, "vOk").PerformClick();
 			Session.Attendre(() => liste.IsDisposed, "l'enregistrement et la fermeture de la liste");

@@ -291,6 +291,58 @@ namespace Ventes.Tests
 			Caisse.Attendre(() => Debit(vente) == null || Debit(vente).GetDetVtes().Count == 0, "le ticket suivant");
 		}
 
+		/// <summary>
+		/// The sale's lines show their sub-family and label; before the next sale, while the cashier is asked for, F8
+		/// opens the till utilities on their actions, each shown by its name.
+		/// </summary>
+		[Fact]
+		public void Les_lignes_et_les_actions_de_F8_se_montrent_par_leur_nom()
+		{
+			StandardVentesNF525 vente = Vendre();
+			Saisir(vente, "2600011");
+			BDetailVente lignes = vente.ListDetvte;
+			Assert.Equal("Divers", lignes.Items[0].data[lignes.RFS.Index].formatText(lignes.RFS));
+			Assert.Equal("[2 600 011]", lignes.Items[0].data[lignes.Libelle.Index].formatText(lignes.Libelle));
+			Regler(vente, "esp2", 40m);
+			Terminer(vente);
+			Caisse.Attendre(() => _C.Recu("ParamsITicket").Contains("TOTAL"), "le ticket");
+
+			Parametre.CurrentUser.Params.SetValue("ParamsVenteAutoCaissier", false);
+			Caisse.Attendre(() => vente.ControlNDebit.Enabled, "le numéro du débit suivant");
+			Caisse.Touche(vente.ControlNDebit, Keys.Tab);
+			Caisse.Attendre(() => vente.ControlCaissier.Enabled, "le caissier");
+			Caisse.Champ<OVentesNF525>(vente, "_OVentes").ActionKey(Keys.F8);
+			GestionVente.UtilitaireCaisseNF525 u = Caisse.Fenetre<GestionVente.UtilitaireCaisseNF525>();
+			// (its reads done)
+			for (int i = 0; i < 10; i++)
+				Caisse.Calme();
+			Listes.BListView actions = Caisse.Champ<AvTextBox.AvListEnum>(u, "avAction");
+			Assert.Equal("1 - Ticket", actions.Items[0].data[0].formatText(actions.Columns[0]));
+			u.Close();
+			Caisse.Calme();
+		}
+
+		/// <summary>The closed sale's grand total shows its amount by tax rate in the grand totals window (GrandX).</summary>
+		[Fact]
+		public void Le_grand_total_de_la_vente_montre_son_montant_par_taux()
+		{
+			StandardVentesNF525 vente = Vendre();
+			Saisir(vente, "2600011");
+			Regler(vente, "esp2", 40m);
+			Terminer(vente);
+			Caisse.Attendre(() => _C.Recu("ParamsITicket").Contains("TOTAL"), "le ticket");
+			long no = Convert.ToInt64(_C.B.Sql("SELECT max(no_ligvte) FROM ligvte WHERE no_ligvte IN " + Ventes));
+			GrandX g = new GrandX();
+			g.Show();
+			Browse.Browse liste = Caisse.Champ<Browse.Browse>(g, "bGT");
+			Func<string, Listes.BColumnHeader> colonne = t => Enumerable.Range(0, liste.Columns.Count).Select(c => liste.Columns[c]).Single(c => c.Text == t);
+			Listes.BColumnHeader ticket = colonne("Code du ticket"), taux = colonne("Montant par taux");
+			int ligne = -1;
+			Caisse.Attendre(() => (ligne = Enumerable.Range(0, liste.Items.Count).Where(i => liste.Items[i].data[ticket.Index].formatText(ticket) == no.ToString()).DefaultIfEmpty(-1).First()) >= 0, "le grand total du ticket");
+			Assert.Equal(string.Format("{0} à {1:p} ", 40m, 0.2m), liste.Items[ligne].data[taux.Index].formatText(taux));
+			g.Close();
+		}
+
 		[Fact]
 		public void Un_retour_d_article_s_ecrit_en_ligne_negative_rendue_en_especes()
 		{

@@ -82,11 +82,11 @@ namespace VentesListes.Tests
 				string code = string.Format("{0:yyyyMMdd}{1}", _J.Jour, nur);
 				string[] ligne = System.IO.File.ReadAllLines(fichier).Single(l => l.StartsWith(code + ",periodejournalière ticket,")).Split(',');
 				Assert.Equal(code.Substring(0, 8), ligne[2]);
-				Assert.Equal("42.50", ligne[4]);
+				Assert.Equal("4250", ligne[4]);
 				// Les champs signés (code, montants par taux, totaux, heure), le premier/suivant et la signature précédente
 				Func<string, string> chaine = gt => string.Join(",", new[] { ligne[0], ligne[3], gt, ligne[5], ligne[6], ligne[7], ligne[8], ligne[9] });
 				Assert.True(logger.Crypte.Verifier(chaine(ligne[4]), ligne[10]));
-				Assert.False(logger.Crypte.Verifier(chaine("43.50"), ligne[10]));
+				Assert.False(logger.Crypte.Verifier(chaine("4350"), ligne[10]));
 			}
 			finally { System.IO.File.Delete(fichier); }
 		}

@@ -61,23 +61,26 @@ namespace VentesListes.Tests
 		public void Le_ca_general_de_la_journee_s_affiche()
 		{
 			UtilitairesNF525 u = Utilitaires(ListAction.CAGeneral);
+			// L'outil choisi se montre par son nom dans la liste des outils
+			BListView outils = Session.Champ<AvTextBox.AvListEnum>(u, "avAction");
+			Assert.Equal("5 - C.A. Général", outils.Items[outils.Selected].data[0].formatText(outils.Columns[0]));
 			Session.Champ<Button>(u, "vOk").PerformClick();
 			AnalyseGeneral a = null;
 			Session.Attendre(() => (a = Application.OpenForms.OfType<AnalyseGeneral>().FirstOrDefault(o => o.Visible)) != null, "C.A. général");
 			ListeAvecBouton articles = Session.Champ<ListeAvecBouton>(a, "bLArticle"), reglements = Session.Champ<ListeAvecBouton>(a, "bLReglement");
 			Session.Attendre(() => articles.Items.Count > 0 && reglements.Items.Count > 0, "C.A. lu");
 			Session.Calme();
-			// Par type de règlement et au total encaissé : le nombre de débits et le montant entré
+			// Par type de règlement et au total encaissé : le nombre de débits et le montant entré, avec sa monnaie
 			string ligne(ListeAvecBouton l, string Type, int Nombre, int Montant)
 			{
 				BListViewItem r = Enumerable.Range(0, l.Items.Count).Select(i => l.Items[i]).Single(i => i.data[0].formatText(l.Columns[0]) == Type);
-				return r.data[Nombre].formatText(l.Columns[Nombre]) + " " + Convert.ToDecimal(((object[])r.data[Montant].donnee)[0]).ToString("0.00", System.Globalization.CultureInfo.InvariantCulture);
+				return r.data[Nombre].formatText(l.Columns[Nombre]) + " " + r.data[Montant].formatText(l.Columns[Montant]);
 			}
-			Assert.Equal("1 30.00", ligne(reglements, "ESPÈCES", 1, 3));
-			Assert.Equal("1 12.50", ligne(reglements, "CARTE BANCAIRE", 1, 3));
-			Assert.Equal("2 42.50", ligne(reglements, "C.A. ENCAISSÉ", 1, 3));
+			Assert.Equal("1 €30.00", ligne(reglements, "ESPÈCES", 1, 3));
+			Assert.Equal("1 €12.50", ligne(reglements, "CARTE BANCAIRE", 1, 3));
+			Assert.Equal("2 €42.50", ligne(reglements, "C.A. ENCAISSÉ", 1, 3));
 			// Les articles vendus : 3 pièces pour 42.50
-			Assert.Equal("3 42.50", ligne(articles, "ARTICLES", 4, 1));
+			Assert.Equal("3 €42.50", ligne(articles, "ARTICLES", 4, 1));
 			a.Close();
 		}
 	}
