@@ -112,7 +112,7 @@ CREATE TABLE IF NOT EXISTS ligvte (
     annulation boolean NOT NULL DEFAULT false,
     annulationlibelle varchar(128) NOT NULL DEFAULT '',
     libelle varchar(128) NOT NULL DEFAULT '',
-    message varchar(255) NOT NULL DEFAULT '',
+    message varchar(255) DEFAULT '',
     nomlogiciel varchar(64) NOT NULL DEFAULT '',
     code_postal varchar(16) NOT NULL DEFAULT '',
     heure timestamp,

@@ -29,15 +29,20 @@ namespace torbeZo
         /// </summary>
         [Description("Carte avec une remise automatique en caisse")]
         CarteRemise = 3,
-        // Noms employés par les parties 001 et 026
-        Point = 4,
-        Fidelite = 5,
-        Remise = 6,
+        // Noms employés par les parties 001 et 026 pour les mêmes cartes
+        [Description("Carte à points")]
+        Point = CartePoint,
+        [Description("Carte de fidélité")]
+        Fidelite = CarteFidelite,
+        [Description("Carte avec une remise automatique en caisse")]
+        Remise = CarteRemise,
         BLOQUE = 7,
         EuroFidelite = 8,
         POINT_FLOTTANT = 9,
-        Passage = 10,
-        Points = 11,
+        [Description("Carte de fidélité")]
+        Passage = CarteFidelite,
+        [Description("Carte à points")]
+        Points = CartePoint,
         // Card actions shown by the sale panels of 031 (HTMLCarte, HTMLAlerte).
         [Description("Carte commune")]
         CarteCommun = 12,

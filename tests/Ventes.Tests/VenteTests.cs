@@ -322,6 +322,48 @@ namespace Ventes.Tests
 			Caisse.Calme();
 		}
 
+		/// <summary>
+		/// A sale of three articles to a customer with a loyalty card counting articles (no tier reached yet): the sale
+		/// is written with the three articles it adds to the card, and the card counts them.
+		/// </summary>
+		[Fact]
+		public void Une_vente_a_une_carte_de_fidelite_s_ecrit_avec_ses_articles()
+		{
+			torbeZo.MetierTypeCarteClient type = new torbeZo.MetierTypeCarteClient();
+			type.SetTypeCarteLibelle("Fidélité " + Guid.NewGuid().ToString("N").Substring(0, 6));
+			type.SetTypeCarte(torbeZo.TypeCarte.CarteFidelite);
+			type.GetOptionFidelite().Declancheur = torbeZo.Declancheur.NbArticle;
+			type.GetOptionFidelite().Paliers.Add(100m);
+			type.GetOptionFidelite().ListMontant.Add(10m);
+			type.SetMagasin(new System.Collections.Generic.List<long> { Base.Magasin });
+			type.Sauvegarde(new ContexteFrontEnd(new TemplateObjet.ProgressTraitment()));
+			// The customer: his household (store, address) and his card of that type
+			_C.B.Sql("INSERT INTO adresses (no_adresses, code_postal, ville) VALUES (@p0, '69001', 'Lyon') ON CONFLICT DO NOTHING", Base.No(73));
+			_C.B.Sql("INSERT INTO familleclient (no_familleclient, no_magasin, no_adresses, date_create) VALUES (@p0, @p1, @p2, now()) ON CONFLICT DO NOTHING", Base.No(72), Base.Magasin, Base.No(73));
+			_C.B.Sql("INSERT INTO membre (no_membre, nom, no_familleclient, chef) VALUES (@p0, 'Fidèle', @p1, true) ON CONFLICT DO NOTHING", Base.No(71), Base.No(72));
+			_C.B.Sql("INSERT INTO carte (no_carte, no_membre, no_typecarte, date_emit, date_validite) VALUES (@p0, @p1, @p2, now(), now() + interval '1 year')", Base.No(70), Base.No(71), type.GetTypeCarteNoTypeCarte());
+			try
+			{
+				StandardVentesNF525 vente = Vendre();
+				Caisse.Champ<OVentesNF525>(vente, "_OVentes").ChangeClient(Base.No(71));
+				Caisse.Attendre(() => Debit(vente).IsCarte(), "la carte du client");
+				Saisir(vente, "2600011");
+				Saisir(vente, "2600012");
+				Saisir(vente, "2600012");
+				Regler(vente, "esp2", 70m);
+				Terminer(vente);
+				Caisse.Attendre(() => _C.Recu("ParamsITicket").Contains("TOTAL"), "le ticket");
+				Assert.Equal("3 1", _C.B.Sql("SELECT n_article || ' ' || n_passage FROM ligvte WHERE no_carte = @p0", Base.No(70)));
+				Assert.Equal("3 3", _C.B.Sql("SELECT n_article || ' ' || total_article FROM carte WHERE no_carte = @p0", Base.No(70)));
+			}
+			finally
+			{
+				_C.B.Sql("DELETE FROM carte WHERE no_carte = @p0", Base.No(70));
+				_C.B.Sql("DELETE FROM cartemagasin WHERE no_typecarte = @p0", type.GetTypeCarteNoTypeCarte());
+				_C.B.Sql("DELETE FROM typecarte WHERE no_typecarte = @p0", type.GetTypeCarteNoTypeCarte());
+			}
+		}
+
 		/// <summary>The closed sale's grand total shows its amount by tax rate in the grand totals window (GrandX).</summary>
 		[Fact]
 		public void Le_grand_total_de_la_vente_montre_son_montant_par_taux()
