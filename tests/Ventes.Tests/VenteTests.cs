@@ -291,6 +291,100 @@ namespace Ventes.Tests
 			Caisse.Attendre(() => Debit(vente) == null || Debit(vente).GetDetVtes().Count == 0, "le ticket suivant");
 		}
 
+		/// <summary>
+		/// The sale's lines show their sub-family and label; before the next sale, while the cashier is asked for, F8
+		/// opens the till utilities on their actions, each shown by its name.
+		/// </summary>
+		[Fact]
+		public void Les_lignes_et_les_actions_de_F8_se_montrent_par_leur_nom()
+		{
+			StandardVentesNF525 vente = Vendre();
+			Saisir(vente, "2600011");
+			BDetailVente lignes = vente.ListDetvte;
+			Assert.Equal("Divers", lignes.Items[0].data[lignes.RFS.Index].formatText(lignes.RFS));
+			Assert.Equal("[2 600 011]", lignes.Items[0].data[lignes.Libelle.Index].formatText(lignes.Libelle));
+			Regler(vente, "esp2", 40m);
+			Terminer(vente);
+			Caisse.Attendre(() => _C.Recu("ParamsITicket").Contains("TOTAL"), "le ticket");
+
+			Parametre.CurrentUser.Params.SetValue("ParamsVenteAutoCaissier", false);
+			Caisse.Attendre(() => vente.ControlNDebit.Enabled, "le numéro du débit suivant");
+			Caisse.Touche(vente.ControlNDebit, Keys.Tab);
+			Caisse.Attendre(() => vente.ControlCaissier.Enabled, "le caissier");
+			Caisse.Champ<OVentesNF525>(vente, "_OVentes").ActionKey(Keys.F8);
+			GestionVente.UtilitaireCaisseNF525 u = Caisse.Fenetre<GestionVente.UtilitaireCaisseNF525>();
+			// (its reads done)
+			for (int i = 0; i < 10; i++)
+				Caisse.Calme();
+			Listes.BListView actions = Caisse.Champ<AvTextBox.AvListEnum>(u, "avAction");
+			Assert.Equal("1 - Ticket", actions.Items[0].data[0].formatText(actions.Columns[0]));
+			u.Close();
+			Caisse.Calme();
+		}
+
+		/// <summary>
+		/// A sale of three articles to a customer with a loyalty card counting articles (no tier reached yet): the sale
+		/// is written with the three articles it adds to the card, and the card counts them.
+		/// </summary>
+		[Fact]
+		public void Une_vente_a_une_carte_de_fidelite_s_ecrit_avec_ses_articles()
+		{
+			torbeZo.MetierTypeCarteClient type = new torbeZo.MetierTypeCarteClient();
+			type.SetTypeCarteLibelle("Fidélité " + Guid.NewGuid().ToString("N").Substring(0, 6));
+			type.SetTypeCarte(torbeZo.TypeCarte.CarteFidelite);
+			type.GetOptionFidelite().Declancheur = torbeZo.Declancheur.NbArticle;
+			type.GetOptionFidelite().Paliers.Add(100m);
+			type.GetOptionFidelite().ListMontant.Add(10m);
+			type.SetMagasin(new System.Collections.Generic.List<long> { Base.Magasin });
+			type.Sauvegarde(new ContexteFrontEnd(new TemplateObjet.ProgressTraitment()));
+			// The customer: his household (store, address) and his card of that type
+			_C.B.Sql("INSERT INTO adresses (no_adresses, code_postal, ville) VALUES (@p0, '69001', 'Lyon') ON CONFLICT DO NOTHING", Base.No(73));
+			_C.B.Sql("INSERT INTO familleclient (no_familleclient, no_magasin, no_adresses, date_create) VALUES (@p0, @p1, @p2, now()) ON CONFLICT DO NOTHING", Base.No(72), Base.Magasin, Base.No(73));
+			_C.B.Sql("INSERT INTO membre (no_membre, nom, no_familleclient, chef) VALUES (@p0, 'Fidèle', @p1, true) ON CONFLICT DO NOTHING", Base.No(71), Base.No(72));
+			_C.B.Sql("INSERT INTO carte (no_carte, no_membre, no_typecarte, date_emit, date_validite) VALUES (@p0, @p1, @p2, now(), now() + interval '1 year')", Base.No(70), Base.No(71), type.GetTypeCarteNoTypeCarte());
+			try
+			{
+				StandardVentesNF525 vente = Vendre();
+				Caisse.Champ<OVentesNF525>(vente, "_OVentes").ChangeClient(Base.No(71));
+				Caisse.Attendre(() => Debit(vente).IsCarte(), "la carte du client");
+				Saisir(vente, "2600011");
+				Saisir(vente, "2600012");
+				Saisir(vente, "2600012");
+				Regler(vente, "esp2", 70m);
+				Terminer(vente);
+				Caisse.Attendre(() => _C.Recu("ParamsITicket").Contains("TOTAL"), "le ticket");
+				Assert.Equal("3 1", _C.B.Sql("SELECT n_article || ' ' || n_passage FROM ligvte WHERE no_carte = @p0", Base.No(70)));
+				Assert.Equal("3 3", _C.B.Sql("SELECT n_article || ' ' || total_article FROM carte WHERE no_carte = @p0", Base.No(70)));
+			}
+			finally
+			{
+				_C.B.Sql("DELETE FROM carte WHERE no_carte = @p0", Base.No(70));
+				_C.B.Sql("DELETE FROM cartemagasin WHERE no_typecarte = @p0", type.GetTypeCarteNoTypeCarte());
+				_C.B.Sql("DELETE FROM typecarte WHERE no_typecarte = @p0", type.GetTypeCarteNoTypeCarte());
+			}
+		}
+
+		/// <summary>The closed sale's grand total shows its amount by tax rate in the grand totals window (GrandX).</summary>
+		[Fact]
+		public void Le_grand_total_de_la_vente_montre_son_montant_par_taux()
+		{
+			StandardVentesNF525 vente = Vendre();
+			Saisir(vente, "2600011");
+			Regler(vente, "esp2", 40m);
+			Terminer(vente);
+			Caisse.Attendre(() => _C.Recu("ParamsITicket").Contains("TOTAL"), "le ticket");
+			long no = Convert.ToInt64(_C.B.Sql("SELECT max(no_ligvte) FROM ligvte WHERE no_ligvte IN " + Ventes));
+			GrandX g = new GrandX();
+			g.Show();
+			Browse.Browse liste = Caisse.Champ<Browse.Browse>(g, "bGT");
+			Func<string, Listes.BColumnHeader> colonne = t => Enumerable.Range(0, liste.Columns.Count).Select(c => liste.Columns[c]).Single(c => c.Text == t);
+			Listes.BColumnHeader ticket = colonne("Code du ticket"), taux = colonne("Montant par taux");
+			int ligne = -1;
+			Caisse.Attendre(() => (ligne = Enumerable.Range(0, liste.Items.Count).Where(i => liste.Items[i].data[ticket.Index].formatText(ticket) == no.ToString()).DefaultIfEmpty(-1).First()) >= 0, "le grand total du ticket");
+			Assert.Equal(string.Format("{0} à {1:p} ", 40m, 0.2m), liste.Items[ligne].data[taux.Index].formatText(taux));
+			g.Close();
+		}
+
 		[Fact]
 		public void Un_retour_d_article_s_ecrit_en_ligne_negative_rendue_en_especes()
 		{
