@@ -5,6 +5,8 @@
 
 -- Sellers' list: code, name, first name (ProcedureFormatage.ChampSqlVendeur).
 ALTER TABLE vendeur ADD COLUMN IF NOT EXISTS prenom varchar(64) NOT NULL DEFAULT '';
+-- The active sellers that 013's AvRechFile offers (table.VendeurActif: the cashier typed at the till).
+ALTER TABLE vendeur ADD COLUMN IF NOT EXISTS desactiver boolean NOT NULL DEFAULT false;
 
 -- Models' list (VReportAutoFormat.Modele): model, criteria and their four levels.
 ALTER TABLE modele ADD COLUMN IF NOT EXISTS libelle varchar(64) NOT NULL DEFAULT '';

@@ -93,8 +93,10 @@ namespace VegaControl
             object selected = SelectedItem;
             BeginUpdate();
             Items.Clear();
+            // Two names of one value (an alias) are listed once.
             foreach (object v in values)
-                Items.Add(v);
+                if (!Items.Contains(v))
+                    Items.Add(v);
             EndUpdate();
             if (selected != null && Items.Contains(selected))
                 SelectedItem = selected;

@@ -198,6 +198,9 @@ namespace Clients.Tests
 				liste.BModifier.PerformClick();
 				RecordObjectContainer f = null;
 				Session.Attendre(() => (f = l.OwnedForms.OfType<RecordObjectContainer>().FirstOrDefault()) != null && f.IsShown, "fiche");
+				// Chaque sorte de carte une fois, même nommée de deux façons
+				object[] sortes = Session.Champ<VegaControl.AvComboBoxEnum>(f.Child, "avTypeCarte").Items.Cast<object>().ToArray();
+				Assert.Equal(sortes.Distinct().Count(), sortes.Length);
 				Session.Champ<Control>(f.Child, "vLibelle").Text = _Nom + "b";
 				Session.Valider(f);
 				Session.Attendre(() => f.IsDisposed, "écriture");
