@@ -252,34 +252,35 @@ namespace ralrifen_GestionStock
 			Params.AddParam(new Param("OptionsGeneralesSaisiesClient", "ParamsSauvCP", "ParamsSauvCP", ParamType.Bool, false, ParamLocation.USER, ""));
 			Params.AddParam(new Param("OptionsGeneralesSaisiesClient", "ParamsTypeMembre", "ParamsTypeMembre", ParamType.Enum, TypeMembre.NomPremom, ParamLocation.USER, ""));
 
-			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDAdressCompementaire", "AutorisationRGPDAdressCompementaire", ParamType.Bool, false, ParamLocation.USER, ""));
-			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDAdresse", "AutorisationRGPDAdresse", ParamType.Bool, false, ParamLocation.USER, ""));
-			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDAnniversaire", "AutorisationRGPDAnniversaire", ParamType.Bool, false, ParamLocation.USER, ""));
-			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDCompteDépart", "AutorisationRGPDCompteDépart", ParamType.Bool, false, ParamLocation.USER, ""));
-			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDCompteMembre", "AutorisationRGPDCompteMembre", ParamType.Bool, false, ParamLocation.USER, ""));
-			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDCPVille", "AutorisationRGPDCPVille", ParamType.Bool, false, ParamLocation.USER, ""));
-			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDCritere1", "AutorisationRGPDCritere1", ParamType.Bool, false, ParamLocation.USER, ""));
-			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDCritere2", "AutorisationRGPDCritere2", ParamType.Bool, false, ParamLocation.USER, ""));
-			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDCritere3", "AutorisationRGPDCritere3", ParamType.Bool, false, ParamLocation.USER, ""));
-			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDEmail", "AutorisationRGPDEmail", ParamType.Bool, false, ParamLocation.USER, ""));
-			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDEvènement1", "AutorisationRGPDEvènement1", ParamType.Bool, false, ParamLocation.USER, ""));
-			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDEvènement2", "AutorisationRGPDEvènement2", ParamType.Bool, false, ParamLocation.USER, ""));
-			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDfax", "AutorisationRGPDfax", ParamType.Bool, false, ParamLocation.USER, ""));
-			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDInfoLivraison", "AutorisationRGPDInfoLivraison", ParamType.Bool, false, ParamLocation.USER, ""));
-			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDMagasin", "AutorisationRGPDMagasin", ParamType.Bool, false, ParamLocation.USER, ""));
-			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDMembre", "AutorisationRGPDMembre", ParamType.Bool, false, ParamLocation.USER, ""));
+			// Les données personnelles de la fiche client : chacune permise tant que le réglage RGPD ne la retire pas.
+			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDAdressCompementaire", "AutorisationRGPDAdressCompementaire", ParamType.Bool, true, ParamLocation.USER, ""));
+			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDAdresse", "AutorisationRGPDAdresse", ParamType.Bool, true, ParamLocation.USER, ""));
+			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDAnniversaire", "AutorisationRGPDAnniversaire", ParamType.Bool, true, ParamLocation.USER, ""));
+			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDCompteDépart", "AutorisationRGPDCompteDépart", ParamType.Bool, true, ParamLocation.USER, ""));
+			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDCompteMembre", "AutorisationRGPDCompteMembre", ParamType.Bool, true, ParamLocation.USER, ""));
+			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDCPVille", "AutorisationRGPDCPVille", ParamType.Bool, true, ParamLocation.USER, ""));
+			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDCritere1", "AutorisationRGPDCritere1", ParamType.Bool, true, ParamLocation.USER, ""));
+			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDCritere2", "AutorisationRGPDCritere2", ParamType.Bool, true, ParamLocation.USER, ""));
+			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDCritere3", "AutorisationRGPDCritere3", ParamType.Bool, true, ParamLocation.USER, ""));
+			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDEmail", "AutorisationRGPDEmail", ParamType.Bool, true, ParamLocation.USER, ""));
+			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDEvènement1", "AutorisationRGPDEvènement1", ParamType.Bool, true, ParamLocation.USER, ""));
+			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDEvènement2", "AutorisationRGPDEvènement2", ParamType.Bool, true, ParamLocation.USER, ""));
+			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDfax", "AutorisationRGPDfax", ParamType.Bool, true, ParamLocation.USER, ""));
+			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDInfoLivraison", "AutorisationRGPDInfoLivraison", ParamType.Bool, true, ParamLocation.USER, ""));
+			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDMagasin", "AutorisationRGPDMagasin", ParamType.Bool, true, ParamLocation.USER, ""));
+			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDMembre", "AutorisationRGPDMembre", ParamType.Bool, true, ParamLocation.USER, ""));
 			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDMemo", "AutorisationRGPDMemo", ParamType.Bool, true, ParamLocation.USER, ""));
-			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDNAF", "AutorisationRGPDNAF", ParamType.Bool, false, ParamLocation.USER, ""));
-			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDPays", "AutorisationRGPDPays", ParamType.Bool, false, ParamLocation.USER, ""));
-			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDRaisonSociale", "AutorisationRGPDRaisonSociale", ParamType.Bool, false, ParamLocation.USER, ""));
-			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDRCS", "AutorisationRGPDRCS", ParamType.Bool, false, ParamLocation.USER, ""));
-			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDSex", "AutorisationRGPDSex", ParamType.Bool, false, ParamLocation.USER, ""));
-			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDSiret", "AutorisationRGPDSiret", ParamType.Bool, false, ParamLocation.USER, ""));
-			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDTelautre", "AutorisationRGPDTelautre", ParamType.Bool, false, ParamLocation.USER, ""));
-			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDTelfixe", "AutorisationRGPDTelfixe", ParamType.Bool, false, ParamLocation.USER, ""));
-			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDTelPortable", "AutorisationRGPDTelPortable", ParamType.Bool, false, ParamLocation.USER, ""));
-			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDTypeCarte", "AutorisationRGPDTypeCarte", ParamType.Bool, false, ParamLocation.USER, ""));
-			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDTypeClient", "AutorisationRGPDTypeClient", ParamType.Bool, false, ParamLocation.USER, ""));
+			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDNAF", "AutorisationRGPDNAF", ParamType.Bool, true, ParamLocation.USER, ""));
+			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDPays", "AutorisationRGPDPays", ParamType.Bool, true, ParamLocation.USER, ""));
+			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDRaisonSociale", "AutorisationRGPDRaisonSociale", ParamType.Bool, true, ParamLocation.USER, ""));
+			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDRCS", "AutorisationRGPDRCS", ParamType.Bool, true, ParamLocation.USER, ""));
+			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDSex", "AutorisationRGPDSex", ParamType.Bool, true, ParamLocation.USER, ""));
+			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDSiret", "AutorisationRGPDSiret", ParamType.Bool, true, ParamLocation.USER, ""));
+			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDTelautre", "AutorisationRGPDTelautre", ParamType.Bool, true, ParamLocation.USER, ""));
+			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDTelfixe", "AutorisationRGPDTelfixe", ParamType.Bool, true, ParamLocation.USER, ""));
+			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDTelPortable", "AutorisationRGPDTelPortable", ParamType.Bool, true, ParamLocation.USER, ""));
+			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDTypeCarte", "AutorisationRGPDTypeCarte", ParamType.Bool, true, ParamLocation.USER, ""));
+			Params.AddParam(new Param("GestionStockRGPD", "AutorisationRGPDTypeClient", "AutorisationRGPDTypeClient", ParamType.Bool, true, ParamLocation.USER, ""));
 		}
 
 		protected override string GetName()

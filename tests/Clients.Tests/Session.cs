@@ -67,8 +67,6 @@ namespace Clients.Tests
 			}
 			Parametre.CurrentUser.Params.SetValue("ParamsCarteDefaut", Sql("SELECT no_typecarte FROM typecarte WHERE lower(libelle) = 'fidélité test'").ToString());
 			Parametre.CurrentUser.Params.SetValue("PaysDefaut", "1");
-			// Le magasin autorise la gestion des membres d'un foyer (réglage RGPD).
-			Parametre.CurrentUser.Params.SetValue("AutorisationRGPDMembre", true);
 			Parametre.CurrentUser.ConfortParams = new UtilisateurParam("clients-test-" + Guid.NewGuid().ToString("N"), false);
 			// Les magasins que le programme lit après la connexion (formPolaris), dont celui du jeton.
 			SGBDM.Magasins = InfosReaders.InfosMagasin.CreateFromBase(new ProgressTraitment(), SGBDM.ListeConnexions, new ExtractionWindow.FrontEndFilterComponent());

@@ -30,17 +30,10 @@ namespace Polaris.Tests
 			Session.Sql("INSERT INTO piece_jointe_imessage (no_piece_jointe_imessage, no_imessage, no_piece_jointe, nom) VALUES (@p0, @p0, @p0, 'inventaire.csv')", no);
 			Session.Sql("INSERT INTO piece_jointe_data (no_piece_jointe_data, no_piece_jointe, data, ordre) VALUES (@p0, @p0, @p1, 1), (@p2, @p0, @p3, 0)",
 				no, Convert.ToBase64String(Encoding.UTF8.GetBytes(blocs[1])), no + 1, Convert.ToBase64String(Encoding.UTF8.GetBytes(blocs[0])));
-			ReplicationDaemon service = new ReplicationDaemon(null, new RepEnvironment { NUR = 5, NoMagasin = "1", Rights = new Rights(true) }, new SqlConnectionsPool { DbURL = VNWURL.FromString(Session.Url) });
-			System.Reflection.MethodInfo poser = typeof(RepStream).GetProperty("WebAPI").GetSetMethod(true);
-			WebAPI avant = SGBDM.Replicateur.WebAPI;
 			string fichier = Path.GetTempFileName();
-			using (ApiHost api = new ApiHost(new RepDaemonSettings { ApiPort = 0, BaseURL = Session.Url }, service))
+			using (new ServiceWeb())
 			try
 			{
-				api.Start();
-				string uri = null;
-				Session.Attendre(() => { try { uri = api.WebServiceURI; return true; } catch (InvalidOperationException) { return false; } }, "API web du service");
-				poser.Invoke(SGBDM.Replicateur, new object[] { new WebAPI(uri, api.OpenSession(new Rights(true))) });
 				ContexteFrontEnd ctx = new ContexteFrontEnd(new ProgressTraitment());
 				MetierMsg msg = new MetierMsg();
 				msg.Load(ctx, no.ToString());
@@ -50,7 +43,6 @@ namespace Polaris.Tests
 			}
 			finally
 			{
-				poser.Invoke(SGBDM.Replicateur, new object[] { avant });
 				File.Delete(fichier);
 				Session.Sql("DELETE FROM piece_jointe_data WHERE no_piece_jointe = @p0; DELETE FROM piece_jointe_imessage WHERE no_imessage = @p0; DELETE FROM piece_jointe WHERE no_piece_jointe = @p0; DELETE FROM imessage WHERE no_imessage = @p0", no);
 			}

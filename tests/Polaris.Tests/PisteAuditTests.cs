@@ -21,23 +21,11 @@ namespace Polaris.Tests
 	/// </summary>
 	sealed class PisteDuService : IDisposable
 	{
-		public readonly RepDaemonSettings Reglages;
-		readonly ApiHost _Api;
-		readonly PropertyInfo _Web = typeof(RepStream).GetProperty("WebAPI");
-		readonly object _Avant;
+		readonly ServiceWeb _Service = new ServiceWeb();
+		public RepDaemonSettings Reglages { get { return _Service.Reglages; } }
 
 		public PisteDuService()
 		{
-			TcpListener libre = new TcpListener(IPAddress.Loopback, 0);
-			libre.Start();
-			int port = ((IPEndPoint)libre.LocalEndpoint).Port;
-			libre.Stop();
-			Reglages = new RepDaemonSettings { Listen = "127.0.0.1", ApiPort = port, BaseURL = Session.Url, NUR = 5, NoMagasin = "1" };
-			_Api = new ApiHost(Reglages, new CronHost(Reglages).CreateDaemon(null, new Rights(true)));
-			_Api.Start();
-			Session.Attendre(() => { try { new TcpClient("127.0.0.1", port).Close(); return true; } catch (SocketException) { return false; } }, "API web du service");
-			_Avant = _Web.GetValue(SGBDM.Replicateur);
-			_Web.GetSetMethod(true).Invoke(SGBDM.Replicateur, new object[] { new WebAPI(_Api.WebServiceURI, _Api.OpenSession(new Rights(true))) });
 			ULog.AppLog.LogSystem.OpenAuditNF525(new AuditNF525Forwarder(SGBDM.Replicateur));
 		}
 
@@ -52,8 +40,7 @@ namespace Polaris.Tests
 		public void Dispose()
 		{
 			ULog.AppLog.LogSystem.OpenAuditNF525(null);
-			_Web.GetSetMethod(true).Invoke(SGBDM.Replicateur, new[] { _Avant });
-			_Api.Dispose();
+			_Service.Dispose();
 		}
 	}
 

@@ -30,14 +30,7 @@ namespace Polaris.Tests
 		public ServiceTests(Session s)
 		{
 			_S = s;
-			_Boites.Tick += (o, e) =>
-			{
-				foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray())
-				{
-					_Messages.Add(Convert.ToString(f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f)));
-					f.Close();
-				}
-			};
+			_Boites.Tick += (o, e) => Session.FermerBoites(_Messages);
 			_Boites.Start();
 		}
 
@@ -140,17 +133,8 @@ namespace Polaris.Tests
 		public void La_sauvegarde_de_la_base_est_faite_par_le_service_et_rapatriee_dans_le_dossier_choisi()
 		{
 			string dossier = Path.Combine(Path.GetTempPath(), "polaris-sauvegarde-" + Guid.NewGuid().ToString("N"));
-			TcpListener libre = new TcpListener(IPAddress.Loopback, 0);
-			libre.Start();
-			int port = ((IPEndPoint)libre.LocalEndpoint).Port;
-			libre.Stop();
-			RepDaemonSettings reglages = new RepDaemonSettings { Listen = "127.0.0.1", ApiPort = port, BaseURL = Session.Url, NoMagasin = "1" };
-			PropertyInfo web = typeof(RepStream).GetProperty("WebAPI");
-			object avant = web.GetValue(SGBDM.Replicateur);
-			using (ApiHost api = new ApiHost(reglages, new CronHost(reglages).CreateDaemon(null, new Rights(true))))
+			using (ServiceWeb service = new ServiceWeb())
 			{
-				api.Start();
-				web.GetSetMethod(true).Invoke(SGBDM.Replicateur, new object[] { new WebAPI(api.WebServiceURI, api.OpenSession(new Rights(true))) });
 				try
 				{
 					Commande("&Utilitaires|&Base de données|&Sauvegarde de la base", "SaveBDD", "vButtonTemplateOK", f => Champ<AvTextBox.AvRepertoire>(f, "avRepertoire1").Repertoire = dossier);
@@ -159,11 +143,10 @@ namespace Polaris.Tests
 					Assert.StartsWith("PGDMP", contenu);
 					Assert.Contains("CREATE TABLE public.profil", contenu);
 					// Rapatriée, l'archive est effacée de la zone du service
-					Assert.False(File.Exists(Path.Combine(api.Daemon.Config.ZonePath, Path.GetFileName(fichier))));
+					Assert.False(File.Exists(Path.Combine(service.Api.Daemon.Config.ZonePath, Path.GetFileName(fichier))));
 				}
 				finally
 				{
-					web.GetSetMethod(true).Invoke(SGBDM.Replicateur, new[] { avant });
 					Directory.Delete(dossier, true);
 				}
 			}

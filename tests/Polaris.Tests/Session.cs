@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data.Common;
 using System.Linq;
 using System.Windows.Forms;
@@ -102,7 +103,49 @@ namespace Polaris.Tests
 			entree.Launch();
 			Form f = null;
 			Attendre(() => (f = Application.OpenForms.Cast<Form>().FirstOrDefault(o => o.GetType().Name == Fenetre)) != null, Fenetre);
-			return f;
+						return f;
+		}
+
+		/// <summary>Les boîtes de message affichées : leur texte gardé dans Messages, fermées aussitôt.</summary>
+		public static void FermerBoites(List<string> Messages)
+		{
+			foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray())
+			{
+				Messages.Add(Convert.ToString(f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(f)));
+				f.Close();
+			}
+		}
+	}
+
+	/// <summary>
+	/// L'API web du service (stubs/RepDaemon) sur un port libre de 127.0.0.1, donnée au programme comme après la
+	/// connexion (RepStream.WebAPI, une session ouverte par le test) ; l'ancienne rendue à Dispose.
+	/// </summary>
+	public sealed class ServiceWeb : IDisposable
+	{
+		public readonly RepDaemon.RepDaemonSettings Reglages;
+		public readonly RepDaemon.ApiHost Api;
+		readonly System.Reflection.PropertyInfo _Web = typeof(RepClient.RepStream).GetProperty("WebAPI");
+		readonly object _Avant;
+
+		public ServiceWeb()
+		{
+			System.Net.Sockets.TcpListener libre = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+			libre.Start();
+			int port = ((System.Net.IPEndPoint)libre.LocalEndpoint).Port;
+			libre.Stop();
+			Reglages = new RepDaemon.RepDaemonSettings { Listen = "127.0.0.1", ApiPort = port, BaseURL = Session.Url, NUR = 5, NoMagasin = "1" };
+			Api = new RepDaemon.ApiHost(Reglages, new RepDaemon.CronHost(Reglages).CreateDaemon(null, new IOLicence.Rights(true)));
+			Api.Start();
+			Session.Attendre(() => { try { new System.Net.Sockets.TcpClient("127.0.0.1", port).Close(); return true; } catch (System.Net.Sockets.SocketException) { return false; } }, "API web du service");
+			_Avant = _Web.GetValue(SGBDM.Replicateur);
+			_Web.GetSetMethod(true).Invoke(SGBDM.Replicateur, new object[] { new RepClient.WebAPI(Api.WebServiceURI, Api.OpenSession(new IOLicence.Rights(true))) });
+		}
+
+		public void Dispose()
+		{
+			_Web.GetSetMethod(true).Invoke(SGBDM.Replicateur, new[] { _Avant });
+			Api.Dispose();
 		}
 	}
 }

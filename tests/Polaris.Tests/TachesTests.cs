@@ -48,11 +48,7 @@ namespace Polaris.Tests
 					_Dialogue = null;
 					ok.PerformClick();
 				}
-				foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray())
-				{
-					_Messages.Add(Convert.ToString(f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f)));
-					f.Close();
-				}
+				Session.FermerBoites(_Messages);
 			};
 			_Boites.Start();
 		}
@@ -96,31 +92,15 @@ namespace Polaris.Tests
 		[Fact]
 		public void Lancer_une_tache_la_fait_executer_par_l_hote_des_taches_du_service()
 		{
-			TcpListener libre = new TcpListener(IPAddress.Loopback, 0);
-			libre.Start();
-			int port = ((IPEndPoint)libre.LocalEndpoint).Port;
-			libre.Stop();
-			RepDaemonSettings reglages = new RepDaemonSettings { Listen = "127.0.0.1", ApiPort = port, BaseURL = Session.Url, NoMagasin = "1", HostName = "service-test" };
 			// L'hôte des tâches du service prend les plug-ins déjà chargés dans le processus (ceux du programme).
 			typeof(CronHost).GetField("_PluginsCharges", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
-			PropertyInfo web = typeof(RepStream).GetProperty("WebAPI");
-			object avant = web.GetValue(SGBDM.Replicateur);
-			using (ApiHost api = new ApiHost(reglages, new CronHost(reglages).CreateDaemon(null, new Rights(true))))
+			using (new ServiceWeb())
 			{
-				api.Start();
-				web.GetSetMethod(true).Invoke(SGBDM.Replicateur, new object[] { new WebAPI(api.WebServiceURI, api.OpenSession(new Rights(true))) });
-				try
-				{
-					CronTab f = Liste();
-					Session.Attendre(() => Champ<Button>(f, "vButtonRun").Enabled, "bouton lancer");
-					Champ<Button>(f, "vButtonRun").PerformClick();
-					Session.Attendre(() => (DateTime)Session.Sql("SELECT lastexecution FROM crontab WHERE no_crontab = @p0", _No) > new DateTime(2020, 1, 1), "exécution de la tâche");
-					Assert.Null(Session.Sql("SELECT lastexecution_we FROM crontab WHERE no_crontab = @p0", _No));
-				}
-				finally
-				{
-					web.GetSetMethod(true).Invoke(SGBDM.Replicateur, new[] { avant });
-				}
+				CronTab f = Liste();
+				Session.Attendre(() => Champ<Button>(f, "vButtonRun").Enabled, "bouton lancer");
+				Champ<Button>(f, "vButtonRun").PerformClick();
+				Session.Attendre(() => (DateTime)Session.Sql("SELECT lastexecution FROM crontab WHERE no_crontab = @p0", _No) > new DateTime(2020, 1, 1), "exécution de la tâche");
+				Assert.Null(Session.Sql("SELECT lastexecution_we FROM crontab WHERE no_crontab = @p0", _No));
 			}
 		}
 
