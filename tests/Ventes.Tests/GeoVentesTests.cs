@@ -70,11 +70,7 @@ namespace Ventes.Tests
 		[Fact]
 		public void Le_controle_fiscal_exporte_les_ventes_de_la_societe_dans_une_archive()
 		{
-			StandardVentesNF525 vente = Vendre();
-			Saisir(vente, "2600011");
-			Regler(vente, "esp2", 40m);
-			Terminer(vente);
-			Caisse.Attendre(() => _C.Recu("ParamsITicket").Contains("TOTAL"), "le ticket");
+			StandardVentesNF525 vente = VenteEnEspeces();
 
 			Caisse.Menu("&Ventes|&Contrôles fiscaux");
 			GestionVteBis.ControleFiscal.controleFiscaux export = Caisse.Fenetre<GestionVteBis.ControleFiscal.controleFiscaux>();

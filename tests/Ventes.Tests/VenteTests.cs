@@ -291,6 +291,28 @@ namespace Ventes.Tests
 			Caisse.Attendre(() => Debit(vente) == null || Debit(vente).GetDetVtes().Count == 0, "le ticket suivant");
 		}
 
+		/// <summary>A sale of one article (2600011) paid 40.00 in cash, closed and its receipt printed.</summary>
+		StandardVentesNF525 VenteEnEspeces()
+		{
+			StandardVentesNF525 vente = Vendre();
+			Saisir(vente, "2600011");
+			Regler(vente, "esp2", 40m);
+			Terminer(vente);
+			Caisse.Attendre(() => _C.Recu("ParamsITicket").Contains("TOTAL"), "le ticket");
+			return vente;
+		}
+
+		/// <summary>The till utilities (F8), opened while the next ticket asks for its cashier.</summary>
+		static GestionVente.UtilitaireCaisseNF525 Utilitaires(StandardVentesNF525 vente)
+		{
+			Parametre.CurrentUser.Params.SetValue("ParamsVenteAutoCaissier", false);
+			Caisse.Attendre(() => vente.ControlNDebit.Enabled, "le numéro du débit suivant");
+			Caisse.Touche(vente.ControlNDebit, Keys.Tab);
+			Caisse.Attendre(() => vente.ControlCaissier.Enabled, "le caissier");
+			Caisse.Touche(vente, Keys.F8);
+			return Caisse.Fenetre<GestionVente.UtilitaireCaisseNF525>();
+		}
+
 		/// <summary>
 		/// The sale's lines show their sub-family and label; before the next sale, while the cashier is asked for, F8
 		/// opens the till utilities on their actions, each shown by its name.
@@ -307,12 +329,7 @@ namespace Ventes.Tests
 			Terminer(vente);
 			Caisse.Attendre(() => _C.Recu("ParamsITicket").Contains("TOTAL"), "le ticket");
 
-			Parametre.CurrentUser.Params.SetValue("ParamsVenteAutoCaissier", false);
-			Caisse.Attendre(() => vente.ControlNDebit.Enabled, "le numéro du débit suivant");
-			Caisse.Touche(vente.ControlNDebit, Keys.Tab);
-			Caisse.Attendre(() => vente.ControlCaissier.Enabled, "le caissier");
-			Caisse.Champ<OVentesNF525>(vente, "_OVentes").ActionKey(Keys.F8);
-			GestionVente.UtilitaireCaisseNF525 u = Caisse.Fenetre<GestionVente.UtilitaireCaisseNF525>();
+			GestionVente.UtilitaireCaisseNF525 u = Utilitaires(vente);
 			// (its reads done)
 			for (int i = 0; i < 10; i++)
 				Caisse.Calme();
@@ -368,11 +385,7 @@ namespace Ventes.Tests
 		[Fact]
 		public void Le_grand_total_de_la_vente_montre_son_montant_par_taux()
 		{
-			StandardVentesNF525 vente = Vendre();
-			Saisir(vente, "2600011");
-			Regler(vente, "esp2", 40m);
-			Terminer(vente);
-			Caisse.Attendre(() => _C.Recu("ParamsITicket").Contains("TOTAL"), "le ticket");
+			StandardVentesNF525 vente = VenteEnEspeces();
 			long no = Convert.ToInt64(_C.B.Sql("SELECT max(no_ligvte) FROM ligvte WHERE no_ligvte IN " + Ventes));
 			GrandX g = new GrandX();
 			g.Show();
@@ -472,19 +485,10 @@ namespace Ventes.Tests
 		[Fact]
 		public void Le_ticket_precedent_se_reimprime_par_les_utilitaires_de_caisse()
 		{
-			StandardVentesNF525 vente = Vendre();
-			Saisir(vente, "2600011");
-			Regler(vente, "esp2", 40m);
-			Terminer(vente);
-			Caisse.Attendre(() => _C.Recu("ParamsITicket").Contains("TOTAL"), "le ticket");
+			StandardVentesNF525 vente = VenteEnEspeces();
 			int imprime = _C.Recu("ParamsITicket").Length;
 			// The next ticket asks for its cashier: F8 opens the till utilities on the last ticket, "1 - Ticket" prints it again
-			Parametre.CurrentUser.Params.SetValue("ParamsVenteAutoCaissier", false);
-			Caisse.Attendre(() => vente.ControlNDebit.Enabled, "le numéro du débit suivant");
-			Caisse.Touche(vente.ControlNDebit, Keys.Tab);
-			Caisse.Attendre(() => vente.ControlCaissier.Enabled, "le caissier");
-			Caisse.Touche(vente, Keys.F8);
-			GestionVente.UtilitaireCaisseNF525 utilitaires = Caisse.Fenetre<GestionVente.UtilitaireCaisseNF525>();
+			GestionVente.UtilitaireCaisseNF525 utilitaires = Utilitaires(vente);
 			Caisse.Attendre(() => utilitaires._MetierDebit != null, "le dernier ticket");
 			Assert.Equal(Convert.ToInt64(_C.B.Sql("SELECT max(n_debit) FROM ligvte WHERE no_ligvte IN " + Ventes)), utilitaires._MetierDebit.GetLigVteNDebit());
 			Caisse.Champ<AvTextBox.AvListEnum>(utilitaires, "avAction").SelectedItem = GestionVente.ActionF8.Ticket;
@@ -508,17 +512,8 @@ namespace Ventes.Tests
 		[Fact]
 		public void La_facturette_du_ticket_precedent_s_imprime_par_les_utilitaires_de_caisse()
 		{
-			StandardVentesNF525 vente = Vendre();
-			Saisir(vente, "2600011");
-			Regler(vente, "esp2", 40m);
-			Terminer(vente);
-			Caisse.Attendre(() => _C.Recu("ParamsITicket").Contains("TOTAL"), "le ticket");
-			Parametre.CurrentUser.Params.SetValue("ParamsVenteAutoCaissier", false);
-			Caisse.Attendre(() => vente.ControlNDebit.Enabled, "le numéro du débit suivant");
-			Caisse.Touche(vente.ControlNDebit, Keys.Tab);
-			Caisse.Attendre(() => vente.ControlCaissier.Enabled, "le caissier");
-			Caisse.Touche(vente, Keys.F8);
-			GestionVente.UtilitaireCaisseNF525 utilitaires = Caisse.Fenetre<GestionVente.UtilitaireCaisseNF525>();
+			StandardVentesNF525 vente = VenteEnEspeces();
+			GestionVente.UtilitaireCaisseNF525 utilitaires = Utilitaires(vente);
 			Caisse.Attendre(() => utilitaires._MetierDebit != null, "le dernier ticket");
 			// "Facturette": the sale's invoice, for the customer typed, printed on the invoice station of the ticket printer
 			Caisse.Champ<AvTextBox.AvListEnum>(utilitaires, "avAction").SelectedItem = GestionVente.ActionF8.Facturette;

@@ -32,6 +32,23 @@ namespace fenroLix.Tests
 			new ICommande(iei, _B.Ctx.UserParams, iei.OptionImp, Referencier, Collection(), Base.No(), Magasin, DateTime.Today, 1, DateTime.Today, DalvaFen.TypeCde.BonCom, false, 0).Importer(Fichier, _B.Ctx);
 		}
 
+		/// <summary>
+		/// An EANCOM order (tag) of a known article (5 at 31.50) and an unknown one, imported with the profile prm: the
+		/// supplier order is written with its known line, the unknown article reported.
+		/// </summary>
+		void CommandeEancomEcrite(long four, long prm, string tag)
+		{
+			string ean = Ean(prm, 8);
+			ArticleFournisseur(four, ean, out long mag, out long crit, out long tai);
+			_B.Nettoyer("DELETE FROM detcde WHERE no_ligcde IN (SELECT no_ligcde FROM ligcde WHERE no_critmod = " + crit + "); DELETE FROM ligcde WHERE no_critmod = " + crit + "; DELETE FROM entcde WHERE tag = '" + tag + "'");
+			Commande(four, mag, prm, _B.Fichier("orders.edi", Eancom(tag, ean, Ean(prm, 9))));
+
+			Assert.True(_B.Sql("SELECT no_fournisseur FROM entcde WHERE tag = @p0", tag) != null, string.Join("\n", _B.Journal));
+			Assert.Equal(5, _B.Sql("SELECT d.qt_cde FROM detcde AS d JOIN ligcde AS l USING (no_ligcde) WHERE l.no_critmod = @p0", crit));
+			Assert.Equal(31.5m, _B.Sql("SELECT d.pcf FROM detcde AS d JOIN ligcde AS l USING (no_ligcde) WHERE l.no_critmod = @p0", crit));
+			Assert.Contains(_B.Journal, l => l.Contains("(" + Ean(prm, 9) + ") n'existe pas dans la base"));
+		}
+
 		[Fact]
 		public void An_eancom_order_read_by_the_d96a_reader_writes_the_supplier_order()
 		{
@@ -45,15 +62,7 @@ namespace fenroLix.Tests
 				i[ChampDImportation.PA].Colonne = 5;
 				i[ChampDImportation.EnteteCde].Colonne = 8;
 			}, four);
-			string ean = Ean(prm, 8), tag = "edi" + prm;
-			long art = ArticleFournisseur(four, ean, out long mag, out long crit, out long tai);
-			_B.Nettoyer("DELETE FROM detcde WHERE no_ligcde IN (SELECT no_ligcde FROM ligcde WHERE no_critmod = " + crit + "); DELETE FROM ligcde WHERE no_critmod = " + crit + "; DELETE FROM entcde WHERE tag = '" + tag + "'");
-			Commande(four, mag, prm, _B.Fichier("orders.edi", Eancom(tag, ean, Ean(prm, 9))));
-
-			Assert.True(_B.Sql("SELECT no_fournisseur FROM entcde WHERE tag = @p0", tag) != null, string.Join("\n", _B.Journal));
-			Assert.Equal(5, _B.Sql("SELECT d.qt_cde FROM detcde AS d JOIN ligcde AS l USING (no_ligcde) WHERE l.no_critmod = @p0", crit));
-			Assert.Equal(31.5m, _B.Sql("SELECT d.pcf FROM detcde AS d JOIN ligcde AS l USING (no_ligcde) WHERE l.no_critmod = @p0", crit));
-			Assert.Contains(_B.Journal, l => l.Contains("(" + Ean(prm, 9) + ") n'existe pas dans la base"));
+			CommandeEancomEcrite(four, prm, "edi" + prm);
 		}
 
 		/// <summary>
@@ -78,15 +87,7 @@ namespace fenroLix.Tests
 				i[OptionImportion.ID_Fourniseur].Donnee = Emetteur;
 				Colonnes(i, ChampDImportation.EnteteCde, ChampDImportation.Gencod, ChampDImportation.Qte, ChampDImportation.PA);
 			}, four);
-			string ean = Ean(prm, 8), tag = "ngedi" + prm;
-			long art = ArticleFournisseur(four, ean, out long mag, out long crit, out long tai);
-			_B.Nettoyer("DELETE FROM detcde WHERE no_ligcde IN (SELECT no_ligcde FROM ligcde WHERE no_critmod = " + crit + "); DELETE FROM ligcde WHERE no_critmod = " + crit + "; DELETE FROM entcde WHERE tag = '" + tag + "'");
-			Commande(four, mag, prm, _B.Fichier("orders.edi", Eancom(tag, ean, Ean(prm, 9))));
-
-			Assert.True(_B.Sql("SELECT no_fournisseur FROM entcde WHERE tag = @p0", tag) != null, string.Join("\n", _B.Journal));
-			Assert.Equal(5, _B.Sql("SELECT d.qt_cde FROM detcde AS d JOIN ligcde AS l USING (no_ligcde) WHERE l.no_critmod = @p0", crit));
-			Assert.Equal(31.5m, _B.Sql("SELECT d.pcf FROM detcde AS d JOIN ligcde AS l USING (no_ligcde) WHERE l.no_critmod = @p0", crit));
-			Assert.Contains(_B.Journal, l => l.Contains("(" + Ean(prm, 9) + ") n'existe pas dans la base"));
+			CommandeEancomEcrite(four, prm, "ngedi" + prm);
 		}
 	}
 }
