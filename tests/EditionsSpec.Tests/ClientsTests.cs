@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using DalvaFen;
-using UglyToad.PdfPig;
 using VReport.Formaters;
 using Xunit;
 
@@ -30,36 +29,6 @@ namespace EditionsSpec.Tests
 			Ligne("modreg", "no_ligvte, no_reglement, rg, quarantaine", achat, ec, 120m, 0);
 			Ligne("modreg", "no_ligvte, no_reglement, rg, quarantaine", remb, rc, -50m, 0);
 			return membre;
-		}
-
-		/// <summary>
-		/// The loyalty card as 016's card printing sends it when "cf-peeble-use-printer" is set: one
-		/// landscape page a card, its blocks placed from the cf-peeble-* settings, on the default
-		/// printer. Mono's GDI+ (libgdiplus) lays out text drawn in a rectangle in device pixels,
-		/// whatever the page unit (here inches): each block keeps its place but not its text.
-		/// </summary>
-		[Fact]
-		public void The_loyalty_card_reaches_the_page_printer_one_page_a_card()
-		{
-			RawPrinting.CarteFidelite carte = new RawPrinting.CarteFidelite(_Ctx.UserParams);
-			RawPrinting.CarteFidelite.Data marie = new RawPrinting.CarteFidelite.Data("mme", "martin", "marie", "2600000000427", new DateTime(2031, 12, 31));
-			carte.SetData(marie, marie);
-			string pdf = ImprimantePdf.Imprime(carte.Print);
-			try
-			{
-				using (PdfDocument doc = PdfDocument.Open(pdf))
-				{
-					Assert.Equal(2, doc.NumberOfPages);
-					Assert.True(doc.GetPage(1).Width > doc.GetPage(1).Height);
-					// The blocks draw, but cut to a letter or two: the holder's name does not show
-					Assert.NotEmpty(doc.GetPage(2).Letters);
-					Assert.DoesNotContain("MARTIN", string.Join(" ", doc.GetPage(1).GetWords().Select(w => w.Text)));
-				}
-			}
-			finally
-			{
-				File.Delete(pdf);
-			}
 		}
 
 		[Fact]

@@ -178,14 +178,21 @@ namespace Port.Tests
 			Assert.EndsWith("P3\n", e);
 		}
 
-		[Fact]
-		public void A_loyalty_card_is_printed_on_the_card_printer()
+		/// <summary>The member's loyalty card, with its code 2600042.</summary>
+		long Carte()
 		{
 			long carte = Base.No(42);
 			_B.Sql("INSERT INTO code (no_code, code, type) VALUES (@p0, '2600042', 3) ON CONFLICT DO NOTHING", carte);
 			_B.Sql("INSERT INTO carte (no_carte, no_membre) VALUES (@p0, @p1) ON CONFLICT DO NOTHING", carte, Base.Membre);
 			_B.Sql("INSERT INTO codecarte (no_codecarte, no_carte, no_code) VALUES (@p0, @p0, @p0) ON CONFLICT DO NOTHING", carte);
 			_B.Sql("UPDATE membre SET ident = 'M.', prenom = 'Paul' WHERE no_membre = @p0", Base.Membre);
+			return carte;
+		}
+
+		[Fact]
+		public void A_loyalty_card_is_printed_on_the_card_printer()
+		{
+			long carte = Carte();
 			Ports("ParamsIEltronCli");
 			ParamIDirect.OptionIDirect.PortEltronCli.PrintEtiquetteClient(_B.Ctx, new OptionClients(carte.ToString()));
 
@@ -194,6 +201,36 @@ namespace Port.Tests
 			Assert.Contains("CLIENT TEST", e);
 			Assert.Contains("\"0000002600042\"", e);
 			Assert.EndsWith("P1\n", e);
+		}
+
+		/// <summary>
+		/// With the card printer set as a page printer ("cf-peeble-use-printer"), the card goes to the default printer
+		/// (the PDF printer): one landscape page a card, its blocks placed from the cf-peeble-* settings. Mono's GDI+
+		/// (libgdiplus) lays out text drawn in a rectangle in device pixels whatever the page unit, so each block keeps
+		/// its place but not all its text.
+		/// </summary>
+		[Fact]
+		public void A_loyalty_card_goes_to_the_page_printer_when_the_card_printer_is_one()
+		{
+			long carte = Carte();
+			Ports("ParamsIEltronCli");
+			_B.Params.SetValue("cf-peeble-use-printer", true);
+			string pdf = ImprimantePdf.Imprime(() => ParamIDirect.OptionIDirect.PortEltronCli.PrintEtiquetteClient(_B.Ctx, new OptionClients(carte.ToString())));
+			try
+			{
+				using (UglyToad.PdfPig.PdfDocument doc = UglyToad.PdfPig.PdfDocument.Open(pdf))
+				{
+					Assert.Equal(1, doc.NumberOfPages);
+					Assert.True(doc.GetPage(1).Width > doc.GetPage(1).Height);
+					Assert.NotEmpty(doc.GetPage(1).Letters);
+				}
+				Assert.Equal("", Recu("ParamsIEltronCli"));
+			}
+			finally
+			{
+				_B.Params.SetValue("cf-peeble-use-printer", false);
+				File.Delete(pdf);
+			}
 		}
 
 		[Fact]

@@ -189,7 +189,7 @@ namespace VReport.Tests
 			Ventes();
 			List<Exception> erreurs = new List<Exception>();
 			logger.ULog.AppLog.LogSystem.LogsCallback = l => { lock (erreurs) erreurs.Add(l.FinalException); };
-			string pdf = EditionsSpec.Tests.ImprimantePdf.Imprime(() => LienSGBDM.Impressions.VReporter.BuildAndPrint(new ProgressTraitment(), new VentesParMagasin(_Ctx, _No)));
+			string pdf = Port.Tests.ImprimantePdf.Imprime(() => LienSGBDM.Impressions.VReporter.BuildAndPrint(new ProgressTraitment(), new VentesParMagasin(_Ctx, _No)));
 			try
 			{
 				Assert.Contains(erreurs, e => e is NotSupportedException);

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Threading;
 using UglyToad.PdfPig;
 
-namespace EditionsSpec.Tests
+namespace Port.Tests
 {
 	/// <summary>
 	/// L'imprimante de pages de la machine (stubs/cups-pdf.sh, l'imprimante par défaut) : chaque
