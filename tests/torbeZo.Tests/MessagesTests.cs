@@ -98,6 +98,9 @@ namespace torbeZo.Tests
 			for (int i = 0; i < 300 && Sql("SELECT count(*) FROM imessageprofil JOIN imessage USING (no_imessage) WHERE no_profil = @p0 AND subject = 'Problème temporaire d''envoi'", 1) is long n && n == 0; i++)
 				Thread.Sleep(100);
 			Assert.Equal("INBOX", Sql("SELECT directory FROM imessageprofil JOIN imessage USING (no_imessage) WHERE no_profil = @p0 AND subject = 'Problème temporaire d''envoi'", 1));
+			// The notice is written before the message goes back into the queue
+			for (int i = 0; i < 100 && _Service.Server.Daemon.QueuedWorks.Count == 0; i++)
+				Thread.Sleep(100);
 			UMessage relance = (UMessage)Assert.Single(_Service.Server.Daemon.QueuedWorks).Value;
 			Assert.Equal(new[] { "anne.durand@exemple.test" }, relance.Recipients);
 			Assert.Equal(1, relance.BouncingNo);
