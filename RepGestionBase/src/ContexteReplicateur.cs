@@ -55,6 +55,7 @@ namespace RepGestionBase
 			RepEnvironment.ModeEcoleCaisse)
 		{
 			this.RepEnvironment = RepEnvironment;
+			IsTLR = RepEnvironment.IsTLR;
 			this.SqlConnection = SqlConnection;
 			_Liberer = Liberer;
 			_Execution = new ContexteExecution(SqlConnection, RepEnvironment.NUR, this.ProgressTraitment);

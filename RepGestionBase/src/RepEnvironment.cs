@@ -25,6 +25,7 @@ namespace RepGestionBase
 		public int NUR;
 		public int NoReplicateur;
 		public bool IsMasterRep;
+		public bool IsTLR;
 		public bool TestingMode;
 		public bool IsolatedMode;
 		public bool ModeEcoleCaisse;

@@ -25,7 +25,7 @@ namespace EditionsSpec.Tests
 {
 	/// <summary>
 	/// Les éditions spéciales sur la base de test (PGTEST_URL, sql/ chargé), derrière la licence :
-	/// un contexte du service de réplication posé par le test, avec les réglages que déclarent les
+	/// un contexte du service de l'hôte des tâches posé par le test, avec les réglages que déclarent les
 	/// plug-ins des éditions (aucune licence n'est faite).
 	/// </summary>
 	public partial class EditionsSpecTests : IDisposable
@@ -54,8 +54,7 @@ namespace EditionsSpec.Tests
 			if (string.IsNullOrEmpty(url)) throw new InvalidOperationException("PGTEST_URL n'est pas défini");
 			_Cnx = StringSQL.CreateConnection(VNWURL.FromString(url));
 			_Cnx.Open();
-			RepEnvironment env = new RepEnvironment { NUR = 5, NoMagasin = "1", Rights = new Rights(true) };
-			_Daemon = new ReplicationDaemon(null, env, new SqlConnectionsPool { DbURL = VNWURL.FromString(url) });
+			_Daemon = new CronHost(new RepDaemonSettings { BaseURL = url, NUR = 5, NoMagasin = "1" }).CreateDaemon(null, new Rights(true));
 			_Daemon.Config.ZonePath = Path.Combine(_Dossier, "zone");
 			Directory.CreateDirectory(_Dossier);
 			// Les réglages de l'utilisateur : ceux que déclarent les plug-ins chargés
@@ -166,11 +165,7 @@ namespace EditionsSpec.Tests
 			CronTache.CronTacheRunOutArgs rapport = new CronTache.CronTacheRunOutArgs();
 			using (ContexteReplicateur ctx = _Daemon.CreateContext(new ProgressTraitment(), null))
 			using (ctx.UseLog(ctx.Logs.OpenLog(tache.LogName, null, false), false))
-			{
-				// Le service tient la base (les photos sont lues de la table photo)
-				ctx.IsTLR = true;
 				typeof(CronTache).GetMethod("Run", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tache, new object[] { ctx, rapport });
-			}
 			return rapport;
 		}
 	}

@@ -42,7 +42,7 @@ namespace solsaVex.Tests
 			if (string.IsNullOrEmpty(Url)) throw new InvalidOperationException("PGTEST_URL n'est pas défini");
 			_Cnx = StringSQL.CreateConnection(VNWURL.FromString(Url));
 			_Cnx.Open();
-			_Daemon = new ReplicationDaemon(null, new RepEnvironment { NUR = 5, NoMagasin = "1", Rights = new Rights(true) }, new SqlConnectionsPool { DbURL = VNWURL.FromString(Url) });
+			_Daemon = new CronHost(new RepDaemonSettings { BaseURL = Url, NUR = 5, NoMagasin = "1" }).CreateDaemon(null, new Rights(true));
 			_Ctx = _Daemon.CreateContext(new ProgressTraitment(), _Cnx);
 		}
 

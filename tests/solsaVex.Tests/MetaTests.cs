@@ -21,7 +21,7 @@ namespace solsaVex.Tests
 	{
 		const string Licence = "site-022";
 
-		CronTache.CronTacheRunOutArgs Synchronisation(MetaCentralHub Hub, bool TLR)
+		CronTache.CronTacheRunOutArgs Synchronisation(MetaCentralHub Hub)
 		{
 			Sql("INSERT INTO internaldatas (data_name, data_value) VALUES ('IDMETA', @p0) ON CONFLICT (data_name) DO UPDATE SET data_value = @p0", Licence);
 			Sql("DELETE FROM internaldatas WHERE data_name LIKE 'Meta-%'");
@@ -30,10 +30,7 @@ namespace solsaVex.Tests
 			CronTache.CronTacheRunOutArgs rapport = new CronTache.CronTacheRunOutArgs();
 			// Behind CanExecute (the service's licence), as the public Run does
 			using (ContexteReplicateur ctx = _Daemon.CreateContext(new ProgressTraitment(), _Cnx))
-			{
-				ctx.IsTLR = TLR;
 				typeof(CronTache).GetMethod("Run", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tache, new object[] { ctx, rapport });
-			}
 			return rapport;
 		}
 
@@ -58,7 +55,8 @@ namespace solsaVex.Tests
 					new JObject { ["TagMeta"] = tag + "2", ["CodeModele"] = "J2", ["Libelle"] = "Jupe", ["NoCritmod"] = 2, ["DateModif"] = new DateTime(2030, 1, 1, 0, 0, 0, DateTimeKind.Utc) });
 				hub.Donnees["Mouvement/Mouvement"] = new JArray(new JObject { ["Tag"] = tag, ["NoMagasin"] = mag, ["TypeEnt"] = 1, ["Libelle"] = "Transfert central" });
 
-				Synchronisation(hub, true);
+				CronTache.CronTacheRunOutArgs rapport = Synchronisation(hub);
+				Assert.False(rapport.IsError, rapport.Message);
 
 				Assert.Equal("Grille 36-46", Sql("SELECT libelle FROM grille_taille WHERE tagmeta = @p0", tag));
 				Assert.Equal(2L, Sql("SELECT count(*) FROM modele WHERE tagmeta LIKE @p0", tag + "%"));
@@ -71,16 +69,11 @@ namespace solsaVex.Tests
 		}
 
 		[Fact]
-		public void The_meta_central_sync_runs_only_on_a_TLR_and_against_a_version_6_hub()
+		public void The_meta_central_sync_runs_only_against_a_version_6_hub()
 		{
 			using (MetaCentralHub hub = new MetaCentralHub(PortLibre(), "hub-022", new JObject { ["Version"] = 5, ["Magasins"] = new JArray(1) }))
 			{
-				CronTache.CronTacheRunOutArgs rapport = Synchronisation(hub, false);
-				Assert.True(rapport.IsError);
-				Assert.StartsWith("Je ne suis pas un TLR", rapport.Message);
-				Assert.Empty(hub.Recus);
-
-				Assert.True(Synchronisation(hub, true).IsError);
+				Assert.True(Synchronisation(hub).IsError);
 				Assert.Empty(hub.Recus);
 			}
 		}

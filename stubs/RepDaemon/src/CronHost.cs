@@ -113,7 +113,7 @@ namespace RepDaemon
 		public ReplicationDaemon CreateDaemon(IOLicence.IOLicence Licence, Rights Rights)
 		{
 			VNWURL url = VNWURL.FromString(Settings.BaseURL);
-			RepEnvironment env = new RepEnvironment { NUR = Settings.NUR, NoReplicateur = Settings.NoReplicateur, NoMagasin = Settings.NoMagasin, Rights = Rights };
+			RepEnvironment env = new RepEnvironment { NUR = Settings.NUR, NoReplicateur = Settings.NoReplicateur, NoMagasin = Settings.NoMagasin, Rights = Rights, IsTLR = true };
 			ULog.AppLog.LogSystem.OpenAuditNF525(PisteAudit.Ouvrir(Settings));
 			ReplicationDaemon daemon = new ReplicationDaemon(Licence, env, new SqlConnectionsPool { DbURL = url });
 			daemon.Config.RemoteConfiguration = new RepRemoteConfig { SmtpHost = Settings.SmtpHost, SmtpPort = Settings.SmtpPort };

@@ -262,7 +262,7 @@ namespace RepDaemon
 		public string OpenSession(IPEndPoint Client, string NoProfil = "")
 		{
 			DbConnection cnx = _Connect();
-			RepEnvironment env = new RepEnvironment { NUR = Settings.NUR, NoReplicateur = Settings.NoReplicateur, NoMagasin = Settings.NoMagasin };
+			RepEnvironment env = new RepEnvironment { NUR = Settings.NUR, NoReplicateur = Settings.NoReplicateur, NoMagasin = Settings.NoMagasin, IsTLR = true };
 			Session session = new Session { Id = Guid.NewGuid().ToString("N"), NoProfil = NoProfil, Connection = cnx, Contexte = new ContexteReplicateur(new ProgressTraitment(), env, cnx) };
 			lock (_Sessions)
 			{
