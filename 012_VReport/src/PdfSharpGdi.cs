@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using PdfSharp.Drawing;
+using PdfSharp.Pdf;
 
 namespace VReport
 {
@@ -58,13 +59,17 @@ namespace VReport
 		extension(XGraphics)
 		{
 			/// <summary>
-			/// Dessiner sur un Graphics GDI+ (imprimante, aperçu) demande la version GDI+ de PDFsharp,
-			/// qui n'est pas servie : l'impression échoue ici (et est journalisée par PrintDocument) ;
-			/// le rendu PDF reste le chemin des éditions.
+			/// Remplaçant (stand-in) du dessin GDI+ de PDFsharp 1.x, qu'aucune version servie n'a : l'XGraphics
+			/// rendu dessine sur une page PDF de brouillon à la taille de la page, jamais imprimée. Le formateur
+			/// met ainsi chaque page en page (l'imprimante reçoit une page par page, l'aperçu les compte),
+			/// mais les pages imprimées ou affichées restent blanches ; le rendu PDF reste le chemin des éditions.
 			/// </summary>
 			public static XGraphics FromGraphics(Graphics Graphics, XSize Size, XGraphicsUnit Unit)
 			{
-				throw new NotSupportedException("PDFsharp 6 (core) ne dessine pas sur un Graphics GDI+ ; utiliser le rendu PDF.");
+				PdfPage Brouillon = new PdfDocument().AddPage();
+				Brouillon.Width = XUnit.FromPoint(Size.Width);
+				Brouillon.Height = XUnit.FromPoint(Size.Height);
+				return XGraphics.FromPdfPage(Brouillon, Unit);
 			}
 		}
 	}

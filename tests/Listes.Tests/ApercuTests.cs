@@ -41,9 +41,8 @@ namespace Listes.Tests
 
         /// <summary>
         /// The print preview of a list (its menu's print entry) opens the preview window on the
-        /// report of the list's rows, on the default printer (stubs/cups-pdf.sh). Its pages are drawn
-        /// through PDFsharp's Windows drawing (XGraphics.FromGraphics), which no served PDFsharp has:
-        /// they stay blank and the error is logged. Its Export menu writes the rows as a PDF.
+        /// report of the list's rows, on the default printer (stubs/cups-pdf.sh), and lays out its
+        /// pages (blank: PDFsharp's Windows drawing has only a stand-in). Its Export menu writes the rows as a PDF.
         /// </summary>
         [Fact]
         public void LApercuDImpressionDUneListeMontreSesLignesDansLePdf()
@@ -59,8 +58,6 @@ namespace Listes.Tests
             Parametre.CurrentUser.Params = MetierParametre.CreateFromMagasinProfil(true, null, set, new MetierParametre.ParamLocationParam(ParamLocation.AllParam), "1", "1");
             LoadResources.LoadPack.CurrentCulture = CultureInfo.GetCultureInfo("fr-FR");
             string pdf = Path.Combine(Path.GetTempPath(), "apercu-" + Guid.NewGuid().ToString("N") + ".pdf");
-            List<Exception> erreurs = new List<Exception>();
-            logger.ULog.AppLog.LogSystem.LogsCallback = l => { lock (erreurs) erreurs.Add(l.FinalException); };
             try
             {
                 using (Form f = new Form { Text = "Articles" })
@@ -75,7 +72,7 @@ namespace Listes.Tests
                     VPreviewWindow fenetre = (VPreviewWindow)ObnoTor.WindowsManager.Manager.Search(typeof(VPreviewWindow))[0];
                     VPreviewControl apercu = (VPreviewControl)typeof(VPreviewWindow).GetField("vPreviewControl1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fenetre);
                     Assert.Equal("PolarisPDF", apercu.Document.PrinterSettings.PrinterName);
-                    Attendre(() => erreurs.Any(e => e is NotSupportedException));
+                    Attendre(() => apercu.LengthPage > 0);
                     apercu.ExportToPDF(pdf);
                     Attendre(() => File.Exists(pdf) && fenetre.Enabled);
                     fenetre.Close();
@@ -90,7 +87,6 @@ namespace Listes.Tests
             }
             finally
             {
-                logger.ULog.AppLog.LogSystem.LogsCallback = null;
                 Parametre.CurrentUser.Params = null;
                 File.Delete(pdf);
             }

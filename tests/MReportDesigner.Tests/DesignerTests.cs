@@ -184,16 +184,12 @@ namespace MReportDesigner.Tests
 
 			// Conçu : la maquette sur la table, prévisualisée sur le lot 7
 			object vide = apercu.Formater;
-			System.Collections.Generic.List<Exception> erreurs = new System.Collections.Generic.List<Exception>();
-			logger.ULog.AppLog.LogSystem.LogsCallback = l => { lock (erreurs) erreurs.Add(l.FinalException); };
 			editeur.ChangeReportDesc(maquette);
 			Attendre(() => apercu.Formater != vide && editeur.Enabled, "aperçu du rapport");
 			// À l'écran, l'aperçu met ses pages au format de l'imprimante par défaut (stubs/cups-pdf.sh) et
-			// les dessine par le dessin Windows de PDFsharp (XGraphics.FromGraphics), qu'aucune version
-			// servie n'a : elles restent blanches, l'erreur est journalisée
+			// les compte (blanches : le dessin Windows de PDFsharp n'y a qu'un remplaçant)
 			Assert.Equal("PolarisPDF", apercu.Document.PrinterSettings.PrinterName);
-			Attendre(() => erreurs.Any(e => e is NotSupportedException), "dessin de l'aperçu");
-			logger.ULog.AppLog.LogSystem.LogsCallback = null;
+			Attendre(() => apercu.LengthPage > 0, "pages de l'aperçu");
 
 			// Enregistré : le bouton Exporter écrit la maquette dans le fichier choisi
 			string xml = Path.Combine(_Dossier, "articles.xml");

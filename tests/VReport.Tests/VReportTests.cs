@@ -178,33 +178,6 @@ namespace VReport.Tests
 		}
 
 		/// <summary>
-		/// Imprimée sur l'imprimante par défaut (l'imprimante PDF de la machine) comme 002 imprime ses
-		/// planches : le travail y arrive, mais chaque page se dessine par le dessin Windows de PDFsharp
-		/// (XGraphics.FromGraphics), qu'aucune version servie n'a : l'erreur est journalisée et la page
-		/// sort blanche.
-		/// </summary>
-		[Fact]
-		public void A_printed_report_reaches_the_printer_as_a_blank_page_for_want_of_pdfsharps_windows_drawing()
-		{
-			Ventes();
-			List<Exception> erreurs = new List<Exception>();
-			logger.ULog.AppLog.LogSystem.LogsCallback = l => { lock (erreurs) erreurs.Add(l.FinalException); };
-			string pdf = Port.Tests.ImprimantePdf.Imprime(() => LienSGBDM.Impressions.VReporter.BuildAndPrint(new ProgressTraitment(), new VentesParMagasin(_Ctx, _No)));
-			try
-			{
-				Assert.Contains(erreurs, e => e is NotSupportedException);
-				int pages;
-				Assert.Equal("", Texte(pdf, out pages));
-				Assert.Equal(1, pages);
-			}
-			finally
-			{
-				logger.ULog.AppLog.LogSystem.LogsCallback = null;
-				File.Delete(pdf);
-			}
-		}
-
-		/// <summary>
 		/// Une définition d'édition enregistrée en XML (SerializableXml) se relit avec ses niveaux, ses colonnes et ses
 		/// options.
 		/// </summary>
@@ -297,6 +270,22 @@ namespace VReport.Tests
 			Assert.Equal(2, texte.Split(' ').Count(m => m == "rayé"));
 			using (PdfDocument doc = PdfDocument.Open(pdf))
 				Assert.Equal(5, doc.GetPage(1).GetImages().Count());
+		}
+
+		/// <summary>
+		/// Imprimée sur l'imprimante par défaut (l'imprimante PDF de la machine) comme 002 imprime ses
+		/// planches : une planche de deux pages en donne deux (blanches : le dessin Windows de PDFsharp
+		/// n'y a qu'un remplaçant).
+		/// </summary>
+		[Fact]
+		public void A_printed_label_sheet_of_two_pages_reaches_the_printer_as_two_pages()
+		{
+			PlancheArticles planche = new PlancheArticles(_Ctx, new[] { "3760123456789", "Pull marin", "40" });
+			string pdf = Port.Tests.ImprimantePdf.Imprime(() => LienSGBDM.Impressions.VReporter.BuildAndPrint(new ProgressTraitment(), planche));
+			int pages;
+			Texte(pdf, out pages);
+			File.Delete(pdf);
+			Assert.Equal(2, pages);
 		}
 	}
 }

@@ -152,7 +152,7 @@ namespace velleMex.Tests
 			LienSGBDM.Impressions.VPreviewWindow apercu = Application.OpenForms.OfType<LienSGBDM.Impressions.VPreviewWindow>().Single();
 			Assert.Equal("Top des ventes Jaldadex", apercu.Text);
 
-			// The previewed report, rendered to PDF through VReport (its preview lays out no page here)
+			// The previewed report, rendered to PDF through VReport (its preview's pages are blank here)
 			string pdf = Path.Combine(Path.GetTempPath(), "phototop-" + Guid.NewGuid().ToString("N") + ".pdf");
 			new VReport.Renderer.PDF(((LienSGBDM.Impressions.VPreviewControl)apercu.Controls.Find("vPreviewControl1", true).Single()).Formater).Render(Parametre.CurrentUser.Params, pdf, "phototop");
 			string page;
