@@ -493,9 +493,9 @@ namespace velleMex
         protected override PlugIns.PluginEntry[] GetEntries()
         {
             return new PlugIns.PluginEntry[]{
-                new PlugIns.PluginCronTache(LoadPack.Translate("Exportation format Jaldadex"),typeof(TacheJaldadex), "Jaldadex.ArgsJaldadex, Jaldadex", LoadPack.Translate("Import - Export/Jaldadex"), IOLicence.CSTRights.Admin|IOLicence.CSTRights.AdminRepliqueur|IOLicence.CSTRights.Edit|IOLicence.CSTRights.ModifTrans),
-                new PlugIns.PluginCronTache(LoadPack.Translate("Importation Top des ventes"), typeof(TacheJaldadexTopVente),"Jaldadex.ArgsJaldadexTopVente, Jaldadex", LoadPack.Translate("Import - Export/Jaldadex"), IOLicence.CSTRights.Admin|IOLicence.CSTRights.AdminRepliqueur|IOLicence.CSTRights.Edit|IOLicence.CSTRights.ModifTrans),
-                new PlugIns.PluginCronTache(LoadPack.Translate("Jaldadex Comarch"), typeof(TacheComarch),"Jaldadex.ArgsComarch, Jaldadex", LoadPack.Translate("Import - Export/Jaldadex"), IOLicence.CSTRights.Admin|IOLicence.CSTRights.AdminRepliqueur|IOLicence.CSTRights.Edit|IOLicence.CSTRights.ModifTrans) ,               
+                new PlugIns.PluginCronTache(LoadPack.Translate("Exportation format Jaldadex"),typeof(TacheJaldadex), "Jaldadex.ArgsJaldadex, Jaldadex", LoadPack.Translate("Import - Export/Jaldadex"), IOLicence.CSTRights.Admin, IOLicence.CSTRights.AdminRepliqueur, IOLicence.CSTRights.Edit, IOLicence.CSTRights.ModifTrans),
+                new PlugIns.PluginCronTache(LoadPack.Translate("Importation Top des ventes"), typeof(TacheJaldadexTopVente),"Jaldadex.ArgsJaldadexTopVente, Jaldadex", LoadPack.Translate("Import - Export/Jaldadex"), IOLicence.CSTRights.Admin, IOLicence.CSTRights.AdminRepliqueur, IOLicence.CSTRights.Edit, IOLicence.CSTRights.ModifTrans),
+                new PlugIns.PluginCronTache(LoadPack.Translate("Jaldadex Comarch"), typeof(TacheComarch),"Jaldadex.ArgsComarch, Jaldadex", LoadPack.Translate("Import - Export/Jaldadex"), IOLicence.CSTRights.Admin, IOLicence.CSTRights.AdminRepliqueur, IOLicence.CSTRights.Edit, IOLicence.CSTRights.ModifTrans) ,               
             };
         }
     }

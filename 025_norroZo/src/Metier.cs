@@ -296,7 +296,7 @@ namespace norroZo
             }
             // A country without a landline format never reports a mobile, whatever its mobile
             // format.
-            if (GetPaysFormatTel() != null && GetPaysFormatTel() != "" && TemplateObjet.API.FormatString.IsPhone(numero, ctx.UserParams, GetNoPays(), false)) return true;
+            if (GetPaysFormatTel() != null && GetPaysFormatTel() != "" && TemplateObjet.API.FormatString.IsPhone(numero, ctx.UserParams, GetNoPays(), true)) return true;
             return false;
         }
 

@@ -58,6 +58,8 @@ namespace VReport.Tests
 			Sql("DELETE FROM ligvte WHERE no_ligvte BETWEEN @p0 AND @p1", _No, _No + 9);
 			Sql("DELETE FROM entvte WHERE no_entvte BETWEEN @p0 AND @p1", _No, _No + 9);
 			Sql("DELETE FROM magasin WHERE no_magasin BETWEEN @p0 AND @p1", _No, _No + 9);
+			foreach (string t in new[] { "critmod", "modele", "niveau1", "niveau2", "niveau3", "niveau4" })
+				Sql("DELETE FROM " + t + " WHERE no_" + t + " = @p0", _No);
 			SGBDM.ListeConnexions.CloseConnections(new ProgressTraitment());
 			Set(SGBDM.Replicateur, "LinkState", StreamState.Disconnected);
 			Parametre.CurrentUser.Params = null;
@@ -90,7 +92,7 @@ namespace VReport.Tests
 
 		/// <summary>
 		/// Ventes TTC par magasin et taux de TVA, lues des lignes de vente ; le libellé des magasins
-		/// vient de la requête de liste du programme (VReportAutoFormat.Magasin).
+		/// vient de sa propre requête de liste.
 		/// </summary>
 		class VentesParMagasin : VReport
 		{
@@ -243,6 +245,52 @@ namespace VReport.Tests
 			Dictionary<decimal, string> taux = magasin.Elements("tva").ToDictionary(t => decimal.Parse(t.Attribute("name").Value, CultureInfo.InvariantCulture), t => t.Element("montant_ttc").Value);
 			Assert.Equal("80,00", taux[20m]);
 			Assert.Equal("12,50", taux[5.5m]);
+			File.Delete(xml);
+		}
+
+		/// <summary>
+		/// Une ligne par magasin et modèle, libellés par les listes du programme (VReportAutoFormat).
+		/// </summary>
+		class LignesParModele : VReport
+		{
+			readonly object[] _Ligne;
+			public LignesParModele(ContexteMetier ctx, params object[] Ligne) : base(ctx)
+			{
+				CultureInfo c = LoadResources.LoadPack.CurrentCulture;
+				SetName("Lignes par modèle");
+				LevelsDesc.Add(new LevelParameter(c, 0, "{MAG}", "Magasin", "Magasin", "", ElementFieldType.Reference) { LibRequest = AutoFormat.VReportAutoFormat.Magasin(ctx.UserParams) });
+				LevelsDesc.Add(new LevelParameter(c, 1, "{MOD}", "Modele", "Modele", "", ElementFieldType.Reference) { LibRequest = AutoFormat.VReportAutoFormat.Modele(ctx.UserParams) });
+				ColumnsDesc.Add(new ColumnParameter(c, 0, "{NB}", "Lignes", "Lignes", "", ElementFieldType.Quantity, VReportAgregatMode.Sum));
+				_Ligne = Ligne;
+			}
+
+			protected override DataSet OnBuild(ContexteMetier ctx, CultureInfo RenderCulture)
+			{
+				DataSet ds = new DataSet(ctx, this, RenderCulture);
+				ds.AddData(_Ligne);
+				return ds;
+			}
+		}
+
+		/// <summary>
+		/// Les listes des magasins et des modèles du programme nomment le magasin et le modèle (code et
+		/// niveaux, comme l'utilisateur les demande) des lignes d'une édition exportée en XML.
+		/// </summary>
+		[Fact]
+		public void The_programs_store_and_model_lists_name_the_stores_and_models_of_a_report()
+		{
+			Sql("INSERT INTO magasin (no_magasin, code_magasin, nom, ville) VALUES (@p0, 4, 'Lille Flandres', 'Lille')", _No);
+			Sql("INSERT INTO modele (no_modele, code_modele, libelle) VALUES (@p0, 'jx1', 'Veste')", _No);
+			for (int n = 1; n <= 4; n++)
+				Sql("INSERT INTO niveau" + n + " (no_niveau" + n + ", libelle) VALUES (@p0, @p1)", _No, "Niveau " + n);
+			Sql("INSERT INTO critmod (no_critmod, no_modele, no_niveau1, no_niveau2, no_niveau3, no_niveau4) VALUES (@p0, @p0, @p0, @p0, @p0, @p0)", _No);
+			Parametre.CurrentUser.Params.SetValue("TypeModele", (int)DalvaFen.Formats.TypeModele.ModeleCritere);
+			string xml = Path.Combine(Path.GetTempPath(), "vreport-" + _No + ".xml");
+			new LignesParModele(_Ctx, _No, _No, 1m).Build(_Ctx, LoadResources.LoadPack.CurrentCulture, new XMLFormater(xml));
+
+			System.Xml.Linq.XElement magasin = System.Xml.Linq.XDocument.Load(xml).Root.Descendants("magasin").Single();
+			Assert.Equal("4 Lille flandres", magasin.Attribute("name").Value);
+			Assert.Equal("JX1 Niveau 1 Niveau 2 Niveau 3 Niveau 4", magasin.Elements("modele").Single().Attribute("name").Value);
 			File.Delete(xml);
 		}
 

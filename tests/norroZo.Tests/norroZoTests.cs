@@ -198,6 +198,29 @@ namespace norroZo.Tests
 			Assert.Equal("testland nord", Sql("SELECT r.pays FROM rev_entite AS r JOIN magasin AS m USING (no_rev_entite) WHERE m.no_magasin = @p0", mag));
 		}
 
+		/// <summary>
+		/// Among a landline and a mobile, the country's preferred mobile is the one its mobile format takes.
+		/// </summary>
+		[Fact]
+		public void The_preferred_mobile_among_a_landline_and_a_mobile_is_the_mobile()
+		{
+			MetierPays pays = new MetierPays();
+			pays.SetPaysPays("Mobiland");
+			pays.SetPaysNomTaxe1("TVA");
+			pays.SetPaysPrefixTelephoneInternational("+33");
+			pays.SetPaysFormatRel("+33 0 00 00 00 00");
+			pays.SetPaysFormatTelMobile("+33 6 00 00 00 00");
+			pays.Sauvegarde(_Ctx);
+			long no = Poser("pays", pays.GetNoPays());
+			// A context of the service with its caches and a store's settings (CronHost.LoadParams)
+			ParamsSet set = new ParamsSet();
+			SystemCaches.InitSystemCache(_Ctx.CacheStore, set);
+			_Ctx.CacheStore.InvalidateAll(_Ctx);
+			_Daemon.Environment.UserParams = MetierParametre.LoadFromAllMagasinProfil(_Ctx, null, set, Magasin("Magasin", no).ToString(), "");
+			using (ContexteReplicateur ctx = _Daemon.CreateContext(new ProgressTraitment(), _Cnx))
+				Assert.Equal("06 12 34 56 78", MetierPays.LoadFromPays(ctx, no.ToString()).ObtenirNumeroPortableDePreferenceParmi(ctx, "01 23 45 67 89", "06 12 34 56 78"));
+		}
+
 		[Fact]
 		public void Ids_are_mapped_both_ways_and_kept_in_the_base()
 		{

@@ -141,5 +141,24 @@ namespace velleMex.Tests
 				Assert.Equal("", panneau.SaveToString());
 			}
 		}
+
+		/// <summary>
+		/// The task editor's list, filled as FillList does once the licence accepts the plug-ins, offers
+		/// 009's tasks to a user with one of their rights (Edit).
+		/// </summary>
+		[Fact]
+		public void The_task_editor_offers_the_Jaldadex_tasks_to_a_user_with_one_of_their_rights()
+		{
+			PlugIns.PluginManager.DefaultManager.LoadPlugins(typeof(PlugInfos).Assembly, true);
+			PlugIns.PluginManager.DefaultManager.InitPlugins();
+			AvControl.Categoriseur liste;
+			using (new TemplateRecord.Tests.ServiceTest(Environment.GetEnvironmentVariable("PGTEST_URL")))
+				liste = Controle<AvControl.Categoriseur>(new ElneVel.CronTabRecord(), "bListTasks");
+			foreach (PlugIns.PluginCronTache t in PlugIns.PluginManager.DefaultManager.CronTasks)
+				liste.AddItem(new IOLicence.Rights(IOLicence.CSTRights.Edit), t);
+			liste.GenListe();
+			foreach (string tache in new[] { "TacheJaldadex", "TacheJaldadexTopVente", "TacheComarch" })
+				Assert.True(liste.SelectedEntry("ralrifen-Jaldadex|velleMex." + tache), tache);
+		}
 	}
 }

@@ -22,11 +22,9 @@ namespace VReport.AutoFormat
 		/// </summary>
 		public static string Magasin(IParamsValues UserParams)
 		{
-			// Returns bare SQL with number, code and label columns, unlike Vendeur and Modele,
-			// which wrap their query in braces with a leading name.
-			return @"SELECT m.no_magasin, m.code_magasin, " +
+			return @"{PMagasin, SELECT m.no_magasin, m.code_magasin, " +
 				ProcedureFormatage.ChampSqlMagasin("m") +
-				" FROM magasin AS m ";
+				" FROM magasin AS m}";
 		}
 
 		/// <summary>
@@ -53,9 +51,9 @@ namespace VReport.AutoFormat
 				" FROM critmod AS c" +
 				" LEFT JOIN modele AS m ON (m.no_modele = c.no_modele)" +
 				" LEFT JOIN niveau1 AS n1 ON (n1.no_niveau1 = c.no_niveau1)" +
-				" LEFT JOIN niveau2 AS n2 ON (n2.no_niveau1 = c.no_niveau2)" +
-				" LEFT JOIN niveau3 AS n3 ON (n3.no_niveau1 = c.no_niveau3)" +
-				" LEFT JOIN niveau4 AS n4 ON (n4.no_niveau1 = c.no_niveau4)}";
+				" LEFT JOIN niveau2 AS n2 ON (n2.no_niveau2 = c.no_niveau2)" +
+				" LEFT JOIN niveau3 AS n3 ON (n3.no_niveau3 = c.no_niveau3)" +
+				" LEFT JOIN niveau4 AS n4 ON (n4.no_niveau4 = c.no_niveau4)}";
 		}
 
 	}
