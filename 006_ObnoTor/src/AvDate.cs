@@ -30,15 +30,16 @@ namespace ObnoTor
         }
 
         /// <summary>
-        /// Date saisie
+        /// Date saisie ; DateTime.MinValue (pas de date) vide le champ
         /// </summary>
         public DateTime Date
         {
             get { return _Picker.Value.Date; }
             set
             {
-                SetVide(false);
-                _Picker.Value = Borne(value.Date);
+                SetVide(value == DateTime.MinValue);
+                if (!_Vide)
+                    _Picker.Value = Borne(value.Date);
             }
         }
 
@@ -166,10 +167,17 @@ namespace ObnoTor
             set { _Check.Checked = value; }
         }
 
+        /// <summary>
+        /// Date du champ ; DateTime.MinValue (pas de date) le laisse tel quel
+        /// </summary>
         public DateTime Date
         {
             get { return _Picker.Value.Date; }
-            set { _Picker.Value = value.Date; }
+            set
+            {
+                if (value != DateTime.MinValue)
+                    _Picker.Value = value.Date;
+            }
         }
 
         /// <summary>

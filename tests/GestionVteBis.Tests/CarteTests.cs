@@ -88,10 +88,11 @@ namespace GestionVteBis.Tests
 
 		/// <summary>
 		/// Les types de cartes internes, ouverts comme le champ de type d'une carte les ouvre (AvRechFile sur cp_param) :
-		/// la liste de gestion lit les types de la base.
+		/// la liste de gestion lit les types de la base ; son bouton Créer ouvre la fiche d'un nouveau type, sans dates
+		/// de début et de fin.
 		/// </summary>
 		[Fact]
-		public void LaListeDesTypesDeCartesSOuvreDuChampDeTypeEtMontreLeType()
+		public void LaListeDesTypesDeCartesSOuvreDuChampDeTypeMontreLeTypeEtEnCreeUn()
 		{
 			AvTextBox.AvRechFile champ = new AvTextBox.AvRechFile { TableToUse = AvTextBox.AvRechFile.table.cp_param };
 			_S.Caisse.Controls.Add(champ);
@@ -100,6 +101,13 @@ namespace GestionVteBis.Tests
 			Session.Attendre(() => (liste = _S.Caisse.OwnedForms.FirstOrDefault(f => f.GetType().Name == "TCartePaiement")) != null, "la liste des types");
 			Browse.Browse types = Session.Champ<Browse.Browse>(liste, "browse");
 			Session.Attendre(() => types.IndexReference("15001") >= 0, "le type de carte");
+			Session.Attendre(() => types.BCreer.Enabled, "la liste lue");
+			types.BCreer.PerformClick();
+			RecordObjectContainer fiche = null;
+			Session.Attendre(() => (fiche = liste.OwnedForms.OfType<RecordObjectContainer>().FirstOrDefault()) != null && fiche.IsShown && fiche.Enabled, "la fiche d'un nouveau type");
+			Session.Calme();
+			Assert.False(Session.Champ<AvDateNull>(fiche.Child, "avDateDeb").IsUsed || Session.Champ<AvDateNull>(fiche.Child, "avDateFin").IsUsed);
+			fiche.Close();
 			liste.Close();
 			_S.Caisse.Controls.Remove(champ);
 		}
