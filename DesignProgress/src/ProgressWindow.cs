@@ -48,7 +48,7 @@ namespace DesignProgress
         {
             ProgressStats stats = _Traitment.Stats;
             Text = _Traitment.Title;
-            ProgressStep step = stats.NbSteps > 0 ? stats.CurrentStep : null;
+            ProgressStep step = stats.CurrentStepIndex < stats.NbSteps ? stats.CurrentStep : null;
             _Etape.Text = step != null ? step.Title : "";
             if (step != null && step.Quantifiable && stats.CurrentNbToDo > 0)
             {

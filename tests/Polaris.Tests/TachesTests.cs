@@ -87,7 +87,8 @@ namespace Polaris.Tests
 		/// <summary>
 		/// Le bouton « lancer » demande l'exécution à l'API du service, dont l'hôte des tâches exécute
 		/// la tâche et la date ; sans la licence du service (aucune ne peut être faite) la tâche y est
-		/// refusée : elle n'a pas de dernière exécution sans erreur.
+		/// refusée : elle n'a pas de dernière exécution sans erreur. La tâche tenue plus d'une seconde
+		/// (sa ligne verrouillée), la fenêtre de progression du lancement se montre.
 		/// </summary>
 		[Fact]
 		public void Lancer_une_tache_la_fait_executer_par_l_hote_des_taches_du_service()
@@ -98,7 +99,17 @@ namespace Polaris.Tests
 			{
 				CronTab f = Liste();
 				Session.Attendre(() => Champ<Button>(f, "vButtonRun").Enabled, "bouton lancer");
-				Champ<Button>(f, "vButtonRun").PerformClick();
+				using (System.Data.Common.DbConnection verrou = DalvaFen.StringSQL.CreateConnection(NetworkLayer.Utilitaires.VNWURL.FromString(Session.Url)))
+				{
+					verrou.Open();
+					System.Data.Common.DbTransaction t = verrou.BeginTransaction();
+					System.Data.Common.DbCommand c = verrou.CreateCommand();
+					c.CommandText = "SELECT 1 FROM crontab WHERE no_crontab = " + _No + " FOR UPDATE";
+					c.ExecuteScalar();
+					Champ<Button>(f, "vButtonRun").PerformClick();
+					Session.Attendre(() => Application.OpenForms.Cast<Form>().Any(p => p.GetType().Name == "ProgressWindow" && p.Visible), "fenêtre de progression");
+					t.Commit();
+				}
 				Session.Attendre(() => (DateTime)Session.Sql("SELECT lastexecution FROM crontab WHERE no_crontab = @p0", _No) > new DateTime(2020, 1, 1), "exécution de la tâche");
 				Assert.Null(Session.Sql("SELECT lastexecution_we FROM crontab WHERE no_crontab = @p0", _No));
 			}
