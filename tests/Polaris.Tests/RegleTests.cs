@@ -162,6 +162,39 @@ namespace Polaris.Tests
 			}
 		}
 
+		/// <summary>
+		/// Un utilisateur créé par sa fiche (« Gestion des utilisateurs », Créer) sous un nom à majuscule reçoit le
+		/// message qu'on lui envoie sous ce nom.
+		/// </summary>
+		[Fact]
+		public void Un_utilisateur_cree_sous_un_nom_a_majuscule_recoit_son_message()
+		{
+			string nom = "Marie" + Guid.NewGuid().ToString("N").Substring(0, 6);
+			Form liste = Session.Menu("S&ystème|Gestion des &utilisateurs", "ParamProfils");
+			Browse.Browse b = (Browse.Browse)typeof(Templates.ManagingWindow).GetField("browse", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(liste);
+			Session.Attendre(() => b.BCreer.Enabled, "liste des utilisateurs");
+			b.BCreer.PerformClick();
+			TemplateRecord.RecordObjectContainer f = null;
+			Session.Attendre(() => (f = Application.OpenForms.OfType<TemplateRecord.RecordObjectContainer>().FirstOrDefault(c => c.Child is ParamProfilsModif)) != null && f.Visible, "fiche de l'utilisateur");
+			((ParamProfilsModif)f.Child).vTextBoxUtilisateur.Text = nom;
+			f.Child.SaveData();
+			Session.Attendre(() => f.IsDisposed, "enregistrement");
+			object no = Session.Sql("SELECT no_profil FROM profil WHERE lower(utilisateur) = lower(@p0)", nom);
+			try
+			{
+				norroZo.IMail.MetierMsg msg = new norroZo.IMail.MetierMsg("Alice", nom);
+				msg.AppendLine("Bienvenue.");
+				msg.SendTo(new ContexteFrontEnd(new TemplateObjet.ProgressTraitment()), nom);
+				Assert.Equal(1L, Session.Sql("SELECT count(*) FROM imessageprofil JOIN imessage USING (no_imessage) WHERE no_profil = @p0 AND subject = @p1", no, nom));
+			}
+			finally
+			{
+				Session.Sql("DELETE FROM imessageprofil WHERE no_imessage IN (SELECT no_imessage FROM imessage WHERE subject = @p0)", nom);
+				Session.Sql("DELETE FROM imessage WHERE subject = @p0", nom);
+				Session.Sql("DELETE FROM profil WHERE no_profil = @p0", no);
+			}
+		}
+
 		[Fact]
 		public void Les_parametrages_ecrivent_la_valeur_changee_au_niveau_du_profil()
 		{
