@@ -63,3 +63,42 @@ CREATE TABLE IF NOT EXISTS compterpassage (
     sens integer NOT NULL DEFAULT 0,
     passage integer NOT NULL DEFAULT 0
 );
+
+-- The monthly history (HistoriquePar, grouped by store, department, family, sub-family, brand, category or
+-- model): per day and model, the quantities sold (qt_vte), sold at markdown (qt_vts), delivered (qt_liv) and in
+-- stock (qt_st); the net and gross sales (v_pv_r, v_pv_t) and their purchase value (v_pa), the receipts (r_pa,
+-- r_pv) and the stock (s_pa, s_pv) at purchase and retail price. The report reads every value as set.
+CREATE TABLE IF NOT EXISTS historique (
+    no_historique bigint PRIMARY KEY,
+    date date NOT NULL,
+    no_magasin bigint,
+    no_sous_famille bigint,
+    no_marque bigint,
+    no_categorie1 bigint,
+    no_categorie2 bigint,
+    no_categorie3 bigint,
+    no_categorie4 bigint,
+    no_modele bigint,
+    qt_vte integer NOT NULL DEFAULT 0,
+    qt_vts integer NOT NULL DEFAULT 0,
+    qt_liv integer NOT NULL DEFAULT 0,
+    qt_st integer NOT NULL DEFAULT 0,
+    v_pv_r numeric(15,5) NOT NULL DEFAULT 0,
+    v_pv_t numeric(15,5) NOT NULL DEFAULT 0,
+    v_pa numeric(15,5) NOT NULL DEFAULT 0,
+    r_pa numeric(15,5) NOT NULL DEFAULT 0,
+    r_pv numeric(15,5) NOT NULL DEFAULT 0,
+    s_pa numeric(15,5) NOT NULL DEFAULT 0,
+    s_pv numeric(15,5) NOT NULL DEFAULT 0
+);
+
+-- The models' themes (the analytic sheet FicheAnalytique and the contact sheet PlancheContact show them).
+CREATE TABLE IF NOT EXISTS theme (
+    no_theme bigint PRIMARY KEY,
+    libelle varchar(64) NOT NULL DEFAULT ''
+);
+CREATE TABLE IF NOT EXISTS thememodele (
+    no_thememodele bigint PRIMARY KEY,
+    no_modele bigint,
+    no_theme bigint
+);

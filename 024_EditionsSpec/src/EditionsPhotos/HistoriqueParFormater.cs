@@ -98,6 +98,10 @@ namespace EditionsSpec.EditionsPhotos
 
 		protected override double RenderLine(double Position, DataSetLine Data, bool Evaluate)
 		{
+			// The grand total (key "TOTAL") is not drawn: each group is a page of its own.
+			if (Data.Level == 0)
+				return 0;
+
 			// At the deepest level, the key bits pick the field type of every column. Bit 2 gives
 			// Marque and wins over bit 4, which gives Saison. Otherwise the type is Item.
 			if (Data.Level == BaseDataSet.Report.LevelsDesc.Count)
