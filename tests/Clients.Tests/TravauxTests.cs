@@ -84,6 +84,51 @@ namespace Clients.Tests
 			Session.Sql("DELETE FROM code WHERE code = @p0", _Nom);
 		}
 
+		/// <summary>Insère une ligne de Table (son numéro suivant) et la note au nettoyage.</summary>
+		long Ligne(string Table, string Colonnes, params object[] Valeurs)
+		{
+			long n = Convert.ToInt64(Session.Sql(string.Format("SELECT COALESCE(MAX(no_{0}), 0) + 1 FROM {0}", Table)));
+			Session.Sql(string.Format("INSERT INTO {0} (no_{0}, {1}) VALUES (@p0{2})", Table, Colonnes, string.Concat(Valeurs.Select((v, i) => ", @p" + (i + 1)))), new object[] { n }.Concat(Valeurs).ToArray());
+			_Nettoyage.Add(string.Format("DELETE FROM {0} WHERE no_{0} = {1}", Table, n));
+			return n;
+		}
+
+		/// <summary>
+		/// Une vente de 120,00 faite avec la carte du client, facturée de l'onglet des factures (Facturer) : la saisie montre
+		/// le numéro et le montant de la facture ; validée, la facture sort dans le format des factures de vente au détail.
+		/// </summary>
+		[Fact]
+		public void La_vente_facturee_de_l_onglet_montre_son_numero_et_son_montant_et_s_imprime()
+		{
+			ListeClients l = Client(out long no);
+			long carte = Convert.ToInt64(Session.Sql("SELECT no_carte FROM carte WHERE no_membre = @p0", no));
+			long jour = Ligne("entvte", "no_magasin, caisse, date_vte", 1L, 1, DateTime.Today);
+			long vente = Ligne("ligvte", "no_entvte, no_carte, n_debit, libelle, version, heureutc, no_rev_profil", jour, carte, 4243L, "Vente test", 600000000000000000L, DateTime.UtcNow, 1L);
+			Ligne("detvte", "no_ligvte, qt_vte, pvtht, pvtttc", vente, 1, 100m, 120m);
+			_Nettoyage.Add("DELETE FROM facture WHERE no_ligvte = " + vente);
+			Browse.Browse factures = Onglet<ListeFactures>(l, "browseFactures");
+			Session.Attendre(() => factures.Items.Count == 1 && factures.SelectValide(), "factures");
+			ListeFactures onglet = Session.Champ<object[]>(l, "_LoadedAddons").OfType<ListeFactures>().Single();
+			Session.Champ<VButton>(onglet, "vButtonFacturer").PerformClick();
+			RecordObjectContainer f = null;
+			Session.Attendre(() => (f = Application.OpenForms.OfType<RecordObjectContainer>().FirstOrDefault(c => c.Child is Factures.Facturation.SaisieFactureMembre)) != null && f.IsShown
+				&& Session.Champ<Control>(f.Child, "vLabelClient").Text.Contains(_Nom), "saisie de la facture");
+			string numero = Session.Champ<Control>(f.Child, "vLabelFacture").Text;
+			Assert.Equal(120m.ToString("n2"), Session.Champ<Control>(f.Child, "vLabelMontant").Text);
+			Session.Valider(f);
+			LienSGBDM.Impressions.VPreviewWindow apercu = null;
+			Session.Attendre(() => (apercu = Application.OpenForms.OfType<LienSGBDM.Impressions.VPreviewWindow>().FirstOrDefault()) != null, "aperçu");
+			Assert.Equal(Session.Sql("SELECT codefacture FROM facture WHERE no_ligvte = @p0", vente), numero);
+			string pdf = System.IO.Path.GetTempFileName();
+			new VReport.Renderer.PDF(Session.Champ<LienSGBDM.Impressions.VPreviewControl>(apercu, "vPreviewControl1").Formater).Render(Parametre.CurrentUser.Params, pdf, "facture");
+			string texte;
+			using (UglyToad.PdfPig.PdfDocument doc = UglyToad.PdfPig.PdfDocument.Open(pdf))
+				texte = string.Join(" ", doc.GetPages().Select(p => string.Join(" ", p.GetWords().Select(w => w.Text))));
+			System.IO.File.Delete(pdf);
+			apercu.Close();
+			Assert.Contains(numero, texte);
+		}
+
 		/// <summary>
 		/// Une vente faite avec la carte du client, réglée et facturée, et un mouvement de points à la main : l'onglet
 		/// des comptes montre son règlement, celui des factures sa vente, celui des mouvements la vente, le mouvement
@@ -94,13 +139,6 @@ namespace Clients.Tests
 		{
 			ListeClients l = Client(out long no);
 			long carte = Convert.ToInt64(Session.Sql("SELECT no_carte FROM carte WHERE no_membre = @p0", no));
-			long Ligne(string Table, string Colonnes, params object[] Valeurs)
-			{
-				long n = Convert.ToInt64(Session.Sql(string.Format("SELECT COALESCE(MAX(no_{0}), 0) + 1 FROM {0}", Table)));
-				Session.Sql(string.Format("INSERT INTO {0} (no_{0}, {1}) VALUES (@p0{2})", Table, Colonnes, string.Concat(Valeurs.Select((v, i) => ", @p" + (i + 1)))), new object[] { n }.Concat(Valeurs).ToArray());
-				_Nettoyage.Add(string.Format("DELETE FROM {0} WHERE no_{0} = {1}", Table, n));
-				return n;
-			}
 			long reglement = Ligne("reglement", "type_reg, libelle", "chq", "Chèque");
 			long jour = Ligne("entvte", "no_magasin, caisse, date_vte", 1L, 1, DateTime.Today);
 			long vente = Ligne("ligvte", "no_entvte, no_carte, n_debit, libelle, version, heureutc, no_rev_profil", jour, carte, 4242L, "Vente test", 600000000000000000L, DateTime.UtcNow, 1L);

@@ -195,9 +195,9 @@ namespace ElneVel.Tests
 		}
 
 		/// <summary>
-		/// Les planches d'étiquettes d'un mouvement de stock (016 PlancheGenerator, comme les bâtit le panneau des
-		/// étiquettes des bons) avec les démarques en cours du magasin : l'article en promotion va sur une planche de
-		/// promotion, qui nomme sa démarque.
+		/// Les planches d'étiquettes d'un transfert fait par le programme (016 PlancheGenerator, comme les bâtit le panneau
+		/// des étiquettes des bons, sur le bon émis) avec les démarques en cours du magasin : l'article en promotion va sur
+		/// une planche de promotion, qui nomme sa démarque.
 		/// </summary>
 		[Fact]
 		public void Les_planches_d_un_mouvement_mettent_l_article_en_promotion_sur_une_planche_de_promotion()
@@ -206,24 +206,30 @@ namespace ElneVel.Tests
 			Sql("INSERT INTO etiquette (no_etiquette, libelle, xml_def) VALUES (@p0, 'Prix', @p1)", n, new VReport.Etiquette.Etiquettes().ToXml());
 			Sql("INSERT INTO modele (no_modele, code_modele, libelle, no_etiquette) VALUES (@p0, @p1, 'Veste', @p0)", n, "V" + n);
 			Sql("INSERT INTO critmod (no_critmod, no_modele, libelle) VALUES (@p0, @p0, 'Veste noire')", n);
-			Sql("INSERT INTO article (no_article, no_critmod, no_magasin, pva) VALUES (@p0, @p0, @p1, 50)", n, _Mag);
-			int mouvement = (int)MetierMvt.TypeRealMvt.MOUVEMENT;
-			Sql("INSERT INTO mvtmagasin (no_mvtmagasin, typeent, no_magasin, code_ent) VALUES (@p0, @p1, @p2, @p0)", n, mouvement, _Mag);
-			Sql("INSERT INTO mvtlig (no_mvtlig, no_mvtmagasin, no_critmod) VALUES (@p0, @p0, @p0)", n);
-			Sql("INSERT INTO mvtdet (no_mvtdet, no_mvtlig, no_article, t_typeent, qt_cde) VALUES (@p0, @p0, @p0, @p1, 2)", n, mouvement);
+			Sql("INSERT INTO article (no_article, no_critmod, no_libtaille, no_magasin, pva) VALUES (@p0, @p0, @p0, @p1, 50)", n, _Mag);
+			ContexteFrontEnd ctx = new ContexteFrontEnd(new TemplateObjet.ProgressTraitment());
+			MetierMvt transfert = MetierMvt.CreateTransfert(ctx, _Mag, n, 0, DateTime.Today, "Planches");
+			transfert.AddTaille(ctx, n, n, 2);
+			transfert.Sauvegarde(ctx, false);
+			object emis = Sql("SELECT no_mvtmagasin FROM mvtmagasin WHERE no_magasin = @p0", _Mag);
 			Sql("INSERT INTO soldeentete (no_soldeentete, libelle, promotion, magasin, date_debut, date_fin) VALUES (@p0, 'Promo', true, true, current_date - 1, current_date + 1)", n);
 			Sql("INSERT INTO soldemagasin (no_soldemagasin, no_soldeentete, no_magasin) VALUES (@p0, @p0, @p1)", n, _Mag);
 			Sql("INSERT INTO soldeprix (no_soldeprix, no_soldeentete, no_soldemagasin, no_article, pvs) VALUES (@p0, @p0, @p0, @p0, 40)", n);
 			try
 			{
 				Parametre.CurrentUser.Params.SetValue("etq_conf_autosolde", true);
-				ImpressionDirect.PlanchesEtiquettes.PlancheResult planche = Assert.Single(ImpressionDirect.PlanchesEtiquettes.PlancheGenerator.CreatePlanchesForMvt(new ContexteFrontEnd(new TemplateObjet.ProgressTraitment()), MetierMvt.TypeRealMvt.MOUVEMENT, new[] { n.ToString() }, null, null, new EditionsSpec.Etiquettes.ParamsEtiqEdit(Parametre.CurrentUser.Params)));
+				ImpressionDirect.PlanchesEtiquettes.PlancheResult planche = Assert.Single(ImpressionDirect.PlanchesEtiquettes.PlancheGenerator.CreatePlanchesForMvt(ctx, MetierMvt.TypeRealMvt.FLAG_TYPE_MVT_STOCK_TRANSFERT, new[] { emis.ToString() }, null, null, new EditionsSpec.Etiquettes.ParamsEtiqEdit(Parametre.CurrentUser.Params)));
 				Assert.Equal("P", planche.TypeSolde);
 				Assert.Equal(new[] { n.ToString() }, planche.PromoSolde);
 			}
 			finally
 			{
-				foreach (string t in new[] { "soldeprix", "soldemagasin", "soldeentete", "mvtdet", "mvtlig", "mvtmagasin", "article", "critmod", "modele", "etiquette" })
+				Sql("DELETE FROM mvtdet WHERE no_mvtlig IN (SELECT no_mvtlig FROM mvtlig WHERE no_critmod = @p0)", n);
+				Sql("DELETE FROM mvtlig WHERE no_critmod = @p0", n);
+				Sql("DELETE FROM mvtent WHERE no_mvtent IN (SELECT no_mvtent FROM mvtmagasin WHERE no_magasin = @p0)", _Mag);
+				Sql("DELETE FROM mvtmagasin WHERE no_magasin IN (@p0, @p1)", _Mag, n);
+				Sql("DELETE FROM article WHERE no_critmod = @p0", n);
+				foreach (string t in new[] { "soldeprix", "soldemagasin", "soldeentete", "critmod", "modele", "etiquette" })
 					Sql(string.Format("DELETE FROM {0} WHERE no_{0} = @p0", t), n);
 			}
 		}

@@ -142,7 +142,7 @@ namespace piu_GestionStock.Metier.Mouvement
 		}
 
 		/// <summary>
-		/// Les états des factures données, mis en page par le modèle CustomReport "FACTURE_DEFAUT" (CustomReports, chargé
+		/// Les états des factures données, mis en page par le modèle CustomReport "FACTURE_DETAIL_B_1" (CustomReports, chargé
 		/// par son nom : il dépend de ce module), en tableau de CustomReport. NonPaye passe à vrai si une vente n'est pas réglée de tout le montant de sa
 		/// facture ; un motif (duplicata) est noté au journal.
 		/// </summary>
@@ -158,7 +158,7 @@ namespace piu_GestionStock.Metier.Mouvement
 					NonPaye = true;
 				if (!string.IsNullOrEmpty(Motif))
 					ContexteMetier.Logs.Info(LoadPack.StringFormat("Duplicata de la facture {0} : {1}"), no, Motif);
-				dynamic etat = Activator.CreateInstance(type, ContexteMetier, "FACTURE_DEFAUT");
+				dynamic etat = Activator.CreateInstance(type, ContexteMetier, "FACTURE_DETAIL_B_1");
 				etat.Build(ContexteMetier, (dynamic)Bibliotheque, null, new string[] { no });
 				etats.Add(etat);
 			}
@@ -212,6 +212,7 @@ namespace piu_GestionStock.Metier.Mouvement
 			f._Facture["type_recepteur"] = (int)TypeRecepteurFacture.Membre;
 			f._Facture["t_annulation"] = false;
 			f._Facture["ticket"] = 0;
+			f._AvantSauvegarde(ContexteMetier);
 			return f;
 		}
 		void _AdresseMembre(ContexteMetier ContexteMetier, long No_Membre)
@@ -246,7 +247,8 @@ namespace piu_GestionStock.Metier.Mouvement
 		}
 
 		/// <summary>
-		/// Avant l'écriture : émetteur, totaux de la vente, numéro, version et signature.
+		/// Avant l'écriture, et dès l'ouverture d'une nouvelle facture pour que sa saisie les montre : émetteur, totaux de
+		/// la vente, numéro (donné de nouveau à l'écriture d'une première version), version et signature.
 		/// </summary>
 		void _AvantSauvegarde(ContexteMetier ContexteMetier)
 		{
@@ -266,7 +268,7 @@ namespace piu_GestionStock.Metier.Mouvement
 				}, no_ligvte);
 			DateTime date = DateTime.Now;
 			_Facture["datefacture"] = date;
-			if (_Facture["codefacture"] == null)
+			if (_Facture["no_first_facture"] == null)
 			{
 				long rang = ContexteMetier.SqlQueryScalar<long>("SELECT count(*) FROM facture WHERE no_first_facture IS NULL AND extract(year FROM datefacture) = {0}", date.Year) + 1;
 				_Facture["codefacture"] = string.Format("{0:yyyy}{1:000000}", date, rang);

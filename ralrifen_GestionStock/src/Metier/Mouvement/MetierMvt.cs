@@ -303,6 +303,7 @@ namespace ralrifen_GestionStock.Metier.Mouvement
 				det["qt_cde"] = Qte;
 				det["qt_mvt"] = Qte;
 				det["t_sens"] = emis ? -1 : 1;
+				det["t_typeent"] = cote["typeent"];
 				det["paht"] = emis ? PaE : PaR;
 				det["pv"] = emis ? PvE : PvR;
 			}
