@@ -47,6 +47,7 @@ namespace MReportDesigner.Tests
 			ParamsSet set = new ParamsSet();
 			new norroZo.PluginParametrage().SetParamsList(set);
 			new ManagedReports.PluginInfos().SetParamsList(set);
+			new ralrifen_GestionStock.PluginParametres().SetParamsList(set);
 			// Aucun plug-in du premier commit ne déclare le nombre de décimales que lisent les analyses : déclaré ici comme le fait un plug-in
 			set.AddParam(new Param("OptionsListes", "ParamTailleDecimal", "Nombre de décimales", ParamType.INTEGER, 2, ParamLocation.USER, ""));
 			Parametre.CurrentUser.Params = MetierParametre.CreateFromMagasinProfil(true, null, set, new MetierParametre.ParamLocationParam(ParamLocation.AllParam), "1", "1");
