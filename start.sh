@@ -46,6 +46,7 @@ for arch in x64 x86; do
   printf '<values>\n<value name="Installed"\ntype="int">1</value>\n</values>\n' > "$key/values.xml"
 done
 mkdir -p "$run/registry/LocalMachine/software/wow6432node"   # as on every 64-bit Windows
+mkdir -p "$HOME/Desktop"   # Mono's file dialogs fall back to it, as on a desktop
 # No host/user/pass arguments: the login window opens on the usual service (settings
 # ParamsRepLinkHost/ParamsRepLinkPort, localhost:3000 by default).
 (cd "$run/polaris" && MONO_REGISTRY_PATH="$run/registry" mono "$root/bin/Polaris.exe" "$@")

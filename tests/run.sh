@@ -23,6 +23,8 @@ if [ -z "${PGTEST_URL:-}" ]; then
 fi
 
 stubs/cups-pdf.sh
+# Mono's file dialogs fall back to the desktop folder, which a server has not: made as on a desktop.
+mkdir -p "$HOME/Desktop"
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 dlls=$(dotnet sln Polaris.sln list | sed -n 's#^tests/[^/]*/\(.*\)\.csproj$#tests/bin/\1.dll#p')
 [ $# -gt 0 ] && dlls=$(for a in "$@"; do echo "tests/bin/$a.dll"; done)
