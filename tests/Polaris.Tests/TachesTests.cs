@@ -104,7 +104,11 @@ namespace Polaris.Tests
 					verrou.Open();
 					System.Data.Common.DbTransaction t = verrou.BeginTransaction();
 					System.Data.Common.DbCommand c = verrou.CreateCommand();
-					c.CommandText = "SELECT 1 FROM crontab WHERE no_crontab = " + _No + " FOR UPDATE";
+					c.CommandText = "SELECT 1 FROM crontab WHERE no_crontab = @p0 FOR UPDATE";
+					System.Data.Common.DbParameter p0 = c.CreateParameter();
+					p0.ParameterName = "p0";
+					p0.Value = _No;
+					c.Parameters.Add(p0);
 					c.ExecuteScalar();
 					Champ<Button>(f, "vButtonRun").PerformClick();
 					Session.Attendre(() => Application.OpenForms.Cast<Form>().Any(p => p.GetType().Name == "ProgressWindow" && p.Visible), "fenêtre de progression");

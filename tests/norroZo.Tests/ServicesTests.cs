@@ -247,7 +247,6 @@ namespace norroZo.Tests
 			long noPhoto = photos[1].No_Photo;
 
 			// The service takes the original from the base to its disk, then a 256x256 copy
-			ctx.IsTLR = true;
 			string petite = MetierSequencePhoto.GetPhotoFile(ctx, noPhoto, PhotoSize.n256);
 			string originale = MetierSequencePhoto.CheckPhotoFileExists(_Daemon, noPhoto, PhotoSize.Full);
 			Assert.StartsWith(Path.Combine(_Daemon.Config.ZonePath, "medias", "photos"), originale);

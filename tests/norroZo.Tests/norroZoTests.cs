@@ -35,7 +35,7 @@ namespace norroZo.Tests
 			if (string.IsNullOrEmpty(url)) throw new InvalidOperationException("PGTEST_URL n'est pas défini");
 			_Cnx = StringSQL.CreateConnection(VNWURL.FromString(url));
 			_Cnx.Open();
-			RepEnvironment env = new RepEnvironment { NUR = 5, NoMagasin = "1", Rights = new Rights(true) };
+			RepEnvironment env = new RepEnvironment { NUR = 5, NoMagasin = "1", Rights = new Rights(true), IsTLR = true };
 			_Daemon = new ReplicationDaemon(null, env, new SqlConnectionsPool { DbURL = VNWURL.FromString(url) });
 			_Daemon.Config.ZonePath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "zone" + Numero());
 			_Ctx = _Daemon.CreateContext(new ProgressTraitment(), _Cnx);
