@@ -39,10 +39,13 @@ for dll in $dlls; do
   fi
   xvfb-run -a -s "-screen 0 1280x1024x24" timeout -k 30 900 mono "$runner" "$dll" -noappdomain -noshadow -xml "tests/bin/results-$(basename "$dll" .dll).xml"
 done
-python3 - <<'PY'
-import glob, xml.etree.ElementTree as ET
+DLLS="$dlls" python3 - <<'PY'
+import os, xml.etree.ElementTree as ET
 p = f = 0
-for x in glob.glob("tests/bin/results-*.xml"):
+for d in os.environ["DLLS"].split():
+    x = "tests/bin/results-" + os.path.basename(d)[:-4] + ".xml"
+    # An assembly whose runner died (native abort, timeout) left no results: it counts as one failure.
+    if not os.path.exists(x): print("no results:", d); f += 1; continue
     for a in ET.parse(x).getroot().iter("assembly"):
         p += int(a.get("passed", 0)); f += int(a.get("failed", 0)) + int(a.get("errors", 0))
 print(f"{p} passed, {f} failed")

@@ -104,7 +104,6 @@ namespace Clients
             _MetierCarteClient.SetCarteClientPRemise(vPourcentage.Value);
             _MetierCarteClient.SetCarteClientDateEmit(avDateCreation.Date);
             _MetierCarteClient.SetCarteClientDatePassage(avDateDernierPassage.NextGenDate);
-            _MetierCarteClient.SetCarteClientDateValidite(avDateValidite.Date);
 
             _MetierCarteClient.SetCarteClientNoMembre(avMembre.NextGenChoix);
             _MetierCarteClient.SetCarteClientNPoint(vPoint.ValueInt);

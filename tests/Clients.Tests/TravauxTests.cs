@@ -372,18 +372,20 @@ namespace Clients.Tests
 
 		/// <summary>
 		/// La fiche d'une carte s'ouvre de l'onglet des cartes du client et de la liste de toutes les cartes, même sans
-		/// dernier passage (le 0001-01-01 qu'écrit la fusion des clients) ; le nombre de passages modifié s'enregistre.
+		/// dernier passage (le 0001-01-01 qu'écrit la fusion des clients) ; le nombre de passages modifié s'enregistre, la date
+		/// de validité vide reste vide.
 		/// </summary>
 		[Fact]
 		public void La_fiche_d_une_carte_s_ouvre_des_listes_de_cartes_et_s_enregistre()
 		{
 			ListeClients l = Client(out long no);
-			Session.Sql("UPDATE carte SET date_passage = '0001-01-01' WHERE no_membre = @p0", no);
+			Session.Sql("UPDATE carte SET date_passage = '0001-01-01', date_validite = NULL WHERE no_membre = @p0", no);
 			RecordObjectContainer f = FicheCarte(Onglet<ListeCartes>(l, "browseCartes"));
 			Session.Champ<LienSGBDM.UIs.SchemaNumericUpDown>(f.Child, "vNPassage").ValueInt = 3;
 			Session.Valider(f);
 			Session.Attendre(() => f.IsDisposed, "écriture");
 			Assert.Equal(3, Convert.ToInt32(Session.Sql("SELECT n_passage FROM carte WHERE no_membre = @p0", no)));
+			Assert.Null(Session.Sql("SELECT date_validite FROM carte WHERE no_membre = @p0", no));
 
 			AllCartes toutes = (AllCartes)Session.Menu("&Clients|F&idélisation|&Liste des cartes", "AllCartes");
 			Browse.Browse liste = Session.Sous<Browse.Browse>(toutes).Single();
