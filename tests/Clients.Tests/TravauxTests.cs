@@ -27,6 +27,7 @@ namespace Clients.Tests
 		public void Dispose()
 		{
 			_S.Fermer();
+			LienSGBDM.SGBDM.Replicateur.CurrentRights.Add(IOLicence.CSTRights.ENT_CTS_DTF);
 			_Nettoyage.Reverse();
 			foreach (string sql in _Nettoyage)
 				Session.Sql(sql);
@@ -66,6 +67,8 @@ namespace Clients.Tests
 		[Fact]
 		public void Les_onglets_membres_cartes_et_bons_montrent_ceux_du_client()
 		{
+			// Les droits que l'onglet des cartes internes joint par | ne nomment aucun droit (pas ENT_CTS_DTF) : Créer reste offert.
+			LienSGBDM.SGBDM.Replicateur.CurrentRights.Revoke(IOLicence.CSTRights.ENT_CTS_DTF);
 			ListeClients l = Client(out long no);
 			Session.Sql("INSERT INTO code (no_code, code, type) VALUES ((SELECT COALESCE(MAX(no_code), 0) + 1 FROM code), @p0, 0)", _Nom);
 			Session.Sql("INSERT INTO bon (no_bon, no_code, no_membre, libelle, montant, date_emis) VALUES ((SELECT COALESCE(MAX(no_bon), 0) + 1 FROM bon), (SELECT no_code FROM code WHERE code = @p0), @p1, 'Bon test', 10, now())", _Nom, no);
@@ -78,6 +81,7 @@ namespace Clients.Tests
 			Session.Attendre(() => bons.Items.Count == 1, "bons");
 			Browse.Browse achats = Onglet<ListeComptesAchats>(l, "browseAchats");
 			Browse.Browse factures = Onglet<ListeFactures>(l, "browseFactures");
+			Assert.True(((Control)Onglet<ListeCarteInterne>(l, "browseCartes").BCreer).Enabled, "cartes internes : Créer");
 			Session.Patienter(50);
 			Assert.Equal(0, achats.Items.Count);
 			Assert.Equal(0, factures.Items.Count);

@@ -68,6 +68,21 @@ namespace ElneVel.Tests
 			b = Liste(typeof(UserCronTab), MenusPolaris.MesTaches);
 			Assert.Equal(new[] { "ma tâche" }, Lignes(b, "ct.Libelle").Where(l => l.EndsWith("tâche")).ToArray());
 		}
+
+		/// <summary>
+		/// Les droits que la liste joint par | (MATRIX_…) ne nomment aucun droit : un utilisateur sans le droit de
+		/// caisse ModifCaisseNF525 crée, modifie et supprime les tâches.
+		/// </summary>
+		[Fact]
+		public void Les_boutons_de_la_liste_ne_demandent_pas_un_droit_de_caisse()
+		{
+			SGBDM.Replicateur.CurrentRights.Revoke(CSTRights.ModifCaisseNF525);
+			Browse.Browse b = Liste(typeof(GeneralCronTab), MenusPolaris.Taches);
+			b.SetSelected(_Mien.ToString());
+			Attendre(() => b.SelectValide(), "tâche choisie");
+			foreach (string bouton in new[] { "vButtonCreate", "vButtonModify", "vButtonDelete" })
+				Assert.True(Controle<Button>(b.FindForm(), bouton).Enabled, bouton);
+		}
 	
 		[Fact]
 		public void Une_tache_programmee_depuis_la_balance_clients_est_enregistree_avec_son_plan_et_ses_arguments()
