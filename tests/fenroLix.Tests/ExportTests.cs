@@ -8,6 +8,7 @@ using fenroLix.TacheCron;
 using NetworkLayer.Tests;
 using NetworkLayer.Utilitaires;
 using norroZo.Utilitaire;
+using ralrifen_GestionStock.Metier.Mouvement;
 using RepDaemon;
 using Xunit;
 
@@ -83,6 +84,28 @@ namespace fenroLix.Tests
 				Assert.Contains("SLSRPT", edi);
 				Assert.Contains("3000000000048", edi);
 				Assert.Contains("QTY+153:2:PCE'", edi);
+			}
+		}
+
+		[Fact]
+		public void A_supplier_return_made_as_the_receipt_import_makes_it_is_counted_as_returned_by_the_inventory_report()
+		{
+			long mag = Base.No(), marque = Base.No(), four = Base.No();
+			_B.Article(mag, marque, four, "3000000000062", 7, out long crit, out long tai);
+			_B.Nettoyer("DELETE FROM detmvt WHERE no_ligmvt IN (SELECT no_ligmvt FROM ligmvt WHERE no_critmod = " + crit + "); DELETE FROM entmvt WHERE no_entmvt IN (SELECT no_entmvt FROM ligmvt WHERE no_critmod = " + crit + "); DELETE FROM ligmvt WHERE no_critmod = " + crit);
+			MetierEntrer retour = MetierEntrer.CreateReception(_B.Ctx);
+			retour.AddEntete(mag);
+			retour.SetAllFlagType(DalvaFen.TypeMvt.RetourFournisseur);
+			retour.AddLigne(_B.Ctx, mag, crit)[0].AddDetail(_B.Ctx, null, tai).Qte = -2;
+			retour.Cloture(_B.Ctx);
+			using (FtpResponder ftp = new FtpResponder("polaris", "secret"))
+			{
+				CronArgsExportEDI args = Args(TypeExportEdit.Invrpt_35, mag, marque, four);
+				args.URL = VNWURL.FromString("pftp://polaris:secret@127.0.0.1:" + ftp.Port + "/edi/");
+				Assert.False(Lancer("piu-Referencier2020|fenroLix.TacheCron.TacheCronExportEDI", args.ToXml()).IsError, string.Join("\n", _B.Journal));
+				string edi = Encoding.ASCII.GetString(Assert.Single(ftp.Files).Value);
+				// Stock 5 after the return; nothing received, 2 returned
+				Assert.Contains("QTY+17:5:PCE'QTY+48:0:PCE'QTY+153:0:PCE'QTY+191:2:PCE'", edi.Replace("\r", "").Replace("\n", ""));
 			}
 		}
 

@@ -135,6 +135,7 @@ namespace ralrifen_GestionStock.Metier.Mouvement
 				d.SetMagicField("no_article", _Entrer._Articles.Get(ContexteMetier, critmod, libtaille, No_Magasin));
 				d["no_libtaille"] = libtaille;
 				d[_Entrer._ChampQte] = 0;
+				if (!_Entrer._Commande) d["t_flag_type"] = _Lig.Parent["flag_type"] ?? 0;
 				if (PA != null) d["pa"] = PA.Value;
 				Detail det = new Detail(_Entrer, d);
 				det.AStock = ContexteMetier.SqlQueryScalar<int>("SELECT COALESCE(stock, 0) FROM article WHERE no_critmod = {0} AND no_libtaille = {1} AND no_magasin = {2}", critmod, libtaille, No_Magasin);
@@ -273,7 +274,11 @@ namespace ralrifen_GestionStock.Metier.Mouvement
 		{
 			return _Entetes.Count == 0 ? null : _Entetes[0][Champ];
 		}
-		public void SetAllFlagType(TypeMvt TypeMvt) { _SetAll("flag_type", (int)TypeMvt); }
+		public void SetAllFlagType(TypeMvt TypeMvt)
+		{
+			_SetAll("flag_type", (int)TypeMvt);
+			foreach (TClassTable d in _Lignes.SelectMany(l => l.GetTables(_D))) d["t_flag_type"] = (int)TypeMvt;
+		}
 		public void SetAllFlagType(TypeCde TypeCde) { _SetAll("flag_type", (int)TypeCde); }
 		public void SetAllNoFournisseur(long? No_Fournisseur) { _SetAll("no_fournisseur", No_Fournisseur); }
 		public void SetAllCoefPa(decimal Coef) { _SetAll("coef_pa", Coef); }
