@@ -9,7 +9,7 @@ namespace DesignProgress
 {
     /// <summary>
     /// Traitement long exécuté dans un thread de fond (BeginExecute) ou dans le thread appelant (Execute).
-    /// La fin (TraitmentComplete) est rendue dans le thread de la fenêtre propriétaire ; une fenêtre de
+    /// La fin (TraitmentComplete) est rendue dans le thread qui l'a lancé (celui de la fenêtre propriétaire) ; une fenêtre de
     /// progression apparaît si le traitement dure plus de QuietTime ms (-1 : jamais).
     /// </summary>
     public class Traitment : ProgressTraitment
@@ -65,6 +65,11 @@ namespace DesignProgress
         ProgressWindow _Window;
         System.Windows.Forms.Timer _QuietTimer;
         Form _DisabledForm;
+        /// <summary>
+        /// Contrôle du thread qui lance les traitements, où leur fin revient même si le propriétaire n'a pas ou plus de handle.
+        /// </summary>
+        [ThreadStatic] static Control _ThreadUI;
+        Control _UI;
 
         public Traitment() : base() { }
         public Traitment(string Title) : base(LString.From(Title))
@@ -103,6 +108,12 @@ namespace DesignProgress
                 ContextData = Args;
             ResetCancel();
             GraphicsInvokeControl = Owner;
+            if (Owner != null && _ThreadUI == null && SynchronizationContext.Current is WindowsFormsSynchronizationContext)
+            {
+                _ThreadUI = new Control();
+                _ThreadUI.CreateControl();
+            }
+            Control ui = _UI = Owner != null ? _ThreadUI : null;
             int run = ++_Run;
 
             Form form = Owner?.FindForm() ?? Owner as Form;
@@ -126,11 +137,12 @@ namespace DesignProgress
             _Thread = new Thread(() =>
             {
                 Exception error = Run();
-                if (Owner != null && Owner.IsHandleCreated && !Owner.IsDisposed)
+                Control c = ui ?? Owner;
+                if (c != null && c.IsHandleCreated && !c.IsDisposed)
                 {
                     try
                     {
-                        Owner.BeginInvoke((Action)(() => Complete(run, error, false)));
+                        c.BeginInvoke((Action)(() => Complete(run, error, false)));
                         return;
                     }
                     catch (InvalidOperationException) { }
@@ -281,7 +293,7 @@ namespace DesignProgress
 
         void InvokeUI(Action a)
         {
-            Control c = GraphicsInvokeControl;
+            Control c = _UI ?? GraphicsInvokeControl;
             if (c != null && c.InvokeRequired && c.IsHandleCreated && !c.IsDisposed)
             {
                 try { c.BeginInvoke(a); } catch (InvalidOperationException) { }

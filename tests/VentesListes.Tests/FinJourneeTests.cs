@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using evroBex;
 using Ventes.GestionVente;
@@ -30,6 +32,7 @@ namespace VentesListes.Tests
 		{
 			Parametre.CurrentUser.Params.SetValue("ParamsVenteSortieZ", false);
 			Parametre.CurrentUser.Params.SetValue("ParamsVenteSortieBanque", false);
+			Parametre.CurrentUser.Params.SetValue("ParamsVenteEnAveugle", false);
 			try { _S.Fermer(); }
 			finally { _J.Enlever(); }
 		}
@@ -61,6 +64,27 @@ namespace VentesListes.Tests
 			Assert.Contains("TOTAL C.A. T.T.C        =      42.50", z);
 			Assert.Contains("Remise en Banque(ES)        -      30.00", z);
 			Assert.Contains("Nouveau Fonds                     100.00", z);
+		}
+
+		/// <summary>
+		/// La remise en banque en aveugle (utilitaires de caisse), lancée d'une fenêtre de vente qui n'a pas encore de handle :
+		/// la lecture finit dans le thread qui l'a lancée, qui y montre la fenêtre de comptage.
+		/// </summary>
+		[Fact]
+		public void La_remise_en_aveugle_s_ouvre_dans_le_thread_qui_la_lance()
+		{
+			Parametre.CurrentUser.Params.SetValue("ParamsVenteEnAveugle", true);
+			MetierJourneeVente jv = MetierJourneeVente.LoadEntVte(new LienSGBDM.ContexteFrontEnd(new TemplateObjet.ProgressTraitment()), _J.NoJour, false, false, false);
+			using (ObnoTor.VForm vente = new ObnoTor.VForm { Text = "Vente" })
+			{
+				// Les fils où la fenêtre de vente est désactivée puis réactivée : par la lecture, puis par la fenêtre de comptage
+				List<int> fils = new List<int>();
+				vente.EnabledChanged += (o, e) => fils.Add(Thread.CurrentThread.ManagedThreadId);
+				new FinJourneeNF525().RemiseEnBanque(vente, jv);
+				Session.Attendre(() => vente.OwnedForms.Any(f => f.Visible), "remise en aveugle");
+				Assert.Single(vente.OwnedForms[0].Controls.OfType<RBAvengleNF525>());
+				Assert.Equal(new[] { Thread.CurrentThread.ManagedThreadId }, fils.Distinct());
+			}
 		}
 
 		/// <summary>
