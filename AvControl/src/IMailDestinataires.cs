@@ -13,13 +13,14 @@ namespace AvControl
 {
     /// <summary>
     /// Les destinataires d'un message interne : des utilisateurs (profils de la base) séparés par « ; »,
-    /// chacun sous la forme « imsg://nom » que reconnaît la messagerie interne. Le bouton propose les profils lus par Init.
+    /// chacun sous la forme « imsg://nom » que reconnaît la messagerie interne. Le bouton propose les profils de la base, lus à son clic, ou ceux que retient Init.
     /// </summary>
     public class IMailDestinataires : UserControl
     {
         private readonly VTextBox _Liste = new VTextBox();
         private readonly VButton _Ajouter = new VButton();
         private readonly ContextMenuStrip _Profils = new ContextMenuStrip();
+        private bool _Init;
 
         public IMailDestinataires()
         {
@@ -27,7 +28,12 @@ namespace AvControl
             _Ajouter.Dock = DockStyle.Right;
             _Ajouter.Width = 28;
             _Ajouter.Text = "...";
-            _Ajouter.Click += (s, e) => _Profils.Show(_Ajouter, 0, _Ajouter.Height);
+            _Ajouter.Click += (s, e) =>
+            {
+                if (!_Init)
+                    Proposer(LireProfils(new ProgressTraitment(), "", null), null);
+                _Profils.Show(_Ajouter, 0, _Ajouter.Height);
+            };
             Controls.Add(_Liste);
             Controls.Add(_Ajouter);
         }
@@ -76,22 +82,25 @@ namespace AvControl
         /// </summary>
         public void Init(Form Owner, string[] NoProfils, bool MagasinCourant)
         {
+            _Init = true;
             List<KeyValuePair<long, string>> profils = null;
             string magasin = MagasinCourant ? SGBDM.Replicateur?.CurrentToken?.NoMagasin : null;
             new Traitment(LoadPack.Translate("Lecture des utilisateurs"))
                 .OnDo((Source, Stats) => profils = magasin == null ? LireProfils(Source, "", null)
                     : LireProfils(Source, "WHERE no_magasin = @no", Convert.ToInt64(magasin)))
-                .OnNoError(Source =>
-                {
-                    _Profils.Items.Clear();
-                    foreach (KeyValuePair<long, string> p in profils)
-                        if (NoProfils == null || Array.IndexOf(NoProfils, p.Key.ToString()) >= 0)
-                        {
-                            string nom = p.Value;
-                            _Profils.Items.Add(nom, null, (s, e) => Ajouter(nom));
-                        }
-                })
+                .OnNoError(Source => Proposer(profils, NoProfils))
                 .BeginExecute(Owner ?? (Control)this);
+        }
+
+        private void Proposer(List<KeyValuePair<long, string>> Profils, string[] NoProfils)
+        {
+            _Profils.Items.Clear();
+            foreach (KeyValuePair<long, string> p in Profils)
+                if (NoProfils == null || Array.IndexOf(NoProfils, p.Key.ToString()) >= 0)
+                {
+                    string nom = p.Value;
+                    _Profils.Items.Add(nom, null, (s, e) => Ajouter(nom));
+                }
         }
 
         private static List<KeyValuePair<long, string>> LireProfils(ProgressTraitment Traitment, string Where, object No)

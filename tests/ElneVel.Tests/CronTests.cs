@@ -102,5 +102,24 @@ namespace ElneVel.Tests
 			Assert.Equal((int)norroZo.Utilitaire.CronTabOptions.DoNotIfInLate, (int)Sql("SELECT options FROM crontab WHERE libelle = 'test balance'") & (int)norroZo.Utilitaire.CronTabOptions.DoNotIfInLate);
 			Assert.Equal(args.BalanceOptions.Options, BalanceClientsCronArgs.LoadFromXML((string)Sql("SELECT args FROM crontab WHERE libelle = 'test balance'")).BalanceOptions.Options);
 		}
+
+		[Fact]
+		public void Le_bouton_des_destinataires_du_rapport_propose_les_profils()
+		{
+			Sql("INSERT INTO profil (no_profil, utilisateur) VALUES (@p0, 'destinataire')", _Mien);
+			try
+			{
+				VForm appelant = new VForm();
+				appelant.Show();
+				CronTabRecord fiche = NouvelleTache(appelant, PluginManager.DefaultManager.SearchCronTaskByEntryName("EditionsSpec|EditionsSpec.Cron.EditBalanceClients"), new BalanceClientsCronArgs { BalanceOptions = new BalanceClientsArgs() }.ToXml());
+				Controle<TabControl>(fiche, "vTabControl2").SelectedTab = Controle<TabPage>(fiche, "vTabPage1");
+				IMailDestinataires dest = Controle<IMailDestinataires>(fiche, "iMailDestinataires1");
+				Tous<VButton>(dest).Single().PerformClick();
+				ContextMenuStrip menu = Champ<ContextMenuStrip>(dest, "_Profils");
+				menu.Items.Cast<ToolStripItem>().Single(i => i.Text == "destinataire").PerformClick();
+				Assert.Contains("imsg://destinataire", dest.GetDestinatairesList().Split(';'));
+			}
+			finally { Sql("DELETE FROM profil WHERE no_profil = @p0", _Mien); }
+		}
 	}
 }
