@@ -24,6 +24,7 @@ namespace TemplateRecord.Tests
     {
         readonly RepDaemonServer _Server;
         public RepDaemonServer Server { get { return _Server; } }
+        ApiHost _Api;
 
         /// <summary>Le service du magasin NoMagasin ; l'utilisateur connecté est le profil 1.</summary>
         public ServiceTest(string Url, string NoMagasin = "1")
@@ -42,6 +43,21 @@ namespace TemplateRecord.Tests
             SGBDM.ListeConnexions.DbURL = VNWURL.FromString(Url);
         }
 
+        /// <summary>L'API web du service, démarrée ; le lien du programme (WebAPI) y a sa session.</summary>
+        public void WebApi()
+        {
+            TcpListener libre = new TcpListener(IPAddress.Loopback, 0);
+            libre.Start();
+            _Server.Settings.ApiPort = ((IPEndPoint)libre.LocalEndpoint).Port;
+            libre.Stop();
+            _Api = new ApiHost(_Server.Settings, _Server.Daemon);
+            _Api.Start();
+            for (int i = 0; ; i++)
+                try { new TcpClient("127.0.0.1", _Server.Settings.ApiPort).Close(); break; }
+                catch (SocketException) when (i < 100) { System.Threading.Thread.Sleep(50); }
+            Set(SGBDM.Replicateur, "WebAPI", new WebAPI(_Api.WebServiceURI, _Api.OpenSession(new Rights(true))));
+        }
+
         static void Set(object Target, string Property, object Value)
         {
             Target.GetType().GetProperty(Property).GetSetMethod(true).Invoke(Target, new[] { Value });
@@ -50,6 +66,7 @@ namespace TemplateRecord.Tests
         public void Dispose()
         {
             SGBDM.Replicateur.Close();
+            _Api?.Dispose();
             _Server.Dispose();
         }
     }

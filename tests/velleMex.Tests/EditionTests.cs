@@ -48,6 +48,7 @@ namespace velleMex.Tests
 			Parametre.Params.DesignMode = false;
 			SGBDM.ListeConnexions = new SqlConnectionsPool { DbURL = VNWURL.FromString(url) };
 			_Service = new ServiceTest(url);
+			_Service.WebApi();
 			_Cnx = StringSQL.CreateConnection(VNWURL.FromString(url));
 			_Cnx.Open();
 			ParamsSet set = new ParamsSet();
@@ -103,17 +104,25 @@ namespace velleMex.Tests
 		}
 
 		/// <summary>
-		/// Two top-selling models of a family of the shoes department in the Paris Opéra zone.
+		/// Two top-selling models of a family of the shoes department in the Paris Opéra zone; the
+		/// first has a photo (its sequence's, in the photo table).
 		/// </summary>
 		void Ventes()
 		{
 			long rayon = Ligne("rayon", "code_rayon, libelle", "CHA", "Chaussures");
 			long famille = Ligne("famille", "code_famille, libelle, no_rayon", "ESC", "Escarpins", rayon);
 			long sousFamille = Ligne("sous_famille", "code_rfs, libelle, no_famille", "ESC1", "Escarpins cuir", famille);
+			long sequence = Ligne("sequencephoto", "nom", "Escarpin rouge");
+			using (System.Drawing.Bitmap image = new System.Drawing.Bitmap(600, 400))
+			using (MemoryStream png = new MemoryStream())
+			{
+				image.Save(png, System.Drawing.Imaging.ImageFormat.Png);
+				Ligne("listesequencephoto", "no_sequencephoto, no_photo", sequence, Ligne("photo", "data", Convert.ToBase64String(png.ToArray())));
+			}
 			foreach (var (code, position, pva) in new[] { ("ESC-ROUGE", 1, 90m), ("ESC-NOIR", 2, 80m) })
 			{
 				long modele = Ligne("modele", "code_modele, libelle, no_sous_famille", code, "Escarpin", sousFamille);
-				long critmod = Ligne("critmod", "no_modele, libelle", modele, "Cuir");
+				long critmod = Ligne("critmod", "no_modele, libelle, no_sequencephoto", modele, "Cuir", position == 1 ? sequence : 0L);
 				Ligne("article", "no_critmod, pva", critmod, pva);
 				Ligne("topvente", "description, info1, info2, position", code, "Top", "Paris Opéra", position);
 			}
@@ -167,14 +176,15 @@ namespace velleMex.Tests
 		/// <summary>
 		/// The edit builds 009's PhotoTop on the analysis elements that the base ships (family,
 		/// photo, price) and on the top sales; the previewed report holds a box per model under its
-		/// zone and family.
+		/// zone and family, with the model's photo read from the service's web API.
 		/// </summary>
 		[Fact]
 		public void The_top_photos_entry_opens_the_report_window_whose_edit_previews_the_top_sales_by_zone_and_family()
 		{
 			Ventes();
-			// The zone and the family over the count, then a box per model: position, code, photo, price
-			Assert.Contains("PARIS OPÉRA ESCARPINS Nombre de modèles : 2.00 1.00 ESC-ROUGE 2.00 ESC-NOIR (Pas de photo.) (Pas de photo.) ¤90.00 ¤80.00", Apercu("vFamille"));
+			// The zone and the family over the count, then a box per model: position, code, photo, price (the
+			// first's photo, taller than the second's "no photo", puts its price lower)
+			Assert.Contains("PARIS OPÉRA ESCARPINS Nombre de modèles : 2.00 1.00 ESC-ROUGE 2.00 ESC-NOIR (Pas de photo.) ¤80.00 ¤90.00", Apercu("vFamille"));
 		}
 
 		[Fact]

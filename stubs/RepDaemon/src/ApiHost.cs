@@ -16,7 +16,7 @@ using WebServiceCore.RestApi;
 namespace RepDaemon
 {
 	/// <summary>
-	/// Les API REST du service (/api/Core, /api/Ticket, /api/WebConnect, /api/Barcode, /api/Medias, /api/Bdd, /api/Files), servies par le
+	/// Les API REST du service (/api/Core, /api/Ticket, /api/WebConnect, /api/Barcode, /api/Medias, /api/Media, /api/Bdd, /api/Files), servies par le
 	/// RestAPIManager de WebServiceCore sur le serveur HTTP d'EmbeddedHttpServer, avec leur
 	/// documentation (/api, doc.json). Une clé d'application (X-API-Key) ouvre une session comme une
 	/// connexion : la licence du service est lue d'abord, et sans licence vérifiable le refus porte
@@ -39,7 +39,7 @@ namespace RepDaemon
 			public Session(Rights Rights, WebConnectConfig WebConnect)
 			{
 				_Rights = Rights;
-				_GrantedApi = new HashSet<string> { "Core", "Ticket", "WebConnect", "Barcode", "Medias", "Logs", "Bdd", "Files" };
+				_GrantedApi = new HashSet<string> { "Core", "Ticket", "WebConnect", "Barcode", "Medias", "Media", "Logs", "Bdd", "Files" };
 				this.WebConnect = WebConnect;
 			}
 
@@ -103,6 +103,7 @@ namespace RepDaemon
 			api.AddAPIFromInstance("WebConnect", "/api/WebConnect", new ApiWebConnect());
 			api.AddAPIFromInstance("Barcode", "/api/Barcode", new ApiBarcode());
 			api.AddAPIFromInstance("Medias", "/api/Medias", new ApiMedias());
+			api.AddAPIFromInstance("Media", "/api/Media", new ApiMedia());
 			api.AddAPIFromInstance("Logs", "/api/Logs", new ApiLogs(this));
 			api.AddAPIFromInstance("Bdd", "/api/Bdd", new ApiBdd(this));
 			api.AddAPIFromInstance("Files", "/api/Files", new ApiFiles(this));

@@ -1,8 +1,11 @@
-// Stand-in for the replicator service, which is not in the first commit: its /api/Medias routes.
+// Stand-in for the replicator service, which is not in the first commit: its /api/Medias and /api/Media routes.
 using System;
 using System.IO;
 using System.Net;
+using DalvaFen;
+using EmbeddedHttpServer.Core;
 using EmbeddedHttpServer.Exceptions;
+using norroZo.Utilitaire;
 using RepGestionBase;
 using WebServiceCore.RestApi;
 
@@ -30,6 +33,26 @@ namespace RepDaemon
 				throw new HttpErrorException(HttpStatusCode.NotFound, "Pièce jointe inconnue : " + noAttachment, true);
 			contenu.Position = 0;
 			return contenu;
+		}
+	}
+
+	/// <summary>
+	/// Les photos du service (table photo), lues comme ses contextes les lisent
+	/// (MetierSequencePhoto.GetPhotoFile : sa zone, sinon la base), à la taille demandée.
+	/// </summary>
+	[RestApiDoc("Média : photos")]
+	[RestApiNeedSession]
+	public class ApiMedia : IRestAPI
+	{
+		[RestApi(Route = "GetPhoto")]
+		[RestApiDoc("La photo noPhoto (no_photo) à la taille size")]
+		public Stream GetPhoto(ContexteReplicateur ctx, long noPhoto, PhotoSize size, HttpResponse response)
+		{
+			string fichier = MetierSequencePhoto.GetPhotoFile(ctx, noPhoto, size);
+			if (string.IsNullOrEmpty(fichier))
+				throw new HttpErrorException(HttpStatusCode.NotFound, "Photo inconnue : " + noPhoto, true);
+			response.ContentType = HttpResource.GetContentTypeFromFileExtension(fichier);
+			return File.OpenRead(fichier);
 		}
 	}
 }
