@@ -785,7 +785,7 @@ namespace AvTextBox
 
         protected override void Dispose(bool disposing)
         {
-            if (_Lecture != null)
+            if (disposing && _Lecture != null)
                 _Lecture.SystemCancel();
             if (disposing && (components != null))
             {

@@ -1,6 +1,8 @@
 using System;
+using System.ComponentModel;
 using System.Data.Common;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using AvTextBox;
@@ -162,6 +164,31 @@ namespace AvTextBox.Tests
 			finally
 			{
 				Sql("DELETE FROM monnaies WHERE no_monnaies IN (@p0, @p1)", _No, _No + 1);
+			}
+		}
+
+		/// <summary>
+		/// A picker and its running search, unreachable together, are finalized in any order: the picker finalized
+		/// after its search leaves it alone (cancelling it threw ObjectDisposedException on the finalizer thread,
+		/// which ends the program).
+		/// </summary>
+		[Fact]
+		public void A_picker_finalized_after_its_search_does_not_cancel_it()
+		{
+			using (Form f = new Form())
+			{
+				AvRechFile marque = new AvRechFile { TableToUse = AvRechFile.table.Marque };
+				f.Controls.Add(marque);
+				ObnoTor.WindowsManager.Manager.SetMainWindow(f);
+				f.Show();
+				marque.vSaisieText.Text = "Marque";
+				marque.RechercheInformation("");
+				FieldInfo champ = typeof(AvAbstractRecherche).GetField("_Lecture", BindingFlags.Instance | BindingFlags.NonPublic);
+				Traitment lecture = (Traitment)champ.GetValue(marque);
+				lecture.EndExecute();
+				lecture.Dispose();
+				typeof(Component).GetMethod("Finalize", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(marque, null);
+				Attendre(() => champ.GetValue(marque) == null);
 			}
 		}
 
