@@ -168,9 +168,8 @@ namespace AvTextBox.Tests
 		}
 
 		/// <summary>
-		/// A picker and its running search, unreachable together, are finalized in any order: the picker finalized
-		/// after its search leaves it alone (cancelling it threw ObjectDisposedException on the finalizer thread,
-		/// which ends the program).
+		/// A picker and its running search, unreachable together, are finalized in any order: a picker finalized
+		/// after its search leaves the search alone.
 		/// </summary>
 		[Fact]
 		public void A_picker_finalized_after_its_search_does_not_cancel_it()
