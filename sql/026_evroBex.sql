@@ -302,7 +302,7 @@ BEGIN
     FOREACH t IN ARRAY ARRAY['grandtotal', 'grandtotalperiode', 'grandtotalperiodeexercice'] LOOP
         EXECUTE format('CREATE TABLE IF NOT EXISTS %1$s (
             no_%1$s bigint PRIMARY KEY,
-            code_%1$s bigint,
+            code_%1$s bigint UNIQUE,
             montantpartaux text NOT NULL DEFAULT '''',
             montantpartaux_fac text NOT NULL DEFAULT '''',
             gt numeric(15,2) NOT NULL DEFAULT 0,

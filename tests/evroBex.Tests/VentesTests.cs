@@ -48,6 +48,11 @@ namespace evroBex.Tests
 			Assert.True(File.Exists(InsArchive.NomFichier(InsArchive.TypeGeneneration.EndOfDay, code)));
 			// A closed day is closed once
 			Assert.Equal(1, jv.Cloture(_B.Ctx));
+			// Another till's day of the same date rewrites the NUR's daily grand total
+			MetierJourneeVente jv2 = MetierJourneeVente.CreateMetierJourneeVente(_B.Ctx, DateTime.Today, Base.Magasin, 2, true, false, true);
+			jv2.Sauvegarde(_B.Ctx, true);
+			Assert.Equal(0, jv2.Cloture(_B.Ctx));
+			Assert.Equal(1L, Convert.ToInt64(_B.Sql("SELECT count(*) FROM grandtotal WHERE code_grandtotal = @p0", long.Parse(code))));
 		}
 		MetierDebit Vente(MetierJourneeVente jv, decimal Pv1, decimal Pv2, decimal Carte)
 		{

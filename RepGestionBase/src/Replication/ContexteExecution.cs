@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using System.Globalization;
+using System.Linq;
 using TemplateObjet;
 
 namespace RepGestionBase.Replication
@@ -161,6 +162,15 @@ namespace RepGestionBase.Replication
 				_TablesCle[Table] = res;
 			}
 			return res;
+		}
+
+		/// <summary>
+		/// Colonnes d'un index unique de la table (hors clé primaire) qui sont toutes parmi Noms, sinon null.
+		/// </summary>
+		public List<string> CleUnique(string Table, IEnumerable<string> Noms)
+		{
+			return Lignes("SELECT string_agg(a.attname, ',') FROM pg_index i JOIN pg_attribute a ON a.attrelid = i.indrelid AND a.attnum = ANY(i.indkey) WHERE i.indrelid = to_regclass(@p0) AND i.indisunique AND NOT i.indisprimary GROUP BY i.indexrelid",
+				new object[] { Table.ToLowerInvariant() }).Select(l => ((string)l[0]).Split(',').ToList()).FirstOrDefault(c => c.All(Noms.Contains));
 		}
 
 		/// <summary>

@@ -176,8 +176,9 @@ namespace RepGestionBase.Replication
 	}
 
 	/// <summary>
-	/// Ajoute la ligne, ou met à jour celle qui a les mêmes valeurs pour les champs clés (tous les
-	/// champs si aucun n'est nommé) ; le numéro trouvé ou généré est repris par le magique.
+	/// Ajoute la ligne, ou met à jour celle qui a les mêmes valeurs pour les champs clés (si aucun
+	/// n'est nommé, ceux d'un index unique de la table qu'ils couvrent, sinon tous les champs) ; le
+	/// numéro trouvé ou généré est repris par le magique.
 	/// </summary>
 	[Serializable]
 	public class InstInsertToUpdateMagic : InstructionIU
@@ -192,7 +193,8 @@ namespace RepGestionBase.Replication
 		protected override void Execute(ContexteExecution Contexte)
 		{
 			MagicField magic = Fields.OfType<MagicField>().FirstOrDefault(f => f.Name == ChampCle);
-			List<Field> cles = Fields.Where(f => (Cles.Count == 0 ? f.Name != ChampCle : Cles.Contains(f.Name))).ToList();
+			List<string> noms = Cles.Count > 0 ? Cles : Contexte.CleUnique(Table, Fields.Select(f => f.Name));
+			List<Field> cles = Fields.Where(f => (noms == null ? f.Name != ChampCle : noms.Contains(f.Name))).ToList();
 			object existant = null;
 			if (cles.Count > 0 && Contexte.ATableCle(Table))
 			{
