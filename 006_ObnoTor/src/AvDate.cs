@@ -124,6 +124,8 @@ namespace ObnoTor
 
         private void Picker_ValueChanged(object sender, EventArgs e)
         {
+            if (_Vide)
+                SetVide(false);
             DateTime d = Borne(_Picker.Value.Date);
             if (d != _Picker.Value.Date)
             {

@@ -100,12 +100,12 @@ namespace Browse
         PriceUnitRetail, ReferenceCode, Season, SizeName, MagasinFixe, PVSoldeClient, PVTTCQte,
         MagasinIntReference, FloatCurency, FormatedTEL, FormatedTEL2,
         // Formats of the sales lists and statistics (Ventes): amounts, whole numbers, texts.
-        numberwithdecimal = Decimal, Numerique = ftInteger,
+        numberwithdecimal = Decimal,
         Chaine = ftText, nom = ftText, vendcode = ftText, marqutname = ftText,
         deprtype = ftText, servichainedesciprt = ftText,
         // The sales list (Ventes): an amount followed by the currency symbol, the store's fields (ordermagasin, code,
-        // name, town, company), a code shown by the procedure the column is then given.
-        c15dd = 600, Longueur, c10,
+        // name, town, company), a code shown by the procedure the column is then given; the bank deposit's amounts.
+        c15dd = 600, Longueur, c10, Numerique,
     }
 
     public static class AutoFormat
@@ -180,7 +180,7 @@ namespace Browse
                     Colonne.FormatChamp = ColumnCasing.Numeric;
                     break;
                 case FormatHeaderType.c15dd: case FormatHeaderType.Monetaire: case FormatHeaderType.Montant:
-                case FormatHeaderType.PriceUnitRetail: case FormatHeaderType.PriceCurrency: case FormatHeaderType.PVTTCQte: case FormatHeaderType.PVSoldeClient:
+                case FormatHeaderType.PriceUnitRetail: case FormatHeaderType.PriceCurrency: case FormatHeaderType.PVTTCQte: case FormatHeaderType.PVSoldeClient: case FormatHeaderType.Numerique:
                     // An amount, followed by its currency symbol when the column reads it.
                     Colonne.FormatChamp = ColumnCasing.Procedure;
                     Colonne.procStyle = (UserParams, Transform, Reader) => Reader.Length > 1 ? ProcedureFormatage.PPrix(UserParams, Transform, Reader) : Convert.ToString(Reader[0]);

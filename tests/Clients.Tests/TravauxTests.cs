@@ -377,7 +377,7 @@ namespace Clients.Tests
 		/// <summary>
 		/// La fiche d'une carte s'ouvre de l'onglet des cartes du client et de la liste de toutes les cartes, même sans
 		/// dernier passage (le 0001-01-01 qu'écrit la fusion des clients) ; le nombre de passages modifié s'enregistre, la date
-		/// de validité vide reste vide.
+		/// de validité vide reste vide, puis une date choisie dans le champ vide s'enregistre.
 		/// </summary>
 		[Fact]
 		public void La_fiche_d_une_carte_s_ouvre_des_listes_de_cartes_et_s_enregistre()
@@ -396,7 +396,11 @@ namespace Clients.Tests
 			Session.Attendre(() => liste.Items.Count > 0 && ((Control)liste.BModifier).Enabled, "cartes");
 			liste.SqlAddWhere = "c.no_membre = " + no;
 			liste.GeneListe();
-			FicheCarte(liste).Close();
+			f = FicheCarte(liste);
+			Session.Champ<ObnoTor.AvDate>(f.Child, "avDateValidite").Controls.OfType<DateTimePicker>().Single().Value = new DateTime(2027, 12, 31);
+			Session.Valider(f);
+			Session.Attendre(() => f.IsDisposed, "écriture");
+			Assert.Equal(new DateTime(2027, 12, 31), Session.Sql("SELECT date_validite FROM carte WHERE no_membre = @p0", no));
 		}
 
 		/// <summary>

@@ -68,7 +68,7 @@ namespace VentesListes.Tests
 
 		/// <summary>
 		/// La remise en banque en aveugle (utilitaires de caisse), lancée d'une fenêtre de vente qui n'a pas encore de handle :
-		/// la lecture finit dans le thread qui l'a lancée, qui y montre la fenêtre de comptage.
+		/// la lecture finit dans le thread qui l'a lancée, qui y montre la fenêtre de comptage, dont la liste montre les montants.
 		/// </summary>
 		[Fact]
 		public void La_remise_en_aveugle_s_ouvre_dans_le_thread_qui_la_lance()
@@ -80,10 +80,17 @@ namespace VentesListes.Tests
 				// Les fils où la fenêtre de vente est désactivée puis réactivée : par la lecture, puis par la fenêtre de comptage
 				List<int> fils = new List<int>();
 				vente.EnabledChanged += (o, e) => fils.Add(Thread.CurrentThread.ManagedThreadId);
+				// La carte bancaire, sans monnaie, remise en aveugle et comptée à 12.50
+				Session.Sql($"UPDATE reglement SET remiseaveugle = true, no_monnaies = NULL WHERE no_reglement = {_J.No + 2}; INSERT INTO remiseaveugle VALUES ({_J.No + 2}, {_J.NoJour}, {_J.No + 2}, 12.5)");
 				new FinJourneeNF525().RemiseEnBanque(vente, jv);
 				Session.Attendre(() => vente.OwnedForms.Any(f => f.Visible), "remise en aveugle");
-				Assert.Single(vente.OwnedForms[0].Controls.OfType<RBAvengleNF525>());
+				RBAvengleNF525 r = vente.OwnedForms[0].Controls.OfType<RBAvengleNF525>().Single();
 				Assert.Equal(new[] { Thread.CurrentThread.ManagedThreadId }, fils.Distinct());
+				Listes.BListView l = Session.Champ<Listes.BListView>(r, "browse1");
+				Listes.BColumnHeader m = Session.Champ<Listes.BColumnHeader>(l, "bMontant");
+				Session.Attendre(() => l.Items.Count > 0, "règlements");
+				Assert.Contains("12.50", l.Items.Cast<Listes.BListViewItem>().Single().data[m.Index].formatText(m));
+				Session.Sql($"DELETE FROM remiseaveugle WHERE no_remiseaveugle = {_J.No + 2}; UPDATE reglement SET no_monnaies = {_J.No} WHERE no_reglement = {_J.No + 2}");
 			}
 		}
 
