@@ -267,18 +267,26 @@ namespace TemplateRecord
 
         /// <summary>
         /// Fin de la lecture : affiche les données et montre la fenêtre ; sur une erreur la fenêtre
-        /// n'est pas montrée.
+        /// n'est pas montrée (celle de l'affichage est montrée ici, celle de la lecture par le traitement).
         /// </summary>
         protected virtual void ThreadLecture_TraitmentComplete(Traitment Source, Exception Error, ref bool ExceptionHandled)
         {
-            if (Error != null)
+            if (Error == null)
             {
-                if (_Window != null && !_Window.Visible)
-                    _Window.Dispose();
-                return;
+                try
+                {
+                    DataLoaded(_LoadedData);
+                    ShowWindow();
+                    return;
+                }
+                catch (Exception e)
+                {
+                    Source.Logs.Error(e);
+                    MessageBox.Show(GetWindow()?.Owner, e.Message, Source.Title, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
             }
-            DataLoaded(_LoadedData);
-            ShowWindow();
+            if (_Window != null && !_Window.Visible)
+                _Window.Dispose();
         }
         #endregion
 

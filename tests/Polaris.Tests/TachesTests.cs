@@ -150,6 +150,16 @@ namespace Polaris.Tests
 			Assert.Equal(Controle, Session.Sql("SELECT operation FROM crontab WHERE no_crontab = @p0", _No));
 		}
 
+		/// <summary>
+		/// Sans licence, aucun plug-in n'est offert : la fiche de la tâche ne s'ouvre pas et dit pourquoi.
+		/// </summary>
+		[Fact]
+		public void Modifier_une_tache_dont_le_plug_in_n_est_pas_offert_montre_l_erreur()
+		{
+			Champ<Button>(Liste(), "vButtonModify").PerformClick();
+			Session.Attendre(() => _Messages.Contains("La tâche automatisée spécifiée est inconnue !"), "erreur montrée");
+		}
+
 		[Fact]
 		public void Une_tache_exportee_en_crons_se_reimporte_pour_l_utilisateur_et_le_service()
 		{
