@@ -66,7 +66,7 @@ namespace DalvaFen
         CarteCadeaux,
         TDC_EAN = Ean13,
         CpPreEncode = 12,
-        Interne = 13,
+        Interne = Gencod,
         Automatique = Ean13,
         Bizarre = CodeBizarre,
         DoublonSupport = Doublon,

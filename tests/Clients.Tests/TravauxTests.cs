@@ -70,7 +70,7 @@ namespace Clients.Tests
 			// Les droits que l'onglet des cartes internes joint par | ne nomment aucun droit (pas ENT_CTS_DTF) : Créer reste offert.
 			LienSGBDM.SGBDM.Replicateur.CurrentRights.Revoke(IOLicence.CSTRights.ENT_CTS_DTF);
 			ListeClients l = Client(out long no);
-			Session.Sql("INSERT INTO code (no_code, code, type) VALUES ((SELECT COALESCE(MAX(no_code), 0) + 1 FROM code), @p0, 0)", _Nom);
+			Session.Sql("INSERT INTO code (no_code, code, type) VALUES ((SELECT COALESCE(MAX(no_code), 0) + 1 FROM code), @p0, @p1)", _Nom, (int)DalvaFen.TTypeDeCode.Bon);
 			Session.Sql("INSERT INTO bon (no_bon, no_code, no_membre, libelle, montant, date_emis) VALUES ((SELECT COALESCE(MAX(no_bon), 0) + 1 FROM bon), (SELECT no_code FROM code WHERE code = @p0), @p1, 'Bon test', 10, now())", _Nom, no);
 
 			Browse.Browse membres = Onglet<ListeMembres>(l, "browseMembres");

@@ -24,7 +24,7 @@ namespace GestionVteBis.Tests
             Session.Sql("INSERT INTO niveau4 (no_niveau4, libelle) VALUES (15001, 'N4')");
             Session.Sql("INSERT INTO critmod (no_critmod, no_modele, no_niveau1, no_niveau2, no_niveau3, no_niveau4, libelle) VALUES (15001, 15001, 15001, 15001, 15001, 15001, 'Carte')");
             Session.Sql("INSERT INTO libtaille (no_libtaille, ordre, libelle) VALUES (15001, 6, '50')");
-            Session.Sql("INSERT INTO code (no_code, type, code) VALUES (15001, 3, 'CPI50')");
+            Session.Sql("INSERT INTO code (no_code, type, code) VALUES (15001, 0, 'CPI50')");
             Session.Sql("INSERT INTO critcode (no_critcode, no_code, no_critmod, no_libtaille) VALUES (15001, 15001, 15001, 15001)");
         }
 

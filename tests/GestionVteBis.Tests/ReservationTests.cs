@@ -25,7 +25,7 @@ namespace GestionVteBis.Tests
 			Session.Sql("INSERT INTO modele (no_modele, code_modele, libelle, no_rfs, quarantaine, tailleenvente, tailleenachat) VALUES (15101, 'V15101', 'Veste', 15101, 0, 1, 1)");
 			Session.Sql("INSERT INTO critmod (no_critmod, no_modele, libelle, quarantaine, t_n_artenstock) VALUES (15101, 15101, 'Bleu', 0, 1)");
 			Session.Sql("INSERT INTO libtaille (no_libtaille, libelle, ordre, quarantaine) VALUES (15101, 'M', 1, 0), (15102, 'L', 2, 0)");
-			Session.Sql("INSERT INTO code (no_code, code, type) VALUES (15101, '" + CodeM + "', 3), (15102, '2000001510122', 3)");
+			Session.Sql("INSERT INTO code (no_code, code, type) VALUES (15101, '" + CodeM + "', 0), (15102, '2000001510122', 0)");
 			Session.Sql("INSERT INTO critcode (no_critcode, no_code, no_critmod, no_libtaille) VALUES (15101, 15101, 15101, 15101), (15102, 15102, 15101, 15102)");
 			Session.Sql("INSERT INTO article (no_article, no_critmod, no_libtaille, no_magasin, stock, pva, pvaht, quarantaine) VALUES (15101, 15101, 15101, 15101, 3, 49.9, 41.58, 0), (15102, 15101, 15102, 15101, 0, 49.9, 41.58, 0)");
 			Session.Sql("INSERT INTO si_entcdecli (no_si_entcdecli, no_magasin, no_membre, code_ent, date_cde, typecommande, etat, flags, quarantaine) VALUES (15101, 15101, 15101, 1, current_date, 1, 0, 0, 0), (15102, 15101, 15101, 2, current_date, 1, 50, 0, 0)");

@@ -35,7 +35,7 @@ namespace InfosReaders.Tests
             Run("INSERT INTO monnaies VALUES (1,'Euro','€',0), (2,'Franc suisse','CHF',0)");
             Run("INSERT INTO magasin VALUES (1,'001','Lyon',1), (2,'002','Genève',2), (3,'003','Annecy',1)");
             Run("INSERT INTO vendeur VALUES (10,'V1','Martin',0), (11,'V2','Durand',1), (12,'V0','Petit',0)");
-            // Codes : article (type 3) et carte de client (type 7), selon TemplateObjet.TypeCompte.
+            // Codes : article (type 0, comme l'import du catalogue l'écrit) et carte de client (type 3, TTypeDeCode.CarteFidelite).
             Run("CREATE TABLE code (no_code bigint PRIMARY KEY, code varchar(20), type smallint)");
             Run("CREATE TABLE critcode (no_code bigint, no_critmod bigint, no_libtaille bigint)");
             Run("CREATE TABLE critmod (no_critmod bigint PRIMARY KEY, no_modele bigint, no_niveau1 bigint, no_niveau2 bigint, no_niveau3 bigint, no_niveau4 bigint, libelle varchar(40), quarantaine smallint)");
@@ -49,7 +49,7 @@ namespace InfosReaders.Tests
             Run("CREATE TABLE reglement (no_reglement bigint PRIMARY KEY, type_reg varchar(8))");
             Run("INSERT INTO modele VALUES (100,'M100','Chemise'); INSERT INTO niveau1 VALUES (1,'Homme')");
             Run("INSERT INTO critmod VALUES (500,100,1,NULL,NULL,NULL,'Bleu',0); INSERT INTO libtaille VALUES (40,'M',2), (41,'L',3)");
-            Run("INSERT INTO code VALUES (1,'3012345678901',3), (2,'299999000017',7), (3,'777',3)");
+            Run("INSERT INTO code VALUES (1,'3012345678901',0), (2,'299999000017',3), (3,'777',0)");
             Run("INSERT INTO critcode VALUES (1,500,40), (3,500,40), (3,500,41)");
             Run("INSERT INTO membre VALUES (7,'DUPONT','Jean'), (8,'DUPONTEL','Anne'), (9,'MARTIN','Paul')");
             Run("INSERT INTO carte VALUES (70,7); INSERT INTO codecarte VALUES (70,2)");

@@ -144,7 +144,7 @@ namespace SaisieCodeBarres.Tests
 			Sql("INSERT INTO libtaille (no_libtaille, libelle, ordre) VALUES (@p0, 'M', 2)", n);
 			Sql("INSERT INTO modele (no_modele, code_modele, libelle) VALUES (@p0, @p1, 'Chemise')", n, "MOD" + n);
 			Sql("INSERT INTO critmod (no_critmod, no_modele, libelle) VALUES (@p0, @p0, 'Bleu')", n);
-			Sql("INSERT INTO code (no_code, code, type) VALUES (@p0, @p1, @p2)", n, "2" + n, (int)TemplateObjet.TypeCompte.Article);
+			Sql("INSERT INTO code (no_code, code, type) VALUES (@p0, @p1, @p2)", n, "2" + n, (int)DalvaFen.TTypeDeCode.Automatique);
 			Sql("INSERT INTO critcode (no_critcode, no_code, no_critmod, no_libtaille) VALUES (@p0, @p0, @p0, @p0)", n);
 			Sql("INSERT INTO article (no_article, no_critmod, no_libtaille, no_magasin, stock) VALUES (@p0, @p0, @p0, @p1, 5)", n, Magasin);
 			return "2" + n;

@@ -33,7 +33,7 @@ namespace Ventes.Tests
 				_C.B.Sql("INSERT INTO code_postal (no_code_postal, code_poste, ville, no_pays, lat, lng) VALUES (@p0, '26000', 'VALENCE', @p1, 44.93, 4.89) ON CONFLICT DO NOTHING", Base.No(70), Base.Pays);
 				// The customer's postal code, as the till asks it at the close
 				StandardVentesNF525 vente = Vendre();
-				Saisir(vente, "2600011");
+				Saisir(vente, "2600001");
 				Regler(vente, "esp2", 40m);
 				Debit(vente).SetLigVteCodePostal("26000");
 				Terminer(vente);

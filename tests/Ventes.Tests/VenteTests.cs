@@ -116,12 +116,6 @@ namespace Ventes.Tests
 			// (its code of type 0, by which the sale finds the article of a model and size)
 			B.Sql("INSERT INTO code (no_code, code, type) VALUES (@p0, '2600002', 0) ON CONFLICT DO NOTHING", Base.No(62));
 			B.Sql("INSERT INTO critcode (no_critcode, no_critmod, no_libtaille, no_code) VALUES (@p0, @p1, @p2, @p0) ON CONFLICT DO NOTHING", Base.No(62), Base.No(60), Base.Taille);
-			// The codes the cashier types: of an article's type as the search reads it (TypeCompte.Article)
-			foreach (var c in new[] { (Base.No(65), "2600011", Base.Critmod), (Base.No(66), "2600012", Base.No(60)) })
-			{
-				B.Sql("INSERT INTO code (no_code, code, type) VALUES (@p0, @p1, @p2) ON CONFLICT DO NOTHING", c.Item1, c.Item2, (int)TemplateObjet.TypeCompte.Article);
-				B.Sql("INSERT INTO critcode (no_critcode, no_critmod, no_libtaille, no_code) VALUES (@p0, @p1, @p2, @p0) ON CONFLICT DO NOTHING", c.Item1, c.Item3, Base.Taille);
-			}
 			// The cheque, the card through the terminal, the key that ends the sale, and the till's hidden
 			// discount payments (online and offline) that a sale read back gets
 			foreach (var r in new[] { (Base.No(63), "chq", "Chèque", DalvaFen.ComportementReglement.Cheque), (Base.No(67), "tpe", "Carte (terminal)", DalvaFen.ComportementReglement.Tpe),
@@ -265,9 +259,9 @@ namespace Ventes.Tests
 		public void Une_vente_de_plusieurs_lignes_avec_remise_et_deux_reglements_s_ecrit_et_s_imprime()
 		{
 			StandardVentesNF525 vente = Vendre();
-			Saisir(vente, "2600011");
-			Saisir(vente, "2600012");
-			Saisir(vente, "2600012");
+			Saisir(vente, "2600001");
+			Saisir(vente, "2600002");
+			Saisir(vente, "2600002");
 			Assert.Equal(70m, Debit(vente).GetTotalDetail());
 			// 10 % off the sale, 20.00 in cash, the rest (43.00) by cheque
 			Regler(vente, "rem", null, 10m);
@@ -283,7 +277,7 @@ namespace Ventes.Tests
 			Assert.Equal("3 63.00000", _C.B.Sql("SELECT count(*) || ' ' || sum(pvtttc) FROM detvte WHERE no_ligvte IN " + Ventes));
 			Assert.Equal("chq:43.00000 esp2:20.00000 rem:7.00000", _C.B.Sql("SELECT string_agg(r.type_reg || ':' || m.rg, ' ' ORDER BY r.type_reg) FROM modreg AS m JOIN reglement AS r USING (no_reglement) WHERE m.no_ligvte IN " + Ventes));
 			string ticket = _C.Recu("ParamsITicket");
-			Assert.Contains("[2 600 011]", ticket);
+			Assert.Contains("[2 600 001]", ticket);
 			Assert.Contains("TOTAL          63.00", ticket);
 			Assert.Contains("Rem-                              (7.00)", ticket);
 			Assert.Contains("Chq-                               43.00", ticket);
@@ -291,11 +285,11 @@ namespace Ventes.Tests
 			Caisse.Attendre(() => Debit(vente) == null || Debit(vente).GetDetVtes().Count == 0, "le ticket suivant");
 		}
 
-		/// <summary>A sale of one article (2600011) paid 40.00 in cash, closed and its receipt printed.</summary>
+		/// <summary>A sale of one article (2600001) paid 40.00 in cash, closed and its receipt printed.</summary>
 		StandardVentesNF525 VenteEnEspeces()
 		{
 			StandardVentesNF525 vente = Vendre();
-			Saisir(vente, "2600011");
+			Saisir(vente, "2600001");
 			Regler(vente, "esp2", 40m);
 			Terminer(vente);
 			Caisse.Attendre(() => _C.Recu("ParamsITicket").Contains("TOTAL"), "le ticket");
@@ -321,10 +315,10 @@ namespace Ventes.Tests
 		public void Les_lignes_et_les_actions_de_F8_se_montrent_par_leur_nom()
 		{
 			StandardVentesNF525 vente = Vendre();
-			Saisir(vente, "2600011");
+			Saisir(vente, "2600001");
 			BDetailVente lignes = vente.ListDetvte;
 			Assert.Equal("Divers", lignes.Items[0].data[lignes.RFS.Index].formatText(lignes.RFS));
-			Assert.Equal("[2 600 011]", lignes.Items[0].data[lignes.Libelle.Index].formatText(lignes.Libelle));
+			Assert.Equal("[2 600 001]", lignes.Items[0].data[lignes.Libelle.Index].formatText(lignes.Libelle));
 			Regler(vente, "esp2", 40m);
 			Terminer(vente);
 			Caisse.Attendre(() => _C.Recu("ParamsITicket").Contains("TOTAL"), "le ticket");
@@ -364,9 +358,9 @@ namespace Ventes.Tests
 				StandardVentesNF525 vente = Vendre();
 				Caisse.Champ<OVentesNF525>(vente, "_OVentes").ChangeClient(Base.No(71));
 				Caisse.Attendre(() => Debit(vente).IsCarte(), "la carte du client");
-				Saisir(vente, "2600011");
-				Saisir(vente, "2600012");
-				Saisir(vente, "2600012");
+				Saisir(vente, "2600001");
+				Saisir(vente, "2600002");
+				Saisir(vente, "2600002");
 				Regler(vente, "esp2", 70m);
 				Terminer(vente);
 				Caisse.Attendre(() => _C.Recu("ParamsITicket").Contains("TOTAL"), "le ticket");
@@ -402,7 +396,7 @@ namespace Ventes.Tests
 		public void Un_retour_d_article_s_ecrit_en_ligne_negative_rendue_en_especes()
 		{
 			StandardVentesNF525 vente = Vendre();
-			Saisir(vente, "2600011");
+			Saisir(vente, "2600001");
 			// The returned article's quantity set to -1 in the lines' quantity column
 			BDetailVente lignes = vente.ListDetvte;
 			lignes.EditCase(0, lignes.Qte.PosIndex);
@@ -417,7 +411,7 @@ namespace Ventes.Tests
 
 			Assert.Equal("-1 -40.00000", _C.B.Sql("SELECT sum(qt_vte) || ' ' || sum(pvtttc) FROM detvte WHERE no_ligvte IN " + Ventes));
 			Assert.Equal(-40m, _C.B.Sql("SELECT sum(rg) FROM modreg WHERE no_ligvte IN " + Ventes));
-			Assert.Contains("(1)-1 x [2 600 011]              (40.00)", _C.Recu("ParamsITicket"));
+			Assert.Contains("(1)-1 x [2 600 001]              (40.00)", _C.Recu("ParamsITicket"));
 			Assert.Contains("TOTAL        (40.00)", _C.Recu("ParamsITicket"));
 		}
 
@@ -458,7 +452,7 @@ namespace Ventes.Tests
 			try
 			{
 				StandardVentesNF525 vente = Vendre();
-				Saisir(vente, "2600011");
+				Saisir(vente, "2600001");
 				Regler(vente, "tpe");
 				evroBex.MetierDebit.ModReg carte = Debit(vente).GetModRegs().Single();
 				// The terminal refuses: the payment is not validated by it
@@ -502,7 +496,7 @@ namespace Ventes.Tests
 			Caisse.Calme();
 
 			string copie = _C.Recu("ParamsITicket").Substring(imprime);
-			Assert.Contains("[2 600 011]", copie);
+			Assert.Contains("[2 600 001]", copie);
 			Assert.Contains("TOTAL          40.00", copie);
 			Assert.Contains("Duplicata Nb : 1 du ", copie);
 			// The copy is recorded with its reason (NF525)
@@ -528,7 +522,7 @@ namespace Ventes.Tests
 
 			string facturette = _C.Recu("ParamsIFacturette");
 			Assert.Contains("69000 Lyon", facturette);
-			Assert.Contains("[2 600 011]", facturette);
+			Assert.Contains("[2 600 001]", facturette);
 			Assert.Contains("TOTAL                                  40.00", facturette);
 			Assert.Contains("Durand", facturette);
 			Assert.Equal("Durand", _C.B.Sql("SELECT string_agg(ac_nom, ' ') FROM facture WHERE no_ligvte IN " + Ventes));

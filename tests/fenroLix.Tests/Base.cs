@@ -96,7 +96,7 @@ namespace fenroLix.Tests
 
 		/// <summary>
 		/// A model of a brand of the supplier, with one size in stock in a store and its barcode
-		/// (code.type: the exports read TTypeDeCode.Ean13, the order and receipt imports TypeCompte.Article).
+		/// (code.type: TTypeDeCode.Ean13, as the catalogue import writes it, unless given).
 		/// </summary>
 		public long Article(long Magasin, long Marque, long Fournisseur, string Ean, int Stock, out long Critmod, out long Taille, int TypeCode = 0)
 		{

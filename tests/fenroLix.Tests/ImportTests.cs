@@ -70,23 +70,33 @@ namespace fenroLix.Tests
 			return s + RepGestionBase.Replication.AutoCodeBarres.CleEAN(s);
 		}
 
-		[Fact]
-		public void A_catalogue_file_creates_the_models_colours_sizes_barcodes_and_prices()
+		/// <summary>
+		/// A catalogue file of a model in two sizes (ean1, ean2) for the store, imported with the profile prm.
+		/// </summary>
+		string Catalogue(long Magasin, out long prm, out long sf, out string ean1, out string ean2, out string f)
 		{
-			long mag = Base.No(), marque = Base.No();
-			long prm = _B.Referencier(TImp.Modele, i =>
+			prm = _B.Referencier(TImp.Modele, i =>
 			{
 				int c = 1;
 				foreach (ChampDImportation ch in new[] { ChampDImportation.Code_modele, ChampDImportation.LibModele, ChampDImportation.Groupe3, ChampDImportation.Gencod, ChampDImportation.Taille, ChampDImportation.PA, ChampDImportation.PV })
 					i[ch].Colonne = c++;
 			});
-			long sf = SousFamille(prm, "rfs1", out long grille), coll = _B.Poser("collection", Base.No());
-			_B.Sql("INSERT INTO collection (no_collection, libelle) VALUES (@p0, 'Hiver')", coll);
-			string code = "m" + prm, ean1 = Ean(prm, 1), ean2 = Ean(prm, 2);
+			sf = SousFamille(prm, "rfs1", out long grille);
+			long coll = Collection();
+			string code = "m" + prm;
+			ean1 = Ean(prm, 1); ean2 = Ean(prm, 2);
 			_B.Nettoyer(Modeles("code_modele = '" + code + "'"));
-			string f = _B.Fichier("pricat.csv", code + ";Pull col V;rfs1;" + ean1 + ";S;20,00;49,90\n" + code + ";Pull col V;rfs1;" + ean2 + ";M;20,00;49,90\n");
+			f = _B.Fichier("pricat.csv", code + ";Pull col V;rfs1;" + ean1 + ";S;20,00;49,90\n" + code + ";Pull col V;rfs1;" + ean2 + ";M;20,00;49,90\n");
 			IEReplicateur iei = _B.Extracteur(prm);
-			new IModele(iei, _B.Ctx.UserParams, iei.OptionImp, prm, coll, marque, 0, new System.Collections.Generic.List<long> { mag }, false, 0).Importer(f, _B.Ctx);
+			new IModele(iei, _B.Ctx.UserParams, iei.OptionImp, prm, coll, Base.No(), 0, new System.Collections.Generic.List<long> { Magasin }, false, 0).Importer(f, _B.Ctx);
+			return code;
+		}
+
+		[Fact]
+		public void A_catalogue_file_creates_the_models_colours_sizes_barcodes_and_prices()
+		{
+			long mag = Base.No();
+			string code = Catalogue(mag, out long prm, out long sf, out string ean1, out string ean2, out string f);
 
 			Assert.True(_B.Sql("SELECT no_modele FROM modele WHERE code_modele = @p0", code) != null, string.Join("\n", _B.Journal));
 			Assert.Equal(sf, _B.Sql("SELECT no_sous_famille FROM modele WHERE code_modele = @p0", code));
@@ -115,7 +125,7 @@ namespace fenroLix.Tests
 			_B.Sql("INSERT INTO collection (no_collection, libelle) VALUES (@p0, 'Hiver')", coll);
 			long prm = _B.Referencier(TImp.Commande, i => Colonnes(i, ChampDImportation.EnteteCde, ChampDImportation.Gencod, ChampDImportation.Qte, ChampDImportation.PA), four);
 			string ean = Ean(prm, 3), tag = "cde" + prm;
-			_B.Article(mag, marque, four, ean, 0, out long crit, out long tai, (int)TemplateObjet.TypeCompte.Article);
+			_B.Article(mag, marque, four, ean, 0, out long crit, out long tai);
 			_B.Nettoyer("DELETE FROM detcde WHERE no_ligcde IN (SELECT no_ligcde FROM ligcde WHERE no_critmod = " + crit + "); DELETE FROM ligcde WHERE no_critmod = " + crit + "; DELETE FROM entcde WHERE tag = '" + tag + "'");
 			string f = _B.Fichier("cde.csv", tag + ";" + ean + ";5;31,50\n" + tag + ";" + Ean(prm, 4) + ";2;10\n");
 			IEReplicateur iei = _B.Extracteur(prm);
@@ -133,7 +143,7 @@ namespace fenroLix.Tests
 		long ArticleFournisseur(long Fournisseur, string Ean, out long Magasin, out long Critmod, out long Taille)
 		{
 			Magasin = Base.No();
-			_B.Article(Magasin, Base.No(), Fournisseur, Ean, 2, out Critmod, out Taille, (int)TemplateObjet.TypeCompte.Article);
+			_B.Article(Magasin, Base.No(), Fournisseur, Ean, 2, out Critmod, out Taille);
 			return Convert.ToInt64(_B.Sql("SELECT no_article FROM article WHERE no_critmod = @p0", Critmod));
 		}
 
@@ -160,6 +170,22 @@ namespace fenroLix.Tests
 			Assert.Equal(2, _B.Sql("SELECT maj FROM entmvt WHERE tag = @p0", tag));
 			Assert.Equal(4, _B.Sql("SELECT qt_liv FROM detmvt WHERE no_article = @p0", art));
 			Assert.Equal(6, _B.Sql("SELECT stock FROM article WHERE no_article = @p0", art));
+		}
+
+		[Fact]
+		public void A_delivery_note_file_of_the_barcodes_of_a_catalogue_model_writes_the_receipt()
+		{
+			long mag = Base.No(), four = Base.No();
+			string code = Catalogue(mag, out long _, out long _, out string ean1, out string ean2, out string _);
+			long prm = _B.Referencier(TImp.Reception, i => Colonnes(i, ChampDImportation.EnteteMvt, ChampDImportation.Gencod, ChampDImportation.Qte, ChampDImportation.PA), four);
+			string tag = "bl" + prm, art = "SELECT a.no_article FROM article AS a JOIN critmod AS c USING (no_critmod) JOIN modele AS m USING (no_modele) WHERE m.code_modele = '" + code + "'";
+			_B.Nettoyer("DELETE FROM detmvt WHERE no_article IN (" + art + "); DELETE FROM ligmvt WHERE no_entmvt IN (SELECT no_entmvt FROM entmvt WHERE tag = '" + tag + "'); DELETE FROM entmvt WHERE tag = '" + tag + "'");
+			string f = _B.Fichier("bl.csv", tag + ";" + ean1 + ";4;20\n" + tag + ";" + ean2 + ";3;20\n");
+			IEReplicateur iei = _B.Extracteur(prm);
+			new IReception(iei, _B.Ctx.UserParams, iei.OptionImp, prm, Collection(), Base.No(), mag, DateTime.Today, 1, 0, false, 0).Importer(f, _B.Ctx);
+
+			Assert.True(_B.Sql("SELECT maj FROM entmvt WHERE tag = @p0", tag) != null, string.Join("\n", _B.Journal));
+			Assert.Equal(7L, _B.Sql("SELECT sum(qt_liv) FROM detmvt WHERE no_article IN (" + art + ")"));
 		}
 
 		[Fact]

@@ -197,7 +197,7 @@ namespace solsaVex.Tests
 		{
 			long mag = Magasin("Opéra");
 			long carte = Poser("cp_carte", Numero()), code = Poser("code", Numero()), perimee = Poser("cp_carte", Numero());
-			Sql("INSERT INTO code (no_code, code, type) VALUES (@p0, @p1, 0)", code, "27" + carte);
+			Sql("INSERT INTO code (no_code, code, type) VALUES (@p0, @p1, @p2)", code, "27" + carte, (int)DalvaFen.TTypeDeCode.CpPreEncode);
 			Sql("INSERT INTO cp_carte (no_cp_carte, no_code, valeur, date_emit, vendue) VALUES (@p0, @p1, 25, now() - interval '1 day', true)", carte, code);
 			Sql("INSERT INTO cp_carte (no_cp_carte, valeur, date_emit, date_validite, vendue) VALUES (@p0, 40, now() - interval '1 day', now(), true)", perimee);
 			ApiClientsManager apis = Session(mag, out string uri, new DalvaFen.WebConnectConfig { Prefix = "web" });
@@ -213,7 +213,7 @@ namespace solsaVex.Tests
 		{
 			Session(Magasin("Scan"), out string uri);
 			long bon = Poser("bon", Numero()), code = Poser("code", Numero()), saisie = Poser("entinvbar", Numero());
-			Sql("INSERT INTO code (no_code, code, type) VALUES (@p0, @p1, 0)", code, "98" + bon);
+			Sql("INSERT INTO code (no_code, code, type) VALUES (@p0, @p1, @p2)", code, "98" + bon, (int)DalvaFen.TTypeDeCode.Bon);
 			Sql("INSERT INTO bon (no_bon, no_code, montant) VALUES (@p0, @p1, 10)", bon, code);
 			Sql("INSERT INTO entinvbar (no_entinvbar, maj) VALUES (@p0, 0)", saisie);
 			ClientBarcode scan = new ClientBarcode(uri + "/api/Barcode");
