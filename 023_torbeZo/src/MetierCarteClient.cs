@@ -2146,6 +2146,7 @@ namespace torbeZo
                 {
                     e.Parent.SetLecture("code", "");
                     e.Parent.AddAutoCalcul(new AutoCodeBarres(CodageCodeBar.Carte, new TTypeDeCode[] { TTypeDeCode.CarteFidelite }));
+                    e.Parent["type"] = (int)TTypeDeCode.CarteFidelite;
                 };
             }
             #endregion

@@ -361,6 +361,12 @@ namespace Clients.Tests
 			Session.Valider(f);
 			Session.Attendre(() => fini, "retour");
 			Assert.Equal(Session.Sql("SELECT no_membre FROM membre WHERE nom = @p0", _Nom), ((piu_GestionStock.QueVeuxTu.RetourClient)recherche.Informations.Single()).No_Membre);
+			// Lu de nouveau, le code de la carte faite par la fiche donne son client
+			fini = false;
+			recherche = new LectureCodeBarres.QueVeuxTuTA { Action = piu_GestionStock.QueVeuxTu.TAction.ChoisieClient };
+			recherche.Rechercher(_S.Principale, (DesignProgress.Traitment t, Exception e, ref bool g) => fini = true, code);
+			Session.Attendre(() => fini, "carte lue");
+			Assert.Equal(Session.Sql("SELECT no_membre FROM membre WHERE nom = @p0", _Nom), ((piu_GestionStock.QueVeuxTu.RetourClient)recherche.Informations.Single()).No_Membre);
 		}
 
 		/// <summary>La fiche d'une carte ouverte par le bouton Modifier d'une liste de cartes, une fois montrée.</summary>
