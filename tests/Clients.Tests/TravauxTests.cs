@@ -70,7 +70,7 @@ namespace Clients.Tests
 			// Les droits que l'onglet des cartes internes joint par | ne nomment aucun droit (pas ENT_CTS_DTF) : Créer reste offert.
 			LienSGBDM.SGBDM.Replicateur.CurrentRights.Revoke(IOLicence.CSTRights.ENT_CTS_DTF);
 			ListeClients l = Client(out long no);
-			Session.Sql("INSERT INTO code (no_code, code, type) VALUES ((SELECT COALESCE(MAX(no_code), 0) + 1 FROM code), @p0, 0)", _Nom);
+			Session.Sql("INSERT INTO code (no_code, code, type) VALUES ((SELECT COALESCE(MAX(no_code), 0) + 1 FROM code), @p0, @p1)", _Nom, (int)DalvaFen.TTypeDeCode.Bon);
 			Session.Sql("INSERT INTO bon (no_bon, no_code, no_membre, libelle, montant, date_emis) VALUES ((SELECT COALESCE(MAX(no_bon), 0) + 1 FROM bon), (SELECT no_code FROM code WHERE code = @p0), @p1, 'Bon test', 10, now())", _Nom, no);
 
 			Browse.Browse membres = Onglet<ListeMembres>(l, "browseMembres");
@@ -360,6 +360,12 @@ namespace Clients.Tests
 			Session.Champ<Control>(f.Child, "vTextBoxNom").Text = _Nom;
 			Session.Valider(f);
 			Session.Attendre(() => fini, "retour");
+			Assert.Equal(Session.Sql("SELECT no_membre FROM membre WHERE nom = @p0", _Nom), ((piu_GestionStock.QueVeuxTu.RetourClient)recherche.Informations.Single()).No_Membre);
+			// Lu de nouveau, le code de la carte faite par la fiche donne son client
+			fini = false;
+			recherche = new LectureCodeBarres.QueVeuxTuTA { Action = piu_GestionStock.QueVeuxTu.TAction.ChoisieClient };
+			recherche.Rechercher(_S.Principale, (DesignProgress.Traitment t, Exception e, ref bool g) => fini = true, code);
+			Session.Attendre(() => fini, "carte lue");
 			Assert.Equal(Session.Sql("SELECT no_membre FROM membre WHERE nom = @p0", _Nom), ((piu_GestionStock.QueVeuxTu.RetourClient)recherche.Informations.Single()).No_Membre);
 		}
 
