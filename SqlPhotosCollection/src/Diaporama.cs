@@ -4,14 +4,16 @@ using System.Drawing;
 using System.Windows.Forms;
 using LienSGBDM;
 using DalvaFen;
+using norroZo.Utilitaire;
 
 namespace SqlPhotosCollection
 {
 	public enum DiaporamaModifiableState { Modifiable, NonModifiable }
 
 	/// <summary>
-	/// Shows the photo NoDiaporama of the photo table (031's sale sheet shows the current line's
-	/// article photo); 0 clears it, and TitleDiaporamaByDefault is written when there is none.
+	/// Shows the first photo of the photo sequence NoDiaporama, read through the service as the other
+	/// windows read a sequence's photos (031's sale sheet shows the current line's model photo); 0
+	/// clears it, and TitleDiaporamaByDefault is written when there is none.
 	/// </summary>
 	public class Diaporama : Control
 	{
@@ -37,15 +39,12 @@ namespace SqlPhotosCollection
 				_NoDiaporama = value;
 				_Image = null;
 				if (value != 0)
-					SGBDM.Action(FindForm(), c => c.SQLReader(r =>
+					SGBDM.Action(FindForm(), c =>
 					{
-						using (var cmd = RepGestionSQL.SQLQuery.CreateCommand(r.SQLConnection, "SELECT data FROM photo WHERE no_photo = @p", new KeyValuePair<string, object>("p", value)))
-						{
-							object data = cmd.ExecuteScalar();
-							if (data is string)
-								_Image = StringSQL.ImgFromBase64((string)data);
-						}
-					}), t => Invalidate(), null);
+						long noPhoto = c.SqlQueryScalar<long>("SELECT no_photo FROM listesequencephoto WHERE no_sequencephoto = {0} ORDER BY index LIMIT 1", value);
+						if (noPhoto != 0)
+							_Image = MetierSequencePhoto.GetPhotoImage(c, noPhoto, (PhotoSize)c.UserParams.GetInt32("ParamsDiversLocalPhotoSize"));
+					}, t => Invalidate(), null);
 				Invalidate();
 			}
 		}
