@@ -38,7 +38,8 @@ namespace RepDaemon
 
 	/// <summary>
 	/// Les photos du service (table photo), lues comme ses contextes les lisent
-	/// (MetierSequencePhoto.GetPhotoFile : sa zone, sinon la base), à la taille demandée.
+	/// (MetierSequencePhoto.GetPhotoFile : sa zone, sinon la base), à la taille demandée ; une photo
+	/// inconnue est une réponse vide, que les appelants lisent « pas de photo ».
 	/// </summary>
 	[RestApiDoc("Média : photos")]
 	[RestApiNeedSession]
@@ -50,7 +51,7 @@ namespace RepDaemon
 		{
 			string fichier = MetierSequencePhoto.GetPhotoFile(ctx, noPhoto, size);
 			if (string.IsNullOrEmpty(fichier))
-				throw new HttpErrorException(HttpStatusCode.NotFound, "Photo inconnue : " + noPhoto, true);
+				return new MemoryStream();
 			response.ContentType = HttpResource.GetContentTypeFromFileExtension(fichier);
 			return File.OpenRead(fichier);
 		}
