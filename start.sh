@@ -26,7 +26,8 @@ stop() {
 trap stop EXIT
 PGOPTIONS=--client-min-messages=warning sql/create-db.sh polaris -h 127.0.0.1 -p "$port" -U postgres >/dev/null
 
-# The replicator stand-in: its settings point at this database; its licence file does not exist
+# The replicator stand-in: its settings point at this database; its licence file does not exist; its zone
+# (ZonePath, the photos it serves) is this start's own, zone/ in its working folder
 sed "s#<BaseURL>.*</BaseURL>#<BaseURL>postgresql://postgres:@127.0.0.1:$port/polaris</BaseURL>#" stubs/RepDaemon/repdaemon.xml > "$run/repdaemon.xml"
 (cd "$run" && exec mono "$root/bin/RepDaemon.exe" "$run/repdaemon.xml" > "$run/repdaemon.log" 2>&1) &
 service=$!

@@ -151,5 +151,37 @@ namespace Polaris.Tests
 				}
 			}
 		}
+
+		/// <summary>
+		/// Deux installations du service, dont les bases numérotent leurs photos de même, chacune dans la zone que
+		/// nomme son fichier de réglages : la seconde sert la photo de sa base, non celle que la première a sortie de
+		/// la sienne (photo.data) dans sa zone.
+		/// </summary>
+		[Fact]
+		public void Chaque_service_sert_les_photos_de_sa_base_depuis_la_zone_de_ses_reglages()
+		{
+			long photo = ((long)new Random().Next(1, int.MaxValue) << 14) | 5;
+			Session.Sql("INSERT INTO photo (no_photo) VALUES (@p0)", photo);
+			try
+			{
+				foreach (int largeur in new[] { 60, 30 })
+				{
+					string zone = Path.Combine(Path.GetTempPath(), "zone-" + largeur + "-" + Guid.NewGuid().ToString("N"));
+					using (new ServiceWeb("<RepDaemonSettings><ZonePath>" + zone + "</ZonePath></RepDaemonSettings>"))
+					using (System.Drawing.Bitmap image = new System.Drawing.Bitmap(largeur, 20))
+					using (MemoryStream png = new MemoryStream())
+					{
+						image.Save(png, System.Drawing.Imaging.ImageFormat.Png);
+						Session.Sql("UPDATE photo SET data = @p1 WHERE no_photo = @p0", photo, Convert.ToBase64String(png.ToArray()));
+						using (System.Drawing.Image lue = norroZo.Utilitaire.MetierSequencePhoto.GetPhotoImage(new ContexteFrontEnd(new TemplateObjet.ProgressTraitment()), photo))
+							Assert.Equal(largeur, lue.Width);
+					}
+				}
+			}
+			finally
+			{
+				Session.Sql("DELETE FROM photo WHERE no_photo = @p0", photo);
+			}
+		}
 	}
 }

@@ -119,7 +119,8 @@ namespace Polaris.Tests
 
 	/// <summary>
 	/// L'API web du service (stubs/RepDaemon) sur un port libre de 127.0.0.1, donnée au programme comme après la
-	/// connexion (RepStream.WebAPI, une session ouverte par le test) ; l'ancienne rendue à Dispose.
+	/// connexion (RepStream.WebAPI, une session ouverte par le test) ; l'ancienne rendue à Dispose. Ses réglages
+	/// sont lus du texte Fichier comme le programme du service lit son fichier, l'adresse et la base étant celles du test.
 	/// </summary>
 	public sealed class ServiceWeb : IDisposable
 	{
@@ -128,13 +129,18 @@ namespace Polaris.Tests
 		readonly System.Reflection.PropertyInfo _Web = typeof(RepClient.RepStream).GetProperty("WebAPI");
 		readonly object _Avant;
 
-		public ServiceWeb()
+		public ServiceWeb(string Fichier = "<RepDaemonSettings />")
 		{
 			System.Net.Sockets.TcpListener libre = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
 			libre.Start();
 			int port = ((System.Net.IPEndPoint)libre.LocalEndpoint).Port;
 			libre.Stop();
-			Reglages = new RepDaemon.RepDaemonSettings { Listen = "127.0.0.1", ApiPort = port, BaseURL = Session.Url, NUR = 5, NoMagasin = "1" };
+			Reglages = SerializableXml<RepDaemon.RepDaemonSettings>.LoadFromXMLWithError(Fichier);
+			Reglages.Listen = "127.0.0.1";
+			Reglages.ApiPort = port;
+			Reglages.BaseURL = Session.Url;
+			Reglages.NUR = 5;
+			Reglages.NoMagasin = "1";
 			Api = new RepDaemon.ApiHost(Reglages, new RepDaemon.CronHost(Reglages).CreateDaemon(null, new IOLicence.Rights(true)));
 			Api.Start();
 			Session.Attendre(() => { try { new System.Net.Sockets.TcpClient("127.0.0.1", port).Close(); return true; } catch (System.Net.Sockets.SocketException) { return false; } }, "API web du service");

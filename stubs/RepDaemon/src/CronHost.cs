@@ -108,7 +108,7 @@ namespace RepDaemon
 		}
 
 		/// <summary>
-		/// Le service sur la base des réglages, sa piste d'audit NF525 ouverte.
+		/// Le service sur la base des réglages, dans sa zone (ZonePath), sa piste d'audit NF525 ouverte.
 		/// </summary>
 		public ReplicationDaemon CreateDaemon(IOLicence.IOLicence Licence, Rights Rights)
 		{
@@ -117,6 +117,7 @@ namespace RepDaemon
 			ULog.AppLog.LogSystem.OpenAuditNF525(PisteAudit.Ouvrir(Settings));
 			ReplicationDaemon daemon = new ReplicationDaemon(Licence, env, new SqlConnectionsPool { DbURL = url });
 			daemon.Config.RemoteConfiguration = new RepRemoteConfig { SmtpHost = Settings.SmtpHost, SmtpPort = Settings.SmtpPort };
+			daemon.Config.ZonePath = Path.GetFullPath(Settings.ZonePath);
 			return daemon;
 		}
 	}

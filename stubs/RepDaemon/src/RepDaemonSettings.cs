@@ -1,11 +1,13 @@
 // Stand-in for the replicator service, which is not in the first commit: its settings file.
+using System.IO;
 using TemplateObjet;
 
 namespace RepDaemon
 {
 	/// <summary>
 	/// Réglages du remplaçant du service de réplication (repdaemon.xml) : adresse d'écoute (et port de l'API web), URL
-	/// de la base, fichier de licence du service, dossier de sa piste d'audit NF525, identité rendue aux clients et passerelle mail des messages.
+	/// de la base, fichier de licence du service, dossier de sa piste d'audit NF525, sa zone (ZonePath : photos servies,
+	/// sauvegardes, pièces jointes ; relative au dossier de travail), identité rendue aux clients et passerelle mail des messages.
 	/// </summary>
 	public class RepDaemonSettings : SerializableXml<RepDaemonSettings>
 	{
@@ -15,6 +17,7 @@ namespace RepDaemon
 		public string BaseURL = "";
 		public string LicenceFile = "licence.xml";
 		public string AuditPath = "audit";
+		public string ZonePath = Path.Combine(Path.GetTempPath(), "polaris-zone");
 		public string HostName = "repdaemon";
 		public int NUR;
 		public int NoReplicateur;
