@@ -30,9 +30,9 @@ dlls=$(dotnet sln Polaris.sln list | sed -n 's#^tests/[^/]*/\(.*\)\.csproj$#test
 [ $# -gt 0 ] && dlls=$(for a in "$@"; do echo "tests/bin/$a.dll"; done)
 # One process per test assembly: the program's statics (SGBDM, ULog, ...) are not shared between assemblies.
 rm -f tests/bin/results-*.xml
-# Each assembly has its own temporary folder (TMPDIR), which holds the service stand-in's zone (ZonePath's default):
+# Each database has its own temporary folder (TMPDIR), which holds the service stand-in's zone (ZonePath's default):
 # a photo that the service has taken out of one assembly's database is not served to another's.
-tmp=$(mktemp -d /tmp/polaris-tests.XXXXXX)
+tmp=/tmp/polaristests$$; rm -rf "$tmp"; mkdir "$tmp"
 n=0 dead=
 for dll in $dlls; do
   # With the private cluster, each assembly gets its own copy of the loaded database: no test sees another's rows.
@@ -41,8 +41,8 @@ for dll in $dlls; do
     export PGTEST_URL="postgresql://postgres:@127.0.0.1:$port/polaris_test_$n"
   fi
   b=$(basename "$dll" .dll)
-  mkdir -p "$tmp/$b"
-  TMPDIR="$tmp/$b" xvfb-run -a -s "-screen 0 1280x1024x24" timeout -k 30 900 mono "$runner" "$dll" -noappdomain -noshadow -xml "tests/bin/results-$b.xml" 2>&1 | tee "tests/bin/output-$b.txt"
+  mkdir -p "$tmp/$n"
+  TMPDIR="$tmp/$n" xvfb-run -a -s "-screen 0 1280x1024x24" timeout -k 30 900 mono "$runner" "$dll" -noappdomain -noshadow -xml "tests/bin/results-$b.xml" 2>&1 | tee "tests/bin/output-$b.txt"
   # A runner that left no results: its exit status and last lines are shown again beside the count.
   rc=${PIPESTATUS[0]}; [ -f "tests/bin/results-$b.xml" ] || dead="$dead
 --- $dll: runner exit status $rc, last lines:
