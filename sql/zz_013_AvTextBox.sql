@@ -17,3 +17,28 @@ LEFT JOIN categorie4 AS c4 ON (c4.no_categorie4 = m.no_categorie4)
 LEFT JOIN marque AS ma ON (ma.no_marque = m.no_marque)
 LEFT JOIN collection AS co ON (co.no_collection = c.no_collection)
 LEFT JOIN saison AS sa ON (sa.no_saison = c.no_saison);
+
+-- The member pickers (AvRechFile, tables Membre and FamilleClient) join re_client once per typed word:
+-- r.champ LIKE 'word%', linked by no_membre, the typed text lowercased. One row per word of the member's
+-- name and first name, lowercased, rewritten whenever the member is written (through the replicator too).
+CREATE TABLE IF NOT EXISTS re_client (
+    no_re_client bigserial PRIMARY KEY,
+    no_membre bigint NOT NULL,
+    champ varchar(64) NOT NULL
+);
+CREATE INDEX IF NOT EXISTS re_client_no_membre ON re_client (no_membre);
+CREATE INDEX IF NOT EXISTS re_client_champ ON re_client (champ varchar_pattern_ops);
+CREATE OR REPLACE FUNCTION re_client_membre() RETURNS trigger AS $$
+BEGIN
+    IF TG_OP IN ('UPDATE', 'DELETE') THEN
+        DELETE FROM re_client WHERE no_membre = OLD.no_membre;
+    END IF;
+    IF TG_OP IN ('INSERT', 'UPDATE') THEN
+        INSERT INTO re_client (no_membre, champ)
+        SELECT DISTINCT NEW.no_membre, mot FROM regexp_split_to_table(lower(concat_ws(' ', NEW.nom, NEW.prenom)), '\s+') AS mot WHERE mot <> '';
+    END IF;
+    RETURN NULL;
+END
+$$ LANGUAGE plpgsql;
+DROP TRIGGER IF EXISTS re_client_membre ON membre;
+CREATE TRIGGER re_client_membre AFTER INSERT OR UPDATE OF no_membre, nom, prenom OR DELETE ON membre FOR EACH ROW EXECUTE FUNCTION re_client_membre();
