@@ -399,6 +399,43 @@ namespace Clients.Tests
 			FicheCarte(liste).Close();
 		}
 
+		/// <summary>La fiche d'une nouvelle carte interne, ouverte du bouton Créer de l'onglet des cartes internes d'un nouveau client.</summary>
+		RecordObjectContainer NouvelleCarteInterne(out long No)
+		{
+			// Les droits que l'onglet des cartes internes joint par | ne nomment aucun droit (pas ENT_CTS_DTF) : Créer reste offert.
+			LienSGBDM.SGBDM.Replicateur.CurrentRights.Revoke(IOLicence.CSTRights.ENT_CTS_DTF);
+			ListeClients l = Client(out No);
+			Browse.Browse cartes = Onglet<ListeCarteInterne>(l, "browseCartes");
+			Session.Attendre(() => ((Control)cartes.BCreer).Enabled, "Créer");
+			cartes.BCreer.PerformClick();
+			RecordObjectContainer f = null;
+			Session.Attendre(() => (f = Application.OpenForms.OfType<RecordObjectContainer>().FirstOrDefault(c => c.Child is GestionVteBis.Cartepaiement.ModifCartePaiement)) != null && f.IsShown && f.Enabled, "fiche de la carte interne");
+			return f;
+		}
+
+		/// <summary>La saisie au clavier dans un champ de recherche : le texte tapé (touche relâchée), puis la tabulation.</summary>
+		static void Tape(AvTextBox.AvAbstractRecherche Zone, string Texte)
+		{
+			Zone.vSaisieText.Focus();
+			Zone.vSaisieText.Text = Texte;
+			Message haut = Message.Create(Zone.vSaisieText.Handle, 0x0101, (IntPtr)Keys.D1, IntPtr.Zero);
+			Zone.vSaisieText.WindowTarget.OnMessage(ref haut);
+			Message tab = Message.Create(Zone.vSaisieText.Handle, 0x0100, (IntPtr)Keys.Tab, IntPtr.Zero);
+			Zone.vSaisieText.PreProcessMessage(ref tab);
+		}
+
+		/// <summary>
+		/// Le champ client d'une nouvelle carte interne trouve le client écrit par la fiche clients à son nom et son prénom tapés.
+		/// </summary>
+		[Fact]
+		public void Le_champ_client_d_une_carte_interne_trouve_le_client_a_son_nom_et_son_prenom()
+		{
+			RecordObjectContainer f = NouvelleCarteInterne(out long no);
+			AvTextBox.AvRechFile client = Session.Champ<AvTextBox.AvRechFile>(f.Child, "avRechClient");
+			Tape(client, _Nom + " anne");
+			Session.Attendre(() => client.NextGenChoix == no, "le client trouvé");
+		}
+
 		/// <summary>
 		/// L'onglet mémo de la fiche d'un client (le réglage RGPD du mémo à sa valeur par défaut) : le mémo tapé s'enregistre
 		/// avec le client.
