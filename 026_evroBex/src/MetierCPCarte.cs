@@ -618,7 +618,8 @@ namespace evroBex
                 {
                     new TClassTable(e.Parent, new MetierCPParam.Ref_CP_Param(TypeRW.Read));
                     new TClassTable(e.Parent, new Ref_Code());
-                    // New cards start with today's date, without the time, as their issue date.
+                    // New cards start at 0, with today's date, without the time, as their issue date.
+                    e.Parent["valeur"] = 0m;
                     e.Parent["date_emit"] = DateTime.Now.Date;
                 };
             }

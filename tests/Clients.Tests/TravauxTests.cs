@@ -437,6 +437,32 @@ namespace Clients.Tests
 		}
 
 		/// <summary>
+		/// Une carte interne créée de l'onglet du client sur un type de carte au plafond coché (son réglage par défaut) :
+		/// validée, elle est écrite à 0.
+		/// </summary>
+		[Fact]
+		public void La_carte_interne_creee_sur_un_type_a_plafond_est_ecrite_a_0()
+		{
+			LienSGBDM.ContexteFrontEnd ctx = new LienSGBDM.ContexteFrontEnd(new TemplateObjet.ProgressTraitment());
+			evroBex.MetierCPParam type = evroBex.MetierCPParam.CreateFromCPParam(ctx);
+			type.SetCPParamLibelle(_Nom);
+			type.SetCPParamNoCritMod(Ligne("critmod", "libelle", _Nom));
+			type.SetMagasin(new System.Collections.Generic.List<long> { 1 });
+			type.Sauvegarde(ctx);
+			long no_type = type.GetCPParamNoCPParam();
+			foreach (string table in new[] { "cp_param", "cp_magasin", "cp_carte" })
+				_Nettoyage.Add(string.Format("DELETE FROM {0} WHERE no_cp_param = {1}", table, no_type));
+			_Nettoyage.Add("DELETE FROM code WHERE no_code IN (SELECT no_code FROM cp_carte WHERE no_cp_param = " + no_type + ")");
+
+			RecordObjectContainer f = NouvelleCarteInterne(out long no);
+			Tape(Session.Champ<AvTextBox.AvRechFile>(f.Child, "avRechTypeCarte"), _Nom);
+			Session.Attendre(() => Session.Champ<evroBex.MetierCPCarte>(f.Child, "_MetierCPCarte").GetCPCarteNoCPParam() == no_type, "le type de carte");
+			Session.Valider(f);
+			Session.Attendre(() => f.IsDisposed, "écriture");
+			Assert.Equal(0m, Session.Sql("SELECT valeur FROM cp_carte WHERE no_cp_param = @p0", no_type));
+		}
+
+		/// <summary>
 		/// L'onglet mémo de la fiche d'un client (le réglage RGPD du mémo à sa valeur par défaut) : le mémo tapé s'enregistre
 		/// avec le client.
 		/// </summary>
