@@ -45,7 +45,7 @@ namespace Ventes.Tests
 			try
 			{
 				vente.Photo = true;
-				Saisir(vente, "2600012");
+				Saisir(vente, "2600002");
 				// The photo box shows the sequence's first photo, the green one, drawn from its corner
 				Caisse.Attendre(() =>
 				{
