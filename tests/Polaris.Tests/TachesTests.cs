@@ -55,7 +55,6 @@ namespace Polaris.Tests
 
 		public void Dispose()
 		{
-			_Boites.Dispose();
 			for (int i = 0; i < 25; i++)
 			{
 				Application.DoEvents();
@@ -64,6 +63,7 @@ namespace Polaris.Tests
 			foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != _S.Principale).ToArray())
 				f.Close();
 			Application.DoEvents();
+			_Boites.Dispose();
 			Session.Sql("DELETE FROM crontab WHERE no_crontab = @p0 OR libelle = 'contrôle du soir'", _No);
 		}
 
@@ -174,6 +174,8 @@ namespace Polaris.Tests
 			_Dialogue = Champ<FileDialog>(f, "openFileDialog1");
 			Champ<ToolStripMenuItem>(f, "toolStripMenuItemImport").PerformClick();
 			Session.Attendre(() => _Messages.Contains("Toutes les tâches ont bien été importées depuis le fichier !"), "import");
+			// La fiche de la tâche importée s'ouvre ; sans licence son plug-in n'est pas offert
+			Session.Attendre(() => _Messages.Contains("La tâche automatisée spécifiée est inconnue !"), "fiche de la tâche importée");
 			Assert.Equal(Controle, Session.Sql("SELECT operation FROM crontab WHERE libelle = 'contrôle du soir' AND no_profil = 1 AND no_rep_replicateur = @p0", Convert.ToInt64(SGBDM.Replicateur.CurrentService.NoReplicateur)));
 			File.Delete(_Fichier);
 		}
