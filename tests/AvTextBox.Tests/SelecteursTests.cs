@@ -79,19 +79,6 @@ namespace AvTextBox.Tests
 			finally { SGBDM.ListeConnexions.Delock(c); }
 		}
 
-		/// <summary>
-		/// La saisie au clavier : le texte tapé (touche relâchée), puis la tabulation.
-		/// </summary>
-		static void Tape(AvAbstractRecherche Zone, string Texte)
-		{
-			Zone.vSaisieText.Focus();
-			Zone.vSaisieText.Text = Texte;
-			Message haut = Message.Create(Zone.vSaisieText.Handle, 0x0101, (IntPtr)Keys.D1, IntPtr.Zero);
-			Zone.vSaisieText.WindowTarget.OnMessage(ref haut);
-			Message tab = Message.Create(Zone.vSaisieText.Handle, 0x0100, (IntPtr)Keys.Tab, IntPtr.Zero);
-			Zone.vSaisieText.PreProcessMessage(ref tab);
-		}
-
 		static void Attendre(Func<bool> Fini)
 		{
 			DateTime limite = DateTime.Now.AddSeconds(10);
@@ -121,13 +108,13 @@ namespace AvTextBox.Tests
 					int valides = 0;
 					magasin.DataChanged += (s, e) => valides++;
 
-					Tape(saisie, (code + 1).ToString());
+					Clavier.Tape(saisie, (code + 1).ToString());
 					Attendre(() => valides > 0);
 					Assert.Equal((_No + 1).ToString(), magasin.Choix);
 					Assert.Equal("Boutique Sud", magasin.SelectedMagasin.Libelle);
 					Assert.True(magasin.CheckMustExist(true));
 
-					Tape(saisie, "x" + code);
+					Clavier.Tape(saisie, "x" + code);
 					Assert.False(magasin.CheckMustExist(true));
 				}
 			}
@@ -152,11 +139,11 @@ namespace AvTextBox.Tests
 					ObnoTor.WindowsManager.Manager.SetMainWindow(f);
 					f.Show();
 
-					Tape(monnaie, nom.ToLower() + "BIS");
+					Clavier.Tape(monnaie, nom.ToLower() + "BIS");
 					Assert.True(monnaie.CheckMustExist(true));
 					Assert.Equal((_No + 1).ToString(), monnaie.Choix);
 
-					Tape(monnaie, nom + "ter");
+					Clavier.Tape(monnaie, nom + "ter");
 					Assert.False(monnaie.CheckMustExist(true));
 					Assert.Equal("", monnaie.Choix);
 				}
@@ -206,7 +193,7 @@ namespace AvTextBox.Tests
 					ObnoTor.WindowsManager.Manager.SetMainWindow(f);
 					f.Show();
 
-					Tape(marque, nom);
+					Clavier.Tape(marque, nom);
 					Assert.True(marque.CheckMustExist(true));
 					Assert.Equal(_No.ToString(), marque.Choix);
 				}

@@ -423,17 +423,6 @@ namespace Clients.Tests
 			return f;
 		}
 
-		/// <summary>La saisie au clavier dans un champ de recherche : le texte tapé (touche relâchée), puis la tabulation.</summary>
-		static void Tape(AvTextBox.AvAbstractRecherche Zone, string Texte)
-		{
-			Zone.vSaisieText.Focus();
-			Zone.vSaisieText.Text = Texte;
-			Message haut = Message.Create(Zone.vSaisieText.Handle, 0x0101, (IntPtr)Keys.D1, IntPtr.Zero);
-			Zone.vSaisieText.WindowTarget.OnMessage(ref haut);
-			Message tab = Message.Create(Zone.vSaisieText.Handle, 0x0100, (IntPtr)Keys.Tab, IntPtr.Zero);
-			Zone.vSaisieText.PreProcessMessage(ref tab);
-		}
-
 		/// <summary>
 		/// Le champ client d'une nouvelle carte interne trouve le client écrit par la fiche clients à son nom et son prénom tapés.
 		/// </summary>
@@ -442,7 +431,7 @@ namespace Clients.Tests
 		{
 			RecordObjectContainer f = NouvelleCarteInterne(out long no);
 			AvTextBox.AvRechFile client = Session.Champ<AvTextBox.AvRechFile>(f.Child, "avRechClient");
-			Tape(client, _Nom + " anne");
+			AvTextBox.Tests.Clavier.Tape(client, _Nom + " anne");
 			Session.Attendre(() => client.NextGenChoix == no, "le client trouvé");
 		}
 
@@ -465,7 +454,7 @@ namespace Clients.Tests
 			_Nettoyage.Add("DELETE FROM code WHERE no_code IN (SELECT no_code FROM cp_carte WHERE no_cp_param = " + no_type + ")");
 
 			RecordObjectContainer f = NouvelleCarteInterne(out long no);
-			Tape(Session.Champ<AvTextBox.AvRechFile>(f.Child, "avRechTypeCarte"), _Nom);
+			AvTextBox.Tests.Clavier.Tape(Session.Champ<AvTextBox.AvRechFile>(f.Child, "avRechTypeCarte"), _Nom);
 			Session.Attendre(() => Session.Champ<evroBex.MetierCPCarte>(f.Child, "_MetierCPCarte").GetCPCarteNoCPParam() == no_type, "le type de carte");
 			Session.Valider(f);
 			Session.Attendre(() => f.IsDisposed, "écriture");
