@@ -59,6 +59,9 @@ for d in os.environ["DLLS"].split():
     if not os.path.exists(x): print("no results:", d); f += 1; continue
     for a in ET.parse(x).getroot().iter("assembly"):
         p += int(a.get("passed", 0)); f += int(a.get("failed", 0)) + int(a.get("errors", 0))
+        # Each failed test is named again beside the count, with the first line of its message.
+        for t in a.iter("test"):
+            if t.get("result") == "Fail": print("FAILED:", t.get("name"), "-", (t.findtext("failure/message") or "").strip().split("\n")[0][:300])
 print(f"{p} passed, {f} failed")
 raise SystemExit(1 if f or not p else 0)
 PY
