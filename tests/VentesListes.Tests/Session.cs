@@ -126,9 +126,13 @@ namespace VentesListes.Tests
 		/// <summary>Ferme les fenêtres ouvertes par un test.</summary>
 		public void Fermer()
 		{
-			foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != Principale).Reverse().ToArray())
-				f.Close();
-			Calme();
+			// Une fenêtre que désactive celle qu'elle possède ne se ferme pas : les fenêtres restantes sont refermées
+			for (int i = 0; i < 5 && Application.OpenForms.Cast<Form>().Any(f => f != Principale); i++)
+			{
+				foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != Principale).Reverse().ToArray())
+					f.Close();
+				Calme();
+			}
 		}
 
 		/// <summary>Recharge les caches du système (après l'ajout d'un magasin par le test).</summary>
