@@ -34,6 +34,8 @@ namespace NetworkLayer.Tests
                     for (int i = 0; i < Count; i++)
                     {
                         HttpListenerContext ctx = listener.GetContext();
+                        // Each answer closes its connection: on a kept-alive connection Mono's client at times read HTTP headers into the downloaded body
+                        ctx.Response.KeepAlive = false;
                         Handler(ctx);
                         ctx.Response.Close();
                     }
