@@ -42,6 +42,8 @@ namespace NetworkLayer.Tests
                 }
                 catch (SocketException) { }
                 catch (ObjectDisposedException) { }
+                // Stopped before the thread waits: "Not listening"
+                catch (InvalidOperationException) { }
             }) { IsBackground = true }.Start();
         }
 

@@ -29,6 +29,8 @@ namespace norroZo.Tests
 				}
 				catch (SocketException) { }
 				catch (ObjectDisposedException) { }
+				// Stopped before the thread waits: "Not listening"
+				catch (InvalidOperationException) { }
 			}) { IsBackground = true }.Start();
 		}
 
