@@ -8,7 +8,7 @@ namespace Polaris
 {
 	/// <summary>
 	/// Envoi d'un courriel par le serveur SMTP Server (port 25), en tâche de fond ; Sender, s'il
-	/// est donné, devient l'adresse de réponse. Finish est levé à la fin de l'envoi.
+	/// est donné, en est l'expéditeur. Finish est levé à la fin de l'envoi.
 	/// </summary>
 	public class SendInternetMail
 	{
@@ -26,7 +26,7 @@ namespace Polaris
 		public void Send(Form Owner, MailMessage Message)
 		{
 			if (_Sender != "")
-				Message.ReplyToList.Add(_Sender);
+				Message.From = new MailAddress(_Sender);
 			Traitment t = new Traitment(LoadPack.Translate("Envoi du courriel"));
 			t.OnDo((s, stats) =>
 			{

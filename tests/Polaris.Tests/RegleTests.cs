@@ -29,7 +29,8 @@ namespace Polaris.Tests
 			foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != _S.Principale).ToArray())
 				f.Close();
 			Application.DoEvents();
-			SGBDM.Replicateur.CurrentService.IsMasterRep = false;
+			// Le service (son remplaçant, le seul) est le maître.
+			SGBDM.Replicateur.CurrentService.IsMasterRep = true;
 		}
 
 		static Form Ouverte(string Fenetre)
@@ -46,6 +47,7 @@ namespace Polaris.Tests
 		public void La_restauration_ne_s_ouvre_que_sur_le_poste_maitre()
 		{
 			PlugIns.PluginEntry entree = Session.Plugins.GetAllEntries().First(e => e.Name == "&Utilitaires|&Base de données|R&estauration de la base");
+			SGBDM.Replicateur.CurrentService.IsMasterRep = false;
 			entree.Launch();
 			Assert.Null(Ouverte("RestoreBDD"));
 

@@ -9,16 +9,17 @@ using System.Threading;
 namespace norroZo.Tests
 {
 	/// <summary>
-	/// Smallest SMTP server for the tests, on 127.0.0.1: it accepts every message and keeps its DATA.
+	/// Smallest SMTP server for the tests, on 127.0.0.1 (on a free port unless Port is given): it accepts every message and keeps its DATA.
 	/// </summary>
 	class SmtpResponder : IDisposable
 	{
 		public readonly List<string> Messages = new List<string>();
-		readonly TcpListener _Listener = new TcpListener(IPAddress.Loopback, 0);
+		readonly TcpListener _Listener;
 		public int Port { get { return ((IPEndPoint)_Listener.LocalEndpoint).Port; } }
 
-		public SmtpResponder()
+		public SmtpResponder(int Port = 0)
 		{
+			_Listener = new TcpListener(IPAddress.Loopback, Port);
 			_Listener.Start();
 			new Thread(() =>
 			{

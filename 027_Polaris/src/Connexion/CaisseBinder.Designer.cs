@@ -42,6 +42,7 @@ namespace Polaris.Connexion
             // vButtonOK
             // 
             this.vButtonOK.ButtonTemplate = VegaControl.Templates.VButtonTemplateType.OK;
+            this.vButtonOK.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.vButtonOK.Location = new System.Drawing.Point(194, 115);
             this.vButtonOK.Name = "vButtonOK";
             this.vButtonOK.TabIndex = 5;

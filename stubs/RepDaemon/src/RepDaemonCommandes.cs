@@ -57,7 +57,7 @@ namespace RepDaemon
 
 		private RepServerInfos _Infos()
 		{
-			return new RepServerInfos { HostName = Settings.HostName, NUR = Settings.NUR, BaseNUR = Settings.NUR, NoReplicateur = Settings.NoReplicateur, NoMagasin = Settings.NoMagasin, IsolatedMode = _Isolation, ModeEcoleCaisse = _ModeEcole };
+			return new RepServerInfos { HostName = Settings.HostName, NUR = Settings.NUR, BaseNUR = Settings.NUR, NoReplicateur = Settings.NoReplicateur, NoMagasin = Settings.NoMagasin, IsMasterRep = true, IsolatedMode = _Isolation, ModeEcoleCaisse = _ModeEcole };
 		}
 
 		private void _DemarrerFile()
