@@ -142,6 +142,7 @@ namespace RepDaemon
 					case "TRANSACTION":
 					case "COMMIT":
 					case "ROLLBACK":
+					case "TRAITMENT":
 						Session session;
 						lock (_Sessions)
 							_Sessions.TryGetValue(Peer, out session);
@@ -249,6 +250,8 @@ namespace RepDaemon
 					return RepMessage.BuildAnswer(RepAnswerCode.OK, Contexte.Transaction(Convert.ToBoolean(Query.Datas)).TransactionName);
 				case "COMMIT":
 					return RepMessage.BuildAnswer(RepAnswerCode.OK, Contexte.Commit().ToXml());
+				case "TRAITMENT":
+					return RepMessage.BuildAnswer(RepAnswerCode.OK, _Traitement(Contexte, Query.Datas));
 				default:
 					Contexte.RollBack();
 					return RepMessage.BuildAnswer(RepAnswerCode.OK, "");
