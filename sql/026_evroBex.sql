@@ -119,7 +119,7 @@ CREATE TABLE IF NOT EXISTS ligvte (
     code_postal varchar(16) NOT NULL DEFAULT '',
     heure timestamp,
     heureutc timestamp,
-    heureforce boolean NOT NULL DEFAULT false,
+    heureforce timestamp,
     flag integer NOT NULL DEFAULT 0,
     maj integer NOT NULL DEFAULT 0,
     n_maj integer NOT NULL DEFAULT 0,
