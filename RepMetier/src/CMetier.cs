@@ -258,7 +258,7 @@ namespace RepMetier
 		#region Lecture
 		/// <summary>
 		/// Lit la table principale par la première condition ; les suivantes s'appliquent aux tables
-		/// liées de même nom.
+		/// liées de même nom. Sans ligne lue (fiche introuvable), la fiche reste vide, sans EvApresLoad.
 		/// </summary>
 		public virtual void Load(ContexteMetier ContexteMetier, params ChampWhere[] ChampWheres)
 		{
@@ -276,7 +276,8 @@ namespace RepMetier
 						t.Read(ContexteMetier, w, autres);
 				}
 			}
-			EvApresLoad?.Invoke(this, args);
+			if (!IsCreation())
+				EvApresLoad?.Invoke(this, args);
 		}
 		#endregion
 
