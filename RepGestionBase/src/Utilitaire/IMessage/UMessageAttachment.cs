@@ -32,10 +32,11 @@ namespace RepGestionBase.Utilitaire.IMessage
 			return a;
 		}
 		/// <summary>
-		/// Les données du flux (lues depuis sa position) vont dans un fichier temporaire effacé après l'envoi.
+		/// Les données du flux (lues depuis sa position) vont dans un fichier temporaire effacé après l'envoi. Sans flux, pas de pièce jointe (null).
 		/// </summary>
 		public static UMessageAttachment CreateFromStream(Stream Data, string Name)
 		{
+			if (Data == null) return null;
 			string tmp = Path.GetTempFileName();
 			using (FileStream fs = File.Create(tmp))
 				Data.CopyTo(fs);
