@@ -291,7 +291,7 @@ namespace evroBex
 					rb["montant"] = decimal.Zero;
 				}
 
-				rb["mr_rg"] = data.DataReader.GetDecimal(3);
+				rb["mr_rg"] = data.DataReader.IsDBNull(3) ? decimal.Zero : data.DataReader.GetDecimal(3);
 				rb["mr_libelle"] = data.DataReader.GetString(5);
 				rb["flag"] = data.DataReader.GetInt32(6);
 				// The foreign-currency total is kept only for payments with their own currency.
@@ -299,7 +299,7 @@ namespace evroBex
 				if (!data.DataReader.IsDBNull(7))
 				{
 					rb["no_monnaies"] = data.DataReader.GetInt64(7);
-					rb["mr_valeurdevise"] = data.DataReader.GetDecimal(4);
+					rb["mr_valeurdevise"] = data.DataReader.IsDBNull(4) ? decimal.Zero : data.DataReader.GetDecimal(4);
 					rb["symbolemonnaies"] = _MetierJourneeVente.GetSymboleMonnaire((Int64?)rb["no_monnaies"]);
 				}
 				else
