@@ -30,9 +30,10 @@ CREATE TABLE IF NOT EXISTS ref_mapping (
 -- Interchange references of the EDI exports; supplier of each brand.
 CREATE TABLE IF NOT EXISTS refedi (no_refedi bigint PRIMARY KEY);
 CREATE TABLE IF NOT EXISTS lienfourmarque (
-  no_lienfourmarque bigint PRIMARY KEY,
+  no_lienfourmarque bigint,
   no_fournisseur bigint,
-  no_marque bigint
+  no_marque bigint,
+  PRIMARY KEY (no_fournisseur, no_marque)
 );
 -- Supplier codes of sizes, sub-families and families per profile; sub-family a model came with.
 CREATE TABLE IF NOT EXISTS ref_taille (

@@ -438,7 +438,8 @@ CREATE TABLE IF NOT EXISTS sous_famille (
 );
 CREATE TABLE IF NOT EXISTS marque (
     no_marque bigint PRIMARY KEY,
-    nom varchar(64) NOT NULL DEFAULT ''
+    nom varchar(64) NOT NULL DEFAULT '',
+    no_pays bigint
 );
 -- The brand picker (013 AvRechFile) leaves out the brands in quarantine.
 ALTER TABLE marque ADD COLUMN IF NOT EXISTS quarantaine integer NOT NULL DEFAULT 0;

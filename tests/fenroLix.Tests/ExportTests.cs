@@ -19,7 +19,7 @@ namespace fenroLix.Tests
 	/// file is written from the test base and sent to an FTP server on 127.0.0.1.
 	/// </summary>
 	[Collection("fenroLix")]
-	public class ExportTests : IDisposable
+	public partial class ExportTests : IDisposable
 	{
 		readonly Base _B = new Base();
 

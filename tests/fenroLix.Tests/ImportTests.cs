@@ -202,7 +202,7 @@ namespace fenroLix.Tests
 			IEReplicateur iei = _B.Extracteur(prm);
 			new IRecCde(iei, _B.Ctx.UserParams, iei.OptionImp, prm, coll, Base.No(), mag, DateTime.Today, 1, 0, false, 0).Importer(f, _B.Ctx);
 
-			Assert.True(Equals(cde, _B.Sql("SELECT no_entcde_lien FROM entmvt WHERE tag = @p0", tagMvt)), string.Join("\n", _B.Journal));
+			Assert.True(Equals(cde, _B.Sql("SELECT no_entcde FROM entmvt WHERE tag = @p0", tagMvt)), string.Join("\n", _B.Journal));
 			Assert.Equal(3, _B.Sql("SELECT qt_liv FROM detmvt WHERE no_article = @p0", art));
 			Assert.Equal(5, _B.Sql("SELECT stock FROM article WHERE no_article = @p0", art));
 			Assert.Contains(_B.Journal, l => l.Contains("Création ou modification du bon de réception sur commande"));

@@ -73,10 +73,10 @@ namespace fenroLix.ExportationEDI
                     {
                         // Rows arrive ordered by shop then brand, so each change opens the next
                         // message.
-                        if (_No_Magasin != Convert.ToInt64(_data[4]) || _No_Marque != Convert.ToInt64(_data[5]))
+                        if (_No_Magasin != Convert.ToInt64(_data[3]) || _No_Marque != Convert.ToInt64(_data[4]))
                         {
-                            _No_Magasin = Convert.ToInt64(_data[4]);
-                            _No_Marque = Convert.ToInt64(_data[5]);
+                            _No_Magasin = Convert.ToInt64(_data[3]);
+                            _No_Marque = Convert.ToInt64(_data[4]);
                             _UNH = new Block.UNH(UNB.UNA);
                             _UNH.NumeroDeReferenceDuMessage = CalCulNoEdi(ContexteMetier);
                             _UNH.S009.IdentificationTypeDeMessage = Groupe;

@@ -414,6 +414,7 @@ namespace fenroLix.Importateur
                     ligne.No_MagasinE, leCode == null ? null : leCode.Replace("'", "''"), ConditionCode.RetourWhereArticle("c"), ligne.No_MagasinR);
             }
             int ordre = 0;
+            long libtaille = 0;
             decimal paE = 0;
             decimal pa_hcE = 0;
             decimal paR = 0;
@@ -427,6 +428,7 @@ namespace fenroLix.Importateur
             {
                 testlecture = true;
                 ligne.No_CritMod = data.DataReader.GetInt64(0);
+                libtaille = data.DataReader.GetInt64(1);
                 // Prices and size order are read only when the sending store has the article.
                 // Otherwise the line keeps zero prices and order 0 but still counts as found.
                 if (!data.DataReader.IsDBNull(2))
@@ -514,6 +516,7 @@ namespace fenroLix.Importateur
             if (!ligne.Tailles.ContainsKey(leCode))
             {
                 MetierMvt.LigneTra.CTailles ctaille = new MetierMvt.LigneTra.CTailles(ordre);
+                ctaille.No_LibTaille = libtaille;
                 ctaille.Pa_hcE = pa_hcE;
                 ctaille.Pa_hcR = pa_hcR;
                 ctaille.PaE = paE;

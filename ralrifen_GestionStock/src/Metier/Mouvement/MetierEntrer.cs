@@ -299,14 +299,15 @@ namespace ralrifen_GestionStock.Metier.Mouvement
 			_SetAll("no_double_monnaie", Parite?.GetPariteNoMonnaies());
 		}
 		/// <summary>
-		/// Rattache le bon à la commande de ce tag (suite de commande) ; faux si elle n'existe pas.
+		/// Rattache le bon à la commande de ce tag (une commande : sa suite, no_entcde_lien ; une
+		/// réception : sa commande, no_entcde) ; faux si elle n'existe pas.
 		/// </summary>
 		public bool SetNoEntcdeLien(ContexteMetier ContexteMetier, string Tag)
 		{
 			if (string.IsNullOrEmpty(Tag)) return false;
 			long? no = ContexteMetier.SqlQueryScalar<long?>("SELECT no_entcde FROM entcde WHERE tag = {0} ORDER BY no_entcde LIMIT 1", Tag);
 			if (no == null) return false;
-			_SetAll("no_entcde_lien", no.Value);
+			_SetAll(_Commande ? "no_entcde_lien" : "no_entcde", no.Value);
 			return true;
 		}
 		#endregion
@@ -372,7 +373,13 @@ namespace ralrifen_GestionStock.Metier.Mouvement
 				ent["maj"] = (int)OpMaj.Totale;
 				if (_Commande) continue;
 				foreach (TClassTable lig in ent.GetTables(_L))
-					_AMettreEnStock.AddRange(lig.GetTables(_D).Where(d => !d.A_Supprimer && d[_ChampQte] != null && Convert.ToInt32(d[_ChampQte]) != 0));
+					foreach (TClassTable d in lig.GetTables(_D).Where(x => !x.A_Supprimer && x[_ChampQte] != null && Convert.ToInt32(x[_ChampQte]) != 0))
+					{
+						// Le détail de la commande rattachée qui reçoit la quantité (même modèle et taille)
+						if (ent["no_entcde"] != null && d["no_detcde"] == null)
+							d["no_detcde"] = ContexteMetier.SqlQueryScalar<long?>("SELECT d.no_detcde FROM detcde AS d JOIN ligcde AS l USING (no_ligcde) JOIN article AS a ON (a.no_article = d.no_article) WHERE l.no_entcde = {0} AND a.no_critmod = {1} AND a.no_libtaille = {2} ORDER BY d.no_detcde LIMIT 1", ent["no_entcde"], lig["no_critmod"], d["no_libtaille"]);
+						_AMettreEnStock.Add(d);
+					}
 			}
 			Sauvegarde(ContexteMetier, Reload);
 		}
