@@ -145,6 +145,7 @@ ALTER TABLE article ADD COLUMN IF NOT EXISTS pcf numeric(14,4) NOT NULL DEFAULT 
 ALTER TABLE article ADD COLUMN IF NOT EXISTS pa numeric(14,4) NOT NULL DEFAULT 0;
 ALTER TABLE article ADD COLUMN IF NOT EXISTS pv numeric(14,4) NOT NULL DEFAULT 0;
 ALTER TABLE article ADD COLUMN IF NOT EXISTS pvht numeric(14,4) NOT NULL DEFAULT 0;
+ALTER TABLE article ADD COLUMN IF NOT EXISTS no_classification bigint;
 
 -- Barcode of an article (model and size).
 CREATE TABLE IF NOT EXISTS critcode (no_critcode bigint PRIMARY KEY);

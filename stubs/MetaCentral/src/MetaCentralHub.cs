@@ -18,7 +18,7 @@ namespace MetaCentral
 	/// qui appelle, avec son comportement (Comportement) et le dernier tag de vente qu'il a reçu de
 	/// cette licence ; il rend les listes de Donnees (Structure/Grilles, Referencier/Modeles par
 	/// pages après DateModif et NoCritmod, Mouvement/Mouvement un par un après le tag envoyé,
-	/// Client/Clients...) ; il garde chaque envoi (PUT, POST) dans Recus.
+	/// Client/Clients : les familles après DateRef et NoMembre, rien à la fin...) ; il garde chaque envoi (PUT, POST) dans Recus.
 	/// </summary>
 	public class MetaCentralHub : IDisposable
 	{
@@ -73,6 +73,13 @@ namespace MetaCentral
 				long no = long.TryParse(c.Request.QueryString["NoCritmod"], out long n) ? n : long.MinValue;
 				int limite = int.TryParse(c.Request.QueryString["Limit"], out int l) ? l : 10;
 				reponse = new JArray(Liste(route).Where(m => date == null || (DateTime)m["DateModif"] > date || ((DateTime)m["DateModif"] == date && (long)m["NoCritmod"] > no)).Take(limite));
+			}
+			else if (c.Request.HttpMethod == "GET" && route == "Client/Clients")
+			{
+				DateTime? date = c.Request.QueryString["DateRef"] is string d && d != "" ? DateTime.Parse(d).ToUniversalTime() : (DateTime?)null;
+				long no = long.TryParse(c.Request.QueryString["NoMembre"], out long n) ? n : long.MinValue;
+				List<JToken> page = Liste(route).Where(f => date == null || (DateTime)f["DateModif"] > date || ((DateTime)f["DateModif"] == date && (long)f["Membres"][0]["NoMembre"] > no)).ToList();
+				reponse = page.Count == 0 ? (JToken)JValue.CreateNull() : new JArray(page);
 			}
 			else if (c.Request.HttpMethod == "GET")
 				reponse = Liste(route);

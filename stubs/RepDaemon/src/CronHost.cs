@@ -48,7 +48,20 @@ namespace RepDaemon
 			}
 			CronTache tache = LoadTask(EntryName, Config);
 			using (ContexteReplicateur ctx = CreateContext(licence, new Rights(true), tache.NoProfil))
+			{
+				ClesTLR(ctx);
 				return tache.Run(ctx, Settings.HostName);
+			}
+		}
+
+		/// <summary>
+		/// Les clés des lignes de vente (ligvte.keytlr) que le service de tête donne, par lots, avant ses tâches.
+		/// </summary>
+		public static void ClesTLR(ContexteMetier Contexte)
+		{
+			while (evroBex.MetierDebit.CalculTLRKey(Contexte) > 0)
+			{
+			}
 		}
 
 		/// <summary>
