@@ -29,6 +29,7 @@ namespace Port
         /// </summary>
         public OptionClients(FilterComponent FilterComponent, bool TrieCodePostal) : this()
         {
+            this.TrieCodePostal = TrieCodePostal;
             string fc = FilterComponent.SQLFilter;
 
             StringBuilder sb = new StringBuilder();

@@ -398,7 +398,6 @@ namespace RepMetier
 			TypeInsWrite type = RefTable.TypeInsWrite;
 			if (IsCreation)
 			{
-				if (type == TypeInsWrite.NO) return null;
 				bool cle = colonnes.Contains(ChampCle);
 				if (type == TypeInsWrite.GetOrCreate || type == TypeInsWrite.InsertIfNotFind)
 				{

@@ -15,7 +15,7 @@ namespace Clients.Tests
 	/// dans la fiche clients, balance, types de cartes, bons automatiques, liste des cartes, modification massive,
 	/// étiquettes, onglet Dorrilix.
 	/// </summary>
-	public class TravauxTests : IClassFixture<Session>, IDisposable
+	public partial class TravauxTests : IClassFixture<Session>, IDisposable
 	{
 		readonly Session _S;
 		readonly string _Nom = "ztra" + Guid.NewGuid().ToString("N").Substring(0, 8);

@@ -60,7 +60,7 @@ namespace ImpressionDirect.Eltron
 
             if (OptionClients.TrieCodePostal)
             {
-                _SQL.Append("order BY ad.code_posta, m.nom, m.prenom ");
+                _SQL.Append("order BY MIN(ad.code_postal), m.nom, m.prenom ");
             }
             else
             {
