@@ -102,7 +102,9 @@ namespace Ventes
 				new VFormPluginEntry("", text + LoadResources.LoadPack.Translate("&Contrôles fiscaux"), "", typeof(GestionVteBis.ControleFiscal.controleFiscaux), new CSTRights[]
 				{
 					(CSTRights)64
-				})
+				}),
+				// Les cartes prépayées pré-encodées (réglages de MetierJourneeVente.ReturnParamPlug)
+				new LectureCodeBarres.PluginLectureCode(typeof(GestionVteBis.Cartepaiement.PluginCodeCarteInterne))
 			};
 		}
 

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Data.Common;
+using System.Globalization;
 using DalvaFen;
+using RepGestionBase;
 using RepGestionSQL;
 using TemplateObjet;
 
@@ -263,10 +265,38 @@ namespace piu_GestionStock
 			Lire(Traitment, Pool, LireClient, SelectClient
 				+ "JOIN codecarte AS cc ON (cc.no_carte = ca.no_carte) JOIN code AS c ON (c.no_code = cc.no_code) "
 				+ "WHERE c.code = @code AND " + ConditionCode.RetourWhereClient("c") + " ORDER BY me.nom, me.no_membre", code);
+			Lire(Traitment, Pool, r => new RetourBon { TypeInformation = TypeInformation.tiBonCmd, No_Bon = Convert.ToInt64(r.GetValue(0)) },
+				"SELECT b.no_bon FROM bon AS b JOIN code AS c ON (c.no_code = b.no_code) WHERE c.code = @code AND (" + ConditionCode.RetourWhereBon("c") + ") ORDER BY b.no_bon", code);
+			Lire(Traitment, Pool, LireCarteInterne, "SELECT cp.no_cp_carte, cp.no_cp_param, cp.no_membre, c.code, cp.pw, cp.valeur, cp.date_depart, cp.date_validite, cp.vendue, cp.verrou, "
+				+ "(SELECT string_agg(m.no_magasin::text, ',') FROM cp_magasin AS m WHERE m.no_cp_param = cp.no_cp_param) FROM cp_carte AS cp JOIN code AS c ON (c.no_code = cp.no_code) "
+				+ "WHERE c.code = @code AND " + ConditionCode.RetourWhereCarteInterne("c") + " ORDER BY cp.no_cp_carte", code);
+			long no;
+			// Un vendeur : "v" puis son code_vendeur (le ticket imprime V{code_vendeur})
+			if (Informations.Count == 0 && saisie.Length > 1 && char.ToLower(saisie[0]) == 'v' && long.TryParse(saisie.Substring(1), NumberStyles.None, CultureInfo.InvariantCulture, out no))
+				Lire(Traitment, Pool, r => new RetourVendeur { TypeInformation = TypeInformation.tiVendeur, No_Vendeur = Convert.ToInt64(r.GetValue(0)) },
+					"SELECT no_vendeur FROM vendeur WHERE code_vendeur = @code AND quarantaine = 0 ORDER BY no_vendeur LIMIT 1", no);
+			// Un bon de transfert par le code que son bordereau imprime (ProcedureFormatage.RetourCode)
+			if (Informations.Count == 0 && saisie.Length == 13 && long.TryParse(saisie.Substring(4, 8), NumberStyles.None, CultureInfo.InvariantCulture, out no)
+				&& ProcedureFormatage.RetourCode(no = (no << 14) | long.Parse(saisie.Substring(0, 4))) == saisie)
+				Lire(Traitment, Pool, LireMouvement, "SELECT no_mvtmagasin, no_magasin, typeent, maj, t_qt_cde, t_qt_mvtcde, t_qt_a FROM mvtmagasin WHERE no_mvtmagasin = @code", no);
+			// Une vente par son code de retour (le ticket imprime Signature.FormatNF525DocumentTicket, le
+			// panneau client le lien ticket: ProcedureFormatage.PFormatNF525DocumentNoInterne)
+			if (Informations.Count == 0 && saisie.Length > 9 && long.TryParse(saisie, NumberStyles.None, CultureInfo.InvariantCulture, out no)
+				&& ProcedureFormatage.PFormatNF525DocumentNoInterne(null, null, no = ((no % 1000000000) << 14) | (no / 1000000000)) == saisie)
+				LireVente(Traitment, Pool, no);
+			long? ticket = Informations.Count == 0 ? Signature.FormatTicketNF525Document(saisie) : null;
+			if (ticket.HasValue)
+				LireVente(Traitment, Pool, ticket.Value);
 			// Sinon un code de règlement (type_reg, celui que l'aide aux règlements met dans la saisie)
 			if (Informations.Count == 0)
 				Lire(Traitment, Pool, r => new RetourReglement { TypeInformation = TypeInformation.tiReglement, No_Reglement = Convert.ToInt64(r.GetValue(0)) },
 					"SELECT no_reglement FROM reglement WHERE lower(type_reg) = lower(@code) ORDER BY no_reglement LIMIT 1", saisie);
+		}
+
+		void LireVente(ProgressTraitment Traitment, ISqlConnectionsPool Pool, long No_LigVte)
+		{
+			Lire(Traitment, Pool, r => new RetourVente { TypeInformation = TypeInformation.tiBon, No_LigVte = Convert.ToInt64(r.GetValue(0)) },
+				"SELECT no_ligvte FROM ligvte WHERE no_ligvte = @code", No_LigVte);
 		}
 
 		const string SelectClient = "SELECT me.no_membre, ca.no_carte, me.nom, me.prenom FROM carte AS ca JOIN membre AS me ON (me.no_membre = ca.no_membre) ";
@@ -320,12 +350,44 @@ namespace piu_GestionStock
 			return rc;
 		}
 
+		RetourRecherche LireCarteInterne(DbDataReader r)
+		{
+			RetourCarteInterne rc = new RetourCarteInterne();
+			rc.TypeInformation = TypeInformation.tiCarteInterne;
+			rc.No_CP_Carte = Convert.ToInt64(r.GetValue(0));
+			rc.No_CP_Param = Convert.ToInt64(r.GetValue(1));
+			rc.No_Membre = r.IsDBNull(2) ? (long?)null : Convert.ToInt64(r.GetValue(2));
+			rc.Code = Texte(r, 3);
+			rc.PW = Texte(r, 4);
+			rc.Valeur = Convert.ToDecimal(r.GetValue(5));
+			rc.Date_Depart = r.IsDBNull(6) ? (DateTime?)null : Convert.ToDateTime(r.GetValue(6));
+			rc.Date_Validite = r.IsDBNull(7) ? (DateTime?)null : Convert.ToDateTime(r.GetValue(7));
+			rc.Vendue = Convert.ToBoolean(r.GetValue(8));
+			rc.Verrou = Convert.ToBoolean(r.GetValue(9));
+			rc.No_Magasins = Texte(r, 10).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+			return rc;
+		}
+
+		RetourRecherche LireMouvement(DbDataReader r)
+		{
+			Retourmvt rm = new Retourmvt();
+			rm.TypeInformation = TypeInformation.tiMouvement;
+			rm.No_MvtMagasin = Convert.ToInt64(r.GetValue(0));
+			rm.NoMagasin = r.IsDBNull(1) ? 0 : Convert.ToInt64(r.GetValue(1));
+			rm.TypeEnt = Convert.ToInt32(r.GetValue(2));
+			rm.Maj = Convert.ToInt32(r.GetValue(3));
+			rm.QtCde = Convert.ToDecimal(r.GetValue(4));
+			rm.QtCdeMvt = Convert.ToDecimal(r.GetValue(5));
+			rm.Qt_A = Convert.ToDecimal(r.GetValue(6));
+			return rm;
+		}
+
 		static string Texte(DbDataReader r, int i)
 		{
 			return r.IsDBNull(i) ? "" : Convert.ToString(r.GetValue(i));
 		}
 
-		void Lire(ProgressTraitment Traitment, ISqlConnectionsPool Pool, Func<DbDataReader, RetourRecherche> Ligne, string Query, string Code)
+		void Lire(ProgressTraitment Traitment, ISqlConnectionsPool Pool, Func<DbDataReader, RetourRecherche> Ligne, string Query, object Code)
 		{
 			SQLQuery q = new SQLQuery(0, Query);
 			q.Parameters.Add(new KeyValuePair<string, object>("code", Code));
