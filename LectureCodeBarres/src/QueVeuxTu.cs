@@ -235,7 +235,8 @@ namespace piu_GestionStock
 
 		/// <summary>
 		/// Cherche la saisie en base : un client après le préfixe Client+Separateur, sinon le code (zéros
-		/// de tête ôtés) dans la table code, article ou carte de client selon son type.
+		/// de tête ôtés) dans la table code, article ou carte de client selon son type ; à défaut un bon, une
+		/// carte prépayée, un vendeur, un mouvement, une vente ou un règlement.
 		/// </summary>
 		public void Rechercher(ProgressTraitment Traitment, ISqlConnectionsPool Pool, string Saisie)
 		{
@@ -265,19 +266,22 @@ namespace piu_GestionStock
 			Lire(Traitment, Pool, LireClient, SelectClient
 				+ "JOIN codecarte AS cc ON (cc.no_carte = ca.no_carte) JOIN code AS c ON (c.no_code = cc.no_code) "
 				+ "WHERE c.code = @code AND " + ConditionCode.RetourWhereClient("c") + " ORDER BY me.nom, me.no_membre", code);
-			Lire(Traitment, Pool, r => new RetourBon { TypeInformation = TypeInformation.tiBonCmd, No_Bon = Convert.ToInt64(r.GetValue(0)) },
-				"SELECT b.no_bon FROM bon AS b JOIN code AS c ON (c.no_code = b.no_code) WHERE c.code = @code AND (" + ConditionCode.RetourWhereBon("c") + ") ORDER BY b.no_bon", code);
-			Lire(Traitment, Pool, LireCarteInterne, "SELECT cp.no_cp_carte, cp.no_cp_param, cp.no_membre, c.code, cp.pw, cp.valeur, cp.date_depart, cp.date_validite, cp.vendue, cp.verrou, "
-				+ "(SELECT string_agg(m.no_magasin::text, ',') FROM cp_magasin AS m WHERE m.no_cp_param = cp.no_cp_param) FROM cp_carte AS cp JOIN code AS c ON (c.no_code = cp.no_code) "
-				+ "WHERE c.code = @code AND " + ConditionCode.RetourWhereCarteInterne("c") + " ORDER BY cp.no_cp_carte", code);
+			// Sinon un bon ou une carte prépayée par son code
+			if (Informations.Count == 0)
+				Lire(Traitment, Pool, r => new RetourBon { TypeInformation = TypeInformation.tiBonCmd, No_Bon = Convert.ToInt64(r.GetValue(0)) },
+					"SELECT b.no_bon FROM bon AS b JOIN code AS c ON (c.no_code = b.no_code) WHERE c.code = @code AND (" + ConditionCode.RetourWhereBon("c") + ") ORDER BY b.no_bon", code);
+			if (Informations.Count == 0)
+				Lire(Traitment, Pool, LireCarteInterne, "SELECT cp.no_cp_carte, cp.no_cp_param, cp.no_membre, c.code, cp.pw, cp.valeur, cp.date_depart, cp.date_validite, cp.vendue, cp.verrou, "
+					+ "(SELECT string_agg(m.no_magasin::text, ',') FROM cp_magasin AS m WHERE m.no_cp_param = cp.no_cp_param) FROM cp_carte AS cp JOIN code AS c ON (c.no_code = cp.no_code) "
+					+ "WHERE c.code = @code AND " + ConditionCode.RetourWhereCarteInterne("c") + " ORDER BY cp.no_cp_carte", code);
 			long no;
 			// Un vendeur : "v" puis son code_vendeur (le ticket imprime V{code_vendeur})
 			if (Informations.Count == 0 && saisie.Length > 1 && char.ToLower(saisie[0]) == 'v' && long.TryParse(saisie.Substring(1), NumberStyles.None, CultureInfo.InvariantCulture, out no))
 				Lire(Traitment, Pool, r => new RetourVendeur { TypeInformation = TypeInformation.tiVendeur, No_Vendeur = Convert.ToInt64(r.GetValue(0)) },
 					"SELECT no_vendeur FROM vendeur WHERE code_vendeur = @code AND quarantaine = 0 ORDER BY no_vendeur LIMIT 1", no);
 			// Un bon de transfert par le code que son bordereau imprime (ProcedureFormatage.RetourCode)
-			if (Informations.Count == 0 && saisie.Length == 13 && long.TryParse(saisie.Substring(4, 8), NumberStyles.None, CultureInfo.InvariantCulture, out no)
-				&& ProcedureFormatage.RetourCode(no = (no << 14) | long.Parse(saisie.Substring(0, 4))) == saisie)
+			if (Informations.Count == 0 && saisie.Length == 13 && long.TryParse(saisie, NumberStyles.None, CultureInfo.InvariantCulture, out no)
+				&& ProcedureFormatage.RetourCode(no = ((no / 10 % 100000000) << 14) | (no / 1000000000)) == saisie)
 				Lire(Traitment, Pool, LireMouvement, "SELECT no_mvtmagasin, no_magasin, typeent, maj, t_qt_cde, t_qt_mvtcde, t_qt_a FROM mvtmagasin WHERE no_mvtmagasin = @code", no);
 			// Une vente par son code de retour (le ticket imprime Signature.FormatNF525DocumentTicket, le
 			// panneau client le lien ticket: ProcedureFormatage.PFormatNF525DocumentNoInterne)

@@ -47,6 +47,9 @@ namespace InfosReaders.Tests
             Run("CREATE TABLE carte (no_carte bigint PRIMARY KEY, no_membre bigint)");
             Run("CREATE TABLE codecarte (no_carte bigint, no_code bigint)");
             Run("CREATE TABLE reglement (no_reglement bigint PRIMARY KEY, type_reg varchar(8))");
+            // (les bons, cartes prépayées et ventes que la recherche lit quand ni article ni client ne répond)
+            Run("CREATE TABLE bon (no_bon bigint PRIMARY KEY, no_code bigint); CREATE TABLE cp_magasin (no_cp_param bigint, no_magasin bigint); CREATE TABLE ligvte (no_ligvte bigint PRIMARY KEY)");
+            Run("CREATE TABLE cp_carte (no_cp_carte bigint PRIMARY KEY, no_cp_param bigint, no_code bigint, no_membre bigint, pw varchar(32), valeur numeric, date_depart timestamp, date_validite timestamp, vendue boolean, verrou boolean)");
             Run("INSERT INTO modele VALUES (100,'M100','Chemise'); INSERT INTO niveau1 VALUES (1,'Homme')");
             Run("INSERT INTO critmod VALUES (500,100,1,NULL,NULL,NULL,'Bleu',0); INSERT INTO libtaille VALUES (40,'M',2), (41,'L',3)");
             Run("INSERT INTO code VALUES (1,'3012345678901',0), (2,'299999000017',3), (3,'777',0)");

@@ -24,7 +24,8 @@ namespace SaisieCodeBarres.Tests
 		[Fact]
 		public void Le_code_du_bordereau_de_transfert_rend_son_mouvement()
 		{
-			long n = (DateTime.Now.Ticks / 10) % 1000000000000L;
+			// (a number as the program makes them: a counter, then the NUR in the low 14 bits)
+			long n = ((DateTime.Now.Ticks / 10) % 10000000L << 14) | 26;
 			// A transfer sent, updated, 3 asked and 1 moved
 			Sql("INSERT INTO mvtmagasin (no_mvtmagasin, no_mvtent, typeent, no_magasin, no_magasinlien, maj, t_qt_cde, t_qt_mvtcde) VALUES (@p0, @p0, 32, @p0, @p1, 2, 3, 1)", n, n + 1);
 			using (Form entete = new Form { Owner = _Session.Principale })
