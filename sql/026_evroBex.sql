@@ -129,6 +129,8 @@ CREATE TABLE IF NOT EXISTS ligvte (
     typeventeinternet integer,
     exterieur boolean NOT NULL DEFAULT true,
     modeecole boolean NOT NULL DEFAULT false,
+    tiketmail boolean NOT NULL DEFAULT false,
+    tiketclient boolean NOT NULL DEFAULT false,
     pvtttc numeric(15,5) NOT NULL DEFAULT 0,
     pvtht numeric(15,5) NOT NULL DEFAULT 0,
     remisettc numeric(15,5) NOT NULL DEFAULT 0,

@@ -30,6 +30,12 @@ namespace evroBex
 			{
 				return new TravelDebit(No_Si_EntCdeCli);
 			}
+
+			/// <summary>The key of the reservation list's row (its number as text).</summary>
+			public static explicit operator TravelDebit(string No_Si_EntCdeCli)
+			{
+				return new TravelDebit(System.Convert.ToInt64(No_Si_EntCdeCli));
+			}
 		}
 	}
 

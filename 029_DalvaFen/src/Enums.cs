@@ -597,7 +597,7 @@ namespace DalvaFen
 		AppelModuleExterne = Type_Reglement,
 		AppelRechercheCodePostal = 21 << 19,
 		AppelReglementFinanceur = 22 << 19,
-		AppelReglementDetaxe = Detaxe,
+		AppelReglementDetaxe = 86 << 19,
 		// Payment kinds the sale sheet tests (TypeReglementBase in OVentesNF525): card terminal, bank card, tax-free refund, loyalty.
 		Tpe = 23 << 19,
 		CarteBancaire = CarteCredit,

@@ -432,9 +432,12 @@ namespace Ventes
                 if (metierdebit.IsCarte())
                     c.UpdateChallengeByCard(_FenetreVente.GetForm() as Form, ((metierdebit.MetierCarteClient.No_Membre == null) ? metierdebit.MetierCarteClient.No_Carte : metierdebit.MetierCarteClient.No_Membre).Value, UrlChallenger_Moment.MomentVente);
                 MetierDebitImpression metierDebitImpression = new MetierDebitImpression(metierdebit);
+                // With the receipt's delivery to choose (e-mail or print settings), the sale is only
+                // written here; the choice is proposed below (ProposeImpressionTicket).
+                bool choixTicket = Parametre.CurrentUser.Params.GetBool("ParamVenteAutoSelectEmail") || Parametre.CurrentUser.Params.GetBool("ParamVenteAutoSelectImpression");
                 // Passing true asks for the invoice form of the print, which is used when Ticket
                 // == 2.
-                DialogResult dialogResult = metierDebitImpression.ImprimerVente(_FenetreVente.Ticket == 2);
+                DialogResult dialogResult = metierDebitImpression.ImprimerVente(_FenetreVente.Ticket == 2, !choixTicket);
                 // Abort stops the whole close, so the sale URL, the regulator and the phase change
                 // are all skipped. Only OK records the receipt number and date; any other result
                 // carries on without recording them.
@@ -447,6 +450,8 @@ namespace Ventes
                         metierdebitold.DateDernierRecuImprime = metierDebitImpression.DateEnCours;
                         break;
                 }
+                if (choixTicket)
+                    ProposeImpressionTicket(metierdebit, metierdebitold, isclone, url);
                 string s = c.GetUrlForSale(metierdebit);
                 // A failure to open the URL is reported to the user but does not stop the rest of
                 // the close.

@@ -70,9 +70,9 @@ namespace RepGestionBase
 		public bool ModeEcoleCaisse { get; private set; }
 		public bool IsTLR { get; set; }
 		/// <summary>
-		/// Les tickets sont envoyés par mail plutôt qu'imprimés.
+		/// Les tickets sont envoyés par mail plutôt qu'imprimés (réglage «OptionsTicketMailActif» de l'utilisateur).
 		/// </summary>
-		public bool OptionsTicketMail { get; set; }
+		public bool OptionsTicketMail { get { return UserParams != null && UserParams.GetBool("OptionsTicketMailActif"); } }
 
 		/// <summary>
 		/// Nombre de jobs envoyés depuis le début de la transaction.

@@ -25,9 +25,10 @@ namespace Ventes
 		}
 
 		/// <summary>
-		/// OK once the sale is written and printed; Abort when it could not be written (the error is shown).
+		/// OK once the sale is written and printed (unless not Imprimer, when the receipt's delivery is
+		/// chosen afterwards); Abort when it could not be written (the error is shown).
 		/// </summary>
-		public DialogResult ImprimerVente(bool Facture)
+		public DialogResult ImprimerVente(bool Facture, bool Imprimer = true)
 		{
 			try
 			{
@@ -38,7 +39,8 @@ namespace Ventes
 					if (Facture)
 						MetierFacture.CreateOrFacture(c, _MetierDebit.GetLigVteNoLigVte().Value.ToString(), true, null);
 					DateEnCours = DateTime.Now;
-					ImpressionDirect.ParamIDirect.OptionIDirect.PortTicket.PrintTicket(c, _MetierDebit, false, "", "", false);
+					if (Imprimer)
+						ImpressionDirect.ParamIDirect.OptionIDirect.PortTicket.PrintTicket(c, _MetierDebit, false, "", "", false);
 					No_Ticket = _MetierDebit.GetLigVteNDebit();
 				}
 				return DialogResult.OK;
