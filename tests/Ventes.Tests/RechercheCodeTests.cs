@@ -36,7 +36,7 @@ namespace Ventes.Tests
 			bon.SetBonNoMonnaies(Base.Monnaie);
 			bon.Sauvegarde(_C.B.Ctx);
 			foreach (string t in new[] { "rev_reglement", "reglement" })
-				_C.B.Sql("INSERT INTO " + t + " (no_rev_reglement, no_reglement, type_reg, libelle, flag, no_monnaies) VALUES (@p0, @p0, 'avr', 'Avoir', @p1, @p2) ON CONFLICT DO NOTHING", Base.No(81), (int)DalvaFen.ComportementReglement.Avoir, Base.Monnaie);
+				_C.B.Sql("INSERT INTO " + t + " (no_rev_reglement, no_reglement, type_reg, libelle, flag, no_monnaies) VALUES (@p0, @p0, 'avr', 'Avoir', @p1, @p2) ON CONFLICT DO NOTHING", Base.No(90), (int)DalvaFen.ComportementReglement.Avoir, Base.Monnaie);
 			StandardVentesNF525 vente = Vendre();
 			Saisir(vente, "2600001");
 			Regler(vente, bon.GetBonCode());
@@ -48,12 +48,12 @@ namespace Ventes.Tests
 		{
 			TypeDeCarte(false);
 			// An unsold card of 50.00 of that type (its code of type 12)
-			_C.B.Sql("INSERT INTO code (no_code, code, type) VALUES (@p0, '2700260000019', 12) ON CONFLICT DO NOTHING", Base.No(84));
-			_C.B.Sql("INSERT INTO cp_carte (no_cp_carte, no_cp_param, no_code, valeur, date_emit) SELECT @p0, no_cp_param, @p0, 50, now() FROM cp_param WHERE no_critmod = @p1", Base.No(84), Base.CritmodCarte);
+			_C.B.Sql("INSERT INTO code (no_code, code, type) VALUES (@p0, '2700260000019', 12) ON CONFLICT DO NOTHING", Base.No(92));
+			_C.B.Sql("INSERT INTO cp_carte (no_cp_carte, no_cp_param, no_code, valeur, date_emit) SELECT @p0, no_cp_param, @p0, 50, now() FROM cp_param WHERE no_critmod = @p1", Base.No(92), Base.CritmodCarte);
 			StandardVentesNF525 vente = Vendre();
 			Saisir(vente, "2700260000019");
 			Assert.Equal(Base.CritmodCarte, Debit(vente).GetDetVtes().Single().GetNoCritMod());
-			Assert.Equal(Base.No(84), Debit(vente).GetDetVtes().Single().GetCPCarte().GetCPCarteNoCPCarte());
+			Assert.Equal(Base.No(92), Debit(vente).GetDetVtes().Single().GetCPCarte().GetCPCarteNoCPCarte());
 		}
 
 		[Fact]
@@ -68,10 +68,10 @@ namespace Ventes.Tests
 				}
 			TypeDeCarte(true);
 			// The card's size of order 1 (the two digits after the prefix 21 are its order less one), its code
-			_C.B.Sql("INSERT INTO libtaille (no_libtaille, libelle, ordre) VALUES (@p0, '30', 1)", Base.No(85));
-			_C.B.Sql("INSERT INTO article (no_article, no_critmod, no_libtaille, no_magasin, pva) VALUES (@p0, @p1, @p0, @p2, 30)", Base.No(85), Base.CritmodCarte, Base.Magasin);
-			_C.B.Sql("INSERT INTO code (no_code, code, type) VALUES (@p0, '2600085', 0)", Base.No(85));
-			_C.B.Sql("INSERT INTO critcode (no_critcode, no_critmod, no_libtaille, no_code) VALUES (@p0, @p1, @p0, @p0)", Base.No(85), Base.CritmodCarte);
+			_C.B.Sql("INSERT INTO libtaille (no_libtaille, libelle, ordre) VALUES (@p0, '30', 1)", Base.No(93));
+			_C.B.Sql("INSERT INTO article (no_article, no_critmod, no_libtaille, no_magasin, pva) VALUES (@p0, @p1, @p0, @p2, 30)", Base.No(93), Base.CritmodCarte, Base.Magasin);
+			_C.B.Sql("INSERT INTO code (no_code, code, type) VALUES (@p0, '2600085', 0)", Base.No(93));
+			_C.B.Sql("INSERT INTO critcode (no_critcode, no_critmod, no_libtaille, no_code) VALUES (@p0, @p1, @p0, @p0)", Base.No(93), Base.CritmodCarte);
 			StandardVentesNF525 vente = Vendre();
 			Saisir(vente, TemplateObjet.API.Ean13.CalculEan("21001234567"));
 			MetierDebit.DetVte ligne = Debit(vente).GetDetVtes().Single();
@@ -98,18 +98,18 @@ namespace Ventes.Tests
 		[Fact]
 		public void V_et_le_code_d_un_vendeur_change_le_vendeur()
 		{
-			_C.B.Sql("INSERT INTO rev_user (no_rev_user, code_user, nom, prenom) VALUES (@p0, 83, 'Martin', 'Luc') ON CONFLICT DO NOTHING", Base.No(83));
-			_C.B.Sql("INSERT INTO vendeur (no_vendeur, code_vendeur, nom, no_rev_user) VALUES (@p0, 83, 'Martin', @p0) ON CONFLICT DO NOTHING", Base.No(83));
+			_C.B.Sql("INSERT INTO rev_user (no_rev_user, code_user, nom, prenom) VALUES (@p0, 83, 'Martin', 'Luc') ON CONFLICT DO NOTHING", Base.No(91));
+			_C.B.Sql("INSERT INTO vendeur (no_vendeur, code_vendeur, nom, no_rev_user) VALUES (@p0, 83, 'Martin', @p0) ON CONFLICT DO NOTHING", Base.No(91));
 			StandardVentesNF525 vente = Vendre();
 			Taper(vente, "v83");
-			Caisse.Attendre(() => Debit(vente).GetVendeur()?.No_Vendeur == Base.No(83), "le vendeur");
+			Caisse.Attendre(() => Debit(vente).GetVendeur()?.No_Vendeur == Base.No(91), "le vendeur");
 			Assert.Empty(Debit(vente).GetDetVtes());
 			// The sale is written with that seller
 			Saisir(vente, "2600001");
 			Regler(vente, "esp2", 40m);
 			Terminer(vente);
 			Caisse.Attendre(() => _C.Recu("ParamsITicket").Contains("TOTAL"), "le ticket");
-			Assert.Equal(Base.No(83), _C.B.Sql("SELECT max(no_vendeur) FROM detvte WHERE no_ligvte IN " + Ventes));
+			Assert.Equal(Base.No(91), _C.B.Sql("SELECT max(no_vendeur) FROM detvte WHERE no_ligvte IN " + Ventes));
 		}
 	}
 }

@@ -36,10 +36,10 @@ namespace Ventes.Tests
 		public void La_remise_en_aveugle_s_ouvre_et_s_enregistre_un_jour_paye_par_cheque_seulement()
 		{
 			// A cheque and cash counted blind (payment types without a currency of their own), the day's one sale paid by cheque
-			foreach (var r in new[] { (Base.No(80), "chqa", "Chèque compté", DalvaFen.ComportementReglement.Cheque), (Base.No(81), "espa", "Espèces comptées", DalvaFen.ComportementReglement.Especes) })
+			foreach (var r in new[] { (Base.No(94), "chqa", "Chèque compté", DalvaFen.ComportementReglement.Cheque), (Base.No(95), "espa", "Espèces comptées", DalvaFen.ComportementReglement.Especes) })
 				foreach (string t in new[] { "rev_reglement", "reglement" })
 					_C.B.Sql("INSERT INTO " + t + " (no_rev_reglement, no_reglement, type_reg, libelle, flag) VALUES (@p0, @p0, @p1, @p2, @p3) ON CONFLICT DO NOTHING", r.Item1, r.Item2, r.Item3, (int)r.Item4);
-			_C.B.Sql("UPDATE reglement SET remiseaveugle = true WHERE no_reglement IN (@p0, @p1)", Base.No(80), Base.No(81));
+			_C.B.Sql("UPDATE reglement SET remiseaveugle = true WHERE no_reglement IN (@p0, @p1)", Base.No(94), Base.No(95));
 			Parametre.CurrentUser.Params.SetValue("ParamsVenteEnAveugle", true);
 			StandardVentesNF525 vente = Vendre();
 			Saisir(vente, "2600001");
