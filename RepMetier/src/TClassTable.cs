@@ -519,7 +519,7 @@ namespace RepMetier
 			foreach (string c in t.Champs) _Valeurs[c] = t[c];
 			_Origines = new Dictionary<string, object>(_Valeurs, StringComparer.OrdinalIgnoreCase);
 			MagicNumber = t.MagicNumber;
-			IsCreation = false;
+			IsCreation = t.IsCreation;
 			this.TypeRW = TypeRW;
 			if (_Proprietaire != null)
 				_Proprietaire[ChampCle] = this[ChampCle];

@@ -88,12 +88,11 @@ namespace ralrifen_GestionStock.Metier.Vente
 			return _TypeBon(Comportement);
 		}
 		/// <summary>
-		/// Type de bon repris par un règlement de ce type, au montant fixe comme la vente ajoute un bon
-		/// repris (null : le règlement ne reprend pas de bon).
+		/// Type de bon repris par un règlement de ce type (null : le règlement ne reprend pas de bon).
 		/// </summary>
 		public static TType_Bon? GetTypeBonRetour(ComportementReglement Comportement)
 		{
-			return (Comportement & ComportementReglement.MontantFix) != 0 ? _TypeBon(Comportement) : null;
+			return _TypeBon(Comportement);
 		}
 		/// <summary>
 		/// Type de règlement qui reprend ce bon.
