@@ -505,7 +505,8 @@ namespace RepMetier
 		/// <summary>
 		/// La table principale de Metier (Index) : reprise telle quelle si elle est écrite par ce
 		/// lien (Write), sinon seulement désignée (sa clé et son numéro magique), l'objet lié
-		/// s'écrivant lui-même (Create, Update) ou étant lu (Read).
+		/// s'écrivant lui-même (Create, Update) ou étant lu (Read) : une ligne lue qui n'est pas encore
+		/// en base (un bon que le règlement vient d'émettre) n'est pas une clé primaire.
 		/// </summary>
 		public void LienTClassTable(CMetier Metier, int Index, TypeRW TypeRW)
 		{
@@ -519,7 +520,7 @@ namespace RepMetier
 			foreach (string c in t.Champs) _Valeurs[c] = t[c];
 			_Origines = new Dictionary<string, object>(_Valeurs, StringComparer.OrdinalIgnoreCase);
 			MagicNumber = t.MagicNumber;
-			IsCreation = t.IsCreation;
+			IsCreation = TypeRW == TypeRW.Read && t.IsCreation;
 			this.TypeRW = TypeRW;
 			if (_Proprietaire != null)
 				_Proprietaire[ChampCle] = this[ChampCle];
