@@ -8,7 +8,6 @@ CREATE TABLE IF NOT EXISTS article (
     no_critmod bigint,
     no_libtaille bigint,
     no_magasin bigint,
-    no_classification bigint,
     stock integer NOT NULL DEFAULT 0,
     t_lastmodif timestamp NOT NULL DEFAULT now()
 );
