@@ -118,13 +118,17 @@ namespace NetworkLayer.Tests
                             }
                         case "STOR":
                             {
-                                MemoryStream ms = new MemoryStream();
-                                _Transfer(send, data, ds => ds.CopyTo(ms));
+                                // The file is kept before the client is told that the transfer is complete
+                                _Transfer(send, data, ds =>
+                                {
+                                    MemoryStream ms = new MemoryStream();
+                                    ds.CopyTo(ms);
+                                    byte[] b = ms.ToArray();
+                                    if (TruncateStore && b.Length > 0)
+                                        Array.Resize(ref b, b.Length - 1);
+                                    lock (Files) { Files[path] = b; Dates[path] = DateTime.Now; }
+                                });
                                 data = null;
-                                byte[] b = ms.ToArray();
-                                if (TruncateStore && b.Length > 0)
-                                    Array.Resize(ref b, b.Length - 1);
-                                lock (Files) { Files[path] = b; Dates[path] = DateTime.Now; }
                                 break;
                             }
                         case "SIZE":
