@@ -175,7 +175,7 @@ CREATE TABLE IF NOT EXISTS detvte (
     no_rev_user bigint,
     no_libelleproduit bigint,
     code_ligne integer NOT NULL DEFAULT 0,
-    code varchar(32) NOT NULL DEFAULT '',
+    code varchar(32) DEFAULT '',
     code_tva integer NOT NULL DEFAULT 0,
     libelle varchar(128) NOT NULL DEFAULT '',
     heure timestamp,

@@ -369,20 +369,19 @@ namespace ElneVel
                             }
                         }
                     }
-
-                    // The non-threaded reload is used because this runs inside the worker; the
-                    // imported rows are then ticked.
-                    this.browse.GeneListeNonThread();
-                    this.browse.AnnuleMultiSelect();
-                    foreach (long No in nos)
-                    {
-                        this.browse.AddMultiCheck(this.browse.IndexReference(No.ToString()));
-                    }
                 };
                 CronImportTraitment.TraitmentComplete += delegate(Traitment Source, Exception Error, ref bool ExceptionHandled)
                 {
                     if (Error == null)
                     {
+                        // The list is reloaded at once, on the window's thread; the imported rows
+                        // are then ticked.
+                        this.browse.GeneListeNonThread();
+                        this.browse.AnnuleMultiSelect();
+                        foreach (long No in nos)
+                        {
+                            this.browse.AddMultiCheck(this.browse.IndexReference(No.ToString()));
+                        }
                         // nos stays empty when the file holds no task but also when every task
                         // failed, and both cases show the "none found" message.
                         if (nos.Count == 0)

@@ -38,7 +38,7 @@ namespace fenroLix.Tests
 		}
 
 		[Fact]
-		public void A_sales_file_writes_each_ticket_at_its_time()
+		public void A_sales_file_writes_each_ticket_at_its_time_with_its_lines_given_by_sub_family()
 		{
 			long prm = _B.Referencier(TImp.Vente, i =>
 			{
@@ -63,7 +63,9 @@ namespace fenroLix.Tests
 			string ventes = "(SELECT no_ligvte FROM ligvte WHERE no_entvte IN (SELECT no_entvte FROM entvte WHERE no_magasin = " + mag + "))";
 			_B.Nettoyer("DELETE FROM detvte WHERE no_ligvte IN " + ventes + "; DELETE FROM modreg WHERE no_ligvte IN " + ventes + "; DELETE FROM ligvte WHERE no_ligvte IN " + ventes
 				+ "; DELETE FROM gestioncaisse WHERE no_entvte IN (SELECT no_entvte FROM entvte WHERE no_magasin = " + mag + "); DELETE FROM entvte WHERE no_magasin = " + mag);
-			string f = _B.Fichier("ventes.csv", "m1;2026-12-10;1;" + ean + ";1;20;20;10:15;" + rg + ";20\nm1;2026-12-10;2;" + ean + ";1;35;35;11:40;" + rg + ";35\n");
+			// Lines without a barcode are sold by the import's sub-family: one beside a barcode line, one alone on its ticket
+			string f = _B.Fichier("ventes.csv", "m1;2026-12-10;1;" + ean + ";1;20;20;10:15;" + rg + ";20\nm1;2026-12-10;1;;1;15;15;10:15;" + rg + ";15\nm1;2026-12-10;2;" + ean + ";1;35;35;11:40;" + rg + ";35\n"
+				+ "m1;2026-12-10;3;;1;15;15;12:05;" + rg + ";15\n");
 			using (RepGestionBase.ContexteReplicateur ctx = Tache(out long rev))
 			{
 				IEReplicateur iei = new IEReplicateur(ctx, prm.ToString());
@@ -72,9 +74,10 @@ namespace fenroLix.Tests
 				new IVente(iei, ctx.UserParams, iei.OptionImp, prm, sf, vendeur, false, 0, false).Importer(f, ctx);
 			}
 
-			Assert.True(Equals(2L, _B.Sql("SELECT count(*) FROM ligvte WHERE no_ligvte IN " + ventes)), string.Join("\n", _B.Journal));
-			Assert.Equal("10:15 11:40", _B.Sql("SELECT string_agg(to_char(heure, 'HH24:MI'), ' ' ORDER BY heure) FROM ligvte WHERE no_ligvte IN " + ventes));
-			Assert.Equal(55m, _B.Sql("SELECT sum(pvtttc) FROM detvte WHERE no_ligvte IN " + ventes));
+			Assert.True(Equals(3L, _B.Sql("SELECT count(*) FROM ligvte WHERE no_ligvte IN " + ventes)), string.Join("\n", _B.Journal));
+			Assert.Equal("10:15 11:40 12:05", _B.Sql("SELECT string_agg(to_char(heure, 'HH24:MI'), ' ' ORDER BY heure) FROM ligvte WHERE no_ligvte IN " + ventes));
+			Assert.Equal(85m, _B.Sql("SELECT sum(pvtttc) FROM detvte WHERE no_ligvte IN " + ventes));
+			Assert.Equal(30m, _B.Sql("SELECT sum(pvtttc) FROM detvte WHERE no_sous_famille = @p0 AND code IS NULL AND no_ligvte IN " + ventes, sf));
 		}
 
 		[Fact]

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.Common;
 using System.Globalization;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Security.Cryptography;
@@ -22,7 +23,8 @@ namespace RepDaemon
 	/// Commandes d'une session : PASSWORD «ancien\nnouveau» (mot de passe du profil, gardé en empreinte
 	/// dans profil.motdepasse), LIVEMSG «YES|NO texte» (relayé aux postes connectés en notification MSG),
 	/// ISOLATION et MODEECOLE «ISOLATE|ISOLATERAPIDE|REJOIN|RESET» (modes du service, rendus aux postes
-	/// en notification SERVICEINFOS), ENQUEUE «date» + travail XML (file du service, exécutée chaque seconde).
+	/// en notification SERVICEINFOS), ENQUEUE «date» + travail XML (file du service, exécutée chaque seconde),
+	/// PUTFILE, APPENDFILE et DELFILE «nom» (fichiers envoyés par blocs dans la zone du service).
 	/// </summary>
 	public partial class RepDaemonServer
 	{
@@ -121,6 +123,10 @@ namespace RepDaemon
 				case "MODEECOLE":
 					_Mode(Query.Query == "ISOLATION", datas);
 					break;
+				case "PUTFILE":
+				case "APPENDFILE":
+				case "DELFILE":
+					return _Fichier(Query.Query, datas, Query.StringDatas);
 				default:
 					RepQueuedWork travail = SerializableXml<RepQueuedWork>.LoadFromXMLWithError(Query.StringDatas[0]);
 					DateTime date = datas == "" ? default(DateTime) : DateTime.Parse(datas, CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind);
@@ -129,6 +135,27 @@ namespace RepDaemon
 					break;
 			}
 			return RepMessage.BuildAnswer(RepAnswerCode.OK, "");
+		}
+
+		/// <summary>
+		/// Un fichier de la zone sous le nom donné (un nom choisi quand il est vide) : PUTFILE l'écrit de son
+		/// premier bloc (en base64), APPENDFILE y ajoute le suivant, DELFILE l'efface. La réponse porte le nom.
+		/// </summary>
+		private RepMessage _Fichier(string Commande, string Nom, string[] Blocs)
+		{
+			if (Nom == "")
+				Nom = Guid.NewGuid().ToString();
+			string chemin = Path.Combine(Path.GetFullPath(Settings.ZonePath), Nom);
+			if (Commande == "DELFILE")
+				File.Delete(chemin);
+			else
+			{
+				Directory.CreateDirectory(Path.GetDirectoryName(chemin));
+				byte[] bloc = Convert.FromBase64String(Blocs[0]);
+				using (FileStream f = new FileStream(chemin, Commande == "PUTFILE" ? FileMode.Create : FileMode.Append))
+					f.Write(bloc, 0, bloc.Length);
+			}
+			return RepMessage.BuildAnswer(RepAnswerCode.OK, Nom);
 		}
 
 		/// <summary>

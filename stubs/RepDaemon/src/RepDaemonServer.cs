@@ -137,6 +137,9 @@ namespace RepDaemon
 					case "ISOLATION":
 					case "MODEECOLE":
 					case "ENQUEUE":
+					case "PUTFILE":
+					case "APPENDFILE":
+					case "DELFILE":
 						return _Commande(Peer, Query);
 					case "WRITEBASE":
 					case "TRANSACTION":
