@@ -245,7 +245,8 @@ namespace evroBex
                 {
                     if (this.MetierCPCarte == null) { return true; }
 
-                    return this.MetierCPCarte.GetCPCarteNoCPCarte() == null;
+                    // A card line's unsold card (typed by its code) is sold here, as a new one.
+                    return this.MetierCPCarte.GetCPCarteNoCPCarte() == null || _ModReg["detvte"] != null && !this.MetierCPCarte.GetCPCarteVendue();
                 }
             }
             public MetierCPCarte MetierCPCarte { 

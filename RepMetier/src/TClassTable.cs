@@ -516,14 +516,24 @@ namespace RepMetier
 				LienTClassTable(t);
 				return;
 			}
+			_Designer(t, TypeRW);
+			if (_Proprietaire != null)
+				_Proprietaire[ChampCle] = this[ChampCle];
+		}
+		/// <summary>
+		/// Cette ligne et ses lignes liées (le code d'un bon) désignent la ligne t et les siennes.
+		/// </summary>
+		void _Designer(TClassTable t, TypeRW TypeRW)
+		{
 			_Valeurs.Clear();
 			foreach (string c in t.Champs) _Valeurs[c] = t[c];
 			_Origines = new Dictionary<string, object>(_Valeurs, StringComparer.OrdinalIgnoreCase);
 			MagicNumber = t.MagicNumber;
 			IsCreation = TypeRW == TypeRW.Read && t.IsCreation;
 			this.TypeRW = TypeRW;
-			if (_Proprietaire != null)
-				_Proprietaire[ChampCle] = this[ChampCle];
+			foreach (TClassTable e in _Enfants)
+				if (!(e is TClassTables) && t._Enfants.FirstOrDefault(x => x.Alias == e.Alias && !(x is TClassTables)) is TClassTable l)
+					e._Designer(l, TypeRW);
 		}
 		/// <summary>
 		/// Le champ de la table principale de Metier prendra le numéro de cette ligne.

@@ -113,8 +113,10 @@ namespace ralrifen_GestionStock.Metier.Vente
 			_Code["type"] = (int)TTypeDeCode.Bon;
 		}
 		public TType_Bon GetBonTypeBon() { return (TType_Bon)Convert.ToInt32(_Bon["type_bon"] ?? 0); }
+		static long _Compteur;
 		/// <summary>
-		/// Type du bon ; un bon sans code reçoit un code EAN13 (2, le type, un compteur).
+		/// Type du bon ; un bon sans code reçoit un code EAN13 (2, le type, un compteur), le compteur
+		/// suivant celui des bons en base et des bons déjà codés ici (ceux d'une vente pas encore écrite).
 		/// </summary>
 		public void SetBonTypeBon(ContexteMetier ContexteMetier, TType_Bon TypeBon)
 		{
@@ -122,6 +124,7 @@ namespace ralrifen_GestionStock.Metier.Vente
 			if (string.IsNullOrEmpty(GetBonCode()))
 			{
 				long cpt = ContexteMetier.SqlQueryScalar<long>("SELECT COALESCE(MAX(no_bon >> 14), 0) + 1 FROM bon");
+				lock (_Types) cpt = _Compteur = Math.Max(cpt, _Compteur + 1);
 				SetBonCode(Ean13.CalculEan(string.Format(CultureInfo.InvariantCulture, "2{0}{1:D10}", (int)TypeBon % 10, cpt * 100 + ContexteMetier.NUR % 100)));
 			}
 		}
