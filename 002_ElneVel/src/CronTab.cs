@@ -509,6 +509,7 @@ namespace ElneVel
             this.browseColumnHeader8,
             this.browseColumnHeader7});
             this.browse.GuidBrowse = "{D7241EDE-EC60-4B95-AC09-FDEA7ADEE901}";
+            this.browse.MultiSelect = true;
             this.browse.Rights = ((IOLicence.CSTRights)(((IOLicence.CSTRights.MATRIX_ENABLED | IOLicence.CSTRights.MATRIX_ADD_MODIFY)
                         | IOLicence.CSTRights.MATRIX_DELETE)));
             this.browse.Size = new System.Drawing.Size(694, 210);

@@ -79,10 +79,18 @@ namespace RepGestionBase
 				dus = QueuedWorks.Where(w => w.Key <= Now).OrderBy(w => w.Key).ToList();
 				QueuedWorks.RemoveAll(dus.Contains);
 			}
+			// Un travail qui échoue est journalisé ; les autres dus avec lui s'exécutent quand même.
 			foreach (KeyValuePair<DateTime, RepQueuedWork> w in dus)
 			{
-				w.Value.SetFromBase(0, w.Key);
-				w.Value.Run(new ProgressTraitment(), this, w.Key);
+				try
+				{
+					w.Value.SetFromBase(0, w.Key);
+					w.Value.Run(new ProgressTraitment(), this, w.Key);
+				}
+				catch (Exception ex)
+				{
+					logger.ULog.AppLog.Warning(ex, "File des travaux du service");
+				}
 			}
 			return dus.Count;
 		}

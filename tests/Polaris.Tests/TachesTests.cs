@@ -64,7 +64,7 @@ namespace Polaris.Tests
 				f.Close();
 			Application.DoEvents();
 			_Boites.Dispose();
-			Session.Sql("DELETE FROM crontab WHERE no_crontab = @p0 OR libelle = 'contrôle du soir'", _No);
+			Session.Sql("DELETE FROM crontab WHERE no_crontab = @p0 OR libelle IN ('contrôle du soir', 'contrôle du matin')", _No);
 		}
 
 		static T Champ<T>(object Objet, string Nom)
@@ -160,22 +160,37 @@ namespace Polaris.Tests
 			Session.Attendre(() => _Messages.Contains("La tâche automatisée spécifiée est inconnue !"), "erreur montrée");
 		}
 
+		/// <summary>
+		/// Deux tâches cochées s'exportent dans un fichier ; réimporté, une autre tâche choisie, la
+		/// fiche qui s'ouvre est celle d'une tâche importée.
+		/// </summary>
 		[Fact]
 		public void Une_tache_exportee_en_crons_se_reimporte_pour_l_utilisateur_et_le_service()
 		{
 			_Fichier = Path.Combine(Path.GetTempPath(), "polaris-" + Guid.NewGuid().ToString("N") + ".crons");
+			long autre = _No + 1;
+			Session.Sql("INSERT INTO crontab (no_crontab, no_profil, no_rep_replicateur, libelle, operation, lastexecution, nextexecution) SELECT @p0, no_profil, no_rep_replicateur, 'contrôle du matin', operation, lastexecution, nextexecution FROM crontab WHERE no_crontab = @p1", autre, _No);
 			CronTab f = Liste();
+			Browse.Browse b = Champ<Browse.Browse>(f, "browse");
+			Session.Attendre(() => b.IndexReference(autre.ToString()) >= 0, "liste des deux tâches");
+			b.AddMultiCheck(b.IndexReference(_No.ToString()));
+			b.AddMultiCheck(b.IndexReference(autre.ToString()));
 			_Dialogue = Champ<FileDialog>(f, "saveFileDialog1");
 			Champ<ToolStripMenuItem>(f, "toolStripMenuItemExport").PerformClick();
 			Session.Attendre(() => _Messages.Contains("Les tâches sélectionnées ont bien été exportées !"), "export");
 			Assert.Contains("contrôle du soir", File.ReadAllText(_Fichier));
+			Assert.Contains("contrôle du matin", File.ReadAllText(_Fichier));
 
 			Session.Sql("DELETE FROM crontab WHERE no_crontab = @p0", _No);
+			b.SetSelected(autre.ToString());
+			object ouverte = null;
+			b.EventModification += (o, e) => ouverte = e.ChampDeSelection;
 			_Dialogue = Champ<FileDialog>(f, "openFileDialog1");
 			Champ<ToolStripMenuItem>(f, "toolStripMenuItemImport").PerformClick();
 			Session.Attendre(() => _Messages.Contains("Toutes les tâches ont bien été importées depuis le fichier !"), "import");
 			// La fiche de la tâche importée s'ouvre ; sans licence son plug-in n'est pas offert
 			Session.Attendre(() => _Messages.Contains("La tâche automatisée spécifiée est inconnue !"), "fiche de la tâche importée");
+			Assert.NotNull(Session.Sql("SELECT libelle FROM crontab WHERE no_crontab = @p0 AND no_crontab <> @p1", Convert.ToInt64(ouverte), autre));
 			Assert.Equal(Controle, Session.Sql("SELECT operation FROM crontab WHERE libelle = 'contrôle du soir' AND no_profil = 1 AND no_rep_replicateur = @p0", Convert.ToInt64(SGBDM.Replicateur.CurrentService.NoReplicateur)));
 			File.Delete(_Fichier);
 		}

@@ -60,6 +60,7 @@ namespace Port.Tests
 						lock (service.Server.Daemon.QueuedWorks)
 							file = service.Server.Daemon.QueuedWorks.Select(w => w.Value).OfType<UMessage>().FirstOrDefault(m => m.Subject.StartsWith("Ticket " + md.GetLigVteNoLigVte()));
 					Assert.NotNull(file);
+					Assert.True(file.BigBodyIsHTML);
 					Assert.Equal(new[] { "logo1.jpg", "barre.jpg" }, file.LinkedResources.Select(a => a.Name));
 					string zone = service.Server.Daemon.Config.ZonePath;
 					Assert.Equal("%PDF-1.4 ticket", File.ReadAllText(Path.Combine(zone, file.Attachements.Single().DataFilename)));

@@ -101,6 +101,40 @@ namespace norroZo.Tests
 			}
 		}
 
+		/// <summary>
+		/// A message sent in the store's name warns the system alerts' profiles of its temporary error;
+		/// with none, its run throws, and the work due with it still runs.
+		/// </summary>
+		[Fact]
+		public void A_work_that_throws_leaves_the_works_due_with_it_to_run()
+		{
+			long mag = Magasin("Magasin", 0);
+			ContexteReplicateur marie = Utilisateur("marie" + mag, mag, out long prof);
+			string depot = Path.Combine(Path.GetTempPath(), "depot" + mag), piece = Path.GetTempFileName();
+			Directory.CreateDirectory(depot);
+			File.WriteAllText(piece, "ticket");
+			File.WriteAllText(Path.Combine(depot, "ticket.txt"), "ancien");
+			try
+			{
+				UMessage ticket = new UMessage { Subject = "Ticket", BigBody = "Ci-joint." };
+				ticket.AddRecipient("file://" + depot);
+				ticket.AddAttachment(UMessageAttachment.CreateFromFile(piece, "ticket.txt"));
+				ticket.Send(marie, "MAGASIN");
+				UMessage inventaire = new UMessage { Subject = "Inventaire", BigBody = "Ci-joint." };
+				inventaire.AddRecipient("file://" + depot);
+				inventaire.AddAttachment(UMessageAttachment.CreateFromFile(piece, "inventaire.txt"));
+				inventaire.Send(marie);
+
+				Assert.Equal(2, _Daemon.RunQueuedWorks(DateTime.UtcNow));
+				Assert.Equal("ticket", File.ReadAllText(Path.Combine(depot, "inventaire.txt")));
+			}
+			finally
+			{
+				Directory.Delete(depot, true);
+				File.Delete(piece);
+			}
+		}
+
 		[Fact]
 		public void A_mail_goes_to_the_smtp_gateway()
 		{

@@ -62,7 +62,7 @@ namespace RepGestionBase.Utilitaire.IMessage
 		public string Subject = "";
 		public string SmallBody = "";
 		public string BigBody = "";
-		public bool BigBodyIsHTML;
+		public bool BigBodyIsHTML = true;
 		public string AttachmentName = "";
 		public bool ZipAttachement;
 		public bool Advertising;
