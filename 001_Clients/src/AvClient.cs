@@ -32,6 +32,7 @@ namespace Clients
 	public class AvClient : UserControl
 	{
         private long? _NextChoix = null;
+        private string _TexteChoix = null;
 
         private IContainer components = null;
         private Button vBClient;
@@ -47,6 +48,8 @@ namespace Clients
         {
             if (vClient.Text.Trim().Length > 0)
             {
+                if (_NextChoix != null && vClient.Text == _TexteChoix)
+                    return;
                 // Any new search clears the previous choice first, so CheckMustExist fails until a
                 // result is selected.
                 _NextChoix = null;
@@ -96,7 +99,7 @@ namespace Clients
                         _NextChoix = client.No_Membre;
                         // The pick-list only fills the text; the id is already kept in _NextChoix,
                         // so the later tab press must not search again by name.
-                        vClient.Text = client.Nom.ToUpper() + " " + client.Premon.StylePrenom();
+                        vClient.Text = _TexteChoix = client.Nom.ToUpper() + " " + client.Premon.StylePrenom();
                     };
                     Source.CloseProgressWindow();
                     won.ApresParentReactive += (sender, e) =>
@@ -112,7 +115,7 @@ namespace Clients
                 {
                     QueVeuxTu.RetourClient info = (QueVeuxTu.RetourClient)Traitment.Informations[0];
                     _NextChoix = info.No_Membre;
-                    vClient.Text = info.Nom.ToUpper() + " " + info.Premon.StylePrenom();
+                    vClient.Text = _TexteChoix = info.Nom.ToUpper() + " " + info.Premon.StylePrenom();
                 }
                 else
                 {
@@ -154,7 +157,7 @@ namespace Clients
             }, (Traitment t) => {
                 // Runs after the query; if no row matched, nom and prenom stay empty and the text
                 // becomes a single space.
-                vClient.Text = nom.ToUpper() + " " + prenom.StylePrenom();
+                vClient.Text = _TexteChoix = nom.ToUpper() + " " + prenom.StylePrenom();
             });
         }
 
