@@ -52,7 +52,7 @@ namespace Clients.Carte
 				avValidite.SelectedItem = option.Validite;
 				vNumericNbj.ValueInt = option.NbJour;
 				vScriptDate.Text = option.ScriptDate;
-				vMessageFin.Lines = option.MessageFin.Split('\n');
+				vMessageFin.Lines = option.MessageFin.Split(new string[] { "\r\n", "\n" }, StringSplitOptions.None);
 				vCheckFiltre.Checked = option.Filtre;
 				extractComponent1.XMLFilter = option.DonneeFiltre;
 				vCheckSansSolde.Checked = option.SansSolde;
