@@ -94,6 +94,7 @@ namespace Clients
             EnableParametre("AutorisationRGPDEvènement1", vLabelEvt1, vNumericUpDownJJ2, avComboMonthMM2, vNumericUpDownAA2);
             EnableParametre("AutorisationRGPDEvènement2", vLabelEvt2, vNumericUpDownJJ3, avComboMonthMM3, vNumericUpDownAA3);
             EnableParametre("AutorisationRGPDCompteDépart", vLabel1, vCompte);
+            ((Control)this.vCompte).Enabled = ((Control)this.vCompte).Enabled && Replicateur.CurrentRights.ContainsAll(CSTRights.Compte_comptedepart);
             EnableParametre("AutorisationRGPDCritere1", vLabelCrit1, vNumericUpDownCrit1);
             EnableParametre("AutorisationRGPDCritere2", vLabelCrit2, vNumericUpDownCrit2);
             EnableParametre("AutorisationRGPDCritere3", vLabelCrit3, vNumericUpDownCrit3);

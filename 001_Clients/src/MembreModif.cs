@@ -66,6 +66,7 @@ namespace Clients
             ClientsModif.EnableParametre("AutorisationRGPDEvènement1", vLabelEvt1, vNumericUpDownJJ2, avComboMonthMM2, vNumericUpDownAA2);
             ClientsModif.EnableParametre("AutorisationRGPDEvènement2", vLabelEvt2, vNumericUpDownJJ3, avComboMonthMM3, vNumericUpDownAA3);
             ClientsModif.EnableParametre("AutorisationRGPDCompteDépart", vLabel1, vCompte);
+            vCompte.Enabled = vCompte.Enabled && SGBDM.Replicateur.CurrentRights.ContainsAll(IOLicence.CSTRights.Compte_comptedepart);
             ClientsModif.EnableParametre("AutorisationRGPDCritere1", vLabelCrit1, vNumericUpDownCrit1);
             ClientsModif.EnableParametre("AutorisationRGPDCritere2", vLabelCrit2, vNumericUpDownCrit2);
             ClientsModif.EnableParametre("AutorisationRGPDCritere3", vLabelCrit3, vNumericUpDownCrit3);

@@ -154,5 +154,27 @@ namespace Clients.Tests
 			liste.BSupprimer.PerformClick();
 			Session.Attendre(() => Session.Sql("SELECT count(*) FROM membre WHERE no_membre = @p0 AND quarantaine = 0", no).Equals(0L), "suppression");
 		}
+
+		/// <summary>Sans le droit du compte de départ (son réglage RGPD à sa valeur par défaut), la fiche d'un nouveau client ne l'offre pas.</summary>
+		[Fact]
+		public void Sans_son_droit_le_compte_de_depart_est_ferme_dans_la_fiche()
+		{
+			LienSGBDM.SGBDM.Replicateur.CurrentRights.Revoke(IOLicence.CSTRights.Compte_comptedepart);
+			try
+			{
+				ListeClients l = (ListeClients)Session.Menu("&Clients|&Fiche clients", "ListeClients");
+				Browse.Browse liste = Session.Champ<Browse.Browse>(l, "browse1");
+				Session.Attendre(() => ((Control)liste.BCreer).Enabled, "liste lue");
+				liste.BCreer.PerformClick();
+				RecordObjectContainer f = null;
+				// Son libellé, que le réglage seul ouvre, est offert.
+				Session.Attendre(() => (f = l.OwnedForms.OfType<RecordObjectContainer>().FirstOrDefault()) != null && f.IsShown && Session.Champ<Control>(f.Child, "vLabel1").Enabled, "fiche");
+				Assert.False(Session.Champ<Control>(f.Child, "vCompte").Enabled);
+			}
+			finally
+			{
+				LienSGBDM.SGBDM.Replicateur.CurrentRights.Add(IOLicence.CSTRights.Compte_comptedepart);
+			}
+		}
 	}
 }
