@@ -287,7 +287,7 @@ namespace Clients
                 // An empty tag splits into a single empty item, which takes no include and leaves
                 // the filter fully reset.
                 string[] LstItems = (b.Tag as string).Split(',');
-                if (LstItems.Length > 1)
+                if (LstItems.Length > 1 || LstItems[0].Trim() != "")
                 {
                     // Everything is excluded first, then only this kind's keys are included back,
                     // so the list shows just those payment modes.
