@@ -163,7 +163,7 @@ namespace Clients
 				else if (ContextControl is ClientsModif)
 				{
 					ClientsModif f = ContextControl as ClientsModif;
-					csql += "c.no_membre = '" + _EscapeSql(f.Reference) + "' AND ";
+					csql += "(c.no_membre = '" + _EscapeSql(f.Reference) + "' OR ";
 					if (f.vCheckCompte.Checked)
 					{
 						csql += $"c.no_membre IN (SELECT m1.no_membre FROM membre AS m1 WHERE m1.no_familleclient IN(SELECT a1.no_familleclient FROM membre AS a1 WHERE a1.no_membre = '{_EscapeSql(f.Reference)}'))";
@@ -172,6 +172,7 @@ namespace Clients
 					{
 						csql +=$"c.no_membre = '{_EscapeSql(f.Reference)}'";
                     }
+                    csql += ")";
                     _No_Membre = f.Reference;
                 }
                 else if (ContextControl is MembreModif)
