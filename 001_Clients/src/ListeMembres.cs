@@ -63,6 +63,7 @@ namespace Clients
                         // "false" as the extra WHERE clause makes the list empty when no parent
                         // row is selected.
                         tmp = "false";
+                        _No_FamilleClient = "";
                     }
                     vDefClient.Visible   = true;
                     vDefMembre.Visible   = true;
