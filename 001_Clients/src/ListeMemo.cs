@@ -56,8 +56,8 @@ namespace Clients
 				// them.
 				if (_First)
 				{
-					// Splitting on '\n' leaves any '\r' at line ends inside each line.
-					vTextBox1.Lines = Memo.Split('\n');
+					// Splitting on both "\r\n" and '\n' keeps no '\r' at line ends inside each line.
+					vTextBox1.Lines = Memo.Split(new string[] { "\r\n", "\n" }, StringSplitOptions.None);
 				}
 
 				
