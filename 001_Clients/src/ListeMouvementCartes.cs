@@ -211,7 +211,7 @@ namespace Clients
                     {
                         // Without a valid selection this literal fills IN(...), so the query stays
                         // well-formed.
-                        key_ref = "false";
+                        key_ref = "0";
                     }
                 }
                 //Si cartes

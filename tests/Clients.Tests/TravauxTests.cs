@@ -502,5 +502,59 @@ namespace Clients.Tests
 			Session.Patienter(100);
 			Assert.DoesNotContain(Application.OpenForms.OfType<RecordObjectContainer>(), c => c.Child is MembreModif);
 		}
+
+		/// <summary>La liste des clients relue sans ligne : l'onglet des mouvements des cartes se lit vide, sans erreur.</summary>
+		[Fact]
+		public void Sans_client_choisi_l_onglet_des_mouvements_des_cartes_se_lit_vide()
+		{
+			ListeClients l = (ListeClients)Session.Menu("&Clients|&Fiche clients", "ListeClients");
+			Browse.Browse liste = Session.Champ<Browse.Browse>(l, "browse1");
+			Session.Attendre(() => ((Control)liste.BCreer).Enabled, "liste lue");
+			liste.SqlAddWhere = "false";
+			liste.GeneListe();
+			Session.Attendre(() => liste.Items.Count == 0 && !liste.SelectValide(), "liste sans choix");
+			Browse.Browse mouvements = Onglet<ListeMouvementCartes>(l, "browseCartes");
+			Session.Patienter(100);
+			Assert.Equal(0, mouvements.Items.Count);
+			Assert.DoesNotContain(Session.Boites, b => b.StartsWith("journal"));
+		}
+
+		/// <summary>
+		/// Un second client fait membre de la famille d'un client au compte familial (la case Compte de sa fiche) : la vente
+		/// faite avec la carte du membre se montre dans l'onglet des factures de la fiche du client.
+		/// </summary>
+		[Fact]
+		public void L_onglet_des_factures_d_un_compte_familial_montre_la_vente_d_un_membre()
+		{
+			ListeClients l = Client(out long no);
+			long membre = FicheClientsTests.Creer(l, _Nom + "m");
+			long famille = Convert.ToInt64(Session.Sql("SELECT no_familleclient FROM membre WHERE no_membre = @p0", membre));
+			_Nettoyage.Add("DELETE FROM familleclient WHERE no_familleclient = " + famille);
+			_Nettoyage.Add("DELETE FROM adresses WHERE no_adresses IN (SELECT no_adresses FROM familleclient WHERE no_familleclient = " + famille + ")");
+			_Nettoyage.Add("DELETE FROM membre WHERE no_membre = " + membre);
+			_Nettoyage.Add("DELETE FROM carte WHERE no_membre = " + membre);
+			_Nettoyage.Add("DELETE FROM codecarte WHERE no_carte IN (SELECT no_carte FROM carte WHERE no_membre = " + membre + ")");
+			torbeZo.MetierClient.ToMembre(new LienSGBDM.ContexteFrontEnd(new TemplateObjet.ProgressTraitment()), membre, no);
+			long carte = Convert.ToInt64(Session.Sql("SELECT no_carte FROM carte WHERE no_membre = @p0", membre));
+			long jour = Ligne("entvte", "no_magasin, caisse, date_vte", 1L, 1, DateTime.Today);
+			long vente = Ligne("ligvte", "no_entvte, no_carte, n_debit, libelle, version, heureutc, no_rev_profil", jour, carte, 4244L, "Vente test", 600000000000000000L, DateTime.UtcNow, 1L);
+			Ligne("detvte", "no_ligvte, qt_vte, pvtht, pvtttc", vente, 1, 100m, 120m);
+
+			Browse.Browse liste = Session.Champ<Browse.Browse>(l, "browse1");
+			liste.SqlAddWhere = "m.no_membre = " + no;
+			liste.GeneListe(no);
+			Session.Attendre(() => liste.Items.Count == 1 && liste.SelectValide() && ((Control)liste.BModifier).Enabled, "client");
+			liste.BModifier.PerformClick();
+			RecordObjectContainer f = null;
+			Session.Attendre(() => (f = l.OwnedForms.OfType<RecordObjectContainer>().FirstOrDefault()) != null && f.IsShown, "fiche");
+			Assert.True(Session.Champ<CheckBox>(f.Child, "vCheckCompte").Checked);
+			ListeFactures onglet = Session.Champ<object[]>(f, "_LoadedAddons").OfType<ListeFactures>().Single();
+			TabPage page = Assert.IsAssignableFrom<TabPage>(onglet.Parent);
+			((TabControl)page.Parent).SelectedTab = page;
+			Session.Patienter(20);
+			onglet.ContextControlChanged(f.Child, true);
+			Browse.Browse factures = Session.Champ<Browse.Browse>(onglet, "browseFactures");
+			Session.Attendre(() => factures.Items.Count == 1, "la vente du membre");
+		}
 	}
 }
