@@ -118,7 +118,6 @@ namespace Clients
             _MetierClient.ForceInsertionImport = false;
 
             browseCliDiffusion1.Liste = _MetierClient.GetDiffusions(ctx);
-            this.browseCliDiffusion1.GeneListeNonThread();
 
             return _MetierClient;
         }
@@ -397,6 +396,7 @@ namespace Clients
         protected override void DataLoaded(Object LoadedData)
         {
             vTabFormConteneur.PublishContextChanged(this);
+            this.browseCliDiffusion1.GeneListeNonThread();
 
             this.vTextBoxIdent.Text = _MetierClient.GetMembreIdent();
             this.vTextBoxNom.Text = _MetierClient.GetMembreNom();

@@ -128,7 +128,6 @@ namespace Clients
             // The form reference holds the member number; it must convert to a long.
             _MetierMembre = torbeZo.MetierMembre.LoadFromMembre(c, Convert.ToInt64(_Reference));
             browseCliDiffusion1.Liste = _MetierMembre.GetDiffusions(c);
-            browseCliDiffusion1.GeneListeNonThread();
 
             return _MetierMembre;
         }
@@ -360,6 +359,7 @@ namespace Clients
         protected override void DataLoaded(object LoadedData)
         {
             vTabFormConteneur.PublishContextChanged(this);
+            browseCliDiffusion1.GeneListeNonThread();
 
             vTextBoxIdent.Text = _MetierMembre.GetMembreIdent();
             vTextBoxNom.Text = _MetierMembre.GetMembreNom().ToUpper();

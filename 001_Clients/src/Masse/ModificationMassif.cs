@@ -909,7 +909,6 @@ namespace Clients.Masse
             SGBDM.Action(this.FindForm(), (ContexteFrontEnd c) =>
             {
                 listdiffusion = torbeZo.MetierClient.GetDiffusions(c , null);
-                this.browseCliDiffusion1.GeneListeNonThread();
             }, t =>
             {
                 this.browseCliDiffusion1.Liste = listdiffusion;
