@@ -87,7 +87,7 @@ namespace Clients
             // Must follow InitializeComponent, since the controls passed in only exist from then
             // on. Each setting applies to its label and the fields it covers, so a field added to
             // one of these areas must be added to the matching list.
-            ClientsModif.EnableParametre("AutorisationRGPDRaisonSociale", new Control[] { this.vLabel2, this.vLibelle });
+            ClientsModif.EnableParametre("AutorisationRGPDRaisonSociale", new Control[] { this.vLabel1, this.vRaisonSociale });
             ClientsModif.EnableParametre("AutorisationRGPDAdresse", new Control[] { this.vLabelAdresse, this.vTextBoxAdr1, this.vTextBoxAdr2, this.vTextBoxAdr3 });
             ClientsModif.EnableParametre("AutorisationRGPDCPVille", new Control[] { this.vLabelCP, this.avVille1 });
             ClientsModif.EnableParametre("AutorisationRGPDPays", new Control[] { this.vLabelPays, this.avPays1 });
