@@ -153,8 +153,8 @@ namespace ElneVel.CronTabConfControls
 			_Filter1 = _data.Filters;
 			_Filter2 = _data.ComparativeFilters;
 
-			_data.ComparativeFilters = FilterComponentComparative.XMLFilter;
-			_data.Filters = FilterComponent.XMLFilter;
+			FilterComponentComparative.XMLFilter = _data.ComparativeFilters;
+			FilterComponent.XMLFilter = _data.Filters;
 			avComboBoxEnumPageSize.SelectedItem = _data.PageSize;
 			avLangage1.SelectedLangCode = _data.RenderCultureCode;
 			avComboBoxEnumSF.SelectedItem = _data.SpecialFormat;
