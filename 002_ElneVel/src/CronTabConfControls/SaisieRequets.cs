@@ -51,7 +51,6 @@ namespace ElneVel.CronTabConfControls
             else
             {
                 block = new ExportCronArgs.BlockRequet();
-                _ListeRequete.Add(block);
             }
 
             // Each part is stored as base64 of its UTF-8 bytes; an empty box gives an empty
@@ -62,6 +61,9 @@ namespace ElneVel.CronTabConfControls
             block.b64SqlQueryNext   = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(vTextBoxSQLNext.Text));
             // The cast throws if no set is selected, before the block is marked validated.
             block.Ensemble          = (Ensemble) avComboBoxEnum1.SelectedItem;
+
+            if (!object.ReferenceEquals(block, _No_Interne))
+                _ListeRequete.Add(block);
 
             this._EngOk = true;
             this.Close();
