@@ -849,7 +849,7 @@ namespace ElneVel
                     tabPage2.ResumeLayout();
                 }
             }
-            else
+            else if (tabPage2.Controls.Count > 0)
             {
                 _Tache.Config = ((ICronConfControl)tabPage2.Controls[0]).SaveToString();
             }
