@@ -52,7 +52,7 @@ namespace ElneVel
         }
 
         /// <summary>
-        /// Save errors are logged, not shown; the button's OK dialog result still applies.
+        /// Save errors are logged, not shown; the dialog stays open when the save fails.
         /// </summary>
         private void vButtonOk_Click(object sender, System.EventArgs e)
         {
@@ -63,6 +63,7 @@ namespace ElneVel
             catch (System.Exception ex)
             {
                 logger.ULog.AppLog.Error(ex);
+                this.DialogResult = DialogResult.None;
             }
         }
 
