@@ -8,6 +8,8 @@ namespace ElneVel.LocalControls
 {
     public partial class BalanceClientsArgsDesigner : VegaControl.VUserControl
     {
+        private string pendingClientsLib;
+
         public EditionsSpec.BalanceClients.BalanceClientsArgs Args
         {
             get
@@ -64,6 +66,8 @@ namespace ElneVel.LocalControls
                 this.frontEndFilterComponent1.XMLFilter = value.Filter;
 
                 this.avComboBoxEnumSort.SelectedItem = value.Sort;
+
+                this.pendingClientsLib = this.vComboBoxLib.Items.Count == 0 ? value.ClientsLib : null;
 
                 // Matches by SQL text, not UID, so a saved query whose text was since edited is
                 // not found.
@@ -143,7 +147,10 @@ namespace ElneVel.LocalControls
                     this.vComboBoxLib.Items.AddRange(libs.ToArray());
 
                     //Modification des informations utiles à la classe d'arguments
-                    this.Args = Args;
+                    EditionsSpec.BalanceClients.BalanceClientsArgs current = Args;
+                    if (this.pendingClientsLib != null)
+                        current.ClientsLib = this.pendingClientsLib;
+                    this.Args = current;
                 })
             .BeginExecute(this.FindForm());
         }
