@@ -68,11 +68,14 @@ namespace ElneVel.LocalControls
                 // Pas les bons droits
                 if (!LienSGBDM.SGBDM.Replicateur.CurrentRights.ContainsAll(new IOLicence.CSTRights[] { IOLicence.CSTRights.REFERENCE_UCRDENTETECRIT64 }))
                 {
-                    // Missing rights only uncheck these boxes and leave them enabled, so the user
-                    // can still tick them again afterwards.
+                    // Missing rights uncheck and disable these boxes, so the user
+                    // cannot tick them again afterwards.
                     this.vCheckBoxDetail.Checked = false;
                     this.vCheckBoxTotal.Checked = false;
                     this.vCheckBoxClients.Checked = false;
+                    this.vCheckBoxDetail.Enabled = false;
+                    this.vCheckBoxTotal.Enabled = false;
+                    this.vCheckBoxClients.Enabled = false;
                 }
                 // Pas les bons droits
                 if (!LienSGBDM.SGBDM.Replicateur.CurrentRights.ContainsAll(new IOLicence.CSTRights[] { IOLicence.CSTRights.REFERENCE_UCRDENTETECRIT65 }))
@@ -96,7 +99,7 @@ namespace ElneVel.LocalControls
         {
             this.vCheckAAA.Enabled = this.vCheckBoxTotal.Checked;
             this.vCheckRB.Enabled = this.vCheckBoxTotal.Checked;
-            this.vCheckEs.Enabled = this.vCheckBoxTotal.Checked;
+            this.vCheckEs.Enabled = this.vCheckBoxTotal.Checked && this.vCheckRB.Checked;
         }
         /// <summary>
         /// The cash deposit option needs a deposit. Unchecking RB disables Es and removes
