@@ -414,29 +414,32 @@ namespace ElneVel.LocalControls
 
         /// <summary>
         /// The host may be written as "server" or "server:port". A non-numeric port makes
-        /// Convert.ToInt32 throw here, outside the try block.
+        /// Convert.ToInt32 throw, and that is reported as a connection error.
         /// </summary>
         private void vButtonCheck_Click(object sender, EventArgs e)
         {
-            string[] Serveurs = vTextBoxHost.Text.Split(':');
-            SmtpClient client;
-            if (Serveurs.Length == 1)
-                client = new SmtpClient(Serveurs[0]);
-            else
-                client = new SmtpClient(Serveurs[0], Convert.ToInt32(Serveurs[1]));
-            client.DeliveryMethod = SmtpDeliveryMethod.Network;
-            client.EnableSsl = vCheckBoxSSL.Checked;
-            client.Credentials = new System.Net.NetworkCredential(vTextBoxUser.Text, vTextBoxPass.Text);
-
             bool Erreur = false;
             try
             {
+                string[] Serveurs = vTextBoxHost.Text.Split(':');
+                SmtpClient client;
+                if (Serveurs.Length == 1)
+                    client = new SmtpClient(Serveurs[0]);
+                else
+                    client = new SmtpClient(Serveurs[0], Convert.ToInt32(Serveurs[1]));
+                client.DeliveryMethod = SmtpDeliveryMethod.Network;
+                client.EnableSsl = vCheckBoxSSL.Checked;
+                client.Credentials = new System.Net.NetworkCredential(vTextBoxUser.Text, vTextBoxPass.Text);
+
                 // A real message is sent to test the settings. Send throws on bad addresses,
                 // refused connections or rejected credentials, and that is reported as a
                 // connection error.
                 MailMessage message = new MailMessage();
-                message.From = new MailAddress(vTextBoxEM.Text);
-                message.To.Add(new MailAddress(vTextAdressEmetteur.Text));
+                foreach (string Adresse in vTextBoxEM.Text.Split(';'))
+                    if (Adresse.Trim() != "")
+                        message.To.Add(new MailAddress(Adresse.Trim()));
+                // The sender is optional: without one, the first recipient sends the test.
+                message.From = vTextAdressEmetteur.Text != "" ? new MailAddress(vTextAdressEmetteur.Text) : message.To[0];
                 client.Send(message);
             }
             catch(Exception  ex)
