@@ -497,7 +497,7 @@ namespace ElneVel.PreparationImpression
             RegistryKey key1 = key.OpenSubKey("Foxit Software", false);
             if (key1 == null)
             {
-                key1 = key.OpenSubKey("Wow6432Node").OpenSubKey("Foxit Software", false);
+                key1 = key.OpenSubKey("Wow6432Node")?.OpenSubKey("Foxit Software", false);
             }
             string path = "";
             try
