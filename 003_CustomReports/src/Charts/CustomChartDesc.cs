@@ -274,8 +274,10 @@ namespace CustomReports.Charts
 			{
 				foreach(CustomChartDataDesc desc in _Series)
 				{
-					// The cast requires every series field to be a BasicField.
-					dependencyUIDs.Add(((BasicField)desc.Field).UID);
+					// Only series whose field is a BasicField contribute a UID.
+					BasicField basicField = desc != null ? desc.Field as BasicField : null;
+					if(basicField != null)
+						dependencyUIDs.Add(basicField.UID);
 				}
 			}
 			return dependencyUIDs;
