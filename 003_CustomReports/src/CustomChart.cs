@@ -251,7 +251,7 @@ namespace CustomReports
                 currentDate = Convert.ToDateTime(revi_data);
 
               // Buckets are set at fixed dates so records fall together: weekly goes back to the
-              // Monday with its time of day kept, monthly uses day 15 (e.g. 3 March 2021 -> 15
+              // Monday at midnight, monthly uses day 15 (e.g. 3 March 2021 -> 15
               // March 2021), yearly uses 15 June.
               switch(currentSerie._DateSmoothing)
               {
@@ -259,6 +259,7 @@ namespace CustomReports
                   currentDate = new DateTime(currentDate.Year,currentDate.Month,currentDate.Day);
                   break;
                 case Charts.CCDateSmoothing.Weekly:
+                  currentDate = currentDate.Date;
                   while(currentDate.DayOfWeek != DayOfWeek.Monday)
                     currentDate = currentDate.AddDays(-1);
                   break;
