@@ -164,7 +164,7 @@ namespace CustomReports
             string  keyDisplaying = "";
 
             // Only month keys are reformatted; every other entity type shows the raw key.
-            if (_Chart.ChartDescription._EntityType == ElementFieldType.Month)
+            if (_Chart.WorkChartDescription._EntityType == ElementFieldType.Month)
             {
                 if (key.Contains("-"))
                 {
