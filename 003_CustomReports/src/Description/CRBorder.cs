@@ -1,6 +1,7 @@
 using System.Xml.Serialization;
 using System.ComponentModel;
 using System.Drawing;
+using System.Globalization;
 using CustomReports.Editor;
 
 namespace CustomReports.Description
@@ -35,7 +36,7 @@ namespace CustomReports.Description
 
         /// <summary>
         /// Serialized form of Color, stored by name; Color.FromName gives an unknown color for a
-        /// name it cannot resolve, and a color that is not named may not survive the round trip.
+        /// name it cannot resolve, so a color that is not named is read back from its ARGB hex name.
         /// </summary>
         [Browsable(false)]
         [XmlElement("color"), DefaultValue("Black")]
@@ -47,7 +48,13 @@ namespace CustomReports.Description
             }
             set
             {
-                Color = Color.FromName(value);
+                Color c = Color.FromName(value);
+                int argb;
+                if (!c.IsKnownColor && int.TryParse(value, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out argb))
+                {
+                    c = Color.FromArgb(argb);
+                }
+                Color = c;
             }
         }
 
