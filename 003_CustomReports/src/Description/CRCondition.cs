@@ -257,7 +257,7 @@ namespace CustomReports.Description
         		case VReport.Constantes.ConditionOperator.Greater: 
         			return (f1 == null ? false : f1.CompareTo(f2) > 0);
         		case VReport.Constantes.ConditionOperator.LessOrEqual: 
-        			return (f1 == null ? f2 == null : f1.CompareTo(f2) <= 0);
+        			return (f1 == null ? true : f1.CompareTo(f2) <= 0);
         		case VReport.Constantes.ConditionOperator.Less: 
         			return (f1 == null ? f2 != null : f1.CompareTo(f2) < 0);
         		// True on the first value and each time it differs from the last; false when
