@@ -130,7 +130,7 @@ namespace CustomReports.Description
         
         /// <summary>
         /// Fills missing anchors: with no left or right, left becomes "0"; with one side and no
-        /// width, right becomes "0". The vertical height falls back to Height if above 0, else to
+        /// width, the missing side becomes "0". The vertical height falls back to Height if above 0, else to
         /// defaultLineHeight.
         /// </summary>
         public virtual void Check(CustomReportDesc workDescription, double defaultLineHeight, double Height)
@@ -140,7 +140,7 @@ namespace CustomReports.Description
 			if (this._Top == null) this._Top = "";
 			if (this._Bottom == null) this._Bottom = "";
         	if (this._Left == "" && this._Right == "") this._Left = "0";
-        	if (this._Left == "" || this._Right == "") { if (this._Width == "") this._Right = "0"; }
+        	if (this._Left == "" || this._Right == "") { if (this._Width == "") { if (this._Left == "") this._Left = "0"; else this._Right = "0"; } }
         	if (this._Top == "" && this._Bottom == "") this._Top = "0";
         	if (this._Top == "" || this._Bottom == "") { if (this._Height == "") { if (Height > 0) this._Height = Height.ToString(); else this._Height = defaultLineHeight.ToString(); } }
         }
