@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Drawing.Design;
 using System.Drawing;
 using System.Xml.Serialization;
+using System.Globalization;
 using static ManagedReports.DataConnectors.ConnectorDesc;
 using ManagedReports.DataConnectors;
 using TemplateObjet;
@@ -107,7 +108,8 @@ namespace CustomReports.Description
     }
 
     /// <summary>
-    /// The text colour is saved by its Color.Name and read back with Color.FromName.
+    /// The text colour is saved by its Color.Name and read back with Color.FromName, or from its
+    /// ARGB hex name when it is not a named colour.
     /// </summary>
     [XmlElement("color")]
     [DefaultValue("black")]
@@ -117,6 +119,9 @@ namespace CustomReports.Description
       get { return _TextColor.Name; }
       set {
         _TextColor = Color.FromName(value);
+        int argb;
+        if (!_TextColor.IsKnownColor && int.TryParse(value, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out argb))
+          _TextColor = Color.FromArgb(argb);
       }
     }
 
