@@ -145,6 +145,89 @@ namespace CustomReports.Tests
 		}
 
 		[Fact]
+		public void Le_pied_de_groupe_repete_sur_chaque_page_reste_dans_la_page()
+		{
+			// Un lot de 120 ventes à Lyon : quatre pages, le pied « Total général » en bas de chacune
+			for (int no = 10; no < 130; no++)
+				Sql($"INSERT INTO {_Table} VALUES ({no}, 7, 'Lyon', 'Article {no}', 10)");
+			CustomReportDesc desc = Maquette();
+			MetierDefinitions.Import(_Ctx, desc.ToXml(), desc.Id);
+
+			using (CustomReport rapport = new CustomReport(_Ctx, desc.Id))
+			{
+				string pdf = rapport.BuildAndRenderToPDF(_Ctx, null, null, null, "Ventes", false, false, "BROUILLON", "7");
+				try
+				{
+					using (PdfDocument doc = PdfDocument.Open(pdf))
+					{
+						Assert.True(doc.NumberOfPages >= 3);
+						// Marge basse de 10 mm
+						double marge = 10 / 25.4 * 72;
+						foreach (var page in doc.GetPages())
+							foreach (var mot in page.GetWords().Where(w => w.Text == "général"))
+								Assert.True(mot.BoundingBox.Bottom >= marge - 0.5, $"page {page.Number} : pied à {mot.BoundingBox.Bottom:F1} pt du bas");
+					}
+				}
+				finally
+				{
+					File.Delete(pdf);
+				}
+			}
+		}
+
+		[Fact]
+		public void Un_groupe_aligne_sur_le_premier_garde_toutes_ses_lignes_sur_les_pages_suivantes()
+		{
+			// Deux colonnes côte à côte sur plusieurs pages : les ventes de Lyon à gauche, celles de Nantes à droite
+			for (int no = 10; no < 90; no++)
+				Sql($"INSERT INTO {_Table} VALUES ({no}, 7, 'Lyon', 'Lyon{no}', 10), ({no + 100}, 7, 'Nantes', 'Nantes{no}', 10)");
+			string article = Brique("article", ElementFieldType.Reference);
+			CustomReportLevelableGroupDesc Colonne(string Magasin, string Gauche)
+			{
+				return new CustomReportLevelableGroupDesc(
+					query: new CustomReportQuery(_Table + ".no_" + _Table, _Table, _Table + ".lot = {{selector}} AND " + _Table + ".magasin = '" + Magasin + "'") { Primary = true }) { Id = Magasin }
+					.AddLevel(new CustomReportLevelDesc(_Table + ".no_" + _Table, new CustomReportBlock(8) { Objects = new CRElement[] { Item(Gauche, "50", "", article) } }));
+			}
+			CustomReportLevelableGroupDesc nantes = Colonne("Nantes", "50");
+			nantes.VAlignOnGroupIndex = 0;
+			CustomReportDesc desc = new CustomReportDesc
+			{
+				Title = new LoadResources.LocalizableString("Ventes par magasin"),
+				Entity = _Table + ".lot",
+				Groups = new[] { Colonne("Lyon", "0"), nantes }
+			};
+			MetierDefinitions.Import(_Ctx, desc.ToXml(), desc.Id);
+
+			using (CustomReport rapport = new CustomReport(_Ctx, desc.Id))
+			{
+				string pdf = rapport.BuildAndRenderToPDF(_Ctx, null, null, null, "Ventes", false, false, "BROUILLON", "7");
+				int pages;
+				string texte = Texte(pdf, out pages);
+				File.Delete(pdf);
+				Assert.True(pages >= 3);
+				for (int no = 10; no < 90; no++)
+				{
+					Assert.Contains("Lyon" + no, texte);
+					Assert.Contains("Nantes" + no, texte);
+				}
+			}
+		}
+
+		[Fact]
+		public void Une_maquette_relue_garde_la_police_choisie()
+		{
+			CustomReportDesc desc = Maquette();
+			desc.FontName = "Segoe UI";
+			desc.FontSize = 10;
+			desc.GeneralHeaders.Head.FontName = "Segoe UI";
+
+			CustomReportDesc relue = SerializableXml<CustomReportDesc>.LoadFromXMLWithError(desc.ToXml());
+			Assert.Equal("Segoe UI", relue.FontName);
+			Assert.Equal(10, relue.FontSize);
+			Assert.Equal("Segoe UI", relue.GeneralHeaders.Head.FontName);
+		}
+
+		[Fact]
 		public void La_maquette_d_une_edition_est_celle_que_nomme_le_parametre_utilisateur()
 		{
 			CustomReportDesc desc = Maquette();

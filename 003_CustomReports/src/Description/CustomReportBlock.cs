@@ -216,7 +216,7 @@ namespace CustomReports.Description
     }
 
     [XmlElement("font")]
-    [DefaultValue("Segoe UI")]
+    [DefaultValue(null)]
     [Category("Style")]
     [DisplayName("Police par défaut")]
     [Description("Famille de police de caractères à utiliser par défault pour les éléments de ce bloc lorsqu'un élément ne la définit pas")]

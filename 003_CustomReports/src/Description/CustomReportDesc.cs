@@ -266,7 +266,7 @@ namespace CustomReports.Description
 		/// Default font name, if null or empty, we use the default font name, also defined as the base font
 		/// </summary>
 		[XmlElement("font")]
-		[DefaultValue("Segoe UI")]
+		[DefaultValue("arial")]
 		[Category("Style")]
 		[DisplayName("Police par défaut")]
 		[Description("Famille de police de caractères à utiliser par défault lorsqu'un élément ne la définit pas")]
@@ -288,7 +288,7 @@ namespace CustomReports.Description
 		/// Defines the base size for the report (in points)
 		/// </summary>
 		[XmlElement("font-size")]
-		[DefaultValue(10)]
+		[DefaultValue(11.0)]
 		[Category("Style")]
 		[DisplayName("Taille de la police")]
 		[Description("Taille de la police de base pour ce rapport, en point. Cette taille sera adaptable pour chaque bloc et chaque élément via un modificateur de taille relatif.")]
