@@ -151,7 +151,7 @@ namespace CustomReports.Drawing
 
 			this._CurrentPageIndex++;
 			// A page already laid out (after SetCurrentLocation went back) is reused from its
-			// start. No content is added to it on this path.
+			// start.
 			if (_CurrentPageIndex < this._Pages.Count)
 			{
 				this._CurrentPage = this._Pages[_CurrentPageIndex];
@@ -163,13 +163,14 @@ namespace CustomReports.Drawing
 				this._Pages.Add(this._CurrentPage);
 				// A new page starts with its full height, so the current footer space is reserved
 				// again on it.
-				SetGroupFooter(this._GroupFooter);
-
-				// If the contents do not fit even on an empty page, moving to another page would
-				// not help, so this throws.
-				if (!this._CurrentPage.TryAddContent(CustomReportFormate, contents))
-					throw new LoadResources.LException(@"Impossible de rendre le groupe {0} : trop volumineux pour être contenu dans une seule page !!", contents);
+				if (this._GroupFooter != null)
+					this._CurrentPage.ReservePageSpace(false, this._GroupFooter.Block._Height);
 			}
+
+			// If the contents do not fit even on an empty page, moving to another page would
+			// not help, so this throws.
+			if (!this._CurrentPage.TryAddContent(CustomReportFormate, contents))
+				throw new LoadResources.LException(@"Impossible de rendre le groupe {0} : trop volumineux pour être contenu dans une seule page !!", contents);
         }
 
 		/// <summary>
