@@ -175,6 +175,7 @@ namespace CustomReports.Drawing
                                 size.Height = autoReturnHeigth + autoReturnTop;
                                 LocalCurrentLineHeight = size.Height;
                             }
+                            lh = System.Math.Max(LocalCurrentLineHeight, lh);
                         }
                         else
                         {
@@ -239,8 +240,7 @@ namespace CustomReports.Drawing
                             if (content.Block._NoBlockOnRight)
                                 LocalCurrentLocation.X = this._PageBounds.Right;
                             LocalCurrentLineHeight = size.Height;
-                            // lh is only updated on this path, so blocks placed at the left edge
-                            // do not count toward it.
+                            // lh keeps the tallest block height seen so far, on both paths.
                             lh = System.Math.Max(LocalCurrentLineHeight, lh);
                         }
                     }
