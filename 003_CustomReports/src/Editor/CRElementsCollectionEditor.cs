@@ -8,7 +8,8 @@ using System.ComponentModel;
 namespace CustomReports.Editor
 {
     /// <summary>
-    /// Shows an XRect as text in the property grid and declares that strings can be converted back.
+    /// Shows an XRect as text in the property grid, and the report margins (its one user) as
+    /// "left; right; top; bottom", which strings are converted back from.
     /// </summary>
     class XRectConverter : ExpandableObjectConverter
     {
@@ -16,6 +17,9 @@ namespace CustomReports.Editor
         {
             if (destinationType == typeof(string) && value is PdfSharp.Drawing.XRect)
                 return value.ToString();
+            CRMargins margins = value as CRMargins;
+            if (destinationType == typeof(string) && margins != null)
+                return string.Join("; ", margins._Left, margins._Right, margins._Top, margins._Bottom);
             return base.ConvertTo(context, culture, value, destinationType);
         }
         public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
@@ -23,6 +27,13 @@ namespace CustomReports.Editor
             if (sourceType == typeof(string))
                 return true;
             return base.CanConvertFrom(context, sourceType);
+        }
+        public override object ConvertFrom(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value)
+        {
+            string[] parts = value is string ? ((string)value).Split(';') : null;
+            if (parts != null && parts.Length == 4)
+                return new CRMargins { Left = parts[0].Trim(), Right = parts[1].Trim(), Top = parts[2].Trim(), Bottom = parts[3].Trim() };
+            return base.ConvertFrom(context, culture, value);
         }
     }
 
