@@ -159,6 +159,41 @@ namespace EmbeddedHttpServer.Tests
         }
 
         [Fact]
+        public void RangeEndingPastTheDocumentStopsAtItsLastByte()
+        {
+            var data = Encoding.ASCII.GetBytes("0123456789abcdefghij");
+            _Server.AddResource(new HttpResourceFromStream("/data.bin", "application/octet-stream", () => new MemoryStream(data)));
+            var raw = Raw("GET /data.bin HTTP/1.1\r\nHost: h\r\nRange: bytes=15-25\r\n\r\n");
+            Assert.StartsWith("HTTP/1.1 206", raw);
+            Assert.Contains("Content-Range: bytes 15-19/20", raw);
+            Assert.EndsWith("\r\n\r\nfghij", raw);
+        }
+
+        [Fact]
+        public void MultipartRangesAreClosedAndMatchTheirLength()
+        {
+            var data = Encoding.ASCII.GetBytes("0123456789abcdefghij");
+            _Server.AddResource(new HttpResourceFromStream("/data.bin", "application/octet-stream", () => new MemoryStream(data)));
+            var raw = Raw("GET /data.bin HTTP/1.1\r\nHost: h\r\nRange: bytes=0-1,5-6\r\n\r\n");
+            int end = raw.IndexOf("\r\n\r\n");
+            string headers = raw.Substring(0, end), body = raw.Substring(end + 4);
+            string boundary = headers.Split(new[] { "boundary=" }, StringSplitOptions.None)[1].Split('\r')[0];
+            long length = long.Parse(headers.Split(new[] { "Content-Length: " }, StringSplitOptions.None)[1].Split('\r')[0]);
+            Assert.Equal(length, Encoding.ASCII.GetByteCount(body));
+            Assert.Contains("\r\n\r\n01\r\n--" + boundary + "\r\n", body);
+            Assert.EndsWith("\r\n\r\n56\r\n--" + boundary + "--\r\n", body);
+        }
+
+        [Fact]
+        public void AbsoluteRequestTargetKeepsItsPathAndQuery()
+        {
+            _Server.AddResource(new HttpResourceFromCallback("/echo", r => r.ConfigureResponseString("nom=" + r.Request.QueryData["nom"], "text/plain")));
+            var raw = Raw("GET http://127.0.0.1:" + _Port + "/echo?nom=abs HTTP/1.1\r\nHost: 127.0.0.1:" + _Port + "\r\n\r\n");
+            Assert.StartsWith("HTTP/1.1 200", raw);
+            Assert.EndsWith("nom=abs", raw);
+        }
+
+        [Fact]
         public void CompressesLargeTextInGzipChunks()
         {
             string text = string.Concat(Enumerable.Repeat("ligne de texte compressible\n", 200));

@@ -369,9 +369,11 @@ namespace EmbeddedHttpServer.Core
 					break;
 
 				// This needs _UriLine from the request line, so it relies on the request line
-				// being parsed first; with an absolute target _UriLine is null and the URI becomes
-				// the host alone.
+				// being parsed first; with an absolute target _UriLine is null and the URI from
+				// the request line is kept.
 				case "host":
+					if (_UriLine == null)
+						break;
 					StringBuilder urlBuilder = new StringBuilder();
 					if (this.IsSSL)
 						urlBuilder.Append("https://");
