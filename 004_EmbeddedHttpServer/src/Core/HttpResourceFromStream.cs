@@ -124,6 +124,10 @@ namespace EmbeddedHttpServer.Core
                 {
                     response.ConfigureResponseStream(stream, _ContentType);
                 }
+                else
+                {
+                    stream.Dispose();
+                }
             }
             else
             {
