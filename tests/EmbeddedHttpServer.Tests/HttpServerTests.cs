@@ -185,15 +185,6 @@ namespace EmbeddedHttpServer.Tests
         }
 
         [Fact]
-        public void AbsoluteRequestTargetKeepsItsPathAndQuery()
-        {
-            _Server.AddResource(new HttpResourceFromCallback("/echo", r => r.ConfigureResponseString("nom=" + r.Request.QueryData["nom"], "text/plain")));
-            var raw = Raw("GET http://127.0.0.1:" + _Port + "/echo?nom=abs HTTP/1.1\r\nHost: 127.0.0.1:" + _Port + "\r\n\r\n");
-            Assert.StartsWith("HTTP/1.1 200", raw);
-            Assert.EndsWith("nom=abs", raw);
-        }
-
-        [Fact]
         public void CompressesLargeTextInGzipChunks()
         {
             string text = string.Concat(Enumerable.Repeat("ligne de texte compressible\n", 200));

@@ -666,6 +666,14 @@ namespace EmbeddedHttpServer.Core
 		}
 
 		/// <summary>
+		/// En-tête d'une partie multipart/byteranges
+		/// </summary>
+		private static string BuildRangePartHeader(string rangeBoundary, Range range)
+		{
+			return rangeBoundary + string.Format("Content-Range: bytes {0}-{1}/{2}\r\n\r\n", range.Begin, range.End, range.DocumentLength);
+		}
+
+		/// <summary>
 		/// Envoi (asynchrone) des en-têtes de la réponse sur le flux réseau
 		/// </summary>
 		/// <param name="networkStream">Flux réseau associé à l'équivalent d'une sessions HTTP</param>
@@ -739,6 +747,7 @@ namespace EmbeddedHttpServer.Core
 
 				Range[] ranges = null;
 				string rangeBoundary = null;
+				string rangeTerminator = null;
 				// A Range header is honoured only when the length is known and positive.
 				// FinalizeConfigureResponse has already set the length to -1 for compressed or
 				// non-seekable bodies, so those bodies are always sent in full.
@@ -751,8 +760,8 @@ namespace EmbeddedHttpServer.Core
 						{
 							long totalLength = _ContentLength;
 							// From here, ContentLength is the sum of the range lengths. For
-							// example, "0-99,200-299" gives 200, but for multipart responses this
-							// sum does not include the part headers written later.
+							// example, "0-99,200-299" gives 200; for multipart responses the part
+							// headers and the closing boundary are added below.
 							this._ContentLength = 0;
 
 							// Evaluation de la longueur finale
@@ -761,6 +770,7 @@ namespace EmbeddedHttpServer.Core
 								// A range with zero or negative length, or one longer than the
 								// document, aborts the whole request with 416 through the catch
 								// below.
+								if (range.End >= totalLength) range.End = totalLength - 1;
 								if (range.Length <= 0 || range.Length > totalLength)
 									throw new HttpErrorException(HttpStatusCode.RequestedRangeNotSatisfiable, null, false);
 								_ContentLength += range.Length;
@@ -779,6 +789,10 @@ namespace EmbeddedHttpServer.Core
 								// original content type.
 								string boundary = "PC_BOUND_" + DateTime.UtcNow.Ticks.ToString();
 								rangeBoundary = "--" + boundary + "\r\nContent-Type: " + _ContentType + "\r\n";
+								rangeTerminator = "--" + boundary + "--\r\n";
+								foreach (Range range in ranges)
+									_ContentLength += Encoding.ASCII.GetByteCount(BuildRangePartHeader(rangeBoundary, range)) + 2;
+								_ContentLength += Encoding.ASCII.GetByteCount(rangeTerminator);
 								this._ContentType = "multipart/byteranges; boundary=" + boundary;
 							}
 						}
@@ -847,7 +861,7 @@ namespace EmbeddedHttpServer.Core
 									srcStream.Seek(range.Begin, SeekOrigin.Begin);
 									if (ranges.Length > 1)
 									{
-										byte[] rangeInfoStr = Encoding.ASCII.GetBytes(rangeBoundary + string.Format("Content-Range: bytes {0}-{1}/{2}\r\n\r\n", range.Begin, range.End, range.DocumentLength));
+										byte[] rangeInfoStr = Encoding.ASCII.GetBytes(BuildRangePartHeader(rangeBoundary, range));
 										// copy header
 										await outputStream.WriteAsync(rangeInfoStr, 0, rangeInfoStr.Length).ConfigureAwait(false);
 									}
@@ -866,6 +880,13 @@ namespace EmbeddedHttpServer.Core
 										doneCount += readed;
 										logToken.SetProgress("{0}/{1} ({2:P0})", doneCount, totalCount, ((decimal)doneCount) / ((decimal)totalCount));
 									}
+									if (ranges.Length > 1)
+										await outputStream.WriteAsync(new byte[] { 13, 10 }, 0, 2).ConfigureAwait(false);
+								}
+								if (ranges.Length > 1)
+								{
+									byte[] rangeEndStr = Encoding.ASCII.GetBytes(rangeTerminator);
+									await outputStream.WriteAsync(rangeEndStr, 0, rangeEndStr.Length).ConfigureAwait(false);
 								}
 							}
 							else
