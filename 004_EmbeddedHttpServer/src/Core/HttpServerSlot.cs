@@ -97,16 +97,19 @@ namespace EmbeddedHttpServer.Core
 		{
 			// Iterating under the lock must not wait on Detach from another thread, because
 			// client.Close may end in Detach, which needs the same lock. Because the lock is
-			// re-entrant, a synchronous Detach from Close would modify the set during enumeration.
+			// re-entrant, a synchronous Detach from Close would modify the set during enumeration,
+			// so the set is copied under the lock and the clients are closed from the copy.
+			List<HttpClientSlot> clients;
 			lock (this._Clients)
 			{
-				foreach (HttpClientSlot client in this._Clients)
-				{
-					// The comparison is made against each client's remote address. Null means
-					// every client on this listener is closed.
-					if (ipAddress == null || ipAddress.Equals(client.RemoteEndPoint.Address))
-						client.Close(immediate);
-				}
+				clients = new List<HttpClientSlot>(this._Clients);
+			}
+			foreach (HttpClientSlot client in clients)
+			{
+				// The comparison is made against each client's remote address. Null means
+				// every client on this listener is closed.
+				if (ipAddress == null || ipAddress.Equals(client.RemoteEndPoint.Address))
+					client.Close(immediate);
 			}
 		}
 		/// <summary>
