@@ -51,7 +51,8 @@ namespace EmbeddedHttpServer.Core
                 // chemin conforme
                 if (index == pathTree.Length - 1)
                 {
-                    return dir.Resource;
+                    if (dir.Resource != null)
+                        return dir.Resource;
                 }
                 else
                 {
@@ -65,7 +66,8 @@ namespace EmbeddedHttpServer.Core
                 // chemin conforme
                 if (index == pathTree.Length - 1)
                 {
-                    return dir.Resource;
+                    if (dir.Resource != null)
+                        return dir.Resource;
                 }
                 else
                 {
