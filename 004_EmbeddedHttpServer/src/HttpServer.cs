@@ -73,7 +73,12 @@ namespace EmbeddedHttpServer
             domain = domain.ToLower();
             var cert = _SSLCertificate;
             if (cert != null)
-                return cert.SubjectName.Name == domain;
+            {
+                var certName = cert.SubjectName.Name.ToLower();
+                if (certName.StartsWith("cn="))
+                    certName = certName.Substring(3);
+                return certName == domain;
+            }
 
             return false;
         }
@@ -175,7 +180,7 @@ namespace EmbeddedHttpServer
                         if (cert == null)
                         {
                             Logs.Info("Le certificat du domaine '{0}' n'est pas trouvé, génération...", domain);
-                            cert = (await LetsEncryptGenerateAsync(domain, certFile, false, true, ct));
+                            cert = (await LetsEncryptGenerateAsync(domain, certFile, false, wantSAN, ct));
                         }
                         else
                         {
@@ -624,7 +629,7 @@ namespace EmbeddedHttpServer
         public List<HttpUsage> GetUsages()
         {
             var res = new List<HttpUsage>();
-            foreach (var hsa in _AccessPoints)
+            foreach (var hsa in _AccessPoints ?? new HttpServerSlot[0])
             {
                 hsa.CollectUsages(res);
             }
@@ -842,7 +847,7 @@ namespace EmbeddedHttpServer
             // extend the earlier end. Connections already open from that address are closed on
             // every slot.
             _BanList.AddOrUpdate(addr.ToString(), DateTime.UtcNow.Add(time), (k, o) => DateTime.UtcNow.Add(time));
-            var s = _AccessPoints.ToArray();
+            var s = _AccessPoints?.ToArray() ?? new HttpServerSlot[0];
             foreach (var t in s)
             {
                 t.CloseClients(addr);
