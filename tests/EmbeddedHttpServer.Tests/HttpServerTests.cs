@@ -185,6 +185,15 @@ namespace EmbeddedHttpServer.Tests
         }
 
         [Fact]
+        public void AbsoluteRequestTargetKeepsItsPathAndQuery()
+        {
+            _Server.AddResource(new HttpResourceFromCallback("/echo", r => r.ConfigureResponseString("nom=" + r.Request.QueryData["nom"], "text/plain")));
+            var raw = Raw("GET http://127.0.0.1:" + _Port + "/echo?nom=abs HTTP/1.1\r\nHost: 127.0.0.1:" + _Port + "\r\n\r\n");
+            Assert.StartsWith("HTTP/1.1 200", raw);
+            Assert.EndsWith("nom=abs", raw);
+        }
+
+        [Fact]
         public void CompressesLargeTextInGzipChunks()
         {
             string text = string.Concat(Enumerable.Repeat("ligne de texte compressible\n", 200));
@@ -287,6 +296,19 @@ namespace EmbeddedHttpServer.Tests
             Assert.Null(manager.FetchByEpId("ep-old"));
             Assert.Same(live, manager.FetchById(live.ID));
             Assert.Null(manager.FetchById("  "));
+        }
+
+        [Fact]
+        public void ExpiredOlderSessionLeavesTheNewerOneOfItsEndpoint()
+        {
+            var manager = new HttpSessionsManager();
+            var old = new HttpSession("ep-1", TimeSpan.FromMinutes(1)) { LastUsed = DateTime.UtcNow.AddMinutes(-2) };
+            var newer = new HttpSession("ep-1", TimeSpan.FromMinutes(1));
+            manager.RegisterSession(old);
+            manager.RegisterSession(newer);
+            manager.CleanSessions();
+            Assert.Null(manager.FetchById(old.ID));
+            Assert.Same(newer, manager.FetchByEpId("ep-1"));
         }
     }
 }

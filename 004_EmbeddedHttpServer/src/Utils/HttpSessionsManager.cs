@@ -129,7 +129,7 @@ namespace EmbeddedHttpServer.Utils
             HttpSession remSession;
             if (session.EpId != null)
             {
-                _SessionsByEpId.TryRemove(session.EpId, out remSession);
+                ((ICollection<KeyValuePair<string, HttpSession>>)_SessionsByEpId).Remove(new KeyValuePair<string, HttpSession>(session.EpId, session));
             }
 
             // Only the entry removed from the ID map is disposed, so destroying the same session
