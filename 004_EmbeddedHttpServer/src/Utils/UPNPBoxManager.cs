@@ -126,7 +126,7 @@ namespace EmbeddedHttpServer.Utils
                     await e.Device.CreatePortMapAsync(naBoxMapping);
                     // Only mappings that were created are recorded, so cleanup never tries to
                     // delete one that failed.
-                    _NatRules.Add(new NatRule { Name = routerName, Device = e.Device, Mapping = naBoxMapping });
+                    lock (_NatRules) _NatRules.Add(new NatRule { Name = routerName, Device = e.Device, Mapping = naBoxMapping });
                 }
                 catch (Exception ex)
                 {
