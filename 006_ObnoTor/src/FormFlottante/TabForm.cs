@@ -766,8 +766,8 @@ namespace ObnoTor.FormFlottante
             _Baladeuse.SuspendLayout();
             try
             {
-                // The size is set more than once. The last assignments win: FormSize, then the
-                // separate FormWidth and FormHeight values.
+                // The size is set more than once: the control's size, then FormSize and the
+                // separate FormWidth and FormHeight values, each only when it is set.
                 _Baladeuse.Size = Size;
                 _Baladeuse.Owner = _Owner;
                 // A missing icon is loaded lazily and cached, so later windows reuse it.
@@ -798,15 +798,15 @@ namespace ObnoTor.FormFlottante
                 _Baladeuse.AutoScrollMinSize = _FormAutoScrollMinSize;
                 _Baladeuse.MaximumSize = _FormMaximumSize;
                 _Baladeuse.MinimumSize = _FormMinimumSize;
-                _Baladeuse.Size = _FormSize;
+                if (!_FormSize.IsEmpty) _Baladeuse.Size = _FormSize;
 
                 // WindowState is applied before Left, Top, Width and Height. The explicit bounds
                 // therefore come last.
                 _Baladeuse.WindowState = _WindowState;
                 _Baladeuse.Left = _FormLeft;
                 _Baladeuse.Top = _FormTop;
-                _Baladeuse.Width = _FormWidth;
-                _Baladeuse.Height = _FormHeight;
+                if (_FormWidth > 0) _Baladeuse.Width = _FormWidth;
+                if (_FormHeight > 0) _Baladeuse.Height = _FormHeight;
 
                 _Baladeuse.NomDeSauveGarde = _NomDeSauveGarde;
                 _Baladeuse.Text = _Titre;
@@ -928,9 +928,9 @@ namespace ObnoTor.FormFlottante
 
         public void Flottante()
         {
-            // Only a docked control can float. A second call, or a call while the control is
-            // already in its window, does nothing.
-            if (_DansBaladeuse) return;
+            // Only a docked or not yet placed control can float. A second call, or a call while
+            // the control is already in its window, does nothing.
+            if (_DansBaladeuse && _Baladeuse != null) return;
             // The container handlers are detached before the tab page is disposed. Otherwise a
             // double-click on another tab would still reach this instance.
             if (_TabPageInsert != null)
