@@ -376,12 +376,13 @@ namespace ObnoTor
                     // liste des plugins ChildPlugins (pour afficher une catégorie de plugins spécifique à une fenêtre)
                     List<string> ListPlugins = GetNameForAddPlugin();
                     
-                    // On a rebuild the entries from the earlier build are added again behind the
-                    // new category, and extra categories are read only on the first build. Every
-                    // entry is then instantiated again.
+                    // On a rebuild the entries from the earlier build are kept in front of the
+                    // new category, and extra categories are read only on the first build. Only
+                    // the new entries are instantiated.
                     if (_LoadedPluginEntries != null)
                     {
-                        AddonEntries.AddRange(_LoadedPluginEntries);
+                        AddonEntries.RemoveAll(entry => Array.IndexOf(_LoadedPluginEntries, entry) >= 0);
+                        AddonEntries.InsertRange(0, _LoadedPluginEntries);
                     }
                     else
                     {
@@ -394,15 +395,21 @@ namespace ObnoTor
                         }
                     }
 
+                    object[] PreviousAddons = _LoadedAddons;
                     _LoadedPluginEntries = AddonEntries.ToArray();
                     _LoadedAddons = new object[_LoadedPluginEntries.Length];
                     int AddonIndex = 0;
+                    if (PreviousAddons != null)
+                    {
+                        Array.Copy(PreviousAddons, _LoadedAddons, PreviousAddons.Length);
+                        AddonIndex = PreviousAddons.Length;
+                    }
 
                     if (_LoadedPluginEntries != null && _LoadedPluginEntries.Length > 0)
                     {
                         // Every entry is cast to PluginWindowsAddon, so an entry of any other type
                         // throws here. The finally block still leaves non-null arrays.
-                        foreach (PlugIns.PluginWindowsAddon AddonEntry in _LoadedPluginEntries)
+                        foreach (PlugIns.PluginWindowsAddon AddonEntry in AddonEntries.GetRange(AddonIndex, AddonEntries.Count - AddonIndex))
                         {
                             object objNew = Activator.CreateInstance(AddonEntry.CallEntry);
                             _LoadedAddons[AddonIndex++] = objNew;
@@ -489,7 +496,7 @@ namespace ObnoTor
                         Owner = null;
                         _DeactiveForm = null;
 
-                        if (Menu != null) Menu.MenuItems.Clear();
+                        if (Menu != null && (WindowsManager.Manager.MainWindow == this || Menu != WindowsManager.Manager.MainWindow?.Menu)) Menu.MenuItems.Clear();
 
                         Menu = null;
                         vToolTip.RemoveAll();

@@ -43,5 +43,30 @@ namespace PlugIns.Tests
                 main.Close();
             }
         }
+
+        [Fact]
+        public void Building_the_addons_again_for_the_window_category_adds_no_tab_twice()
+        {
+            PluginManager m = PluginManagerTests.NewManager();
+            Form main = new Form();
+            main.Show();
+            WindowsManager.Manager.SetMainWindow(main);
+            try
+            {
+                m.GetPluginEntry("&Fichier|&Clients|Liste").Launch();
+                Application.DoEvents();
+                HostForm host = (HostForm)WindowsManager.Manager.Search(typeof(HostForm)).Single();
+                // Built as at load, then again for the window's own category
+                host.ConstructPluginsAddons();
+                host.ConstructPluginsAddons(typeof(HostForm).ToString());
+                Assert.Equal(new[] { typeof(TabB), typeof(TabA) }, host.Conteneur.TabForms.Cast<object>().Select(t => t.GetType()));
+                host.Close();
+                Application.DoEvents();
+            }
+            finally
+            {
+                main.Close();
+            }
+        }
     }
 }
