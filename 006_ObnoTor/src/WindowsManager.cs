@@ -48,7 +48,7 @@ namespace ObnoTor
                 ArrayList Liste = new ArrayList();
                 foreach (Form f in _windows)
                 {
-                    if (f.GetType().AssemblyQualifiedName == QualifiedName)
+                    if (f.GetType().AssemblyQualifiedName == QualifiedName || f.GetType().FullName == QualifiedName)
                         Liste.Add(f);
                 }
                 if (Liste.Count > 0)
@@ -185,6 +185,7 @@ namespace ObnoTor
                 Window.Load += Window_Load;
                 Window.Closing += Window_Closing;
                 Window.Closed += Window_Closed;
+                _windows.Add(Window);
                 if (Parent == null)
                 {
                     // With no parent, the main window becomes the owner. This is what puts the
@@ -204,7 +205,6 @@ namespace ObnoTor
                     else
                         Window.Show();
                 }
-                _windows.Add(Window);
                 return Window;
             }
         }
