@@ -44,7 +44,7 @@ namespace ManagedReports.DataConnectors
                 foreach (EMSQLQuery query in element.SQLGetRowLibs)
                     if (query.UID == libUID || libUID == null || this.QueryDefinition == null)
                     {
-                        bool replace = this.QueryDefinition == null;
+                        bool replace = libUID != null && this.QueryDefinition == null && query.UID != libUID;
                         this.QueryDefinition = query;
                         if (!replace) break;
                     }
@@ -238,7 +238,7 @@ namespace ManagedReports.DataConnectors
         {
             this.LoadLibsNow(ctx);
 
-            StaticLibWrapper wrap = new StaticLibWrapper(QueryDefinition.SQLQuery);
+            StaticLibWrapper wrap = new StaticLibWrapper(QueryDefinition == null ? null : QueryDefinition.SQLQuery);
             foreach(var kvp in this._Data)
             {
                 wrap._IData.TryAdd(kvp.Key, new ElementLibWithKey(kvp.Key, kvp.Value));
