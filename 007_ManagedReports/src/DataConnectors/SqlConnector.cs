@@ -1247,6 +1247,14 @@ namespace ManagedReports.DataConnectors
                             {
                                 result.DataReader.GetValues(datas);
 
+                                for (int i = 0; i < datas.Length; ++i)
+                                {
+                                    if (datas[i] is DBNull)
+                                    {
+                                        datas[i] = null;
+                                    }
+                                }
+
                                 totalRow.Merge(sqlQuery.UID, usedDef, datas);
                             }
                         };
