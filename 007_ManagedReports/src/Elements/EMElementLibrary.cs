@@ -249,6 +249,11 @@ namespace ManagedReports.Elements
 			XmlSerializer OpElementSerializer = new XmlSerializer(typeof(EMOperationElement));
 
 			// Steps past the library's own start tag; the loop then stops at the matching end tag.
+			if (reader.IsEmptyElement)
+			{
+				reader.Read();
+				return;
+			}
 			reader.Read();
 			while (reader.NodeType != XmlNodeType.EndElement)
 			{
@@ -280,6 +285,7 @@ namespace ManagedReports.Elements
 					Add(elt);
 				}
 			}
+			reader.ReadEndElement();
 		}
 
 		/// <summary>
