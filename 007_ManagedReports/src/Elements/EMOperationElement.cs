@@ -189,7 +189,7 @@ namespace ManagedReports.Elements
 				}
 
 				// On remplace la notation source {UID/MODE} par la variable handle nombre[x] ou texte[x]
-				exFormula = exFormula.Replace("{" + uid + "/" + agregatMode.ToString() + "}", value);
+				exFormula = exFormula.Replace("{" + uid + "/" + reElements.Matches(exFormula)[0].Groups["mode"].Value + "}", value);
 			}
 
 			// Expression régulière de capture {UID}
