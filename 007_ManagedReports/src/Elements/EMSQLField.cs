@@ -69,7 +69,7 @@ namespace ManagedReports.Elements
 			{
 				// Aggregate calls inside a sub-select do not count; only those before the first
 				// "(SELECT" do.
-				int SubSelectIndex = _SQLField.IndexOf("(SELECT");
+				int SubSelectIndex = _SQLField.IndexOf("(SELECT", StringComparison.CurrentCultureIgnoreCase);
 				if (SubSelectIndex < 0) SubSelectIndex = int.MaxValue;
 
 				foreach (string AggregatFunc in StringSQL.SQLAggregatFunc)
