@@ -38,9 +38,9 @@ namespace ManagedReports.Elements
 					if (beginAt >= 0)
 					{
 						int parenthesisLevel = 0;
-						int length = 0;
 						// 7 is the length of "select ", so the field starts right after it.
 						beginAt = beginAt + 7;
+						int length = query.Length - beginAt;
 
 						for (int i = beginAt; i < query.Length; i++)
 						{
@@ -52,14 +52,14 @@ namespace ManagedReports.Elements
 							{
 								parenthesisLevel--;
 							}
-							else if (query[i] == ',' && parenthesisLevel == 0)
+							else if ((query[i] == ',' || (char.IsWhiteSpace(query[i]) && string.CompareOrdinal(query, i + 1, "from", 0, 4) == 0)) && parenthesisLevel == 0)
 							{
 								length = i - beginAt;
 								break;
 							}
 						}
 
-						// With no top-level comma, length stays 0 and the result is empty. The
+						// With no top-level comma, the field runs up to the top-level "from" or the end. The
 						// value is cached and is not reset when SQLQuery changes.
 						_WhereField = this.SQLQuery.Substring(beginAt, length).Trim();
 					}
