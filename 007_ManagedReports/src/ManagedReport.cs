@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data.Common;
 using System.Globalization;
 using System.Text;
+using System.Text.RegularExpressions;
 using TemplateObjet;
 using TemplateObjet.API;
 using IOLicence.Distribution;
@@ -878,8 +879,9 @@ namespace ManagedReports
 				foreach (RepGestionSQL.SQLQuery sqlquery in array)
 				{
 					string text = sqlquery.Query.ToLower();
-					// Queries are matched in lower case, so the rewrite works on a lower-cased
-					// copy of the SQL.
+					string query = sqlquery.Query;
+					// Queries are matched in lower case on a lower-cased copy, while the rewrite
+					// keeps the original SQL text.
 					if (text.IndexOf("_view_") >= 0)
 					{
 						foreach (TableFromQuery tableFromQuery in FilterComponent.ExtractTablesFromQuery(text))
@@ -914,9 +916,9 @@ namespace ManagedReports
 						{
 							// Only whole names followed by a space are replaced, so a table that
 							// is one name's prefix is not rewritten by mistake.
-							text = text.Replace(text3 + " ", "_solid" + text3 + " ");
+							query = Regex.Replace(query, Regex.Escape(text3 + " "), "_solid" + text3 + " ", RegexOptions.IgnoreCase);
 						}
-						list.Add(new RepGestionSQL.SQLQuery(sqlquery.UID, text));
+						list.Add(new RepGestionSQL.SQLQuery(sqlquery.UID, query));
 					}
 					else
 					{
