@@ -226,6 +226,24 @@ namespace galreTo.Tests
 		}
 
 		[Fact]
+		public void A_disabled_member_is_not_exported_even_with_an_enabled_store()
+		{
+			long mag = Magasin(8103);
+			JObject adherent = Adherent("S1:enabled");
+			adherent["status"] = "disabled";
+			using (GarantService api = new GarantService(Port(), "member1", "secret", adherent))
+			using (FtpResponder ftp = new FtpResponder("polaris", "ftpsecret"))
+			{
+				CronArgsAGFSFD args = new CronArgsAGFSFD { User = "member1", MotDePasse = "secret", URL = VNWURL.FromString("pftp://polaris:ftpsecret@127.0.0.1:" + ftp.Port + "/garant/") };
+				args.Magasins.Add(new MagasinAGFSFD { no_magasin = mag, codemagasin = "S1" });
+				Executer(mag, args, "http://127.0.0.1:" + api.Port + "/api/");
+
+				Assert.Single(api.Versions);
+				Assert.Empty(ftp.Files);
+			}
+		}
+
+		[Fact]
 		public void Credentials_refused_at_the_partners_test_address_stop_the_run_before_any_export()
 		{
 			long mag = Ligne("magasin", "code_magasin", 8102, "nom", "Magasin 8102");

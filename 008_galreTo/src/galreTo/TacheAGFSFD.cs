@@ -63,9 +63,9 @@ namespace galreTo
         // logs it and ends the run.
         Assert.IsTrue((r != null));
 
-        if (r.status != "enabled" && r.stores == null)
+        if (r.status != "enabled" || r.stores == null)
         {
-          if (r.stores?.Length == 0)
+          if (r.stores == null || r.stores.Length == 0)
           {
             ctx.AddLogWarning("Adhérent désactivé");
             return;
@@ -581,7 +581,7 @@ namespace galreTo
 
         ctx.SQLReader(
           string.Format(sql1
-                      , s?.export_mode.ToLower() == "full" ? "e.date_vte >= '" + DalvaFen.StringSQL.FormatSQLDateTime(this.RefDateMin) : "l.t_lastmodif >= '" + DalvaFen.StringSQL.FormatSQLDateTime(RefDateMin)
+                      , s?.export_mode?.ToLower() == "full" ? "e.date_vte >= '" + DalvaFen.StringSQL.FormatSQLDateTime(this.RefDateMin) : "l.t_lastmodif >= '" + DalvaFen.StringSQL.FormatSQLDateTime(RefDateMin)
                       , m.no_magasin), data =>
                       {
                         int cpt = 0;
@@ -626,7 +626,7 @@ namespace galreTo
       {
         File.WriteLine("id;date_modification;statut;id_vente;id_article;numero;quantite;prix_vente_ttc;prix_vente_ht;prix_achat_ht;prix_achat_moyen_pondere_ht;taux_tva;montant_tva;montant_remise;marge;defectueux;retour");
 
-        string sql1 = "SELECT d.no_detvte, d.t_lastmodif, CASE WHEN l.no_ligvtemodif IS NOT NULL THEN 'COMP' ELSE CASE WHEN l.no_ligvteann IS NOT NULL  THEN 'ANN' ELSE 'VEN' END END, d.no_ligvte, d.no_article, d.code_ligne, \r\n"
+        string sql1 = "SELECT d.no_detvte, d.t_lastmodif, CASE WHEN l.no_ligvteann IS NOT NULL THEN 'COMP' ELSE CASE WHEN l.annulation  THEN 'ANN' ELSE 'VEN' END END, d.no_ligvte, d.no_article, d.code_ligne, \r\n"
                     + "d.qt_vte, d.pvtttc, d.pvtht, a.pa, d.pamp, d.taxe1, d.tva, d.remise + d.remiseartttc, d.pvtttc - (d.qt_vte * d.pamp), d.defectueux, d.qt_vte < 0\r\n"
                     + "FROM detvte as d\r\n"
                     + "LEFT JOIN ligvte as l USING(no_ligvte)\r\n"
@@ -635,7 +635,7 @@ namespace galreTo
 
         ctx.SQLReader(
           string.Format(sql1
-                      , s?.export_mode.ToLower() == "full" ? "e.date_vte >= '" + DalvaFen.StringSQL.FormatSQLDateTime(this.RefDateMin) : "d.t_lastmodif >= '" + DalvaFen.StringSQL.FormatSQLDateTime(RefDateMin)
+                      , s?.export_mode?.ToLower() == "full" ? "e.date_vte >= '" + DalvaFen.StringSQL.FormatSQLDateTime(this.RefDateMin) : "d.t_lastmodif >= '" + DalvaFen.StringSQL.FormatSQLDateTime(RefDateMin)
                       , m.no_magasin), data =>
                       {
                         int cpt = 0;
@@ -781,7 +781,7 @@ namespace galreTo
 
         ctx.SQLReader(
         string.Format(sql1
-                    , s?.export_mode.ToLower() == "full" ? "e.date_vte >= '" + DalvaFen.StringSQL.FormatSQLDateTime(RefDateMin) : "mr.t_lastmodif >= '" + DalvaFen.StringSQL.FormatSQLDateTime(RefDateMin)
+                    , s?.export_mode?.ToLower() == "full" ? "e.date_vte >= '" + DalvaFen.StringSQL.FormatSQLDateTime(RefDateMin) : "mr.t_lastmodif >= '" + DalvaFen.StringSQL.FormatSQLDateTime(RefDateMin)
                     , m.no_magasin), data =>
                     {
                       int cpt = 0;
@@ -835,7 +835,7 @@ namespace galreTo
 
         ctx.SQLReader(
         string.Format(sql1
-                    , s?.export_mode.ToLower() == "full" ? "e.datevaleur >= '" + DalvaFen.StringSQL.FormatSQLDateTime(this.RefDateMin) : "d.t_lastmodif >= '" + DalvaFen.StringSQL.FormatSQLDateTime(RefDateMin)
+                    , s?.export_mode?.ToLower() == "full" ? "e.datevaleur >= '" + DalvaFen.StringSQL.FormatSQLDateTime(this.RefDateMin) : "d.t_lastmodif >= '" + DalvaFen.StringSQL.FormatSQLDateTime(RefDateMin)
                     , m.no_magasin), data =>
                     {
                       int cpt = 0;
@@ -872,7 +872,7 @@ namespace galreTo
 
         ctx.SQLReader(
         string.Format(sql1
-                    , s?.export_mode.ToLower() == "full" ? "e.date_ent >= '" + DalvaFen.StringSQL.FormatSQLDateTime(this.RefDateMin) : "e.t_lastmodif >= '" + DalvaFen.StringSQL.FormatSQLDateTime(RefDateMin)
+                    , s?.export_mode?.ToLower() == "full" ? "e.date_ent >= '" + DalvaFen.StringSQL.FormatSQLDateTime(this.RefDateMin) : "e.t_lastmodif >= '" + DalvaFen.StringSQL.FormatSQLDateTime(RefDateMin)
                     , m.no_magasin), data =>
                     {
                       int cpt = 0;
@@ -916,7 +916,7 @@ namespace galreTo
 
         ctx.SQLReader(
         string.Format(sql1
-                    , s?.export_mode.ToLower() == "full" ? "e.date_ent >= '" + DalvaFen.StringSQL.FormatSQLDateTime(this.RefDateMin) : "e.t_lastmodif >= '" + DalvaFen.StringSQL.FormatSQLDateTime(RefDateMin)
+                    , s?.export_mode?.ToLower() == "full" ? "e.date_ent >= '" + DalvaFen.StringSQL.FormatSQLDateTime(this.RefDateMin) : "e.t_lastmodif >= '" + DalvaFen.StringSQL.FormatSQLDateTime(RefDateMin)
                     , m.no_magasin), data =>
                     {
                       int cpt = 0;
