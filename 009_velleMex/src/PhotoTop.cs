@@ -79,8 +79,7 @@ namespace velleMex
 			this.Options &= ~ReportOptions.ShowSlaveBandWhenEmpty;
 			this.Options &= ~ReportOptions.NoDetails;
 
-            // Filter is checked for null only here; the query section below calls it for every
-            // level, so a null Filter fails there.
+            // Filter may be null; the query section below checks it before every use.
             if (Filter != null)
             {
                 TextualShowedFilters.AddRange(Filter.GetTextualFilters(BuildTraitment, RenderCulture, false));
@@ -261,9 +260,9 @@ namespace velleMex
 			// These aggregates line up with the PV, DateDispo, MinDispo and MaxDispo columns, in
 			// that order.
 			SelectQuery.Append(", MAX(a.pva) ");
-			SelectQuery.Append(", MIN(dt.date_dispo) ");
-			SelectQuery.Append(", MIN(dt.dispo) ");
-			SelectQuery.Append(", MAX(dt.dispo) ");
+			SelectQuery.Append(", MIN(LEAST(dt.date_dispo, dt.date_dispopack)) ");
+			SelectQuery.Append(", MIN(LEAST(dt.dispo, dt.dispopack)) ");
+			SelectQuery.Append(", MAX(GREATEST(dt.dispo, dt.dispopack)) ");
 			switch (_Niveau)
 			{
 				case 0:
@@ -277,8 +276,9 @@ namespace velleMex
 
                     // Applied to the subquery FROM so the count matches the main query's filter;
                     // this rewrites SQLFilter, which is read again right after.
-                    Filter.FilterQuery(GetQueryForFilter());
-                    if (Filter.SQLFilter != "")
+                    if (Filter != null)
+                        Filter.FilterQuery(GetQueryForFilter());
+                    if (Filter != null && Filter.SQLFilter != "")
                     {
                         SelectQuery.Append(" WHERE ");
                         SelectQuery.Append(Filter.SQLFilter);
@@ -299,8 +299,9 @@ namespace velleMex
                     SelectQuery.Append("LEFT JOIN rayon AS r ON (r.no_rayon = f.no_rayon) ");
                     SelectQuery.Append("LEFT JOIN critmod AS c ON (c.no_modele = m.no_modele) ");
 
-                    Filter.FilterQuery(GetQueryForFilter());
-                    if (Filter.SQLFilter != "")
+                    if (Filter != null)
+                        Filter.FilterQuery(GetQueryForFilter());
+                    if (Filter != null && Filter.SQLFilter != "")
                     {
                         SelectQuery.Append(" WHERE ");
                         SelectQuery.Append(Filter.SQLFilter);
@@ -319,8 +320,9 @@ namespace velleMex
                     SelectQuery.Append("LEFT JOIN rayon AS r ON (r.no_rayon = f.no_rayon) ");
                     SelectQuery.Append("LEFT JOIN critmod AS c ON (c.no_modele = m.no_modele) ");
 					
-                    Filter.FilterQuery(GetQueryForFilter());
-                    if (Filter.SQLFilter != "")
+                    if (Filter != null)
+                        Filter.FilterQuery(GetQueryForFilter());
+                    if (Filter != null && Filter.SQLFilter != "")
                     {
                         SelectQuery.Append(" WHERE ");
                         SelectQuery.Append(Filter.SQLFilter);
@@ -348,8 +350,9 @@ namespace velleMex
 
             // Runs the filter against the whole query built so far, so it can refer to any alias
             // joined above.
-            Filter.FilterQuery(SelectQuery.ToString());
-            if (Filter.SQLFilter != "")
+            if (Filter != null)
+                Filter.FilterQuery(SelectQuery.ToString());
+            if (Filter != null && Filter.SQLFilter != "")
             {
                 SelectQuery.Append(" WHERE ");
                 SelectQuery.Append(Filter.SQLFilter);
