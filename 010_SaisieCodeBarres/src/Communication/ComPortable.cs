@@ -624,8 +624,8 @@ namespace SaisieCodeBarres.Communication
 		/// <summary>
 		/// Packs a string of decimal digits two per byte, the first digit in the high nibble. For
 		/// example "0123" gives 0x01 then 0x23. The length must be even, or reading code[j + 1]
-		/// throws. Both callers pad to 14 or 6 digits. Each char is taken by its code, not its
-		/// digit value, so only the low nibble of the second char survives intact.
+		/// throws. Both callers pad to 14 or 6 digits. Each char is reduced to its digit value
+		/// before packing.
 		/// </summary>
 		void ComparteDecimal(List<byte> info, string code)
 		{
@@ -634,7 +634,7 @@ namespace SaisieCodeBarres.Communication
 				char s = code[j];
 				char s2 = code[j + 1];
 				byte tmp = (byte)(Convert.ToInt16(s) << 4);
-				tmp += (byte)Convert.ToInt16(s2);
+				tmp += (byte)(s2 - '0');
 				info.Add(tmp);
 			}
 		}
@@ -713,10 +713,10 @@ namespace SaisieCodeBarres.Communication
 
 			// si read_to passe 10 fois on le jette
 			int index = 0;
-			if (typeportable == TypePortableInv.CPT8000)
-				_FillDCB(SerialPort, SerialPort.BaudRate);
 			try
 			{
+				if (typeportable == TypePortableInv.CPT8000)
+					_FillDCB(SerialPort, SerialPort.BaudRate);
 				for (index = 0;
 					index < 10;
 					index++)
