@@ -89,5 +89,37 @@ namespace SaisieCodeBarres.Tests
 			Attendre(() => f.IsDisposed, "la fermeture");
 			Assert.False(File.Exists("INV-1.SPE") || File.Exists("INV-1.SPD"));
 		}
+
+		/// <summary>
+		/// Un inventaire saisi sur le portable pour un code de magasin que la base n'a pas : le rapatriement s'arrête sur
+		/// son erreur, montrée, et ne se dit pas terminé (la suppression des fichiers du portable n'est pas proposée).
+		/// </summary>
+		[Fact]
+		public void Le_fichier_d_un_magasin_inconnu_arrete_le_rapatriement_sur_son_erreur()
+		{
+			long t = DateTime.Now.Ticks / 10;
+			long n = (t % 10000000L) * 100000 + 100 + t % 800;
+			Magasins(n);
+			string connu = Article(n, n);
+			long inconnu = Convert.ToInt64(Sql("SELECT coalesce(max(code_magasin), 0) + 1 FROM magasin"));
+			string articles = _Portable + "/ScanMobile/Fichiers Articles/";
+			Directory.CreateDirectory(articles);
+			File.WriteAllLines(articles + "INV-1.SPE", new[] { "2024-05-02 10:00:00", "Inventaire " + n, inconnu.ToString() });
+			using (BinaryWriter w = new BinaryWriter(File.Create(articles + "INV-1.SPD")))
+				w.Write(connu + ";3");
+
+			Assert.Throws<NullReferenceException>(() => PluginManager.DefaultManager.GetAllEntries().Single(e => e.Name == "&Stock|Synchronisation &ScanMobile").Launch());
+			PolarisSync f = Application.OpenForms.OfType<PolarisSync>().Single();
+			Listes.ListeAvecBouton liste = Champ<Listes.ListeAvecBouton>(f, "listeFichiers");
+			liste.ThreadStart = (Listes.ListeAvecBouton.ListDelegateOrder)Delegate.CreateDelegate(typeof(Listes.ListeAvecBouton.ListDelegateOrder), f, "BuildListFiles");
+			f.LoadHeaders();
+			Attendre(() => liste.Enabled && liste.Items.Count == 1, "l'entête du portable");
+
+			liste.SelectAll();
+			Champ<Button>(f, "buttonRecup").PerformClick();
+			Attendre(() => Messages.Any(m => m.Contains("Le magasin n'existe pas") || m.Contains("Traitement terminé")), "la fin du rapatriement");
+			Assert.DoesNotContain(Messages, m => m.Contains("Traitement terminé"));
+			Assert.Contains(Messages, m => m.Contains("Le magasin n'existe pas"));
+		}
 	}
 }

@@ -552,9 +552,11 @@ namespace SaisieCodeBarres.MemorSync {
 					}
 					catch (ExceptionTime) {
 						ULog.AppLog.Error(new Exception(LoadPack.Translate("TimeOut sur le traitement des fichiers")));
+						throw;
 					}
 					catch (Exception t) {
 						ULog.AppLog.Error(new Exception(LoadPack.Translate("Une erreur s'est produite lors du traitement des fichiers"), t));
+						throw;
 					}
 					finally {
 						if (wince != null) wince.Disconnect();
