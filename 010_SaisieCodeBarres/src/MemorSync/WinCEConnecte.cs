@@ -147,7 +147,7 @@ namespace SaisieCodeBarres.MemorSync
                     }
                 }
             }
-            catch { }
+            catch { throw; }
         }
 
         /// <summary>
