@@ -133,10 +133,6 @@ namespace SaisieCodeBarres.Receptions
 
                 SGBDM.Action(FindForm(), c =>
                     {
-                        // MAJ du champ maj de l'entete pour l'exclure des Job d'envoi d'information => le maj sera remis a jour à la fin de la fonction LoadData
-                        InstUpdateNoInterne UpEnt = new InstUpdateNoInterne("entrecbar", new Field[] { new Field("maj", -1) }, no_entete);
-                        c.SendToReplicateur(UpEnt, RepPriorities.ToBeShowed, JobTypes.JobUser_Plugin);
-
                         c.SQLReader(getEnt.ToString(), data =>
                         {
                             _DatasRec.Reference = data.DataReader.GetString(0);
@@ -155,6 +151,10 @@ namespace SaisieCodeBarres.Receptions
                         {
                             _LignesCde.Add(data.DataReader.GetString(0));
                         });
+
+                        // MAJ du champ maj de l'entete pour l'exclure des Job d'envoi d'information => le maj sera remis a jour à la fin de la fonction LoadData
+                        InstUpdateNoInterne UpEnt = new InstUpdateNoInterne("entrecbar", new Field[] { new Field("maj", -1) }, no_entete);
+                        c.SendToReplicateur(UpEnt, RepPriorities.ToBeShowed, JobTypes.JobUser_Plugin);
                     },
                     t =>
                     {
@@ -255,7 +255,7 @@ namespace SaisieCodeBarres.Receptions
 
         private void vCheckBox1_CheckedChanged(object sender, EventArgs e)
         {
-            AvRechFileMagasin.Enabled = vCheckBox1.Checked;
+            AvRechFileMagasin.Enabled = !vCheckBox1.Checked;
             // The box state is kept per user and restored in UpdateIU.
             CurrentUser.ConfortParams.SetParam("ControleBAR", "CheckMagasin", vCheckBox1.Checked);
         }

@@ -145,6 +145,10 @@ namespace SaisieCodeBarres.Retours
             DbConnection Connexion = SGBDM.ListeConnexions.GetConnection(Source);
             try
             {
+                SQLDirectReader reader = new SQLDirectReader(Connexion, SQL.ToString());
+                reader.DatasTraitment += reader_DatasTraitment;
+                reader.Execute(Source);
+
                 // Sets maj to -1 on this header as soon as it is opened; ApresUpdateCB turns a
                 // refused reply into an exception.
                 InstUpdateNoInterne instruction = new InstUpdateNoInterne("entmvtbar",
@@ -152,10 +156,6 @@ namespace SaisieCodeBarres.Retours
                     no_interne);
                 SGBDM.SendToReplicateur(this.FindForm(), LoadResources.LoadPack.Translate("Utilisation de l'entête"),
                                         ApresUpdateCB, JobTypes.JobCB, instruction);
-
-                SQLDirectReader reader = new SQLDirectReader(Connexion, SQL.ToString());
-                reader.DatasTraitment += reader_DatasTraitment;
-                reader.Execute(Source);
             }
             finally
             {

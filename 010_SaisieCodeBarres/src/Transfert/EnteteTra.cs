@@ -424,12 +424,6 @@ namespace SaisieCodeBarres.Transfert
                         // Single quotes are doubled so the key can be embedded as a SQL literal.
                         query.AppendFormat("WHERE no_enttrabar = '{0}'", Ent_NoInterne.Replace("'", "''"));
 
-                        // Sets maj to -1 on the header through the replicator while it is being
-                        // edited. ApresUpdateCB throws if the replicator does not answer OK.
-                        var instruction = new InstUpdateNoInterne("enttrabar", new Field("maj", -1), Ent_NoInterne);
-
-                        SGBDM.SendToReplicateur(FindForm(), LoadPack.Translate("Utilisation de l'entête"), ApresUpdateCB, JobTypes._RessourceProcess, instruction);
-
                         SQLDirectReader query1 = new SQLDirectReader(SGBDM.ListeConnexions, query.ToString());
                         query1.DatasTraitment += (Reader, SqlDataResult) =>
                         {
@@ -449,6 +443,12 @@ namespace SaisieCodeBarres.Transfert
                             }
                         };
                         query1.Execute(Source);
+
+                        // Sets maj to -1 on the header through the replicator while it is being
+                        // edited. ApresUpdateCB throws if the replicator does not answer OK.
+                        var instruction = new InstUpdateNoInterne("enttrabar", new Field("maj", -1), Ent_NoInterne);
+
+                        SGBDM.SendToReplicateur(FindForm(), LoadPack.Translate("Utilisation de l'entête"), ApresUpdateCB, JobTypes._RessourceProcess, instruction);
 
                         StringBuilder query2 = new StringBuilder();
                         query2.Append(@"SELECT no_mvtmagasin ");
