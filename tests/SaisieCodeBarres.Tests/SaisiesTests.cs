@@ -99,6 +99,32 @@ namespace SaisieCodeBarres.Tests
 			Fermer(saisie);
 		}
 
+		/// <summary>
+		/// Une ligne ouverte en modification, puis une autre ligne choisie dans la liste : le code lu ensuite s'ajoute en
+		/// nouvelle ligne et ne remplace pas la ligne quittée.
+		/// </summary>
+		[Fact]
+		public void Le_retour_fournisseur_ajoute_le_code_lu_apres_le_choix_d_une_autre_ligne()
+		{
+			DatasRet datas = new DatasRet { Libelle = "Retour " + _N, No_Magasin = _N.ToString() };
+			VForm saisie = Ouvrir(new SaisieRetour(datas));
+			try
+			{
+				Func<long> lignes = Compte("entmvtbar", "mvtcode", datas.Libelle);
+				Lire(saisie, new[] { _Connu, _Connu }, _Connu, lignes);
+				Listes.ListeAvecBouton liste = Champ<Listes.ListeAvecBouton>(saisie, "browseCb");
+				liste.Selected = 0;
+				liste.ClickModification();
+				liste.Selected = 1;
+				Lire(saisie, new[] { _Connu }, _Connu, lignes);
+				Assert.Equal(3L, lignes());
+			}
+			finally
+			{
+				Fermer(saisie);
+			}
+		}
+
 		[Fact]
 		public void Le_changement_de_prix_enregistre_les_codes_lus_et_signale_le_code_sans_article()
 		{

@@ -205,6 +205,7 @@ namespace SaisieCodeBarres.ChangementPrix
 
         private void browseCb_SelectedIndexChanged(object sender, EventArgs e)
         {
+            this._RefCodeBarres = "";
             this.ReInitCBFields();
         }
 

@@ -110,6 +110,7 @@ namespace SaisieCodeBarres.Inventaire
 
 		private void browseCb_SelectedIndexChanged(object sender, EventArgs e)
 		{
+			_RefCodeBarres = "";
 			ReInitCBFields();
 		}
 

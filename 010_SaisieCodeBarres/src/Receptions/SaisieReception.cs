@@ -137,6 +137,7 @@ namespace SaisieCodeBarres.Receptions
 
         private void browseCb_SelectedIndexChanged(object sender, EventArgs e)
         {
+            _RefCodeBarres = "";
             ReInitCBFields();
         }
 

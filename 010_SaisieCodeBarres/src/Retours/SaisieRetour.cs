@@ -225,6 +225,7 @@ namespace SaisieCodeBarres.Retours
         private void browseCb_SelectedIndexChanged(object sender, System.EventArgs e)
         {
             // Changing the selection drops any barcode being typed and resets the quantity to 1.
+            _RefCodeBarres = "";
             ReInitCBFields();
         }
 

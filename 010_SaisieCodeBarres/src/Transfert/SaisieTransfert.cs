@@ -221,6 +221,7 @@ namespace SaisieCodeBarres.Transfert
 
 		private void browseCb_SelectedIndexChanged(object sender, EventArgs e)
 		{
+			_RefCodeBarres = "";
 			ReInitCBFields();
 		}
 
