@@ -256,7 +256,7 @@ namespace SaisieCodeBarres
             // 
             vOk.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
             vOk.ButtonTemplate = VButtonTemplateType.Ok;
-            vOk.DialogResult = DialogResult.OK;
+            vOk.DialogResult = DialogResult.None;
             vOk.IconSize = 32;
             vOk.Image = null;
             vOk.ImageAlign = ContentAlignment.MiddleLeft;
