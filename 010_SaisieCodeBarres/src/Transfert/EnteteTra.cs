@@ -950,6 +950,7 @@ namespace SaisieCodeBarres.Transfert
                             }
                             pasLeMemeMagasin = SGBDM.Replicateur.CurrentToken.NoMagasin != retmvt.NoMagasin.ToString();
                             vTraControlRE.Checked = true;
+                            this.vTraControlRE_CheckedChanged(vTraControlRE, EventArgs.Empty);
                             break;
                     }
 
