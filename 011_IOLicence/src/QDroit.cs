@@ -53,7 +53,7 @@ namespace IOLicence
 
         public override int GetHashCode()
         {
-            return string.Format("{0}-{1}-{2}", this.DroitRc.ToString(), this.PSolde, this.PRemise).GetHashCode();
+            return this.DroitRc.GetHashCode();
         }
     }
 }
