@@ -322,6 +322,9 @@ namespace VReport.Configuration
         {
             if (resolvedIsPercentage)
             {
+                if (Data is DBNull)
+                    return new PrintableString("");
+
                 if (ClearZeros)
                 {
                     if ((Data is decimal && decimal.Zero.Equals(Data)) || (Data is short && (short)Data == (short)0) || (Data is int && (int)Data == 0) || (Data is long && (long)Data == 0) || Data == null)
