@@ -984,7 +984,7 @@ namespace VReport.Configuration
                                     // "select distinct".
                                     if (LibReference[pos] == ',')
                                     {
-                                        pos = LibReference.IndexOf(distinct) + distinct.Length;
+                                        pos = LibReference.IndexOf(distinct, 0, StringComparison.CurrentCultureIgnoreCase) + distinct.Length;
                                         virgule = true;
                                         break;
                                     }
@@ -1020,7 +1020,7 @@ namespace VReport.Configuration
                             {
                                 switch (LibReference[i])
                                 {
-                                    case ',': if (level != 0) continue; i = LibReference.Length; continue;
+                                    case ',': if (level != 0) break; i = LibReference.Length; continue;
                                     case '(': level++; Where += LibReference[i].ToString(); continue;
                                     case ')': level--; Where += LibReference[i].ToString(); continue;
                                 }
