@@ -135,35 +135,40 @@ namespace VReport.Etiquette
         /// <returns></returns>
         public int QuantityPerPage(XRect PageBounds)
         {
-            // oRet is never incremented, so the method always returns 0 or throws.
+            // Counts labels row by row until the next row no longer fits; throws if a label is
+            // wider than the page.
             var oRet = 0;
 
-            var x = 0d;
-            var y = 0d;
+            var x = PageBounds.X;
+            var y = PageBounds.Y;
             var etiquetteBounds = new XSize(
                 XUnit.FromMillimeter(EtiquetteMargins.Left).Point + XUnit.FromMillimeter(EtiquetteMargins.Right).Point + XUnit.FromMillimeter(EtiquetteSize.Width).Point,
                 XUnit.FromMillimeter(EtiquetteMargins.Top).Point + XUnit.FromMillimeter(EtiquetteMargins.Bottom).Point + XUnit.FromMillimeter(EtiquetteSize.Height).Point);
             // Rows are counted in points, the unit of PageBounds; margins and label size are in
             // millimetres and are converted first. The error margin lets a label that overshoots
             // the page width by at most 1 mm still fit.
-            if (x + etiquetteBounds.Width > PageBounds.X + PageBounds.Width + MargeErreurInPoint)
+            while (y + etiquetteBounds.Height <= PageBounds.Bottom)
             {
-                // A label wider than the page even at the left edge can never be placed, so this
-                // is reported as an error rather than as zero labels.
-                if (x == PageBounds.X)
+                if (x + etiquetteBounds.Width > PageBounds.X + PageBounds.Width + MargeErreurInPoint)
                 {
-                    throw new Exception(LoadPack.Translate("L'étiquette ne tient pas dans le format de papier sélectionné. Merci de sélectionner un autre format."));
-                }
+                    // A label wider than the page even at the left edge can never be placed, so this
+                    // is reported as an error rather than as zero labels.
+                    if (x == PageBounds.X)
+                    {
+                        throw new Exception(LoadPack.Translate("L'étiquette ne tient pas dans le format de papier sélectionné. Merci de sélectionner un autre format."));
+                    }
 
-                x = PageBounds.X;
-                y += etiquetteBounds.Height;
+                    x = PageBounds.X;
+                    y += etiquetteBounds.Height;
 
-                if (y + etiquetteBounds.Height > PageBounds.Bottom)
-                {
-                    return oRet;
+                    if (y + etiquetteBounds.Height > PageBounds.Bottom)
+                    {
+                        return oRet;
+                    }
                 }
+                x += etiquetteBounds.Width;
+                oRet++;
             }
-            x += etiquetteBounds.Width;
 
             return oRet;
         }
