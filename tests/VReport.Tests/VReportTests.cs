@@ -222,6 +222,85 @@ namespace VReport.Tests
 		}
 
 		/// <summary>
+		/// L'export CSV d'un magasin dont le nom porte des guillemets : le champ les double et reste entier.
+		/// </summary>
+		[Fact]
+		public void A_report_is_exported_as_csv_with_the_quotes_of_a_store_name_doubled()
+		{
+			Sql("INSERT INTO magasin (no_magasin, code_magasin, nom, ville) VALUES (@p0, 3, 'Le \"Phare\"', 'Brest')", _No);
+			Sql("INSERT INTO entvte (no_entvte, no_magasin) VALUES (@p0, @p0)", _No);
+			Sql("INSERT INTO ligvte (no_ligvte, no_entvte) VALUES (@p0, @p0)", _No);
+			Sql("INSERT INTO detvte (no_detvte, no_ligvte, tva, pvtttc) VALUES (@p0, @p0, '20', 80)", _No);
+			string csv = Path.Combine(Path.GetTempPath(), "vreport-" + _No + ".csv");
+			new VentesParMagasin(_Ctx, _No).Build(_Ctx, LoadResources.LoadPack.CurrentCulture, new CSVFormater(csv));
+
+			string[] lignes = File.ReadAllLines(csv);
+			File.Delete(csv);
+			Assert.StartsWith("\"Le \"\"Phare\"\"\",\"20", lignes[1]);
+		}
+
+		/// <summary>
+		/// Les taux de TVA, niveau le plus fin, avec leur total placé en bas : chaque taux reste une ligne de l'export.
+		/// </summary>
+		[Fact]
+		public void A_report_whose_deepest_level_has_its_total_at_the_bottom_still_exports_its_lines()
+		{
+			Sql("INSERT INTO magasin (no_magasin, code_magasin, nom, ville) VALUES (@p0, 3, 'Lille Flandres', 'Lille')", _No);
+			Sql("INSERT INTO entvte (no_entvte, no_magasin) VALUES (@p0, @p0)", _No);
+			Sql("INSERT INTO ligvte (no_ligvte, no_entvte) VALUES (@p0, @p0), (@p1, @p0)", _No, _No + 1);
+			Sql("INSERT INTO detvte (no_detvte, no_ligvte, tva, pvtttc) VALUES (@p0, @p0, '20', 80), (@p1, @p1, '5.5', 12.5)", _No, _No + 1);
+			string xml = Path.Combine(Path.GetTempPath(), "vreport-" + _No + ".xml");
+			VentesParMagasin report = new VentesParMagasin(_Ctx, _No);
+			report.LevelsDesc[1].PositionTotal = PositionTotal.Bas;
+			report.Build(_Ctx, LoadResources.LoadPack.CurrentCulture, new XMLFormater(xml));
+
+			System.Xml.Linq.XElement magasin = System.Xml.Linq.XDocument.Load(xml).Root.Descendants("magasin").Single();
+			File.Delete(xml);
+			Assert.Equal(new[] { "12,50", "80,00" }, magasin.Elements("tva").Select(t => t.Element("montant_ttc").Value).OrderBy(v => v));
+		}
+
+		/// <summary>
+		/// Trois niveaux de regroupement, lignes prises telles quelles.
+		/// </summary>
+		class TroisNiveaux : VReport
+		{
+			readonly object[][] _Lignes;
+			public TroisNiveaux(ContexteMetier ctx, params object[][] Lignes) : base(ctx)
+			{
+				CultureInfo c = LoadResources.LoadPack.CurrentCulture;
+				LevelsDesc.Add(new LevelParameter(c, 0, "{MAG}", "Magasin", "Magasin", "", ElementFieldType.Texte));
+				LevelsDesc.Add(new LevelParameter(c, 1, "{TVA}", "TVA", "TVA", "", ElementFieldType.Texte));
+				LevelsDesc.Add(new LevelParameter(c, 2, "{VEN}", "Vendeur", "Vendeur", "", ElementFieldType.Texte));
+				ColumnsDesc.Add(new ColumnParameter(c, 0, "{NB}", "Lignes", "Lignes", "", ElementFieldType.Quantity, VReportAgregatMode.Sum));
+				_Lignes = Lignes;
+			}
+
+			protected override DataSet OnBuild(ContexteMetier ctx, CultureInfo RenderCulture)
+			{
+				DataSet ds = new DataSet(ctx, this, RenderCulture);
+				foreach (object[] l in _Lignes)
+					ds.AddData(l);
+				return ds;
+			}
+		}
+
+		/// <summary>
+		/// À l'export XML, le groupe du second magasin suit celui du premier, avec ses propres taux et vendeurs.
+		/// </summary>
+		[Fact]
+		public void A_report_of_three_levels_is_exported_as_xml_with_each_group_beside_the_previous_one()
+		{
+			string xml = Path.Combine(Path.GetTempPath(), "vreport-" + _No + ".xml");
+			new TroisNiveaux(_Ctx, new object[] { "Lyon", "20", "Paul", 1m }, new object[] { "Nantes", "20", "Paul", 2m }).Build(_Ctx, LoadResources.LoadPack.CurrentCulture, new XMLFormater(xml));
+
+			System.Xml.Linq.XElement data = System.Xml.Linq.XDocument.Load(xml).Root.Element("data");
+			File.Delete(xml);
+			Assert.Equal(new[] { "Lyon", "Nantes" }, data.Elements("magasin").Select(m => m.Attribute("name").Value));
+			foreach (System.Xml.Linq.XElement magasin in data.Elements("magasin"))
+				Assert.Equal("Paul", magasin.Element("tva").Element("vendeur").Attribute("name").Value);
+		}
+
+		/// <summary>
 		/// Une ligne par magasin et modèle, libellés par les listes du programme (VReportAutoFormat).
 		/// </summary>
 		class LignesParModele : VReport

@@ -66,14 +66,14 @@ namespace VReport.Formaters
 					b.Append(_Sep);
 					b.Append("\"");
 					// Line breaks become spaces so a title never splits a CSV record.
-					b.Append(((object)i.Title!).ToString().Replace('\n', ' ').Replace('\r', ' '));
+					b.Append(((object)i.Title!).ToString().Replace('\n', ' ').Replace('\r', ' ').Replace("\"", "\"\""));
 					b.Append("\"");
 				}
 				foreach (DetailParameter i in ReportDataSet._DetailsDef)
 				{
 					b.Append(_Sep);
 					b.Append("\"");
-					b.Append(((object)i.Title!).ToString().Replace('\n', ' ').Replace('\r', ' '));
+					b.Append(((object)i.Title!).ToString().Replace('\n', ' ').Replace('\r', ' ').Replace("\"", "\"\""));
 					b.Append("\"");
 				}
 				foreach (ColumnParameter i in ReportDataSet._ColumnsDef)
@@ -82,7 +82,7 @@ namespace VReport.Formaters
 					{
 						b.Append(_Sep);
 						b.Append("\"");
-						b.Append(((object)i.Title!).ToString().Replace('\n', ' ').Replace('\r', ' '));
+						b.Append(((object)i.Title!).ToString().Replace('\n', ' ').Replace('\r', ' ').Replace("\"", "\"\""));
 						b.Append("\"");
 						// titles
 						if (i.DetailsElement != null)
@@ -91,7 +91,7 @@ namespace VReport.Formaters
 							{
 								b.Append(_Sep);
 								b.Append("\"");
-								b.Append(i.DetailsElement.Format(j).Text!.Replace('\n', ' ').Replace('\r', ' '));
+								b.Append(i.DetailsElement.Format(j).Text!.Replace('\n', ' ').Replace('\r', ' ').Replace("\"", "\"\""));
 								b.Append("\"");
 							}
 						}
@@ -150,7 +150,7 @@ namespace VReport.Formaters
 				default:
 					txt += "\"";
 					// Formated must not be null for these types or Replace throws.
-					txt += Formated!.Replace('\n', ' ').Replace('\r', ' ');
+					txt += Formated!.Replace('\n', ' ').Replace('\r', ' ').Replace("\"", "\"\"");
 					txt += "\"";
 					break;
 			}
@@ -262,6 +262,10 @@ namespace VReport.Formaters
 				if (_FileStream != null && _MustCloseStream)
 				{
 					_FileStream.Close();
+				}
+				else if (_FileStream != null)
+				{
+					_FileStream.Flush();
 				}
 			}
 		}
