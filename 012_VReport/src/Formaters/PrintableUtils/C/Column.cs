@@ -74,12 +74,12 @@ namespace VReport.Formaters.PrintableUtils.C
             // Add Total
             int JumNonDataCol = 1;
             // The total column is added once per group, and only when there is more than one key
-            // and the column provides a total. It copies the report column of every row already in
+            // and the column provides a total. It copies the report column of every earlier row in
             // the header column so its rows line up.
             if (!ColumnBase.HaveTotalColumn && PColumn.ExDataInfosSortedKeys.Count > 1 && PColumn.ProvideTotal)
             {
                 CSingleColumn Total = new CSingleColumn(ColumnBase.Schema, LoadPack.Translate(ColumnBase.Schema.Set.RenderCulture, "Total"), "");
-                foreach (CCell C in ColumnBase.Columns[0].Cells)
+                foreach (CCell C in ColumnBase.Columns[0].Cells.Take(ColumnBase.Columns[0].Cells.Count - 1))
                     Total.Cells.Add(new CCell(Total, C.CellStyle, null, C.ReportColumn, null));
                 // Ajout des Totaux
                 ColumnBase.Columns.Insert(1, Total);
