@@ -34,14 +34,14 @@ namespace VReport.Formaters.PrintableUtils.HTML
 				this.DetailUID = column.DetailsElement.UID;
 			}
 
-			// Sub-column count: one per detail key, plus a Data column when there is more than one
-			// key, plus another when several values share this detail; for example 3 keys and 2
+			// Sub-column count: one per detail key, plus the Total column when present, plus a Data
+			// column when several values share this detail; for example 3 keys and 2
 			// values give 3+1+1 = 5.
 			if (column.ExDataInfosSortedKeys != null)
 			{
 				int nbCol = 0;
 				nbCol = column.ExDataInfosSortedKeys.Count;
-				if (nbCol > 1) nbCol++;
+				if (_HaveTotalColumn) nbCol++;
 				if (this.Columns.Count > 1) nbCol++;
 				if (nbCol > _NbSubColumns)
 				{
