@@ -78,7 +78,7 @@ namespace VReport.Formaters.PrintableUtils.P
 			}
 
 			PrintableFormaterStyle Ret = Cell.Clone();
-			Ret.FontModifier = Ret.FontModifier.MergeWith(Start.FontModifier).MergeWith(Detail.FontModifier).MergeWith(Cell.FontModifier);
+			Ret.FontModifier = PFontModifier.None.MergeWith(Start.FontModifier).MergeWith(Detail.FontModifier).MergeWith(Cell.FontModifier);
 			Ret.BrushBackground = Cell.BrushBackground ?? Detail.BrushBackground ?? Start.BrushBackground ?? this.BaseColumn.Schema.Styles.DefaultStyle.BrushBackground;
 			Ret.BrushForeground = Cell.BrushForeground ?? Detail.BrushForeground ?? Start.BrushForeground ?? this.BaseColumn.Schema.Styles.DefaultStyle.BrushForeground;
 
