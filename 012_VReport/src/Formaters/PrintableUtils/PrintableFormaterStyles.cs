@@ -36,10 +36,10 @@ namespace VReport.Formaters.PrintableUtils
             using (Font Police = Report.UserParams.GetFont("VReport_TextFont"))
             {
                 double FontSize = Police.Size;
-                // A positive CapFontSize replaces the user's text font size outright, so it can
-                // make the font larger as well as smaller. Zero or a negative value keeps the
+                // A positive CapFontSize limits the user's text font size, so it can only make
+                // the font smaller. Zero or a negative value keeps the
                 // preference size.
-                if (CapFontSize > 0)
+                if (CapFontSize > 0 && CapFontSize < FontSize)
                 {
                     FontSize = CapFontSize;
                 }
