@@ -78,6 +78,8 @@ namespace VReport.Formaters
                 else
                     Letter += "_";
             }
+            if (Letter.Length > 0 && char.IsDigit(Letter[0]))
+                Letter = "_" + Letter;
             _Cache.Add(Original, Letter);
             return Letter;
         }
@@ -95,6 +97,8 @@ namespace VReport.Formaters
                 {
                     // Null means this is the first key seen at this level, so there is no element
                     // to close yet.
+                    for (int i = _nbLevels - 1; i > Datas.Level; i--)
+                        if (_LastLevels[i] != null) { _Writer.WriteEndElement(); _LastLevels[i] = null; }
                     if (_LastLevels[Datas.Level] != null)
                         _Writer.WriteEndElement();
 
