@@ -44,8 +44,9 @@ namespace VReport.Graphs.TypeDonnees
 
         #region Methode
         /// <summary>
-        /// Rounds Max up to a round value. For example, 37 takes the smaller of 100 and 80, which
-        /// is 80; 40 is returned as it is.
+        /// Rounds Max up to a rounder value. For example, 1234 takes the smaller of 2000 and 1700
+        /// (its first two digits plus 5), which is 1700; a value of two significant digits, such
+        /// as 37 or 1200, is returned as it is.
         /// </summary>
         public decimal RecalMax(decimal Max)
         {
