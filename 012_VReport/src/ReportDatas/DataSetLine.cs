@@ -327,9 +327,9 @@ namespace VReport.ReportDatas
 					DSLElement.Linearize(PublishingList);
 			}
 
-			// Lines at the deepest level are added at most once, before their contents, even when
-			// their level is set to LesDeux.
-			if (Level != Set._LevelsDef.Length)
+			// Lines at the deepest level are added at most once, even when their level is set to
+			// LesDeux.
+			if (Level != Set._LevelsDef.Length || Position == PositionTotal.Bas)
 				if (Position == PositionTotal.Bas ||
 					Position == PositionTotal.LesDeux)
 					PublishingList.Add(this);
@@ -562,7 +562,7 @@ namespace VReport.ReportDatas
 										Parameters[I] = ColumnsDatas[DIndex + I];
 										if (Parameters[I] != null)
 											AtLeastOneNotNull = true;
-										else
+										else if (!FieldDesc.FormulaHandleNull)
 											Parameters[I] = GetTransformedNullObject(FieldDesc.Type);
 
 									}
@@ -757,7 +757,7 @@ namespace VReport.ReportDatas
 		public int CompareTo(object obj)
 		{
 			// The key is compared by its string form.
-			return (obj as DataSetLine).Key.ToString().CompareTo(this.Key);
+			return this.Key.ToString().CompareTo((obj as DataSetLine).Key.ToString());
 		}
 
 		/// <summary>
