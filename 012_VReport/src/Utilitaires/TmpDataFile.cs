@@ -59,19 +59,22 @@ namespace VReport.Utilitaires
         }
 
         /// <summary>
-        /// Throws NotFoundException for an unknown id. It seeks without taking the lock, so it can
-        /// run at the same time as StoreValue.
+        /// Throws NotFoundException for an unknown id. It takes the same lock as StoreValue, so the
+        /// two do not run at the same time.
         /// </summary>
         public byte[] GetValue(string Id)
         {
-            if (!_Refs.ContainsKey(Id))
-                throw new NotFoundException(Id);
+            lock (_Refs)
+            {
+                if (!_Refs.ContainsKey(Id))
+                    throw new NotFoundException(Id);
 
-            TmpDataFileEntry e = _Refs[Id];
-            _DataFile.Seek(e.Offset, SeekOrigin.Begin);
-            byte[] res = new byte[e.Size];
-            _DataFile.Read(res, 0, res.Length);
-            return res;
+                TmpDataFileEntry e = _Refs[Id];
+                _DataFile.Seek(e.Offset, SeekOrigin.Begin);
+                byte[] res = new byte[e.Size];
+                _DataFile.Read(res, 0, res.Length);
+                return res;
+            }
         }
 
         public void StoreValue(string Id, Stream Value)
