@@ -769,6 +769,8 @@ namespace AvTextBox
                     if (EvFinRecherche != null)
                         EvFinRecherche(this, EventArgs.Empty);
                 }
+                else if (!(Error is TemplateObjet.CancelException))
+                    _Executing = false;
                 #endregion
             });
             Lecture.QuietTime = 60000;
@@ -1324,11 +1326,13 @@ namespace AvTextBox
         {
             try
             {
-                if (Text != vSaisieText.Text)
+                if (_oldlibelle != vSaisieText.Text.Trim().ToLower())
                 {
                     _TemporaryChoixRef = "";
                 }
+                string temporaire = _TemporaryChoixRef;
                 Text = vSaisieText.Text;
+                _TemporaryChoixRef = temporaire;
             }
             catch
             {
