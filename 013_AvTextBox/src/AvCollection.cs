@@ -56,7 +56,7 @@ namespace AvTextBox
         [Description("Retourne ou définit si le checkbox de sélection de toutes les collections doit être caché")]
         [Category("Base")]
         [Browsable(true)]
-        [DefaultValue(true)]
+        [DefaultValue(false)]
         public bool HideCheckBox
         {
             get
