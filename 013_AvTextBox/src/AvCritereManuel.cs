@@ -276,11 +276,17 @@ namespace AvTextBox
             {
                 return;
             }
-            // The position is found by label, not by Magic; if the label is absent idx is -1, and
-            // RemoveAt(-1) on the combo items throws.
+            // The position is found by label, not by Magic; if the label is absent the lists are
+            // rebuilt from the remaining criteria.
             string critMod = NiveauxToString(critToDel).ToLower();
             int idx = _ListLibelle.IndexOf(critMod);
             uint magic = 0; if (critToDel != null) { magic = critToDel.MagicCritMod.Magic; }
+            if (idx < 0)
+            {
+                _Criteres.Remove(magic);
+                RefreshList(null);
+                return;
+            }
             _Criteres.Remove(magic);
             _ListLibelle.Remove(critMod);
             if (idx < _LCritere.Count)
@@ -327,7 +333,7 @@ namespace AvTextBox
         {
             // Wraps to the last entry; the count comes from _Criteres, which matches the combo's
             // item count after a refresh.
-            if (_IndexSelected == 0)
+            if (_IndexSelected <= 0)
             {
                 _IndexSelected = _Criteres.Count - 1;
             }
@@ -444,9 +450,8 @@ namespace AvTextBox
         {
             int oldSelectedIdx = vComboBox1.SelectedIndex;
             // With select null, the entry at the previous index is kept selected across the
-            // rebuild; index 0 is not carried over by this test, and the lookup uses the list from
-            // before the rebuild.
-            if (oldSelectedIdx > 0 && oldSelectedIdx < _LCritere.Count && select == null)
+            // rebuild, and the lookup uses the list from before the rebuild.
+            if (oldSelectedIdx >= 0 && oldSelectedIdx < _LCritere.Count && select == null)
                 select = LCritere[oldSelectedIdx];
 
             vComboBox1.Items.Clear();
