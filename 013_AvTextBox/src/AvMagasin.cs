@@ -288,10 +288,11 @@ namespace AvTextBox
                 // Setting the same instance again does nothing and raises no event.
                 if (!ReferenceEquals(_SelectedMag, value))
                 {
-                    // Null only resets the search box. It returns before AvantDataChanged and
+                    // Null clears the selection and resets the search box. It returns before AvantDataChanged and
                     // DataChanged, so listeners are not told.
                     if (value is null)
                     {
+                        _SelectedMag = null;
                         ResetObject();
                         return;
                     }
