@@ -136,12 +136,12 @@ namespace AvTextBox
 		{
 			
 			// Decimal places follow the column format; other formats keep the current setting.
-			if ( (Column.FormatChamp == ColumnCasing.NombreEntier) || (Column.FormatChamp == ColumnCasing.Euro))
+			if ( (Column.FormatChamp == ColumnCasing.NombreEntier) || (Column.FormatChamp == ColumnCasing.Euro) || (Column.FormatChamp == ColumnCasing.IntAvecSeparationDeMilliers) )
             {
                 _AvNumerique.DecimalPlaces = 0;
             }
 			
-			else if ( (Column.FormatChamp == ColumnCasing.Poids) || (Column.FormatChamp == ColumnCasing.Force) || (Column.FormatChamp == ColumnCasing.IntAvecSeparationDeMilliers) )
+			else if ( (Column.FormatChamp == ColumnCasing.Poids) || (Column.FormatChamp == ColumnCasing.Force) )
             {
                 _AvNumerique.DecimalPlaces = CurrentUser.Params.LocalComportement.TailleDecimal;
             }
