@@ -43,18 +43,21 @@ namespace AvTextBox
             }
             set
             {
-                _Selected = value;
                 // on sélectionne l'item correspondant à la tarification.
                 int i = 0;
                 // The loop finds the position of the matching item. Setting SelectedIndex then
                 // fires SelectedIndexChanged, which raises SelectedChange.
                 foreach (item t in comboBox.Items)
                 {
-                    if (t.Tarification == _Selected)
+                    if (t.Tarification == value)
                         break;
                     i++;
                 }
-                this.comboBox.SelectedIndex = i;
+                if (i < this.comboBox.Items.Count)
+                {
+                    _Selected = value;
+                    this.comboBox.SelectedIndex = i;
+                }
             }
         }
 
