@@ -49,8 +49,8 @@ namespace AvTextBox
         {
             get { return vCheckBoxAllCriteres.Checked; }
             // The handler is called directly so the UI and DataChanged are updated even when the
-            // value does not change.
-            set { vCheckBoxAllCriteres.Checked = value; vCheckBoxAllCriteres_CheckedChanged(vCheckBoxAllCriteres, EventArgs.Empty); }
+            // value does not change; a change runs it once, through CheckedChanged.
+            set { if (vCheckBoxAllCriteres.Checked != value) vCheckBoxAllCriteres.Checked = value; else vCheckBoxAllCriteres_CheckedChanged(vCheckBoxAllCriteres, EventArgs.Empty); }
         }
 
 

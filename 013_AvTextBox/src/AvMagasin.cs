@@ -148,7 +148,9 @@ namespace AvTextBox
             {
                 if (vCheckBox1.Checked != value)
                 {
+                    vCheckBox1.CheckedChanged -= vCheckBox1_CheckedChanged;
                     vCheckBox1.Checked = value;
+                    vCheckBox1.CheckedChanged += vCheckBox1_CheckedChanged;
                     vCheckBox1_CheckedChanged(vCheckBox1, EventArgs.Empty);
                 }
             }

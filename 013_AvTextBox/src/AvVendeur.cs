@@ -45,7 +45,9 @@ namespace AvTextBox
 			{
 				if (vCheckBox1.Checked!=value)
 				{
+					vCheckBox1.CheckedChanged -= vCheckBox1_CheckedChanged;
 					vCheckBox1.Checked=value;
+					vCheckBox1.CheckedChanged += vCheckBox1_CheckedChanged;
 					// The handler is called directly after the value is set, so this setter raises
 					// AvantDataChanged and DataChanged exactly once.
 					vCheckBox1_CheckedChanged(vCheckBox1,EventArgs.Empty);
