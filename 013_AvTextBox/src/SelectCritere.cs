@@ -19,10 +19,10 @@ namespace AvTextBox
         private Listes.BListView BListViewListeCrit;
         ralrifen_GestionStock.Metier.Mouvement.MetierModele _ListCrit;
 		/// <summary>
-		/// This stays 0 when the dialog closes through Fermer or Escape, the same as picking the
-		/// first row, so callers cannot tell a cancel from a pick of row 0.
+		/// This stays -1 when the dialog closes through Fermer or Escape, so callers can tell a
+		/// cancel from a pick of row 0.
 		/// </summary>
-		int _NoIndex;
+		int _NoIndex = -1;
 
 		/// <summary>
 		/// Variable nécessaire au concepteur.
@@ -89,6 +89,7 @@ namespace AvTextBox
             {
                 _NoIndex = BListViewListeCrit.Selected;
 
+                DialogResult = DialogResult.OK;
                 Close();
             }
 
