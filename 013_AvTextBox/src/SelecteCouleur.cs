@@ -147,11 +147,11 @@ namespace AvTextBox
 		protected void SetSelectedColor(Color Color)
 		{
 			// A value of 0 keeps the picked colour's own alpha. Any other value replaces the alpha
-			// with Value*255/100, truncated by the int cast. For example, 50 gives 127, 100 gives
-			// 255 and 1 gives 2.
+			// with (100-Value)*255/100, truncated by the int cast. For example, 50 gives 127, 100
+			// gives 0 and 1 gives 252.
 			if (vNumericUpDown1.Value>0)
 			{
-				ColorSelect=System.Drawing.Color.FromArgb((int)(vNumericUpDown1.Value*(decimal)255.0/(decimal)100.0),Color);
+				ColorSelect=System.Drawing.Color.FromArgb((int)(((decimal)100.0-vNumericUpDown1.Value)*(decimal)255.0/(decimal)100.0),Color);
 			}
 			else
 			{
