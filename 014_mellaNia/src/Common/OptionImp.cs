@@ -321,7 +321,7 @@ namespace mellaNia.Common
                     else { Champ = ""; ChampBrut = ""; }
                 }
             }
-            if (Filtre) foreach (var q in Supprimers) Champ = Champ.Replace(q.Filtre, "");
+            if (Filtre) foreach (var q in Supprimers) if (!string.IsNullOrEmpty(q.Filtre)) Champ = Champ.Replace(q.Filtre, "");
             if (this.InfoFiltres.Count > 000)
                 Champ = this.ReturnFiltre(Champ);
             ChampBrut = Champ.Trim();

@@ -452,7 +452,8 @@ namespace fenroLix.Common
             {
                 foreach (var infoSupp in Supprimers)
                 {
-                    Champ = Champ.Replace(infoSupp.Filtre, "");
+                    if (!string.IsNullOrEmpty(infoSupp.Filtre))
+                        Champ = Champ.Replace(infoSupp.Filtre, "");
                 }
             }
 
