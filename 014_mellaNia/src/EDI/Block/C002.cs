@@ -20,7 +20,7 @@ namespace mellaNia.EDI.Block
             res.Append(UNA.SerparateurInterne);
             res.Append(UNA.FiltreService(NomDuDocumentOuMessage, 35));
 
-            return res.ToString().TrimEnd(new char[] { UNA.Separateur, UNA.SerparateurInterne });
+            return UNA.Separateur + res.ToString(1, res.Length - 1).TrimEnd(new char[] { UNA.Separateur, UNA.SerparateurInterne });
         }
 
         public string NomDuDocumentOuMessageEnCode = "";

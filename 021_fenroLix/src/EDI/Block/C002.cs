@@ -26,8 +26,8 @@ namespace fenroLix.EDI.Block
 			str.Append(UNA.FiltreService(NomDuDocumentOuMessage, 35));
 
 			// Empty trailing components are trimmed, and an empty middle component keeps its
-			// internal separator so later positions stay put.
-			return str.ToString().TrimEnd(UNA.Separateur, UNA.SerparateurInterne);
+			// internal separator so later positions stay put. The leading separator always stays.
+			return UNA.Separateur + str.ToString(1, str.Length - 1).TrimEnd(UNA.Separateur, UNA.SerparateurInterne);
 		}
 
 		/// <summary>
