@@ -209,7 +209,7 @@ namespace mellaNia.EDI
                 case NormeEDI.Aucune:
                     {
                         // The winmag mode needs a companion file named with "_eclatement" inserted
-                        // at each dot. It writes a "_tmp" file with one copy of each article line
+                        // before the extension. It writes a "_tmp" file with one copy of each article line
                         // per store quantity, then reads that file.
                         if (WinMag)
                         {
@@ -220,9 +220,9 @@ namespace mellaNia.EDI
                             StreamWriter sw;
                             try
                             {
-                                // Replace acts on every dot in the path, so a dot in a folder name
-                                // changes the folder as well.
-                                sr = new System.IO.StreamReader(NameFile.Replace(".", "_eclatement."), ln._Encoding());
+                                // Only the file name gets the suffix, before its extension; the
+                                // folder stays as given.
+                                sr = new System.IO.StreamReader(NomAvecSuffixe(NameFile, "_eclatement"), ln._Encoding());
                                 for (int i = Convert.ToInt32(InfoImportation[OptionImportion.SautLigne].Donnee); i > 0; i--)
                                     if (sr.EndOfStream == false)
                                         sr.ReadLine();
@@ -246,7 +246,7 @@ namespace mellaNia.EDI
                             {
                                 if (sr != null) sr.Close();
                             }
-                            sw = new StreamWriter(NameFile.Replace(".", "_tmp."), false, ln._Encoding());
+                            sw = new StreamWriter(NomAvecSuffixe(NameFile, "_tmp"), false, ln._Encoding());
                             try
                             {
                                 sr = new System.IO.StreamReader(NameFile, ln._Encoding());
@@ -284,7 +284,7 @@ namespace mellaNia.EDI
                             }
                             // The returned reader reads the expanded temporary file, not the
                             // original one.
-                            return new LecteurNormal(NameFile.Replace(".", "_tmp."), InfoImportation, TraitmentEntete, IExtracteur, TypeImport);
+                            return new LecteurNormal(NomAvecSuffixe(NameFile, "_tmp"), InfoImportation, TraitmentEntete, IExtracteur, TypeImport);
                         }
                         return new LecteurNormal(NameFile, InfoImportation, TraitmentEntete, IExtracteur, TypeImport);
                     }
@@ -300,6 +300,12 @@ namespace mellaNia.EDI
                 default:
                     throw new logger.FENBEZO_Exception(16777335);
             }
+        }
+
+        private static string NomAvecSuffixe(string nom, string suffixe)
+        {
+            string dossier = Path.GetDirectoryName(nom) ?? "";
+            return Path.Combine(dossier, Path.GetFileNameWithoutExtension(nom) + suffixe + Path.GetExtension(nom));
         }
         /// <summary>
         /// Fills every configured field from the line. Colonne, Debut and Fin are 1-based, and 0
