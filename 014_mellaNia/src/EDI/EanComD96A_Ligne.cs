@@ -208,8 +208,8 @@ namespace mellaNia.EDI
                                 break;
                             case "UNH":
                                 // A message whose type (S009-0065) differs from the selected tag
-                                // still passes every check. Its UNH, BGM and UNT are queued in
-                                // EDIDL and removed before conversion.
+                                // still passes every check. Its UNH, UNT and every segment between
+                                // them are queued in EDIDL and removed before conversion.
                                 NotPassValidation = false;
                                 if (UnheuID != "")
                                 {
@@ -370,6 +370,8 @@ namespace mellaNia.EDI
                             default:
                                 CounterCheckUNG++;
                                 CounterCheckUNH++;
+                                if (NotPassValidation && UnheuID != "")
+                                    EDIDL.Add(EDILu[i]);
                                 break;
                         }
                     }

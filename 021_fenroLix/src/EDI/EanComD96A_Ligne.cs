@@ -174,8 +174,9 @@ namespace fenroLix.EDI
                                     break;
                                 case "UNH":
                                     // The flag is reset for each message. When the message type
-                                    // does not match Code, its UNH, BGM and UNT are queued for
-                                    // removal, and the message is skipped rather than reported.
+                                    // does not match Code, its UNH, UNT and every segment between
+                                    // are queued for removal, and the message is skipped rather
+                                    // than reported.
                                     bErreur = false;
                                     // A message cannot open while the previous one has no UNT.
                                     if (vUNH != "") { _IExtracteur.Erreur(LoadPack.Translate("UNH non terminer")); return; }
@@ -289,6 +290,7 @@ namespace fenroLix.EDI
                                 default:
                                     cptUNG++;
                                     cptSeg++;
+                                    if (bErreur && vUNH != "") lstErreur.Add(lstBCs[iSeg]);
                                     break;
                             }
                             break;
