@@ -90,8 +90,8 @@ namespace fenroLix.ExportationEDI
 
         /// <summary>
         /// Walks rows in query order and opens a new message (UNH with its header segments)
-        /// whenever the store changes. Every article line after that goes into the current _UNH, so
-        /// the rows must arrive sorted by store.
+        /// whenever the store or the brand changes. Every article line after that goes into the
+        /// current _UNH, so the rows must arrive sorted by store and brand.
         /// </summary>
         protected override void Enregistrement(RepGestionBase.ContexteMetier ContexteMetier, EDI.Block.UNB UNB, List<EDI.Block.UNB> UNBs, List<object[]> ListDonnee)
         {
@@ -107,12 +107,12 @@ namespace fenroLix.ExportationEDI
                 // and they do not advance the line counter.
                 if (l[0] != null && l[0] != DBNull.Value)
                 {
-                    // The break is on store only. A second brand in the same store stays in the
-                    // same message, and its NAD SU keeps the first brand's supplier.
-                    if (MagasinEnCours != Convert.ToString(l[3]))
+                    // The break is on store and brand. A second brand in the same store opens a
+                    // new message, with its own NAD SU supplier.
+                    if (MagasinEnCours != Convert.ToString(l[3]) || MarqueEnCours != Convert.ToString(l[4]))
                     {
                         MagasinEnCours = Convert.ToString(l[3]);
-                        // The brand is captured only when the store changes. It selects the
+                        // The brand is captured when the store or brand changes. It selects the
                         // supplier identification in _DMarque for the NAD SU segment.
                         MarqueEnCours = Convert.ToString(l[4]);
 
@@ -233,8 +233,8 @@ namespace fenroLix.ExportationEDI
             // Articles without any type-1 code are excluded here, so the null check in
             // Enregistrement rarely fires.
             SqlCommande.Append("HAVING MAX(co.code) is not null ");
-            // This ordering matches the store break in Enregistrement. Without it, a store would
-            // be split over several messages.
+            // This ordering matches the store and brand break in Enregistrement. Without it, a
+            // store's brand would be split over several messages.
             SqlCommande.Append("ORDER BY a.no_magasin, m.no_marque ");
 
             return SqlCommande.ToString();
