@@ -112,12 +112,12 @@ namespace mellaNia.ExportationEDI
 
                     if (l[0] != null && l[0] != DBNull.Value)
                     {
-                        // A new message starts on each change of store (column 4) or brand (column
-                        // 5), following the query order.
-                        if (MagasinEnCours != Convert.ToString(l[4]) || MarqueEnCours != Convert.ToString(l[5]))
+                        // A new message starts on each change of store (column 3) or brand (column
+                        // 4), following the query order.
+                        if (MagasinEnCours != Convert.ToString(l[3]) || MarqueEnCours != Convert.ToString(l[4]))
                         {
-                            MagasinEnCours = Convert.ToString(l[4]);
-                            MarqueEnCours = Convert.ToString(l[5]);
+                            MagasinEnCours = Convert.ToString(l[3]);
+                            MarqueEnCours = Convert.ToString(l[4]);
 
                             _UNH = new EDI.Block.UNH(UNB.UNA);
                             _UNH.NumeroDeReferenceDuMessage = CalCulNoEdi();
@@ -231,8 +231,8 @@ namespace mellaNia.ExportationEDI
             // The value 255 is formatted into a quoted literal, so the <= comparison on
             // t_flag_type is made against the string '255'.
             SqlCommande.AppendFormat("WHERE d.no_article = a.no_article AND e.date_ent > '{0}' AND d.t_flag_type <= '{1}'", DalvaFen.StringSQL.FormatSQLDate(_Date), 255);
-            // Column order is 0 barcode, 1 model, 2 rebuilt stock, 3 unused by Enregistrement, 4
-            // store, 5 brand. Note that position 3 is a.no_magasin.
+            // Column order is 0 barcode, 1 model, 2 rebuilt stock, 3 store, 4 brand. Note that
+            // position 3 is a.no_magasin.
             SqlCommande.Append("), 0), a.no_magasin, m.no_marque ");
             SqlCommande.Append("FROM article AS a ");
             SqlCommande.Append("LEFT JOIN critmod AS c ON(c.no_critmod = a.no_critmod) ");
