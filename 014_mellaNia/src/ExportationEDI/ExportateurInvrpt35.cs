@@ -257,7 +257,7 @@ namespace mellaNia.ExportationEDI
 		{
 			StringBuilder sb = new StringBuilder();
 
-			// Stock is the current value plus sales and corrections after _Date; each subquery is
+			// Stock is the current value plus sales and minus corrections after _Date; each subquery is
 			// wrapped in COALESCE so an article with no such rows adds 0 instead of turning the
 			// sum to null.
 			sb.Append("SELECT MAX(co.code), m.code_modele, a.stock ");
@@ -270,7 +270,7 @@ namespace mellaNia.ExportationEDI
 			sb.Append("), 0) ");
 
 			// Correction des stocks
-			sb.Append("+ COALESCE((");
+			sb.Append("- COALESCE((");
 			sb.Append("SELECT SUM(d.qt_mvt * d.t_sens) ");
 			sb.Append("FROM mvtdet AS d ");
 			sb.Append("LEFT JOIN mvtlig AS l ON(d.no_mvtlig = l.no_mvtlig) ");

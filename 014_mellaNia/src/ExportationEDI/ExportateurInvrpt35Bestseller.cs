@@ -215,8 +215,8 @@ namespace mellaNia.ExportationEDI
             Sql.Append("FROM detvte AS d ");
             Sql.AppendFormat("WHERE d.no_article = a.no_article AND d.date_vte > '{0}' ", StringSQL.FormatSQLDate(_Date));
             Sql.Append("), 0) ");
-            Sql.Append("+ COALESCE((");
-            // Store movements after the value date are added with their sign from t_sens, and
+            Sql.Append("- COALESCE((");
+            // Store movements after the value date are subtracted with their sign from t_sens, and
             // COALESCE turns an empty sum into 0 so the total is never null.
             Sql.Append("SELECT SUM(d.qt_mvt * d.t_sens) ");
             Sql.Append("FROM mvtdet AS d ");

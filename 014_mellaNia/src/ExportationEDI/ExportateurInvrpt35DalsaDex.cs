@@ -204,7 +204,7 @@ namespace mellaNia.ExportationEDI
             StringBuilder SqlCommande = new StringBuilder();
 
             // The stock is rebuilt as of _Date from the current stock. Sales after the date are
-            // added back, signed store movements are added, and deliveries after the date are
+            // added back, signed store movements are subtracted, and deliveries after the date are
             // subtracted. Example: stock 5, 2 sold since, 1 received since gives 5+2-1=6.
             SqlCommande.Append("SELECT MAX(co.code), m.code_modele, a.stock ");
             SqlCommande.Append("+ COALESCE((");
@@ -214,7 +214,7 @@ namespace mellaNia.ExportationEDI
             // stock.
             SqlCommande.AppendFormat("WHERE d.no_article = a.no_article AND d.date_vte > '{0}' ", DalvaFen.StringSQL.FormatSQLDate(_Date));
             SqlCommande.Append("), 0) ");
-            SqlCommande.Append("+ COALESCE((");
+            SqlCommande.Append("- COALESCE((");
             // t_sens gives the sign of each movement quantity. COALESCE turns an article with no
             // movement into 0 instead of nulling the whole sum.
             SqlCommande.Append("SELECT SUM(d.qt_mvt * d.t_sens) ");

@@ -205,8 +205,8 @@ namespace mellaNia.ExportationEDI
             Sql.Append("FROM detvte AS d ");
             Sql.AppendFormat("WHERE d.no_article = a.no_article AND d.date_vte > '{0}' ", StringSQL.FormatSQLDate(_Date));
             Sql.Append("), 0) ");
-            Sql.Append("+ COALESCE((");
-            // Store movements after the value date are added with their sign from t_sens; COALESCE
+            Sql.Append("- COALESCE((");
+            // Store movements after the value date are subtracted with their sign from t_sens; COALESCE
             // makes an empty sum count as 0.
             Sql.Append("SELECT SUM(d.qt_mvt * d.t_sens) ");
             Sql.Append("FROM mvtdet AS d ");

@@ -244,7 +244,7 @@ namespace fenroLix.ExportationEDI
             sb.AppendFormat("WHERE d.no_article = a.no_article AND d.date_vte > '{0}' ", StringSQL.FormatSQLDate(_Date));
             sb.Append("), 0) ");
             // Somme des inventaires
-            sb.Append("+ COALESCE((");
+            sb.Append("- COALESCE((");
             sb.Append("SELECT SUM(d.qt_mvt * d.t_sens) ");
             sb.Append("FROM mvtdet AS d ");
             sb.Append("LEFT JOIN mvtlig AS l ON(d.no_mvtlig = l.no_mvtlig) ");

@@ -172,7 +172,7 @@ namespace fenroLix.ExportationEDI
             _sql.Append("FROM detvte AS d ");
             _sql.AppendFormat("WHERE d.no_article = a.no_article AND d.date_vte > '{0}' ", StringSQL.FormatSQLDate(_Date));
             _sql.Append("), 0) ");
-            _sql.Append("+ COALESCE((");
+            _sql.Append("- COALESCE((");
             _sql.Append("SELECT SUM(d.qt_mvt * d.t_sens) ");
             _sql.Append("FROM mvtdet AS d ");
             _sql.Append("LEFT JOIN mvtlig AS l ON(d.no_mvtlig = l.no_mvtlig) ");

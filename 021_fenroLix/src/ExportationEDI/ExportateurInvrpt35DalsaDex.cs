@@ -174,7 +174,7 @@ namespace fenroLix.ExportationEDI
             // COALESCE turns an empty subquery, where SUM is NULL, into 0; without it the whole
             // expression would be NULL.
             _sql.Append("), 0) ");
-            _sql.Append("+ COALESCE((");
+            _sql.Append("- COALESCE((");
             // t_sens gives the direction of each movement, so inputs and outputs cancel out.
             _sql.Append("SELECT SUM(d.qt_mvt * d.t_sens) ");
             _sql.Append("FROM mvtdet AS d ");

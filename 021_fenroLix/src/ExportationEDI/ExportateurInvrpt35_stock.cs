@@ -191,12 +191,12 @@ namespace fenroLix.ExportationEDI
             sb.Append("SELECT SUM(d.qt_vte) ");
             sb.Append("FROM detvte AS d ");
             // Stock is rolled back to _Date: sales after the date are added back, store movements
-            // after it are added with their sign, and receptions after it are subtracted. Example:
+            // after it are subtracted with their sign, and receptions after it are subtracted. Example:
             // stock 10, 3 sold since, 4 received since gives 10 + 3 - 4 = 9.
             sb.AppendFormat("WHERE d.no_article = a.no_article AND d.date_vte > '{0}' ", StringSQL.FormatSQLDate(_Date));
             sb.Append("), 0) ");
             // Somme des inventaires
-            sb.Append("+ COALESCE((");
+            sb.Append("- COALESCE((");
             sb.Append("SELECT SUM(d.qt_mvt * d.t_sens) ");
             sb.Append("FROM mvtdet AS d ");
             sb.Append("LEFT JOIN mvtlig AS l ON(d.no_mvtlig = l.no_mvtlig) ");
