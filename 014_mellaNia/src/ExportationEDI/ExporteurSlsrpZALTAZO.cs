@@ -219,7 +219,7 @@ namespace mellaNia.ExportationEDI
         {
             StringBuilder Sl = new StringBuilder();
 
-            Sl.Append("SELECT distinct d.date_vte, MAX(co.code) OVER(PARTITION BY d.no_detvte), d.pvt, d.taxe1, d.remise, d.pv, d.qt_vte, a.no_magasin, m.no_marque, d.no_ligvte, COALESCE(sum(c1.passage) OVER(PARTITION BY c1.no_magasin, c1.date), 0), COALESCE(sum(c2.passage) OVER(PARTITION BY c2.no_magasin, c2.date), 0), no_detvte, n_debit & 16383, n_debit >> 14, e.no_entvte ");
+            Sl.Append("SELECT distinct d.date_vte, MAX(co.code) OVER(PARTITION BY d.no_detvte), d.pvt, d.taxe1, d.remise, d.pv, d.qt_vte, a.no_magasin, m.no_marque, d.no_ligvte, COALESCE((SELECT sum(cp1.passage) FROM CompterPassage AS cp1 WHERE cp1.no_magasin = e.no_magasin AND cp1.date = e.date_vte AND (cp1.sens = 0 OR cp1.sens = 1)), 0), COALESCE((SELECT sum(cp2.passage) FROM CompterPassage AS cp2 WHERE cp2.no_magasin = e.no_magasin AND cp2.date = e.date_vte AND (cp2.sens = 0 OR cp2.sens = 2)), 0), no_detvte, n_debit & 16383, n_debit >> 14, e.no_entvte ");
 
             Sl.Append("FROM detvte AS d ");
             Sl.Append("LEFT JOIN ligvte AS l USING(no_ligvte) ");

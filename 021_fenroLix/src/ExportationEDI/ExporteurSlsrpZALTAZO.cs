@@ -238,7 +238,7 @@ internal class ExporteurSlsrpZALTAZO : ExportateurEDI
         StringBuilder query = new StringBuilder();
         // Visitor counts are summed per shop and day. Direction 0 is counted in both totals, 1
         // only in the first and 2 only in the second; COALESCE gives 0 when a day has no counts.
-        query.Append("SELECT distinct d.date_vte, MAX(co.code) OVER(PARTITION BY d.no_detvte), d.pvt, d.taxe1, d.remise, d.pv, d.qt_vte, a.no_magasin, m.no_marque, d.no_ligvte, COALESCE(sum(c1.passage) OVER(PARTITION BY c1.no_magasin, c1.date), 0), COALESCE(sum(c2.passage) OVER(PARTITION BY c2.no_magasin, c2.date), 0), no_detvte, " +
+        query.Append("SELECT distinct d.date_vte, MAX(co.code) OVER(PARTITION BY d.no_detvte), d.pvt, d.taxe1, d.remise, d.pv, d.qt_vte, a.no_magasin, m.no_marque, d.no_ligvte, COALESCE((SELECT sum(cp1.passage) FROM CompterPassage AS cp1 WHERE cp1.no_magasin = e.no_magasin AND cp1.date = e.date_vte AND (cp1.sens = 0 OR cp1.sens = 1)), 0), COALESCE((SELECT sum(cp2.passage) FROM CompterPassage AS cp2 WHERE cp2.no_magasin = e.no_magasin AND cp2.date = e.date_vte AND (cp2.sens = 0 OR cp2.sens = 2)), 0), no_detvte, " +
                      "n_debit & 16383, n_debit >> 14, e.no_entvte ");
         query.Append("FROM detvte AS d ");
         query.Append("LEFT JOIN ligvte AS l USING(no_ligvte) ");
