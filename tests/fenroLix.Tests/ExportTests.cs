@@ -155,6 +155,51 @@ namespace fenroLix.Tests
 		}
 
 		[Fact]
+		public void A_sale_of_a_size_with_two_barcodes_is_reported_once()
+		{
+			long mag = Base.No(), marque = Base.No(), four = Base.No();
+			_B.Article(mag, marque, four, "3000000000109", 3, out long crit, out long tai);
+			// A second barcode of the same size
+			long code = _B.Poser("code", Base.No());
+			_B.Sql("INSERT INTO code (no_code, code, type) VALUES (@p0, '3000000000116', 0)", code);
+			_B.Sql("INSERT INTO critcode (no_critcode, no_code, no_critmod, no_libtaille) VALUES (@p0, @p0, @p1, @p2)", _B.Poser("critcode", code), crit, tai);
+			long ent = _B.Poser("entvte", Base.No()), lig = _B.Poser("ligvte", Base.No()), art = Convert.ToInt64(_B.Sql("SELECT no_article FROM article WHERE no_critmod = @p0", crit));
+			_B.Sql("INSERT INTO entvte (no_entvte, no_magasin, caisse, date_vte) VALUES (@p0, @p1, 1, @p2)", ent, mag, DateTime.Today);
+			_B.Sql("INSERT INTO ligvte (no_ligvte, no_entvte) VALUES (@p0, @p1)", lig, ent);
+			_B.Sql("INSERT INTO detvte (no_detvte, no_ligvte, no_article, no_critmod, date_vte, qt_vte, pv, pvt, taxe1) VALUES (@p0, @p1, @p2, @p3, @p4, 2, 80, 160, 1.2)", _B.Poser("detvte", Base.No()), lig, art, crit, DateTime.Today);
+			using (FtpResponder ftp = new FtpResponder("polaris", "secret"))
+			{
+				CronArgsExportEDI args = Args(TypeExportEdit.Slsrpt, mag, marque, four);
+				args.URL = VNWURL.FromString("pftp://polaris:secret@127.0.0.1:" + ftp.Port + "/edi/");
+				Assert.False(Lancer("piu-Referencier2020|fenroLix.TacheCron.TacheCronExportEDI", args.ToXml()).IsError, string.Join("\n", _B.Journal));
+				string edi = Encoding.ASCII.GetString(Assert.Single(ftp.Files, f => f.Key.StartsWith("/edi/SLSRPT_")).Value);
+				Assert.Single(edi.Split(new[] { "QTY+153:2:PCE'" }, StringSplitOptions.None).Skip(1));
+			}
+		}
+
+		[Fact]
+		public void The_2010_stock_report_gives_each_brand_of_a_store_its_own_supplier()
+		{
+			long mag = Base.No(), marque = Base.No(), marque2 = Base.No(), four = Base.No();
+			_B.Article(mag, marque, four, "3000000000123", 4, out long crit, out long tai, (int)DalvaFen.TTypeDeCode.Gencod);
+			_B.Article(mag, marque2, four, "3000000000130", 5, out long crit2, out long tai2, (int)DalvaFen.TTypeDeCode.Gencod);
+			using (FtpResponder ftp = new FtpResponder("polaris", "secret"))
+			{
+				CronArgsExportEDI args = Args(TypeExportEdit.Invrpt_35Bestseller2010, mag, marque, four);
+				args.Marques.Add(new CronArgsExportEDI.DonneParMarque { Actif = true, No_Marque = marque2, IdentificationDuFournisseur = "5400000000005" });
+				args.URL = VNWURL.FromString("pftp://polaris:secret@127.0.0.1:" + ftp.Port + "/edi/");
+				Assert.False(Lancer("ralrifen-Referencier|fenroLix.TacheCron.TacheCronExportEDI", args.ToXml()).IsError, string.Join("\n", _B.Journal));
+				string edi = Encoding.ASCII.GetString(Assert.Single(ftp.Files).Value).Replace("\r", "").Replace("\n", "");
+				// Each brand's lines follow the supplier segment of that brand
+				int su1 = edi.IndexOf("NAD+SU+5400000000004::9'"), su2 = edi.IndexOf("NAD+SU+5400000000005::9'");
+				Assert.True(su1 >= 0 && su2 >= 0, edi);
+				int lin1 = edi.IndexOf("3000000000123:EN'"), lin2 = edi.IndexOf("3000000000130:EN'");
+				Assert.True(lin1 > su1 && (lin1 < su2 || su1 > su2), edi);
+				Assert.True(lin2 > su2 && (lin2 < su1 || su2 > su1), edi);
+			}
+		}
+
+		[Fact]
 		public void The_import_and_photo_crons_name_their_work_folder_after_the_services_licence_and_stop_without_one()
 		{
 			CronArgsImportation imp = new CronArgsImportation { URL = VNWURL.FromString("file:///" + _B.Dossier), NameFiles = "*.csv", No_Param_Referencier = _B.Referencier(TImp.Cat1, i => { }) };

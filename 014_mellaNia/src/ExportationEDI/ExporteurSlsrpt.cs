@@ -100,6 +100,8 @@ namespace mellaNia.ExportationEDI
                     if (IdentificationDuFournisseur != nouveauIdentificationDuFournisseur)
                     {
                         IdentificationDuFournisseur = nouveauIdentificationDuFournisseur;
+                        MagasinCourant = "";
+                        DateDeTraite = "";
                         // This holds the brand number, not a store number. It is the key for the
                         // two NAD segments below.
                         IDMagasin = Convert.ToString(infos[8]);
@@ -179,9 +181,8 @@ namespace mellaNia.ExportationEDI
                     }
 
                     // A LOC/DTM pair is written whenever the store or the sale day changes. A new
-                    // message does not reset MagasinCourant or DateDeTraite, so a message that
-                    // starts on the same store and day as the previous row gets no LOC/DTM of its
-                    // own.
+                    // message resets MagasinCourant and DateDeTraite, so every message starts with
+                    // a LOC/DTM of its own.
                     if (MagasinCourant != _DMagasin[No_Magasin].IdentificationDuMagasin || DateDeTraite != String.Format("{0:yyyyMMdd}", Convert.ToDateTime(infos[0])))
                     {
                         LOC LOC = new LOC(UNB.UNA);
@@ -303,7 +304,7 @@ namespace mellaNia.ExportationEDI
             // The EAN code is the maximum over the detail row, giving one code per sale detail.
             // The two to_char columns are the overall minimum and maximum sale dates of the
             // result.
-            sb.Append("SELECT d.date_vte, MAX(co.code) OVER (PARTITION BY d.no_detvte), d.pvt, d.taxe1, d.remise, d.pv, d.qt_vte, a.no_magasin, m.no_marque, to_char(min(d.date_vte) OVER (), 'YYYYMMDD'),  to_char(max(d.date_vte) OVER (), 'YYYYMMDD') ");
+            sb.Append("SELECT DISTINCT d.date_vte, MAX(co.code) OVER (PARTITION BY d.no_detvte), d.pvt, d.taxe1, d.remise, d.pv, d.qt_vte, a.no_magasin, m.no_marque, to_char(min(d.date_vte) OVER (), 'YYYYMMDD'),  to_char(max(d.date_vte) OVER (), 'YYYYMMDD'), d.no_detvte ");
             sb.Append("FROM detvte AS d ");
             sb.Append("LEFT JOIN ligvte AS l USING(no_ligvte) ");
             sb.Append("LEFT JOIN entvte AS e USING(no_entvte) ");

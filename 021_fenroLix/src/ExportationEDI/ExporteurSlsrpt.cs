@@ -137,6 +137,9 @@ namespace fenroLix.ExportationEDI
                     if (checkFournisseur != marque)
                     {
                         checkFournisseur = marque; 
+                        // A new message writes its own store and day block.
+                        valuemagasin = "";
+                        valueJour = "";
 
                         activeMagasin = Convert.ToInt64(value[8]);
 
@@ -337,8 +340,9 @@ namespace fenroLix.ExportationEDI
         protected override string Query()
         {
             StringBuilder sb = new StringBuilder();
-            // This query has no detail number column, so the period columns are 9 and 10.
-            sb.Append("SELECT d.date_vte, MAX(co.code) OVER (PARTITION BY d.no_detvte), d.pvt, d.taxe1, d.remise, d.pv, d.qt_vte, a.no_magasin, m.no_marque, to_char(min(d.date_vte) OVER (), 'YYYYMMDD'),  to_char(max(d.date_vte) OVER (), 'YYYYMMDD') ");
+            // The period columns are 9 and 10; the detail number (11) keeps details apart under
+            // DISTINCT, which leaves one row per detail when its size has several codes.
+            sb.Append("SELECT DISTINCT d.date_vte, MAX(co.code) OVER (PARTITION BY d.no_detvte), d.pvt, d.taxe1, d.remise, d.pv, d.qt_vte, a.no_magasin, m.no_marque, to_char(min(d.date_vte) OVER (), 'YYYYMMDD'),  to_char(max(d.date_vte) OVER (), 'YYYYMMDD'), d.no_detvte ");
             sb.Append("FROM detvte AS d ");
             sb.Append("LEFT JOIN ligvte AS l USING(no_ligvte) ");
             sb.Append("LEFT JOIN entvte AS e USING(no_entvte) ");
