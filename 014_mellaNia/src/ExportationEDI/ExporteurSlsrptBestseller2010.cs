@@ -86,6 +86,7 @@ namespace fenroLix.ExportationEDI
                     if (MarqueEnCours != NoMarque) // MARQUE A CHAQUE CHANGEMENT DE NoMarque
                     {
                         MarqueEnCours = NoMarque;
+                        MagasinEnCours = null;
                         NoMarqueEnCours = Convert.ToString(dOnnee[(int)SelectValue.NoMarque]);
                         // POUR ECRIRE L'UNH - MESSAGE
                         _UNH = new UNH(UNB.UNA);
@@ -269,7 +270,7 @@ namespace fenroLix.ExportationEDI
         protected override string Query()
         {
             StringBuilder SQL = new StringBuilder();
-            SQL.Append("SELECT ");
+            SQL.Append("SELECT DISTINCT ");
             SQL.Append("d.date_vte, "); //0
             SQL.Append("MAX(co.code) OVER (PARTITION BY d.no_detvte), "); //1
             SQL.Append("d.pvt, ");//2
@@ -284,7 +285,8 @@ namespace fenroLix.ExportationEDI
             SQL.Append("to_char(min(d.date_vte) OVER (), 'YYYYMMDD'), ");//9
             SQL.Append("to_char(max(d.date_vte) OVER (), 'YYYYMMDD'), ");//10
             SQL.Append("m.code_modele, ");//11
-            SQL.Append("d.pamp ");//12
+            SQL.Append("d.pamp, ");//12
+            SQL.Append("d.no_detvte ");//13
             SQL.Append("FROM detvte AS d ");
             SQL.Append("LEFT JOIN ligvte AS l USING(no_ligvte) ");
             SQL.Append("LEFT JOIN entvte AS e USING(no_entvte) ");
