@@ -227,9 +227,8 @@ namespace mellaNia.ExportationEDI
 
                         QTY QTY = new QTY(UNB.UNA);
                         QTY.C186.QualifiantDeQuantite = "153";
-                        // Sends only the sign of the quantity, +1 or -1, not the count. For
-                        // example, qt_vte -3 gives -1.
-                        QTY.C186.Quantite = (qt_vte / Math.Abs(qt_vte)).ToString();
+                        // Sends the signed quantity. For example, qt_vte -3 gives -3.
+                        QTY.C186.Quantite = qt_vte.ToString();
                         QTY.C186.QualifiantDeLUniteDeMesure = "PCE";
 
                         _UNH.WriteEDIs.Add(QTY);
@@ -252,7 +251,7 @@ namespace mellaNia.ExportationEDI
         protected override string Query()
         {
             System.Text.StringBuilder sb = new System.Text.StringBuilder();
-            sb.Append("SELECT d.date_vte, MAX(co.code) OVER (PARTITION BY d.no_detvte), d.pvt, d.taxe1, d.remise, d.pv, d.qt_vte, a.no_magasin, m.no_marque, no_detvte, to_char(min(d.date_vte) OVER (), 'YYYYMMDD'),  to_char(max(d.date_vte) OVER (), 'YYYYMMDD') ");
+            sb.Append("SELECT DISTINCT d.date_vte, MAX(co.code) OVER (PARTITION BY d.no_detvte), d.pvt, d.taxe1, d.remise, d.pv, d.qt_vte, a.no_magasin, m.no_marque, no_detvte, to_char(min(d.date_vte) OVER (), 'YYYYMMDD'),  to_char(max(d.date_vte) OVER (), 'YYYYMMDD') ");
             sb.Append("FROM detvte AS d ");
             sb.Append("LEFT JOIN ligvte AS l USING(no_ligvte) ");
             sb.Append("LEFT JOIN entvte AS e USING(no_entvte) ");

@@ -306,9 +306,8 @@ namespace fenroLix.ExportationEDI
 
                         QTY WQty = new QTY(UNB.UNA);
                         WQty.C186.QualifiantDeQuantite = "153";
-                        // Only the sign is sent: any positive quantity becomes 1 and any negative
-                        // one becomes -1.
-                        WQty.C186.Quantite = (Quantite / Math.Abs(Quantite)).ToString();
+                        // Sends the signed quantity. For example, -3 gives -3.
+                        WQty.C186.Quantite = Quantite.ToString();
 
                         WQty.C186.QualifiantDeLUniteDeMesure = "PCE";
                         _UNH.WriteEDIs.Add(WQty);
@@ -335,7 +334,7 @@ namespace fenroLix.ExportationEDI
             StringBuilder sb = new StringBuilder();
             // Columns 10 and 11 are computed over every selected row, so they give the whole
             // period and not a per-brand one.
-            sb.Append("SELECT d.date_vte, MAX(co.code) OVER (PARTITION BY d.no_detvte), d.pvt, d.taxe1, d.remise, d.pv, d.qt_vte, a.no_magasin, m.no_marque, no_detvte, to_char(min(d.date_vte) OVER (), 'YYYYMMDD'),  to_char(max(d.date_vte) OVER (), 'YYYYMMDD') ");
+            sb.Append("SELECT DISTINCT d.date_vte, MAX(co.code) OVER (PARTITION BY d.no_detvte), d.pvt, d.taxe1, d.remise, d.pv, d.qt_vte, a.no_magasin, m.no_marque, no_detvte, to_char(min(d.date_vte) OVER (), 'YYYYMMDD'),  to_char(max(d.date_vte) OVER (), 'YYYYMMDD') ");
             sb.Append("FROM detvte AS d ");
             sb.Append("LEFT JOIN ligvte AS l USING(no_ligvte) ");
             sb.Append("LEFT JOIN entvte AS e USING(no_entvte) ");
