@@ -83,6 +83,8 @@ namespace mellaNia.ExportationEDI
                     {
                         Identifiant = noMarqueIdentifiant;
                         NoMarque = Convert.ToString(o[8]);
+                        NoMagasin = "";
+                        DateD = "";
 
                         _UNH = new UNH(UNB.UNA);
                         _UNH.NumeroDeReferenceDuMessage = CalCulNoEdi();
@@ -141,9 +143,8 @@ namespace mellaNia.ExportationEDI
                         
                     // A LOC+DTM pair is emitted only when the store or the sale day (compared as
                     // yyyyMMdd) differs from the previous row. The following LIN lines inherit
-                    // that location and date. Because this state is not reset when a new message
-                    // starts, a new message whose first row has the same store and day as the
-                    // previous message gets no LOC/DTM of its own.
+                    // that location and date. This state is reset when a new message starts, so
+                    // every message opens with a LOC/DTM of its own.
                     if (NoMagasin != _DMagasin[entete].IdentificationDuMagasin || DateD != string.Format("{0:yyyyMMdd}", Convert.ToDateTime(o[0])))
                     {
                         LOC LOC = new LOC(UNB.UNA);
@@ -209,8 +210,9 @@ namespace mellaNia.ExportationEDI
             System.Text.StringBuilder sb = new System.Text.StringBuilder();
             // Columns: 0 sale date, 1 size code (the maximum per sale detail, so one row per
             // detail), 2 pvt, 3 taxe1, 4 remise, 5 pv, 6 qt_vte, 7 store, 8 brand, 9/10 min/max
-            // sale date over the whole result. Enregistrement reads them by these positions.
-            sb.Append("SELECT d.date_vte, MAX(co.code) OVER (PARTITION BY d.no_detvte), d.pvt, d.taxe1, d.remise, d.pv, d.qt_vte, a.no_magasin, m.no_marque, to_char(min(d.date_vte) OVER (), 'YYYYMMDD'),  to_char(max(d.date_vte) OVER (), 'YYYYMMDD') ");
+            // sale date over the whole result, 11 sale detail number (keeps details apart under
+            // DISTINCT). Enregistrement reads them by these positions.
+            sb.Append("SELECT DISTINCT d.date_vte, MAX(co.code) OVER (PARTITION BY d.no_detvte), d.pvt, d.taxe1, d.remise, d.pv, d.qt_vte, a.no_magasin, m.no_marque, to_char(min(d.date_vte) OVER (), 'YYYYMMDD'),  to_char(max(d.date_vte) OVER (), 'YYYYMMDD'), d.no_detvte ");
             sb.Append("FROM detvte AS d ");
             sb.Append("LEFT JOIN ligvte AS l USING(no_ligvte) ");
             sb.Append("LEFT JOIN entvte AS e USING(no_entvte) ");

@@ -81,6 +81,9 @@ internal class ExporteurSlsrptEsprit : ExportateurEDI
                 {
                     dernierFournisseur = membreId;
                     noMarque = Convert.ToInt64(record[8]);
+                    // A new message writes its own shop and day header.
+                    dernierMagasin = "";
+                    dernierDate = "";
 
                     _UNH = new UNH(UNB.UNA);
                     _UNH.NumeroDeReferenceDuMessage = CalCulNoEdi(ContexteMetier);
@@ -205,7 +208,9 @@ internal class ExporteurSlsrptEsprit : ExportateurEDI
     protected override string Query()
     {
         StringBuilder query = new StringBuilder();
-        query.Append("SELECT d.date_vte, MAX(co.code) OVER (PARTITION BY d.no_detvte), d.pvt, d.taxe1, d.remise, d.pv, d.qt_vte, a.no_magasin, m.no_marque, to_char(min(d.date_vte) OVER (), 'YYYYMMDD'),  to_char(max(d.date_vte) OVER (), 'YYYYMMDD') ");
+        // The detail number (11) keeps details apart under DISTINCT, which leaves one row per
+        // detail when its size has several codes or supplier links.
+        query.Append("SELECT DISTINCT d.date_vte, MAX(co.code) OVER (PARTITION BY d.no_detvte), d.pvt, d.taxe1, d.remise, d.pv, d.qt_vte, a.no_magasin, m.no_marque, to_char(min(d.date_vte) OVER (), 'YYYYMMDD'),  to_char(max(d.date_vte) OVER (), 'YYYYMMDD'), d.no_detvte ");
         query.Append("FROM detvte AS d ");
         query.Append("LEFT JOIN ligvte AS l USING(no_ligvte) ");
         query.Append("LEFT JOIN entvte AS e USING(no_entvte) ");
