@@ -94,6 +94,8 @@ namespace fenroLix.ExportationEDI
                     if (MarqueEnCours != NoMarque) // MARQUE A CHAQUE CHANGEMENT DE NoMarque
                     {
                         MarqueEnCours = NoMarque;
+                        MagasinEnCours = "";
+                        DateEnCours = "";
                         NoMarqueEnCours = Convert.ToString(dOnnee[(int)SelectValue.NoMarque]);
                         // POUR ECRIRE L'UNH - MESSAGE
                         _UNH = new UNH(UNB.UNA);
@@ -292,7 +294,7 @@ namespace fenroLix.ExportationEDI
         protected override string Query()
         {
             StringBuilder SQL = new StringBuilder();
-            SQL.Append("SELECT ");
+            SQL.Append("SELECT DISTINCT ");
             SQL.Append("d.date_vte, "); //0
             // The window max collapses the several codes one size may have into one value per
             // detail row. The join keeps only COCODE codes.
@@ -306,7 +308,8 @@ namespace fenroLix.ExportationEDI
             SQL.Append("m.no_marque, ");//8
             SQL.Append("to_char(min(d.date_vte) OVER (), 'YYYYMMDD'), ");//9
             SQL.Append("to_char(max(d.date_vte) OVER (), 'YYYYMMDD'), ");//10
-            SQL.Append("l.no_ligvte ");//11
+            SQL.Append("l.no_ligvte, ");//11
+            SQL.Append("d.no_detvte ");//12
             SQL.Append("FROM detvte AS d ");
             SQL.Append("LEFT JOIN ligvte AS l USING(no_ligvte) ");
             SQL.Append("LEFT JOIN entvte AS e USING(no_entvte) ");
