@@ -253,9 +253,11 @@ namespace mellaNia
 			private void AddTaille(TemplateObjet.ProgressTraitment Source, mellaNia.Importateur.IPrix.LigneRec ligneRec, string No_Article, string No_LibTaille, decimal PCF, decimal PA, decimal PV, int Qte, decimal PVHT)
 			{
 				RepGestionBase.ContexteMetier contexte = IExtracteur.CreateContexteMetier(Source);
-				// Sizes are keyed by article number. A repeat is ignored and reported only when
+				// Sizes are keyed by article number, or by size number when the size has no
+				// article yet. A repeat is ignored and reported only when
 				// CrontroleTaille is off.
-				if (!ligneRec.Tailles.ContainsKey(No_Article))
+				string cleTaille = No_Article != "" ? No_Article : "T" + No_LibTaille;
+				if (!ligneRec.Tailles.ContainsKey(cleTaille))
 				{
 					int nbModifs = 0;
 					IPrix.structureTaille taille = new IPrix.structureTaille();
@@ -424,7 +426,7 @@ namespace mellaNia
 					// all dropped is skipped at saving because its Tailles is empty.
 					if (nbModifs > 0 || _InfoImportation[mellaNia.Common.OptionImportion.ForceLeBonDeChangementDePrix].TBool == mellaNia.Common.TBool.True)
 					{
-						ligneRec.Tailles.Add(No_Article, taille);
+						ligneRec.Tailles.Add(cleTaille, taille);
 					}
 				}
 				else if (_InfoImportation[mellaNia.Common.OptionImportion.CrontroleTaille].TBool == mellaNia.Common.TBool.False)

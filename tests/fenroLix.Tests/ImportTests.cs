@@ -297,6 +297,28 @@ namespace fenroLix.Tests
 		}
 
 		[Fact]
+		public void A_price_change_file_for_a_store_without_the_articles_yet_keeps_every_size()
+		{
+			long four = Base.No(), coll = Collection(), mag2 = Base.No();
+			long prm = _B.Referencier(TImp.ChangementPrix, i => Colonnes(i, ChampDImportation.Gencod, ChampDImportation.PA, ChampDImportation.PV), four);
+			string ean = Ean(prm, 7), ean2 = Ean(prm, 8);
+			ArticleFournisseur(four, ean, out long mag, out long crit, out long tai);
+			// The model's second size, with its barcode
+			long tai2 = _B.Poser("libtaille", Base.No()), code2 = _B.Poser("code", Base.No());
+			_B.Sql("INSERT INTO libtaille (no_libtaille, libelle) VALUES (@p0, 'L')", tai2);
+			_B.Sql("INSERT INTO code (no_code, code, type) VALUES (@p0, @p1, 0)", code2, ean2);
+			_B.Sql("INSERT INTO critcode (no_critcode, no_code, no_critmod, no_libtaille) VALUES (@p0, @p0, @p1, @p2)", _B.Poser("critcode", code2), crit, tai2);
+			// A second store, which has no article of the model yet
+			_B.Sql("INSERT INTO magasin (no_magasin, nom, no_monnaies) VALUES (@p0, 'Magasin 2', @p1)", _B.Poser("magasin", mag2), Base.No());
+			_B.Nettoyer("DELETE FROM detmvt WHERE no_ligmvt IN (SELECT no_ligmvt FROM ligmvt WHERE no_critmod = " + crit + "); DELETE FROM entmvt WHERE no_entmvt IN (SELECT no_entmvt FROM ligmvt WHERE no_critmod = " + crit + "); DELETE FROM ligmvt WHERE no_critmod = " + crit + "; DELETE FROM article WHERE no_critmod = " + crit + " AND no_magasin = " + mag2);
+			string f = _B.Fichier("prix2.csv", ean + ";32;84,50\n" + ean2 + ";32;84,50\n");
+			IEReplicateur iei = _B.Extracteur(prm);
+			new IPrix(iei, _B.Ctx.UserParams, iei.OptionImp, prm, coll, Base.No(), new System.Collections.Generic.List<long> { mag2 }, DateTime.Today, false, 0).Importer(f, _B.Ctx);
+
+			Assert.True(2L.Equals(_B.Sql("SELECT count(*) FROM detmvt AS d JOIN ligmvt AS l USING (no_ligmvt) JOIN entmvt AS e USING (no_entmvt) WHERE l.no_critmod = @p0 AND e.no_magasin = @p1", crit, mag2)), string.Join("\n", _B.Journal));
+		}
+
+		[Fact]
 		public void A_model_code_change_file_renames_the_model_from_its_date()
 		{
 			long prm = _B.Referencier(TImp.ChangementDeModele, i => Colonnes(i, ChampDImportation.OldCode_modele, ChampDImportation.Code_modele));

@@ -26,7 +26,7 @@ namespace fenroLix.Importateur
             public StructNo NoMagasin;
             public StructNo NoCollection = new StructNo((long?)null);
             public bool Pm = false;
-            public Dictionary<long?, structureTaille> Tailles = new Dictionary<long?, structureTaille>();
+            public Dictionary<string, structureTaille> Tailles = new Dictionary<string, structureTaille>();
             public DateTime DateActif = DateTime.Now;
         }
 
@@ -219,9 +219,10 @@ namespace fenroLix.Importateur
         /// </summary>
         private void AddTaille(ContexteMetier ContexteMetier, LigneRec ligneRec, long? No_Article, long No_LibTaille, decimal PCF, decimal PA, decimal PV, int Qte, decimal PVHT)
         {
-            // The article number is the key, so every size without an article shares the null key
-            // and only the first of them is kept on a record.
-            if (!ligneRec.Tailles.ContainsKey(No_Article))
+            // Sizes are keyed by article number, or by size number when the size has no article
+            // yet.
+            string cleTaille = No_Article.HasValue ? No_Article.Value.ToString() : "T" + No_LibTaille;
+            if (!ligneRec.Tailles.ContainsKey(cleTaille))
             {
                 int int_controlChange = 0;
                 structureTaille st = new structureTaille();
@@ -389,7 +390,7 @@ namespace fenroLix.Importateur
                 // Sizes with no price change are dropped, so a record can end with no sizes and is
                 // then skipped when documents are saved.
                 if (int_controlChange > 0 || this._InfoImportation[OptionImportion.ForceLeBonDeChangementDePrix].TBool == TBool.True)
-                    ligneRec.Tailles.Add(No_Article, st);
+                    ligneRec.Tailles.Add(cleTaille, st);
             }
             else
             {
