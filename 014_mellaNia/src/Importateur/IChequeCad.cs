@@ -136,8 +136,7 @@ namespace mellaNia.Importateur
         #region Enregistrement
         /// <summary>
         /// Saves every voucher whose barcode is not already known, inside one transaction. Any
-        /// exception rolls back the whole batch and is only logged, so CptImp can report imports
-        /// that were rolled back.
+        /// exception rolls back the whole batch, reports no import and skips replication.
         /// </summary>
         public override void Enregistrement(ProgressTraitment Source)
         {
@@ -223,6 +222,9 @@ namespace mellaNia.Importateur
             {
                 cm.Logs.Warning(e.ToString());
                 cm.RollBack();
+                _ToBeContinue = false;
+                IExtracteur.Message(LoadPack.StringFormat("{0} bons d'importés", 0));
+                return;
             }
 
             IExtracteur.Message(LoadPack.StringFormat("{0} bons d'importés", CptImp));

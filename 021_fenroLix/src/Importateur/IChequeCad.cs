@@ -218,7 +218,14 @@ namespace fenroLix.Importateur
 
                 ContexteMetier.Commit();
             }
-            catch { ContexteMetier.RollBack(); }
+            catch
+            {
+                // A failed batch is rolled back whole: no import is reported and the file is not
+                // marked as done.
+                ContexteMetier.RollBack();
+                IExtracteur.Message(LoadPack.StringFormat("{0} bons d'importés", new object[] { 0 }));
+                return;
+            }
             
             IExtracteur.Message(LoadPack.StringFormat("{0} bons d'importés", new object[] { _AddBon }));
             ContexteMetier.SendToReplicateur(AddControlFile());
