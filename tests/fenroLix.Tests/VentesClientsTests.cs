@@ -107,5 +107,32 @@ namespace fenroLix.Tests
 			Assert.True(Equals("léa", _B.Sql("SELECT prenom FROM membre WHERE mail = @p0", mail)), string.Join("\n", _B.Journal));
 			Assert.Equal(code, _B.Sql("SELECT co.code FROM carte AS c JOIN codecarte USING (no_carte) JOIN code AS co USING (no_code) WHERE c.no_membre IN " + membre));
 		}
+
+		[Fact]
+		public void A_new_customer_s_password_is_stored_as_the_customers_record_stores_it()
+		{
+			long prm = _B.Referencier(TImp.Client, i => Colonnes(i, ChampDImportation.NomClient, ChampDImportation.PrenomClient, ChampDImportation.email, ChampDImportation.MotDePasse));
+			long mag = Magasin(out long pays, out long _);
+			torbeZo.MetierTypeCarteClient type = new torbeZo.MetierTypeCarteClient();
+			type.SetTypeCarteLibelle("Client " + prm);
+			type.SetTypeCarte(torbeZo.TypeCarte.CarteFidelite);
+			type.SetMagasin(new System.Collections.Generic.List<long> { mag });
+			type.Sauvegarde(_B.Ctx);
+			_B.Poser("typecarte", type.GetTypeCarteNoTypeCarte());
+			string mail = "paul" + prm + "@exemple.test";
+			string membre = "(SELECT no_membre FROM membre WHERE mail = '" + mail + "')";
+			_B.Nettoyer("DELETE FROM codecarte WHERE no_carte IN (SELECT no_carte FROM carte WHERE no_membre IN " + membre + "); DELETE FROM carte WHERE no_membre IN " + membre
+				+ "; DELETE FROM familleclient WHERE no_familleclient IN (SELECT no_familleclient FROM membre WHERE mail = '" + mail + "'); DELETE FROM membre WHERE mail = '" + mail + "'");
+			string f = _B.Fichier("motsdepasse.csv", "Durand;Paul;" + mail + ";soleil42\n");
+			using (RepGestionBase.ContexteReplicateur ctx = Tache(out long _, "paysdefaut", pays.ToString(), "paramscartedefaut", type.GetTypeCarteNoTypeCarte().ToString()))
+			{
+				IEReplicateur iei = new IEReplicateur(ctx, prm.ToString());
+				iei.SetLog(ctx.Logs);
+				new IClient(iei, ctx.UserParams, iei.OptionImp, prm, mag).Importer(f, ctx);
+			}
+
+			// As the customer's record (001 ClientsModif) stores a password: its MD5 once
+			Assert.True(Equals(IOLicence.Md5Hash.HexaHash(System.Text.Encoding.UTF8.GetBytes("soleil42")), _B.Sql("SELECT motdepasse FROM membre WHERE mail = @p0", mail)), string.Join("\n", _B.Journal));
+		}
 	}
 }

@@ -833,7 +833,7 @@ namespace mellaNia.Importateur
 
                     // mot de passe
                     if (cl.MotDePasse != "")
-                        tMembre.SetMembreMotDePasse(Md5Hash.HexaHash(Encoding.UTF8.GetBytes(cl.MotDePasse)));
+                        tMembre.SetMembreMotDePasse(cl.MotDePasse);
                 }
 
                 if (tMembre.GetMembreNoMembre().HasValue == false)

@@ -494,7 +494,7 @@ namespace fenroLix.Importateur
                     tMembre.SetFamilleClientNoMagasin(Convert.ToInt64(tClient.NoMagasin.No));
 
                     if(tClient.MotDePasse != "")
-                        tMembre.SetMembreMotDePasse(Md5Hash.HexaHash(Encoding.UTF8.GetBytes(tClient.MotDePasse)));
+                        tMembre.SetMembreMotDePasse(tClient.MotDePasse);
 
 
                     var tCarte = new MetierCarteClient(null);
