@@ -655,14 +655,15 @@ WHERE e.entmulti IN(SELECT entmulti FROM entcde WHERE no_entcde IN({0}))"
 
                             #region gestion des magasins et collections non transformés
                             // Store or collection codes not resolved while reading are looked up
-                            // again here. An unknown code stops the save without committing; the
-                            // open transaction is not rolled back at this point.
+                            // again here. An unknown code stops the save and rolls back the open
+                            // transaction.
                             if ((!_AModifier(lignecde.No_Magasin)) && mag.Actif)
                             {//pas de traduction avant (es)
                                 lignecde.No_Magasin = NoMagasin(Source, lignecde.Magasin);
                                 if (!_AModifier(lignecde.No_Magasin))
                                 {
                                     MessageErr(LoadPack.StringFormat("Le code magasin ({0}) n'est pas défini, le fichier est ignoré", lignecde.Magasin.ToUpper()));
+                                    contextemetier.RollBack();
                                     return;
                                 }
                             }
@@ -672,6 +673,7 @@ WHERE e.entmulti IN(SELECT entmulti FROM entcde WHERE no_entcde IN({0}))"
                                 if (!_AModifier(lignecde.No_Collection))
                                 {
                                     MessageErr(LoadPack.StringFormat("Le code collection ({0}) n'est pas défini, le fichier est ignoré", lignecde.Collection.ToUpper()));
+                                    contextemetier.RollBack();
                                     return;
                                 }
                             }
@@ -729,6 +731,7 @@ WHERE e.entmulti IN(SELECT entmulti FROM entcde WHERE no_entcde IN({0}))"
                                         if (cpte > 1)
                                         {
                                             MessageErr(LoadPack.StringFormat("Il y a plus d'une entête de commande pour le  tag {0}", Tag.ToUpper()));
+                                            contextemetier.RollBack();
                                             return;
                                         }
                                         else if (cpte == 0 && (TBool)_InfoImportation[OptionImportion.Qte_Ann].Donnee == TBool.True)
@@ -916,7 +919,7 @@ WHERE e.entmulti IN(SELECT entmulti FROM entcde WHERE no_entcde IN({0}))"
                                         if (_ForcerMonnaies)
                                         {
                                             mDetail.AddPaMonnaies(_MetierMonnaiesParites.GetPariteNoMonnaies(), strutaille.PCFfile, cachatreel.Actif ? strutaille.Pa_Reelfile : strutaille.PCFfile * _Coef_Pa);
-                                            mDetail.SetPV2(strutaille.Pvfile, strutaille.Pvfile);
+                                            mDetail.SetPV2(strutaille.Pvfile, strutaille.PvHTfile);
                                         }
                                         if ((TBool)_InfoImportation[OptionImportion.ModifCde].Donnee == TBool.True)
                                         {

@@ -571,11 +571,12 @@ namespace fenroLix.Importateur
                                                                                       else if (cpte == 1)
                                                                                           no_entcde = data.DataReader.GetInt64(0);
                                                                                   });
-                                        // More than one matching header stops the whole save with
-                                        // no commit, so the transaction is left open.
+                                        // More than one matching header stops the whole save and
+                                        // rolls back the open transaction.
                                         if (cpte > 1)
                                         {
                                             MessageErr(LoadResources.LoadPack.StringFormat("Il y a plus d'une entête de commande pour le  tag {0}", tag.ToUpper()));
+                                            ContexteMetier.RollBack();
                                             return;
                                         }
                                         // Cancelling quantities requires an existing order, so the
@@ -762,7 +763,7 @@ namespace fenroLix.Importateur
                                         // The unconverted prices from the file are kept as the
                                         // second-currency values.
                                         entd.AddPaMonnaies(_MetierMonnaiesParites.GetPariteNoMonnaies(), sttaille.PCFfile, PA_Reel.Actif ? sttaille.Pa_Reelfile : sttaille.PCFfile * _Coef_Pa);
-                                        entd.SetPV2(sttaille.Pvfile, sttaille.Pvfile);
+                                        entd.SetPV2(sttaille.Pvfile, sttaille.PvHTfile);
                                     }
 
                                     if ((Common.TBool)_InfoImportation[Common.OptionImportion.ModifCde].Donnee == Common.TBool.True)
