@@ -128,19 +128,19 @@ namespace mellaNia.Importateur
 					string No_Critmod = SqlDataResult.DataReader.GetString(0);
 					string No_LibTaille = SqlDataResult.DataReader.GetString(1);
 					
-					// The new line object is keyed by the first critmod row. A later row may swap
-					// in an entry already stored, so text from this file line then goes to the
-					// first object only.
-					lignedescrip.No_CritMod = No_Critmod;
-					cle = string.Format("{0}", lignedescrip.No_CritMod);
+					// Each new critmod gets its own copy of this line's texts. A critmod already
+					// stored keeps its entry, so text from this file line is not applied to it.
+					LignDescrip lignecrit;
+					cle = string.Format("{0}", No_Critmod);
 					if (!_DicLignes.ContainsKey(cle)) {
-						_DicLignes.Add(cle, lignedescrip);
+						lignecrit = CopieLigne(lignedescrip, No_Critmod);
+						_DicLignes.Add(cle, lignecrit);
 					}
 					else {
-						lignedescrip = _DicLignes[cle];
+						lignecrit = _DicLignes[cle];
 					}
 
-					AddTaille(Reader, lignedescrip, gencod, No_LibTaille);
+					AddTaille(Reader, lignecrit, gencod, No_LibTaille);
 
 					Reader.ContextReturnData = new object[] { No_Critmod, No_LibTaille };
 				}
@@ -160,6 +160,26 @@ namespace mellaNia.Importateur
 		/// CrontroleTaille option is on, and any error later blocks writing.
 		/// </summary>
 		private void AddTaille(TemplateObjet.ProgressTraitment Source, LignDescrip lignedispo, string gencod, string No_LibTaille)
+		{
+			AddTailleLigne(lignedispo, gencod, No_LibTaille);
+		}
+
+		/// <summary>
+		/// Copie les textes et sites d'une ligne pour un critmod
+		/// </summary>
+		private static LignDescrip CopieLigne(LignDescrip source, string No_CritMod)
+		{
+			LignDescrip copie = new LignDescrip();
+			copie.No_CritMod = No_CritMod;
+			copie.InternetTitreModele = source.InternetTitreModele;
+			copie.InternetTitreCritere = source.InternetTitreCritere;
+			copie.InternetDescriptionCritere = source.InternetDescriptionCritere;
+			copie.InternetDescriptionModele = source.InternetDescriptionModele;
+			copie.no_Site.AddRange(source.no_Site);
+			return copie;
+		}
+
+		private void AddTailleLigne(LignDescrip lignedispo, string gencod, string No_LibTaille)
 		{
 			if (!lignedispo.Tailles.ContainsKey(No_LibTaille)) {
 				structureTaille tt = new structureTaille();

@@ -116,26 +116,29 @@ namespace fenroLix.Importateur
 					ligne.no_Site.Add(num.Value);
 			}
 			bool testlecture = false;
-			// Several matching rows reuse the first row's grouping entry, so all sizes of a
-			// variant gather under one entry.
+			// Rows of one variant share its grouping entry, so all sizes of a variant gather under
+			// one entry.
 			ContexteMetier.SQLReader(sQue, delegate (SQLReaderResult data)
 			{
 				testlecture = true;
 				long No_CritMod = data.DataReader.GetInt64(0);
 				long No_LibTaille = data.DataReader.GetInt64(1);
-				ligne.No_CritMod = No_CritMod;
-				Cle = $"{ligne.No_CritMod}";
+				Cle = $"{No_CritMod}";
 				// The key is only known after the lookup, so grouping happens inside the reader
-				// callback; a line with no match adds nothing.
+				// callback; a line with no match adds nothing. Each new variant gets its own copy
+				// of this line's texts.
+				LignDescrip lignecrit;
 				if (!_DicLignes.ContainsKey(Cle))
 				{
-					_DicLignes.Add(Cle, ligne);
+					lignecrit = new LignDescrip { No_CritMod = No_CritMod, InternetTitreModele = ligne.InternetTitreModele, InternetTitreCritere = ligne.InternetTitreCritere, InternetDescriptionCritere = ligne.InternetDescriptionCritere, InternetDescriptionModele = ligne.InternetDescriptionModele };
+					lignecrit.no_Site.AddRange(ligne.no_Site);
+					_DicLignes.Add(Cle, lignecrit);
 				}
 				else
 				{
-					ligne = _DicLignes[Cle];
+					lignecrit = _DicLignes[Cle];
 				}
-				AddTaille(ContexteMetier, ligne, text, No_LibTaille);
+				AddTaille(ContexteMetier, lignecrit, text, No_LibTaille);
 			});
 			if (!testlecture)
 			{
