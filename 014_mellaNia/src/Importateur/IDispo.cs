@@ -94,13 +94,14 @@ public class IDispo : Utilitaire.Extracteur
                 string No_CritMod = SqlDataResult.DataReader.GetString(0);
                 string No_LibTaille = SqlDataResult.DataReader.GetString(1);
 
-                // The first row's critmod is written into the new object before the lookup; if the
-                // key already exists the stored object is used instead and the new one is dropped.
-                lignedispo.No_CritMod = No_CritMod;
-                cle = string.Format("{0}", lignedispo.No_CritMod);
+                // Each row's critmod gets its own object; if the key already exists the stored
+                // object is used instead.
+                cle = string.Format("{0}", No_CritMod);
 
                 if (!_DicLignes.ContainsKey(cle))
                 {
+                    lignedispo = new LignDispo();
+                    lignedispo.No_CritMod = No_CritMod;
                     _DicLignes.Add(cle, lignedispo);
                 }
                 else

@@ -79,9 +79,7 @@ namespace fenroLix.Importateur
 
         protected override void Import(ContexteMetier ContexteMetier, int Cpt, string Ligne)
         {
-            // The same lignedispo object is reused across all rows returned by the query, so one
-            // line matching several products assigns each product to this single object unless the
-            // key already exists.
+            // Each product that the line matches gets its own object in _DicLignes.
             string cle = "";
             string gencod;
             LignDispo lignedispo = new LignDispo();
@@ -128,10 +126,10 @@ namespace fenroLix.Importateur
                testlecture = true;
                long no_critmod = data.DataReader.GetInt64(0);
                long no_libtaille = data.DataReader.GetInt64(1);
-               lignedispo.No_CritMod = no_critmod;
-               cle = string.Format("{0}", lignedispo.No_CritMod);
+               // Each row's product gets its own object; a product already stored keeps its own.
+               cle = string.Format("{0}", no_critmod);
                if (!_DicLignes.ContainsKey(cle))
-                   _DicLignes.Add(cle, lignedispo);
+                   _DicLignes.Add(cle, lignedispo = new LignDispo { No_CritMod = no_critmod });
                else
                    lignedispo = _DicLignes[cle];
                AddTaille(ContexteMetier, lignedispo, gencod, no_libtaille);
