@@ -1815,11 +1815,29 @@ WHERE no_modele = '{stModele.No_Modele}' and code_sous_famille is not null", (dd
 							if(image == null)
 							{
 
-								HttpWebRequest request = WebRequest.Create(photo) as HttpWebRequest;
-								request.AllowAutoRedirect = false;
-								using (HttpWebResponse response = request.GetResponse() as HttpWebResponse)
+								HttpWebRequest request;
+								try
 								{
-									if (response.StatusCode != HttpStatusCode.OK)
+									request = WebRequest.Create(photo) as HttpWebRequest;
+								}
+								catch (NotSupportedException)
+								{
+									continue;
+								}
+								if (request != null)
+								{
+									request.AllowAutoRedirect = false;
+									try
+									{
+										using (HttpWebResponse response = request.GetResponse() as HttpWebResponse)
+										{
+											if (response.StatusCode != HttpStatusCode.OK)
+											{
+												continue;
+											}
+										}
+									}
+									catch (WebException)
 									{
 										continue;
 									}
@@ -2472,7 +2490,7 @@ ORDER BY lsp.index"));
             if (_InfoImportation[OptionImportion.PASurTTC].TBool == TBool.True)
             {
 
-                decimal taux = Convert.ToDecimal(contextemetier.SQLReader("SELECT taux FROM groupe_taxe LEFT JOIN taxe USING(no_groupe_taxe) LEFT JOIN tauxtaxe USING(no_taxe) WHERE no_groupe_taxe = " + no_taxe + " AND date_debut >= '" + DalvaFen.StringSQL.FormatSQLDate(DateTime.UtcNow) + "' AND date_fin <= '" + DalvaFen.StringSQL.FormatSQLDate(DateTime.UtcNow) + "' and ordre = 1 LIMIT 1"));
+                decimal taux = Convert.ToDecimal(contextemetier.SQLReader("SELECT taux FROM groupe_taxe LEFT JOIN taxe USING(no_groupe_taxe) LEFT JOIN tauxtaxe USING(no_taxe) WHERE no_groupe_taxe = " + no_taxe + " AND date_debut <= '" + DalvaFen.StringSQL.FormatSQLDate(DateTime.UtcNow) + "' AND date_fin >= '" + DalvaFen.StringSQL.FormatSQLDate(DateTime.UtcNow) + "' and ordre = 1 LIMIT 1"));
                 foreach (var st in stModele.Tailles.Values)
                 {
                     decimal ht = Math.Round(st.PCF * taux / (taux + 1), 2);
@@ -2579,6 +2597,7 @@ ORDER BY lsp.index"));
             Dictionary<string, _ITaille> listegrille = listGrille[stModele.No_Grille_Taille];
             foreach (structureTaille st in stModele.Tailles.Values)
             {
+                st.Taille = st.Taille.Trim().ToLower();
                 if (listegrille.ContainsKey(st.Taille))
                 {
                     if (st.Gencod.IndexOf("_auto_") >= 0)

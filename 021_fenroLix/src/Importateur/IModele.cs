@@ -1808,21 +1808,34 @@ WHERE no_modele = '{0}' and code_sous_famille is not null", stModele.No_Modele),
 						}
 						if (image == null)
 						{
-							HttpWebRequest request = WebRequest.Create(cheminGarant) as HttpWebRequest;
-							// Redirects are not followed, so any answer other than 200 OK skips
-							// this photo.
-							request.AllowAutoRedirect = false; 
+							HttpWebRequest request;
 							try
 							{
-								using (HttpWebResponse response = request.GetResponse() as HttpWebResponse)
-								{
-									if (response.StatusCode != HttpStatusCode.OK)
-										continue;
-								}
+								request = WebRequest.Create(cheminGarant) as HttpWebRequest;
 							}
-							catch (WebException)
+							catch (NotSupportedException)
 							{
+								// No request kind for the scheme (ftps): the download below
+								// could not be made either.
 								continue;
+							}
+							// Redirects are not followed, so any answer other than 200 OK skips
+							// this photo. An ftp photo has no HTTP answer to check.
+							if (request != null)
+							{
+								request.AllowAutoRedirect = false; 
+								try
+								{
+									using (HttpWebResponse response = request.GetResponse() as HttpWebResponse)
+									{
+										if (response.StatusCode != HttpStatusCode.OK)
+											continue;
+									}
+								}
+								catch (WebException)
+								{
+									continue;
+								}
 							}
 							WebClient reqwb = new WebClient();
 							try
@@ -2424,7 +2437,7 @@ ORDER BY cpt desc, distance asc,  CASE WHEN cptl2 - cptnum2 <> 0 THEN SDIV( cptl
 				// PASurTTC: the catalogue price includes tax. Example with PCF 120, rate 0.2 and
 				// P100Pa 100: the tax share is round(120*0.2/1.2, 2) = 20, so the purchase price
 				// becomes 100. P100Pa 50 would give 50.
-				decimal valtva = (decimal)ContexteMetier.SQLReader(string.Format("SELECT taux FROM groupe_taxe LEFT JOIN taxe USING(no_groupe_taxe) LEFT JOIN tauxtaxe USING(no_taxe) WHERE no_groupe_taxe = {0} AND date_debut >= '{1}' AND date_fin <= '{1}' and ordre = 1 LIMIT 1", No_Groupe_Taxe, StringSQL.FormatSQLDate(DateTime.UtcNow)));
+				decimal valtva = (decimal)ContexteMetier.SQLReader(string.Format("SELECT taux FROM groupe_taxe LEFT JOIN taxe USING(no_groupe_taxe) LEFT JOIN tauxtaxe USING(no_taxe) WHERE no_groupe_taxe = {0} AND date_debut <= '{1}' AND date_fin >= '{1}' and ordre = 1 LIMIT 1", No_Groupe_Taxe, StringSQL.FormatSQLDate(DateTime.UtcNow)));
 				foreach (structureTaille taille in stModele.Tailles.Values)
 				{
 					decimal pahtcalc = Math.Round((taille.PCF * valtva) / (valtva + 1), 2);
@@ -2539,6 +2552,8 @@ ORDER BY cpt desc, distance asc,  CASE WHEN cptl2 - cptnum2 <> 0 THEN SDIV( cptl
 			Dictionary<string, _ITaille> ListTailleGRille = listGrille[stModele.NoGrilleTaille.No];
 			foreach (structureTaille taille in stModele.Tailles.Values)
 			{
+				// Grid keys are trimmed and lower case; a label mapped from the size codes may not be.
+				taille.Taille = taille.Taille.Trim().ToLower();
 				if (ListTailleGRille.ContainsKey(taille.Taille))
 				{
 					// A barcode containing "_auto_" asks for a generated code, made only when the
@@ -2804,6 +2819,7 @@ ORDER BY cpt desc, distance asc,  CASE WHEN cptl2 - cptnum2 <> 0 THEN SDIV( cptl
 			ralrifen_GestionStock.Metier.Mouvement.MetierDisponibilite dispomodele = ralrifen_GestionStock.Metier.Mouvement.MetierDisponibilite.LoadFromCritmod(ContexteMetier, stModele.No_CritMod.Value, true);
 			foreach (structureTaille taille in stModele.Tailles.Values)
 			{
+				taille.Taille = taille.Taille.Trim().ToLower();
 				if (dictaille.ContainsKey(taille.Taille))
 				{
 					dispomodele.AddDispo(Convert.ToInt64(dictaille[taille.Taille].No_LibTaille), taille.TypeDispo, taille.DateDispo, taille.StockFourn, taille.TypeDispoPack, taille.DateDispoPack, taille.DateMEP, taille.VracTaille);
