@@ -607,6 +607,7 @@ namespace mellaNia.Importateur
                         {
                             this.MessageErr(LoadPack.StringFormat("Le code magasin ({0}) n'est pas défini, le fichier est ignoré",
                                 uneLigneRec.Magasin.ToUpper()));
+                            ctx.RollBack();
                             return;
                         }
                     }
@@ -618,6 +619,7 @@ namespace mellaNia.Importateur
                         {
                             this.MessageErr(LoadPack.StringFormat("Le code collection ({0}) n'est pas défini, le fichier est ignoré",
                                 uneLigneRec.Collection.ToUpper()));
+                            ctx.RollBack();
                             return;
                         }
                     }
