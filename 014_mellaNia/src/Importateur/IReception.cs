@@ -542,6 +542,7 @@ namespace mellaNia.Importateur
                             if (!this._AModifier(ligne.No_Magasin))
                             {
                                 MessageErr(LoadPack.StringFormat("Le code magasin ({0}) n'est pas défini, le fichier est ignoré", ligne.Magasin.ToUpper()));
+                                contextemetier.RollBack();
                                 return;
                             }
 						}
@@ -553,6 +554,7 @@ namespace mellaNia.Importateur
                             if (!this._AModifier(ligne.No_Collection))
                             {
                                 MessageErr(LoadPack.StringFormat("Le code collection ({0}) n'est pas défini, le fichier est ignoré", ligne.Collection.ToUpper()));
+                                contextemetier.RollBack();
                                 return;
                             }
                         }
