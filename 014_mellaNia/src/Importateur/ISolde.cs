@@ -370,26 +370,35 @@ WHERE c.code = '{1}' AND {2}", curLs.No_Magasin.Replace("'", "''"), _gencod.Repl
               no_article = SqlDataResult.DataReader.GetString(2);
             }
 
-            // This writes to curLs, which may be an object already stored in _DicLignes from an
-            // earlier row. The key is built after setting No_CritMod, so every critmod gets its
-            // own entry.
-            curLs.No_CritMod = no_critmod;
-            _Cle = string.Format("'{0}-{1}-{2}-{3}-{4}-{5}", curLs.No_Magasin, curLs.No_CritMod, curLs.Promo, curLs.TypeInternet, curLs.TypeMagasin, curLs.Code_Promo);
+            // curLs holds the values read for this file line. The key includes the row's critmod,
+            // so every critmod gets its own entry.
+            _Cle = string.Format("'{0}-{1}-{2}-{3}-{4}-{5}", curLs.No_Magasin, no_critmod, curLs.Promo, curLs.TypeInternet, curLs.TypeMagasin, curLs.Code_Promo);
               
             
 
             // On a repeat key the stored object is reused, so its sizes gather across file lines.
             // The dates from the first line that used the key are kept.
+            LigneSolde curRow;
             if (!this._DicLignes.ContainsKey(_Cle))
             {
-              this._DicLignes.Add(_Cle, curLs);
+              curRow = new LigneSolde();
+              curRow.No_Magasin = curLs.No_Magasin;
+              curRow.DateDebut = curLs.DateDebut;
+              curRow.DateFin = curLs.DateFin;
+              curRow.Promo = curLs.Promo;
+              curRow.TypeMagasin = curLs.TypeMagasin;
+              curRow.TypeInternet = curLs.TypeInternet;
+              curRow.Code_Promo = curLs.Code_Promo;
+              curRow.Magasin = curLs.Magasin;
+              curRow.No_CritMod = no_critmod;
+              this._DicLignes.Add(_Cle, curRow);
             }
             else
             {
-              curLs = this._DicLignes[_Cle];
+              curRow = this._DicLignes[_Cle];
             }
 
-            this.AddTaille(Reader, curLs, _gencod, no_article, no_libtaille);
+            this.AddTaille(Reader, curRow, _gencod, no_article, no_libtaille);
             Reader.ContextReturnData = new object[] { no_critmod, no_libtaille, no_article };
           }
         };

@@ -362,21 +362,21 @@ namespace fenroLix.Importateur
                     }
                     bool pm = data.DataReader.GetBoolean(3);
 
-                    ligneSolde.No_CritMod = no_critmod;
+                    // Each model variant gets its own entry, with this line's store, dates and
+                    // flags; later sizes of the same variant and store go into the same entry.
+                    cle = string.Format("'{0}-{1}-{2}-{3}-{4}-{5}", ligneSolde.NoMagasin.No, no_critmod, ligneSolde.Promo, ligneSolde.TypeInternet, ligneSolde.TypeMagasin, ligneSolde.Code_Promo);
 
-                    // Rebinds ligneSolde to the entry already stored under this key, so later
-                    // sizes of the same model and store go into the same entry.
-                    cle = string.Format("'{0}-{1}-{2}-{3}-{4}-{5}", ligneSolde.NoMagasin.No, ligneSolde.No_CritMod, ligneSolde.Promo, ligneSolde.TypeInternet, ligneSolde.TypeMagasin, ligneSolde.Code_Promo);
-
+                    LigneSolde ligneCrit;
                     if (!_DicLignes.ContainsKey(cle))
                     {
-                        _DicLignes.Add(cle, ligneSolde);
+                        ligneCrit = new LigneSolde { No_CritMod = no_critmod, NoMagasin = ligneSolde.NoMagasin, DateDebut = ligneSolde.DateDebut, DateFin = ligneSolde.DateFin, Promo = ligneSolde.Promo, TypeMagasin = ligneSolde.TypeMagasin, TypeInternet = ligneSolde.TypeInternet, Code_Promo = ligneSolde.Code_Promo };
+                        _DicLignes.Add(cle, ligneCrit);
                     }
                     else
                     {
-                        ligneSolde = _DicLignes[cle];
+                        ligneCrit = _DicLignes[cle];
                     }
-                    AddTaille(ContexteMetier, ligneSolde, gencod, article, no_libtaille);
+                    AddTaille(ContexteMetier, ligneCrit, gencod, article, no_libtaille);
 
                 });
                 // Returns as soon as a store has no match, so any stores after it in the list are
