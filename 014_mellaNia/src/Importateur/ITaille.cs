@@ -67,7 +67,7 @@ namespace mellaNia.Importateur
             // ignored, along with their extra data.
             if (!_DicBase.ContainsKey(ClePrimaire) && !_DicBase2.ContainsKey(ImportBase.Code_Fournisseur))
             {
-                _DicBase2.Add(ClePrimaire, true);
+                _DicBase2.Add(ImportBase.Code_Fournisseur, true);
                 _DicBase.Add(ClePrimaire, ImportBase);
                 // Extra columns are read only for lines that were kept, so ignored duplicates cost
                 // no further parsing.

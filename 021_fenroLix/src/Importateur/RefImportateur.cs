@@ -97,14 +97,12 @@ namespace fenroLix.Importateur
             }
             string ldDicoLettresGrilles = string.Format("{0}-{1}", DonneeFinale.Code_Fournisseur, DonneeFinale.Code_Polaris);
             // A key is taken only if the supplier-plus-label pair is new and the bare supplier
-            // code has not been recorded in _DicBase2. _DicBase2 is filled with the combined key,
-            // not the bare code, so the second test only matches a supplier code that itself
-            // contains a dash.
+            // code has not been recorded in _DicBase2.
             if (!_DicBase.ContainsKey(ldDicoLettresGrilles) && !_DicBase2.ContainsKey(DonneeFinale.Code_Fournisseur))
             {
-                // Both dictionaries take the same key, so a repeat of the same supplier code and
-                // label in the file is ignored and only its first occurrence is kept.
-                _DicBase2.Add(ldDicoLettresGrilles, true);
+                // Only the first line of a supplier code is kept; a later line with the same code
+                // and another label is ignored.
+                _DicBase2.Add(DonneeFinale.Code_Fournisseur, true);
                 _DicBase.Add(ldDicoLettresGrilles, DonneeFinale);
                 // Extra columns are read only for the line that is kept, so values on later
                 // duplicate lines never reach the database.
