@@ -108,11 +108,13 @@ namespace mellaNia.TacheCron
                     // On controle si l'envois d'email est activé
                     if (_Configuration.MessageEdi && _Configuration.URL.Protocol.IndexOf("email") == 0)
                     {
-                        // The counter is never incremented here, so every subject uses
-                        // entFiles[0]; with entFiles empty, building the subject throws.
+                        // The counter advances once per target file, empty ones included, so each
+                        // subject uses the matching entry name, or none when it is missing.
                         int i = 0;
                         foreach (string file in targetFilesName)
                         {
+                            string entName = i < entFiles.Count ? entFiles[i] : string.Empty;
+                            i++;
                             // Empty files are audited and skipped, so no empty message goes out.
                             if (new FileInfo(file).Length <= 0)
                             {
@@ -125,7 +127,7 @@ namespace mellaNia.TacheCron
                             message.Encoding = Encoding.ASCII;
                             message.BigBodyIsHTML = false;
                             message.FTP_URL = _Configuration.URL;
-                            message.Subject = _Configuration.EmailSubject + " " + entFiles[i];
+                            message.Subject = _Configuration.EmailSubject + " " + entName;
                             // Several recipients are separated by ';' and trimmed; an empty entry
                             // still reaches AddRecipient.
                             foreach (string address in _Configuration.EmailAddress.Split(';'))

@@ -101,11 +101,13 @@ namespace fenroLix.TacheCron
                     // of an attachment.
                     if (_Configuration.MessageEdi && _Configuration.URL.Protocol.IndexOf("email") == 0)
                     {
-                        // Only incremented nowhere, so every message uses the first report name in
-                        // its subject; with an empty Rapports list this indexing throws.
+                        // Advances once per file, empty ones included, so each subject uses the
+                        // matching report name, or none when it is missing.
                         int index = 0;
                         foreach (string File in Fichiers)
                         {
+                            string NomRapport = index < Rapports.Count ? Rapports[index] : string.Empty;
+                            index++;
                             // Empty files are audited and skipped, so no blank EDI message is
                             // sent.
                             if ((new FileInfo(File)).Length <= 0)
@@ -120,7 +122,7 @@ namespace fenroLix.TacheCron
                                 Mess.Encoding = System.Text.Encoding.ASCII;
                                 Mess.BigBodyIsHTML = false;
                                 Mess.FTP_URL = _Configuration.URL;
-                                Mess.Subject = _Configuration.EmailSubject + " " + Rapports[index];
+                                Mess.Subject = _Configuration.EmailSubject + " " + NomRapport;
                                 // Addresses are separated by ';' and trimmed; an empty entry, e.g.
                                 // from a trailing ';', is still passed to AddRecipient.
                                 foreach (string Email in _Configuration.EmailAddress.Split(';'))
