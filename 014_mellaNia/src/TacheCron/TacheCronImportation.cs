@@ -121,10 +121,10 @@ namespace mellaNia.TacheCron
 										// dated on or after the cut-off are downloaded.
 										if (infoFileFTP.Date >= dateTime || !base._Configuration.NonReTelechargement)
 										{
-											// The name is recorded before the download. A failed
-											// download is still listed, so it is still archived,
-											// passed to extraction and, with DeleteServeur,
-											// deleted from the server.
+											// The name is recorded before the download and is
+											// removed again if the download fails, so a failed
+											// file is not archived, passed to extraction or,
+											// with DeleteServeur, deleted from the server.
 											dictionary.Add(infoFileFTP.Name, "");
 											iEReplicateur.Message(LoadPack.StringFormat("Téléchargement du fichier : {0}", infoFileFTP.Name));
 											try
@@ -135,6 +135,7 @@ namespace mellaNia.TacheCron
 											{
 												// A failing file is logged and the loop goes on with
 												// the remaining files.
+												dictionary.Remove(infoFileFTP.Name);
 												iEReplicateur.WriteException(exception);
 											}
 										}
@@ -658,7 +659,7 @@ namespace mellaNia.TacheCron
 						}
 					}
 					// Deletion happens only after all imports and covers every name taken this
-					// run, including ones whose download failed. An exception earlier skips this
+					// run whose download succeeded. An exception earlier skips this
 					// step, so the source files are kept for the next run.
 					if (base._Configuration.DeleteServeur)
 					{

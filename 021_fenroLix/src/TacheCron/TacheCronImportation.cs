@@ -98,7 +98,12 @@ namespace fenroLix.TacheCron
                                                 cl.Download(ContexteMetier.ProgressTraitment, namefile.Name, TmpPath.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar + namefile.Name);
                                             }
                                             catch (Exception ex)
-                                            { iei.WriteException(ex); }
+                                            {
+                                                // A failed download is not listed, so it is not
+                                                // deleted from the server.
+                                                dicNamefile.Remove(namefile.Name);
+                                                iei.WriteException(ex);
+                                            }
                                         }
                                         else
                                         {
