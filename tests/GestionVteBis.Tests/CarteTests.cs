@@ -87,6 +87,36 @@ namespace GestionVteBis.Tests
 		}
 
 		/// <summary>
+		/// Les détails d'une carte vendue, demandés comme la caisse (031) les demande (new AddInfoCarteNF525(carte, débit,
+		/// date de la vente)) : une carte émise la veille, dont le type ne demande pas la date de début, se valide avec
+		/// son montant.
+		/// </summary>
+		[Fact]
+		public void LesDetailsDUneCarteEmiseLaVeilleSeValidentSansDemanderSaDateDeDebut()
+		{
+			Session.Sql("INSERT INTO code (no_code, type, code) VALUES (15003, 12, '2700000150039')");
+			Session.Sql("INSERT INTO cp_carte (no_cp_carte, no_cp_param, no_code, valeur, date_emit, date_depart) VALUES (15003, 15001, 15003, 0, current_date - 1, current_date - 1)");
+			try
+			{
+				evroBex.MetierCPCarte carte = evroBex.MetierCPCarte.LoadFromCPCarte(new LienSGBDM.ContexteFrontEnd(new TemplateObjet.ProgressTraitment()), 15003L);
+				// Sans code-barres à saisir (ForceBarre), le débit de la vente n'est pas lu.
+				using (GestionVteBis.Cartepaiement.AddInfoCarteNF525 f = new GestionVteBis.Cartepaiement.AddInfoCarteNF525(carte, null, DateTime.Today))
+				{
+					f.Show();
+					Session.Champ<NumericUpDown>(f, "vValeur").Value = 30m;
+					Session.Champ<Button>(f, "vOk").PerformClick();
+					Assert.Equal(DialogResult.OK, f.DialogResult);
+					Assert.Equal(30m, carte.GetCPCarteValeur());
+				}
+			}
+			finally
+			{
+				Session.Sql("DELETE FROM cp_carte WHERE no_cp_carte = 15003");
+				Session.Sql("DELETE FROM code WHERE no_code = 15003");
+			}
+		}
+
+		/// <summary>
 		/// Les types de cartes internes, ouverts comme le champ de type d'une carte les ouvre (AvRechFile sur cp_param) :
 		/// la liste de gestion lit les types de la base ; son bouton Créer ouvre la fiche d'un nouveau type, sans dates
 		/// de début et de fin.

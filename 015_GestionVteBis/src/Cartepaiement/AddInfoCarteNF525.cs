@@ -206,7 +206,7 @@ namespace GestionVteBis.Cartepaiement
 
 
             // The start date may not be earlier than the sale date. The same day is allowed.
-            if (this._DateVte > avDate1.Date)
+            if (_OptionCP.DemanderDateDeb && this._DateVte > avDate1.Date)
             {
                 new VCtrlHotSpot(avDate1, 150994945);
 
@@ -256,9 +256,12 @@ namespace GestionVteBis.Cartepaiement
             {
                 return;
             }            
-			// The result is set to OK before the stored-code check below. The window itself is
-			// closed only by the callbacks.
-			this.DialogResult=DialogResult.OK;
+			// The result is set to OK here only when no stored-code check follows; otherwise the
+			// callback sets it just before closing.
+			if (!this._OptionCP.ForceBarre)
+			{
+				this.DialogResult=DialogResult.OK;
+			}
             
 			if (_OptionCP.DemanderDateDeb)
 			{
@@ -313,11 +316,13 @@ namespace GestionVteBis.Cartepaiement
                     {
                         if (MessageBox.Show(this.FindForm(), LoadResources.LoadPack.Translate("Le code est déjà utilisé sur une autre carte\nVoulez-vous l'utiliser?"), LoadResources.LoadPack.Translate("Attention"), MessageBoxButtons.YesNo, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
                         {
+                            this.DialogResult = DialogResult.OK;
                             this.Close();
                         }
                     }
                     else
                     {
+                        this.DialogResult = DialogResult.OK;
                         this.Close();
                     }
 
