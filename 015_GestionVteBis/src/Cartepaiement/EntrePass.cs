@@ -28,8 +28,8 @@ namespace GestionVteBis.Cartepaiement {
     }
 
     private void vOk_Click(object sender,EventArgs e) {
-      // The text box lowercases every typed character, so an expected password containing capitals
-      // can never match this case-sensitive comparison.
+      // The text box keeps every typed character as entered, so this case-sensitive comparison
+      // matches the expected password exactly.
       if(_Pass==vTextBox1.Text) {
         DialogResult = DialogResult.OK;
         Close();
@@ -103,7 +103,7 @@ namespace GestionVteBis.Cartepaiement {
       // 
       // vTextBox1
       // 
-      this.vTextBox1.CharacterCasing = System.Windows.Forms.CharacterCasing.Lower;
+      this.vTextBox1.CharacterCasing = System.Windows.Forms.CharacterCasing.Normal;
       this.vTextBox1.ForceColor = false;
       this.vTextBox1.Location = new System.Drawing.Point(161, 19);
       this.vTextBox1.Name = "vTextBox1";
