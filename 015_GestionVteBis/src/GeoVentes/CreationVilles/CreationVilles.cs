@@ -171,6 +171,10 @@ namespace GestionVteBis.GeoVentes.CreationVilles
 
 
                             }
+                            else if (vNoeud.Name == "partial_match")
+                            {
+                                PartialMatch = vNoeud.InnerText.Trim().ToLower() == "true";
+                            }
                             else if (vNoeud.Name == "geometry" && Lat == 0 && Lng == 0)
                             {
                                 // Dans l'index [0] et [1]
@@ -205,8 +209,7 @@ namespace GestionVteBis.GeoVentes.CreationVilles
 
                         }
 
-                        // PartialMatch is never set, so every result is sent, including several
-                        // for one postcode.
+                        // Only full matches are sent; partial ones are skipped.
                         if (!PartialMatch)
                         {
                             Fields vF = new Fields();
@@ -219,7 +222,7 @@ namespace GestionVteBis.GeoVentes.CreationVilles
 
 
                             RepGestionBase.Replication.InstructionInsert vInstruction = new RepGestionBase.Replication.InstructionInsert("code_postal", vF);
-                        // Each result is a separate insert into code_postal sent to the
+                        // Each kept result is a separate insert into code_postal sent to the
                         // replicator, with no check for an existing row.
                         SGBDM.SendToReplicateur(new ProgressTraitment(), vInstruction);
 
