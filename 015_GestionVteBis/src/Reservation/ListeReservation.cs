@@ -287,7 +287,7 @@ namespace GestionVteBis.Reservation
             e.BrowseContext = new object[] { _No_Magasin, _No_Membre, _DateReservation };
             if ((MetierCdeClient.CdeClientState)((object[])(browse.Items[browse.Selected]).data[bEtat.Index].Donnees)[0] != MetierCdeClient.CdeClientState.EN_COURS)
             {
-                e.Cancel = false;
+                e.Cancel = true;
             }
         }
 
@@ -365,7 +365,7 @@ namespace GestionVteBis.Reservation
             var Etat = (MetierCdeClient.CdeClientState)((object[])(browse.Items[browse.Selected]).data[bEtat.Index].Donnees)[0];
             if (Etat != MetierCdeClient.CdeClientState.TERMINE && Etat != MetierCdeClient.CdeClientState.LIVRE && Etat != MetierCdeClient.CdeClientState.ANNULE)
             {
-                e.Cancel = false;
+                e.Cancel = true;
             }
         }
 
