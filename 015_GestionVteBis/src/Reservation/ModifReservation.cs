@@ -196,7 +196,7 @@ namespace GestionVteBis.Reservation
 		private string _AfficherPv(IParamsValues UserParams, IDonneeTransform IDonneeTransform, object[] Reader)
 		{
 			int decimales = Parametre.CurrentUser.Params.LocalComportement.TailleDecimal;
-			decimal montant = Convert.ToDecimal(Reader[0]);
+			decimal montant = (Reader[0] == null || Reader[0] == DBNull.Value) ? 0m : Convert.ToDecimal(Reader[0]);
 			decimal facteur = (decimal)Math.Pow(10.0, (double)decimales);
 			// Compares the scaled amount with its truncation to detect extra decimals; an amount
 			// that fits the setting keeps the configured digit count.
