@@ -54,8 +54,8 @@ namespace ImpressionDirect.Afficheur
             switch (this._TypeAffichage)
             {
                 case DalvaFen.Constantes.Afficheur.TypeAffichage.Droite:
-                    // Droit and Gauche both pad on the right, so both print left-aligned.
-                    Result = FormatString.PadRight(Balise(_Ligne), AfficheurEpson.TailleX);
+                    // Droit pads on the left, so the text prints right-aligned.
+                    Result = FormatString.PadLeft(Balise(_Ligne), AfficheurEpson.TailleX);
                     break;
                 case DalvaFen.Constantes.Afficheur.TypeAffichage.Gauche:
                     Result = FormatString.PadRight(Balise(_Ligne), AfficheurEpson.TailleX);
