@@ -36,8 +36,8 @@ namespace ImpressionDirect
         public bool AttentAfficheur
         {
             get { return _AttentAfficheur; }
-            // Turning the flag off while another thread is inside a write makes that thread skip
-            // Exit. The monitor then stays held by that thread.
+            // A thread that was waiting for the monitor when the flag turned off releases it again
+            // at once, so the monitor is never left held.
             set { lock (ImpressionDirect.Afficheur.GestionAfficheur.Monitor) { _AttentAfficheur = false; } }
         }
 
@@ -115,7 +115,11 @@ namespace ImpressionDirect
         private void GestionAfficheurMutexWaitOne()
         {
             if (_AttentAfficheur)
+            {
                 System.Threading.Monitor.Enter(ImpressionDirect.Afficheur.GestionAfficheur.Monitor);
+                if (!_AttentAfficheur)
+                    System.Threading.Monitor.Exit(ImpressionDirect.Afficheur.GestionAfficheur.Monitor);
+            }
         }
 
         private void GestionAfficheurMutexReleaseMutex()
@@ -678,7 +682,7 @@ namespace ImpressionDirect
             OpenTiroir = new object[] { Esc, 'p', 0, 20, 80 },
             CodePage = new object[] { Esc, 't' },
             Cut = new object[] { Esc, 'i' },
-            NewCut = new object[] { GS, 'V', 0, 48 },
+            NewCut = new object[] { GS, 'V', 0 },
              PrintLigneLogoNormal = new object[] { Esc, '*', 0 },
             PrintLigneLogoCondenser = new object[] { Esc, '*', 1 },
             EspaceDefautLigne = new object[] { Esc, '2' },
