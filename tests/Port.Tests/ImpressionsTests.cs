@@ -163,6 +163,28 @@ namespace Port.Tests
 			Assert.Equal(50331656, ((logger.FENBEZO_Exception)e).UError.IdErr);
 		}
 
+		/// <summary>
+		/// With reservations printed on the receipt printer, the slip's total is the amount of the
+		/// reservation: two shirts at 40.00 make 80.00.
+		/// </summary>
+		[Fact]
+		public void The_reservation_slip_on_the_receipt_printer_totals_each_line_at_its_quantity()
+		{
+			MetierJourneeVente.CreateMetierJourneeVente(_B.Ctx, DateTime.Today, Base.Magasin, 1, true, false, true).Sauvegarde(_B.Ctx, true);
+			evroBex.CdeClient.MetierCdeClient cde = new evroBex.CdeClient.MetierCdeClient(Base.Magasin, evroBex.CdeClient.MetierCdeClient.TypeCdeClient.Reservation, DateTime.Today) { NoMembre = Base.Membre };
+			cde.AddSiDetCdeCli(_B.Ctx, Base.Critmod, Base.Taille);
+			cde.AddSiDetCdeCli(_B.Ctx, Base.Critmod, Base.Taille);
+			cde.Sauvegarde(_B.Ctx, true);
+			Ports("ParamsITicket");
+			_B.Params.SetValue("ImpreReservationTicket", true);
+			ParamIDirect.OptionIDirect.PortTicket.ImpressionReservation(_B.Ctx, new Dictionary<evroBex.CdeClient.MetierCdeClient.TypeCdeClient, List<string>> { { evroBex.CdeClient.MetierCdeClient.TypeCdeClient.Reservation, new List<string> { cde.NoSiEntCdeCli.Value.ToString() } } });
+
+			string s = Recu("ParamsITicket");
+			Assert.Contains("     2    40.00", s);
+			Assert.Contains("Total :", s);
+			Assert.Contains("     2    80.00", s.Substring(s.IndexOf("Total :")));
+		}
+
 		[Fact]
 		public void A_customers_voucher_is_printed_on_the_receipt_with_its_customer_and_code()
 		{

@@ -239,9 +239,8 @@ namespace ImpressionDirect.Edition
                 Fournisseur = info.Fournisseur;
 
                 totalQte += info.CdeRest;
-                // PV is added as it stands and is not multiplied by CdeRest, so the total is the
-                // sum of the PV column.
-                totalMontant += info.PV;
+                // PV is the unit price, so each line adds PV multiplied by CdeRest to the total.
+                totalMontant += info.PV * info.CdeRest;
                 WriteLigne(info.code.Trim().PadLeft(13, '0'), info.Taille, info.CdeRest, info.PV);
             }
             // In isolated or training mode the slip is marked as a test that cannot be used for
