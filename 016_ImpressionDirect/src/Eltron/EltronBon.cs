@@ -60,7 +60,7 @@ namespace ImpressionDirect.Eltron
                 // uses it, so 1234.5 prints as "1234.50" rather than "1 234,50" or "1,234.50",
                 // which keeps the price inside its fixed width.
                 _NumberFormatInfo = (NumberFormatInfo)NumberFormatInfo.CurrentInfo.Clone();
-                _NumberFormatInfo.CurrencyGroupSeparator = "";
+                _NumberFormatInfo.NumberGroupSeparator = "";
                 // Reset for each batch so the first label of every print job sends the euro setup
                 // command again.
                 _FError = true;
@@ -542,9 +542,9 @@ namespace ImpressionDirect.Eltron
         }
 
         /// <summary>
-        /// Columns are read by position in the order of both SELECT lists. GetString on a NULL
-        /// column throws, so any model, size or text field left empty by the LEFT JOINs stops the
-        /// load.
+        /// Columns are read by position in the order of both SELECT lists. Level, brand and
+        /// collection columns read as empty when NULL; any other field left empty by the LEFT
+        /// JOINs stops the load.
         /// </summary>
         private static InfoEtiquetteEltron _ReadInfoModele(SQLReaderResult SqlDataResult)
         {
@@ -553,17 +553,17 @@ namespace ImpressionDirect.Eltron
             infoItem.Code_Modele = SqlDataResult.DataReader.GetString(0).Trim().ToUpper();
             infoItem.LibelleModele = FormatString.Style(SqlDataResult.DataReader.GetString(1).Trim());
             infoItem.LibelleCritere = FormatString.Style(SqlDataResult.DataReader.GetString(2).Trim());
-            infoItem.Niveau2 = FormatString.Style(SqlDataResult.DataReader.GetString(3).Trim());
-            infoItem.Niveau3 = FormatString.Style(SqlDataResult.DataReader.GetString(4).Trim());
+            infoItem.Niveau2 = FormatString.Style(GetStringOrEmpty(SqlDataResult, 3).Trim());
+            infoItem.Niveau3 = FormatString.Style(GetStringOrEmpty(SqlDataResult, 4).Trim());
             infoItem.Taille = SqlDataResult.DataReader.GetString(5).Trim().ToUpper();
             infoItem.Pv = SqlDataResult.DataReader.GetDecimal(6);
             // Padded with zeros to 13 digits for the EAN-13 barcodes of the layouts. For example,
             // "12345" becomes "0000000012345". Longer codes are kept as they are.
             infoItem.Code_Barre = SqlDataResult.DataReader.GetString(7).Trim().PadLeft(13, '0');
-            string margin = SqlDataResult.DataReader.GetString(9).Trim();
+            string margin = GetStringOrEmpty(SqlDataResult, 9).Trim();
             // Columns 9 and 10 are cut to 6 and 4 characters so the info line fits on the label.
             margin = margin.Substring(0, Math.Min(6, margin.Length));
-            string magasin = SqlDataResult.DataReader.GetString(10).Trim();
+            string magasin = GetStringOrEmpty(SqlDataResult, 10).Trim();
             magasin = magasin.Substring(0, Math.Min(4, magasin.Length));
             // The purchase price is truncated to whole units, then encoded, before printing. The
             // size order is padded to three digits, so 7 gives "007".
@@ -571,6 +571,11 @@ namespace ImpressionDirect.Eltron
             // Lowercased and trimmed so it can match the "type n" cases in _PrintInfoModele.
             infoItem.etiquette = SqlDataResult.DataReader.GetString(13).ToLower().Trim();
             return infoItem;
+        }
+
+        private static string GetStringOrEmpty(SQLReaderResult SqlDataResult, int i)
+        {
+            return SqlDataResult.DataReader.IsDBNull(i) ? "" : SqlDataResult.DataReader.GetString(i);
         }
 
         /// <summary>
@@ -659,7 +664,7 @@ namespace ImpressionDirect.Eltron
             Write(string.Format("A{0},{1},2,1,1,1,N,\"{2}\"\n", CoordX + 340, CoordY + 170, InfoModele.Ligne_Info));
             Write(string.Format("A{0},{1},2,3,1,1,N,\"{2}\"\n", CoordX + 340, CoordY + 154, InfoModele.Code_Modele));
             Write(string.Format("A{0},{1},2,2,1,1,N,\"{2}\"\n", CoordX + 340, CoordY + 134, InfoModele.Niveau2));
-            Write(string.Format("A{0},{1},134,2,2,1,1,N,\"{2}\"\n", CoordX + 190, CoordY + 134, InfoModele.Niveau3));
+            Write(string.Format("A{0},{1},2,2,1,1,N,\"{2}\"\n", CoordX + 190, CoordY + 134, InfoModele.Niveau3));
             Write(string.Format("A{0},{1},2,2,1,1,N,\"{2}\"\n", CoordX + 340, CoordY + 116, InfoModele.LibelleModele));
             Write(string.Format("A{0},{1},2,3,2,2,N,\"{2}\"\n", CoordX + 340, CoordY + 100, InfoModele.Taille));
             Write(string.Format("A{0},{1},2,3,2,2,N,", CoordX + 200, CoordY + 100));
