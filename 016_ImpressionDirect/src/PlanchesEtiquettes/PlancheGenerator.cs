@@ -418,25 +418,24 @@ namespace ImpressionDirect.PlanchesEtiquettes
 
 				if (!planches.ContainsKey(hash))
 				{
-					var planche = new PlancheResult(etqFormat);
-					// PromoSolde and TypeSolde are set only from the row that creates the sheet.
-					// Later rows with the same key add articles but do not add their sale numbers
-					// here.
-					if (args.SoldePromotion && result.DataReader.GetString(6) != null)
-					{
-						if (planche.PromoSolde == null)
-							planche.PromoSolde = new List<string>();
-
-						if (!planche.PromoSolde.Contains(result.DataReader.GetString(6)))
-							planche.PromoSolde.Add(result.DataReader.GetString(6));
-
-						if (result.DataReader.GetBoolean(7))
-							planche.TypeSolde = "P";
-						else
-							planche.TypeSolde = "S";
-					}
-					planches.Add(hash, planche);
+					planches.Add(hash, new PlancheResult(etqFormat));
 					etiqFormats.Add(etqFormat);
+				}
+				var planche = planches[hash];
+				// Every row with a sale adds its sale number to PromoSolde. TypeSolde is the same
+				// for all rows of one key, since the key carries the "-P" or "-S" suffix.
+				if (args.SoldePromotion && result.DataReader.GetString(6) != null)
+				{
+					if (planche.PromoSolde == null)
+						planche.PromoSolde = new List<string>();
+
+					if (!planche.PromoSolde.Contains(result.DataReader.GetString(6)))
+						planche.PromoSolde.Add(result.DataReader.GetString(6));
+
+					if (result.DataReader.GetBoolean(7))
+						planche.TypeSolde = "P";
+					else
+						planche.TypeSolde = "S";
 				}
 				planches[hash].Articles.Add(art);
 				planches[hash].Marques.Add(result.DataReader.GetString(2));
