@@ -75,6 +75,8 @@ namespace ImpressionDirect.SaisieBar
                         this.Command(SautLigne);
                     }
                     entete = true;
+                    _last_codeModele = "";
+                    _last_libcrit = new string[] { "", "" };
                     // genereRequete in mode 0 also prints the document type title in bold, so the
                     // title comes out before the header query runs.
                     SQLDirectReader readerentete = new SQLDirectReader(LienSGBDM.SGBDM.ListeConnexions, this.genereRequete(param.TypeSaisie, 0, No_Entete));
