@@ -122,10 +122,10 @@ namespace ImpressionDirect.SaisieBar
                 querie.Append("LEFT JOIN magasin AS ml ON (ml.no_magasin = mm.no_magasinlien) ");
                 querie.Append("LEFT JOIN collection AS co ON (co.no_collection = mm.no_collection) ");
                 // Preparation and transfer headers are always printed. Remaining-transfer headers
-                // are printed only when none of the selected ids is a transfer header. The fifth
-                // format argument (listmvt) is not referenced by any placeholder, so it has no
-                // effect on the SQL.
-                querie.AppendFormat("WHERE (mm.no_mvtmagasin IN({0}) AND (mm.typeent = {1} OR mm.typeent = {2} OR (mm.typeent = {3} and (SELECT COUNT(*) FROM mvtmagasin WHERE no_mvtmagasin IN({0}) AND typeent = {2}) = 0)))",
+                // are printed only when none of the selected ids is a transfer header with the same
+                // code_ent and collection. The fifth format argument (listmvt) restricts that check
+                // to the matching transfer headers found above.
+                querie.AppendFormat("WHERE (mm.no_mvtmagasin IN({0}) AND (mm.typeent = {1} OR mm.typeent = {2} OR (mm.typeent = {3} and (SELECT COUNT(*) FROM mvtmagasin AS mt WHERE mt.no_mvtmagasin IN({0}) AND mt.no_mvtmagasin IN({4}) AND mt.typeent = {2} AND mt.code_ent = mm.code_ent AND mt.no_collection = mm.no_collection) = 0)))",
                     StringSQL.GenerationIN(param.No_Entetes),
                     (int)MetierMvt.TypeRealMvt.ENTETE_PREPA_TRANSFERT,
                     (int)MetierMvt.TypeRealMvt.ENTETE_TRANSFERT,
