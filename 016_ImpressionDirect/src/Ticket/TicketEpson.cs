@@ -164,13 +164,12 @@ namespace ImpressionDirect.Ticket
 
 				#region CdeCli
 				// Both queries return the same column for the same sale and add to one list; the
-				// second one skips NULLs itself, so an order linked to the sale can appear twice
-				// and print its code twice.
+				// second one skips NULLs itself and adds only the orders not already listed.
 				List<long> listno_si_entcdecli = ContexteMetier.SqlList<long>("SELECT l.no_si_entcdecli FROM modreg AS l LEFT JOIN bon USING(no_bon)  WHERE l.no_si_entcdecli is not null and l.no_ligvte IN (" + MetierDebit.GetLigVteNoLigVte().ToString() + ")");
 				ContexteMetier.SQLReader(
 					 "SELECT l.no_si_entcdecli FROM modreg AS l  WHERE l.no_si_entcdecli is not null and  l.no_ligvte IN (" + MetierDebit.GetLigVteNoLigVte().ToString() + ")", (SQLReaderResult data) =>
 					 {
-						 if (!data.DataReader.IsDBNull(0))
+						 if (!data.DataReader.IsDBNull(0) && !listno_si_entcdecli.Contains(data.DataReader.GetInt64(0)))
 						 {
 							 listno_si_entcdecli.Add(data.DataReader.GetInt64(0));
 						 }
@@ -952,8 +951,9 @@ namespace ImpressionDirect.Ticket
 			if (!_InfoTicket.Lecture || _InfoTicket.No_Magasin != no_magasin)
 			{
 				// Quotes are doubled because the store number is inlined into the SQL text. Every
-				// column is read with GetString, so a NULL in any column (address, fax, country)
-				// throws; a store with no row keeps the previous values in the static cache.
+				// other column is read with GetString, so a NULL there (address, fax) throws; a
+				// missing country or province reads as empty; a store with no row keeps the
+				// previous values in the static cache.
 				ContexteMetier.SQLReader(string.Format(
 					"SELECT m.no_magasin, m.nom, m.adresse1, m.adresse2, m.adresse3, m.code_postal, m.ville, "
 					+ "m.tel1, m.fax, m.Mail1, m.web1, p.pays, p.province, so.nom, COALESCE(NULLIF(m.siret, ''), so.siret), so.code_naf "
@@ -972,8 +972,8 @@ namespace ImpressionDirect.Ticket
 						_InfoTicket.Fax = data.DataReader.GetString(8);
 						_InfoTicket.Mail = data.DataReader.GetString(9);
 						_InfoTicket.Web = data.DataReader.GetString(10);
-						_InfoTicket.Pays = data.DataReader.GetString(11);
-						_InfoTicket.Province = data.DataReader.GetString(12);
+						_InfoTicket.Pays = data.DataReader.IsDBNull(11) ? "" : data.DataReader.GetString(11);
+						_InfoTicket.Province = data.DataReader.IsDBNull(12) ? "" : data.DataReader.GetString(12);
 						_InfoTicket.SocieteNom = data.DataReader.GetString(13);
 						_InfoTicket.Siret = data.DataReader.GetString(14);
 						_InfoTicket.NAF = data.DataReader.GetString(15);
@@ -1001,10 +1001,10 @@ namespace ImpressionDirect.Ticket
 			}
 			Ligne def = null;
 
-			// Half the name length is compared with half a line width to pick the largest font
-			// that still fits. Example with PoliceA = 42: a name of up to 41 characters gives 20 <
+			// The name length is compared with each line width to pick the largest font that
+			// still fits. Example with PoliceA = 42: a name of up to 20 characters gives 20 <
 			// 21, so double-size font A on a 21-column line is used.
-			int tmpbuflib = _InfoTicket.Nom.Length / 2;
+			int tmpbuflib = _InfoTicket.Nom.Length;
 
 			// The name line's height counts both the normal and the logo heights.
 			def = new Ligne(ParamIDirect.OptionIDirect.InformationEpson.HauteurLigneNormal + ParamIDirect.OptionIDirect.InformationEpson.HauteurLigneLogo);
@@ -1186,7 +1186,7 @@ namespace ImpressionDirect.Ticket
 			}
 			Ligne def = null;
 
-			int tmpbuflib = Info.Nom.Length / 2;
+			int tmpbuflib = Info.Nom.Length;
 
 			def = new Ligne(ParamIDirect.OptionIDirect.InformationEpson.HauteurLigneNormal + ParamIDirect.OptionIDirect.InformationEpson.HauteurLigneLogo);
 
