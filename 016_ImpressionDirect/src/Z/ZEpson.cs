@@ -248,10 +248,10 @@ namespace ImpressionDirect.Z
                             if (((m.Flag & OptionIDirect.RepSuperETF.FLAGS.RGC_MULTIMONNAIE) != 0) && (m.NomMonnaie2 == ML))
                             {
                                 WriteReglementZB(string.Format(FormatString.Style(m.Libelle), m.NomMonnaie2), m.Devise, m.EnPlus, m.EnMoins);
-                                // The lines show Devise, the foreign amount, but the subtotal adds
-                                // Montant. So this "TOTAL Caisse" is in the base currency, not the
-                                // currency named in the header.
-                                TotalRemiseEncaisse += m.Montant;
+                                // The lines show Devise, the foreign amount, and the subtotal adds
+                                // Devise too. So this "TOTAL Caisse" is in the currency named in
+                                // the header.
+                                TotalRemiseEncaisse += m.Devise;
                             }
                         }
                         BarTotalisationZB();

@@ -376,9 +376,9 @@ namespace EditionsSpec.Brouillard
 								if ((i.Flag & ZCaisse.InfoReglement.ReglementFlag.devise) != 0 && i.NomMonnaie2 == nomMonnaie)
 								{
 									Lines.Add(AddTotalLine(Set, Key,string.Format(FormatString.Style(i.Libelle),i.NomMonnaie2),"",i.EnPlus,i.EnMoins,i.Devise));
-									// Lines show the foreign amount (Devise) but the total adds
-									// the converted amount (Montant).
-									total += i.Montant;
+									// Lines show the foreign amount (Devise) and the total adds
+									// it too, in the currency named in the header.
+									total += i.Devise;
 								}
 							}
 							Lines.Add(AddTotalLine(Set, Key,"-","",0,0,0));
