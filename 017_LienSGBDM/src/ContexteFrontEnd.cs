@@ -205,13 +205,20 @@ namespace LienSGBDM
 			// The stream is copied to a temporary file because the upload path takes a file name;
 			// the stream must be readable and is read from its current position.
 			var tmpfn = Path.GetTempFileName();
-			using (var outstream = File.Create(tmpfn))
+			try
 			{
-				data.CopyTo(outstream);
+				using (var outstream = File.Create(tmpfn))
+				{
+					data.CopyTo(outstream);
+				}
+				// With no target name the upload gets a fresh GUID name, since the temporary file name
+				// has no meaning on the replicator side.
+				return this.SendFilesToReplicateur(tmpfn, filename_to == null ? Guid.NewGuid().ToString() : filename_to);
 			}
-			// With no target name the upload gets a fresh GUID name, since the temporary file name
-			// has no meaning on the replicator side.
-			return this.SendFilesToReplicateur(tmpfn, filename_to == null ? Guid.NewGuid().ToString() : filename_to);
+			finally
+			{
+				File.Delete(tmpfn);
+			}
         }
 
 		/// <summary>
