@@ -1007,8 +1007,8 @@ namespace LienSGBDM.Impressions
                                                 minPage = originalSettings.FromPage - 1;
                                                 if (minPage < 0)
                                                     minPage = 0;
-                                                maxPage = originalSettings.ToPage - 1;
-                                                if ((maxPage > CountedEtiquetteOnPage.Count) || (maxPage < 0))
+                                                maxPage = originalSettings.ToPage;
+                                                if ((maxPage > CountedEtiquetteOnPage.Count) || (maxPage <= 0))
                                                     maxPage = CountedEtiquetteOnPage.Count;
                                             }
                                             break;
