@@ -426,6 +426,43 @@ namespace LienSGBDM.Tests
 			}
 		}
 
+		[Fact]
+		public void SqlSearcher_shows_a_row_with_an_empty_column_and_searches_all_on_blank_text()
+		{
+			string t = Table("(code varchar(10) PRIMARY KEY, type char(1), nom varchar(40), ville varchar(40))");
+			Sql($"INSERT INTO {t} VALUES ('C1', 'C', 'Dupont', 'Rue Haute'), ('C2', 'C', 'Durand', NULL)");
+			PoolConnecte();
+			Parametre.CurrentUser.Params = new ParamsTest();
+			try
+			{
+				using (Form f = new Form())
+				{
+					RechercheTiers r = new RechercheTiers(t) { Dock = DockStyle.Fill };
+					f.Controls.Add(r);
+					f.Show();
+
+					// A customer whose town is not known
+					r.DoSearch("durand");
+					Attendre(() => f.Enabled);
+					Assert.Equal(new[] { "C2 - <span class=\"hl\">durand</span> -" }, r.Reponses);
+
+					// Nothing typed but spaces: the query keeps its own condition
+					r.Reponses.Clear();
+					r.DoSearch("   ");
+					Attendre(() => f.Enabled);
+					Assert.Equal("type = 'C'", r.Requetes[0].WhereClause);
+					r.Reponses.Sort();
+					Assert.Equal(new[] { "C1 - Dupont - Rue Haute", "C2 - Durand -" }, r.Reponses);
+				}
+			}
+			finally
+			{
+				Parametre.CurrentUser.Params = null;
+				PoolDeconnecte();
+				Sql($"DROP TABLE {t}");
+			}
+		}
+
 		/// <summary>
 		/// Two articles and their prices.
 		/// </summary>

@@ -191,7 +191,7 @@ namespace LienSGBDM.UIs
       string S = "";
       for (int I = 0; I < Result.FieldCount; I++)
       {
-        S = S + " - " + HighLight(SearchedWords, Result.GetString(I));
+        S = S + " - " + HighLight(SearchedWords, Result.IsDBNull(I) ? null : Result.GetString(I));
       }
       if (S.Length > 0)
         HTMLOut.AppendLine(S.Substring(3));
@@ -267,8 +267,12 @@ namespace LienSGBDM.UIs
       {
         // This changes the query objects returned by GetSqlQueries. Each SELECT is then joined
         // with UNION, so all of them must return the same columns.
-        if (Query.WhereClause.Length > 0) Query.WhereClause = Query.WhereClause + " AND ";
-        Query.WhereClause = Query.WhereClause + AddWhere(GetSqlSearchFields(Query), Searched);
+        string WordsWhere = AddWhere(GetSqlSearchFields(Query), Searched);
+        if (WordsWhere.Length > 0)
+        {
+          if (Query.WhereClause.Length > 0) Query.WhereClause = Query.WhereClause + " AND ";
+          Query.WhereClause = Query.WhereClause + WordsWhere;
+        }
         if (QueryFULL.Length > 0) QueryFULL = QueryFULL + " UNION ";
         QueryFULL = QueryFULL + Query.Query;
       }
