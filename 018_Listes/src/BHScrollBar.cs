@@ -25,7 +25,7 @@ namespace Listes
                     _JamaisVisible = value;
                     // Setting JamaisVisible to false shows the bar even when Actif is false; Actif
                     // must be set again to hide it.
-                    if (_JamaisVisible && _Actif)
+                    if (_JamaisVisible)
                         Visible = false;
                     else
                         Visible = true;
