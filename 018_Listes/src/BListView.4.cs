@@ -34,7 +34,7 @@ namespace Listes
             // Walks up to the outermost ancestor. This is the control that the next parent change
             // will come from when no form exists yet.
             Control ControlDeFormPert = ((Control)sender).Parent;
-            while (ControlDeFormPert.Parent != null)
+            while (ControlDeFormPert != null && ControlDeFormPert.Parent != null)
                 ControlDeFormPert = ControlDeFormPert.Parent;
 
             if (_Form != null)
@@ -106,7 +106,7 @@ namespace Listes
             }
 
             //on se deconnecte si le seul parent est le Browse
-            if ((Control)sender != ControlDeFormPert)
+            if (ControlDeFormPert != null && (Control)sender != ControlDeFormPert)
             {
                 ((Control)sender).ParentChanged -= BListView_ParentChanged;
             }
@@ -641,7 +641,7 @@ namespace Listes
                 if (_First == false)
                 {
                     _First = true;
-                    if (NomDeSauveGarde.Length == 0)
+                    if (NomDeSauveGarde.Length == 0 && FindForm() != null)
                         NomDeSauveGarde = FindForm().GetType().ToString() + Parent.Name + Name;
 
                     if (EvUpdateIUFirst != null)
@@ -955,8 +955,8 @@ namespace Listes
         }
 
         /// <summary>
-        /// changed is set only for the other selected rows. Removing just the clicked row therefore
-        /// raises no event.
+        /// changed is set whenever the clicked row or another selected row is removed, and the
+        /// event is raised only then.
         /// </summary>
         public void RemoveMultiCheck(BListViewItem Item)
         {
@@ -966,7 +966,10 @@ namespace Listes
                 lock (_MutexMulti)
                 {
                     if (_ListCheck.ContainsKey(Item.data[Columns.Count].donnee))
+                    {
                         _ListCheck.Remove(Item.data[Columns.Count].donnee);
+                        changed = true;
+                    }
                     foreach (BListViewItem I in _ListeMultiSelect)
                     {
                         if ((BListViewItem)Item != I && _ListCheck.ContainsKey(I.data[Columns.Count].donnee))

@@ -109,5 +109,25 @@ namespace Listes.Tests
                 Assert.All(b.Items.Cast<BListViewItem>(), i => Assert.Equal(CheckState.Unchecked, i.data[0].Tag));
             }
         }
+
+        /// <summary>
+        /// Unchecking the one checked row tells the listeners that the checked rows changed.
+        /// </summary>
+        [Fact]
+        public void DecocherLaSeuleLigneCocheePrevientLesAbonnes()
+        {
+            using (Form f = new Form())
+            {
+                BrowseMem<Article> b = Liste(f, new Article { Code = "A", Prix = 1 }, new Article { Code = "B", Prix = 2 });
+                f.Show();
+                b.GeneListeNonThread();
+                b.AddMultiCheck(0);
+                int changements = 0;
+                b.EvMultiSelectCheckChange += (s, e) => changements++;
+                b.RemoveMultiCheck(0);
+                Assert.Equal(1, changements);
+                Assert.Empty(b.GetMultiSelectCheck());
+            }
+        }
     }
 }
