@@ -1030,7 +1030,7 @@ namespace Listes
                             for (int j = 0; j < listcolonne.Count; j++)
                             {
                                 BColumnHeader col = (BColumnHeader)listcolonne[j];
-                                if (TailleColonne.GetValue(j).Equals(0) || treecolonne == col)
+                                if (TailleColonne.GetValue(j).Equals(0) || treecolonne == col || col.TypeTaille != TypeResizeColonne.ResizeMoyen)
                                 {
 
                                     if (col.TypeTaille != TypeResizeColonne.ResizeForce)
