@@ -111,7 +111,6 @@ namespace Listes {
                                 // the displayed form.
                                 if (oRecherche.ColonneRecherche.FormatChamp == ColumnCasing.MasquerCM
                                     || oRecherche.ColonneRecherche.FormatChamp == ColumnCasing.Decimal
-                                    || oRecherche.ColonneRecherche.FormatChamp == ColumnCasing.DefiniChaineIn
                                     || oRecherche.ColonneRecherche.FormatChamp == ColumnCasing.DefiniChaine
                                     ) {
                                     _ListInfo.Add(new OInfoRecherche(
@@ -281,15 +280,14 @@ namespace Listes {
                                 try {
                                     int xA = 0;
                                     try {
-                                        // This reads the tree column's data and the request's
-                                        // first element, not aInfo or Request[i]. When TreeColumn
-                                        // is null, the outer try yields 0.
-                                        xA = Convert.ToInt32(((object[])x2.data[_Liste.TreeColumn.Index].donnee)[0]);
+                                        // The row's code is the first element of its stored
+                                        // value. A value that cannot be converted counts as 0.
+                                        xA = Convert.ToInt32(((object[])aInfo.Donnee)[0]);
                                     } catch {
                                     }
                                     int xB = 0;
                                     try {
-                                        xB = Convert.ToInt32(Request[0]);
+                                        xB = Convert.ToInt32(Request[i]);
                                     } catch {
                                     }
                                     iResult = xA.CompareTo(xB);
