@@ -577,7 +577,7 @@ namespace Listes
             get => _SupHeaderVisible;
             set
             {
-                if (_HeaderVisible != SupHeaderVisible)
+                if (_SupHeaderVisible != value)
                 {
                     bool tempVis = _HeaderVisible && value;
                     foreach (SupColumnHeader h in _SupColumns)
