@@ -265,11 +265,15 @@ namespace Listes
                     }
                 }
 
+                int IndexVisible = -1;
+                int NbVisible = 0;
                 if (TreeVisible(_ListTree[index]))
                 {
                     int IndexAutre = IndexOf(_ListTree[index]);
+                    IndexVisible = IndexAutre;
+                    NbVisible = _InernalListe(this, IndexAutre) - IndexAutre;
                     // Removes the row together with its visible descendants.
-                    base.RemoveRange(IndexAutre, _InernalListe(this, IndexAutre) - IndexAutre);
+                    base.RemoveRange(IndexAutre, NbVisible);
                 }
                 // Counts the row plus all its descendants in the full tree.
                 int NbElements = _InernalListe(_ListTree, index) - index;
@@ -278,9 +282,9 @@ namespace Listes
 
                 if (_ListParent != null)
                 {
-                    if (_ListParent._Selected >= index)
+                    if (NbVisible > 0 && _ListParent._Selected >= IndexVisible)
                     {
-                        _ListParent._Selected -= NbElements;
+                        _ListParent._Selected = Math.Max(_ListParent._Selected - NbVisible, IndexVisible - 1);
                     }
                 }
             }
@@ -288,7 +292,7 @@ namespace Listes
 		}
 
 		/// <summary>
-		/// Returns the index just past the subtree rooted at index, or index + 1 when no shallower
+		/// Returns the index just past the subtree rooted at index, or the list count when no shallower
 		/// row follows.
 		/// </summary>
 		private int _InernalListe(BListViewItemCollection list, int index)
@@ -300,7 +304,7 @@ namespace Listes
                     return i;
                 }
 			}
-			return index + 1;
+			return list.Count;
 		}
 
 		public virtual void InsertFinDeBranche(BListViewItem value, BListViewItem parent, bool open)
@@ -360,8 +364,8 @@ namespace Listes
 		
 		private void _InternalInsertTree(BListViewItem value, BListViewItem parent, int index, bool open)
 		{
-			// An index past the visible count falls back to appending at the end of the tree.
-			if(index >= this.Count)
+			// An index past the tree count falls back to appending at the end of the tree.
+			if(index >= this._ListTree.Count)
 			{
 				this._InternalAddTree(value, parent, open);
 				return;
@@ -449,12 +453,12 @@ namespace Listes
                         {
                             // No earlier sibling was found, so the row becomes the first child and
                             // is shown just after its parent.
-                            if (value.NiveauAbs == this[index].NiveauAbs)
+                            if (value.NiveauAbs == this._ListTree[index + 1].NiveauAbs)
                             {
-                                value._NodeSuivant = this[index];
+                                value._NodeSuivant = this._ListTree[index + 1];
                                 if (_ListTree.TreeVisible(value)) base.Insert(this.IndexOf(value._Node) + 1, value);
                             }
-                            else if (value.NiveauAbs > this[index].NiveauAbs)
+                            else if (value.NiveauAbs > this._ListTree[index + 1].NiveauAbs)
                             {
                                 value._NodeSuivant = null;
                                 if (_ListTree.TreeVisible(value)) base.Insert(this.IndexOf(value._Node) + 1, value);
@@ -469,7 +473,7 @@ namespace Listes
 			// Gestion de la visibilité 
 			if(_ListTree.TreeVisible(value))
 			{
-                if (value._Node == null)
+                if (value._Node == null && index == 0)
                 {
                     base.Insert(0, value);
                 }
@@ -484,8 +488,8 @@ namespace Listes
 
 			if(this._ListParent != null)
 			{
-				// Keeps the selection on the same row. Tree and visible indices are compared here.
-				if(this._ListParent._Selected >= index)
+				// Keeps the selection on the same row. Visible indices are compared here.
+				if(this.IndexOf(value) >= 0 && this._ListParent._Selected >= this.IndexOf(value))
 				{
 					this._ListParent._Selected++;
 				}
@@ -690,14 +694,13 @@ namespace Listes
             int level = Item.NiveauAbs;
             // Follows the last descendants down the branch. Hitting the end of the tree returns
             // the last tree row.
-            while (mIndex + 1 < _ListTree.Count - 1)
+            while (mIndex + 1 < _ListTree.Count)
             {
                 if (_ListTree[mIndex + 1].NiveauAbs <= level)
                     break;
                 mIndex++;
-                level = _ListTree[mIndex].NiveauAbs;
             }
-            if (mIndex + 1 >= _ListTree.Count - 1) return _ListTree[_ListTree.Count - 1];
+            if (mIndex >= _ListTree.Count - 1) return _ListTree[_ListTree.Count - 1];
             return _ListTree[mIndex];
         }
         #region Méthodes redéfinies ArrayList

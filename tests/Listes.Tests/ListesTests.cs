@@ -130,4 +130,41 @@ namespace Listes.Tests
             }
         }
     }
+
+    public class BListViewTests
+    {
+        static string[] Codes(BListViewItemCollection Lignes)
+        {
+            return Lignes.Cast<BListViewItem>().Select(i => (string)i.data[0].donnee).ToArray();
+        }
+
+        /// <summary>
+        /// In a tree list, a row inserted at the top level is shown once, and removing the last
+        /// branch takes its rows with it.
+        /// </summary>
+        [Fact]
+        public void UnArbreInsereUneLigneUneFoisEtRetireUneBrancheEntiere()
+        {
+            using (Form f = new Form())
+            {
+                BListView b = new BListView();
+                b.Columns.Add(new BColumnHeader { Text = "Code", ImageIndex = -1 });
+                f.Controls.Add(b);
+                f.Show();
+                BListViewItem a = new BListViewItem((object)"A"), d = new BListViewItem((object)"D");
+                b.Items.AddTree(a, null);
+                b.Items.AddTree(new BListViewItem((object)"A1"), a);
+                b.Items.AddTree(d, null);
+                b.Items.AddTree(new BListViewItem((object)"D1"), d);
+                b.Items.AddTree(new BListViewItem((object)"D2"), d);
+
+                b.Items.InsertTree(new BListViewItem((object)"C"), null, 2, true);
+                Assert.Equal(new[] { "A", "A1", "C", "D", "D1", "D2" }, Codes(b.Items));
+
+                b.Items.RemoveTree(d);
+                Assert.Equal(new[] { "A", "A1", "C" }, Codes(b.Items));
+                Assert.Equal(new[] { "A", "A1", "C" }, Codes(b.Items.ListTree));
+            }
+        }
+    }
 }
