@@ -69,9 +69,9 @@ namespace Listes
 						case DalvaFen.ColumnCasing.DateTime:
 							if (champ is DateTime)
 							{
-								// Dates earlier than the current moment are shown empty; only
-								// present and future dates are displayed.
-								if ((DateTime)champ < DateTime.Now)
+								// An unset date (DateTime.MinValue) is shown empty; any other
+								// date is displayed.
+								if ((DateTime)champ == DateTime.MinValue)
 								{
 									value = "";
 								}

@@ -413,7 +413,7 @@ namespace Browse
             if (_SqlAddTable.Trim().Length == 0 || Columns == null)
                 return;
             // A column with a procedure is shown by it whatever the forms' casing (Listes calls it for its Procedure casings
-            // only), their DateTime a date and time (Listes shows DateTime as a future date only).
+            // only), their DateTime a date and time (Listes shows DateTime as a date only).
             for (int i = 0; i < Columns.Count; i++)
                 if (Columns[i].procStyle != null && Columns[i].FormatChamp != ColumnCasing.NestedListView)
                     Columns[i].FormatChamp = ColumnCasing.Procedure;

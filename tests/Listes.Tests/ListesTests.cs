@@ -166,5 +166,22 @@ namespace Listes.Tests
                 Assert.Equal(new[] { "A", "A1", "C" }, Codes(b.Items.ListTree));
             }
         }
+
+        /// <summary>
+        /// A date column (DateTime casing) shows a past date, and a missing one (MinValue) empty.
+        /// </summary>
+        [Fact]
+        public void UneColonneDateMontreUneDatePassee()
+        {
+            using (Form f = new Form())
+            {
+                BListView b = new BListView();
+                b.Columns.Add(new BColumnHeader { Text = "Date", FormatChamp = DalvaFen.ColumnCasing.DateTime, ImageIndex = -1 });
+                f.Controls.Add(b);
+                DateTime hier = DateTime.Today.AddDays(-1);
+                Assert.Equal(hier.ToString("d", LoadResources.LoadPack.CurrentCulture), new BListViewModule { donnee = hier }.formatText(b.Columns[0]));
+                Assert.Equal("", new BListViewModule { donnee = DateTime.MinValue }.formatText(b.Columns[0]));
+            }
+        }
     }
 }
