@@ -215,7 +215,7 @@ namespace Listes
 
         void BListeEnum_Resize(object sender, EventArgs e)
         {
-            base.Columns.OriginalOrder[0].Text = Text;
+            base.Columns.OriginalOrder[0].Text = _Title;
             // For example a control 200 wide gets a column 168 wide.
             base.Columns.OriginalOrder[0].Width = Width - 32;
         }

@@ -183,5 +183,23 @@ namespace Listes.Tests
                 Assert.Equal("", new BListViewModule { donnee = DateTime.MinValue }.formatText(b.Columns[0]));
             }
         }
+
+        /// <summary>
+        /// An enumeration list keeps its title on its column when it is resized.
+        /// </summary>
+        [Fact]
+        public void LaListeDUneEnumerationGardeSonTitreQuandElleChangeDeTaille()
+        {
+            using (Form f = new Form())
+            {
+                BListeEnum l = new BListeEnum();
+                l.Title = "Jour";
+                l.Enumeration = typeof(DayOfWeek).AssemblyQualifiedName;
+                f.Controls.Add(l);
+                f.Show();
+                l.Width = 300;
+                Assert.Equal("Jour", l.Columns[0].Text);
+            }
+        }
     }
 }
