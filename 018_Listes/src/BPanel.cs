@@ -1075,6 +1075,10 @@ namespace Listes
                                         _ParentList.Columns.OriginalOrder[_ParentList.PreColSelect]));
                             }
                         }
+                        else
+                        {
+                            _ParentList._Items[y].data[_ParentList.PreColSelect].Tag = TE;
+                        }
                         if (EvCheckBoxChange != null)
                         {
                             EvCheckBoxChange(_ParentList,
