@@ -378,14 +378,15 @@ namespace Listes
 		#region Methodes
 		/// <summary>
 		/// Shallow copy: fonts, the image and the pen are shared with the source rather than
-		/// duplicated. The list view, _IconSize and _ColorStyleBackDefaut are not copied, so the
-		/// clone starts detached with the default icon size and back-colour setting.
+		/// duplicated. The list view is not copied, so the clone starts detached.
 		/// </summary>
 		public object Clone()
 		{
             return new BStyle()
             {
                 _FixFont = this._FixFont,
+                _IconSize = this._IconSize,
+                _ColorStyleBackDefaut = this._ColorStyleBackDefaut,
                 _Image = this._Image,
                 _ForeColor = this._ForeColor,
                 _SelectForeColor = this._SelectForeColor,
