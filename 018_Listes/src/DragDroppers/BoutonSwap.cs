@@ -116,9 +116,9 @@ namespace Listes.DragDroppers
                 //l'index correspond au actuel index de ce qui est envoyé en argument de l'evenement
                 if (EvApresSwap != null)
                 {
-                    // Index is already decremented here, so moving up from 3 reports 1, one below
-                    // the item's new position.
-                    EvApresSwap(this, new SwapEventArgs(Item, Index - 1));
+                    // Index is already decremented here, so moving up from 3 reports 2, the
+                    // item's new position.
+                    EvApresSwap(this, new SwapEventArgs(Item, Index));
                 }
 
             }
@@ -158,9 +158,9 @@ namespace Listes.DragDroppers
                 //l'index correspond au actuel index de ce qui est envoyé en argument de l'evenement
                 if (EvApresSwap != null)
                 {
-                    // Index is already incremented here, so Index - 1 gives the old position.
-                    // Moving down from 3 reports 3.
-                    EvApresSwap(this, new SwapEventArgs(Item, Index - 1));
+                    // Index is already incremented here, so it gives the new position.
+                    // Moving down from 3 reports 4.
+                    EvApresSwap(this, new SwapEventArgs(Item, Index));
                 }
             }
         }
