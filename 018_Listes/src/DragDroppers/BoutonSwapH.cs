@@ -84,9 +84,9 @@ namespace Listes.DragDroppers
                 _Liste.Selected = newIndex;
                 // Both swap events fire after the list has already changed, so handlers see the
                 // new order.
-                EvAvantSwap?.Invoke(this, new SwapEventArgs(item, newIndex - 1));
+                EvAvantSwap?.Invoke(this, new SwapEventArgs(item, newIndex));
                 _Liste.Invalidate();
-                EvApresSwap?.Invoke(this, new SwapEventArgs(item, newIndex - 1));
+                EvApresSwap?.Invoke(this, new SwapEventArgs(item, newIndex));
             }
         }
 
@@ -105,10 +105,10 @@ namespace Listes.DragDroppers
                 newIndex += 1;
                 _Liste.Items.Insert(newIndex, item);
                 _Liste.Selected = newIndex;
-                this.EvAvantSwap?.Invoke(this, new SwapEventArgs(item, newIndex + 1));
+                this.EvAvantSwap?.Invoke(this, new SwapEventArgs(item, newIndex));
 
                 _Liste.Invalidate();
-                this.EvApresSwap?.Invoke(this, new SwapEventArgs(item, newIndex - 1));
+                this.EvApresSwap?.Invoke(this, new SwapEventArgs(item, newIndex));
             }
         }
 

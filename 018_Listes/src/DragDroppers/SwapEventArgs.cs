@@ -3,8 +3,7 @@ using System;
 namespace Listes.DragDroppers
 {
     /// <summary>
-    /// Carries the moved item and an index. Its meaning differs between the before and after events
-    /// and between the two directions.
+    /// Carries the moved item and the index it takes in the list (-1 when a drop appends it).
     /// </summary>
     public class SwapEventArgs : EventArgs
     {
