@@ -131,8 +131,8 @@ namespace Listes.DragDroppers
                 e.Graphics.DrawImage(_Thumbnail, MyPoint.X, MyPoint.Y);
             }
             // A repaint of the source list also repaints the target list, so the preview stays
-            // current on both. This needs _listTo to be set.
-            if (sender != _listTo) _listTo.Invalidate();
+            // current on both. This is skipped while _listTo is unset.
+            if (sender != _listTo && _listTo != null) _listTo.Invalidate();
         }
 
         /// <summary>
