@@ -204,8 +204,8 @@ namespace Listes
 		{
 			if (_ListView != null)
 			{
-				// Layout is suspended at index 0 and resumed when the insert lands on the last
-				// index. An insert in the middle therefore neither suspends nor resumes.
+				// Layout is suspended at index 0 and resumed when the insert lands on index 0 or
+				// on the last index. An insert in the middle therefore neither suspends nor resumes.
 				if (index == 0) _ListView.bPanel.SuspendLayout();
 				BColumnHeader ch = (BColumnHeader)value;
 				// A header control already on the panel is not wired twice, so its events are not
@@ -253,7 +253,7 @@ namespace Listes
 					}
 					ch._EvColonneEdit += new Listes.BListView.PEdit(_ListView._EvColonneEdit);
 				}
-				if (index == Count - 1) _ListView.bPanel.ResumeLayout();
+				if (index == 0 || index == Count - 1) _ListView.bPanel.ResumeLayout();
 			}
 		}
 		protected override void OnRemoveComplete(int index, Object value)
