@@ -768,7 +768,7 @@ namespace Listes
 						int Taille = (int)(NewTaille * TailleR);
 						if (Taille < MinTaille)
 						{
-							NewTaille = MinTaille - Taille;
+							NewTaille -= MinTaille - Taille;
 							Taille = MinTaille;
 						}
 						NewPos += Taille;
