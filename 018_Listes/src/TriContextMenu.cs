@@ -92,11 +92,11 @@ namespace Listes
             _ListTrie[0] = _BListView.ListeActuel();
 
             // For each column and slot, a zero saved width means hidden, StateImageIndex holds the
-            // sort direction and Order the display position. Slot 0 also receives these entries,
-            // appended after the ListeActuel items.
+            // sort direction and Order the display position. Slot 0 keeps only the ListeActuel
+            // items.
             foreach (BColumnHeader Col in _BListView.Columns)
             {
-                for(int i = 0; i<_BListView._SauvPosColT.Length;i++)
+                for(int i = 1; i<_BListView._SauvPosColT.Length;i++)
                 {
                    BListView.myReverserClass.ColonneTri ColT = new BListView.myReverserClass.ColonneTri(Col);
                    ColT.Visible = _BListView._SauvPosColT[i][ColT.Index].Width != 0;
