@@ -476,6 +476,11 @@ namespace logger
         /// <param name="notes">Notes à associer à l'enregistrement.</param>
         public void Audit300_ActivationParametreAutorise(string parametre, string avant, string apres, string notes = null)
         {
+            // Line breaks are flattened for the same one-record-per-line reason as in Audit270.
+            if (avant != null)
+                avant = avant.Replace("\n", " ").Replace("\r", " ");
+            if (apres != null)
+                apres = apres.Replace("\n", " ").Replace("\r", " ");
             _AuditSimple(OperationAuditNF525._300_ActivationParametreAutorise, notes, parametre, avant, apres);
         }
 

@@ -69,6 +69,12 @@ namespace Logger.Tests
                 Assert.StartsWith("// archive sign : ", extract[4]);
                 Assert.True(Crypte.Verifier(extract[3], extract[4].Substring("// archive sign : ".Length)));
                 Assert.Equal(extract.Take(4), gzipped.Split(new[] { Environment.NewLine }, StringSplitOptions.None).Take(4));
+
+                // a permitted parameter activation whose values hold a line break stays on one line
+                sys.OpenAuditNF525(new GestionnaireAuditNF525(7, piste));
+                log.NF525.Audit300_ActivationParametreAutorise("TVA", "5,5\r\n", "20");
+                sys.OpenAuditNF525(null);
+                Assert.Equal("TVA+5,5  +20", new LigneAuditNF525(TrailLines(piste).Last()).Informations);
             }
         }
 
