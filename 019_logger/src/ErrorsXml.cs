@@ -35,7 +35,7 @@ namespace logger
             }
             catch
             {
-                return default;
+                throw;
             }
         }
 
