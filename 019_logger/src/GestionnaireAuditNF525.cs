@@ -313,6 +313,15 @@ namespace logger
 
                     output.WriteLine(str);
                 }
+                catch
+                {
+                    // La ligne n'a pas été écrite : on remet la clé précédente dans le fichier.
+                    this._FichierSecurite.Seek(0, SeekOrigin.Begin);
+                    this._FichierSecurite.Write(this._CleSecurite, 0, this._CleSecurite.Length);
+                    this._FichierSecurite.SetLength(this._CleSecurite.Length);
+                    this._FichierSecurite.Flush();
+                    throw;
+                }
                 finally
                 {
                     // On efface le backup
