@@ -140,7 +140,9 @@ namespace logger
             string fichier = ObtenirFichierPourDate(_LogsPath, _DateActuelle);
             if (fichier == null) return false;
 
-            _DateActuelle = DateTime.ParseExact(Path.GetFileName(fichier).Substring("audit-nf525-".Length, 8), "yyyyMMdd", CultureInfo.InvariantCulture);
+            DateTime date_fichier = DateTime.ParseExact(Path.GetFileName(fichier).Substring("audit-nf525-".Length, 8), "yyyyMMdd", CultureInfo.InvariantCulture);
+            if (date_fichier > _DateFin) return false;
+            _DateActuelle = date_fichier;
             _DerniereLigneFichier = ObtenirDerniereLigneDuFichier(fichier);
             if (_DerniereLigneFichier == null) _DerniereLigneFichier = "";
             _FluxActuel = File.Open(fichier, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
@@ -217,7 +219,7 @@ namespace logger
                             ChangeMode(Mode.End);
                             return Read(buffer, offset, count);
                         }
-                        lus = _FluxActuel.Read(buffer, offset, count);
+                        return Read(buffer, offset, count);
                     }
                     break;
             }

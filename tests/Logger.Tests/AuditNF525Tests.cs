@@ -48,6 +48,10 @@ namespace Logger.Tests
                 log.NF525.AuditFonctionEditeur(FonctionEditeurAuditNF525.EditTicketCadeau, "n° 12");
                 string plain = Extract(log, false);
                 string gzipped = Extract(log, true);
+                // a period that ends before the trail's first day holds none of its lines
+                string anterieur = null;
+                log.NF525.Extraction(s => anterieur = new StreamReader(s, Encoding.UTF8).ReadToEnd(), false, -1, DateTime.UtcNow.AddDays(-4), DateTime.UtcNow.AddDays(-2));
+                Assert.Equal("", anterieur);
                 sys.OpenAuditNF525(null);
 
                 var lines = TrailLines(piste).Select(l => new LigneAuditNF525(l)).ToArray();
