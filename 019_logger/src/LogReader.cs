@@ -185,6 +185,7 @@ namespace logger {
           // next; a lone '\r' before other text is lost.
           int eol = (i > 0 && _CharBuffer[i - 1] == '\r') ? 1 : 0;
           _RetenueString.Append(_CharBuffer, firstmatch, len - firstmatch - eol);
+          _CharBufferPosition = len;
         }
 
         byte[] readBuffer = _ReadBuffer;
