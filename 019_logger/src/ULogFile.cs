@@ -51,7 +51,7 @@ namespace logger
                     {
                         DateTime tmpDate = DateTime.MinValue;
 
-                        if (DateTag.Length == 12 && DateTime.TryParseExact(DateTag, ULogFile.LogDateTagFile, 
+                        if (DateTag.Length >= 12 && DateTime.TryParseExact(DateTag.Substring(0, 12), ULogFile.LogDateTagFile, 
                             CultureInfo.InvariantCulture, DateTimeStyles.None, out tmpDate))
                         {
                             _ResolvedDate = tmpDate;
