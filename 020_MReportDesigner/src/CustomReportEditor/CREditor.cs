@@ -280,7 +280,7 @@ namespace MReportDesigner.CustomReportEditor
                     // Only elements not marked Original are bundled, each UID once. They go to a
                     // companion file named after the export with "-custom-elt.pereport.xml"
                     // appended.
-                    EMElement select = _Library[UID];
+                    EMElement select = _Library != null ? _Library[UID] : null;
                     //import pour cet editeur seulement elements non originaux
                     if (select != null && !select.Original && !libSel.ContainsKey(select.UID))
                     {
