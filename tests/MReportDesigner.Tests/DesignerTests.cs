@@ -210,6 +210,40 @@ namespace MReportDesigner.Tests
 		}
 
 		/// <summary>
+		/// Les identifiants du magasin de rapports en ligne, que l'éditeur demande avant d'y exporter : validé sans
+		/// mot de passe, le dialogue reste ouvert ; complété, il se ferme sur OK.
+		/// </summary>
+		[Fact]
+		public void Les_identifiants_du_magasin_valides_sans_mot_de_passe_laissent_le_dialogue_ouvert()
+		{
+			CredentialsDialog dialogue = new CredentialsDialog();
+			bool resteOuvert = false;
+			int etape = 0;
+			Timer t = new Timer { Interval = 100 };
+			t.Tick += (s, e) =>
+			{
+				if (!dialogue.Visible)
+					return;
+				if (etape++ == 0)
+				{
+					Controle<Control>(dialogue, "vTextBoxUser").Text = "dupont";
+					Controle<Button>(dialogue, "vButtonTemplateOk").PerformClick();
+					return;
+				}
+				t.Stop();
+				resteOuvert = true;
+				Controle<Control>(dialogue, "vTextBoxPass").Text = "motdepasse";
+				Controle<Button>(dialogue, "vButtonTemplateOk").PerformClick();
+			};
+			t.Start();
+			DialogResult r = dialogue.ShowDialog();
+			t.Dispose();
+			Assert.True(resteOuvert);
+			Assert.Equal(DialogResult.OK, r);
+			Assert.Equal("motdepasse", dialogue.Password);
+		}
+
+		/// <summary>
 		/// L'export des éléments, lancé par son menu : la fenêtre prend ses valeurs de conception de ses ressources,
 		/// puis l'éditeur proposé est le nom de la licence du client, qu'un test ne peut avoir : elle s'arrête là.
 		/// </summary>

@@ -37,8 +37,8 @@ namespace MReportDesigner.CustomReportEditor
         {
             this.Username = this.vTextBoxUser.Text;
             this.Password = this.vTextBoxPass.Text;
-            // Both fields must be non-empty to close with OK; otherwise the result is set to Abort
-            // but the dialog stays open.
+            // Both fields must be non-empty to close with OK; otherwise the result is cleared
+            // and the dialog stays open.
             if (Username != "" && Password != "")
             {
                 DialogResult = System.Windows.Forms.DialogResult.OK;
@@ -46,7 +46,7 @@ namespace MReportDesigner.CustomReportEditor
             }
             else
             {
-                DialogResult = System.Windows.Forms.DialogResult.Abort;
+                DialogResult = System.Windows.Forms.DialogResult.None;
             }
         }
 
