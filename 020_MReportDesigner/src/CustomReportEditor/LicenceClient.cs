@@ -378,8 +378,8 @@ namespace MReportDesigner.CustomReportEditor
             MyParams.Add("uids", _StringsToJsonArray(Uids));
             MyParams.Add("rels", ReleaseStart);
             string Result = _GetWebClient().GetPostResponse(_Url, FileStore.AuthenticatedWebClient.BuildPostData(MyParams));
-            // An empty-string reply is not filtered here, unlike the other calls.
-            if (Result != "0" && Result != "[]")
+            // An empty-string reply is filtered here, like in the other calls.
+            if (Result != "0" && Result != "" && Result != "[]")
             {
                 JavaScriptSerializer serializer = new JavaScriptSerializer();
                 UidReleaseInfo[] Array = serializer.Deserialize<UidReleaseInfo[]>(Result);
@@ -401,8 +401,8 @@ namespace MReportDesigner.CustomReportEditor
             MyParams.Add("id", IdDef);
             MyParams.Add("rels", ReleaseStart);
             string Result = _GetWebClient().GetResponse(_Url, MyParams);
-            // Only "0" is treated as "no history". Any other reply is deserialized as an array.
-            if (Result != "0")
+            // "0" or an empty reply is treated as "no history". Any other reply is deserialized as an array.
+            if (Result != "0" && Result != "")
             {
                 JavaScriptSerializer serializer = new JavaScriptSerializer();
                 FileDefRelease[] ReturnedInfos = serializer.Deserialize<FileDefRelease[]>(Result);
