@@ -85,7 +85,7 @@ namespace MReportDesigner.CustomReportEditor {
             Dictionary<string, FileStore.UidReleaseInfo> UidsExists = _Lic.GetRevsForUidsAndRelease(UidsToCheck.ToArray(), IdReleaseStart);
 
             foreach (string Uid in UidsToCheck) {
-                if (!UidsExists.ContainsKey(Uid)) {
+                if (!UidsExists.ContainsKey(Uid) && !_Lic.GetRevsForUidsAndRelease(new[] { Uid }, IdReleaseStart).ContainsKey(Uid)) {
                     EMElement element = _Library[Uid];
 
                     if (!element.Original) {
@@ -134,7 +134,7 @@ namespace MReportDesigner.CustomReportEditor {
                                     _UidsDefsNeeded.ToArray(), idRS);
 
                                 foreach (string Uid in _UidsDefsNeeded) {
-                                    if (!UidsExists.ContainsKey(Uid)) {
+                                    if (!UidsExists.ContainsKey(Uid) && !_Lic.GetRevsForUidsAndRelease(new[] { Uid }, idRS).ContainsKey(Uid)) {
                                         EMElement element = _Library[Uid];
 
                                         if (!element.Original) {
@@ -150,8 +150,8 @@ namespace MReportDesigner.CustomReportEditor {
 
                                             // Dependencies are walked only after the element
                                             // itself is inserted. A dependency that refers back to
-                                            // an element already stored is then found in
-                                            // UidsExists and not exported again.
+                                            // an element already stored is then found at the
+                                            // release and not exported again.
                                             _CheckExistingUids(_Library[Uid].CollectDependencyUID(), idRS);
                                         }
                                     }
@@ -163,14 +163,13 @@ namespace MReportDesigner.CustomReportEditor {
                         }
                     }
                     else {
-                        MessageBox.Show(this, LoadPack.Translate("Erreur à l'insertion du fichier !"));
+                        throw new InvalidOperationException(LoadPack.Translate("Erreur à l'insertion du fichier !"));
                     }
                 };
 
                 traitment.TraitmentComplete += (Traitment Source, Exception Error, ref bool ExceptionHandled) => {
                     // The dialog closes with OK only when the worker raised nothing. A null idFile
-                    // shows its own message and still ends here with Error null, so the dialog
-                    // closes as OK.
+                    // raises an error, so its message is shown here and the dialog stays open.
                     if (Error == null) {
                         this._CloseOk();
                     }
