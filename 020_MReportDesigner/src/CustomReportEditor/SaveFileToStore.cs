@@ -210,8 +210,9 @@ namespace MReportDesigner.CustomReportEditor
                     }
                     else
                     {
-                        // Rollback of both UIDs on cancel, but DialogResult stays OK here, so this
-                        // path does not block closing.
+                        // Rollback of both UIDs on cancel; DialogResult switches to Abort so this
+                        // path blocks closing.
+                        this.DialogResult = System.Windows.Forms.DialogResult.Abort;
                         _Desc.SetDefinitionsUID(OldUID);
                         _Desc.SetDefinitionsContentUid(OldUID);
                         return;
