@@ -60,9 +60,10 @@ namespace MReportDesigner
 
         private void button2_Click(object sender, EventArgs e)
         {
-            // Clipboard.SetText throws on null or an empty string, so this fails when no plan was
-            // ever set.
-            Clipboard.SetText(_LinearForm);
+            // Clipboard.SetText throws on null or an empty string, so the copy is skipped when no
+            // plan was set.
+            if (!string.IsNullOrEmpty(_LinearForm))
+                Clipboard.SetText(_LinearForm);
             Close();
         }
 
