@@ -91,7 +91,7 @@ namespace ManagedReports
 						ch.FormatChamp = ColumnCasing.NOCHANGE;
 						ColumnHeaders.Add(ch);
 					}
-					lvi.data[i].donnee = SqlDataResult.DataReader.GetString(i);
+					lvi.data[i].donnee = Convert.ToString(SqlDataResult.DataReader.GetValue(i));
 				}
 				computeColumn = false;
 				rowItems.Add(lvi);
