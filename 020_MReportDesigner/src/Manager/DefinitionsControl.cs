@@ -216,7 +216,7 @@ namespace MReportDesigner.Manager
         /// <summary>
         /// Nothing happens without a subscriber or a selected item. The "new analysis" entry is
         /// raised at once with a null definition. Any other item is loaded by its Id in the
-        /// background, and the event fires when that finishes.
+        /// background, and the event fires when that load succeeds.
         /// </summary>
         private void OnDefinitionSelected(DefinitionItem selectedItem, bool doubleClick)
         {
@@ -235,7 +235,8 @@ namespace MReportDesigner.Manager
                 args = new SelectedDefinitionsEventArgs(MetierDefinitions.LoadFromDefinitions(new ContexteFrontEnd(src), selectedItem.Id), selectedItem, doubleClick);
             }).OnEnd(delegate (Traitment traitment, System.Exception ex, ref bool handleException)
             {
-                SelectedDefinitions(this, args);
+                if (args != null)
+                    SelectedDefinitions(this, args);
             }).BeginExecute(FindForm());
         }
 
