@@ -284,7 +284,8 @@ namespace MReportDesigner.Manager
 						vPreviewControl1.SetError(Error);
 
 					// Cleared so the next ComputeReport does not cancel a finished computation.
-					_CurrentTraitment = null;
+					if (_CurrentTraitment == Source)
+						_CurrentTraitment = null;
 				};
 
 			_CurrentTraitment.BeginExecute(this.FindForm());
