@@ -162,7 +162,7 @@ namespace MReportDesigner.UI {
                             t.TraitmentComplete += delegate (Traitment Source2, Exception Error2, ref bool ExceptionHandled2) {
                                 // On a load error, or with no extract component, the filters stay
                                 // disabled and SelectionChanged is not raised for this report.
-                                if (Error2 == null && filtersControl1.ExtractComponent != null && selectedReport!=null ) {
+                                if (Error2 == null && filtersControl1.ExtractComponent != null && selectedReport!=null && selectedReport == _CurrentSelection.SelectionManagedReport) {
                                     filtersControl1.ExtractComponent.FilterQuery(selectedReport.FilterQuery); 
                                     this.filtersControl1.Enabled = true;
                                     if (SelectionChanged != null) SelectionChanged(new SelectionChangedEventArgs(doubleClick2));
@@ -189,7 +189,8 @@ namespace MReportDesigner.UI {
         private void bListViewEdt_SelectedChanged(DefinitionsControl Parent, DefinitionsControl.SelectedDefinitionsEventArgs args) {
              // The selection is reset before the background load, so until it ends the control
              // reports nothing selected.
-             _CurrentSelection = new Selection();
+             Selection sel = new Selection();
+             _CurrentSelection = sel;
             MetierDefinitions def = args.SelectedDefinition;
             // A click on an item that is neither a definition nor the new-report command just
             // clears the panel, with no background work.
@@ -200,16 +201,16 @@ namespace MReportDesigner.UI {
             new Traitment()
             .OnDo((src, stats) => {
                 if (args.SelectedItem.NewCommand) {
-                    _CurrentSelection.SelectionManagedReport = new ManagedReport(new ContexteFrontEnd(src), null, null);
+                    sel.SelectionManagedReport = new ManagedReport(new ContexteFrontEnd(src), null, null);
                 }
                 else {
                     // Only Requete and EnveloppeDynamique are handled; any other category leaves
                     // the selection empty.
                     switch (def.GetDefinitionsCategory()) {
-                        case MetierDefinitions.Category.Requete: _CurrentSelection.SelectionManagedReport = def.CreateReport(new ContexteFrontEnd(src), null); break;
+                        case MetierDefinitions.Category.Requete: sel.SelectionManagedReport = def.CreateReport(new ContexteFrontEnd(src), null); break;
                         case MetierDefinitions.Category.EnveloppeDynamique:
-                            _CurrentSelection.SelectionCustomReport = new CustomReport(TemplateObjet.SerializableXml<CustomReports.Description.CustomReportDesc>.LoadFromXML(def.GetDefinitionsDef()));
-                            _CurrentSelection.OptionsDeRapport = new CustomReports.CustomReportOptions();
+                            sel.SelectionCustomReport = new CustomReport(TemplateObjet.SerializableXml<CustomReports.Description.CustomReportDesc>.LoadFromXML(def.GetDefinitionsDef()));
+                            sel.OptionsDeRapport = new CustomReports.CustomReportOptions();
                             break;
                     }
                 }
