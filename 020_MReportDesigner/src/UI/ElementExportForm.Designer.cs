@@ -201,6 +201,7 @@ namespace MReportDesigner.UI
 			catch (Exception ex)
 			{
 				logger.ULog.AppLog.Error(ex);
+				throw;
 			}
 			finally
 			{
