@@ -237,7 +237,7 @@ namespace MReportDesigner.UI
         private void avFichier1_DataChanged(object sender, EventArgs e)
         {
             // A missing path resets the dialog to the empty state; if reading or parsing fails,
-            // the previously displayed distribution is left unchanged.
+            // the dialog is also reset to the empty state.
             if (File.Exists(avFichier1.Fichier))
             {
                 StreamReader sReader = null;
@@ -250,6 +250,7 @@ namespace MReportDesigner.UI
                 }
                 catch
                 {
+                    UpdateImport(null);
                 }
                 finally
                 {
