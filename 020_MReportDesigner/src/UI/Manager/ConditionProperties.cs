@@ -96,6 +96,9 @@ namespace MReportDesigner.UI.Manager
                     if (vComboBoxOperand1.SelectedIndex < 0 && vComboBoxOperand1.Items.Count > 0)
                         vComboBoxOperand1.SelectedIndex = 0;
 
+                    if (vComboBoxOperand2.SelectedIndex < 0)
+                        vComboBoxOperand2.Text = "";
+
                     // Percentage mode must be known before the constant is shown, since it decides
                     // the times 100 scaling.
                     CheckPercMode();
