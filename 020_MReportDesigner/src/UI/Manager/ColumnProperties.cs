@@ -88,8 +88,11 @@ namespace MReportDesigner.UI.Manager
 			{
 				_photoSize = _Column.PhotoHeight;
 
-				avComboBoxEnum1.Filter(ElementParameter.GetCompatibleAgregatModes(Column.TemplateElement.Type));
-                avComboBoxEnum3.Filter(ElementParameter.GetCompatibleTextTransformations(Column.TemplateElement.Type, true));
+				if (Column.TemplateElement != null)
+				{
+					avComboBoxEnum1.Filter(ElementParameter.GetCompatibleAgregatModes(Column.TemplateElement.Type));
+					avComboBoxEnum3.Filter(ElementParameter.GetCompatibleTextTransformations(Column.TemplateElement.Type, true));
+				}
 
 				//Avant les assignements
 				styleProperties1.Style = _Column.NormalStyle;
@@ -136,8 +139,8 @@ namespace MReportDesigner.UI.Manager
 
 				vComboBoxLib.Items.Clear();
 
-				if (_Column.TemplateElement.Type == ElementFieldType.String &&
-				    _Column.TemplateElement != null &&
+				if (_Column.TemplateElement != null &&
+				    _Column.TemplateElement.Type == ElementFieldType.String &&
 				    _Column.TemplateElement.SQLGetRowLibs != null &&
 				    _Column.TemplateElement.SQLGetRowLibs.Length > 0)
 				{
@@ -162,13 +165,14 @@ namespace MReportDesigner.UI.Manager
 				vCheckBox3.Checked = _Column.ClearZeros;
 
 				
-				avComboBoxEnum2.Filter(ColumnParameter.GetAvailablePresentations(Column.GetTemplateElement().Type));
+				if (Column.TemplateElement != null)
+					avComboBoxEnum2.Filter(ColumnParameter.GetAvailablePresentations(Column.GetTemplateElement().Type));
 				avComboBoxEnum2.SelectedItem = _Column.Presentation;
 				vGroupBox3.Enabled =
 					styleProperties1.Enabled = true;
 
 				// The "+" dialog only concerns photo and row columns.
-				vButtonMore.Enabled = _Column.TemplateElement.Type == ElementFieldType.Photo || _Column.TemplateElement.Type == ElementFieldType.Row;
+				vButtonMore.Enabled = _Column.TemplateElement != null && (_Column.TemplateElement.Type == ElementFieldType.Photo || _Column.TemplateElement.Type == ElementFieldType.Row);
 			}
 			else
 			{

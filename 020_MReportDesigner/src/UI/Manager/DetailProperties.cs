@@ -53,7 +53,11 @@ public class DetailProperties : ElementPropertyGrid
         if (_Detail != null)
         {
             // Only text transformations compatible with the element type are offered.
-            avComboBoxEnum3.Filter(VReport.Configuration.ElementParameter.GetCompatibleTextTransformations(_Detail.TemplateElement.Type, false));
+            if (_Detail.TemplateElement != null)
+            {
+                avComboBoxEnum3.Filter(VReport.Configuration.ElementParameter.GetCompatibleTextTransformations(_Detail.TemplateElement.Type, false));
+            }
+
             avComboBoxEnum3.SelectedItem = _Detail.TTransform;
             if (_Detail.TemplateElement != null && _Detail.TemplateElement.Type != VReport.Constantes.ElementFieldType.Table)
             {
@@ -72,7 +76,7 @@ public class DetailProperties : ElementPropertyGrid
             // The label source list is filled only for web service elements that expose at least
             // one row label query. Otherwise it stays empty and disabled, and CheckApply ignores
             // it.
-            if (_Detail.TemplateElement.Type == VReport.Constantes.ElementFieldType.WebService && _Detail.TemplateElement != null && _Detail.TemplateElement.SQLGetRowLibs != null && _Detail.TemplateElement.SQLGetRowLibs.Length != 0)
+            if (_Detail.TemplateElement != null && _Detail.TemplateElement.Type == VReport.Constantes.ElementFieldType.WebService && _Detail.TemplateElement.SQLGetRowLibs != null && _Detail.TemplateElement.SQLGetRowLibs.Length != 0)
             {
                 int num = 0;
                 ManagedReports.Elements.EMSQLQuery[] sQLGetRowLibs = _Detail.TemplateElement.SQLGetRowLibs;
