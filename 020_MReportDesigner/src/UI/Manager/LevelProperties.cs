@@ -68,7 +68,8 @@ namespace MReportDesigner.UI.Manager
 				// be shown as it is.
 				this.vNumericUpDown1.ValueInt=this._Level.LimitResults;
 				
-				avComboBoxEnum3.Filter((object[])ElementParameter.GetCompatibleTextTransformations(_Level.TemplateElement.Type, false));
+				if (_Level.TemplateElement!=null)
+					avComboBoxEnum3.Filter((object[])ElementParameter.GetCompatibleTextTransformations(_Level.TemplateElement.Type, false));
 				avComboBoxEnum3.SelectedItem=_Level.TTransform;
 
 				if (_Level.TemplateElement!=null && _Level.TemplateElement.Type != ElementFieldType.QRCode) {
@@ -79,7 +80,7 @@ namespace MReportDesigner.UI.Manager
 
 				this.vComboBoxLib.Items.Clear();
 
-				if (_Level.TemplateElement.Type == ElementFieldType.Database) 
+				if (_Level.TemplateElement != null && _Level.TemplateElement.Type == ElementFieldType.Database) 
 				{
 					if (_Level.TemplateElement != null && _Level.TemplateElement.SQLGetRowLibs != null && _Level.TemplateElement.SQLGetRowLibs.Length > 0) 
 					{
