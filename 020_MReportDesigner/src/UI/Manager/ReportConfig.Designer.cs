@@ -1372,9 +1372,12 @@ namespace MReportDesigner.UI.Manager
 			try
 			{
 				SuspendLayout();
-				RefreshBindColumns();
-				RefreshBindLevels();
-				RefreshBindDetails();
+				if (_ReportClonedParams != null)
+				{
+					RefreshBindColumns();
+					RefreshBindLevels();
+					RefreshBindDetails();
+				}
 				vTabControl1.SelectedIndex = 0;
 				CoherenceGris();
 			}
