@@ -1955,7 +1955,7 @@ namespace MReportDesigner.UI.Manager {
 			if(change) {
 				_CurrentReport.Parametres.Columns.Sort(EMEditionColumn.SortByOrder);
 				// Column order only reshapes the existing dataset without a new query.
-				_CurrentDataSet.ReOrganizeColumns();
+				if(_CurrentDataSet != null) _CurrentDataSet.ReOrganizeColumns();
 				RefreshAllPages();
 				// With an active comparative filter, the comparative columns are rebuilt for the
 				// new order and the report is recomputed.
@@ -2478,12 +2478,12 @@ namespace MReportDesigner.UI.Manager {
 							
 						};
 						st.TraitmentComplete += delegate(Traitment Source3, Exception Error3, ref Boolean ExceptionHandled3) {
-							if(select.pub == "0") { //si non publié
-								vButtonPublish.Enabled = true;
-							}							
 							// The imported report already replaced _CurrentReport in the worker,
 							// so LoadReport recomputes it through the normal load path.
 							LoadReport(_CurrentReport);
+							if(select.pub == "0") { //si non publié
+								vButtonPublish.Enabled = true;
+							}							
 							if(nbMajBriques > 0)
 								MessageBox.Show(FindForm(), string.Format("{0} briques ont été(s) importée(s)", nbMajBriques), "Importation de briques");
 							if(nbBriquesMiss > 0)
