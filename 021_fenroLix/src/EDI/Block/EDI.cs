@@ -232,20 +232,21 @@ namespace fenroLix.EDI.Block
         /// <returns></returns>
         public string FiltreService(string Donnees, int Max)
         {
-            // The release character itself is not escaped. Input already containing '?' is written
-            // unchanged.
-            Donnees = Donnees.Replace(FinSegment.ToString(), Jokere + FinSegment.ToString());
-            Donnees = Donnees.Replace(Separateur.ToString(), Jokere + Separateur.ToString());
-            Donnees = Donnees.Replace(SerparateurInterne.ToString(), Jokere + SerparateurInterne.ToString());
             // A leading minus sign does not count toward the width. "-12.5" with Max 4 keeps all 5
             // chars.
             if (Donnees.Length>0 && Donnees[0]=='-')
             {
                 Max++;
             }
-            // Truncation counts the added escape characters. "A+B" with Max 3 becomes "A?+", and
-            // the B is lost. A null Donnees throws.
-            return Donnees.Substring(0,Math.Min(Max,Donnees.Length));
+            // Truncation applies to the raw data, before escape characters are added. A null
+            // Donnees throws.
+            Donnees = Donnees.Substring(0,Math.Min(Max,Donnees.Length));
+            // The release character itself is escaped first, so existing '?' are kept as data.
+            Donnees = Donnees.Replace(Jokere.ToString(), Jokere + Jokere.ToString());
+            Donnees = Donnees.Replace(FinSegment.ToString(), Jokere + FinSegment.ToString());
+            Donnees = Donnees.Replace(Separateur.ToString(), Jokere + Separateur.ToString());
+            Donnees = Donnees.Replace(SerparateurInterne.ToString(), Jokere + SerparateurInterne.ToString());
+            return Donnees;
         }
 
         public string StringDecimal(decimal donnee)

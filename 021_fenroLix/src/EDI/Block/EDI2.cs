@@ -20,8 +20,7 @@ namespace fenroLix.EDI.Block
             StringBuilder s = new StringBuilder();
 
             s.Append(UNA.Separateur);
-            // Each component is escaped and cut to its standard width. A cut that falls right
-            // after an escape character can leave a dangling release character.
+            // Each component is cut to its standard width, then escaped.
             s.Append(UNA.FiltreService(QualifiantDuPrix, 3));
             s.Append(UNA.SerparateurInterne);
             s.Append(UNA.FiltreService(Prix, 15));
