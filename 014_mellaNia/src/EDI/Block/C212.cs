@@ -20,7 +20,7 @@ namespace mellaNia.EDI.Block
             res.Append(UNA.SerparateurInterne);
             res.Append(UNA.FiltreService(OrganismeResponsableDeLaListeDeCodes, 3));
 
-            return res.ToString().TrimEnd(new char[] { UNA.Separateur, UNA.SerparateurInterne });
+            return res.ToString().TrimEnd(new char[] { UNA.SerparateurInterne });
         }
 
         public string CodeDeLObjet = "";

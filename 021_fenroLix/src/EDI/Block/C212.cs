@@ -27,7 +27,7 @@ namespace fenroLix.EDI.Block
 
 			// Only trailing empties are trimmed; an empty type before a set qualifier keeps its
 			// empty slot.
-			return str.ToString().TrimEnd(UNA.Separateur, UNA.SerparateurInterne);
+			return str.ToString().TrimEnd(UNA.SerparateurInterne);
 		}
 
 		/// <summary>

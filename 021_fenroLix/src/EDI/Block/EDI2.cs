@@ -34,7 +34,7 @@ namespace fenroLix.EDI.Block
             s.Append(UNA.FiltreService(QualifiantDeLUniteDeMesure, 3));
             // Trailing separators are trimmed, so empty trailing components disappear. For
             // example, only a qualifier and price give "+5:12.50", not "+5:12.50::::".
-            return s.ToString().TrimEnd(UNA.Separateur, UNA.SerparateurInterne);
+            return s.ToString().TrimEnd(UNA.SerparateurInterne);
         }
 
 
@@ -96,9 +96,9 @@ namespace fenroLix.EDI.Block
             s.Append(UNA.FiltreService(OrganismeResponsableDeLaListeDeCodes, 3));
             s.Append(UNA.SerparateurInterne);
             s.Append(UNA.FiltreService(NomDuLieuOuEmplacement, 70));
-            // An empty place element trims to nothing. That lets LOC drop the first, second or
-            // third place.
-            return s.ToString().TrimEnd(UNA.Separateur, UNA.SerparateurInterne);
+            // An empty place element trims to its leading separator alone, so LOC keeps the
+            // position of each place.
+            return s.ToString().TrimEnd(UNA.SerparateurInterne);
         }
 
 
@@ -122,7 +122,7 @@ namespace fenroLix.EDI.Block
             s.Append(UNA.FiltreService(OrganismeResponsableDeLaListeDeCodes, 3));
             s.Append(UNA.SerparateurInterne);
             s.Append(UNA.FiltreService(PremierLieuOuEmplacementRattache, 70));
-            return s.ToString().TrimEnd(UNA.Separateur, UNA.SerparateurInterne);
+            return s.ToString().TrimEnd(UNA.SerparateurInterne);
         }
 
 
@@ -146,7 +146,7 @@ namespace fenroLix.EDI.Block
             s.Append(UNA.FiltreService(OrganismeResponsableDeLaListeDeCodes, 3));
             s.Append(UNA.SerparateurInterne);
             s.Append(UNA.FiltreService(SecondLieuOuEmplacementRattache, 70));
-            return s.ToString().TrimEnd(UNA.Separateur, UNA.SerparateurInterne);
+            return s.ToString().TrimEnd(UNA.SerparateurInterne);
         }
 
 
@@ -166,7 +166,7 @@ namespace fenroLix.EDI.Block
             s.Append(UNA.FiltreService(IndicateurDeSous_Ligne, 3));
             s.Append(UNA.SerparateurInterne);
             s.Append(UNA.FiltreService(NumeroDeLigneC829, 6));
-            return s.ToString().TrimEnd(UNA.Separateur, UNA.SerparateurInterne);
+            return s.ToString().TrimEnd(UNA.SerparateurInterne);
         }
 
 
@@ -292,8 +292,8 @@ namespace fenroLix.EDI.Block
             s.Append(C519.WriteEDI(_UNA));
             s.Append(C553.WriteEDI(_UNA));
             // This separator is always written, even when C517, C519 and C553 are empty. If
-            // Realtion is set, the empty place elements collapse, so Realtion lands in the
-            // position right after the qualifier.
+            // Realtion is set, the empty place elements keep their separators, so Realtion
+            // stays in the fifth position.
             s.Append(_UNA.Separateur);
 
             s.Append(_UNA.FiltreService(Realtion, 3));
@@ -331,7 +331,7 @@ namespace fenroLix.EDI.Block
 
             s.Append(C504_0.WriteEDI(_UNA));
             s.Append(C504_1.WriteEDI(_UNA));
-            // The same collapse as in LOC applies: with both C504 empty, a set rate follows "CUX+"
+            // An empty C504 trims to nothing: with both C504 empty, a set rate follows "CUX+"
             // directly.
             s.Append(_UNA.Separateur);
 
