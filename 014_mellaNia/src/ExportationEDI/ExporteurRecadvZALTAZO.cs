@@ -201,7 +201,7 @@ namespace mellaNia.ExportationEDI
             Sl.Append("LEFT JOIN critmod AS c ON(c.no_critmod = a.no_critmod) ");
             Sl.Append("LEFT JOIN modele AS m ON(c.no_modele = m.no_modele) ");
 
-            Sl.AppendFormat("WHERE m.quarantaine = 0 AND c.quarantaine = 0 AND a.no_magasin IN({0}) AND e.no_fournisseur = '{1}' AND m.no_marque  IN({2}) AND ec.tag <> '' and ec.annulation = false and e.annulation = false and e.maj = 2 and ec.flag2 & 1 = 0 and d.qt_liv > 0  ",
+            Sl.AppendFormat("WHERE m.quarantaine = 0 AND c.quarantaine = 0 AND a.no_magasin IN({0}) AND e.no_fournisseur = '{1}' AND m.no_marque  IN({2}) AND ec.tag <> '' and ec.annulation = false and e.annulation = false and e.maj = 2 and ec.flag2 & 1 = 0 and d.qt_liv > 0 and e.date_ent >= '{4}' and e.date_ent <= '{3}' ",
                 StringSQL.GenerationIN(_Magasin),
                 Convert.ToString((object)_ParamExportEdi.CronArgsExportEDI.No_Fournisseur).Replace("'", "''"),
                 StringSQL.GenerationIN(_Marque),

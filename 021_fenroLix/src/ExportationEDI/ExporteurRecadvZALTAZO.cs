@@ -209,7 +209,7 @@ namespace fenroLix.ExportationEDI
             SB.Append("LEFT JOIN modele AS m ON(c.no_modele = m.no_modele) ");
             // The supplier number is embedded as a quoted literal, with single quotes doubled. The
             // store and brand lists come from the active entries only.
-            SB.AppendFormat("WHERE m.quarantaine = 0 AND c.quarantaine = 0 AND a.no_magasin IN({0}) AND e.no_fournisseur = '{1}' AND m.no_marque  IN({2}) AND ec.tag <> '' and ec.annulation = false and e.annulation = false and e.maj = 2 and ec.flag2 & 1 = 0 and d.qt_liv > 0  ", StringSQL.GenerationIN(_Magasin), System.Convert.ToString(_ParamExportEdi.CronArgsExportEDI.No_Fournisseur).Replace("'", "''"), StringSQL.GenerationIN(_Marque), StringSQL.FormatSQLDate(_Date), StringSQL.FormatSQLDate(_Date.AddDays(-_ParamExportEdi.CronArgsExportEDI.XJouDebut)));
+            SB.AppendFormat("WHERE m.quarantaine = 0 AND c.quarantaine = 0 AND a.no_magasin IN({0}) AND e.no_fournisseur = '{1}' AND m.no_marque  IN({2}) AND ec.tag <> '' and ec.annulation = false and e.annulation = false and e.maj = 2 and ec.flag2 & 1 = 0 and d.qt_liv > 0 and e.date_ent >= '{4}' and e.date_ent <= '{3}' ", StringSQL.GenerationIN(_Magasin), System.Convert.ToString(_ParamExportEdi.CronArgsExportEDI.No_Fournisseur).Replace("'", "''"), StringSQL.GenerationIN(_Marque), StringSQL.FormatSQLDate(_Date), StringSQL.FormatSQLDate(_Date.AddDays(-_ParamExportEdi.CronArgsExportEDI.XJouDebut)));
             // Sorting by date, then order, then store determines how rows group into interchanges
             // in Enregistrement.
             SB.Append("ORDER BY MAX(e.date_ent) OVER (PARTITION BY ec.no_entcde), e.no_entcde, e.no_magasin, MAX(l.code_ligne ) OVER (PARTITION BY ec.no_entcde) ");
