@@ -39,8 +39,8 @@ namespace mellaNia.Importateur
         #region Variable Privé
 
         /// <summary>
-        /// Keyed by "barcode-store", so a barcode read twice for the same store adds its quantities
-        /// instead of making a second entry.
+        /// Keyed by "barcode-store-date-label", so a barcode read twice for the same inventory adds its
+        /// quantities instead of making a second entry.
         /// </summary>
         protected Dictionary<string, _ImportBase> _DicBase = new Dictionary<string, _ImportBase>();
         protected string _Libelle = "";
@@ -163,9 +163,8 @@ namespace mellaNia.Importateur
             Base.Date = _Date;
             Base.Libelle = _Libelle;
 
-            // Err is reused as the dictionary key. Example: barcode "123" in store "7" gives
-            // "123-7".
-            Err = Base.Code_Barres + '-' + Base.No_Magasin;
+            // Err is reused as the dictionary key: barcode, store, date and label of the inventory.
+            Err = Base.Code_Barres + '-' + Base.No_Magasin + '-' + Base.Date.Ticks + '-' + Base.Libelle;
             
             if (!_DicBase.ContainsKey(Err))
             {
@@ -173,8 +172,7 @@ namespace mellaNia.Importateur
             }
             else
             {
-                // Same barcode and store: only the quantity is added; the first line's date and
-                // label are kept.
+                // Same barcode in the same inventory: only the quantity is added.
                 _DicBase[Err].Qte += Base.Qte;
             }
             #endregion

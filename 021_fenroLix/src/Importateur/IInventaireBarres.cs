@@ -34,8 +34,8 @@ namespace fenroLix.Importateur
 
         private StructNo _StructMagasin;
         /// <summary>
-        /// Keyed by "barcode-shopNo", so the same barcode in the same shop has its quantities
-        /// summed. Date and label are taken from the first occurrence.
+        /// Keyed by "barcode-shopNo-date-label", so the same barcode in the same inventory has its
+        /// quantities summed.
         /// </summary>
         protected Dictionary<string, _ImportBase> _DicBase = new Dictionary<string, _ImportBase>();
 
@@ -109,7 +109,7 @@ namespace fenroLix.Importateur
             _Base.Date = _Date;
             _Base.Libelle = _Libelle;
             
-            _No = _Base.Code_Barres + "-" + _Base.NoMagasin.No.ToString();
+            _No = _Base.Code_Barres + "-" + _Base.NoMagasin.No.ToString() + "-" + _Base.Date.Ticks.ToString() + "-" + _Base.Libelle;
             if (!_DicBase.ContainsKey(_No))
             {
                 _DicBase.Add(_No, _Base);
