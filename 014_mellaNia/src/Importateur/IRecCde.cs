@@ -497,6 +497,7 @@ namespace mellaNia.Importateur
             this._IExtracteur.Message(LoadPack.Translate("Traitement des réceptions sur commandes"));
 
             _DicLignes = new Dictionary<string, LigneRec>();
+            erreurcode = false;
             _No_Fournisseur = _IExtracteur.DonneeMoiLeNoDe(Source,
                                         string.Format("SELECT no_fournisseur FROM param_referencier WHERE no_param_referencier = '{0}'", _No_Param_Referencier)
                                         );

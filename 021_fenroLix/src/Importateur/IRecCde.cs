@@ -151,6 +151,13 @@ namespace fenroLix.Importateur
                 }
             }
             );
+            if (CdeRec.No_CritMod == null)
+            {
+                erreurcode = true;
+                MessageErr(LoadPack.StringFormat("Le code ou le modèle ({0}) n'existe pas dans la base", sGencodBrut));
+                return;
+            }
+
             // When the delivery date cannot be parsed an error is reported and DateLiv keeps
             // DateTime.MinValue, which then becomes part of the grouping key.
             var withBlock2 = _InfoImportation[ChampDImportation.DateLiv];
@@ -275,14 +282,17 @@ namespace fenroLix.Importateur
                     Tailles.PvHTfile = npvht;
                 }
 
-                // Without a PA column, cost, real cost and their file copies all take the
-                // article's pa_hc (0 when no article exists in this shop).
+                // Without a PA column, cost and its file copy take the article's pa_hc (0 when
+                // no article exists in this shop), as do real cost and its copy unless PA_Reel is given.
                 if (!withBlock3.Actif)
                 {
                     Tailles.PCF = npa;
                     Tailles.PCFfile = npa;
-                    Tailles.PA_Reel = npa;
-                    Tailles.PA_Reelfile = npa;
+                    if (!withBlock4.Actif)
+                    {
+                        Tailles.PA_Reel = npa;
+                        Tailles.PA_Reelfile = npa;
+                    }
                 }
 
                 // Currency conversion only changes the working prices; the *file fields keep the
@@ -368,6 +378,7 @@ namespace fenroLix.Importateur
             base.Init(ContexteMetier);
             // Reset for each import, so groupings never carry over between runs.
             _DicLignes = new Dictionary<string, LigneRec>();
+            erreurcode = false;
         }
 
         /// <summary>
