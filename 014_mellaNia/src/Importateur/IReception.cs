@@ -371,7 +371,7 @@ namespace mellaNia.Importateur
                 if (QteInfo.Actif)
                 {
 					if ((TBonMvt)_InfoImportation[OptionImportion.MvtRpBon].Donnee == TBonMvt.RF)
-						Entete.Tailles[Gencod].Qte -= QteInfo.ChampInt;
+						Entete.Tailles[Gencod].Qte -= System.Math.Abs(QteInfo.ChampInt);
 					else
 						Entete.Tailles[Gencod].Qte += QteInfo.ChampInt;
 				}
@@ -423,6 +423,7 @@ namespace mellaNia.Importateur
 
             this._IExtracteur.Message(LoadPack.Translate("Traitement des réceptions"));
             this._DicLignes = new Dictionary<string, LigneRec>();	
+            this.erreurcode = false;
 
 			this._No_Fournisseur = this._IExtracteur.DonneeMoiLeNoDe(Source, string.Format("SELECT no_fournisseur FROM param_referencier WHERE no_param_referencier = '{0}'", this._No_Param_Referencier));
         }

@@ -378,7 +378,7 @@ namespace fenroLix.Importateur
 					{
 						// Return slips store negative quantities, so a repeat is subtracted to
 						// keep the sign consistent with the first entry.
-						LigneImport.Tailles[Gencod].Qte -= Qte.ChampInt;
+						LigneImport.Tailles[Gencod].Qte -= Math.Abs(Qte.ChampInt);
 					}
 					else
 					{
@@ -397,6 +397,7 @@ namespace fenroLix.Importateur
 			base.Init(ContexteMetier);
 
 			_DicLignes = new Dictionary<string, IReception.LigneRec>();
+			erreurcode = false;
 		}
 
 		private ContexteMetier.ContexteTransaction Transaction(ContexteMetier ContexteMetier, Dictionary<string, MetierEntrer> dicEnt)
@@ -529,7 +530,7 @@ namespace fenroLix.Importateur
 						}
 
 						EntReception.SetAllDateEnt(ligneRec.DateLiv);
-						EntReception.SetAllNoFournisseur(Convert.ToInt64(_No_Fournisseur));
+						EntReception.SetAllNoFournisseur(Convert.ToInt64(ligneRec.NoFournisseur.No));
 
 						switch((TBonMvt)_InfoImportation[OptionImportion.MvtRpBon].Donnee)
 						{
