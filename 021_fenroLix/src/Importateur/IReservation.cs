@@ -269,10 +269,11 @@ namespace fenroLix.Importateur
                     }
                     else if (siDetCdeCli.Qte >= value.Qte && siDetCdeCli.Qte > 0 && value.Qte >= 0)
                     {
-                        // Existing line: the file quantity is the new target, and the difference
-                        // is cancelled but never more than the part not yet shipped. E.g. ordered
+                        // Existing line: a cancelled quantity from the file is cancelled as given;
+                        // otherwise the file quantity is the new target and the difference is
+                        // cancelled, never more than the part not yet shipped. E.g. ordered
                         // 5, shipped 2, file 1: Min(4, 3) = 3 cancelled.
-                        int value2 = Math.Min(siDetCdeCli.Qte - value.Qte, siDetCdeCli.Qte - siDetCdeCli.QteExp);
+                        int value2 = Math.Min(value.QteAnnule > 0 ? value.QteAnnule : siDetCdeCli.Qte - value.Qte, siDetCdeCli.Qte - siDetCdeCli.QteExp);
                         siDetCdeCli.Annulation(value2);
                     }
                 }
