@@ -235,6 +235,7 @@ namespace mellaNia.Importateur
 
 				string Commande;
 				char c;
+				string Code_Famille_Ref = null;
 				// With CalculRFS, the Polaris code is built as department char + family char +
 				// first two sub-family chars, e.g. "1", "a", "034" gives "1a03".
 				if (_InfoImportation[OptionImportion.CalculRFS].TBool == TBool.True)
@@ -283,14 +284,9 @@ namespace mellaNia.Importateur
 									++c;
 									Famille = c.ToString();
 								}
-								// Records the source family code against the new letter so later
-								// lines with the same code find it through the ref_famille lookup.
-								CMetier.SendToReplicateur(new InstructionInsert("ref_famille", new Field[]
-							{
-								new Field("no_famille", ""),
-								new Field("code_famille", ImportRFS.Code_Famille),
-								new Field("no_param_referencier", _No_Param_Referencier)
-							}), Constantes.RepPriorities.pINSERT, Constantes.JobTypes.jtLOCAL);
+								// The source family code is recorded against the new family once it is
+								// saved, below.
+								Code_Famille_Ref = ImportRFS.Code_Famille;
 							}
 						}
 						ImportRFS.Code_Famille = Famille;
@@ -312,6 +308,15 @@ namespace mellaNia.Importateur
 				FamilleMC.SetClassificationLibelle(ImportRFS.LibelleFamille);
 
 				((RepMetier.CMetier)FamilleMC).Sauvegarde(CMetier, true);
+				// Records the source family code against the family's number so later lines with the
+				// same code find it through the ref_famille lookup.
+				if (Code_Famille_Ref != null)
+					CMetier.SendToReplicateur(new InstructionInsert("ref_famille", new Field[]
+					{
+						new Field("no_famille", FamilleMC.GetClassificationNoClassification()),
+						new Field("code_famille", Code_Famille_Ref),
+						new Field("no_param_referencier", _No_Param_Referencier)
+					}), Constantes.RepPriorities.pINSERT, Constantes.JobTypes.jtLOCAL);
 
 				// Only the first two characters of the sub-family code are stored, matching the
 				// part used in the computed Polaris code.

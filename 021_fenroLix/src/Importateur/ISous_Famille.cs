@@ -244,6 +244,7 @@ namespace fenroLix.Importateur
         ralrifen_GestionStock.Metier.BaseSetup.MetierClassification Famille;
         string Code_SousFamille;
         ralrifen_GestionStock.Metier.BaseSetup.MetierClassification SousFamille;
+        string Code_Famille_Ref = null;
 
         // Recherche du rayon
         Rayon = ralrifen_GestionStock.Metier.BaseSetup.MetierClassification.LoadClassification(ContexteMetier, InfoRFS.Code_Rayon[0].ToString(), null);
@@ -315,7 +316,7 @@ namespace fenroLix.Importateur
                 }
 
                 // On stocke le nom
-                ContexteMetier.SendToReplicateur(new InstructionInsert("ref_famille", new Field("no_famille", ""), new Field("code_famille", InfoRFS.Code_Famille), new Field("no_param_referencier", NoMappageReferencier)), RepPriorities.HighPriorityEcriture, JobTypes.WithReplyJob);
+                Code_Famille_Ref = InfoRFS.Code_Famille;
               }
             }
             // From here on, the rest of the loop uses the translated code, and only its first
@@ -345,6 +346,8 @@ namespace fenroLix.Importateur
         // Modifie le libelle, si il existe le lien sera gardé
         Famille.SetClassificationLibelle(InfoRFS.LibelleFamille);
         Famille.Sauvegarde(ContexteMetier, true);
+        if (Code_Famille_Ref != null)
+          ContexteMetier.SendToReplicateur(new InstructionInsert("ref_famille", new Field("no_famille", Famille.GetClassificationNoClassification()), new Field("code_famille", Code_Famille_Ref), new Field("no_param_referencier", NoMappageReferencier)), RepPriorities.HighPriorityEcriture, JobTypes.WithReplyJob);
 
         // Recherche de la sous-famille
         Code_SousFamille = InfoRFS.Code_SousFamille.Substring(0, Math.Min(2, InfoRFS.Code_SousFamille.Length));
