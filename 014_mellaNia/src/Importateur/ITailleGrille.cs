@@ -197,7 +197,13 @@ public class ITailleGrille : Utilitaire.Extracteur
 
                             }
                             else if (dicolibOrdre.ContainsKey(taille.Position))
-                                dicolibOrdre[taille.Position].Libelle = taille.Libelle;
+                            {
+                                var renomme = dicolibOrdre[taille.Position];
+                                if (dicolibLib.ContainsKey(renomme.Libelle) && dicolibLib[renomme.Libelle] == renomme)
+                                    dicolibLib.Remove(renomme.Libelle);
+                                renomme.Libelle = taille.Libelle;
+                                dicolibLib[taille.Libelle] = dicolibLib.ContainsKey(taille.Libelle) ? null : renomme;
+                            }
                             else
                                 metierGrille.AddLibTaille(taille.Libelle, taille.Position);
                         }

@@ -168,7 +168,11 @@ namespace fenroLix.Importateur
                         // is added at that position.
                         if (dicordre.ContainsKey(taille.Position))
                         {
-                            dicordre[taille.Position].Libelle = taille.Libelle;
+                            MetierGrilleTaille.LibTaille renomme = dicordre[taille.Position];
+                            if (dictaille.ContainsKey(renomme.Libelle) && dictaille[renomme.Libelle] == renomme)
+                                dictaille.Remove(renomme.Libelle);
+                            renomme.Libelle = taille.Libelle;
+                            dictaille[taille.Libelle] = dictaille.ContainsKey(taille.Libelle) ? null : renomme;
                         }
                         else
                         {
