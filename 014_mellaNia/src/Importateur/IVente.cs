@@ -207,6 +207,7 @@ namespace mellaNia.Importateur
 				text = this.IExtracteur.DonneeMoiLeNoDe(Source, string.Format(this._RVendeur, this.ALaBonneTaille(infoChamp2.Champ, champs).Replace("'", "''")));
 				if (text == "")
 				{
+					this._Tag = "";
 					this.MessageErr(LoadPack.StringFormat("Le code vendeur {0} n'existe pas", new object[]
 					{
 						this.ALaBonneTaille(infoChamp2.Champ, champs)

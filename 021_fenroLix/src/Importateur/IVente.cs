@@ -213,6 +213,7 @@ namespace fenroLix.Importateur
                 No_Caissier = (long?)ContexteMetier.SQLReader(string.Format(_RVendeur, ContexteMetier.ALaBonneTaille(lChamp.Champ, "vendeur", "code_vendeur").Replace("'", "''")));
                 if (No_Caissier == null)
                 {
+                    _Tag = "";
                     MessageErr(LoadResources.LoadPack.StringFormat("Le code vendeur {0} n'existe pas", ContexteMetier.ALaBonneTaille(lChamp.Champ, "vendeur", "code_vendeur")));
                     return;
                 }
