@@ -420,6 +420,26 @@ namespace fenroLix.Tests
 		}
 
 		[Fact]
+		public void A_transfer_file_with_a_sending_and_a_receiving_store_column_moves_the_stock_between_those_stores()
+		{
+			long four = Base.No(), coll = Collection();
+			long prm = _B.Referencier(TImp.Transfert, i => Colonnes(i, ChampDImportation.EnteteTra, ChampDImportation.MagasinE, ChampDImportation.MagasinR, ChampDImportation.Gencod, ChampDImportation.Qte), four);
+			string ean = Ean(prm, 13), tag = "tr" + prm;
+			ArticleFournisseur(four, ean, out long magE, out long crit, out long tai);
+			long magR = Base.No();
+			// The supplier's store codes in the profile's mapping
+			foreach (long m in new[] { magE, magR })
+				_B.Sql("INSERT INTO ref_mapping (no_ref_mapping, typemapping, code_mapping, no_param_referencier, no_magasin) VALUES (@p0, @p1, @p2, @p3, @p4)", Base.No(), (int)ralrifen_GestionStock.Metier.Import.MetierRefMapping.TypeRefMapping.magasin, "mag" + m, prm, m);
+			_B.Nettoyer("DELETE FROM mvtdet WHERE no_mvtlig IN (SELECT no_mvtlig FROM mvtlig WHERE no_critmod = " + crit + "); DELETE FROM mvtlig WHERE no_critmod = " + crit + "; DELETE FROM mvtmagasin WHERE no_magasin IN (" + magE + ", " + magR + ")"
+				+ "; DELETE FROM article WHERE no_critmod = " + crit + " AND no_magasin = " + magR);
+			string f = _B.Fichier("tra.csv", tag + ";MAG" + magE + ";MAG" + magR + ";" + ean + ";2\n");
+			IEReplicateur iei = _B.Extracteur(prm);
+			new ITransfert(iei, _B.Ctx.UserParams, iei.OptionImp, prm, coll, Base.No(), Base.No(), Base.No(), DateTime.Today, 1, ralrifen_GestionStock.Metier.Mouvement.MetierMvt.TypeUniversalMvt.NoOptions).Importer(f, _B.Ctx);
+
+			Assert.True(2L.Equals(_B.Sql("SELECT sum(d.qt_mvt) FROM mvtdet AS d JOIN mvtlig AS l USING (no_mvtlig) JOIN mvtmagasin AS m USING (no_mvtmagasin) WHERE l.no_critmod = @p0 AND m.no_magasin = @p1", crit, magR)), string.Join("\n", _B.Journal));
+		}
+
+		[Fact]
 		public void A_settings_file_replaces_the_import_settings_of_the_profile()
 		{
 			long prm = _B.Referencier(TImp.Referencier, i => { });

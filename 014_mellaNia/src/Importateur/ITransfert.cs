@@ -371,6 +371,7 @@ WHERE c.code = '{1}' AND {2}",
             IExtracteur.Message(LoadPack.Translate("Traitement des transferts"));
 
             _DicLignes = new Dictionary<string, LigneTra>();
+            erreurcode = false;
         }
 
         /// <summary>

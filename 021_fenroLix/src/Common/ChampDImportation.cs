@@ -580,6 +580,7 @@ namespace fenroLix.Common
         /// </summary>
         [Description("Magasin émetteur")]
         [TagTImp(TImp.Transfert)]
+        [TagTypeRefMapping(MetierRefMapping.TypeRefMapping.Magasin)]
         MagasinE = 79,
 
         /// <summary>
@@ -587,6 +588,7 @@ namespace fenroLix.Common
         /// </summary>
         [Description("Magasin récepteur")]
         [TagTImp(TImp.Transfert)]
+        [TagTypeRefMapping(MetierRefMapping.TypeRefMapping.Magasin)]
         MagasinR = 80,
 
         /// <summary>

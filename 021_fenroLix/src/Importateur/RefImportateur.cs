@@ -124,13 +124,13 @@ namespace fenroLix.Importateur
                 string LeSelect = string.Format("SELECT no_{0}, {3}  FROM {0} WHERE {1} = '{2}' AND no_param_referencier = {4}",
                                                 "ref_" + Table, Code, Ligne.Code_Fournisseur.Replace("'", "''"), Nom, NoMappageReferencier);
                 long? no_ref_table = null;
-                long? no_table_De_Ref = null;
+                string no_table_De_Ref = null;
                 // If several rows match, the callback runs for each and the last row wins. With no
                 // row, both numbers stay null and an insert follows.
                 ContexteMetier.SQLReader(LeSelect, delegate (SQLReaderResult data)
                 {
                     no_ref_table = data.DataReader.GetInt64(0);
-                    no_table_De_Ref = data.DataReader.GetInt64(1);
+                    no_table_De_Ref = Convert.ToString(data.DataReader.GetValue(1));
                 });
                 Fields FieldsRef = new Fields();
                 GenerationField(Ligne, FieldsRef);
@@ -149,7 +149,7 @@ namespace fenroLix.Importateur
                     NoReturns rStr = ContexteMetier.SendToReplicateur(InstInsert, RepPriorities.Normal2Priority, JobTypes.ManualJob, null, false);
                     no_ref_table = Convert.ToInt64(rStr.ReturnNo_Interne(Table));
                 }
-                else if (FieldsRef.Count != 0 || no_table_De_Ref.Value.ToString() != Ligne.Code_Polaris)
+                else if (FieldsRef.Count != 0 || no_table_De_Ref != Ligne.Code_Polaris)
                 {
                     FieldsRef.Add(new Field(Nom, Ligne.Code_Polaris));
                     FieldsRef.Add(new Field("code_grille", Ligne.Code_Grille));
@@ -364,10 +364,9 @@ namespace fenroLix.Importateur
             string No_CodeMagasin = null;
             string leCode = Gencod(Ligne, true);
 
-            // Both stores are read from the same Magasin column, each falling back to its own
-            // default number.
-            ligne.NoMagasinE = ExtractChampNoInterne(ContexteMetier, ChampDImportation.Magasin, ref strInfos, _No_MagasinE);
-            ligne.NoMagasinR = ExtractChampNoInterne(ContexteMetier, ChampDImportation.Magasin, ref strInfos, _No_MagasinR);
+            // Each store is read from its own column, falling back to its own default number.
+            ligne.NoMagasinE = ExtractChampNoInterne(ContexteMetier, ChampDImportation.MagasinE, ref strInfos, _No_MagasinE);
+            ligne.NoMagasinR = ExtractChampNoInterne(ContexteMetier, ChampDImportation.MagasinR, ref strInfos, _No_MagasinR);
 
             InfoChamp icham = _InfoImportation[ChampDImportation.EnteteTra];
             if (icham.Actif)
@@ -556,6 +555,7 @@ namespace fenroLix.Importateur
             base.Init(ContexteMetier);
             // Reset on each run, so lines from an earlier file are never carried into this one.
             _DicLignes = new Dictionary<string, MetierMvt.LigneTra>();
+            erreurcode = false;
         }
 
         protected override void Enregistrement(ContexteMetier ContexteMetier)
