@@ -213,14 +213,12 @@ namespace fenroLix.NextGenEDI {
 							D1 = Convert.ToInt32(Value.Substring(11, 2));
 							break;
 						case "718":
-							Y = Convert.ToInt32(Value.Substring(0, 2));
-							Y = (Y >= 50) ? (Y + 1900) : (Y + 2000);
-							M = Convert.ToInt32(Value.Substring(2, 2));
-							D = Convert.ToInt32(Value.Substring(4, 2));
-							Y1 = Convert.ToInt32(Value.Substring(7, 2));
-							Y1 = (Y1 >= 50) ? (Y1 + 1900) : (Y1 + 2000);
-							M1 = Convert.ToInt32(Value.Substring(9, 2));
-							D1 = Convert.ToInt32(Value.Substring(11, 2));
+							Y = Convert.ToInt32(Value.Substring(0, 4));
+							M = Convert.ToInt32(Value.Substring(4, 2));
+							D = Convert.ToInt32(Value.Substring(6, 2));
+							Y1 = Convert.ToInt32(Value.Substring(9, 4));
+							M1 = Convert.ToInt32(Value.Substring(13, 2));
+							D1 = Convert.ToInt32(Value.Substring(15, 2));
 							break;
 						case "20E":
 							Y = Convert.ToInt32(Value.Substring(0, 4));
