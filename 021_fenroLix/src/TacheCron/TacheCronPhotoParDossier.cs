@@ -300,10 +300,14 @@ namespace fenroLix.TacheCron
                                     long no_critmod = 0;
                                     if (gp["nocritmodpolaris"].Value.Trim() != "")
                                     {
-                                        // Convert.ToInt64 throws on a value too large for a long,
-                                        // and the exception is caught by the outer handler, which
-                                        // ends the whole import.
-                                        no_critmod = Convert.ToInt64(gp["nocritmodpolaris"].Value.Trim());
+                                        // A value that is not a number, or too large for a long,
+                                        // skips this file, which is reported as not fitting the
+                                        // pattern.
+                                        if (!long.TryParse(gp["nocritmodpolaris"].Value.Trim(), out no_critmod))
+                                        {
+                                            _ListeFormat.Add(fz.Name);
+                                            continue;
+                                        }
                                     }
 
                                     // The key joins every captured value, so all files whose names
@@ -557,7 +561,7 @@ ORDER BY lsp.index", No_CritMod);
                         int Length = data.DataReader.GetInt32(1);
                         int Index = data.DataReader.GetInt32(2);
                         // More stored photos than files counts as a change. Fewer stored photos
-                        // than files does not, because only the stored rows are compared.
+                        // than files is checked once all stored rows are read.
                         if (cpt >= name_files.Count)
                         {
                             testmodification = true;
@@ -572,10 +576,12 @@ ORDER BY lsp.index", No_CritMod);
                         cpt++;
                     }
                 });
+                if (cpt > 0 && cpt < name_files.Count)
+                    testmodification = true;
 
                 // cpt is 0 when the variant has no stored photo, or when the first one already
-                // differs; in that second case the sequence is saved even if Modifier is off.
-                if (cpt == 0 || (testmodification  && this._Configuration.Modifier))
+                // differs; in that second case testmodification is set and Modifier is required.
+                if ((cpt == 0 && !testmodification) || (testmodification  && this._Configuration.Modifier))
                 {
                     MetierSequencePhoto mediaToTele = new MetierSequencePhoto(ContexteMetier.UserParams);
 
