@@ -694,7 +694,7 @@ namespace fenroLix.Utilitaire
 							if (!_OpenMapping.ContainsKey(TypeRefMapping)) _OpenMapping.Add(TypeRefMapping, true);
 							MessageErr(LoadPack.StringFormat(@"Le code ""{0}"" ({1}) n'est pas défini", TypeRefMapping.ToString(), Control.ToUpper()));
 						}
-						DictionaryCache.Add(Control, new StructNo(Champ, No, Control));
+						DictionaryCache.Add(Champ, new StructNo(Champ, No, Control));
 					}
 				}
 				else
@@ -708,10 +708,10 @@ namespace fenroLix.Utilitaire
 
 			if (cle != null)
 			{
-				cle = cle + "-" + Control;
+				cle = cle + "-" + DictionaryCache[Champ].Control;
 			}
 
-			return DictionaryCache[Control];
+			return DictionaryCache[Champ];
 		}
 
 		protected internal bool _AModifier(long? No)
