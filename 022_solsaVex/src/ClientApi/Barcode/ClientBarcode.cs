@@ -491,7 +491,7 @@ namespace solsaVex.ClientApi.Barcode
 				return;
 
 			// Analyser la réponse - Gérer les erreurs API
-			if(httpResponse.StatusCode != HttpStatusCode.OK)
+			if((int)httpResponse.StatusCode < 200 || (int)httpResponse.StatusCode > 299)
 			{
 				string msg = string.Format("Le serveur a renvoyé une erreur {0}", (int)httpResponse.StatusCode);
 				string bodyJson;
@@ -691,7 +691,7 @@ namespace solsaVex.ClientApi.Barcode
 				return;
 
 			// Analyser la réponse - Gérer les erreurs API
-			if(httpResponse.StatusCode != HttpStatusCode.OK)
+			if((int)httpResponse.StatusCode < 200 || (int)httpResponse.StatusCode > 299)
 			{
 				string msg = string.Format("Le serveur a renvoyé une erreur {0}", (int)httpResponse.StatusCode);
 				string bodyJson;
@@ -813,7 +813,7 @@ namespace solsaVex.ClientApi.Barcode
 			{
 				// Non-2xx replies arrive as WebException; its response is turned into an
 				// ApiException, and the original WebException is rethrown only when there is no
-				// response or its status is 200.
+				// response or its status is 2xx.
 				HandleHttpErrors(ex.Response as HttpWebResponse);
 				throw;
 			}

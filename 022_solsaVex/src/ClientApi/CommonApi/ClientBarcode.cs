@@ -306,8 +306,8 @@ namespace solsaVex.ClientApi.CommonApi
 		private void HandleHttpErrors( HttpWebResponse httpResponse )
 		{
 			if ( null == httpResponse ) { return; }
-			// Any status other than 200 is treated as an error, including other 2xx codes.
-			if ( httpResponse.StatusCode != HttpStatusCode.OK ) {
+			// Any status outside the 2xx range is treated as an error.
+			if ( (int)httpResponse.StatusCode < 200 || (int)httpResponse.StatusCode > 299 ) {
 				string errTitle = string.Format( "Le serveur a renvoyé une erreur {0}" , (int)httpResponse.StatusCode );
 				string content;
 				using (var responseStream = httpResponse.GetResponseStream()) {

@@ -570,12 +570,12 @@ namespace solsaVex.ClientApi.Core
 		}
 
 		/// <summary>
-		/// Any status other than 200 throws, including 201 and 204. A body starting with "{" is
+		/// Any status outside the 2xx range throws. A body starting with "{" is
 		/// read as a RestApiError and its message is added to the exception.
 		/// </summary>
 		private void HandleHttpErrors(HttpWebResponse httpResponse)
 		{
-			if (httpResponse == null || httpResponse.StatusCode == HttpStatusCode.OK)
+			if (httpResponse == null || ((int)httpResponse.StatusCode >= 200 && (int)httpResponse.StatusCode <= 299))
 			{
 				return;
 			}
@@ -790,7 +790,7 @@ namespace solsaVex.ClientApi.Core
 
 		private async Task HandleHttpErrorsAsync(HttpWebResponse httpResponse)
 		{
-			if (httpResponse == null || httpResponse.StatusCode == HttpStatusCode.OK)
+			if (httpResponse == null || ((int)httpResponse.StatusCode >= 200 && (int)httpResponse.StatusCode <= 299))
 			{
 				return;
 			}

@@ -306,13 +306,13 @@ namespace solsaVex.ClientApi.Ticket {
 		}
 
 		/// <summary>
-		/// Any status other than 200, including 201 or 204, is turned into ApiException. A null
+		/// Any status outside the 2xx range is turned into ApiException. A null
 		/// response returns quietly so callers can fall back to rethrowing the original exception.
 		/// </summary>
 		private void HandleHttpErrors(HttpWebResponse httpResponse) {
 			if (httpResponse == null)
 				return; // nothing to do
-			if (httpResponse.StatusCode != HttpStatusCode.OK) {
+			if ((int)httpResponse.StatusCode < 200 || (int)httpResponse.StatusCode > 299) {
 				var msg = String.Format("Le serveur a renvoyé une erreur {0}", (int)httpResponse.StatusCode);
 				string s;
 				using (var bodyStream = httpResponse.GetResponseStream()) {
@@ -476,7 +476,7 @@ namespace solsaVex.ClientApi.Ticket {
 		private async Task HandleHttpErrorsAsync(HttpWebResponse httpResponse) {
 			if (httpResponse == null)
 				return; // nothing to do
-			if (httpResponse.StatusCode != HttpStatusCode.OK) {
+			if ((int)httpResponse.StatusCode < 200 || (int)httpResponse.StatusCode > 299) {
 				var msg = String.Format("Le serveur a renvoyé une erreur {0}", (int)httpResponse.StatusCode);
 				string s;
 				using (var bodyStream = httpResponse.GetResponseStream()) {

@@ -401,9 +401,9 @@ namespace solsaVex.ClientApi.WebConnect
             // Erreurs HTTP
             if (httpResponse == null)
                 return;
-            // Any status other than 200, including 201 or 204, is treated as an error and always
-            // ends in ApiException.
-            if (httpResponse.StatusCode != HttpStatusCode.OK)
+            // Any status outside the 2xx range is treated as an error and always ends in
+            // ApiException.
+            if ((int)httpResponse.StatusCode < 200 || (int)httpResponse.StatusCode > 299)
             {
                 string errMsg = string.Format("Le serveur a renvoyé une erreur {0}", (int)httpResponse.StatusCode);
                 string body;
@@ -577,7 +577,7 @@ namespace solsaVex.ClientApi.WebConnect
             // Erreurs HTTP
             if (httpResponse == null)
                 return;
-            if (httpResponse.StatusCode != HttpStatusCode.OK)
+            if ((int)httpResponse.StatusCode < 200 || (int)httpResponse.StatusCode > 299)
             {
                 string errMsg = string.Format("Le serveur a renvoyé une erreur {0}", (int)httpResponse.StatusCode);
                 string body;
