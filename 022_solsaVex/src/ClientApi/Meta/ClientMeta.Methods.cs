@@ -159,7 +159,7 @@ namespace solsaVex.ClientApi.Meta {
         /// </summary>
         public async Task<Mouvement> GenereLocalNumeroClientAsync(string TaxMax, CancellationToken ct, RestJsonApiArgs apiArgs) {
 
-            string url = GetCompleteURL("Mouvement/Mouvement", null);
+            string url = GetCompleteURL("Mouvement/GenereLocalNumeroClient", null);
             if (_AuthRequestInfo != null)
                 await AuthenticateAsync(ct).ConfigureAwait(false);
 
