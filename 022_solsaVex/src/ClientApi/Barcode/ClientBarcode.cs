@@ -201,9 +201,11 @@ namespace solsaVex.ClientApi.Barcode
 				// Une fois authentifié, vérifier que l'on communique avec la bonne cible en comparant l'empreinte du certificat actuellement utilisé
 				var authInfo = _AuthInfo;
 				// After authentication a certificate passes only when its upper-case hash equals
-				// the pinned thumbprint; with no AuthInfo or no pinned thumbprint every
-				// certificate is rejected.
+				// the pinned thumbprint; with no AuthInfo or no pinned thumbprint the normal chain
+				// check decides.
 				if(authInfo != null && authInfo.AuthorizedCertThumbprint == certificate.GetCertHashString().ToUpper())
+					return true;
+				if((authInfo == null || authInfo.AuthorizedCertThumbprint == null) && sslPolicyErrors == SslPolicyErrors.None)
 					return true;
 
 			}

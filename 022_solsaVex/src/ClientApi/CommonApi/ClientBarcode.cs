@@ -162,9 +162,12 @@ namespace solsaVex.ClientApi.CommonApi
 				}
 				var ai = _AuthInfo;
 				// Outside the proof call, a certificate is accepted only when its upper-cased hash
-				// equals the pinned thumbprint; with no AuthInfo or no pinned thumbprint every
-				// handshake to the base host fails.
+				// equals the pinned thumbprint; with no AuthInfo or no pinned thumbprint the normal
+				// chain check decides.
 				if ( (null != ai) && ( ai.AuthorizedCertThumbprint == certificate.GetCertHashString().ToUpper() ) ) {
+					return true;
+				}
+				if ( ( (null == ai) || (null == ai.AuthorizedCertThumbprint) ) && (sslPolicyErrors == System.Net.Security.SslPolicyErrors.None) ) {
 					return true;
 				}
 			}

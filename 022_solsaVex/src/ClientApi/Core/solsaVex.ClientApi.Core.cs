@@ -355,8 +355,12 @@ namespace solsaVex.ClientApi.Core
 				}
 				AuthInfo authInfo = _AuthInfo;
 				// Every other request passes only if the presented thumbprint equals the pinned
-				// one. A null pin never matches, so such requests fail the handshake.
+				// one. With no pin, the normal chain check decides.
 				if (authInfo != null && authInfo.AuthorizedCertThumbprint == certificate.GetCertHashString().ToUpper())
+				{
+					return true;
+				}
+				if ((authInfo == null || authInfo.AuthorizedCertThumbprint == null) && sslPolicyErrors == SslPolicyErrors.None)
 				{
 					return true;
 				}

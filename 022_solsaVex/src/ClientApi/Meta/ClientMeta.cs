@@ -210,6 +210,10 @@ namespace solsaVex.ClientApi.Meta
                 {
                     return true;
                 }
+                else if ((_AuthInfo == null || _AuthInfo.AuthorizedCertThumbprint == null) && sslPolicyErrors == SslPolicyErrors.None)
+                {
+                    return true;
+                }
             }
             return false;
         }
@@ -423,8 +427,8 @@ namespace solsaVex.ClientApi.Meta
         {
             if (httpResponse != null)
             {
-                // Any status other than 200, including other 2xx codes, is reported as an error.
-                if (httpResponse.StatusCode != HttpStatusCode.OK)
+                // Any status outside the 2xx range is reported as an error.
+                if ((int)httpResponse.StatusCode < 200 || (int)httpResponse.StatusCode > 299)
                 {
                     string httpErrorMessage = string.Format("Le serveur a renvoyé une erreur {0}", (int)httpResponse.StatusCode);
                     string statusMessage;
@@ -624,7 +628,7 @@ namespace solsaVex.ClientApi.Meta
         {
             if (httpResponse != null)
             {
-                if (httpResponse.StatusCode != HttpStatusCode.OK)
+                if ((int)httpResponse.StatusCode < 200 || (int)httpResponse.StatusCode > 299)
                 {
                     string httpErrorMessage = string.Format("Le serveur a renvoyé une erreur {0}", (int)httpResponse.StatusCode);
                     string statusMessage;

@@ -124,12 +124,14 @@ namespace solsaVex.ClientApi.Ticket {
 					requestInfo.CertificateThumbprint = certificate.GetCertHashString().ToUpper();
 				return true;
 			}
-			// Outside the proof endpoint the decision rests only on host, port and the pinned
-			// thumbprint. sslPolicyErrors is not consulted, and with no pin every certificate is
-			// refused.
+			// Outside the proof endpoint the decision rests on host, port and the pinned
+			// thumbprint. With no pin, the normal chain check (sslPolicyErrors) decides.
 			var authInfo = _AuthInfo;
 			if (authInfo != null && authInfo.AuthorizedCertThumbprint == certificate.GetCertHashString().ToUpper()) {
 				return true; // the remote cert is the one we have pinned
+			}
+			if ((authInfo == null || authInfo.AuthorizedCertThumbprint == null) && sslPolicyErrors == System.Net.Security.SslPolicyErrors.None) {
+				return true;
 			}
 			return false;
 		}

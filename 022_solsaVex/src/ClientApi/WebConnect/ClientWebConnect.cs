@@ -207,8 +207,10 @@ namespace solsaVex.ClientApi.WebConnect
                 }
                 var ai = _AuthInfo;
                 // For every other call the certificate must match the pinned thumbprint exactly,
-                // in upper-case hex. With no pinned thumbprint, the comparison never succeeds.
+                // in upper-case hex. With no pinned thumbprint, the normal chain check decides.
                 if (ai != null && ai.AuthorizedCertThumbprint == certificate.GetCertHashString().ToUpper())
+                    return true;
+                if ((ai == null || ai.AuthorizedCertThumbprint == null) && sslPolicyErrors == SslPolicyErrors.None)
                     return true;
             }
             return false;
