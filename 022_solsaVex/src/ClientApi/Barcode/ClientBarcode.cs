@@ -178,7 +178,7 @@ namespace solsaVex.ClientApi.Barcode
 				// Header value has the form "uid/secret", e.g. uid "abc" and secret "xyz" give
 				// "abc/xyz".
 				string val = uid + "/" + secret;
-				_AuthInfo = new AuthInfo(_HttpHeaderApiKey, val);
+				_AuthInfo = new AuthInfo(_HttpHeaderApiKey, val, _AuthInfo?.AuthorizedCertThumbprint);
 			}
 		}
 
@@ -224,7 +224,7 @@ namespace solsaVex.ClientApi.Barcode
 			if (authInfo == null)
 			{
 				// With no credentials yet, a placeholder header carries the pin; setting
-				// credentials or a token later replaces this object and drops the pin.
+				// a token later replaces this object and drops the pin.
 				_AuthInfo = new AuthInfo("X-Comments", "binding", fingerprint);
 			}
 			else

@@ -141,7 +141,7 @@ namespace solsaVex.ClientApi.CommonApi
 			}
 			this._AuthRequestInfo = null;
 			string value = uid + "/" + secret;
-			this._AuthInfo = new AuthInfo( this._HttpHeaderApiKey, value );
+			this._AuthInfo = new AuthInfo( this._HttpHeaderApiKey, value, this._AuthInfo?.AuthorizedCertThumbprint );
 		}
 		private bool CustomCertificateValidation( object sender, X509Certificate certificate, X509Chain chain, System.Net.Security.SslPolicyErrors sslPolicyErrors )
 		{
@@ -179,8 +179,8 @@ namespace solsaVex.ClientApi.CommonApi
 			var ai = _AuthInfo; 
 			if ( null == ai ) {
 				// Without credentials yet, a placeholder header carries the pin so certificate
-				// validation has an AuthInfo to compare against; SetCredentials or SetSessionToken
-				// later replace this object and drop the pin.
+				// validation has an AuthInfo to compare against; SetSessionToken later replaces
+				// this object and drops the pin.
 				this._AuthInfo = new AuthInfo( "X-Comments", "binding", fingerprint );
 				return;
 			}

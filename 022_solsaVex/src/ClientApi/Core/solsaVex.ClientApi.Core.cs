@@ -326,7 +326,7 @@ namespace solsaVex.ClientApi.Core
 			_AuthRequestInfo = null;
 			// For example, uid "a1" and secret "s3" give the header value "a1/s3".
 			string value = uid + "/" + secret;
-			_AuthInfo = new AuthInfo(_HttpHeaderApiKey, value);
+			_AuthInfo = new AuthInfo(_HttpHeaderApiKey, value, _AuthInfo?.AuthorizedCertThumbprint);
 		}
 
 		/// <summary>
@@ -382,8 +382,7 @@ namespace solsaVex.ClientApi.Core
 			if (authInfo == null)
 			{
 				// With no credentials yet, a holder entry is made so the pin has somewhere to
-				// live. SetCredentials or SetSessionToken later replaces this entry and drops the
-				// pin.
+				// live. SetSessionToken later replaces this entry and drops the pin.
 				_AuthInfo = new AuthInfo("X-Comments", "binding", fingerprint);
 			}
 			else

@@ -180,8 +180,8 @@ namespace solsaVex.ClientApi.Meta
             {
                 _AuthRequestInfo = null;
                 var credential = $"{uid}/{secret}";
-                // Header value format is "uid/secret", with no certificate pin.
-                _AuthInfo = new AuthInfo(_HttpHeaderApiKey, credential, null);
+                // Header value format is "uid/secret"; a pin set before is kept.
+                _AuthInfo = new AuthInfo(_HttpHeaderApiKey, credential, _AuthInfo?.AuthorizedCertThumbprint);
             }
         }
 

@@ -103,7 +103,7 @@ namespace solsaVex.ClientApi.Ticket {
 			}
 			_AuthRequestInfo = null;
 			var authid = uid + "/" + secret;
-			_AuthInfo = new AuthInfo(_HttpHeaderApiKey, authid);
+			_AuthInfo = new AuthInfo(_HttpHeaderApiKey, authid, _AuthInfo?.AuthorizedCertThumbprint);
 		}
 
 		private bool CustomCertificateValidation(object sender, System.Security.Cryptography.X509Certificates.X509Certificate certificate, System.Security.Cryptography.X509Certificates.X509Chain chain, System.Net.Security.SslPolicyErrors sslPolicyErrors) {

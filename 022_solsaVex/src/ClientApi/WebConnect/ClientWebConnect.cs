@@ -182,7 +182,7 @@ namespace solsaVex.ClientApi.WebConnect
                 // The header value joins both parts with a slash. For example, uid "abc" and
                 // secret "xyz" give "abc/xyz".
                 string apiKey = uid + '/' + secret;
-                _AuthInfo = new AuthInfo(_HttpHeaderApiKey, apiKey, null);
+                _AuthInfo = new AuthInfo(_HttpHeaderApiKey, apiKey, _AuthInfo?.AuthorizedCertThumbprint);
             }
             
         }
@@ -217,8 +217,8 @@ namespace solsaVex.ClientApi.WebConnect
         }
         /// <summary>
         /// Upper-cases the fingerprint so it compares equal to GetCertHashString().ToUpper() in
-        /// CustomCertificateValidation. A later call to SetSessionToken or SetCredentials replaces
-        /// _AuthInfo and drops this pin.
+        /// CustomCertificateValidation. A later call to SetSessionToken replaces _AuthInfo and
+        /// drops this pin.
         /// </summary>
         public void SetPinnedCertificate(string fingerprint)
         {
