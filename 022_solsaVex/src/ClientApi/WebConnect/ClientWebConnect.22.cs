@@ -335,10 +335,10 @@ namespace solsaVex.ClientApi.WebConnect
         public async Task<WebConnectClient> UpdateWebClientAsync(WebConnectClientId id, string codeCarte, WebConnectCarteFideliteModification carteModification,
                                                                 CancellationToken ct = default(CancellationToken), RestJsonApiArgs apiArgs = null)
         {
-            // Only the id goes into the URL. codeCarte and carteModification are not added to the
-            // query and are not sent as a body, so the PUT carries no payload from them.
+            // The id and codeCarte go into the URL; carteModification is sent as the request body.
             QueryArg[] queryArgs = new[] {
-                new QueryArg() { Name = "id", Value = id }
+                new QueryArg() { Name = "id", Value = id },
+                new QueryArg() { Name = "codeCarte", Value = codeCarte }
             };
             string url = GetCompleteURL("Clients/Client", queryArgs);
             if (_AuthRequestInfo != null)
@@ -346,7 +346,7 @@ namespace solsaVex.ClientApi.WebConnect
                 await AuthenticateAsync(ct).ConfigureAwait(false);
             }
             HttpWebRequest hr = (HttpWebRequest)WebRequest.CreateHttp(url);
-            // No body is written for this PUT, unlike the POST in CreateWebClientAsync.
+            // The body is written for this PUT, as for the POST in CreateWebClientAsync.
             hr.Method = "PUT";
             hr.KeepAlive = true;
             hr.Timeout = _DefaultTimeout;
@@ -383,6 +383,8 @@ namespace solsaVex.ClientApi.WebConnect
             {
                 hr.Headers.Add(ai.Header, ai.Value);
             }
+            hr.ServicePoint.Expect100Continue = false;
+            await SendRequestBodyAsync(hr, carteModification).ConfigureAwait(false);
             try
             {
                 WebResponse resp = await hr.GetResponseAsync().ConfigureAwait(false);
