@@ -49,7 +49,7 @@ new QueryArg
 			};
 			// The path carries no HTTP verb. GET, POST, DELETE and PUT methods elsewhere share
 			// paths such as Clients/Client, so the Method set below is what selects the operation.
-			string urlPath = GetCompleteURL( @"Clients/Themes", qargs );
+			string urlPath = GetCompleteURL( @"Catalog/ThemesExt", qargs );
 // Authentication runs before the request is built, so the header read further down holds the value
 // Authenticate just set. In this async method the call is synchronous and blocks until it returns.
 // The token reaches only this call, not the request itself.
