@@ -40,6 +40,7 @@ namespace solsaVex.ExternalApi
             ptva2.VATRate = 5.5M;
             ptva2.IVAT = 100.10M;
             ppt.Amounts.Add(ptva1);
+            ppt.Amounts.Add(ptva2);
             SolPayApi.POSSoftBeginRequestDetaxResult pbdr = sp.BeginRequestDetax(token, ppt);
             Assert.IsNotNull(pbdr);
 
