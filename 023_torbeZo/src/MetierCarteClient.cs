@@ -640,7 +640,7 @@ namespace torbeZo
                     {
                         if ((CarteIndex ?? 0) >= 1)
                         {
-                            if (GetCarteClientDateValidite() == null || GetCarteClientDateValidite() > (DateVte ?? DateTime.Now.Date) || Achat)
+                            if (GetCarteClientDateValidite() == null || GetCarteClientDateValidite() >= (DateVte ?? DateTime.Now.Date) || Achat)
                             {
                                 MetierTypeCarteClient test = MetierTypeCarteClients[CarteIndex.Value - 1];
                                 if (test != null)
