@@ -541,7 +541,7 @@ namespace torbeZo
 						}
 					}
 
-				if (Adresse != null)
+				if (Adresse != null && (Adresse.RaisonSociale != null || Adresse.Adresse1 != null || Adresse.Adresse2 != null || Adresse.Adresse3 != null || Adresse.CodePostal != null || Adresse.Ville != null || Adresse.CodePays != null))
 					{
 					DorrilixAdresse a = Adresse ;
 					// Unlike the base update, null fields here clear the stored value, so a
