@@ -201,6 +201,28 @@ namespace torbeZo.Tests
 			}
 		}
 
+		/// <summary>
+		/// The client prefix of the meta-central settings is written as configured (upper case here):
+		/// a second export finds the key that the first one stored, and stores none again.
+		/// </summary>
+		[Fact]
+		public void A_second_meta_central_export_finds_the_key_stored_under_an_upper_case_prefix()
+		{
+			long no = Client("Moreau", TypeCarte(3)).GetMembreNoMembre().Value;
+			Sql("INSERT INTO internaldatas (data_name, data_value) VALUES ('IDMETA', 'polaris23') ON CONFLICT DO NOTHING");
+			norroZo.MetaCentral.MetaComportement comportement = new norroZo.MetaCentral.MetaComportement { PrefixClient = "T" };
+			try
+			{
+				string cle = Assert.Single(Assert.Single(MetierClient.Client.GetClient(_Ctx, comportement, null, no).Membres).Cles);
+				Assert.Equal(cle, Assert.Single(Assert.Single(MetierClient.Client.GetClient(_Ctx, comportement, null, no).Membres).Cles));
+				Assert.Equal(1L, Convert.ToInt64(Sql("SELECT count(*) FROM cachemembre WHERE no_membre = @p0", no)));
+			}
+			finally
+			{
+				Sql("DELETE FROM cachemembre WHERE no_membre = @p0", no);
+			}
+		}
+
 		[Fact]
 		public void A_member_without_a_name_is_refused_then_joins_the_household_with_a_card()
 		{
