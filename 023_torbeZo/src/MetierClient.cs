@@ -234,7 +234,10 @@ namespace torbeZo
 
                     Int64 no_familleClientConserver = ReadSQL(ContexteMetier, string.Format("SELECT no_familleclient FROM membre WHERE no_membre = {0}", no_membreConserver));
                     Int64 no_familleClientAFusionner = ReadSQL(ContexteMetier, string.Format("SELECT no_familleclient FROM membre WHERE no_membre = {0}", no_membreAFusionner));
-                    Instructions.Add(ReadSQLFamille(ContexteMetier, no_familleClientConserver, no_familleClientAFusionner));
+                    if (nbNoMembreMemeFamille == 1)
+                    {
+                        Instructions.Add(ReadSQLFamille(ContexteMetier, no_familleClientConserver, no_familleClientAFusionner));
+                    }
 
                     // Family-level rows and the address are moved only when no other member still
                     // belongs to the merged family, otherwise those members would lose them.

@@ -283,6 +283,20 @@ namespace torbeZo.Tests
 
 
 		[Fact]
+		public void Merging_two_members_of_one_household_keeps_the_households_totals()
+		{
+			long type = TypeCarte(5);
+			MetierClient c = Client("Roux", type);
+			long anne = c.GetMembreNoMembre().Value, famille = c.GetFamilleClientNoFamilleClient().Value;
+			long paul = Membre(famille, "Roux", type).GetMembreNoMembre().Value;
+			Sql("UPDATE familleclient SET t_totalavoir = 15 WHERE no_familleclient = @p0", famille);
+
+			MetierClient.FusionUnClient(_Ctx, anne, paul);
+			Assert.Null(Sql("SELECT no_membre FROM membre WHERE no_membre = @p0", paul));
+			Assert.Equal(15m, Convert.ToDecimal(Sql("SELECT t_totalavoir FROM familleclient WHERE no_familleclient = @p0", famille)));
+		}
+
+		[Fact]
 		public void A_card_type_is_checked_saved_and_gives_its_rules_to_new_cards()
 		{
 			MetierTypeCarteClient t = new MetierTypeCarteClient();
