@@ -92,9 +92,9 @@ namespace torbeZo
                           4 : selon les articles achetés n'est plus supporté")]
         public override List<int> ListCheckData(ContexteMetier ContexteMetier)
         {
-            // Serialises the options first so the cached object is not null when it is read below;
-            // if it was never accessed, that read throws because _SauvOptionChAuto does not create
-            // it.
+            // The options are read through OptionChAuto first so the cached object is not null when
+            // it is read below, and are then serialised to paramobject.
+            if (OptionChAuto != null) { };
             _SauvOptionChAuto();
             List<int> Erreurs = new List<int>();
             // Le libelle n'est defini

@@ -344,6 +344,13 @@ namespace torbeZo.Tests
 			Assert.Null(MetierParamCHAuto.LoadFromParamCHAuto(_Ctx, _Magasin, DateTime.Today.AddDays(11)));
 		}
 
+		[Fact]
+		public void A_new_automatic_voucher_rule_whose_options_were_never_read_is_checked()
+		{
+			MetierParamCHAuto p = new MetierParamCHAuto();
+			Assert.Contains(1, p.ListCheckData(_Ctx));
+		}
+
 		/// <summary>
 		/// The duplicate-customer search (ListeDesClientAFusionner) on names: two customers whose names differ by a
 		/// letter are given as a pair, a third customer is not.
