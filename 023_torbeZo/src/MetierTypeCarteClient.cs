@@ -35,7 +35,7 @@ namespace torbeZo
         private const string ControleFiltre = @"SELECT a.no_article, {0}, a.no_critmod, a.no_libtaille FROM article AS a LEFT JOIN critmod AS c ON(a.no_critmod = c.no_critmod) LEFT JOIN libtaille AS lt ON (a.no_libtaille = lt.no_libtaille) LEFT JOIN modele AS m ON(m.no_modele = c.no_modele)";
 
         public const string RFiltre =
-            "SELECT distinct m.code_modele, m.libelle, c.libelle, n1.libelle, n2.libelle, n3.libelle, n3.libelle, lt.libelle, 0, {0}, c.no_critmod, lt.no_libtaille FROM critmod AS c " +
+            "SELECT distinct m.code_modele, m.libelle, c.libelle, n1.libelle, n2.libelle, n3.libelle, n4.libelle, lt.libelle, 0, {0}, c.no_critmod, lt.no_libtaille FROM critmod AS c " +
             "LEFT JOIN critcode USING(no_critmod) " +
             "LEFT JOIN libtaille AS lt USING(no_libtaille) " +
             "LEFT JOIN modele AS m USING(no_modele) " +

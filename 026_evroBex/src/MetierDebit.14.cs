@@ -82,7 +82,7 @@ namespace evroBex
                     string query = "";
 
                     UserFilterComponent  FilterComponent = ContexteMetier.CreateFilter("");
-                    FilterComponent.FilterQuery("SELECT distinct m.code_modele, m.libelle, c.libelle, n1.libelle, n2.libelle, n3.libelle, n3.libelle, lt.libelle, 0, " + 0 + ", c.no_critmod, lt.no_libtaille " +
+                    FilterComponent.FilterQuery("SELECT distinct m.code_modele, m.libelle, c.libelle, n1.libelle, n2.libelle, n3.libelle, n4.libelle, lt.libelle, 0, " + 0 + ", c.no_critmod, lt.no_libtaille " +
                                                 "FROM critmod AS c " +
                                                 "LEFT JOIN critcode USING(no_critmod) " +
                                                 "LEFT JOIN libtaille AS lt USING(no_libtaille) " +
@@ -109,7 +109,7 @@ namespace evroBex
                             if (where != "")
                             {
                                 subQuery = @"
-                                            SELECT distinct m.code_modele, m.libelle, c.libelle, n1.libelle, n2.libelle, n3.libelle, n3.libelle, lt.libelle, 0, " + Convert.ToInt32(item.Donnee) + @", c.no_critmod, lt.no_libtaille
+                                            SELECT distinct m.code_modele, m.libelle, c.libelle, n1.libelle, n2.libelle, n3.libelle, n4.libelle, lt.libelle, 0, " + Convert.ToInt32(item.Donnee) + @", c.no_critmod, lt.no_libtaille
                                             FROM critmod AS c
                                             LEFT JOIN critcode USING(no_critmod) 
                                             LEFT JOIN libtaille AS lt USING(no_libtaille)
@@ -123,7 +123,7 @@ namespace evroBex
                             else
                             {
                                 subQuery = @"
-                                            SELECT distinct m.code_modele, m.libelle, c.libelle, n1.libelle, n2.libelle, n3.libelle, n3.libelle, lt.libelle, 0, " + Convert.ToInt32(item.Donnee) + @", c.no_critmod, lt.no_libtaille
+                                            SELECT distinct m.code_modele, m.libelle, c.libelle, n1.libelle, n2.libelle, n3.libelle, n4.libelle, lt.libelle, 0, " + Convert.ToInt32(item.Donnee) + @", c.no_critmod, lt.no_libtaille
                                             FROM critmod AS c
                                             LEFT JOIN critcode USING(no_critmod) 
                                             LEFT JOIN libtaille AS lt USING(no_libtaille)

@@ -25,7 +25,7 @@ namespace Clients.Carte
 			// The {0} placeholder is filled with 0, putting a constant zero column in every row of
 			// the filter query.
 			extractComponent1.FilterQuery(
-				string.Format(@"SELECT distinct m.code_modele, m.libelle, c.libelle, n1.libelle, n2.libelle, n3.libelle, n3.libelle, lt.libelle, 0, {0}, c.no_critmod, lt.no_libtaille
+				string.Format(@"SELECT distinct m.code_modele, m.libelle, c.libelle, n1.libelle, n2.libelle, n3.libelle, n4.libelle, lt.libelle, 0, {0}, c.no_critmod, lt.no_libtaille
 					FROM critmod AS c
 					LEFT JOIN critcode USING(no_critmod) 
 					LEFT JOIN libtaille AS lt USING(no_libtaille) 
