@@ -42,6 +42,16 @@ namespace EditionsSpec.Tests
 		}
 
 		[Fact]
+		public void The_customer_balance_gives_the_starting_account_of_a_customer_without_card()
+		{
+			Credit(out long mag);
+			Ligne("membre", "nom, prenom, comptedepart, datecomptedepart", "durand", "paul", 30m, DateTime.Today.AddYears(-1));
+			string[] pages = Pdf((IPrintableFormater)new BalanceClients.BalanceClients(_Ctx, new BalanceClients.BalanceClientsArgs { Filter = FiltreMagasin("FROM modreg LEFT JOIN ligvte USING(no_ligvte) LEFT JOIN entvte USING(no_entvte)", mag) }).Build(_Ctx, _Fr), "balance");
+			Assert.Contains("MARTIN Marie 120,00 50,00 -70,00", pages[0]);
+			Assert.Contains("DURAND Paul", pages[0]);
+		}
+
+		[Fact]
 		public void The_scheduled_customer_balance_is_delivered_as_pdf()
 		{
 			Credit(out long mag);

@@ -350,7 +350,7 @@ namespace EditionsSpec.BalanceClients
             sql.Append(" AND ");
             sql.Append("( ");
             sql.Append("SELECT count(*) FROM modreg as m2 LEFT JOIN reglement as r2 USING(no_reglement) LEFT JOIN ligvte AS l2 USING(no_ligvte) ");
-            sql.Append("WHERE m2.no_bon is null and r2.type_reg = 'r' || substring(r.type_reg, 2) and m2.rg = -c.rg and l2.no_carte = l.no_carte ");
+            sql.Append("WHERE l2.annulation = false and m2.no_bon is null and r2.type_reg = 'r' || substring(r.type_reg, 2) and m2.rg = -c.rg and l2.no_carte = l.no_carte ");
             sql.Append(") = 0 ");
             sql.Append(") THEN c.rg ELSE 0 END) ");
             sql.Append("ELSE c.rg END) ");
@@ -370,6 +370,7 @@ namespace EditionsSpec.BalanceClients
             filter.FilterQuery(sql.ToString());
             filter.XMLFilter = _Args.Filter;
             filter.IncludeQuarantineDatas = Filters.Extractor.Filters.QuarantineState.Combobox;
+            sql.Append(" AND l.annulation = false ");
             if (filter.SQLFilter != "")
             {
                 sql.Append(" AND ");
@@ -398,7 +399,7 @@ namespace EditionsSpec.BalanceClients
             sql = new StringBuilder();
             // The starting account counts only until 5 years after its date, as of the end date; a
             // null date is taken as 1900-01-01 and so always drops out. The value is negated.
-            sql.Append($"SELECT distinct ca.no_membre, -CASE WHEN (COALESCE(me.datecomptedepart, '1900-01-01'::date) + interval '5 year') < '{StringSQL.FormatSQLDate(_DateFin)}' THEN 0 ELSE COALESCE(me.comptedepart, 0) END  ");
+            sql.Append($"SELECT distinct me.no_membre, -CASE WHEN (COALESCE(me.datecomptedepart, '1900-01-01'::date) + interval '5 year') < '{StringSQL.FormatSQLDate(_DateFin)}' THEN 0 ELSE COALESCE(me.comptedepart, 0) END  ");
             sql.Append(" FROM membre AS me LEFT JOIN familleclient AS f USING(no_familleclient) LEFT JOIN carte AS ca USING(no_membre) ");
             // Reuses the same filter with this smaller query, so its SQL is rebuilt for the tables
             // joined here.
