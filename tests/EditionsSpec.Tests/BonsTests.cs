@@ -51,6 +51,18 @@ namespace EditionsSpec.Tests
 			Assert.Contains("Armor Pull marin Quantités 10 12 30 120 2,50", pages[0]);
 		}
 	
+		[Fact]
+		public void The_legacy_order_voucher_gives_the_filtered_stores_orders_when_no_document_is_selected()
+		{
+			long mag = Magasin("Halles", 0);
+			Commande(mag);
+			Filters.UserFilterComponent filtre = _Ctx.CreateFilter("");
+			filtre.XMLFilter = FiltreMagasin("FROM entcde", mag);
+			Bons.Bons bon = Bons.NeoBonMaker.GetBonForLegacy(_Ctx, filtre, new string[0], "LEGACY_CDE_1");
+			string[] pages = Pdf((IPrintableFormater)bon.Build(_Ctx, _Fr), "commande");
+			Assert.Contains("Armor Pull marin Quantités 10 12 30 120 2,50", pages[0]);
+		}
+
 		/// <summary>
 		/// Le filtre d'une tâche : les documents du magasin.
 		/// </summary>

@@ -604,10 +604,10 @@ namespace EditionsSpec.Bons
                 }
             }
             var bwhr = "";
-            if (NoBons != null)
+            if (NoBons != null && NoBons.Length > 0)
             {
-                // Each part starts with " OR ", and Substring(4) below removes the first one. An
-                // empty NoBons array still adds "IN ()", because only null is tested.
+                // Each part starts with " OR ", and Substring(4) below removes the first one. A
+                // null or empty NoBons array adds no document condition.
                 bwhr += " OR " + noEnt + " IN (" + GetNoEntFilter(NoBons) + ")";
             }
             if (bwhr.Length > 0)
