@@ -592,6 +592,7 @@ namespace EditionsSpec.Brouillard
             #region Exécution des requêtes
 
             SQLDirectReader DirectReader = new SQLDirectReader(ctx.Pool, ConstructSqlQueries(RenderCulture));
+            int nbLectures160 = 0;
 
             DirectReader.DatasTraitment += delegate (SQLDirectReader Reader, SQLReaderResult SqlDataResult)
             {
@@ -623,6 +624,7 @@ namespace EditionsSpec.Brouillard
 
                     DateMagCaisseIndex DateMagCaisse = default(DateMagCaisseIndex);
                     DateMagCaisse.date = StringSQL.FromSQLDateTime(SqlDataResult.DataReader.GetString(indexR++));
+                    DateTime dateLigne = DateMagCaisse.date;
                     DateMagCaisse.no_magasin = SqlDataResult.DataReader.GetString(indexR++);
                     DateMagCaisse.caisse = SqlDataResult.DataReader.GetInt32(indexR++);
 
@@ -855,7 +857,7 @@ namespace EditionsSpec.Brouillard
                                     // When bank deposits are enabled locally, cash-drawer flows on
                                     // or after the activation day are dropped. The 'break' leaves
                                     // the switch and discards this row without creating a detail.
-                                    if ((DateDActivation.Date <= Page.Key.date) &&
+                                    if ((DateDActivation.Date <= dateLigne) &&
                                         (((int)reglementFlags & MaskCirculation) == CirculationCashDrawer))
                                     {
                                         break;
@@ -907,12 +909,12 @@ namespace EditionsSpec.Brouillard
                     }
                 }
 
-                // This runs once, after all rows of query 160 have been read. Each page's detail
+                // This runs once, after all rows of both 160 queries have been read. Each page's detail
                 // under one mask is reduced by the quantity and entries of the detail under the
                 // other mask, and its bank deposit is subtracted. Pages lacking either detail are
                 // left unchanged. It must follow the full read, since partial totals would be
                 // subtracted otherwise.
-                if (SqlDataResult.Query.UID == 160) // Knock out
+                if (SqlDataResult.Query.UID == 160 && ++nbLectures160 == 2) // Knock out
                 {
                     const long peudoMask = 98304L;
                     const long kodMask = 212992L;
