@@ -118,7 +118,7 @@ namespace EditionsSpec.Brouillard
 						this.ComputePageBounds(newRatio);
 						// The width ratio of the schema just finished is kept only when it is
 						// smaller than the one already recorded.
-						if (newRatio < ratioList[ctrSchemaList.Count - 1])
+						if (newRatio < ratioList[BestIndex])
 						{
 							ratioList[BestIndex] = newRatio;
 							PageBoundsList[BestIndex] = PageBounds;
