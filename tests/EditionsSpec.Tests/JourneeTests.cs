@@ -59,6 +59,31 @@ namespace EditionsSpec.Tests
 		}
 	
 		[Fact]
+		public void The_daily_sheet_is_made_with_a_sale_line_whose_only_article_is_in_quarantine()
+		{
+			long mag = Journee(out long ent);
+			long vte = Ligne("ligvte", "no_entvte, n_debit, libelle, annulation, exterieur, flag, typevente", ent, 13, "Vente", false, false, 0, 0);
+			Ligne("detvte", "no_ligvte, qt_vte, pv, pvt, remise, statutvte, defectueux, quarantaine, heure", vte, 1, 20m, 20m, 0m, 0, false, 1, _Jour.AddHours(11));
+			Ligne("modreg", "no_ligvte, no_reglement, rg, quarantaine", vte, Sql("SELECT m.no_reglement FROM modreg AS m LEFT JOIN ligvte AS l USING(no_ligvte) WHERE l.no_entvte = @p0 AND m.rg = 50", ent), 20m, 0);
+			FeuilleJournee.FeuilleJournee feuille = new FeuilleJournee.FeuilleJournee(_Ctx) { Filter = FiltreJournee(mag) };
+			string[] pages = Pdf((IPrintableFormater)feuille.Build(_Ctx, _Fr), "feuille");
+			Assert.Contains("Lucie Pull marin Marine 2 60,00 60,00 Normale", pages[0]);
+		}
+
+		[Fact]
+		public void The_z_counts_a_sale_paid_twice_in_cash_as_one_cash_payment()
+		{
+			long mag = Journee(out long ent);
+			long vte = (long)Sql("SELECT no_ligvte FROM ligvte WHERE no_entvte = @p0", ent);
+			long esp = (long)Sql("SELECT no_reglement FROM modreg WHERE no_ligvte = @p0 AND rg = 50", vte);
+			Ligne("modreg", "no_ligvte, no_reglement, rg, quarantaine", vte, esp, 20m, 0);
+			Brouillard.BrouillardCaisse brouillard = new Brouillard.BrouillardCaisse(_Ctx) { Filters = FiltreJournee(mag) };
+			brouillard.BrouillardOptions = ManagedReports.Cron.CronArgsBrouillard.BrouillardOptions.Details | ManagedReports.Cron.CronArgsBrouillard.BrouillardOptions.LTickets;
+			string[] pages = Pdf((IPrintableFormater)brouillard.Build(_Ctx, _Fr), "brouillard");
+			Assert.Contains("Chq 1 35 Esp 1 70", pages[1]);
+		}
+
+		[Fact]
 		public void The_cash_journal_gives_the_tickets_and_the_z_of_the_till()
 		{
 			long mag = Journee(out long ent);

@@ -494,9 +494,11 @@ namespace EditionsSpec.Brouillard
 								
 								string No_Magasin = SqlDataResult.DataReader.GetString(6);
 								
-								// The store must have been loaded by query 0, or the indexer
-								// throws.
-								InfoMagasin MagRgDif = _Magasins[No_Magasin];
+								// A store not loaded by query 0 falls back to the default store
+								// information.
+								InfoMagasin MagRgDif;
+								if (!_Magasins.TryGetValue(No_Magasin, out MagRgDif))
+									MagRgDif = new InfoMagasin();
 								
 								Totalisation.ListeRGDIF.Add(new InfoRemiseBanque(Montant1, Devise1, DateRemise.Value, MagRgDif.Symbole2));
 								if(Actu3 != null)
@@ -684,10 +686,11 @@ namespace EditionsSpec.Brouillard
 										}
 										else
 										{
-											// A new sale line, or a payment that is not cash,
-											// restarts the running cash total; a zero amount adds
-											// to neither count.
-											target.especedebit = 0;
+											// A new sale line starts the running cash total again
+											// from this cash amount; a payment that is not cash
+											// leaves it. A zero amount adds to neither count.
+											if (target.oldno_ligvte != IdLigVte)
+												target.especedebit = TypeReglement == FLAGS_ESPECE ? rg : 0;
 											if (rg > 0)
 												Reg.EnPlus++;
 											else if (rg < 0) Reg.EnMoins--;
@@ -1117,8 +1120,7 @@ namespace EditionsSpec.Brouillard
 			}
 			
 			/// <summary>
-			/// NbDebitsTotal, FinDeJournee, Controle, the payment list and the store list are not
-			/// cleared here.
+			/// FinDeJournee, Controle and the store list are not cleared here.
 			/// </summary>
 			public void Clear()
 			{
@@ -1129,6 +1131,10 @@ namespace EditionsSpec.Brouillard
 				TotalVtes = 0;
 
 				NbDebits = 0;
+				NbDebitsTotal = 0;
+
+				Reglements.Clear();
+				listeMonnaie.Clear();
 
                 ListAcompte.Clear();
                 ListArrhes.Clear();
