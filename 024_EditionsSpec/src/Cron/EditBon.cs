@@ -46,8 +46,8 @@ namespace EditionsSpec.Cron
 				}
 				else
 				{
-					// When no legacy report matches, formater stays null and is still passed to
-					// SendPDF.
+					// When no legacy report matches, formater stays null and the task ends in
+					// error.
 					Bons.Bons rep = NeoBonMaker.GetBonForLegacy(ctx, filtres, null, _Configuration.FormatBon);
 					if (rep != null)
 					{
@@ -68,6 +68,12 @@ namespace EditionsSpec.Cron
 			}
 
 			// Envoi du fichier à travers le Daemon existant afin de pouvoir faire le téléchargement depuis le Polaris			
+			if (formater == null)
+			{
+				OutArgs.IsError = true;
+				OutArgs.Message = LoadPack.Translate("Erreur lors du calcul de l'analyse");
+				return;
+			}
 			CronUtils.SendPDF(ctx, this, formater, _Configuration.ReportOptions);
 			OutArgs.Message = "";
 		}
