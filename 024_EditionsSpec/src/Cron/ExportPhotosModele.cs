@@ -88,10 +88,10 @@ namespace EditionsSpec.Cron
 						// Slashes become underscores so database labels cannot add directory
 						// levels to the exported file name.
 						string modele = SqlDataResult.DataReader.GetString(2).Trim().Replace('\\', '_').Replace('/', '_');
-						string taille = SqlDataResult.DataReader.GetString(3).Trim().Replace('\\', '_').Replace('/', '_');
-						string couleur = SqlDataResult.DataReader.GetString(4).Trim().Replace('\\', '_').Replace('/', '_');
-						string ndp = SqlDataResult.DataReader.GetString(5).Trim().Replace('\\', '_').Replace('/', '_');
-						string texture = SqlDataResult.DataReader.GetString(6).Trim().Replace('\\', '_').Replace('/', '_');
+						string taille = SqlDataResult.DataReader.IsDBNull(3) ? "" : SqlDataResult.DataReader.GetString(3).Trim().Replace('\\', '_').Replace('/', '_');
+						string couleur = SqlDataResult.DataReader.IsDBNull(4) ? "" : SqlDataResult.DataReader.GetString(4).Trim().Replace('\\', '_').Replace('/', '_');
+						string ndp = SqlDataResult.DataReader.IsDBNull(5) ? "" : SqlDataResult.DataReader.GetString(5).Trim().Replace('\\', '_').Replace('/', '_');
+						string texture = SqlDataResult.DataReader.IsDBNull(6) ? "" : SqlDataResult.DataReader.GetString(6).Trim().Replace('\\', '_').Replace('/', '_');
 						string ordre = SqlDataResult.DataReader.GetString(7).Trim();
 						string critmod = SqlDataResult.DataReader.GetString(8);
 						
