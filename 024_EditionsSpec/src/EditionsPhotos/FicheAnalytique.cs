@@ -71,7 +71,7 @@ namespace EditionsSpec.EditionsPhotos
 			// Modèles sélectionnés
 			if (Filter != null)
 			{
-				string temp = "SELECT DISTINCT mt2.no_modele FROM modeletheme AS mt2";
+				string temp = "SELECT DISTINCT mt2.no_modele FROM thememodele AS mt2";
 				// SQLFilter holds the filter for the last query passed to FilterQuery. The theme
 				// subquery filter must therefore be read before the second FilterQuery call.
 				Filter.FilterQuery(temp);
