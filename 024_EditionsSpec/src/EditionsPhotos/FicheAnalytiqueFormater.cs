@@ -460,6 +460,7 @@ namespace EditionsSpec.EditionsPhotos
                                 PageBounds.Height, PageBounds.Width - encLeft  - _ComputedFront1PhotoPercentSize - _ComputedInterEncart / 2, PageBounds.Height);                            
                             break;
                         case EditionsPhotosPresentations.DeuxDeFront:
+                        case EditionsPhotosPresentations.QuatreDeFront:
                             // One gap is kept free on the right of the first sheet.
                             schemaBounds = new XRect(encLeft, PageBounds.Height, _EncartWidth  - _ComputedInterEncart, PageBounds.Height);
                             break;
@@ -482,6 +483,7 @@ namespace EditionsSpec.EditionsPhotos
             {
                 case EditionsPhotosPresentations.UneDeFront:
                 case EditionsPhotosPresentations.DeuxDeFront:
+                case EditionsPhotosPresentations.QuatreDeFront:
                     encarHeight = RenderEncart1Front(_EncartBaseLine, encLeft, schemaToUse, Data, Evaluate);
                     break;
                 default:
