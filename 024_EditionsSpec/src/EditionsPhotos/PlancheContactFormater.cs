@@ -335,12 +335,14 @@ namespace EditionsSpec.EditionsPhotos {
 			if (!Evaluate) {
 				// This layout draws the image at its own size without the points-per-pixel
 				// reduction.
-				if (_ColumnsDescriber.Photo.GetImageFromResultLine(Data) != null) {
-					DrawImageWithRatio(_ColumnsDescriber.Photo.GetImageFromResultLine(Data), reservedPlace);
+				using (Image imageBitmap = _ColumnsDescriber.Photo.GetImageFromResultLine(Data)) {
+				if (imageBitmap != null) {
+					DrawImageWithRatio(imageBitmap, reservedPlace);
 				} else {
 					XFont noPhotoFont = Styles.FontCollection.Get(Styles.BaseFont.Variant(FontStyle.Italic));
 					XStringFormat noPhotoFormat = new XStringFormat { Alignment = XStringAlignment.Center, LineAlignment = XLineAlignment.Center };
 					AdvancedDrawString(Styles, Renderer, LP.Translate("(Pas de photo.)"), noPhotoFont, Styles.DefaultStyle.BrushForeground, reservedPlace, noPhotoFormat);
+				}
 				}
 			}
 			PositionY += reservedPlace.Height + (_ComputedInterEncart / 2);

@@ -216,11 +216,12 @@ namespace EditionsSpec.EditionsPhotos
 			double encartWidth = this._EncartWidth - PhotoRect.Width - this._ComputedInterEncart / 2;
 			if (!Evaluate)
 			{
-				// Photo.GetImageFromResultLine is called twice. When no image is returned, a
+				// The photo is loaded once and disposed after drawing. When no image is returned, a
 				// placeholder text is drawn in the photo frame instead.
-				if (this._ColumnsDescriber.Photo.GetImageFromResultLine(Data) != null)
+				using (Image imageBitmap = this._ColumnsDescriber.Photo.GetImageFromResultLine(Data))
+				if (imageBitmap != null)
 				{
-					DrawImageWithRatio(this._ColumnsDescriber.Photo.GetImageFromResultLine(Data), PhotoRect);
+					DrawImageWithRatio(imageBitmap, PhotoRect);
 				}
 				else
 				{
@@ -396,9 +397,10 @@ namespace EditionsSpec.EditionsPhotos
 			double encartWidth = this._EncartWidth;
 			if (!Evaluate)
 			{
-				if (this._ColumnsDescriber.Photo.GetImageFromResultLine(Data) != null)
+				using (Image imageBitmap = this._ColumnsDescriber.Photo.GetImageFromResultLine(Data))
+				if (imageBitmap != null)
 				{
-					DrawImageWithRatio(this._ColumnsDescriber.Photo.GetImageFromResultLine(Data), PhotoRect);
+					DrawImageWithRatio(imageBitmap, PhotoRect);
 				}
 				else
 				{
