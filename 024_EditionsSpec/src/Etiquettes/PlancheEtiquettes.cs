@@ -391,8 +391,8 @@ namespace EditionsSpec.Etiquettes
 								}
 
 								field.SQLField = field.SQLField
-										.Replace("article.pva", magBl ? "article.pva" : "mvtdet.pvttc")
 										.Replace("article.pvaht", magBl ? "article.pvaht" : "mvtdet.pvht")
+										.Replace("article.pva", magBl ? "article.pva" : "mvtdet.pvttc")
 										.Replace("article.pa", "mvtdet.paht")
 										.Replace("_view_article_monnaie2.", "_view_dettra_monnaie2.")
 										.Replace("_view_u_art_taxes.taxe1", "mvtdet.t_taxe1")
@@ -594,7 +594,7 @@ namespace EditionsSpec.Etiquettes
 				}
 
 				//On ajoute la colonne : Entête n°
-				report.Parametres.Columns.Add(new EMEditionColumn("ETIQ_NO_ENTETE"));
+				report.Parametres.Columns.Add(new EMEditionColumn("{ETIQ_NO_ENTETE}"));
 				report.Parametres.Columns[report.Parametres.Columns.Count - 1].Agregate = VReportAgregatMode.Normal;
 			}
 
