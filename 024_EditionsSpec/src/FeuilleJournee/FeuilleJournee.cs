@@ -298,7 +298,7 @@ namespace EditionsSpec.FeuilleJournee
             {
                 FeuilleJourneeJourneeData jd = _JourneeExtraDatas[Data];
                 if (jd.Magasin != null)
-                    Libelle.Libelle = string.Format("{0:N3}", jd.Magasin.CodeMagasin) + "/" + StringSQL.FormatSQLDate(jd.Date) + "/" + string.Format("{0:N3}", jd.NoCaisse);
+                    Libelle.Libelle = jd.Magasin.CodeMagasin.PadLeft(3, '0') + "/" + StringSQL.FormatSQLDate(jd.Date) + "/" + string.Format("{0:000}", jd.NoCaisse);
             }
             Libelle.Order = Libelle.Libelle;
         }
@@ -330,9 +330,9 @@ namespace EditionsSpec.FeuilleJournee
                     if (row[_ColumnsDescriber.NatureVente.DataIndex] != DBNull.Value && row[_ColumnsDescriber.NatureVente.DataIndex] != null)
                     {
                         string[] statDatas = Convert.ToString(row[_ColumnsDescriber.NatureVente.DataIndex]).Split(new char[] { ',' });
-                        // A NULL detail gives a NULL CONCAT, so it is handled by the else branch.
+                        // A NULL detail gives a comma-only CONCAT with an empty status, counted as a normal sale.
                         // Any other value with no comma counts as a normal sale.
-                        if (statDatas.Length <= 1)
+                        if (statDatas.Length <= 1 || statDatas[0].Trim() == "")
                             row[_ColumnsDescriber.NatureVente.DataIndex] = FeuilleJourneeTypeLigne.Normale;
                         else
                         {
