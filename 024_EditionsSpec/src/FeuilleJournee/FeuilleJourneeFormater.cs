@@ -241,7 +241,11 @@ namespace EditionsSpec.FeuilleJournee
             if (_CurrentJournee == null)
                 return 0;
 
-            string RH_Title = LoadPack.StringLangFormat(ReportDataSet.RenderCulture, "Feuille de journée du {0} pour le magasin {1}, caisse {2}, en {3}", _CurrentJournee.Date.ToString("D", RenderCulture), _CurrentJournee.Magasin.ToString(Report.UserParams), _CurrentJournee.NoCaisse, _CurrentJournee.Magasin.Monnaie.Nom);
+            string RH_Title;
+            if (_CurrentJournee.Magasin != null)
+                RH_Title = LoadPack.StringLangFormat(ReportDataSet.RenderCulture, "Feuille de journée du {0} pour le magasin {1}, caisse {2}, en {3}", _CurrentJournee.Date.ToString("D", RenderCulture), _CurrentJournee.Magasin.ToString(Report.UserParams), _CurrentJournee.NoCaisse, _CurrentJournee.Magasin.Monnaie.Nom);
+            else
+                RH_Title = LoadPack.StringLangFormat(ReportDataSet.RenderCulture, "{0}, caisse {1}", _CurrentJournee.Date.ToString("D", RenderCulture), _CurrentJournee.NoCaisse);
             XFont fHeaders = Styles.GetFont(Styles.Headers.FontModifier).Font;
 
             XSize szTitle = CorrectSizeWithMultilines(RH_Title, fHeaders, Styles.Headers.StringFormat, PageBounds.Width, Styles.HConvSpace * 2);
@@ -398,6 +402,8 @@ namespace EditionsSpec.FeuilleJournee
             {
                 FeuilleJourneeJourneeData.Reglement description = _CurrentJournee.Reglements[id];
                 FeuilleJournee.ReglementDesc reglementDescription = desc.GetReglementDesc(id);
+                ComportementReglement comportement = reglementDescription != null ? reglementDescription.Comportement : (ComportementReglement)0;
+                string libelle = reglementDescription != null ? reglementDescription.Libelle : "";
 
                 decimal amount = description.Amount;
                 int qty = description.Qty;
@@ -411,23 +417,23 @@ namespace EditionsSpec.FeuilleJournee
 
                 // Fee payments get no line of their own. Their amount already appears inside the
                 // cash line, so drawing them too would count them twice.
-                if ((reglementDescription.Comportement & ComportementReglement.FermetureTypeMask) != ComportementReglement.FermetureTypeFraisDebit)
+                if ((comportement & ComportementReglement.FermetureTypeMask) != ComportementReglement.FermetureTypeFraisDebit)
                 {
-                    Position += DrawBlockLine(Position, posLeftIndex, Evaluate, reglementDescription.Libelle, (int)qty, (object)amount);
+                    Position += DrawBlockLine(Position, posLeftIndex, Evaluate, libelle, (int)qty, (object)amount);
                     totalCaisse += amount;
 
                     // A payment counts as collected when its closing type is cash, one of the
                     // three local types, zero, or it carries the virtual category bit. It is
                     // excluded again if it has the statistics-only bit or the out-of-drawer type.
-                    if ((reglementDescription.Comportement & ComportementReglement.FermetureTypeMask) == ComportementReglement.FermetureTypeEncaissableEnEspeces ||
-                        (reglementDescription.Comportement & ComportementReglement.FermetureTypeMask) == FermetureTypeAutreMethode ||
-                        (reglementDescription.Comportement & ComportementReglement.FermetureTypeMask) == FermetureTypeVirtuel ||
-                        (reglementDescription.Comportement & ComportementReglement.FermetureTypeMask) == FermetureTypeDiffere ||
-                        (reglementDescription.Comportement & FermetureCateg0_Virtuel) == FermetureCateg0_Virtuel ||
-                        (reglementDescription.Comportement & ComportementReglement.FermetureTypeMask) == 0)
+                    if ((comportement & ComportementReglement.FermetureTypeMask) == ComportementReglement.FermetureTypeEncaissableEnEspeces ||
+                        (comportement & ComportementReglement.FermetureTypeMask) == FermetureTypeAutreMethode ||
+                        (comportement & ComportementReglement.FermetureTypeMask) == FermetureTypeVirtuel ||
+                        (comportement & ComportementReglement.FermetureTypeMask) == FermetureTypeDiffere ||
+                        (comportement & FermetureCateg0_Virtuel) == FermetureCateg0_Virtuel ||
+                        (comportement & ComportementReglement.FermetureTypeMask) == 0)
                     {
-                        if ((reglementDescription.Comportement & FermetureCateg3_5EtudeStat) != FermetureCateg3_5EtudeStat &&
-                            (reglementDescription.Comportement & ComportementReglement.FermetureTypeMask) != FermetureTypeHorsEncaisse)
+                        if ((comportement & FermetureCateg3_5EtudeStat) != FermetureCateg3_5EtudeStat &&
+                            (comportement & ComportementReglement.FermetureTypeMask) != FermetureTypeHorsEncaisse)
                             totalEncaisse += amount;
                     }
                 }
