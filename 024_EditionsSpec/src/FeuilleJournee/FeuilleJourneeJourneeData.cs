@@ -163,7 +163,7 @@ namespace EditionsSpec.FeuilleJournee
 
                 // DebitsAvecAchat is keyed by the column 2 value, and each key is added only once,
                 // so repeated lines for it count once.
-                if (!DebitsAvecAchat.ContainsKey(NoClientAchat)) DebitsAvecAchat.Add(NoClientAchat, true);
+                if ((NoClientAchat != null) && !DebitsAvecAchat.ContainsKey(NoClientAchat)) DebitsAvecAchat.Add(NoClientAchat, true);
             }
         }
     }
