@@ -129,10 +129,13 @@ namespace EditionsSpec.Utils
 			ReportDetail.Legend = MyElement.Legend;
 			ReportDetail.RenderCulture = RenderCulture;
 			ReportDetail.Visible = HaveRightsFor(MyElement);
-			// Type is never assigned on the detail here, so this test depends on the default
-			// DetailParameter gives it.
-			if (ReportDetail.Type == ElementFieldType.Lib && ElementLibUID != null && ElementLibUID != "")
+			// Only a label element with a label UID given takes the element's type and its label
+			// query; any other detail keeps the default type DetailParameter gives it.
+			if (MyElement.Type == ElementFieldType.Lib && ElementLibUID != null && ElementLibUID != "")
+			{
+				ReportDetail.Type = MyElement.Type;
 				ReportDetail.LibRequest = EasyFindLibRequest(MyElement, ElementLibUID, true);
+			}
 			return ReportDetail;
 		}
 
