@@ -79,14 +79,14 @@ namespace norroZo.Core
         {
             get
             {
-                // This returns true as soon as any one app is of type Api, not only when all of
-                // them are. With no apps it returns false.
+                // This returns true only when every app is of type Api. With no apps it returns
+                // false.
                 foreach (AppInfo aInfo in AppsInfo)
                 {
-                    if (aInfo.Type == AppInfo.AppType.Api)
-                        return true;
+                    if (aInfo.Type != AppInfo.AppType.Api)
+                        return false;
                 }
-                return false;
+                return AppsInfo.Length > 0;
             }
         }
 
@@ -604,7 +604,8 @@ namespace norroZo.Core
         {
             HashSet<string> apps = new HashSet<string>();
             foreach (string app in GetAppAccessAppsId())
-                apps.Add(app);
+                if (app != "")
+                    apps.Add(app);
             apps.Add(appId);
             _App["apps_id"] = string.Join(",", apps);
             ClearCaches();
