@@ -599,7 +599,7 @@ namespace norroZo.IMail
             foreach (TClassTable Tbl in (TClassTable)_Message.GetTables("imessageprofil"))
             {
                 if (Tbl["no_profil"].ToString() == no_profil)
-                    return (bool)Tbl["shown"];
+                    return Convert.ToBoolean(Tbl["shown"]);
             }
             return false;
         }
@@ -844,7 +844,7 @@ namespace norroZo.IMail
                             FileStream fs = null;
                             try
                             {
-                                fs = new FileStream(pj.AttachmentDataSourceFilename, FileMode.Open);
+                                fs = new FileStream(pj.AttachmentDataSourceFilename, FileMode.Open, FileAccess.Read);
                                 byte[] Block = new byte[BlockSize];
                                 int Byte = 1;
 
@@ -957,7 +957,7 @@ namespace norroZo.IMail
                                     }
                                     else
                                     {
-                                        fs = new FileStream(pj.AttachmentDataSourceFilename, FileMode.Open);
+                                        fs = new FileStream(pj.AttachmentDataSourceFilename, FileMode.Open, FileAccess.Read);
                                     }
                                     byte[] Block = new byte[BlockSize];
                                     int nbBytes = 1;
@@ -1095,7 +1095,7 @@ namespace norroZo.IMail
 
         public void SystemSendWF(ContexteMetier ContexteMetier, TypeInfoSyst Type, params string[] exceptProfils)
         {
-            string[] profilsNos = RemoveFromProfilList(GetProfilsForSystemAlert(ContexteMetier, Type, (string)null), null);
+            string[] profilsNos = RemoveFromProfilList(GetProfilsForSystemAlert(ContexteMetier, Type, (string)null), exceptProfils);
 
             if (profilsNos.Length == 0)
             {
@@ -1108,7 +1108,7 @@ namespace norroZo.IMail
 
         public void SystemSendWF(ContexteMetier ContexteMetier, TypeInfoSyst Type, List<string> NoProfils, params string[] exceptProfils)
         {
-            string[] profilsNos = RemoveFromProfilList(GetProfilsForSystemAlert(ContexteMetier, Type, NoProfils), null);
+            string[] profilsNos = RemoveFromProfilList(GetProfilsForSystemAlert(ContexteMetier, Type, NoProfils), exceptProfils);
 
             if (profilsNos.Length == 0)
             {
@@ -1121,7 +1121,7 @@ namespace norroZo.IMail
 
         public void SystemSendWF(ContexteMetier ContexteMetier, TypeInfoSyst Type, string NoMag, params string[] exceptProfils)
         {
-            string[] profilsNos = RemoveFromProfilList(GetProfilsForSystemAlert(ContexteMetier, Type, NoMag), null);
+            string[] profilsNos = RemoveFromProfilList(GetProfilsForSystemAlert(ContexteMetier, Type, NoMag), exceptProfils);
 
             if (profilsNos.Length == 0)
             {
@@ -1540,7 +1540,7 @@ namespace norroZo.IMail
             pos = ret.IndexOf("</body>");
             if (pos >= 0)
             {
-                ret = ret.Substring(0, pos - 1);
+                ret = ret.Substring(0, pos);
             }
             ret = ret.Replace("{{sender_name}}", FormatString.StylePrenom(SenderName));
             ret = ret.Replace("{{product_name}}", LoadPack.ProductName);
