@@ -102,6 +102,35 @@ namespace norroZo.Tests
 		}
 
 		/// <summary>
+		/// A model that zips its attachments delivers the zip of the attachment.
+		/// </summary>
+		[Fact]
+		public void A_model_that_zips_its_attachments_delivers_them_zipped()
+		{
+			long mag = Magasin("Magasin", 0);
+			ContexteReplicateur marie = Utilisateur("marie" + mag, mag, out long prof);
+			string depot = Path.Combine(Path.GetTempPath(), "depot" + mag), piece = Path.GetTempFileName();
+			Directory.CreateDirectory(depot);
+			File.WriteAllText(piece, "ref;qte\n42;3\n");
+			try
+			{
+				UMessage msg = new UMessage(new UMessageModele { Subject = "Inventaire", BigBody = "Ci-joint.", ZipAttachement = true });
+				msg.AddRecipient("file://" + depot);
+				msg.AddAttachment(UMessageAttachment.CreateFromFile(piece, "inventaire.csv"));
+				msg.Send(marie);
+				Assert.Equal(1, _Daemon.RunQueuedWorks(DateTime.UtcNow));
+				string zip = Assert.Single(Directory.GetFiles(depot));
+				Assert.EndsWith(".zip", zip);
+				Assert.Equal("PK", System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(zip), 0, 2));
+			}
+			finally
+			{
+				Directory.Delete(depot, true);
+				File.Delete(piece);
+			}
+		}
+
+		/// <summary>
 		/// A message sent in the store's name warns the system alerts' profiles of its temporary error;
 		/// with none, its run throws, and the work due with it still runs.
 		/// </summary>

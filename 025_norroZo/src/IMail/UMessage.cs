@@ -458,27 +458,31 @@ namespace norroZo.IMail
             {
                 UMessageAttachment replicated = attach.Clone();
                 replicated.Name = ResolveBalises(ctx, replicated.Name);
-                // Each attachment gets a fresh GUID name under the spool folder on the replicator,
-                // so two messages that use the same file name never overwrite each other.
-                replicated.DataFilename = "spool/umessage/" + Guid.NewGuid().ToString();
-                ctx.SendFilesToReplicateur(attach.DataFilename, replicated.DataFilename);
                 // Going through AddAttachment means the copy is zipped again if the model asks for
                 // it. Placeholders in the name are resolved first, so the zip entry carries the
                 // final name.
                 newMessage.AddAttachment(replicated);
-                // The local source file is deleted only after it has been sent to the replicator.
-                if (replicated.DeleteAfterSent)
-                    File.Delete(attach.DataFilename);
+                UMessageAttachment added = newMessage._Attachments[newMessage._Attachments.Count - 1];
+                string localFile = added.DataFilename;
+                // Each attachment gets a fresh GUID name under the spool folder on the replicator,
+                // so two messages that use the same file name never overwrite each other.
+                added.DataFilename = "spool/umessage/" + Guid.NewGuid().ToString();
+                ctx.SendFilesToReplicateur(localFile, added.DataFilename);
+                // The local file is deleted only after it has been sent to the replicator.
+                if (added.DeleteAfterSent)
+                    File.Delete(localFile);
             }
             foreach (var attach in _LinkedResources)
             {
                 UMessageAttachment replicated = attach.Clone();
                 replicated.Name = ResolveBalises(ctx, replicated.Name);
-                replicated.DataFilename = "spool/umessage/" + Guid.NewGuid().ToString();
-                ctx.SendFilesToReplicateur(attach.DataFilename, replicated.DataFilename);
                 newMessage.AddLinkedResource(replicated);
-                if (replicated.DeleteAfterSent)
-                    File.Delete(attach.DataFilename);
+                UMessageAttachment added = newMessage._LinkedResources[newMessage._LinkedResources.Count - 1];
+                string localFile = added.DataFilename;
+                added.DataFilename = "spool/umessage/" + Guid.NewGuid().ToString();
+                ctx.SendFilesToReplicateur(localFile, added.DataFilename);
+                if (added.DeleteAfterSent)
+                    File.Delete(localFile);
             }
 
             if (systemName != null && systemName != "")
@@ -978,7 +982,7 @@ namespace norroZo.IMail
                         case "d": ev.Value = string.Format("{0:00}", now.Day); break;
                         // DayOfWeek is an enum, so the "00" format does not apply to it. The day
                         // name is written out instead of a number.
-                        case "j": ev.Value = string.Format("{0:00}", now.DayOfWeek); break;
+                        case "j": ev.Value = now.DayOfWeek.ToString(); break;
                         case "ja": ev.Value = string.Format("{0:000}", now.DayOfYear); break;
                         case "h": ev.Value = string.Format("{0:00}", now.Hour); break;
                         // The cursor is restored afterwards, so this value belongs to the resolve
