@@ -284,6 +284,12 @@ namespace norroZo.IMail
                         while (s_recipients.Count > 0 && localRecipients.Count < nb_traitements)
                             localRecipients.Add(s_recipients.Dequeue());
 
+                        var sharedCfg = ctx.Daemon.Config.RemoteConfiguration;
+                        var savedHost = sharedCfg.SmtpHost;
+                        var savedPort = sharedCfg.SmtpPort;
+                        var savedSsl = sharedCfg.SmtpSSL;
+                        var savedUser = sharedCfg.SmtpUser;
+                        var savedPassword = sharedCfg.SmtpPassword;
                         try
                         {
                             var cfg = ctx.Daemon.Config.RemoteConfiguration;
@@ -421,7 +427,9 @@ namespace norroZo.IMail
                                 {
                                     string rec = s_recipients.Dequeue();
                                     localRecipients.Add(rec);
-                                    omsg.To.Add(GetMailAddress(rec.Replace("mail://", "")));
+                                    string cleaned = CleanRecipient(rec);
+                                    if (cleaned != "")
+                                        omsg.To.Add(GetMailAddress(cleaned));
                                 }
 
                                 // Set mail message attachments...
@@ -469,6 +477,14 @@ namespace norroZo.IMail
                         catch (Exception err)
                         {
                             bouncingList.Add(new UMessage.Bouncing(err, localRecipients.ToArray(), true));
+                        }
+                        finally
+                        {
+                            sharedCfg.SmtpHost = savedHost;
+                            sharedCfg.SmtpPort = savedPort;
+                            sharedCfg.SmtpSSL = savedSsl;
+                            sharedCfg.SmtpUser = savedUser;
+                            sharedCfg.SmtpPassword = savedPassword;
                         }
                     }
                     finally
