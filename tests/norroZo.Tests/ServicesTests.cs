@@ -130,6 +130,14 @@ namespace norroZo.Tests
 			}
 		}
 
+		[Fact]
+		public void A_french_mobile_typed_without_its_zero_or_its_plus_gets_the_french_prefix()
+		{
+			Assert.Equal("+33612345678", UMessageSMS.IntPhoneNumber("06 12 34 56 78", "fr-FR"));
+			Assert.Equal("+33612345678", UMessageSMS.IntPhoneNumber("6 12 34 56 78", "fr-FR"));
+			Assert.Equal("+33612345678", UMessageSMS.IntPhoneNumber("33 6 12 34 56 78", "fr-FR"));
+		}
+
 		/// <summary>
 		/// A message sent in the store's name warns the system alerts' profiles of its temporary error;
 		/// with none, its run throws, and the work due with it still runs.

@@ -44,9 +44,13 @@ namespace norroZo.IMail
             switch (isoPays)
             {
                 case "fr-FR":
-                    // The first character is dropped as the national trunk prefix, whatever it is,
-                    // so "0612345678" gives "+33612345678".
-                    return "+33" + phoneNumber.Substring(1);
+                    // A leading 0 is dropped as the national trunk prefix, so "0612345678" gives
+                    // "+33612345678"; "33612345678" and "612345678" give the same result.
+                    if (phoneNumber.StartsWith("0"))
+                        return "+33" + phoneNumber.Substring(1);
+                    if (phoneNumber.StartsWith("33") && phoneNumber.Length == 11)
+                        return "+" + phoneNumber;
+                    return "+33" + phoneNumber;
                 case "fr-BE":
                     return "+32" + phoneNumber.Substring(1);
                 case "fr-CH":
