@@ -42,8 +42,8 @@ namespace norroZo
             };
             EvApresSauvegardeAvantCommit += (sender, e) =>
             {
-                // Acts only when the country or province name changed. The tax name audit
-                // therefore happens only together with such a change.
+                // Replication acts only when the country or province name changed. The tax name
+                // audit happens on every save of an existing country that changed a tax name.
                 if (_Pays.IsPrimaryKey && _Pays.GetIsModifDonnee("pays", "province"))
                 {
                     // Stores are sent to replication when their country's name changes. No
@@ -66,9 +66,10 @@ namespace norroZo
                             jsonReplic.Add(new RepGestionBase.Replication.InsRevEntite(new RepGestionBase.Replication.Field("no_societe", no_magasin)));
                         e.ContexteMetier.SendToReplicateur(jsonReplic);
                     }
+                }
+                if (_Pays.IsPrimaryKey)
                     foreach(string[] s in logs)
                         e.ContexteMetier.Logs.NF525.Audit270_ModificationParametre(LoadPack.StringFormat("{0} du pays {1}{2}", s[0], GetPaysPays(), GetPaysProvince() != "" ? ", "+GetPaysProvince() : ""), s[1], s[2]);
-                }
             };
         }
 
@@ -243,7 +244,7 @@ namespace norroZo
                 while (r.DataReader.Read())
                     if (numero.StartsWith(r.DataReader.GetString(0)))
                     {
-                        no_pays = r.DataReader.GetString(1);
+                        no_pays = Convert.ToString(r.DataReader.GetValue(1));
                         return;
                     }
             });
@@ -288,8 +289,8 @@ namespace norroZo
         {
             if (numero == null || numero == "") return false;
             // A '+' number that does not start with this country's prefix is handed to the country
-            // that matches it. If this prefix is null, StartsWith throws ArgumentNullException.
-            if (TelephoneAuFormatInternational(numero) && !numero.StartsWith(GetPaysPrefixTelephoneInternational()))
+            // that matches it. A null prefix is treated as an empty one.
+            if (TelephoneAuFormatInternational(numero) && !numero.StartsWith(GetPaysPrefixTelephoneInternational() ?? ""))
             {
                 var paysCorrespondant = ObtenirPaysCorrespondantAuNumeroTelephone(ctx, numero);
                 return paysCorrespondant != null && !paysCorrespondant.IsCreation() && paysCorrespondant.EstUnPortable(ctx, numero);

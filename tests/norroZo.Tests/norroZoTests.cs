@@ -176,6 +176,7 @@ namespace norroZo.Tests
 			pays.SetPaysFormatTelMobile("+33 6 00 00 00 00");
 			pays.Sauvegarde(_Ctx);
 			long no = Poser("pays", pays.GetNoPays());
+			Assert.Equal("+33", MetierPays.ObtenirPaysCorrespondantAuNumeroTelephone(_Ctx, "+33612345678").GetPaysPrefixTelephoneInternational());
 			string mobile = (string)Sql("SELECT regextel1 FROM pays WHERE no_pays = @p0", no);
 			string fixe = (string)Sql("SELECT regextel2 FROM pays WHERE no_pays = @p0", no);
 			Assert.Matches(mobile, "06 12 34 56 78");
