@@ -38,7 +38,7 @@ namespace norroZo.Parametre
 FROM magasinphoto as mp LEFT JOIN(
 SELECT no_photo, no_sequencephoto FROM listesequencephoto as lp  ORDER BY index
 ) as ls USING(no_sequencephoto) WHERE mp.no_magasin = m.no_magasin and mp.type = 3) as logosmagasin
-FROM magasin as m ", "magasin"),
+FROM magasin as m ", "magasin", "magasinphoto", "listesequencephoto"),
                 CreateCommonCache<Societe>(cacheStore, "societes", "SELECT * FROM societe", "societe"),
                 CreateCommonCache<Monnaie>(cacheStore, "monnaies", "SELECT * FROM monnaies", "monnaies"),
                 CreateCommonCache<Pays>(cacheStore, "pays", "SELECT * FROM pays", "pays"),
