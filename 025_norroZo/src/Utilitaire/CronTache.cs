@@ -172,7 +172,7 @@ namespace norroZo.Utilitaire
                                 ziped = f2.Name + ".zip";
 
                             string targetZip = f.DirectoryName + "\\" + ziped;
-                            using (var strm = new FileStream(targetZip, FileMode.OpenOrCreate))
+                            using (var strm = new FileStream(targetZip, FileMode.Create))
                             {
                                 using (var z = new ZipSecurizedArchive(strm))
                                 {
@@ -417,7 +417,7 @@ namespace norroZo.Utilitaire
                 tache.PluginEntryName = "RepDaemon|RepDaemon.TachesCron.SearchUpdate";
                 tache.Flags |= CronTabOptions.SystemTask | CronTabOptions.SendOnlyWhenError;
                 tache.SendReportTo = User;
-                tache.ExecutionPlan = "0 6 * 1 * *";
+                tache.ExecutionPlan = "0 6 * * * 1";
                 tache.NoProfil = No_Profil;
                 tache.Libelle = LoadPack.Translate("Recherche de mises à jour");
                 instrs.Add(tache.InstructionSave());
@@ -426,7 +426,7 @@ namespace norroZo.Utilitaire
             tache = new CronTache();
             tache.PluginEntryName = "RepDaemon|RepDaemon.TachesCron.BDDMaintenance";
             tache.Flags |= CronTabOptions.SystemTask | CronTabOptions.SendOnlyWhenError;
-            tache.ExecutionPlan = "0 7 * 1 * *";
+            tache.ExecutionPlan = "0 7 * * * 1";
             tache.NoProfil = No_Profil;
             tache.Libelle = LoadPack.Translate("Maintenance hebdomadaire de la base");
             instrs.Add(tache.InstructionSave());
