@@ -237,6 +237,7 @@ namespace norroZo.Tests
 				Assert.Equal("EXT-42", articles.Interne2Externe(_Ctx, 42));
 				Assert.Equal(43, articles.Externe2Interne(_Ctx, "EXT-43"));
 				articles.Set(_Ctx, 42, "EXT-42B");
+				Assert.Equal(0, articles.Externe2Interne(_Ctx, "EXT-42"));
 				Assert.Equal(2L, Sql("SELECT count(*) FROM mega_mappage_item i JOIN mega_mappage_category c USING (no_mega_mappage_category) JOIN mega_mappage_map m USING (no_mega_mappage_map) WHERE m.nom = @p0", nom));
 			}
 			// Another reader of the same map finds the mappings in the base

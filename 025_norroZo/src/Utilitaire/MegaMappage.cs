@@ -61,6 +61,7 @@ namespace norroZo.Utilitaire
             MegaMappageCategory category = null;
             // The category is looked up in memory first. On a miss it is read from the database,
             // and inserted if it does not exist there either.
+            lock (_Categories)
             if (!_Categories.TryGetValue(categoryName, out category))
             {
                 ctx.SQLReader(string.Format("SELECT no_mega_mappage_category FROM mega_mappage_category WHERE no_mega_mappage_map = {0} AND nom = '{1}'", _NoInterne, FfSql.SqlEscape(categoryName)), result =>
@@ -77,8 +78,8 @@ namespace norroZo.Utilitaire
                 }
                 if (category != null)
                 {
-                    // TryAdd keeps whichever instance got in first. Two callers missing at the
-                    // same moment can each build an instance, and only one of them is kept.
+                    // Callers missing at the same moment wait on the lock, so only one instance
+                    // is built and added.
                     _Categories.TryAdd(categoryName, category);
                 }
             }
@@ -355,6 +356,10 @@ namespace norroZo.Utilitaire
                         _CacheOut2In.TryRemove(cachedExterne, out nointerneToKill);
                     }
                     _CacheIn2Out.TryRemove(no_interne, out noExterenToKill);
+                    if (no_externe != null && (no_interne == 0 || modeOR) && _CacheOut2In.TryRemove(no_externe, out nointerneToKill))
+                    {
+                        _CacheIn2Out.TryRemove(nointerneToKill, out noExterenToKill);
+                    }
                 }
                 SetCustomVolatilePropertyForNoInterne(ctx, no_interne, null);
                 InstructionDeleteWithCondition instruction = null;
@@ -407,9 +412,15 @@ namespace norroZo.Utilitaire
                 // stay null and every read goes to the database.
                 if (_CacheIn2Out != null)
                 {
+                    string oldExterne;
+                    long oldInterne;
+                    if (_CacheIn2Out.TryGetValue(no_interne, out oldExterne))
+                    {
+                        _CacheOut2In.TryRemove(oldExterne, out oldInterne);
+                    }
                     _CacheIn2Out.AddOrUpdate(no_interne, no_externe, (k, o) => { return no_externe; });
-                    // An old external code for this number is left in _CacheOut2In, still pointing
-                    // at the number.
+                    // An old external code for this number has been dropped from _CacheOut2In
+                    // above.
                     _CacheOut2In.AddOrUpdate(no_externe, no_interne, (k, o) => { return no_interne; });
                 }
                 // The row is inserted, or updated if it already exists. The database write goes
@@ -443,7 +454,15 @@ namespace norroZo.Utilitaire
                     _Mode = mode;
                     break;
                 case MegaMappageMode.Cached:
-                    _Mode = mode;
+                    ctx.ProgressTraitment.CancelableEnterMonitor(_SyncObj);
+                    try
+                    {
+                        _Mode = mode;
+                    }
+                    finally
+                    {
+                        Monitor.Exit(_SyncObj);
+                    }
                     break;
                 default:
                     throw new NotSupportedException();
@@ -460,8 +479,8 @@ namespace norroZo.Utilitaire
                 {
                     return;
                 }
-                _CacheIn2Out = new ConcurrentDictionary<long, string>();
-                _CacheOut2In = new ConcurrentDictionary<string, long>();
+                var cacheIn2Out = new ConcurrentDictionary<long, string>();
+                var cacheOut2In = new ConcurrentDictionary<string, long>();
                 // If the same external code appears under two internal numbers, TryAdd keeps the
                 // first row read in the reverse map.
                 ctx.SQLReader(string.Format("SELECT no_interne, no_externe FROM mega_mappage_item WHERE no_mega_mappage_category = {0}", _NoInterne), result =>
@@ -469,9 +488,11 @@ namespace norroZo.Utilitaire
                     Int64 no_interne = result.DataReader.GetInt64(0);
                     string no_externe = result.DataReader.GetString(1);
 
-                    _CacheIn2Out.TryAdd(no_interne, no_externe);
-                    _CacheOut2In.TryAdd(no_externe, no_interne);
+                    cacheIn2Out.TryAdd(no_interne, no_externe);
+                    cacheOut2In.TryAdd(no_externe, no_interne);
                 });
+                _CacheIn2Out = cacheIn2Out;
+                _CacheOut2In = cacheOut2In;
             }
             finally
             {
