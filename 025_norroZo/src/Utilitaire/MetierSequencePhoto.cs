@@ -117,7 +117,14 @@ namespace norroZo.Utilitaire
         public static Image GetPhotoImage(ContexteMetier ctx, long noPhoto, PhotoSize photoSize = PhotoSize.Full)
         {
             using (var stream = GetPhotoStream(ctx, Convert.ToInt64(noPhoto), photoSize))
-                return stream != null ? Image.FromStream(stream) : null;
+            {
+                if (stream == null)
+                    return null;
+                var memory = new MemoryStream();
+                stream.CopyTo(memory);
+                memory.Seek(0, SeekOrigin.Begin);
+                return Image.FromStream(memory);
+            }
         }
 
         public static Image GetPhotoImage(ContexteMetier ctx, string noPhoto, PhotoSize photoSize = PhotoSize.Full)
@@ -170,6 +177,7 @@ namespace norroZo.Utilitaire
             _FetchPhotoMutex.Wait();
             try
             {
+                AssureDirectoryExists(System.IO.Path.GetDirectoryName(imgName));
                 using (var dst = System.IO.File.OpenWrite(imgName))
                     await src.CopyToAsync(dst).ConfigureAwait(false);
             }
@@ -284,9 +292,9 @@ namespace norroZo.Utilitaire
                 if (filename != null)
                     return filename;
 
-                // This tests the parameter and not resolvedPhotoSize. A null parameter also enters
-                // this branch, even if the user setting resolves to Full.
-                if (photoSize != PhotoSize.Full)
+                // This tests resolvedPhotoSize, so a null parameter whose user setting resolves to
+                // Full skips this branch.
+                if (resolvedPhotoSize != PhotoSize.Full)
                 {
                     var original = CheckPhotoFileExists(ctx.Daemon, noPhoto, PhotoSize.Full);
                     if (original != null)
@@ -322,7 +330,7 @@ namespace norroZo.Utilitaire
                     var originalDb = await _RetrieveFromDbAsync(ctx, noPhoto).ConfigureAwait(false);
                     if (originalDb != null)
                     {
-                        if (photoSize != PhotoSize.Full)
+                        if (resolvedPhotoSize != PhotoSize.Full)
                         {
                             try
                             {
@@ -884,7 +892,7 @@ namespace norroZo.Utilitaire
             {
                 MagicNumber MagicListPhoto = null;
                 foreach (TClassTable ClassTable in ((TClassTable)_SequencePhoto.GetTables("listesequencephoto")))
-                    if ((long)ClassTable["no_photo"] == No_Photo)
+                    if (ClassTable["no_photo"] != null && (long)ClassTable["no_photo"] == No_Photo)
                     {
                         MagicListPhoto = ClassTable.MagicNumber;
                         break;
