@@ -136,6 +136,10 @@ namespace evroBex.Tests
 			Assert.Equal(MetierCdeClient.CdeClientState.Nouvelle, Etat(livree));
 			MetierCdeClient lue = MetierCdeClient.LoadFromCdeClient(_B.Ctx, livree);
 			Assert.Equal(40m, lue.GetSiDetCdeClis(true).Single().PVTTC);
+			// Its total follows a change of the ordered quantity
+			Assert.Equal(40m, lue.TotalTtc);
+			lue.GetSiDetCdeClis(true).Single().QteCde = 2;
+			Assert.Equal(80m, lue.TotalTtc);
 			Assert.NotEqual(MetierCdeClient.LoadFromCdeClient(_B.Ctx, annulee).CodeCdeFormated, lue.CodeCdeFormated);
 
 			// The sale of the ordered article delivers the order

@@ -433,7 +433,7 @@ namespace evroBex.CdeClient
 				set
 				{
 					_SiDetCdeCli["qte_cde"] = value;
-					_SiLigCdeCli._MetierCdeClient.totalvalide = true;
+					_SiLigCdeCli._MetierCdeClient.totalvalide = false;
 				}
 			}
 
@@ -1419,6 +1419,7 @@ namespace evroBex.CdeClient
 			{
 				List<string> lot = ctx.SqlList<string>(
 					"SELECT no_si_entcdecli FROM si_entcdecli WHERE typecommande = 1 AND etat < 40 AND quarantaine = 0 AND date_annulation IS NOT NULL AND date_annulation < NOW() LIMIT 50");
+				nos = lot.Count > 0 ? lot : null;
 				if (lot.Count > 0)
 				{
 					foreach (var cde in LoadFromCdeClients(ctx, lot))
