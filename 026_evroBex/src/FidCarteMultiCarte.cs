@@ -16,7 +16,7 @@ namespace evroBex
 
 		public void AddAnnulation(MetierDebit MetierDebit)
 		{
-			if (MetierDebit.GetAnnulation())
+			if (MetierDebit.GetAnnulation() && MetierDebit.MetierCarteClient != null)
 			{
 				bool hasCarte = false;
 
