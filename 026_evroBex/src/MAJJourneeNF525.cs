@@ -291,6 +291,8 @@ namespace evroBex
                                 cTailles.Qte = qterendacc;
                                 cTailles.No_LibTaille = Convert.ToInt64(no_libtaille);
                                 dicLignes[key].Tailles.Add(no_articlerp, cTailles);
+                                qtestockrp -= qterendacc;
+                                info.Stock -= qterendacc;
                             }
                         }
                     }
