@@ -383,7 +383,7 @@ namespace evroBex
                 listErreur.Add(2);
             }
 
-            if (GetCPCarteDateDepart() < GetCPCarteDateEmit() || (GetCPCarteDateValidite() != null && GetCPCarteDateDepart() > GetCPCarteDateValidite().Value))
+            if (_CPCarte["date_depart"] != null && (GetCPCarteDateDepart() < GetCPCarteDateEmit() || (GetCPCarteDateValidite() != null && GetCPCarteDateDepart() > GetCPCarteDateValidite().Value)))
             {
                 listErreur.Add(3);
             }
@@ -589,8 +589,6 @@ namespace evroBex
             public static PagedResult<WebConnectCartePrePayeeClient> Load(RepGestionBase.ContexteMetier ctx, string prefix, IEnumerable<long> noClients = null, string codeCartePrePayee = null, DateTime? derniereDateModif = null, bool seulementLesValides = true, bool exclureLesQuarantaines = true, PagerConfig pager = null)
             {
                 List<string> conds = new List<string>();
-                // Quarantined rows are always excluded, whatever exclureLesQuarantaines says.
-                conds.Add("b.quarantaine = 0");
                 if (seulementLesValides) conds.Add("@@EstValide = true");
                 if (exclureLesQuarantaines) conds.Add("@@Quarantaine = false");
                 // The code is matched against the trimmed stored code, so the caller must pass it
