@@ -347,11 +347,11 @@ namespace evroBex
         {
             TClassTables _Point = _CPParam.GetTables("cp_magasin");
 
-            // This loop covers every row, including ones marked deleted, unlike GetMagasins. A
-            // null shop number throws.
-            foreach (TClassTable Table in (TClassTable)_Point)
+            // Only rows shown as not deleted are checked, as in GetMagasins. A row without shop
+            // number is skipped.
+            foreach (TClassTable Table in _Point.A_Afficher)
             {
-                if ((long)Table["no_magasin"] == No_Magasin)
+                if (Table["no_magasin"] != null && (long)Table["no_magasin"] == No_Magasin)
                 {
                     return (true);
                 }

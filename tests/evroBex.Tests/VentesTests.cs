@@ -188,6 +188,9 @@ namespace evroBex.Tests
 			paiement.SetNomLogiciel("caisse test");
 			paiement.Sauvegarde(_B.Ctx);
 			Assert.Equal(20m, (decimal)_B.Sql("SELECT valeur FROM cp_carte WHERE no_cp_carte = @p0", carte));
+			// Taken off the store, the card type is no longer sold there
+			type.SetMagasin(new List<long>());
+			Assert.False(type.IsMagasin(Base.Magasin));
 		}
 		[Fact]
 		public void An_unbalanced_sale_is_refused_and_nothing_is_written()
