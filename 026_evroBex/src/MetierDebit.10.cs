@@ -147,6 +147,7 @@ namespace evroBex
 					mdebit.SetLigVteLibelle(Memo);
 
 				// Détails vente
+				if (Details != null)
 				foreach (WebConnectDetailVente det in Details)
 				{
 					// Lines with zero quantity are skipped before any lookup, so they never fail
