@@ -432,7 +432,8 @@ namespace evroBex
 
                 MetierCPCarte mcpc = MetierCPCarte.LoadFromCPCarte(ContexteMetier, (long)No_Cp_Carte);
                 var noc = this.GetNoCritMod().Value;
-                if (MetierDebit.MetierJourneeVente._DicCritModParam[noc].IsMagasin(MetierDebit.MetierJourneeVente.GetEntVteNoMagasin()))
+                if (MetierDebit.MetierJourneeVente._DicCritModParam.ContainsKey(noc) &&
+                    MetierDebit.MetierJourneeVente._DicCritModParam[noc].IsMagasin(MetierDebit.MetierJourneeVente.GetEntVteNoMagasin()))
                 {
                     return CPCarteInitModReg(mcpc);
                 }
