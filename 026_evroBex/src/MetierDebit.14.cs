@@ -210,7 +210,7 @@ namespace evroBex
                 add { evrg += value; _ModReg["evrg"] = evrg; }
                 // The handler list is reloaded from the table before removing, so the list shared
                 // through the table stays the one source.
-                remove { evrg = (EventHandler)_ModReg["evrg"]; evrg -= value; }
+                remove { evrg = (EventHandler)_ModReg["evrg"]; evrg -= value; _ModReg["evrg"] = evrg; }
             }
             
             internal ModReg(MetierDebit MetierDebit, TClassTable ModReg) : base(ModReg)
@@ -220,7 +220,7 @@ namespace evroBex
             }
 
             public MetierDebit MetierDebit { get => _MetierDebit; }
-            public long? No_ModReg { get => (long)_ModReg["no_modreg"]; }
+            public long? No_ModReg { get => (long?)_ModReg["no_modreg"]; }
             public long No_Reglement { get => (long)_ModReg["no_reglement"]; }
             public long? No_CP_Carte { get => (long?)_ModReg["no_cp_carte"]; }
             public long? No_Monnaies { get => (long?)_ModReg.GetTable("rev_reglement")["no_monnaies"]; }
