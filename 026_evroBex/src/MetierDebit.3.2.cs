@@ -361,9 +361,9 @@ namespace evroBex
             }
             
 
-            // The label test is true only for an empty string; a null label does not require the
+            // The label test is true for an empty or null label; both require the
             // right.
-            if (remiseTotal != 0M && (GetLigVteLibelle() == "" && GetLigVteLibelle() != null))
+            if (remiseTotal != 0M && string.IsNullOrEmpty(GetLigVteLibelle()))
             {
                 QDroit q = new QDroit(CSTRights.DebitLibelleVenteRemisier, CSTRights.DebitLibelleVenteRemisier);
                 if (!ListDroitComplementaire.Contains(q))
