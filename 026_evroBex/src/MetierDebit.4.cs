@@ -553,12 +553,12 @@ namespace evroBex
                         MetierDebit MetierVenteInverse =
                             Annulation(e.ContexteMetier, (long?)this._LigVte["autoannule_no_ligvte"], (string)this._LigVte["annulationlibelle"]);
 
-                        if((bool)MetierVenteInverse._LigVte["modeecole"] != e.ContexteMetier.ModeEcoleCaisse)
+                        if(MetierVenteInverse != null && (bool)MetierVenteInverse._LigVte["modeecole"] != e.ContexteMetier.ModeEcoleCaisse)
                             throw new FENBEZO_Exception(150995097);
 
                         // The reverse sale keeps the register id of the ticket being cancelled,
                         // not the current program name.
-                        MetierVenteInverse.SetNomLogiciel("");// Annulation auto venant du nomlaogiciel courant, mais id caisse de la ligne à annuler
+                        MetierVenteInverse?.SetNomLogiciel("");// Annulation auto venant du nomlaogiciel courant, mais id caisse de la ligne à annuler
                         if (MetierVenteInverse != null)
                             MetierVenteInverse.Sauvegarde(e.ContexteMetier, false);
                     }
