@@ -233,6 +233,9 @@ namespace evroBex
 					cMetierDebit = cMetierJourneeVente.LoadAnnulationDebit(ContexteMetier, No_LigVte.Value);
 				}
 
+				// Set before CloneNew, which then leaves card values and loyalty totals to the negation below.
+				cMetierDebit._LigVte["annulation"] = true;
+
 				// When the original day no longer accepts entries, the mirror sale goes into an
 				// automatically created day instead of the original one.
 				if (cMetierJourneeVente.IsAutoriseSaisie(ContexteMetier) < 0)
@@ -779,6 +782,9 @@ namespace evroBex
 						if (!_ParamsValues.LocalComportement.OptionVente.DetaxeFlottant || modreg.Rg == 0)
 							modreg.Rg = (decimal)Montant;
 				}
+
+				if (modreg != null)
+					Montant = modreg.Rg;
 			}
 			else if (((ComportementReglement)reglement.ComportementReglement & ComportementReglement.RemiseManual) != 0)
 			{
