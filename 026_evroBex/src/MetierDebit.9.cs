@@ -157,6 +157,7 @@ namespace evroBex
                         if (ListActions.Count > 0 && ListActions[0] == 2)
                         {
                             ContexteMetier.Logs.Warning("Erreur de débit déséquilibre : \n" + metierDebit.InfoVente());
+                            ContexteMetier.RollBack();
                             return;
                         }
                         metierDebit.SetNomLogiciel(MetaComportement.Nom);
