@@ -784,7 +784,7 @@ namespace evroBex
                         // In a without-tax store the reading is the smaller of two totals in
                         // absolute value: quantity × PvUHT less RemiseCarte, or the stored total
                         // less RemiseAutoArticle.
-                        if (Math.Abs(((decimal)QT_Vte * PVUSaisie) - RemiseCarte) < Math.Abs((decimal)_DetVte["pvtht"] - RemiseAutoArticle))
+                        if (Math.Abs(((decimal)QT_Vte * PVUSaisie) - RemiseCarte) > Math.Abs((decimal)_DetVte["pvtht"] - RemiseAutoArticle))
                             return (decimal)_DetVte["pvtht"] - RemiseAutoArticle;
                         else
                             return ((decimal)QT_Vte * PVUSaisie) - RemiseCarte;
@@ -802,13 +802,13 @@ namespace evroBex
                         value = _RoundTruncate(value);
                         if (QT_Vte == 0) QT_Vte = 1;
                         // Same rule as the PVT setter, but it sets PvUHT. The comparisons here are
-                        // made against PV.
+                        // made against PvUHT.
                         if (!IsCritMod)
                         {
-                            if (PvUHT == 0.0m || Math.Abs(value / QT_Vte) > PV)
+                            if (PvUHT == 0.0m || Math.Abs(value / QT_Vte) > PvUHT)
                                 PvUHT = Math.Abs(value / QT_Vte);
                         }
-                        if (IsCritMod && PV == 0.0m)
+                        if (IsCritMod && PvUHT == 0.0m)
                             PvUHT = Math.Abs(value / QT_Vte);
 
                         // Stores the total with the sign of the quantity, as PVT does.
