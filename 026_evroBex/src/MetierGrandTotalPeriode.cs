@@ -128,10 +128,10 @@ and substring(upper(code_grandtotalperiode), 7) = '{0}') as aa where code_grandt
                 {
                     // The stored code starts with yyyyMM, so its first six characters give the
                     // year and month of the last closed period. For example, "2023041" with NUR 1
-                    // restarts at 2023-04-01, and that month is recomputed first.
-                    Jourpasse = new DateTime(Convert.ToInt32(DernierGrandTotal.Substring(0, 4)), Convert.ToInt32(DernierGrandTotal.Substring(4, 2)), 1);
+                    // restarts at 2023-05-01, the month after the last closed one.
+                    Jourpasse = new DateTime(Convert.ToInt32(DernierGrandTotal.Substring(0, 4)), Convert.ToInt32(DernierGrandTotal.Substring(4, 2)), 1).AddMonths(1);
                 }
-                if (Jourpasse >= DateEnCourt.AddMonths(-1))
+                if (Jourpasse >= DateEnCourt)
                 {
                     ctx.Logs.Info("Aucune donnée à archiver au {0:yyyyMM}", Jourpasse.Value);
                 }

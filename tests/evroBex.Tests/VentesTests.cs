@@ -105,6 +105,8 @@ namespace evroBex.Tests
 			Assert.Equal(67.5m, (decimal)_B.Sql("SELECT gtp FROM grandtotalperiode WHERE code_grandtotalperiode = @p0", code));
 			Assert.StartsWith("O\t\t", (string)_B.Sql("SELECT signature FROM grandtotalperiode WHERE code_grandtotalperiode = @p0", code));
 			Assert.True(InsArchive.VerificationGrandTotalPeriode(InsArchive.NomFichier(InsArchive.TypeGeneneration.PeriodeMensuel, code.ToString())));
+			// The next run finds the months closed: nothing to do, no error
+			Assert.False(_B.ArchivageAuto().IsError);
 		}
 		[Fact]
 		public void The_correction_task_of_the_cron_host_brings_a_changed_sales_day_up_to_date()
