@@ -1136,9 +1136,11 @@ namespace evroBex
             
             MetierDebit md = MetierJourneeVente.LoadLigVte(ContexteMetier, No_LigVte, VteExterieur, Importation).LoadDebit(ContexteMetier, No_LigVte);
             md = md.Annulation(ContexteMetier, libelle);
-            md.SetNomLogiciel(nomLogiciel);
             if (md != null)
+            {
+                md.SetNomLogiciel(nomLogiciel);
                 md.Sauvegarde(ContexteMetier);
+            }
         }
 
         public static MetierJourneeVente AutoCreateVente(ContexteMetier ContexteMetier, long no_profil, bool VteExterieur = true, bool Importation = true)
