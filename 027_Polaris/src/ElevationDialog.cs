@@ -56,7 +56,14 @@ namespace Polaris
 			processInfo.UseShellExecute = true;
 			processInfo.Verb = "runas";
 
-			Process.Start(processInfo);
+			try
+			{
+				Process.Start(processInfo);
+			}
+			catch (Win32Exception)
+			{
+				return;
+			}
 			DialogResult = DialogResult.OK;
 		}
 
