@@ -101,8 +101,8 @@ namespace Polaris
                 g = System.Drawing.Graphics.FromImage(p);
                 ptr2 = g.GetHdc();
                 // 0xCC0020 is the raster operation that copies the source as is. The pixels land
-                // at (nX,nY) in the bitmap while the source is read from (0,0).
-                Gdi32.BitBlt(ptr2, nX, nY, num2, num1, ptr1, 0, 0, 0xCC0020);
+                // at (0,0) in the bitmap while the source is read from (nX,nY).
+                Gdi32.BitBlt(ptr2, 0, 0, num2, num1, ptr1, nX, nY, 0xCC0020);
                 // The HDC must be released before Graphics is used again for drawing; GDI+ calls
                 // fail while it is held.
                 g.ReleaseHdc(ptr2);
