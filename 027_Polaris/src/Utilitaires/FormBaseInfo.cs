@@ -97,7 +97,7 @@ namespace Polaris.Utilitaires
             this.bListView1.Items.AddTree(parent3, parent2);
             BListViewItem listViewItem1 = new BListViewItem("Index");
             this.bListView1.Items.AddTree(listViewItem1, parent3);
-            for (int index = 0; index < descriptionRelation.Index.Length; ++index)
+            for (int index = 0; index < descriptionRelation.Index.Length && descriptionRelation.Index[index] >= 0; ++index)
               this.bListView1.Items.AddTree(new BListViewItem(string.Format("{0} ({1}) NoNull = {2}", (object) infoTable.Champs[descriptionRelation.Index[index]].Nom, (object) infoTable.Champs[descriptionRelation.Index[index]].TypeChamp, (object) infoTable.Champs[descriptionRelation.Index[index]].NotNull)), listViewItem1);
             BListViewItem parent4 = new BListViewItem(descriptionRelation.ForeignTable);
             this.bListView1.Items.AddTree(parent4, parent3);
@@ -106,7 +106,7 @@ namespace Polaris.Utilitaires
             // ForeignIndex holds positions in the foreign table's Champs, so field names are read
             // from that table, looked up by name, not from infoTable.
             InfoTable infoTable1 = infoTables.ReturnObject(descriptionRelation.ForeignTable);
-            for (int index = 0; index < descriptionRelation.ForeignIndex.Length; ++index)
+            for (int index = 0; index < descriptionRelation.ForeignIndex.Length && descriptionRelation.ForeignIndex[index] >= 0; ++index)
               this.bListView1.Items.AddTree(new BListViewItem(string.Format("{0} ({1}) NoNull = {2}", (object) infoTable1.Champs[descriptionRelation.ForeignIndex[index]].Nom, (object) infoTable1.Champs[descriptionRelation.ForeignIndex[index]].TypeChamp, (object) infoTable1.Champs[descriptionRelation.ForeignIndex[index]].NotNull)), listViewItem2);
             this.bListView1.Items.AddTree(new BListViewItem(string.Format("Update : {0}", (object) descriptionRelation.TypeUpdate)), parent3);
             this.bListView1.Items.AddTree(new BListViewItem(string.Format("Delete : {0}", (object) descriptionRelation.TypeDelete)), parent3);
