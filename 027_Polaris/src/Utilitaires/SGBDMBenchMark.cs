@@ -73,27 +73,32 @@ namespace Polaris.Utilitaires
                 Random RandomGenerator = new Random(Thread.CurrentThread.ManagedThreadId);
                 while (this.TestInProgress)
                 {
-                    // Locking on the form serialises every virtual user, so only one query runs at
-                    // a time across all threads; NbQueries is incremented inside the same lock,
-                    // which keeps the count consistent with UpdateUI reading it.
+                    // Only the NbQueries increment is locked, so the virtual users run their
+                    // queries in parallel while the count stays consistent with UpdateUI reading it.
                     lock (this)
                     {
                         this.NbQueries++;
-                        // Each query gets " LIMIT 1" appended, so every entry in Queries must be a
-                        // statement that accepts a trailing LIMIT clause; adding one that already
-                        // ends in LIMIT or ORDER-less syntax the server rejects will throw and
-                        // stop the whole test.
-                        DesignProgress.Traitment Obj = new LienSGBDM.SQLReader(this.Queries[RandomGenerator.Next(0, this.Queries.Length)]+" LIMIT 1");
-                        Obj.ThrowErrors = true;
-                        Obj.Execute();
                     }
+                    // Each query gets " LIMIT 1" appended, so every entry in Queries must be a
+                    // statement that accepts a trailing LIMIT clause; adding one that already
+                    // ends in LIMIT or ORDER-less syntax the server rejects will throw and
+                    // stop the whole test.
+                    DesignProgress.Traitment Obj = new LienSGBDM.SQLReader(this.Queries[RandomGenerator.Next(0, this.Queries.Length)]+" LIMIT 1");
+                    Obj.ThrowErrors = true;
+                    Obj.Execute();
                 }
             }
             catch
             {
                 // Any failed query ends the test for everyone; StopTest touches controls, so it is
                 // marshalled to the UI thread rather than called from this worker.
-                this.BeginInvoke(new ThreadStart(this.StopTest));
+                try
+                {
+                    this.BeginInvoke(new ThreadStart(this.StopTest));
+                }
+                catch (InvalidOperationException)
+                {
+                }
             }
         }
         private void StopTest()
@@ -130,6 +135,7 @@ namespace Polaris.Utilitaires
             for (int i = 0; i < this.TestThreads.Length; i++)
             {
                 this.TestThreads[i] = new Thread(new ThreadStart(this.VirtualUser));
+                this.TestThreads[i].IsBackground = true;
             }
             foreach (Thread thread in this.TestThreads)
             {
@@ -210,6 +216,15 @@ namespace Polaris.Utilitaires
         private void vTimer2_Tick(object sender, EventArgs e)
         {
             this.UpdateUI();
+        }
+
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            if (this.TestInProgress)
+            {
+                this.StopTest();
+            }
+            base.OnFormClosed(e);
         }
 
         protected override void Dispose(bool disposing)
