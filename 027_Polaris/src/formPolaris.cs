@@ -1399,6 +1399,7 @@ public class formPolaris : VForm
 		this.timerIsolationMode.Interval = 1000;
 		this.timerIsolationMode.Tick += new System.EventHandler(timerIsolationMode_Tick);
 		this.vParamLecture.Interval = 1000;
+		this.vParamLecture.Tick += new System.EventHandler(vparamLecture_Tick);
 		this.panel1.BackColor = System.Drawing.SystemColors.Control;
 		this.panel1.Controls.Add(this.vGroupConnect);
 		this.panel1.Controls.Add(this.toolStripBox);
