@@ -83,12 +83,14 @@ namespace Port
 
         /// <summary>
         /// _Mutex stays entered until Close exits it, so each Open must be matched by a Close on
-        /// the same thread.
+        /// the same thread; an Open that throws exits it before the exception leaves.
         /// </summary>
         public virtual void Open()
         {
             System.Threading.Monitor.Enter(_Mutex);
 
+            try
+            {
             lock (_MutexOpen)
             {
                 if (_OpenPort.ContainsKey(_OptionLPT.PortName))
@@ -129,6 +131,12 @@ namespace Port
                     _OpenPort.Add(_OptionLPT.PortName, g);
                 }
             }
+            }
+            catch
+            {
+                System.Threading.Monitor.Exit(_Mutex);
+                throw;
+            }
         }
 
         /// <summary>
@@ -165,9 +173,10 @@ namespace Port
             }
             finally
             {
-                // Releases the lock taken in Open; calling Close with no Open on this thread
-                // throws SynchronizationLockException.
-                System.Threading.Monitor.Exit(_Mutex);
+                // Releases the lock taken in Open; after an Open that threw, or with no Open on
+                // this thread, there is nothing to release.
+                if (System.Threading.Monitor.IsEntered(_Mutex))
+                    System.Threading.Monitor.Exit(_Mutex);
             }
         }
 

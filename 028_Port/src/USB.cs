@@ -87,11 +87,13 @@ namespace Port {
         public virtual void Open () {
             String NamePortUSB = NamePort (_OptionUSB.DiversUSB);
 
-            // The monitor taken here is released only in Close's finally block, so each Open must
-            // be matched by a Close on the same thread; a thread that skips Close keeps other
-            // threads out of Open. Monitor is reentrant, so the same thread may call Open several
-            // times, but it then needs as many Close calls.
+            // The monitor taken here is released in Close's finally block, or below when the open
+            // throws, so each Open must be matched by a Close on the same thread; a thread that
+            // skips Close keeps other threads out of Open. Monitor is reentrant, so the same thread
+            // may call Open several times, but it then needs as many Close calls.
             Monitor.Enter (_Mutex);
+            try
+            {
             // _MutexOpen is static and guards _OpenPort, which is shared by every USB instance.
             // Two instances that resolve to the same port name share one reference count and one
             // DonneePort.
@@ -131,6 +133,12 @@ namespace Port {
                     _OpenPort.Add (NamePortUSB, GestPort);
                 }
             }
+            }
+            catch
+            {
+                Monitor.Exit (_Mutex);
+                throw;
+            }
         }
 
         /// <summary>
@@ -166,7 +174,8 @@ namespace Port {
             }
             finally
             {
-                Monitor.Exit (_Mutex);
+                if (Monitor.IsEntered (_Mutex))
+                    Monitor.Exit (_Mutex);
             }
         }
 
