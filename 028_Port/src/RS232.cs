@@ -101,12 +101,15 @@ namespace Port
 		}
 		
 		/// <summary>
-		/// Takes _Mutex here and releases it only in Close, so Open and Close must be paired on the
-		/// same thread; a second Open from another thread blocks until the first user closes.
+		/// Takes _Mutex here and releases it in Close, or here when the open throws, so Open and
+		/// Close must be paired on the same thread; a second Open from another thread blocks until
+		/// the first user closes.
 		/// </summary>
 		public void Open()
 		{
 			System.Threading.Monitor.Enter(_Mutex);
+			try
+			{
 			lock(_MutexOpen)
 			{
 				if(_OpenPort.ContainsKey(_SerialPort.PortName))	// Si le port a déjà été ouvert
@@ -147,6 +150,12 @@ namespace Port
 				_SerialPort.ErrorReceived += new SerialErrorReceivedEventHandler(_SerialPort_ErrorReceived);
 				_SerialPort.DataReceived += new SerialDataReceivedEventHandler(_SerialPort_DataReceived);
 				_SerialPort.PinChanged += new SerialPinChangedEventHandler(_SerialPort_PinChanged);
+			}
+			}
+			catch
+			{
+				System.Threading.Monitor.Exit(_Mutex);
+				throw;
 			}
 		}
 		
