@@ -74,9 +74,12 @@ namespace Port
     private void vOk_Click(object sender, EventArgs e)
     {
       _OptionRS232.PortName = vName.Text.ToUpper();
-      // A speed typed rather than picked leaves SelectedIndex at -1, so BaudRate keeps its value.
+      // A speed typed rather than picked leaves SelectedIndex at -1, so it is read from the text.
+      int vitesse;
       if (vVitessse.SelectedIndex >= 0 && vVitessse.SelectedIndex < vVitessse.Items.Count)
         _OptionRS232.BaudRate = Convert.ToInt32(vVitessse.Items[vVitessse.SelectedIndex]);
+      else if (int.TryParse(vVitessse.Text, out vitesse))
+        _OptionRS232.BaudRate = vitesse;
       _OptionRS232.Parity = (System.IO.Ports.Parity)vParite.SelectedItem;
       if (vNbBit.SelectedIndex >= 0 && vNbBit.SelectedIndex < vNbBit.Items.Count)
         _OptionRS232.DataBits = Convert.ToInt32(vNbBit.Items[vNbBit.SelectedIndex]);
