@@ -14,9 +14,9 @@ namespace DalvaFen
             char cle = (char)0;
             try
             {
-                // The input is parsed as a number, so leading zeros are dropped. Non-numeric input
-                // reaches the catch block.
-                string str2 = System.Convert.ToDecimal(Ean).ToString("g12");
+                // The input is parsed as a number and padded back to twelve digits with leading
+                // zeros. Non-numeric input reaches the catch block.
+                string str2 = System.Convert.ToDecimal(Ean).ToString("g12").PadLeft(12, '0');
                 int num4 = 0;
                 // From the left, digits at even positions count once and digits at odd positions
                 // count three times. For example, "12" sums 1 + 2*3 = 7.
@@ -147,26 +147,26 @@ namespace DalvaFen
 
             try
             {
-                // Non-numeric input, or input too short for the indexes below, throws and ends in
-                // the catch block.
-                string strcoe = System.Convert.ToInt64(Ean).ToString("g13");
+                // Non-numeric input throws and ends in the catch block. The number is padded back
+                // to thirteen digits with leading zeros.
+                string strcoe = System.Convert.ToInt64(Ean).ToString("g13").PadLeft(13, '0');
                 char[] charCodeBars = new char[16];
-                int CodeParitie = System.Convert.ToInt32(strcoe[1]);
+                int CodeParitie = strcoe[0] - '0';
                 charCodeBars[0] = (char)CodeParite[CodeParitie, 0];
                 charCodeBars[1] = '!';
-                charCodeBars[2] = (char)(CodeParite[CodeParitie, 1] + strcoe[1]);
-                charCodeBars[3] = (char)(CodeParite[CodeParitie, 2] + strcoe[2]);
-                charCodeBars[4] = (char)(CodeParite[CodeParitie, 3] + strcoe[3]);
-                charCodeBars[5] = (char)(CodeParite[CodeParitie, 4] + strcoe[4]);
-                charCodeBars[6] = (char)(CodeParite[CodeParitie, 5] + strcoe[5]);
-                charCodeBars[7] = (char)(CodeParite[CodeParitie, 6] + strcoe[6]);
+                charCodeBars[2] = (char)(CodeParite[CodeParitie, 1] + (strcoe[1] - '0'));
+                charCodeBars[3] = (char)(CodeParite[CodeParitie, 2] + (strcoe[2] - '0'));
+                charCodeBars[4] = (char)(CodeParite[CodeParitie, 3] + (strcoe[3] - '0'));
+                charCodeBars[5] = (char)(CodeParite[CodeParitie, 4] + (strcoe[4] - '0'));
+                charCodeBars[6] = (char)(CodeParite[CodeParitie, 5] + (strcoe[5] - '0'));
+                charCodeBars[7] = (char)(CodeParite[CodeParitie, 6] + (strcoe[6] - '0'));
                 charCodeBars[8] = '-';
-                charCodeBars[9] = (char)('a' + strcoe[7]);
-                charCodeBars[10] = (char)('a' + strcoe[8]);
-                charCodeBars[11] = (char)('a' + strcoe[9]);
-                charCodeBars[12] = (char)('a' + strcoe[10]);
-                charCodeBars[13] = (char)('a' + strcoe[11]);
-                charCodeBars[14] = (char)('a' + strcoe[12]);
+                charCodeBars[9] = (char)('a' + (strcoe[7] - '0'));
+                charCodeBars[10] = (char)('a' + (strcoe[8] - '0'));
+                charCodeBars[11] = (char)('a' + (strcoe[9] - '0'));
+                charCodeBars[12] = (char)('a' + (strcoe[10] - '0'));
+                charCodeBars[13] = (char)('a' + (strcoe[11] - '0'));
+                charCodeBars[14] = (char)('a' + (strcoe[12] - '0'));
                 charCodeBars[15] = '!';
 
                 for (int i = 0; i < charCodeBars.Length; i++)
