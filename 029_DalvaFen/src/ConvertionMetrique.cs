@@ -225,14 +225,14 @@ namespace DalvaFen
                     }
                     return DalvaFen.ConvertionMetrique.NormalisationValeur(dcValeur, UnitePoid);
                 case SystemeMetrique.MettreCube:
-                    UniteMettre UniteMettre = DalvaFen.UniteMettre.mm;
+                    UniteMettre UniteMettre = DalvaFen.UniteMettre.m;
                     if (strSymbole != "")
                     {
                         UniteMettre = (UniteMettre.Parse(typeof(UniteMettre), strSymbole, true) as UniteMettre?).Value;
                     }
                     return DalvaFen.ConvertionMetrique.NormalisationValeur(dcValeur, UniteMettre, 3);
                 case SystemeMetrique.MettreCarre:
-                    UniteMettre UniteMettre2 = DalvaFen.UniteMettre.mm;
+                    UniteMettre UniteMettre2 = DalvaFen.UniteMettre.m;
                     if (strSymbole != "")
                     {
                         UniteMettre2 = (UniteMettre.Parse(typeof(UniteMettre), strSymbole, true) as UniteMettre?).Value;
@@ -458,7 +458,7 @@ namespace DalvaFen
                 case SystemeMetrique.MettreCube:
                     // The number of TailleV units in one unit, rounded up, e.g. Mettre with
                     // TailleV 250 gives 1000 mm / 250, so 4.
-                    return ConvertionMetrique.NormalisationValeur("1m", SystemeMetrique, TailleV);
+                    return ConvertionMetrique.NormalisationValeur("1m", SystemeMetrique.Mettre, TailleV);
                 case SystemeMetrique.Poid:
                     return ConvertionMetrique.NormalisationValeur("1kg", SystemeMetrique, TailleV);
                 case SystemeMetrique.Litre:
