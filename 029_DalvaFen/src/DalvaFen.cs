@@ -109,9 +109,9 @@ namespace DalvaFen
                 StackStart += " ";
             resultat.Append(StartOfEachLine);
             resultat.Append(s1);
-            // CallStack must not be null here. It comes from Exception.StackTrace, which is null
-            // for an exception that was never thrown.
-            resultat.AppendLine(CallStack.Replace("\n", "\n" + StackStart));
+            // CallStack may be null. It comes from Exception.StackTrace, which is null for an
+            // exception that was never thrown, and is then shown as empty.
+            resultat.AppendLine((CallStack ?? "").Replace("\n", "\n" + StackStart));
             if (InnerError != null)
             {
                 resultat.Append(StartOfEachLine);
@@ -281,6 +281,13 @@ public class TClassChampStruct : ICloneable
         {
         }
 
+        private TClassChampStruct(TClassChampStruct Src)
+            : this(Src.Champ, Src.Table, Src.ClePrimaire, Src.UseCleUnique, Src.Type, Src.Taille, Src.NotNull, Src._DefaultValue)
+        {
+            IsVarTrigger = Src.IsVarTrigger;
+            _TypeChamp = Src._TypeChamp;
+        }
+
         public TClassChampStruct(string Champ, string Table, bool ClePrimaire, bool UseCleUnique, TypeDeChamps Type, decimal Taille, bool NotNull, string DefaultValue, TypeRW TypeChamp)
             : this(Champ, Table, ClePrimaire, UseCleUnique, Type, Taille, NotNull, DefaultValue)
         {
@@ -416,7 +423,7 @@ public class TClassChampStruct : ICloneable
                     // Format PostgreSQL pour les valeurs par Defaut numériques :        ('1234'::numeric)
                     case TypeDeChamps.Numeric:
                         if (_DefaultValue.Contains("::"))
-                            ValeurDefaut = decimal.Parse(_DefaultValue.Substring(0, _DefaultValue.IndexOf(')')).Substring(1));
+                            ValeurDefaut = decimal.Parse(_DefaultValue.Substring(0, _DefaultValue.IndexOf("::")).Trim('(', ' ', '\''), CultureInfo.InvariantCulture);
                         else
                             ValeurDefaut = decimal.Parse(_DefaultValue, CultureInfo.InvariantCulture);
                         break;
@@ -449,9 +456,9 @@ public class TClassChampStruct : ICloneable
 
         public object Clone()
         {
-            // The rights are passed through the TypeChamp setter, so a clone gets the same rights
-            // as the source.
-            return new TClassChampStruct(Champ, Table, ClePrimaire, UseCleUnique, Type, Taille, NotNull, _DefaultValue, TypeChamp);
+            // The rights and the trigger flag are copied, so a clone gets the same rights and
+            // restrictions as the source.
+            return new TClassChampStruct(this);
         }
     }
 }
