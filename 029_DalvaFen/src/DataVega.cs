@@ -397,11 +397,12 @@ namespace DalvaFen
                 // An exact type match is returned as is. Otherwise the value's TypeConverter is
                 // tried. If it cannot convert, default(T) is returned silently instead of
                 // throwing.
-                if (o.GetType() == typeof(T)) return (T)o;
+                Type cible = Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T);
+                if (o.GetType() == cible) return (T)o;
 
                 TypeConverter converter = TypeDescriptor.GetConverter(o);
                 if (null != converter)
-                    if (converter.CanConvertTo(typeof(T))) return (T)converter.ConvertTo(o, typeof(T));
+                    if (converter.CanConvertTo(cible)) return (T)converter.ConvertTo(o, cible);
             }
             return default(T);
         }
@@ -418,11 +419,12 @@ namespace DalvaFen
 
             if (null != o)
             {
-                if (o.GetType() == typeof(T)) return (T)o;
+                Type cible = Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T);
+                if (o.GetType() == cible) return (T)o;
 
                 TypeConverter converter = TypeDescriptor.GetConverter(o);
                 if (null != converter)
-                    if (converter.CanConvertTo(typeof(T))) return (T)converter.ConvertTo(o, typeof(T));
+                    if (converter.CanConvertTo(cible)) return (T)converter.ConvertTo(o, cible);
             }
             return default(T);
         }
