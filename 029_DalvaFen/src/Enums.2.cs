@@ -648,7 +648,7 @@ namespace DalvaFen
         /// ever changes.
         /// </summary>
         [Description("ET = Demande d'étiquettes")]
-        ET = TypeMvt.ET,
+        ET = (int)TypeMvt.ET,
         // Receipt kinds named by the barcode receipts (SaisieCodeBarres).
         Achat = 4096,
         Base = 4097,
