@@ -619,13 +619,12 @@ namespace DalvaFen
             {
                 int CompareX = _DicTable.Count;
                 int CompareY = _DicTable.Count;
-                // Tables whose names start with '_' sort after every table in the list, because
-                // they get the list size. Any other table that is not in the list makes the
-                // dictionary lookup throw.
-                if (x.Table[0] != '_')
+                // Tables whose names start with '_', and tables not in the list such as views,
+                // sort after every table in the list, because they get the list size.
+                if (x.Table[0] != '_' && _DicTable.ContainsKey(x.Table))
                     CompareX = _DicTable[x.Table];
 
-                if (y.Table[0] != '_')
+                if (y.Table[0] != '_' && _DicTable.ContainsKey(y.Table))
                     CompareY = _DicTable[y.Table];
 
                 return CompareX.CompareTo(CompareY);
@@ -653,7 +652,7 @@ namespace DalvaFen
         /// Dependency sort: a pass keeps a non-view table once every table it points to, apart from
         /// '_' tables, itself and view links, is already in Shortlist. Tables still waiting go to
         /// the next pass. Views never enter Shortlist, so they are left out of the loop and end up
-        /// at the back. Each view stays in its original spot only if its name starts with '_'.
+        /// at the back, whatever their name.
         /// </summary>
         public override void Sort()
         {
