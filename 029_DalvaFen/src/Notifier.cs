@@ -140,6 +140,7 @@ namespace DalvaFen
         {
             if (!(value is Champ))
                 throw new ArgumentException(string.Format("Le type {0} n'est pas pris en compte dans le type {1}", value.GetType().ToString(), this.GetType().ToString()));
+            _ListeH.Remove(((Champ)value).Reference);
         }
 
         protected override void OnSet(int index, Object oldValue, Object newValue)
