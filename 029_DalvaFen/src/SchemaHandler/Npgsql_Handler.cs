@@ -259,7 +259,7 @@ namespace DalvaFen.SchemaHandler
 			// compare the key arrays with containment both ways.
 			if (Npgsql == null || Npgsql.PostgreSqlVersion.Major <= 9)
 				Command.CommandText = "SELECT con.conname::information_schema.sql_identifier AS constraint_name, pkc.conname::information_schema.sql_identifier AS unique_constraint_name, con.confmatchtype::information_schema.character_data AS match_option, con.confupdtype::information_schema.character_data AS update_rule," +
-					 " con.confdeltype::information_schema.character_data AS delete_rule, con.convalidated FROM pg_namespace ncon" +
+					 " con.confdeltype::information_schema.character_data AS delete_rule, con.convalidated, c.relname AS table_name, (SELECT r.relname FROM pg_class r WHERE r.oid = con.confrelid) AS foreign_table_name FROM pg_namespace ncon" +
 					 " JOIN pg_constraint con ON ncon.oid = con.connamespace JOIN pg_class c ON con.conrelid = c.oid LEFT JOIN (pg_constraint pkc" +
 					 " JOIN pg_namespace npkc ON pkc.connamespace = npkc.oid) ON con.confrelid = pkc.conrelid AND information_schema._pg_keysequal(con.confkey," +
 					 " pkc.conkey) WHERE c.relkind = 'r'::\"char\" AND con.contype = 'f'::\"char\" AND ((pkc.contype = ANY (ARRAY['p'::\"char\"," +
@@ -267,7 +267,7 @@ namespace DalvaFen.SchemaHandler
 					 "                OR pkc.contype IS NULL) AND ncon.nspname = 'public' AND npkc.nspname = 'public'";
 			else
 				Command.CommandText = "SELECT con.conname::information_schema.sql_identifier AS constraint_name, pkc.conname::information_schema.sql_identifier AS unique_constraint_name, con.confmatchtype::information_schema.character_data AS match_option, con.confupdtype::information_schema.character_data AS update_rule," +
-									 " con.confdeltype::information_schema.character_data AS delete_rule, con.convalidated FROM pg_namespace ncon" +
+									 " con.confdeltype::information_schema.character_data AS delete_rule, con.convalidated, c.relname AS table_name, (SELECT r.relname FROM pg_class r WHERE r.oid = con.confrelid) AS foreign_table_name FROM pg_namespace ncon" +
 									 " JOIN pg_constraint con ON ncon.oid = con.connamespace JOIN pg_class c ON con.conrelid = c.oid LEFT JOIN (pg_constraint pkc" +
 									 " JOIN pg_namespace npkc ON pkc.connamespace = npkc.oid) ON con.confrelid = pkc.conrelid AND (con.confkey operator(pg_catalog.<@) pkc.conkey AND pkc.conkey operator(pg_catalog.<@) con.confkey) WHERE c.relkind = 'r'::\"char\" AND con.contype = 'f'::\"char\" AND ((pkc.contype = ANY (ARRAY['p'::\"char\"," +
 									 "'u'::\"char\"]))" +
@@ -284,12 +284,14 @@ namespace DalvaFen.SchemaHandler
 					if (!Keys.ContainsKey(Key_name))
 						throw new Exception(LoadPack.StringFormat("Clé «{0}» manquante !", Key_name));
 
-					List<_infoKey> ForeignUsage = Keys[Key_name];
+					string Table_name = columns_reader.GetString(columns_reader.GetOrdinal("table_name")).ToLower();
+					List<_infoKey> ForeignUsage = Keys[Key_name].FindAll(delegate(_infoKey k) { return k.Table_Name == Table_name; });
 					InfoTable ForeignData = infoTables.ReturnObject(ForeignUsage[0].Table_Name);
 
 					// The referenced key name is looked up without Trim, unlike the foreign key
 					// name above.
-					List<_infoKey> PrimaryUsage = Keys[columns_reader.GetString(columns_reader.GetOrdinal("unique_constraint_name")).ToLower()];
+					string Foreign_table_name = columns_reader.GetString(columns_reader.GetOrdinal("foreign_table_name")).ToLower();
+					List<_infoKey> PrimaryUsage = Keys[columns_reader.GetString(columns_reader.GetOrdinal("unique_constraint_name")).ToLower()].FindAll(delegate(_infoKey k) { return k.Table_Name == Foreign_table_name; });
 					InfoTable PrimaryData = infoTables.ReturnObject(PrimaryUsage[0].Table_Name);
 
 					List<int> ForeignIdxTable = new List<int>();
