@@ -323,13 +323,12 @@ namespace DalvaFen
         }
 
         /// <summary>
-        /// The sum returned by Add is discarded, so this formats the current clock time and ignores
-        /// Time.
+        /// Formats the hours, minutes and seconds of Time, counted from midnight.
         /// </summary>
         public static string FormatSQLTime(TimeSpan Time)
         {
-            DateTime date = DateTime.Now;
-            date.Add(Time);
+            DateTime date = DateTime.Today;
+            date = date.Add(Time);
             string s = Null;
             s = string.Format("{0:00}:{1:00}:{2:00}", date.Hour, date.Minute, date.Second);
             return s;
@@ -352,8 +351,8 @@ namespace DalvaFen
         }
 
         /// <summary>
-        /// "{1, 2, 3}" is PostgreSQL array-literal syntax. Elements use the current culture's
-        /// ToString, and a null element throws.
+        /// "{1, 2, 3}" is PostgreSQL array-literal syntax. Elements are written with the invariant
+        /// culture, and a null element throws.
         /// </summary>
         public static string FormatSQLNumericArray(Array Tableau)
         {
@@ -363,7 +362,7 @@ namespace DalvaFen
             {
                 if(output.Length > 1)
                     output.Append(", ");
-                output.Append(val.ToString());
+                output.Append(Convert.ToString(val ?? val.ToString(), CultureInfo.InvariantCulture));
             }
             output.Append("}");
             return output.ToString();
@@ -709,13 +708,15 @@ namespace DalvaFen
         }
 
         /// <summary>
-        /// A null element writes nothing, which leaves an empty slot such as "1, , 3".
+        /// Null elements are skipped.
         /// </summary>
         public static string GenerationIN(IEnumerable<long?> ListNo_Interne)
         {
             StringBuilder builder = new StringBuilder();
             foreach (long? val in ListNo_Interne)
             {
+                if (!val.HasValue)
+                    continue;
                 builder.Append(", ");
                 builder.Append(val.ToString());
             }
