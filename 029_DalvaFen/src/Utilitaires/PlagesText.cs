@@ -124,9 +124,9 @@ namespace DalvaFen.Utilitaires
 					{
 						int CodeRfs = (int)i & 16383;
 
-						// A range is broken only when the article part changes, so codes with the
-						// same article and different millésimes merge into one range.
-						if (CodeRfs != LocalCode)
+						// A range is broken when the article part changes or when the millésime does
+						// not follow the previous one.
+						if (CodeRfs != LocalCode || (i >> 14) > (PlageEnd >> 14) + 1)
 						{
 							if (Rt.Length != 0)
 								Rt.Append(Separateur);
