@@ -66,8 +66,8 @@ namespace TemplateObjet.API
                 }
                 while (tmpWeek != 1);
                 // Steps back to the culture's first day of the week. With Monday first and a
-                // Thursday found, the result is 1 + (-4) = -3 days.
-                firstDay = firstDay.AddDays(-((int)firstDay.DayOfWeek) + (int)System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek);
+                // Thursday found, the result is -3 days.
+                firstDay = firstDay.AddDays(-(((int)firstDay.DayOfWeek - (int)System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek + 7) % 7));
 
                 return firstDay.AddDays(week * 7);
             }
@@ -159,13 +159,13 @@ namespace TemplateObjet.API
                     }
                     while (tmpWeek != 1);
                     // Jour correspondant au premier jour de la premiere semaine de l'année
-                    newNow = newNow.AddDays(-((int)newNow.DayOfWeek) + (int)System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek);
+                    newNow = newNow.AddDays(-(((int)newNow.DayOfWeek - (int)System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek + 7) % 7));
 
 
                     // Adds the offset of week - 1 weeks to the first day of week 1 and drops the
                     // time part.
                     return newNow.AddDays((int)week * 7).Date;
-                } catch { throw; }
+                } catch { return null; }
             }
 
             for (int i = 0; i < components.Length; i++)
@@ -337,7 +337,7 @@ namespace TemplateObjet.API
                     sp[0] = System.DateTime.DaysInMonth(Convert.ToInt32(sp[2]), Convert.ToInt32(sp[1])).ToString();
                 // Any failure, including a bad number or a day that does not exist, is caught and
                 // returns DateTime.MinValue.
-                return GetDate(sp[0] + "/" + sp[1] + "/" + sp[2]);
+                return new DateTime(System.Globalization.CultureInfo.CurrentCulture.Calendar.ToFourDigitYear(Convert.ToInt32(sp[2])), Convert.ToInt32(sp[1]), Convert.ToInt32(sp[0]));
             }
             catch { };
             return DateTime.MinValue;
