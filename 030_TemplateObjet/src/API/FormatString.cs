@@ -102,7 +102,7 @@ namespace TemplateObjet.API
             if (singleQuote)
                 text = text.Replace("'", "''");
             if (doubleQuote)
-                text = text.Replace("\"", "\\\"");
+                text = Regex.Replace(text.Replace("\"", "\\\""), "[\\u0000-\\u001f]", m => "\\u" + ((int)m.Value[0]).ToString("x4"));
             if (html)
                 text = HttpUtility.HtmlEncode(text);
             // The XML option uses the same HTML encoding as the html option, so asking for both
