@@ -52,7 +52,7 @@ namespace TemplateObjet
 
         public void CopyTo(System.Array array, int arrayIndex)
         {
-            _ITable.CopyTo(array, arrayIndex);
+            _ITable.Values.CopyTo(array, arrayIndex);
         }
 
         public int Count
@@ -125,9 +125,9 @@ namespace TemplateObjet
                         int i = 0;
                         foreach (Object o in this)
                         {
-                            // b[i] looks up by key, and i is an int here, so this matches only
-                            // when b is keyed by integers in enumeration order.
-                            int ires = AutoObject.StaticCompareTo(o, b[i]);
+                            // Each item is compared with the item stored under the same key in b
+                            // (null when b has no such key).
+                            int ires = AutoObject.StaticCompareTo(o, b._ITable[GetKey((T)o)]);
                             if (ires != 0)
                             {
                                 return ires;
@@ -177,7 +177,7 @@ namespace TemplateObjet
                             int i = 0;
                             foreach (T o in this)
                             {
-                                int ires = AutoObject.StaticCompareTo(Analyse, o, b[i]);
+                                int ires = AutoObject.StaticCompareTo(Analyse, o, b._ITable[GetKey(o)]);
                                 if (ires != 0)
                                 {
                                     return ires;
