@@ -60,8 +60,8 @@ namespace TemplateObjet
 
         public void CopyTo(System.Array array, int arrayIndex)
         {
-            // The array must really be a T[]; any other array type becomes null after the cast.
-            _IOrdered.CopyTo(array as T[], arrayIndex);
+            // Any array type that can hold the items is accepted, not only T[].
+            _IOrdered.ToArray().CopyTo(array, arrayIndex);
         }
 
         public int Count
