@@ -42,7 +42,7 @@ namespace TemplateObjet.ParamsControl.TypeParametre
 	{
 		public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
 		{
-			if(sourceType == typeof(T))	return true;
+			if(sourceType == typeof(string))	return true;
 			return base.CanConvertFrom(context, sourceType);
 		}
 
@@ -75,7 +75,7 @@ namespace TemplateObjet.ParamsControl.TypeParametre
 	{
 		public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
 		{
-			if(sourceType == typeof(T))	return true;
+			if(sourceType == typeof(string))	return true;
 			return base.CanConvertFrom(context, sourceType);
 		}
 
