@@ -26,10 +26,9 @@ namespace TemplateObjet
 
         private bool _running;
         /// <summary>
-        /// Shared by both reader threads; whichever finishes first clears it, so it may read false
-        /// while the other reader is still running.
+        /// Reader threads still running; each one counts itself off when its stream ends.
         /// </summary>
-        private bool _reading;
+        private int _readers;
         public Encoding OutputEncoding = null;
         /// <summary>
         /// Applied only when not null; stdout is left at the process default unless OutputEncoding
@@ -145,6 +144,7 @@ namespace TemplateObjet
             // only once the process runs.
             if (_process.Start())
             {
+                Interlocked.Exchange(ref _readers, 2);
                 Thread thread = new Thread(ReadStdOut);
                 thread.Start();
 
@@ -155,14 +155,14 @@ namespace TemplateObjet
                 _running = false;
         }
         /// <summary>
-        /// Polls every 500 ms until the process has exited and the reading flag is cleared, so
+        /// Polls every 500 ms until the process has exited and both readers have finished, so
         /// lines still buffered are delivered first.
         /// </summary>
         public virtual void WaitForExit()
         {
             if (_process == null)
                 return;
-            while (!_process.HasExited || _reading)
+            while (!_process.HasExited || Interlocked.CompareExchange(ref _readers, 0, 0) > 0)
             {
                 Thread.Sleep(500);
 
@@ -180,7 +180,6 @@ namespace TemplateObjet
 
         protected virtual void ReadStdOut()
         {
-            _reading = true;
             try
             {
                 if (BinaryReadBuffer != null)
@@ -196,7 +195,7 @@ namespace TemplateObjet
                             if (PostEventSynchronizeObject == null)
                                 StdOutReceived(this, null);
                             else
-                                PostEventSynchronizeObject.Invoke(StdOutReceived, new object[1] { null });
+                                PostEventSynchronizeObject.Invoke(StdOutReceived, new object[2] { this, null });
                         }
                     } while (c > 0);
                     return;
@@ -210,7 +209,7 @@ namespace TemplateObjet
                         if (PostEventSynchronizeObject == null)
                             StdOutReceived(this, data);
                         else
-                            PostEventSynchronizeObject.Invoke(StdOutReceived, new object[1] { data });
+                            PostEventSynchronizeObject.Invoke(StdOutReceived, new object[2] { this, data });
                     }
                 }
 
@@ -224,12 +223,11 @@ namespace TemplateObjet
             }
             finally
             {
-                _reading = false;
+                Interlocked.Decrement(ref _readers);
             }
         }
         protected virtual void ReadStdErr()
         {
-            _reading = true;
             try
             {
                 string data;
@@ -240,7 +238,7 @@ namespace TemplateObjet
                         if (PostEventSynchronizeObject == null)
                             StdErrReceived(this, data);
                         else
-                            PostEventSynchronizeObject.Invoke(StdErrReceived, new object[1] { data });
+                            PostEventSynchronizeObject.Invoke(StdErrReceived, new object[2] { this, data });
                     }
                 }
             }
@@ -249,7 +247,7 @@ namespace TemplateObjet
             }
             finally
             {
-                _reading = false;
+                Interlocked.Decrement(ref _readers);
             }
         }
 
