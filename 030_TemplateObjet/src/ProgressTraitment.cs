@@ -325,7 +325,7 @@ namespace TemplateObjet
         {
             // fin si annulation demandée
             if (CancellationToken.IsCancellationRequested)
-                throw new CancelException();
+                throw new CancelException(_CancelFlag == CancelExecutionFlag.SystemAbort);
 
             if (_CancelFlag != CancelExecutionFlag.NoAbort)
             {

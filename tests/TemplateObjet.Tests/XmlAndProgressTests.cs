@@ -70,6 +70,8 @@ namespace TemplateObjet.Tests
             using (ProgressTraitment t = new ProgressTraitment().NoUserCancel())
             {
                 Assert.Throws<LException>(() => t.UserCancel());
+                // a job that waits on its token has its token source before the system cancels it
+                Assert.False(t.CancellationToken.IsCancellationRequested);
                 t.SystemCancel();
                 Assert.True(Assert.Throws<CancelException>(() => t.CancelCheck()).SystemAbort);
             }
