@@ -137,6 +137,23 @@ namespace fenroLix.Tests
 			Assert.Equal(31.5m, _B.Sql("SELECT d.pcf FROM detcde AS d JOIN ligcde AS l USING (no_ligcde) WHERE l.no_critmod = @p0", crit));
 		}
 	
+		[Fact]
+		public void An_order_file_with_a_collection_column_writes_the_order_in_the_collection_of_its_lines()
+		{
+			long mag = Base.No(), marque = Base.No(), four = Base.No(), coll = Collection(), hiver = Collection();
+			long prm = _B.Referencier(TImp.Commande, i => Colonnes(i, ChampDImportation.EnteteCde, ChampDImportation.Collection, ChampDImportation.Gencod, ChampDImportation.Qte, ChampDImportation.PA), four);
+			// The supplier's collection code in the profile's mapping
+			_B.Sql("INSERT INTO ref_mapping (no_ref_mapping, typemapping, code_mapping, no_param_referencier, no_collection) VALUES (@p0, @p1, 'h26', @p2, @p3)", Base.No(), (int)ralrifen_GestionStock.Metier.Import.MetierRefMapping.TypeRefMapping.Collection, prm, hiver);
+			string ean = Ean(prm, 3), tag = "cde" + prm;
+			_B.Article(mag, marque, four, ean, 0, out long crit, out long tai);
+			_B.Nettoyer("DELETE FROM detcde WHERE no_ligcde IN (SELECT no_ligcde FROM ligcde WHERE no_critmod = " + crit + "); DELETE FROM ligcde WHERE no_critmod = " + crit + "; DELETE FROM entcde WHERE tag = '" + tag + "'");
+			string f = _B.Fichier("cde.csv", tag + ";H26;" + ean + ";5;31,50\n");
+			IEReplicateur iei = _B.Extracteur(prm);
+			new ICommande(iei, _B.Ctx.UserParams, iei.OptionImp, prm, coll, marque, mag, DateTime.Today, 1, DateTime.Today, DalvaFen.TypeCde.BonCom, false, 0).Importer(f, _B.Ctx);
+
+			Assert.True(hiver.Equals(_B.Sql("SELECT no_collection FROM entcde WHERE tag = @p0 AND no_magasin = @p1", tag, mag)), string.Join("\n", _B.Journal));
+		}
+
 		/// <summary>
 		/// A store's article of the supplier, found by its barcode as the receipts and orders find it.
 		/// </summary>

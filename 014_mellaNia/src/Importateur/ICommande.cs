@@ -485,6 +485,7 @@ AND {2}"
             Source.Stats.Invalidate();
             IExtracteur.Message(LoadPack.Translate("Traitement des commandes"));
             _DicLignes = new Dictionary<string, LigneCde>();
+            erreurcode = false;
 
             // The supplier comes from the import parameters. It is compared as text with existing
             // orders, and is later converted to a number for new orders.

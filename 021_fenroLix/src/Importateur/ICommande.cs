@@ -235,10 +235,10 @@ namespace fenroLix.Importateur
             else
                 LigneCde.DateCde = _DateBon;
 
-            // The collection is read from the store field here, with _No_Collection as the
+            // The collection is read from the collection field here, with _No_Collection as the
             // default. Automatic collection can then replace it based on the planned or order
             // date.
-            LigneCde.NoCollection = ExtractChampNoInterne(ContexteMetier, Common.ChampDImportation.Magasin, ref testRequete, _No_Collection);
+            LigneCde.NoCollection = ExtractChampNoInterne(ContexteMetier, Common.ChampDImportation.Collection, ref testRequete, _No_Collection);
             if ((Common.TBool)_InfoImportation[Common.OptionImportion.AutoCollection].Donnee == Common.TBool.True)
             {
                 if ((Common.TBool)_InfoImportation[Common.OptionImportion.AutoDatePre].Donnee == Common.TBool.True)
@@ -391,6 +391,7 @@ namespace fenroLix.Importateur
         {
             base.Init(ContexteMetier);
             _DicLignes = new Dictionary<string, LigneCde>();
+            erreurcode = false;
         }
 
         /// <summary>
@@ -597,6 +598,7 @@ namespace fenroLix.Importateur
                                             // This key is added only once per order key, because
                                             // it is reached only when dicEnt has no entry yet.
                                             dicEntcdeExiste.Add(Key_en, true);
+                                            dicEnt.Add(Key_en, metierent);
                                         }
                                         #endregion
                                     }
