@@ -812,7 +812,7 @@ public int? CCodeReg = null;
             if ((TBool)_InfoImportation[OptionImportion.CrontroleRFS].TBool == TBool.False)
                 clegrille += '-' + stModele.RFS_Original;
 
-            stModele.clegrille = clegrille.ToLower();
+            stModele.clegrille = clegrille;
             if (!_DicGrille.ContainsKey(clegrille))
             {
                 _DicGrille.Add(clegrille, new StuctureGrille());
@@ -1894,6 +1894,7 @@ WHERE no_modele = '{stModele.No_Modele}' and code_sous_famille is not null", (dd
 							NamePhoto = namephoto,
 							PhotoBytes = LoadResources.LoadPack.HiResSaveImg(image, norroZo.Utilitaire.MetierSequencePhoto.GetImageFormat(namephoto), null)
 						};
+						image.Dispose();
 						ph.Md5 = IOLicence.Md5Hash.HexaHash(ph.PhotoBytes);
 						stModele.Photos.Add(ph);
                         }

@@ -647,8 +647,8 @@ WHERE c.code = '{0}' AND {1}", gencod.Replace("'", "''"), DalvaFen.ConditionCode
 			{
 				clegrille += "-" + clefRFS;
 			}
-			// The model keeps the lower-cased key, while _DicGrille is keyed by the key as built.
-			stModele.clegrille = clegrille.ToLower();
+			// The model keeps the key as built, which is also the key of its grid in _DicGrille.
+			stModele.clegrille = clegrille;
 			if (!_DicGrille.ContainsKey(clegrille))
 			{
 				_DicGrille.Add(clegrille, new StuctureGrille());
@@ -1882,7 +1882,14 @@ WHERE no_modele = '{0}' and code_sous_famille is not null", stModele.No_Modele),
 						_photo.NamePhoto = chemin;
 						// The stored bytes are the re-encoded image, and their MD5 is what gets
 						// compared with the database.
-						_photo.PhotoBytes = LoadResources.LoadPack.HiResSaveImg(image, norroZo.Utilitaire.MetierSequencePhoto.GetImageFormat(chemin), null);
+						try
+						{
+							_photo.PhotoBytes = LoadResources.LoadPack.HiResSaveImg(image, norroZo.Utilitaire.MetierSequencePhoto.GetImageFormat(chemin), null);
+						}
+						finally
+						{
+							image.Dispose();
+						}
 						_photo.Md5 = IOLicence.Md5Hash.HexaHash(_photo.PhotoBytes);
 						stModele.Photos.Add(_photo);
 						continue;
