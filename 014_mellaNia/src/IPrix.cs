@@ -241,11 +241,11 @@ namespace mellaNia
 						}
 					};
 					sqlReader.Execute(Source);
-					// Returning here stops processing the remaining stores for this line.
+					// An unknown code in this store skips it; the remaining stores are still processed.
 					if (sqlReader.ContextReturnData == null)
 					{
 						MessageErr(LoadPack.StringFormat("Le code ou le modèle ({0}) n'existe pas dans la base", new object[] { code.Split('-')[0] }));
-						return;
+						continue;
 					}
 				}
 			}

@@ -407,8 +407,8 @@ WHERE c.code = '{1}' AND {2}", curLs.No_Magasin.Replace("'", "''"), _gencod.Repl
         {
           // Only the part of the barcode before the first '-' is shown in the message.
           this.MessageErr(LoadResources.LoadPack.StringFormat("Le code ou le modèle ({0}) n'existe pas dans la base", _gencod.Split(new char[] { '-' })[0]));
-          // Returns from the whole line, so stores later in the list are not processed.
-          return;
+          // Skips this store; stores later in the list are still processed.
+          continue;
         }
       }
     }

@@ -174,9 +174,12 @@ namespace fenroLix.Importateur
                     dr.No_CritMod = no_critmod;
                     dr.Pm = pm;
                     
-                    // At this point dr.NoCollection has not been assigned for a new record, so the
-                    // key uses its default value; the collection is set on the record only after
-                    // the read.
+                    // With automatic collection, the collection comes from the active date of the
+                    // record, not from the file or constructor value. The key includes it, so lines
+                    // for different collections stay on separate records.
+                    dr.NoCollection = nocollect;
+                    if ((TBool)this._InfoImportation[OptionImportion.AutoCollection].Donnee == TBool.True)
+                        dr.NoCollection = new StructNo(ralrifen_GestionStock.Metier.BaseSetup.MetierCollection.AutoCollection(ContexteMetier, d, true));
                     Cle =  string.Format("'{0}-{1}-{2}", dr.NoMagasin.No, dr.NoCollection.No , dr.No_CritMod);
 
                     // Several file lines for the same store and model merge into one record, so
@@ -196,17 +199,8 @@ namespace fenroLix.Importateur
                 if (dr == null)
                 {
                     base.MessageErr(LoadPack.StringFormat("Le code ou le modèle ({0}) n'existe pas dans la base", codemodele.Split('-')[0]));
-                    return;
+                    continue;
                 }
-
-                // With automatic collection, the collection comes from the active date of the
-                // record, not from the file or constructor value.
-                if ((TBool)this._InfoImportation[OptionImportion.AutoCollection].Donnee == TBool.True)
-                {
-                    nocollect = new StructNo(ralrifen_GestionStock.Metier.BaseSetup.MetierCollection.AutoCollection(ContexteMetier, dr.DateActif, true));
-                }
-
-                dr.NoCollection = nocollect;
             }
            
            

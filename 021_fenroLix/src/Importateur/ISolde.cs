@@ -379,13 +379,13 @@ namespace fenroLix.Importateur
                     AddTaille(ContexteMetier, ligneCrit, gencod, article, no_libtaille);
 
                 });
-                // Returns as soon as a store has no match, so any stores after it in the list are
-                // not processed for this line.
+                // A store with no match is skipped; the stores after it in the list are still
+                // processed for this line.
                 if (testlecture == false)
                 {
                     // Shows only the part of the code before the first '-'.
                     MessageErr(LoadPack.StringFormat("Le code ou le modèle ({0}) n'existe pas dans la base", gencod.Split('-')[0]));
-                    return;
+                    continue;
                 }
             }
         }
