@@ -274,6 +274,25 @@ namespace fenroLix.Tests
 		}
 
 		[Fact]
+		public void A_markdown_file_giving_each_line_its_dates_makes_a_plan_for_each_period()
+		{
+			long four = Base.No();
+			long prm = _B.Referencier(TImp.Solde, i => Colonnes(i, ChampDImportation.Gencod, ChampDImportation.PVS, ChampDImportation.DateDebutSolde, ChampDImportation.DateFinSolde), four);
+			string ean1 = Ean(prm, 8), ean2 = Ean(prm, 9), code = "s" + prm;
+			long art1 = ArticleFournisseur(four, ean1, out long mag, out long crit1, out long tai1);
+			_B.Article(mag, Base.No(), four, ean2, 2, out long crit2, out long tai2);
+			long art2 = Convert.ToInt64(_B.Sql("SELECT no_article FROM article WHERE no_critmod = @p0", crit2));
+			_B.Nettoyer("DELETE FROM soldeprix WHERE no_article IN (" + art1 + ", " + art2 + "); DELETE FROM soldemagasin WHERE no_magasin = " + mag + "; DELETE FROM soldeentete WHERE code = '" + code + "'");
+			string f = _B.Fichier("soldes.csv", ean1 + ";39,90;2030-01-08;2030-02-05\n" + ean2 + ";29,90;2030-06-24;2030-07-21\n");
+			IEReplicateur iei = _B.Extracteur(prm);
+			new ISolde(iei, _B.Ctx.UserParams, iei.OptionImp, prm, Base.No(), new System.Collections.Generic.List<long> { mag }, new DateTime(2030, 1, 8), new DateTime(2030, 2, 5), false, 0, false, true, false, code).Importer(f, _B.Ctx);
+
+			string debut = "SELECT e.date_debut FROM soldeprix AS p JOIN soldeentete AS e USING (no_soldeentete) WHERE p.no_article = @p0";
+			Assert.True(new DateTime(2030, 1, 8).Equals(_B.Sql(debut, art1)), string.Join("\n", _B.Journal));
+			Assert.Equal(new DateTime(2030, 6, 24), _B.Sql(debut, art2));
+		}
+
+		[Fact]
 		public void A_sub_family_file_creates_the_department_family_and_sub_family_and_maps_the_supplier_code()
 		{
 			long prm = _B.Referencier(TImp.RFS, i => Colonnes(i, ChampDImportation.Code_Fournisseur, ChampDImportation.Code_Rayon, ChampDImportation.LibelleRayon, ChampDImportation.Code_Famille, ChampDImportation.LibelleFamille, ChampDImportation.Code_Sous_Famille, ChampDImportation.LibelleSousFamille, ChampDImportation.Code_Polaris));

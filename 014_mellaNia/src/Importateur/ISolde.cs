@@ -575,9 +575,9 @@ WHERE c.code = '{1}' AND {2}", curLs.No_Magasin.Replace("'", "''"), _gencod.Repl
             }
           }
 
-          // Dates and store are not part of the key. Lines with different dates share the first
-          // plan, and that plan keeps the first line's dates.
-          string _cle_entete = string.Format("'{0}-{1}-{2}-{3}", item.Promo, item.TypeInternet, item.TypeMagasin, item.Code_Promo);
+          // The store is not part of the key. Lines with the same dates, flags and code share one
+          // plan.
+          string _cle_entete = string.Format("'{0}-{1}-{2}-{3}-{4:o}-{5:o}", item.Promo, item.TypeInternet, item.TypeMagasin, item.Code_Promo, item.DateDebut, item.DateFin);
           MetierSolde _m_SoldeEntete = null;
 
           if (_DicPlanSolde.ContainsKey(_cle_entete) == false)

@@ -123,9 +123,8 @@ namespace fenroLix.Importateur
                     if (item.Tailles.Count != 0)
                     {
                         // The plan key leaves out the store and model, so every line with the same
-                        // flags and code shares one plan. The dates of the first such line win for
-                        // the whole plan.
-                        string cle = string.Format("'{0}-{1}-{2}-{3}", item.Promo, item.TypeInternet, item.TypeMagasin, item.Code_Promo);
+                        // dates, flags and code shares one plan.
+                        string cle = string.Format("'{0}-{1}-{2}-{3}-{4:o}-{5:o}", item.Promo, item.TypeInternet, item.TypeMagasin, item.Code_Promo, item.DateDebut, item.DateFin);
                         MetierSolde metiersolde = null;
                         if (!cache.ContainsKey(cle))
                         {
