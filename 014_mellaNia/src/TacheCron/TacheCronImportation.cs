@@ -220,7 +220,7 @@ namespace mellaNia.TacheCron
 							{
 								foreach (string key in dictionary.Keys)
 								{
-									zipSecurizedArchive.AddFile(text.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar + key.ToLower(), key);
+									zipSecurizedArchive.AddFile(text.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar + key, key);
 								}
 							}
 							finally
@@ -683,11 +683,12 @@ namespace mellaNia.TacheCron
 						else
 						{
 							base._Configuration.URL.Path = base._Configuration.URL.Path.Replace('/', Path.DirectorySeparatorChar).TrimEnd(Path.DirectorySeparatorChar);
-							foreach (string key3 in dictionary.Keys)
+							foreach (FileInfo fileSource in new DirectoryInfo(base._Configuration.URL.Path).GetFiles())
 							{
-								// The key is the lower-cased name. On a case-sensitive file system
-								// it may not match the original file.
-								File.Delete(base._Configuration.URL.Path.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar + key3);
+								// The key is the lower-cased name, so each source file is matched by its
+								// lower-cased name and deleted under its own.
+								if (dictionary.ContainsKey(fileSource.Name.ToLower()))
+									fileSource.Delete();
 							}
 						}
 					}

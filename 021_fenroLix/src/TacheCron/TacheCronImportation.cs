@@ -159,7 +159,7 @@ namespace fenroLix.TacheCron
                         {
                             zipToCreate.Password = null;
                             foreach (string namefile in dicNamefile.Keys)
-                                zipToCreate.AddFile(TmpPath.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar + namefile.ToLower(), namefile);
+                                zipToCreate.AddFile(TmpPath.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar + namefile, namefile);
                         }
                     }
                     /* decompression */
@@ -584,9 +584,10 @@ namespace fenroLix.TacheCron
                             else
                             {
                                 _Configuration.URL.Path = _Configuration.URL.Path.Replace('/', Path.DirectorySeparatorChar).TrimEnd(Path.DirectorySeparatorChar);
-                                foreach (string namefile in dicNamefile.Keys)
+                                foreach (FileInfo fileSource in new DirectoryInfo(_Configuration.URL.Path).GetFiles())
                                 {
-                                    File.Delete(_Configuration.URL.Path.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar + namefile);
+                                    if (dicNamefile.ContainsKey(fileSource.Name.ToLower()))
+                                        fileSource.Delete();
                                 }
                             }
                         }
