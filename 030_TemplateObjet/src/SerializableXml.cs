@@ -41,6 +41,27 @@ namespace TemplateObjet
                 _InheritedTypes = InheritedTypesToAdd;
             }
         }
+        private static readonly Dictionary<System.Type, XmlSerializer> _Serializers = new Dictionary<System.Type, XmlSerializer>();
+        private static System.Type[] _SerializersTypes = null;
+        private static XmlSerializer GetInheritedSerializer(System.Type t)
+        {
+            lock (_Serializers)
+            {
+                System.Type[] types = _InheritedTypes;
+                if (_SerializersTypes != types)
+                {
+                    _Serializers.Clear();
+                    _SerializersTypes = types;
+                }
+                XmlSerializer ser;
+                if (!_Serializers.TryGetValue(t, out ser))
+                {
+                    ser = new XmlSerializer(t, types);
+                    _Serializers.Add(t, ser);
+                }
+                return ser;
+            }
+        }
         public SerializableXml() : base()
         {
         }
@@ -59,7 +80,7 @@ namespace TemplateObjet
                 {
                     // With extra types registered, the root is T rather than the runtime type, so
                     // a subclass instance must be one of the registered types.
-                    ser = new XmlSerializer(typeof(T), _InheritedTypes);
+                    ser = GetInheritedSerializer(typeof(T));
                 }
                 else
                 {
@@ -85,7 +106,7 @@ namespace TemplateObjet
                 XmlSerializer ser;
                 if (_InheritedTypes != null)
                 {
-                    ser = new XmlSerializer(typeof(T), _InheritedTypes);
+                    ser = GetInheritedSerializer(typeof(T));
                 }
                 else
                 {
@@ -207,7 +228,7 @@ namespace TemplateObjet
             XmlSerializer ser;
             if (_InheritedTypes != null)
             {
-                ser = new XmlSerializer(t, _InheritedTypes);
+                ser = GetInheritedSerializer(t);
             }
             else
             {
@@ -234,7 +255,7 @@ namespace TemplateObjet
             XmlSerializer ser;
             if (_InheritedTypes != null)
             {
-                ser = new XmlSerializer(t, _InheritedTypes);
+                ser = GetInheritedSerializer(t);
             }
             else
             {
@@ -281,7 +302,7 @@ namespace TemplateObjet
                 XmlSerializer ser;
                 if (_InheritedTypes != null)
                 {
-                    ser = new XmlSerializer(t, _InheritedTypes);
+                    ser = GetInheritedSerializer(t);
                 }
                 else
                 {
@@ -305,7 +326,7 @@ namespace TemplateObjet
             XmlSerializer ser;
             if (_InheritedTypes != null)
             {
-                ser = new XmlSerializer(t, _InheritedTypes);
+                ser = GetInheritedSerializer(t);
             }
             else
             {
@@ -372,7 +393,7 @@ namespace TemplateObjet
                 XmlSerializer ser;
                 if (_InheritedTypes != null)
                 {
-                    ser = new XmlSerializer(typeof(T), _InheritedTypes);
+                    ser = GetInheritedSerializer(typeof(T));
                 }
                 else
                 {
