@@ -63,7 +63,17 @@ namespace TemplateObjet
                         {
                             object s = rkRechercheService.GetValue("ImagePath");
                             if (s == null) continue;
-                            string fullpath = s.ToString();
+                            string fullpath = s.ToString().Trim();
+                            if (fullpath.StartsWith("\""))
+                            {
+                                int fin = fullpath.IndexOf('"', 1);
+                                fullpath = fin > 0 ? fullpath.Substring(1, fin - 1) : fullpath.Substring(1);
+                            }
+                            else
+                            {
+                                int exe = fullpath.ToLower().IndexOf(".exe ");
+                                if (exe >= 0) fullpath = fullpath.Substring(0, exe + 4);
+                            }
                             // Skips paths that Path.GetFileName would reject, so one malformed
                             // entry does not stop the scan.
                             if (fullpath.IndexOfAny(System.IO.Path.GetInvalidPathChars()) >= 0) continue;
