@@ -89,6 +89,10 @@ namespace TemplateObjet
                 {
                     //Here we create a Regular Expression to get MemTotal
                     Regex Rx = new Regex("MemTotal:([ ]+)(?<mem>[0-9]+) kB", RegexOptions.IgnoreCase);
+                    Regex RxSwap = new Regex("(?<name>SwapTotal|SwapFree):([ ]+)(?<mem>[0-9]+) kB", RegexOptions.IgnoreCase);
+                    long lPhysicalMemory = 0;
+                    long lSwapTotal = 0;
+                    long lSwapFree = 0;
 
                     //We read the file word by word
                     while (!streamReader.EndOfStream)
@@ -98,19 +102,25 @@ namespace TemplateObjet
                         foreach (Match m in Rx.Matches(line))
                         {
                             // /proc/meminfo gives kB, and dividing by 1024 gives MB.
-                            Infos._PhysicalMemory = Convert.ToInt32(Convert.ToInt64(m.Groups["mem"].Value) / 1024);
+                            lPhysicalMemory = Convert.ToInt64(m.Groups["mem"].Value) / 1024;
 
+                        }
+                        foreach (Match m in RxSwap.Matches(line))
+                        {
+                            if (string.Equals(m.Groups["name"].Value, "SwapTotal", StringComparison.OrdinalIgnoreCase))
+                                lSwapTotal = Convert.ToInt64(m.Groups["mem"].Value);
+                            else
+                                lSwapFree = Convert.ToInt64(m.Groups["mem"].Value);
                         }
                     }
 
                     //Physical memory is store as an Int but can store up to  2147483647 MB  of RAM (2251799813668122 Gb ok)...so...
-                    Infos._PhysicalMemory = Int32.MaxValue;
+                    Infos._PhysicalMemory = (int)Math.Min(lPhysicalMemory, Int32.MaxValue);
 
-                    //We create a PerformanceCounter instance for check the swap used on system
-                    // For unix...not sure it's backend work
+                    //We compute the percentage of swap used on system from SwapTotal and SwapFree
 
-                    PerformanceCounter pc = new PerformanceCounter("Fichier d'échange", "Pourcentage d'utilisation", "_Total", true);
-                    Infos._lSwapUsedMemory = (float)pc.NextValue();
+                    if (lSwapTotal > 0)
+                        Infos._lSwapUsedMemory = (float)((lSwapTotal - lSwapFree) * 100.0 / lSwapTotal);
                 }
                 finally
                 {
@@ -136,7 +146,7 @@ namespace TemplateObjet
 
             // Free space is reported in MB, first for the system drive, then for the drive of the
             // current directory.
-            string sPathRootDirWindows = Path.GetPathRoot(Environment.SystemDirectory);
+            string sPathRootDirWindows = Path.GetPathRoot(Environment.OSVersion.Platform == PlatformID.Unix ? "/" : Environment.SystemDirectory);
             DriveInfo driveInfoLocator = new DriveInfo(sPathRootDirWindows);
             Infos._SystemDiskSpace = driveInfoLocator.TotalFreeSpace / 1024 / 1024;
 

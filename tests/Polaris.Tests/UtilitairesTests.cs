@@ -107,6 +107,9 @@ namespace Polaris.Tests
 					{
 						SGBDM.Replicateur.CurrentUser.Email = demande[0];
 						Form f = Session.Menu("&Utilitaires|&Support technique", "SupportForm");
+						// Les informations système, relevées sous Unix : la mémoire lue, et non la valeur maximale d'un entier
+						Assert.Matches("Mémoire physique disponible : [0-9]+ Mégas", Champ<TextBox>(f, "vTextBoxIS").Text);
+						Assert.DoesNotContain(int.MaxValue.ToString(), Champ<TextBox>(f, "vTextBoxIS").Text);
 						Champ<TextBox>(f, "vTextBoxPB").Text = demande[1];
 						int messages = _Messages.Count;
 						Champ<Button>(f, "vButtonSendTo").PerformClick();
