@@ -318,6 +318,7 @@ namespace Ventes
 			{
 				_Donnee[0] = "";
 			}
+			_Edit.Text = PTDonneeReg(Parametre.CurrentUser.Params, null, _Donnee);
 		}
 	}
 }
