@@ -42,7 +42,7 @@ namespace Ventes
                     _Edit.Text = String.Format("{0:n" + precidecim.ToString() + "}", d);
                 }
                 else
-                    _Edit.Text = _Donnee.ToString();
+                    _Edit.Text = ((object[])value)[0].ToString();
             }
         }
 
