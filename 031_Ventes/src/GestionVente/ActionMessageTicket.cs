@@ -72,12 +72,12 @@ namespace Ventes.GestionVente
             // Libelle keeps whatever was typed even when the input is rejected, so callers should
             // read it only after OK.
             _Libelle = vTextLibelle.Text;
-            // Whitespace-only input counts as blank. The dialog stays open with Cancel as its
-            // result, and the field is flagged, so a caller that reads DialogResult never sees OK
+            // Whitespace-only input counts as blank. The dialog stays open with no result set,
+            // and the field is flagged, so a caller that reads DialogResult never sees OK
             // with an empty label.
             if (_Libelle.Trim() == "")
             {
-                this.DialogResult = DialogResult.Cancel;
+                this.DialogResult = DialogResult.None;
                 new VCtrlHotSpot(vTextLibelle, 150994945);
                 return;
             }
