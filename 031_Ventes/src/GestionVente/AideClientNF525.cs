@@ -166,6 +166,7 @@ namespace Ventes.GestionVente
             },
             delegate (DesignProgress.Traitment t)
             {
+                _MetierCarteClients = MetierCarteClients;
                 if (MetierCarteClients.Count > 0)
                 {
                     // When several cards share the member number, only the first one is kept.
