@@ -96,15 +96,15 @@ namespace Ventes
         public static bool InsertMessageBubble(VForm parentForm, Control ctrl)
         { 
             bool ret = false;
-            // The result of the recursive call into non-toolbar children is discarded, so ret only
-            // reflects toolbars found directly at this level.
+            // The result of the recursive call into non-toolbar children is kept, so ret also
+            // reflects toolbars found deeper in the tree.
             foreach (Control c in ctrl.Controls)
             {
                 //S'il est de type barre d'outils
                 if (c is VToolStrip)
                     ret = InsertMessageBubble(parentForm, c as VToolStrip);
                 else
-                    InsertMessageBubble(parentForm, c);
+                    ret = InsertMessageBubble(parentForm, c);
 
                 if (ret)
                     return true;
