@@ -177,14 +177,13 @@ namespace Ventes
     #region browse1_EventApresSuppression
     private void browse1_EventApresSuppression(object sender, EventRecord e)
     {
-      // Only the debit button is updated here; the rights-based disabling from selection handling
-      // is not reapplied.
+      // Only the debit button is updated here; it stays disabled without the supervisor right.
       if ( browse1.Items.Count == 0 || !browse1.SelectValide() )
       {
         vBDebit.Enabled = false;
         return;
       }
-      vBDebit.Enabled = true;
+      vBDebit.Enabled = SGBDM.Replicateur.CurrentRights.ContainsAll(CSTRights.SUPERVISEUR);
     } 
     #endregion
     #region browse1_SelectedIndexChanged
