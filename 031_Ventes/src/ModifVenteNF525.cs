@@ -45,7 +45,6 @@ namespace Ventes {
         protected override void DataLoaded(Object LoadedData) {
             vDate.Date = _MetierJourneeVente.GetEntVteDateVte();
             vMag.NextGenChoix = _MetierJourneeVente.GetEntVteNoMagasin();
-            vCaisse.ValueInt = _MetierJourneeVente.GetEntVteCaisse();
             vLibelle.Text = _MetierJourneeVente.GetEntVteLibelle();
 
             // Till numbers of 100 and above, and closed days, keep their stored float: the lock is
@@ -59,6 +58,10 @@ namespace Ventes {
             }
             else
                 CalculFond();
+
+            if (SGBDM.Replicateur.CurrentService.ModeEcoleCaisse)
+                vCaisse.Minimum = -900000;
+            vCaisse.ValueInt = _MetierJourneeVente.GetEntVteCaisse();
 
             vDate.Enabled = false;
             vMag.Enabled = false;
@@ -223,6 +226,7 @@ namespace Ventes {
                                 var journeeventes = new List<evroBex.MetierJourneeVente>();
                                 SGBDM.Action(FindForm(), ctx => {
                                     evroBex.MetierJourneeVente mjv = null;
+                                    var ouvertes = new List<evroBex.MetierJourneeVente>();
                                     // Lists the days that are opened but not closed, for this
                                     // ctx.NUR, entered before this day, oldest first. The mask
                                     // keeps the low 14 bits of no_entvte, so 16385 & 16383 = 1
@@ -230,6 +234,7 @@ namespace Ventes {
                                     foreach (var numbe in ctx.SqlList<long>(string.Format("SELECT no_entvte FROM entvte WHERE ouverture is not null and NOT COALESCE(cloture, false) and no_entvte & 16383 = {0} and datecreate < '{1}' and datecreate >= '2017-08-01' order by datecreate, no_entvte", ctx.NUR, DalvaFen.StringSQL.FormatSQLDate(_MetierJourneeVente.GetEntVteDateSaisie()))))
                                     {
                                         mjv = evroBex.MetierJourneeVente.LoadEntVte(ctx, numbe, false, false, false);
+                                        ouvertes.Add(mjv);
                                         // Days that need an end-of-day run are queued for
                                         // FinJourneeNF525 instead of being closed here.
                                         if (!mjv.IsFinDeJournee)
@@ -238,12 +243,12 @@ namespace Ventes {
                                         }
                                     }
 
-                                    // mjv holds the last row loaded. It is closed directly only
-                                    // when rows were found and none of them needed an end-of-day
-                                    // run.
+                                    // The loaded days are closed directly only when rows were
+                                    // found and none of them needed an end-of-day run.
                                     if (mjv != null && journeeventes.Count == 0)
                                     {
-                                        mjv.Cloture(ctx);
+                                        foreach (var ouverte in ouvertes)
+                                            ouverte.Cloture(ctx);
                                     }
                                 }, t => {
                                     // Runs on the UI side after the database action, so the
@@ -693,9 +698,11 @@ namespace Ventes {
         private void vMag_DataValidated(object sender, EventArgs e) {
             if (_Init)
                 return;
-            _MetierJourneeVente.SetEntVteNoMagasin(vMag.NextGenChoix.Value);
             if (vMag.NextGenChoix != null)
+            {
+                _MetierJourneeVente.SetEntVteNoMagasin(vMag.NextGenChoix.Value);
                 recalfond();
+            }
         }
 
         private void CalculFond() {
@@ -706,9 +713,10 @@ namespace Ventes {
             try {
                 base.WritingData(WritingTraitment, Data);
             } catch (Exception e) {
-                // After a failed write the creation state is rebuilt from scratch before the error
-                // is handled.
-                OnOpeningCreation();
+                // After a failed write of a new day the creation state is rebuilt from scratch
+                // before the error is handled.
+                if (_MetierJourneeVente.IsCreation())
+                    OnOpeningCreation();
                 // "23505:" is the PostgreSQL unique-violation code and is shown as an existing
                 // day. The message is posted with BeginInvoke so it appears after the write
                 // returns, and return skips the printing below.

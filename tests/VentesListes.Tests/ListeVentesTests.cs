@@ -59,5 +59,21 @@ namespace VentesListes.Tests
 			Session.Champ<CheckBox>(f, "vTree").Checked = false;
 			f.Close();
 		}
+
+		/// <summary>La journée d'une caisse de 100 et plus (journée bloquée) s'ouvre en modification avec son numéro de caisse.</summary>
+		[Fact]
+		public void La_journee_d_une_caisse_bloquee_s_ouvre_en_modification()
+		{
+			Session.Sql("UPDATE entvte SET caisse = 101 WHERE no_entvte = @p0", _J.NoJour);
+			Form f = Session.Menu("&Ventes|&Liste des ventes", "ListeVentesNF525");
+			Browse.Browse arbre = Session.Champ<Browse.Browse>(f, "browse1");
+			Session.Attendre(() => arbre.IndexReference(_J.NoJour.ToString()) >= 0 && Session.Libre(arbre), "journée");
+			Ventes.ModifVenteNF525 fiche = null;
+			arbre.EventApresModification += (o, e) => fiche = (Ventes.ModifVenteNF525)e.CtrlModif;
+			arbre.SetSelected(_J.NoJour.ToString());
+			arbre.ClickModification();
+			Session.Attendre(() => fiche != null && !Session.Champ<bool>(fiche, "_Init"), "fiche de la journée");
+			Assert.Equal(101, Session.Champ<VegaControl.VNumericUpDown>(fiche, "vCaisse").ValueInt);
+		}
 	}
 }
