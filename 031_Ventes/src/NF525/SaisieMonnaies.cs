@@ -237,6 +237,7 @@ namespace Ventes.NF525
             _Init = true;
             AFFMonnaie();
             _Init = false;
+            EtatDesCase();
 
             if (DataValidated != null) DataValidated(sender, e);
         }
@@ -269,7 +270,7 @@ namespace Ventes.NF525
                 }
                 else
                 {
-                    if (_GestionCaisse != null)
+                    if (_GestionCaisse != null && _GestionCaisse.TotalCalCulRemiseBanque != null)
                         if (!_FondCaisse)
                         {
                             if (!Aveugle)
