@@ -289,8 +289,8 @@ namespace Ventes
                         {
                             cpt++;
                             // On a shared till, the seller is taken only from rows with no till
-                            // number or with this till's number. On exactly one match,
-                            // no_vendeur.Value therefore expects such a row.
+                            // number or with this till's number. On exactly one match of another
+                            // till, no_vendeur stays null and the seller is left as it is.
                             if (ParamVente.ModeGestionCaisses == ParamVente.CEModeGestionCaisses.CaissePartagée)
                             {
                                 ContexteObject nocai = sql.GetContexteObject("No_Caisse");
@@ -318,7 +318,8 @@ namespace Ventes
                             return;
                         }
                         ParamVente.NoMagasinDepuisCaisse(metierdebit.NoMagasin);
-                        _FenetreVente.EntrerCommeVendeur(no_vendeur.Value);
+                        if (no_vendeur.HasValue)
+                            _FenetreVente.EntrerCommeVendeur(no_vendeur.Value);
                         _FenetreVente.AfficheNouveauMetier(metierdebit, false);
                         return;
                     }
@@ -342,9 +343,8 @@ namespace Ventes
                         {
                             c.SQLReader(_MetierDebit.GetSQLClients(nom), data =>
                             {
-                                if (data.DataReader.RecordsAffected > 0)
+                                if (data.DataReader.Read())
                                 {
-                                    data.DataReader.Read();
                                     // Column 8 of the customer query holds the seller number and
                                     // column 0 the member number.
                                     no_vendeur = data.DataReader.GetInt64(8);
@@ -480,11 +480,13 @@ namespace Ventes
                 // that validates the sale is never reached by this loop, because i only takes the
                 // values 0 and 1.
                 for (int i = 0; i < 2; i++)
+                {
+                    int pass = i;
                     SGBDM.Action(_FenetreVente.GetForm() as Form, c =>
                     {
-                        // The lambda captures the loop variable i itself rather than a copy. The
-                        // switch therefore sees whatever value i holds when the action body runs.
-                        switch (i)
+                        // The lambda captures pass, a copy of the loop variable taken on each pass.
+                        // The switch therefore sees the value i had when the action was started.
+                        switch (pass)
                         {
                             case 0://définir le NF525 to_update
                                 // The status is set to EN_COURS only for the journal codes "NF330"
@@ -558,6 +560,7 @@ namespace Ventes
                             _FenetreVente.ChangementDePhase(PhaseDeVente.Vente);
                         }
                     });
+                }
             });
         }
     }
