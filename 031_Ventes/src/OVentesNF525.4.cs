@@ -608,8 +608,6 @@ namespace Ventes
                         // avoids reloading the same image.
                         if (_FenetreVente.Diaporama != null && _FenetreVente.Diaporama.NoDiaporama != noPhoto)
                             _FenetreVente.Diaporama.NoDiaporama = noPhoto;
-                        else if (_FenetreVente.Diaporama.NoDiaporama != noPhoto)
-                            _FenetreVente.Diaporama.NoDiaporama = 0;
                     }
                     catch
                     {
@@ -645,7 +643,7 @@ namespace Ventes
                 {
                     ProcessStartInfo demarrage = new ProcessStartInfo();
                     demarrage.FileName = "osk.exe";
-                    demarrage.WorkingDirectory = "%HOMEDRIVE%%HOMEPATH%";
+                    demarrage.WorkingDirectory = Environment.ExpandEnvironmentVariables("%HOMEDRIVE%%HOMEPATH%");
 
                     _ProcessClaviers = new Process();
                     _ProcessClaviers.StartInfo = demarrage;
