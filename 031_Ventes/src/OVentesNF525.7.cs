@@ -143,7 +143,7 @@ namespace Ventes
 							return true;
 						}
 						else if (_FenetreVente.ListDetvte.Items.Count > 0) {
-							_FenetreVente.ListDetvte.Selected = 1;
+							_FenetreVente.ListDetvte.Selected = 0;
 							_SelectVendeur();
 							return true;
 						}
