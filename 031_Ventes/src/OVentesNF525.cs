@@ -503,9 +503,9 @@ namespace Ventes
 													                  fin => { }, null);
 												}
 												var Modreg = _MetierDebit.Reglements;
-												if (Modreg.Any())
+												if (Modreg.Contains(modreg))
 												{
-													_MetierDebit.RemoveReglement(Modreg[0]);
+													_MetierDebit.RemoveReglement(modreg);
 												}
 												{
 													if (!always_annuler)
@@ -551,9 +551,9 @@ namespace Ventes
 											                  fin => { }, null);
 										}
 										var Modreg = _MetierDebit.Reglements;
-										if (Modreg.Any())
+										if (Modreg.Contains(modreg))
 										{
-											_MetierDebit.RemoveReglement(Modreg[0]);
+											_MetierDebit.RemoveReglement(modreg);
 										}
 
 									}
@@ -648,9 +648,9 @@ namespace Ventes
 																			                  fin => { }, null);
 																		}
 																		var Modreg = _MetierDebit.Reglements;
-																		if (Modreg.Any())
+																		if (Modreg.Contains(modreg))
 																		{
-																			_MetierDebit.RemoveReglement(Modreg[0]);
+																			_MetierDebit.RemoveReglement(modreg);
 																		}
 
 																	}
@@ -695,9 +695,9 @@ namespace Ventes
 													                  fin => { }, null);
 												}
 												var Modreg = _MetierDebit.Reglements;
-												if (Modreg.Any())
+												if (Modreg.Contains(modreg))
 												{
-													_MetierDebit.RemoveReglement(Modreg[0]);
+													_MetierDebit.RemoveReglement(modreg);
 												}
 
 											}
