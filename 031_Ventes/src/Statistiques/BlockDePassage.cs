@@ -351,7 +351,7 @@ namespace Ventes.Statistiques
                 // later Commande calls return just this ticket's context.
                 _ParameCaisse.DateDeb = DateTicket = ((System.DateTime)LastTicket[1]);
                 _ParameCaisse.DateFin = DateTicket;
-                _ParameCaisse.CaisseDeb = _ParameCaisse.CaisseFin = (int)LastTicket[3];
+                _ParameCaisse.CaisseDeb = _ParameCaisse.CaisseFin = (int)LastTicket[3] % 100;
                 _ParameCaisse.AllCaisse = false;
                 _ParameCaisse.ListMagasin.Clear();
                 _ParameCaisse.ListMagasin.Add((string)LastTicket[2]);
@@ -429,7 +429,7 @@ namespace Ventes.Statistiques
                 System.DateTime DateTicket;
                 _ParameCaisse.DateDeb = DateTicket = ((System.DateTime)LastTicket[1]);
                 _ParameCaisse.DateFin = DateTicket;
-                _ParameCaisse.CaisseDeb = _ParameCaisse.CaisseFin = (int)LastTicket[3];
+                _ParameCaisse.CaisseDeb = _ParameCaisse.CaisseFin = (int)LastTicket[3] % 100;
                 _ParameCaisse.AllCaisse = false;
                 _ParameCaisse.ListMagasin.Clear();
                 _ParameCaisse.ListMagasin.Add((string)LastTicket[2]);
