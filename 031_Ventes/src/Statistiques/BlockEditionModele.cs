@@ -93,7 +93,7 @@ namespace Ventes.Statistiques
             {
                 // Only the time of day is compared, so a window that crosses midnight, such as
                 // 22:00 to 02:00, is rejected.
-                if (this.HeureDeb.TimeOfDay > this.HeureFin.TimeOfDay)
+                if (this.vTimeDeb.Value.TimeOfDay > this.vTimeFin.Value.TimeOfDay)
                 {
                     c = true;
                     new ObnoTor.VCtrlHotSpot(this.vTimeDeb, 150994947);
