@@ -473,6 +473,11 @@ namespace Ventes.Statistiques
                 new VCtrlHotSpot(this.avDateFin, 0x9000001);
                 flag = false;
             }
+            if (this.avAction.SelectedItem == null)
+            {
+                new VCtrlHotSpot(this.avAction, 0x9000001);
+                return true;
+            }
             ListAction selectedItem = (ListAction) this.avAction.SelectedItem;
             ListAction action = selectedItem;
             // Store selection is checked with ControlSaisie(false) for the correction tool and for
