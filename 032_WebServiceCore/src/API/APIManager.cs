@@ -66,12 +66,12 @@ namespace WebServiceCore.API
 
 		protected void OnResolvePlugsInstance(ResolvePlugsInstanceEventArgs args)
 		{
-			// Any request for HttpServer or a subclass gets this manager as the instance;
+			// Any request for HttpServer or a subclass gets the server from the args as the instance;
 			// subscribers run afterwards and may overwrite it.
 			if (args.AskingType == typeof(HttpServer)
 				|| args.AskingType.IsSubclassOf(typeof(HttpServer)))
 			{
-				args.InstanceResolved = this;
+				args.InstanceResolved = args.HttpServer;
 			}
 
 			ResolvePlugsInstance?.Invoke(args);
@@ -100,7 +100,7 @@ namespace WebServiceCore.API
 			// With inheriterance set, the same resolver is registered for T and every base type up
 			// to, but not including, object; otherwise only T. A later call for any of those types
 			// replaces the earlier entry.
-			for (Type type = startType; type != typeof(object); type = type.BaseType)
+			for (Type type = startType; type != null && type != typeof(object); type = type.BaseType)
 			{
 				_ResolvePlugsArgsCallbacks.AddOrUpdate(type, callback, (t, o) => callback);
 				if (!inheriterance)
@@ -117,7 +117,7 @@ namespace WebServiceCore.API
 
 			Type startType = typeof(T);
 
-			for (Type type = startType; type != typeof(object); type = type.BaseType)
+			for (Type type = startType; type != null && type != typeof(object); type = type.BaseType)
 			{
 				_ResolvePlugsArgsAsyncCallbacks.AddOrUpdate(type, callback, (t, o) => callback);
 				if (!inheriterance)
