@@ -367,6 +367,8 @@ namespace WebServiceCore.RestApi
             // is mapped the same way.
             switch (type.Name)
             {
+                case "Byte":
+                case "SByte":
                 case "Int8":
                 case "Int16":
                 case "Int32":
@@ -415,6 +417,11 @@ namespace WebServiceCore.RestApi
                     {
                         if (type.IsGenericType)
                         {
+                            Type dType = type.GetGenericTypeDefinition() == typeof(IDictionary<,>) ? type : type.GetInterface("IDictionary`2");
+                            if (dType != null)
+                            {
+                                return new OpenApiSchema { Type = "object", AdditionalProperties = GetSchemaForCSType(dType.GetGenericArguments()[1]) };
+                            }
                             MethodInfo mi = type.GetMethod("GetEnumerator");
                             if (mi != null)
                             {
