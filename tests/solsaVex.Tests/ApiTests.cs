@@ -172,7 +172,12 @@ namespace solsaVex.Tests
 			var page = apis.GetApi<ClientWebConnect>().StocksGetStocks(pager: new PagerConfig { TI = true, Nb = 1 });
 			Assert.Equal(2, page.TotalItems);
 			Assert.Single(page.Items);
-			Assert.Single(apis.GetApi<ClientWebConnect>().StocksGetStocks(pager: page.PagerNext).Items);
+			var suite = apis.GetApi<ClientWebConnect>().StocksGetStocks(pager: page.PagerNext);
+			Assert.Single(suite.Items);
+			// En arrière jusqu'à la première ligne, puis de nouveau en avant : la seconde
+			var retour = apis.GetApi<ClientWebConnect>().StocksGetStocks(pager: suite.PagerPrevious);
+			Assert.Single(retour.Items);
+			Assert.Single(apis.GetApi<ClientWebConnect>().StocksGetStocks(pager: retour.PagerNext).Items);
 			Assert.Empty(apis.GetApi<ClientWebConnect>().StocksGetStocks(derniereModification: DateTime.Now.AddDays(1)).Items);
 		}
 

@@ -92,11 +92,11 @@ namespace WebServiceCore.SQL
                 // matches the sort column count.
                 if (!(obj is DBNull) && obj != null)
                 {
-                    // Floating and decimal values are written with the invariant culture and the
-                    // "F" format, so 3.14159 becomes "3.14". DateTime uses the round-trip "o"
+                    // Floating and decimal values are written with the invariant culture at full
+                    // precision, so 3.14159 stays "3.14159". DateTime uses the round-trip "o"
                     // format.
                     if (obj is decimal || obj is float || obj is double)
-                        values.Add(string.Format(CultureInfo.InvariantCulture, "{0:F}", obj));
+                        values.Add(obj is decimal ? ((decimal)obj).ToString(CultureInfo.InvariantCulture) : string.Format(CultureInfo.InvariantCulture, "{0:R}", obj));
                     else if (obj is DateTime)
                         values.Add(((DateTime)obj).ToString("o"));
                     else
@@ -171,20 +171,21 @@ namespace WebServiceCore.SQL
             List<KeyValuePair<string, string>> sortedColumns = BuildSortColumns(query, pager.Sort, pager.Nb);
 
             List<string> sortstr = new List<string>();
-            // Primary key columns not already sorted are appended as ascending tie-breakers. This
+            // Primary key columns not already sorted are appended as ascending tie-breakers
+            // (inverted like the others for a backward read). This
             // makes the order total, so a cursor points at exactly one row.
             HashSet<string> ap = new HashSet<string>(query.PrimaryKey);
 
             foreach (var kp in sortedColumns)
             {
-                sortstr.Add((kp.Value == "DESC" ? "-" : "+") + kp.Key);
+                sortstr.Add(((kp.Value == "DESC") == (pager.Nb >= 0) ? "-" : "+") + kp.Key);
                 ap.Remove(kp.Key);
             }
 
             foreach (string p in ap)
             {
                 sortstr.Add("+" + p);
-                sortedColumns.Add(new KeyValuePair<string, string>(p, "ASC"));
+                sortedColumns.Add(new KeyValuePair<string, string>(p, pager.Nb >= 0 ? "ASC" : "DESC"));
             }
 
             // Normalized form with an explicit sign, for example "-Name, +Id". The clones used for
@@ -365,14 +366,14 @@ namespace WebServiceCore.SQL
 
             foreach (var kp in sortedColumns)
             {
-                sortstr.Add((kp.Value == "DESC" ? "-" : "+") + kp.Key);
+                sortstr.Add(((kp.Value == "DESC") == (pager.Nb >= 0) ? "-" : "+") + kp.Key);
                 ap.Remove(kp.Key);
             }
 
             foreach (string p in ap)
             {
                 sortstr.Add("+" + p);
-                sortedColumns.Add(new KeyValuePair<string, string>(p, "ASC"));
+                sortedColumns.Add(new KeyValuePair<string, string>(p, pager.Nb >= 0 ? "ASC" : "DESC"));
             }
 
             pager.Sort = string.Join(", ", sortstr);
