@@ -92,6 +92,11 @@ namespace WebServiceCore.Tests
 			Assert.True(verifie(new Rights(CSTRights.Params_ReadFournisseur), true));
 			Assert.False(verifie(new Rights(CSTRights.Params_ReadFournisseur), false));
 			Assert.True(verifie(new Rights(CSTRights.R_AUTORISATION_ADMINISTRATEUR_ESSENTIELLEMENT), false));
+			// Un bloc suivi d'un opérateur et d'un autre terme
+			politique = new Parser().Parse("(right:Params_ReadFournisseur AND repservice) or admin");
+			Assert.True(verifie(new Rights(CSTRights.Params_ReadFournisseur), true));
+			Assert.False(verifie(new Rights(CSTRights.Params_ReadFournisseur), false));
+			Assert.True(verifie(new Rights(CSTRights.R_AUTORISATION_ADMINISTRATEUR_ESSENTIELLEMENT), false));
 		}
 
 		[Fact]

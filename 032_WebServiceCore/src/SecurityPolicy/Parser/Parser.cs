@@ -155,6 +155,10 @@ namespace WebServiceCore.SecurityPolicy.Parser
                         {
                             accumulator = ResolveKeyWord(keyword);
                         }
+                        else if (keyword.Length == 0)
+                        {
+                            /* Le bloc précédent est déjà dans l'accumulateur */
+                        }
                         else
                         {
                             throw new Exception("il manque l'opération");
