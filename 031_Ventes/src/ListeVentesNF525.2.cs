@@ -491,7 +491,7 @@ namespace Ventes
         {
             if (SqlDataResult.DataReader.Read())
             {
-                Reader.ContextReturnData = new object[] { SqlDataResult.DataReader.GetInt32(0), SqlDataResult.DataReader.IsDBNull(1) ? 0 : SqlDataResult.DataReader.GetInt32(1), SqlDataResult.DataReader.IsDBNull(2) ? 0m : SqlDataResult.DataReader.GetDecimal(2) };
+                Reader.ContextReturnData = new object[] { SqlDataResult.DataReader.GetInt32(0), SqlDataResult.DataReader.GetInt32(1), SqlDataResult.DataReader.IsDBNull(2) ? 0m : SqlDataResult.DataReader.GetDecimal(2) };
             }
             else
             {

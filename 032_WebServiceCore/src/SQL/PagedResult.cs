@@ -171,9 +171,9 @@ namespace WebServiceCore.SQL
             List<KeyValuePair<string, string>> sortedColumns = BuildSortColumns(query, pager.Sort, pager.Nb);
 
             List<string> sortstr = new List<string>();
-            // Primary key columns not already sorted are appended as ascending tie-breakers
-            // (inverted like the others for a backward read). This
-            // makes the order total, so a cursor points at exactly one row.
+            // Primary key columns not already sorted are appended as ascending tie-breakers,
+            // inverted like the others for a backward read. This makes the order total, so a
+            // cursor points at exactly one row.
             HashSet<string> ap = new HashSet<string>(query.PrimaryKey);
 
             foreach (var kp in sortedColumns)
