@@ -244,7 +244,7 @@ namespace LienSGBDM
 					);
 					// Any answer code other than 250 counts as a failure; the message is raised as
 					// a RepException so the catch below drops the transaction.
-					if (msg.AnswerCode != 250) throw new RepGestionBase.RepException(msg);
+					if (msg.AnswerCode != RepAnswerCode.OK) throw new RepGestionBase.RepException(msg);
                     _Compteur += 1;
 					// On success StrErr carries the XML of the returned numbers, not an error
 					// text.
@@ -282,7 +282,7 @@ namespace LienSGBDM
 					// transaction without going through Transaction().
 					Job.NomDeTransation = ReturnNameFile();
 					RepClient.RepMessage msg = global::LienSGBDM.SGBDM.SendToReplicateur(ProgressTraitment, Job);
-					if (msg.AnswerCode != 250) throw new RepGestionBase.RepException(msg);
+					if (msg.AnswerCode != RepAnswerCode.OK) throw new RepGestionBase.RepException(msg);
 					_Compteur += 1;
 					return TemplateObjet.SerializableXml<RepGestionBase.Replication.NoReturns>.LoadFromXML(msg.StrErr);
 				}
@@ -346,7 +346,7 @@ namespace LienSGBDM
 							{
 								RepStream.StopInterceptNotice(_ContexteTransaction.TransactionName, _NetworkNoticeHandler);
 							}
-							if (answer != null && answer.AnswerCode != 250)
+							if (answer != null && answer.AnswerCode != RepAnswerCode.OK)
 							{
 								// A user cancellation is recognised only by this text in the error
 								// message and becomes a CancelException rather than a
@@ -421,7 +421,7 @@ namespace LienSGBDM
 						VNWPacket Pkt = VNWPacket.BuildQuery("ROLLBACK", ReturnNameFile());
 						Pkt.SetEncryption(VNWCrypting.None);
 						RepClient.RepMessage answer = global::LienSGBDM.SGBDM.Replicateur.Send(ProgressTraitment, Pkt);
-						if (answer.AnswerCode != 250)
+						if (answer.AnswerCode != RepAnswerCode.OK)
 							throw new RepGestionBase.RepException(answer);
 					}
 				}
@@ -453,7 +453,7 @@ namespace LienSGBDM
 						VNWPacket Pkt = VNWPacket.BuildQuery("TRANSACTION", Reload.ToString());
 						Pkt.SetEncryption(VNWCrypting.None);
 						RepClient.RepMessage answer = global::LienSGBDM.SGBDM.Replicateur.Send(ProgressTraitment, Pkt);
-						if (answer.AnswerCode != 250)
+						if (answer.AnswerCode != RepAnswerCode.OK)
 							throw new RepGestionBase.RepException(answer);
                         _Compteur = 0;
 						_ContexteTransaction.TransactionName = answer.StrErr;

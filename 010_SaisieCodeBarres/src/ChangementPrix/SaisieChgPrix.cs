@@ -139,7 +139,7 @@ namespace SaisieCodeBarres.ChangementPrix
         {
             // Every answer other than 250 is turned into an exception carrying the server's error
             // text.
-            if ((int)Message.AnswerCode != 250) // only 250 is sent
+            if (Message.AnswerCode != RepAnswerCode.OK) // only 250 is sent
                 throw new FENBEZO_Exception(16777221, Message.StrErr);
         }
         #endregion
@@ -346,7 +346,7 @@ namespace SaisieCodeBarres.ChangementPrix
         /// <param name="Message"></param>
         private void ApresSauvegardeCB(RepMessage Message)
         {
-            if ((int)Message.AnswerCode == 250) // only 250 is sent
+            if (Message.AnswerCode == RepAnswerCode.OK) // only 250 is sent
             {
                 NoReturns tabNoRetour = TemplateObjet.SerializableXml<NoReturns>.LoadFromXML(Message.StrErr);
                 // mise à jour de la référence de l'entête si elle n'existait pas encore

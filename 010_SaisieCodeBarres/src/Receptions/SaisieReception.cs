@@ -88,7 +88,7 @@ namespace SaisieCodeBarres.Receptions
         {
             // 250 is the only answer code handled as success. Any other code is raised as a
             // RepException.
-            if (Message.AnswerCode != 250)
+            if (Message.AnswerCode != RepAnswerCode.OK)
                 throw new RepException(Message);
         }
 
@@ -366,7 +366,7 @@ namespace SaisieCodeBarres.Receptions
         /// </summary>
         private void ApresSauvegardeCB(RepMessage Message)
         {
-            if (Message.AnswerCode == 250)
+            if (Message.AnswerCode == RepAnswerCode.OK)
             {
                 NoReturns rep = TemplateObjet.SerializableXml<NoReturns>.LoadFromXML(Message.StrErr);
 

@@ -52,7 +52,7 @@ namespace Polaris.Utilitaires
             RepMessage reponse = LienSGBDM.SGBDM.Replicateur.Send(Source, NetworkLayer.Comm.VNWPacket.BuildQuery("localresync"));
             // Any answer code other than 250 is raised as a RepException, so the completion
             // handler sees an error and the dialog stays open.
-            if ((int)reponse.AnswerCode != 250) throw new RepException(reponse);
+            if (reponse.AnswerCode != RepAnswerCode.OK) throw new RepException(reponse);
         }
     }
 }

@@ -174,7 +174,7 @@ namespace Ventes.Statistiques
                         // Any answer code other than 250 is raised as an exception carrying the
                         // reply, and the reply is shown in the journal afterwards. A null reply
                         // raises nothing.
-                        if ((aut != null) && ((int)aut.AnswerCode != 250))
+                        if ((aut != null) && (aut.AnswerCode != RepAnswerCode.OK))
                         {
                             throw new RepException(aut);
                         }

@@ -122,7 +122,7 @@ namespace Rensaren.Utilitaires
                 RepMessage Answer = s.Send(Source, "restore " + F);
                 // Only answer code 250 counts as success. Any other code becomes a RepException
                 // and triggers the cleanup above.
-                if ((int)Answer.AnswerCode != 250)
+                if (Answer.AnswerCode != RepAnswerCode.OK)
                     throw new RepException(Answer);
             }
             catch (Exception)
