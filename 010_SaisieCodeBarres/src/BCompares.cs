@@ -31,12 +31,12 @@ namespace SaisieCodeBarres
 
         private bool _QueLesErreur;
         /// <summary>
-        /// Setting this rebuilds the list at once, because the row filter in bg reads it.
+        /// Setting this rebuilds the list at once, because the row filter in FiltreLigne reads it.
         /// </summary>
         public bool QueLesErreur { set { _QueLesErreur = value; GeneListeNonThread(); } }
         private bool _Precedent;
         /// <summary>
-        /// The flag changes both the filter in bg and the quantities shown, so the list is rebuilt
+        /// The flag changes both the filter in FiltreLigne and the quantities shown, so the list is rebuilt
         /// at once.
         /// </summary>
         public bool Precedent { set { _Precedent = value; GeneListeNonThread(); } }
@@ -270,7 +270,7 @@ namespace SaisieCodeBarres
                 return ((string)Reader[1]).ToUpper();
             };
 
-            ControleLigneParLigne += bg;
+            ControleLigneParLigne += FiltreLigne;
 
 
             ApresRestaureColonnes += (sender, e) =>
@@ -534,7 +534,7 @@ namespace SaisieCodeBarres
         /// This is the per-item filter called before rows are built. Either condition can hide the
         /// item, and neither one can show an item the other has hidden.
         /// </summary>
-        private void bg(List<Comparaison> Liste, Comparaison DonneeDansListe, ref bool AfficherLigne)
+        private void FiltreLigne(List<Comparaison> Liste, Comparaison DonneeDansListe, ref bool AfficherLigne)
         {
             // When only errors are requested, items whose comparison has no error are dropped.
             if (_QueLesErreur && !DonneeDansListe.IsErreur())
