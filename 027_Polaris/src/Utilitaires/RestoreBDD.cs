@@ -151,7 +151,7 @@ namespace Polaris.Utilitaires
 					                            	                   };
 					                            	                   // The form closes only when the job succeeds. After
 					                            	                   // an error it stays open so the user can retry.
-					                            	                   t.TraitmentComplete += ap;
+					                            	                   t.TraitmentComplete += Restauration_TraitmentComplete;
 					                            	                   Traitment MonTraitment = t;
 					                            	MonTraitment.ContextData = Dmpw.Tag;
 					                            				MonTraitment.BeginExecute(this);
@@ -360,7 +360,7 @@ namespace Polaris.Utilitaires
 
 
 
-		private void ap(Traitment Source, Exception Error, ref bool ExceptionHandled)
+		private void Restauration_TraitmentComplete(Traitment Source, Exception Error, ref bool ExceptionHandled)
 		{
 			if (Error == null)
 			{
