@@ -153,7 +153,7 @@ namespace GestionVteBis.Reservation
 			AutoFormat.ForceFormat(bMarque, FormatHeaderType.Marques, new string[0]);
 			AutoFormat.ForceFormat(bCodeRef, FormatHeaderType.CodeFournisseur, new string[0]);
 			AutoFormat.ForceFormat(bRFS, FormatHeaderType.ReferencesFournisseurs, new string[0]);
-			((ListeAvecBouton)browseReservation1).ActiveFocus = false;
+			browseReservation1.ActiveFocus = false;
 			_GenericLieurFiche = (GenericLieurFiche)new GenericLieurFicheR(browseReservation1);
 			avTypeCde.Filter(new object[3]
 			{
@@ -162,17 +162,17 @@ namespace GestionVteBis.Reservation
 				MetierCdeClient.TypeCdeClient.Reservation
 			});
 			_DevisBase = new VMenuItem(LoadPack.Translate("Refaire un devis avec la même base"));
-			((MenuItem)_DevisBase).Click += delegate
+			_DevisBase.Click += delegate
 			{
 				PasseNew(MetierCdeClient.TypeCdeClient.Devis);
 			};
 			_CdeClient = new VMenuItem(LoadPack.Translate("Transformer le devis en commande client"));
-			((MenuItem)_CdeClient).Click += delegate
+			_CdeClient.Click += delegate
 			{
 				PasseNew(MetierCdeClient.TypeCdeClient.Commande);
 			};
-			_Menu.MenuItems.Add((MenuItem)(object)_DevisBase);
-			_Menu.MenuItems.Add((MenuItem)(object)_CdeClient);
+			_Menu.MenuItems.Add(_DevisBase);
+			_Menu.MenuItems.Add(_CdeClient);
 			bQte.FormatChamp = ColumnCasing.Metric;
 			bQte.procStyle = ProcedureFormatage.PSaisieMetrique;
 			AutoFormat.ForceFormat(bPv, FormatHeaderType.Monetaire, new string[1]
@@ -236,26 +236,26 @@ namespace GestionVteBis.Reservation
 		/// </summary>
 		public void PasseNew(MetierCdeClient.TypeCdeClient TypeClient)
 		{
-			((CMetier)_MetierCdeClient).CloneNew();
+			_MetierCdeClient.CloneNew();
 			_MetierCdeClient.TypeCommande = TypeClient;
 			_MetierCdeClient.DateCde = _Date_Cde;
-			((Control)this).Text = LoadPack.Translate("Création d'une réservation, d'un devis ou d'une commande clients");
-			((Control)vRappel).Text = LoadPack.Translate("Rester en création");
-			((Control)vLabel2).Text = LoadPack.StringFormat("à la date du : {0:d}", new object[1]
+			this.Text = LoadPack.Translate("Création d'une réservation, d'un devis ou d'une commande clients");
+			vRappel.Text = LoadPack.Translate("Rester en création");
+			vLabel2.Text = LoadPack.StringFormat("à la date du : {0:d}", new object[1]
 			{
 				_MetierCdeClient.DateCde
 			});
 			avDateNull1.DateNext = _MetierCdeClient.DateValiditeAnnulation;
-			avTypeCde.SelectedItem = (object)_MetierCdeClient.TypeCommande;
-			((Control)avTypeCde).Enabled = false;
-			((AvAbstractRecherche)avClient).Enabled = true;
-			((Control)avDateNull1).Enabled = true;
-			((AvAbstractRecherche)avRechMagasin).Enabled = true;
-			((Control)controlCode1).Enabled = true;
-			((Control)vAdd).Enabled = true;
-			((Control)vSupprimer).Enabled = true;
-			((Control)vAction).Enabled = false;
-			((BListView)browseReservation1).SaisieBox = true;
+			avTypeCde.SelectedItem = _MetierCdeClient.TypeCommande;
+			avTypeCde.Enabled = false;
+			avClient.Enabled = true;
+			avDateNull1.Enabled = true;
+			avRechMagasin.Enabled = true;
+			controlCode1.Enabled = true;
+			vAdd.Enabled = true;
+			vSupprimer.Enabled = true;
+			vAction.Enabled = false;
+			browseReservation1.SaisieBox = true;
 		}
 
 		/// <summary>
@@ -267,34 +267,34 @@ namespace GestionVteBis.Reservation
 		{
 			if (_No_Nagasin != "")
 			{
-				((AvAbstractRecherche)avRechMagasin).Enabled = false;
+				avRechMagasin.Enabled = false;
 			}
 			else
 			{
 				_No_Nagasin = SGBDM.Replicateur.CurrentService.NoMagasin;
 			}
-			((Control)this).Text = LoadPack.Translate("Création d'une réservation");
-			((Control)vRappel).Text = LoadPack.Translate("Rester en création");
+			this.Text = LoadPack.Translate("Création d'une réservation");
+			vRappel.Text = LoadPack.Translate("Rester en création");
 			// The shop number must be numeric here; Convert.ToInt64 throws on a non-numeric value
 			// and on an empty string.
 			_MetierCdeClient = new MetierCdeClient((long?)Convert.ToInt64(_No_Nagasin), MetierCdeClient.TypeCdeClient.Reservation, _Date_Cde);
 			browseReservation1.Liste = new List<MetierCdeClient.SiDetCdeCli>();
-			((Control)vLabel2).Text = LoadPack.StringFormat("à la date du : {0:d}", new object[1]
+			vLabel2.Text = LoadPack.StringFormat("à la date du : {0:d}", new object[1]
 			{
 				_MetierCdeClient.DateCde
 			});
 			if (_No_Membre != "")
 			{
-				((AvAbstractRecherche)avClient).Enabled = false;
+				avClient.Enabled = false;
 			}
-			((AvAbstractRecherche)avClient).Choix = _No_Membre;
-			((AvAbstractRecherche)avRechMagasin).Choix = _No_Nagasin;
-			((Control)vAction).Enabled = false;
+			avClient.Choix = _No_Membre;
+			avRechMagasin.Choix = _No_Nagasin;
+			vAction.Enabled = false;
 		}
 
 		protected override object LoadingData(Traitment ReadingTraitment)
 		{
-			_MetierCdeClient = MetierCdeClient.LoadFromCdeClient(new ContexteFrontEnd((ProgressTraitment)ReadingTraitment), Convert.ToInt64(base._No_Interne));
+			_MetierCdeClient = MetierCdeClient.LoadFromCdeClient(new ContexteFrontEnd(ReadingTraitment), Convert.ToInt64(base._No_Interne));
 			return _MetierCdeClient;
 		}
 
@@ -304,29 +304,29 @@ namespace GestionVteBis.Reservation
 		/// </summary>
 		protected override void DataLoaded(object LoadedData, bool Clone = false, string NamePluginsAddons = "")
 		{
-			((Control)this).Text = LoadPack.Translate("Modification d'une réservation");
-			((Control)vRappel).Text = LoadPack.Translate("Rester en modification");
+			this.Text = LoadPack.Translate("Modification d'une réservation");
+			vRappel.Text = LoadPack.Translate("Rester en modification");
 			browseReservation1.Load(_MetierCdeClient, null);
-			((AvAbstractRecherche)avClient).NextGenChoix = _MetierCdeClient.NoMembre;
-			((AvAbstractRecherche)avRechMagasin).NextGenChoix = _MetierCdeClient.NoMagasin;
+			avClient.NextGenChoix = _MetierCdeClient.NoMembre;
+			avRechMagasin.NextGenChoix = _MetierCdeClient.NoMagasin;
 			avDateNull1.DateNext = _MetierCdeClient.DateValiditeAnnulation;
-			((Control)vLabel2).Text = LoadPack.StringFormat("à la date du : {0:d}", new object[1]
+			vLabel2.Text = LoadPack.StringFormat("à la date du : {0:d}", new object[1]
 			{
 				_MetierCdeClient.DateCde
 			});
-			((Control)vInfo).Text = _MetierCdeClient.Texte;
-			avTypeCde.SelectedItem = (object)_MetierCdeClient.TypeCommande;
-			((Control)avTypeCde).Enabled = false;
-			((AvAbstractRecherche)avClient).Enabled = false;
-			((Control)avDateNull1).Enabled = false;
-			((AvAbstractRecherche)avRechMagasin).Enabled = false;
-			((Control)controlCode1).Enabled = false;
-			((Control)vAdd).Enabled = false;
-			((Control)vSupprimer).Enabled = false;
-			((BListView)browseReservation1).SaisieBox = false;
+			vInfo.Text = _MetierCdeClient.Texte;
+			avTypeCde.SelectedItem = _MetierCdeClient.TypeCommande;
+			avTypeCde.Enabled = false;
+			avClient.Enabled = false;
+			avDateNull1.Enabled = false;
+			avRechMagasin.Enabled = false;
+			controlCode1.Enabled = false;
+			vAdd.Enabled = false;
+			vSupprimer.Enabled = false;
+			browseReservation1.SaisieBox = false;
 			if (_MetierCdeClient.TypeCommande != MetierCdeClient.TypeCdeClient.Devis)
 			{
-				((Control)vAction).Enabled = false;
+				vAction.Enabled = false;
 			}
 		}
 
@@ -344,43 +344,43 @@ namespace GestionVteBis.Reservation
 			// Any error marker left by a previous failed check is closed before validating again.
 			if (_VCtrlHotSpot != null)
 			{
-				((VVirtualForm)_VCtrlHotSpot).Close();
+				_VCtrlHotSpot.Close();
 				_VCtrlHotSpot = null;
 			}
-			_MetierCdeClient.Texte = ((Control)vInfo).Text;
+			_MetierCdeClient.Texte = vInfo.Text;
 			_MetierCdeClient.DateCde = _Date_Cde;
 			_MetierCdeClient.TypeCommande = (MetierCdeClient.TypeCdeClient)avTypeCde.SelectedItem;
 			_MetierCdeClient.DateValiditeAnnulation = avDateNull1.DateNext;
 			// The profile is always cleared before the check; the customer number is taken from
 			// the search field each time.
 			_MetierCdeClient.NoProfil = null;
-			_MetierCdeClient.NoMembre = ((AvAbstractRecherche)avClient).NextGenChoix;
+			_MetierCdeClient.NoMembre = avClient.NextGenChoix;
 			// CheckData reports each error through the callback, which flags the matching field;
 			// on any failure the form stays open and nothing is saved.
-			if (!((CMetier)_MetierCdeClient).CheckData(null, delegate(object sender, CMetier.CheckDataEventArgs e)
+			if (!_MetierCdeClient.CheckData(null, delegate(object sender, CMetier.CheckDataEventArgs e)
 			{
 				switch (e.Erreur)
 				{
 				case CMetier.ErreurType.ReferenceClient:
-					((AvAbstractRecherche)avClient).CheckMustExist(bAlert: true);
+					avClient.CheckMustExist(bAlert: true);
 					break;
 				case CMetier.ErreurType.ReferenceMagasin:
-					((AvAbstractRecherche)avRechMagasin).CheckMustExist(bAlert: true);
+					avRechMagasin.CheckMustExist(bAlert: true);
 					break;
 				case CMetier.ErreurType.TarifIncoherant:
-					_VCtrlHotSpot = new VCtrlHotSpot((Control)(object)browseReservation1, 150994945);
+					_VCtrlHotSpot = new VCtrlHotSpot(browseReservation1, 150994945);
 					break;
 				}
 			}))
 			{
 				return;
 			}
-			SGBDM.Action(((Control)this).FindForm(), delegate(ContexteFrontEnd c)
+			SGBDM.Action(this.FindForm(), delegate(ContexteFrontEnd c)
 			{
 				// The customer address is filled in inside the same database action as the save,
 				// so both use one context.
-				_MetierCdeClient.AutoAdresseClient((ContexteMetier)(object)c);
-				((CMetier)_MetierCdeClient).Sauvegarde((ContexteMetier)(object)c, true);
+				_MetierCdeClient.AutoAdresseClient(c);
+				_MetierCdeClient.Sauvegarde(c, true);
 			}, delegate(Traitment t)
 			{
 				_EngOk = true;
@@ -389,8 +389,8 @@ namespace GestionVteBis.Reservation
 				// The new document number is exposed to the base form after the save, when the
 				// business object has been assigned one.
 				form._No_Interne = ((!noSiEntCdeCli.HasValue) ? null : noSiEntCdeCli.GetValueOrDefault().ToString());
-				((Form)this).DialogResult = DialogResult.OK;
-				((Form)this).Close();
+				this.DialogResult = DialogResult.OK;
+				this.Close();
 				// When opened from ListeReservation, the result (number, total, customer, type) is
 				// passed back and the list is closed too. TotalTtc and NoMembre are read with
 				// .Value, so both must be set at this point or this throws.
@@ -403,7 +403,7 @@ namespace GestionVteBis.Reservation
 					long? noMembre = _MetierCdeClient.NoMembre;
 					listeReservation._No_MembreRet = noMembre.Value.ToString();
 					_ListeReservation._TypeCommande = _MetierCdeClient.TypeCommande;
-					((Form)_ListeReservation).DialogResult = DialogResult.OK;
+					_ListeReservation.DialogResult = DialogResult.OK;
 					_ListeReservation.CloseForce();
 				}
 			}, null);
@@ -411,18 +411,18 @@ namespace GestionVteBis.Reservation
 
 		private void vAnnuler_Click(object sender, EventArgs e)
 		{
-			((Form)this).DialogResult = DialogResult.Cancel;
-			((Form)this).Close();
+			this.DialogResult = DialogResult.Cancel;
+			this.Close();
 		}
 
 		public override void SetCanGetBack(bool Value)
 		{
-			((CheckBox)vRappel).Checked = Value;
+			vRappel.Checked = Value;
 		}
 
 		public override bool GetCanGetBack()
 		{
-			return ((CheckBox)vRappel).Checked;
+			return vRappel.Checked;
 		}
 
 		/// <summary>
@@ -431,20 +431,20 @@ namespace GestionVteBis.Reservation
 		/// </summary>
 		private void controlCode1_EvRechercheTerminee(object sender, EventArgsSelect e)
 		{
-			RetourArticle ra = (RetourArticle)(object)e.Parametre;
+			RetourArticle ra = (RetourArticle)e.Parametre;
 			try
 			{
 				MetierCdeClient.SiDetCdeCli ligne = null;
-				SGBDM.Action(((Control)this).FindForm(), delegate(ContexteFrontEnd c)
+				SGBDM.Action(this.FindForm(), delegate(ContexteFrontEnd c)
 				{
 					// No_CritMod and No_LibTaille are read with .Value, so the search result must
 					// carry both.
-					ligne = _MetierCdeClient.AddSiDetCdeCli((ContexteMetier)(object)c, ra.No_CritMod.Value, ra.No_LibTaille.Value, null);
+					ligne = _MetierCdeClient.AddSiDetCdeCli(c, ra.No_CritMod.Value, ra.No_LibTaille.Value, null);
 				}, delegate
 				{
 					browseReservation1.Load(_MetierCdeClient, ligne);
-					((Control)controlCode1).Text = "";
-					((Control)controlCode1).Focus();
+					controlCode1.Text = "";
+					controlCode1.Focus();
 				}, null);
 			}
 			catch (Exception ex)
@@ -458,9 +458,9 @@ namespace GestionVteBis.Reservation
 			// The line is cancelled through Annulation rather than removed from the list, then the
 			// grid is reloaded. The line object sits in the cell just past the last visible
 			// column.
-			if (((BListView)browseReservation1).SelectValide() && MessageBox.Show(((Control)this).FindForm(), LoadPack.Translate("Voulez-vous réellement supprimer cet enregistrement?"), LoadPack.Translate("Demande de confirmation"), MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
+			if (browseReservation1.SelectValide() && MessageBox.Show(this.FindForm(), LoadPack.Translate("Voulez-vous réellement supprimer cet enregistrement?"), LoadPack.Translate("Demande de confirmation"), MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
 			{
-				((MetierCdeClient.SiDetCdeCli)((BListView)browseReservation1).Items[((BListView)browseReservation1).Selected].data[((CollectionBase)((BListView)browseReservation1).Columns).Count].donnee).Annulation((int?)null);
+				((MetierCdeClient.SiDetCdeCli)browseReservation1.Items[browseReservation1.Selected].data[((CollectionBase)browseReservation1.Columns).Count].donnee).Annulation((int?)null);
 				browseReservation1.Load(_MetierCdeClient, null);
 			}
 		}
@@ -471,19 +471,19 @@ namespace GestionVteBis.Reservation
 		/// </summary>
 		private void browseReservation1_ValideChampSaisie(object sender, EventArgsEdit e)
 		{
-			MetierCdeClient.SiDetCdeCli siDetCdeCli = (MetierCdeClient.SiDetCdeCli)((BListView)browseReservation1).Items[((BListView)browseReservation1).Selected].data[((CollectionBase)((BListView)browseReservation1).Columns).Count].donnee;
+			MetierCdeClient.SiDetCdeCli siDetCdeCli = (MetierCdeClient.SiDetCdeCli)browseReservation1.Items[browseReservation1.Selected].data[((CollectionBase)browseReservation1.Columns).Count].donnee;
 			if (e.Column == bQte)
 			{
 				// Quantity is stored as an integer; the second value is the quantity converted
 				// between sale and purchase sizes for display.
 				int quantite = Convert.ToInt32(((object[])e.ControlSaisie.Donnee)[0]);
 				siDetCdeCli.Qte = quantite;
-				((BListView)browseReservation1).Items[((BListView)browseReservation1).Selected].data[bPvt.Index].donnee = (object)new object[2]
+				browseReservation1.Items[browseReservation1.Selected].data[bPvt.Index].donnee = new object[2]
 				{
 					browseReservation1._RoundTruncate(siDetCdeCli.PVTTTC),
 					""
 				};
-				((BListView)browseReservation1).Items[((BListView)browseReservation1).Selected].data[e.Column.Index].donnee = (object)new object[2]
+				browseReservation1.Items[browseReservation1.Selected].data[e.Column.Index].donnee = new object[2]
 				{
 					quantite,
 					ConvertionMetrique.AfficheQte(siDetCdeCli.SystemeMetrique, ConvertionMetrique.Convert((decimal)quantite, siDetCdeCli.TailleEnVente, siDetCdeCli.TailleEnAchat), siDetCdeCli.TailleEnAchat)
@@ -494,12 +494,12 @@ namespace GestionVteBis.Reservation
 			{
 				decimal prix = Convert.ToDecimal(((object[])e.ControlSaisie.Donnee)[0]);
 				siDetCdeCli.PVTTC = prix;
-				((BListView)browseReservation1).Items[((BListView)browseReservation1).Selected].data[bPvt.Index].donnee = (object)new object[2]
+				browseReservation1.Items[browseReservation1.Selected].data[bPvt.Index].donnee = new object[2]
 				{
 					browseReservation1._RoundTruncate(siDetCdeCli.PVTTTC),
 					""
 				};
-				((BListView)browseReservation1).Items[((BListView)browseReservation1).Selected].data[e.Column.Index].donnee = (object)new object[2]
+				browseReservation1.Items[browseReservation1.Selected].data[e.Column.Index].donnee = new object[2]
 				{
 					prix,
 					""
@@ -514,7 +514,7 @@ namespace GestionVteBis.Reservation
 				if (dateTime == DateTime.MinValue)
 				{
 					siDetCdeCli.DatePre = DateTime.MinValue;
-					((BListView)browseReservation1).Items[((BListView)browseReservation1).Selected].data[e.Column.Index].donnee = null;
+					browseReservation1.Items[browseReservation1.Selected].data[e.Column.Index].donnee = null;
 				}
 				else
 				{
@@ -523,7 +523,7 @@ namespace GestionVteBis.Reservation
 					try
 					{
 						siDetCdeCli.DatePre = dateTime;
-						((BListView)browseReservation1).Items[((BListView)browseReservation1).Selected].data[e.Column.Index].donnee = (object)siDetCdeCli.DatePre;
+						browseReservation1.Items[browseReservation1.Selected].data[e.Column.Index].donnee = siDetCdeCli.DatePre;
 					}
 					catch
 					{
@@ -531,7 +531,7 @@ namespace GestionVteBis.Reservation
 					}
 				}
 			}
-			((BListView)browseReservation1).Invalidate();
+			browseReservation1.Invalidate();
 		}
 
 		/// <summary>
@@ -542,14 +542,14 @@ namespace GestionVteBis.Reservation
 		{
 			lock (browseReservation1)
 			{
-				((BListView)browseReservation1).donneeTotal.data[bPvt.Index].donnee = (object)new object[2]
+				browseReservation1.donneeTotal.data[bPvt.Index].donnee = new object[2]
 				{
 					_MetierCdeClient.TotalReste,
 					""
 				};
-				BListViewModule[] data = ((BListView)browseReservation1).donneeTotal.data;
+				BListViewModule[] data = browseReservation1.donneeTotal.data;
 				int indexQte = bQte.Index;
-				data[indexQte].donnee = (object)new object[2]
+				data[indexQte].donnee = new object[2]
 				{
 					_MetierCdeClient.QteReste,
 					_MetierCdeClient.QteReste.ToString()
@@ -564,7 +564,7 @@ namespace GestionVteBis.Reservation
 		{
 			if (!_MetierCdeClient.NoSiEntCdeCli.HasValue)
 			{
-				((Control)vSupprimer).Enabled = ((ArrayList)((BListView)browseReservation1).Items).Count != 0;
+				vSupprimer.Enabled = ((ArrayList)browseReservation1.Items).Count != 0;
 			}
 		}
 
@@ -579,9 +579,9 @@ namespace GestionVteBis.Reservation
 		{
 			// The shop's currency is looked up from the cache by the shop field's current choice;
 			// this needs a shop selected.
-			AideArticle aideArticle = new AideArticle(OptionVente.ListeDesMagasin, OptionVente.LigneCommande, OptionVente.LigneDateCommande, OptionVente.LigneVente, _Date_Cde, Parametre.CurrentUser.Params.SystemCache.Magasins.GetByNo(((AvAbstractRecherche)avRechMagasin).Choix, true).NoMonnaie.ToString(), ((AvAbstractRecherche)avRechMagasin).Choix);
+			AideArticle aideArticle = new AideArticle(OptionVente.ListeDesMagasin, OptionVente.LigneCommande, OptionVente.LigneDateCommande, OptionVente.LigneVente, _Date_Cde, Parametre.CurrentUser.Params.SystemCache.Magasins.GetByNo(avRechMagasin.Choix, true).NoMonnaie.ToString(), avRechMagasin.Choix);
 			aideArticle.ApresParentReactive += aideArticle_ApresParentReactive;
-			aideArticle.ShowOwned(((Control)this).FindForm());
+			aideArticle.ShowOwned(this.FindForm());
 		}
 
 		/// <summary>
@@ -613,8 +613,8 @@ namespace GestionVteBis.Reservation
 				_No_Nagasin = (string)array[0];
 				_No_Membre = (string)array[1];
 				_Date_Cde = (DateTime)array[2];
-				((AvAbstractRecherche)avRechMagasin).Enabled = false;
-				_ListeReservation = (ListeReservation)((Form)this).Owner;
+				avRechMagasin.Enabled = false;
+				_ListeReservation = (ListeReservation)this.Owner;
 			}
 		}
 
@@ -625,14 +625,14 @@ namespace GestionVteBis.Reservation
 
 		private void vAction_Click(object sender, EventArgs e)
 		{
-			((ContextMenu)_Menu).Show((Control)(object)vAction, new Point(0, ((Control)vAction).Height));
+			_Menu.Show(vAction, new Point(0, vAction.Height));
 		}
 
 		private void ModifReservation_FormClosed(object sender, FormClosedEventArgs e)
 		{
 			if (_VCtrlHotSpot != null)
 			{
-				((VVirtualForm)_VCtrlHotSpot).Close();
+				_VCtrlHotSpot.Close();
 				_VCtrlHotSpot = null;
 			}
 		}
@@ -643,7 +643,7 @@ namespace GestionVteBis.Reservation
 		/// </summary>
 		private void avRechMagasin_DataValidated(object sender, EventArgs e)
 		{
-			_MetierCdeClient.NoMagasin = ((AvAbstractRecherche)avRechMagasin).NextGenChoix;
+			_MetierCdeClient.NoMagasin = avRechMagasin.NextGenChoix;
 			browseReservation1.Load(_MetierCdeClient, null);
 		}
 
@@ -696,93 +696,93 @@ namespace GestionVteBis.Reservation
 			vLabel2 = new VLabel();
 			avTypeCde = new AvComboBoxEnum();
 			vAction = new VButton();
-			((Control)vTabControl1).SuspendLayout();
-			((Control)vTabPage1).SuspendLayout();
-			((Control)this).SuspendLayout();
-			((Control)avDateNull1).BackColor = SystemColors.Control;
+			vTabControl1.SuspendLayout();
+			vTabPage1.SuspendLayout();
+			this.SuspendLayout();
+			avDateNull1.BackColor = SystemColors.Control;
 			avDateNull1.IsUsed = false;
-			((Control)avDateNull1).Location = new Point(217, 64);
-			((Control)avDateNull1).Name = "avDateNull1";
-			((Control)avDateNull1).Size = new Size(125, 20);
-			((Control)avDateNull1).TabIndex = 3;
-			vToolTip.SetToolTip((Control)(object)avDateNull1, "");
-			((Control)vLabel1).BackColor = SystemColors.Control;
-			((Control)vLabel1).ForeColor = SystemColors.WindowText;
-			((Control)vLabel1).Location = new Point(3, 64);
-			((Control)vLabel1).Name = "vLabel1";
-			((Control)vLabel1).Size = new Size(208, 22);
-			((Control)vLabel1).TabIndex = 2;
-			((Control)vLabel1).Text = "&Date de validité";
+			avDateNull1.Location = new Point(217, 64);
+			avDateNull1.Name = "avDateNull1";
+			avDateNull1.Size = new Size(125, 20);
+			avDateNull1.TabIndex = 3;
+			vToolTip.SetToolTip(avDateNull1, "");
+			vLabel1.BackColor = SystemColors.Control;
+			vLabel1.ForeColor = SystemColors.WindowText;
+			vLabel1.Location = new Point(3, 64);
+			vLabel1.Name = "vLabel1";
+			vLabel1.Size = new Size(208, 22);
+			vLabel1.TabIndex = 2;
+			vLabel1.Text = "&Date de validité";
 			vLabel1.TextAlign = ContentAlignment.MiddleLeft;
-			vToolTip.SetToolTip((Control)(object)vLabel1, "");
-			((Control)avClient).BackColor = SystemColors.Control;
-			((AvAbstractRecherche)avClient).FormSize = new Size(0, 0);
-			((AvAbstractRecherche)avClient).IgnoreRef = "";
-			((Control)avClient).Location = new Point(217, 37);
-			((AvAbstractRecherche)avClient).MaxLength = 0;
-			((Control)avClient).Name = "avClient";
-			((Control)avClient).Size = new Size(176, 20);
-			((Control)avClient).TabIndex = 1;
+			vToolTip.SetToolTip(vLabel1, "");
+			avClient.BackColor = SystemColors.Control;
+			avClient.FormSize = new Size(0, 0);
+			avClient.IgnoreRef = "";
+			avClient.Location = new Point(217, 37);
+			avClient.MaxLength = 0;
+			avClient.Name = "avClient";
+			avClient.Size = new Size(176, 20);
+			avClient.TabIndex = 1;
 			avClient.TableToUse = AvRechFile.table.Membres;
-			vToolTip.SetToolTip((Control)(object)avClient, "");
-			((Control)vLabel3).BackColor = SystemColors.Control;
-			((Control)vLabel3).ForeColor = SystemColors.WindowText;
-			((Control)vLabel3).Location = new Point(3, 37);
-			((Control)vLabel3).Name = "vLabel3";
-			((Control)vLabel3).Size = new Size(45, 22);
-			((Control)vLabel3).TabIndex = 0;
-			((Control)vLabel3).Text = "&Client";
+			vToolTip.SetToolTip(avClient, "");
+			vLabel3.BackColor = SystemColors.Control;
+			vLabel3.ForeColor = SystemColors.WindowText;
+			vLabel3.Location = new Point(3, 37);
+			vLabel3.Name = "vLabel3";
+			vLabel3.Size = new Size(45, 22);
+			vLabel3.TabIndex = 0;
+			vLabel3.Text = "&Client";
 			vLabel3.TextAlign = ContentAlignment.MiddleLeft;
-			vToolTip.SetToolTip((Control)(object)vLabel3, "");
-			((Control)vLabel4).BackColor = SystemColors.Control;
-			((Control)vLabel4).ForeColor = SystemColors.WindowText;
-			((Control)vLabel4).Location = new Point(428, 9);
-			((Control)vLabel4).Name = "vLabel4";
-			((Control)vLabel4).Size = new Size(217, 22);
-			((Control)vLabel4).TabIndex = 11;
-			((Control)vLabel4).Text = "&Informations complémentaires ";
+			vToolTip.SetToolTip(vLabel3, "");
+			vLabel4.BackColor = SystemColors.Control;
+			vLabel4.ForeColor = SystemColors.WindowText;
+			vLabel4.Location = new Point(428, 9);
+			vLabel4.Name = "vLabel4";
+			vLabel4.Size = new Size(217, 22);
+			vLabel4.TabIndex = 11;
+			vLabel4.Text = "&Informations complémentaires ";
 			vLabel4.TextAlign = ContentAlignment.MiddleLeft;
-			vToolTip.SetToolTip((Control)(object)vLabel4, "");
-			((Control)vInfo).Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+			vToolTip.SetToolTip(vLabel4, "");
+			vInfo.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
 			vInfo.ForceColor = false;
-			((Control)vInfo).Location = new Point(428, 35);
-			((TextBoxBase)vInfo).Multiline = true;
-			((Control)vInfo).Name = "vInfo";
-			((Control)vInfo).Size = new Size(275, 76);
+			vInfo.Location = new Point(428, 35);
+			vInfo.Multiline = true;
+			vInfo.Name = "vInfo";
+			vInfo.Size = new Size(275, 76);
 			vInfo.SupportTransparency = false;
-			((Control)vInfo).TabIndex = 12;
+			vInfo.TabIndex = 12;
 			vInfo.TextInterieur = "";
-			vToolTip.SetToolTip((Control)(object)vInfo, "");
-			((Control)vTabControl1).Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-			((Control)vTabControl1).Controls.Add((Control)(object)vTabPage1);
-			((Control)vTabControl1).Location = new Point(6, 117);
-			((Control)vTabControl1).Name = "vTabControl1";
-			((TabControl)vTabControl1).SelectedIndex = 0;
-			((Control)vTabControl1).Size = new Size(697, 290);
-			((Control)vTabControl1).TabIndex = 13;
-			vToolTip.SetToolTip((Control)(object)vTabControl1, "");
-			((Control)vTabPage1).Controls.Add((Control)(object)browseReservation1);
-			((TabPage)vTabPage1).Location = new Point(4, 22);
-			((Control)vTabPage1).Name = "vTabPage1";
-			((Control)vTabPage1).Size = new Size(689, 264);
-			((TabPage)vTabPage1).TabIndex = 0;
-			((Control)vTabPage1).Text = "Articles réservés";
-			vToolTip.SetToolTip((Control)(object)vTabPage1, "");
-			((BListView)browseReservation1).BackColor_ligne1 = Color.FromArgb(220, 232, 255);
-			((BListView)browseReservation1).BackColor_ligne2 = SystemColors.Window;
-			((ListeAvecBouton)browseReservation1).BClone = null;
-			((ListeAvecBouton)browseReservation1).BCreer = null;
-			((ListeAvecBouton)browseReservation1).BModifier = null;
-			((ListeAvecBouton)browseReservation1).BSelect = null;
-			((ListeAvecBouton)browseReservation1).BSupprimer = null;
-			((BListView)browseReservation1).ColorDisable = SystemColors.GrayText;
-			((BListView)browseReservation1).ColorFondTotal = SystemColors.Window;
-			((BListView)browseReservation1).ColorGrille = Color.LightGray;
-			((BListView)browseReservation1).ColorPreSelectFond = Color.FromArgb(224, 238, 249);
-			((BListView)browseReservation1).ColorSelectContour = SystemColors.Highlight;
-			((BListView)browseReservation1).ColorSelectFond = Color.FromArgb(160, 208, 246);
-			((BListView)browseReservation1).ColorTotal = SystemColors.WindowText;
-			((BListView)browseReservation1).Columns.AddRange(new BColumnHeader[14]
+			vToolTip.SetToolTip(vInfo, "");
+			vTabControl1.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+			vTabControl1.Controls.Add(vTabPage1);
+			vTabControl1.Location = new Point(6, 117);
+			vTabControl1.Name = "vTabControl1";
+			vTabControl1.SelectedIndex = 0;
+			vTabControl1.Size = new Size(697, 290);
+			vTabControl1.TabIndex = 13;
+			vToolTip.SetToolTip(vTabControl1, "");
+			vTabPage1.Controls.Add(browseReservation1);
+			vTabPage1.Location = new Point(4, 22);
+			vTabPage1.Name = "vTabPage1";
+			vTabPage1.Size = new Size(689, 264);
+			vTabPage1.TabIndex = 0;
+			vTabPage1.Text = "Articles réservés";
+			vToolTip.SetToolTip(vTabPage1, "");
+			browseReservation1.BackColor_ligne1 = Color.FromArgb(220, 232, 255);
+			browseReservation1.BackColor_ligne2 = SystemColors.Window;
+			browseReservation1.BClone = null;
+			browseReservation1.BCreer = null;
+			browseReservation1.BModifier = null;
+			browseReservation1.BSelect = null;
+			browseReservation1.BSupprimer = null;
+			browseReservation1.ColorDisable = SystemColors.GrayText;
+			browseReservation1.ColorFondTotal = SystemColors.Window;
+			browseReservation1.ColorGrille = Color.LightGray;
+			browseReservation1.ColorPreSelectFond = Color.FromArgb(224, 238, 249);
+			browseReservation1.ColorSelectContour = SystemColors.Highlight;
+			browseReservation1.ColorSelectFond = Color.FromArgb(160, 208, 246);
+			browseReservation1.ColorTotal = SystemColors.WindowText;
+			browseReservation1.Columns.AddRange(new BColumnHeader[14]
 			{
 				bCodeModele,
 				bTaille,
@@ -799,33 +799,33 @@ namespace GestionVteBis.Reservation
 				bCollection,
 				bCodeRef
 			});
-			((Control)browseReservation1).Dock = DockStyle.Fill;
-			((BListView)browseReservation1).FenetrePop = false;
-			((BListView)browseReservation1).ForeColor_ligne1 = SystemColors.WindowText;
-			((BListView)browseReservation1).ForeColor_ligne2 = SystemColors.WindowText;
-			((BListView)browseReservation1).LigneTotal = true;
-			((Control)browseReservation1).Location = new Point(0, 0);
-			((BListView)browseReservation1).Metro = false;
-			((Control)browseReservation1).Name = "browseReservation1";
-			((BListView)browseReservation1).SaisieBox = true;
-			((ListeAvecBouton)browseReservation1).SelectNiveauTree = 0;
-			((Control)browseReservation1).Size = new Size(689, 264);
-			((Control)browseReservation1).TabIndex = 0;
-			((BListView)browseReservation1).TailleHeader = 20;
-			((BListView)browseReservation1).Tailleligne = 18;
-			((BListView)browseReservation1).TailleSupHeader = 20;
-			((Control)browseReservation1).Text = "browseReservation1";
-			vToolTip.SetToolTip((Control)(object)browseReservation1, "");
-			((BListView)browseReservation1).TreeColumn = null;
-			((ListeAvecBouton)browseReservation1).TypeFormSaisie = "";
-			((ListeAvecBouton)browseReservation1).ApresConstructionListe += browseReservation1_ApresConstructionListe;
-			((BListView)browseReservation1).ValideChampSaisie += browseReservation1_ValideChampSaisie;
+			browseReservation1.Dock = DockStyle.Fill;
+			browseReservation1.FenetrePop = false;
+			browseReservation1.ForeColor_ligne1 = SystemColors.WindowText;
+			browseReservation1.ForeColor_ligne2 = SystemColors.WindowText;
+			browseReservation1.LigneTotal = true;
+			browseReservation1.Location = new Point(0, 0);
+			browseReservation1.Metro = false;
+			browseReservation1.Name = "browseReservation1";
+			browseReservation1.SaisieBox = true;
+			browseReservation1.SelectNiveauTree = 0;
+			browseReservation1.Size = new Size(689, 264);
+			browseReservation1.TabIndex = 0;
+			browseReservation1.TailleHeader = 20;
+			browseReservation1.Tailleligne = 18;
+			browseReservation1.TailleSupHeader = 20;
+			browseReservation1.Text = "browseReservation1";
+			vToolTip.SetToolTip(browseReservation1, "");
+			browseReservation1.TreeColumn = null;
+			browseReservation1.TypeFormSaisie = "";
+			browseReservation1.ApresConstructionListe += browseReservation1_ApresConstructionListe;
+			browseReservation1.ValideChampSaisie += browseReservation1_ValideChampSaisie;
 			bCodeModele.ColFont = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point, (byte)0);
 			bCodeModele.ColForeColor = Color.Black;
 			bCodeModele.Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point, (byte)0);
 			bCodeModele.ForeColor = SystemColors.ControlText;
 			bCodeModele.IconPackImg = null;
-			bCodeModele.ListView = (BListView)(object)browseReservation1;
+			bCodeModele.ListView = browseReservation1;
 			bCodeModele.MargeColumn = new Rectangle(0, 0, 0, 0);
 			bCodeModele.SFont = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point, (byte)0);
 			bCodeModele.Width = 90;
@@ -835,7 +835,7 @@ namespace GestionVteBis.Reservation
 			bTaille.ForeColor = SystemColors.ControlText;
 			bTaille.FormatChamp = ColumnCasing.UpCase;
 			bTaille.IconPackImg = null;
-			bTaille.ListView = (BListView)(object)browseReservation1;
+			bTaille.ListView = browseReservation1;
 			bTaille.MargeColumn = new Rectangle(0, 0, 0, 0);
 			bTaille.SFont = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point, (byte)0);
 			bTaille.Text = "Taille";
@@ -849,7 +849,7 @@ namespace GestionVteBis.Reservation
 			bQte.ForeColor = SystemColors.ControlText;
 			bQte.FormatChamp = ColumnCasing.Numeric;
 			bQte.IconPackImg = null;
-			bQte.ListView = (BListView)(object)browseReservation1;
+			bQte.ListView = browseReservation1;
 			bQte.MargeColumn = new Rectangle(0, 0, 0, 0);
 			bQte.SFont = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point, (byte)0);
 			bQte.Text = "Quantité";
@@ -862,7 +862,7 @@ namespace GestionVteBis.Reservation
 			bPv.ForeColor = SystemColors.ControlText;
 			bPv.FormatChamp = ColumnCasing.Monetaire;
 			bPv.IconPackImg = null;
-			bPv.ListView = (BListView)(object)browseReservation1;
+			bPv.ListView = browseReservation1;
 			bPv.MargeColumn = new Rectangle(0, 0, 0, 0);
 			bPv.SFont = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point, (byte)0);
 			bPv.Text = "Prix de ventes";
@@ -876,7 +876,7 @@ namespace GestionVteBis.Reservation
 			bPvt.FormatChamp = ColumnCasing.Monetaire;
 			bPvt.IconPackImg = null;
 			bPvt.InfoToolTip = "Prix de vente total de l'article";
-			bPvt.ListView = (BListView)(object)browseReservation1;
+			bPvt.ListView = browseReservation1;
 			bPvt.MargeColumn = new Rectangle(0, 0, 0, 0);
 			bPvt.SFont = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point, (byte)0);
 			bPvt.Text = "Prix de ventes total";
@@ -888,7 +888,7 @@ namespace GestionVteBis.Reservation
 			bDate.ForeColor = SystemColors.ControlText;
 			bDate.FormatChamp = ColumnCasing.DUpCase;
 			bDate.IconPackImg = null;
-			bDate.ListView = (BListView)(object)browseReservation1;
+			bDate.ListView = browseReservation1;
 			bDate.MargeColumn = new Rectangle(0, 0, 0, 0);
 			bDate.SFont = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point, (byte)0);
 			bDate.Text = "Date prévisionnelle";
@@ -899,7 +899,7 @@ namespace GestionVteBis.Reservation
 			bRFS.Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point, (byte)0);
 			bRFS.ForeColor = SystemColors.ControlText;
 			bRFS.IconPackImg = null;
-			bRFS.ListView = (BListView)(object)browseReservation1;
+			bRFS.ListView = browseReservation1;
 			bRFS.MargeColumn = new Rectangle(0, 0, 0, 0);
 			bRFS.SFont = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point, (byte)0);
 			bRFS.Width = 90;
@@ -908,7 +908,7 @@ namespace GestionVteBis.Reservation
 			bMarque.Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point, (byte)0);
 			bMarque.ForeColor = SystemColors.ControlText;
 			bMarque.IconPackImg = null;
-			bMarque.ListView = (BListView)(object)browseReservation1;
+			bMarque.ListView = browseReservation1;
 			bMarque.MargeColumn = new Rectangle(0, 0, 0, 0);
 			bMarque.SFont = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point, (byte)0);
 			bMarque.Width = 90;
@@ -917,7 +917,7 @@ namespace GestionVteBis.Reservation
 			bCat1.Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point, (byte)0);
 			bCat1.ForeColor = SystemColors.ControlText;
 			bCat1.IconPackImg = null;
-			bCat1.ListView = (BListView)(object)browseReservation1;
+			bCat1.ListView = browseReservation1;
 			bCat1.MargeColumn = new Rectangle(0, 0, 0, 0);
 			bCat1.SFont = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point, (byte)0);
 			bCat1.Width = 60;
@@ -926,7 +926,7 @@ namespace GestionVteBis.Reservation
 			bCat2.Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point, (byte)0);
 			bCat2.ForeColor = SystemColors.ControlText;
 			bCat2.IconPackImg = null;
-			bCat2.ListView = (BListView)(object)browseReservation1;
+			bCat2.ListView = browseReservation1;
 			bCat2.MargeColumn = new Rectangle(0, 0, 0, 0);
 			bCat2.SFont = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point, (byte)0);
 			bCat2.Width = 60;
@@ -935,7 +935,7 @@ namespace GestionVteBis.Reservation
 			bCat3.Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point, (byte)0);
 			bCat3.ForeColor = SystemColors.ControlText;
 			bCat3.IconPackImg = null;
-			bCat3.ListView = (BListView)(object)browseReservation1;
+			bCat3.ListView = browseReservation1;
 			bCat3.MargeColumn = new Rectangle(0, 0, 0, 0);
 			bCat3.SFont = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point, (byte)0);
 			bCat3.Width = 60;
@@ -944,7 +944,7 @@ namespace GestionVteBis.Reservation
 			bCat4.Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point, (byte)0);
 			bCat4.ForeColor = SystemColors.ControlText;
 			bCat4.IconPackImg = null;
-			bCat4.ListView = (BListView)(object)browseReservation1;
+			bCat4.ListView = browseReservation1;
 			bCat4.MargeColumn = new Rectangle(0, 0, 0, 0);
 			bCat4.SFont = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point, (byte)0);
 			bCat4.Width = 60;
@@ -953,7 +953,7 @@ namespace GestionVteBis.Reservation
 			bCollection.Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point, (byte)0);
 			bCollection.ForeColor = SystemColors.ControlText;
 			bCollection.IconPackImg = null;
-			bCollection.ListView = (BListView)(object)browseReservation1;
+			bCollection.ListView = browseReservation1;
 			bCollection.MargeColumn = new Rectangle(0, 0, 0, 0);
 			bCollection.SFont = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point, (byte)0);
 			bCollection.Width = 60;
@@ -962,178 +962,178 @@ namespace GestionVteBis.Reservation
 			bCodeRef.Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point, (byte)0);
 			bCodeRef.ForeColor = SystemColors.ControlText;
 			bCodeRef.IconPackImg = null;
-			bCodeRef.ListView = (BListView)(object)browseReservation1;
+			bCodeRef.ListView = browseReservation1;
 			bCodeRef.MargeColumn = new Rectangle(0, 0, 0, 0);
 			bCodeRef.SFont = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point, (byte)0);
-			((Control)vSeparator1).BackColor = SystemColors.Control;
+			vSeparator1.BackColor = SystemColors.Control;
 			vSeparator1.ColorEnd = SystemColors.Control;
 			vSeparator1.ColorStart = SystemColors.Control;
-			((Control)vSeparator1).Location = new Point(410, 9);
-			((Control)vSeparator1).Name = "vSeparator1";
-			((Control)vSeparator1).Size = new Size(12, 102);
-			((Control)vSeparator1).TabIndex = 10;
-			((Control)vSeparator1).TabStop = false;
-			vToolTip.SetToolTip((Control)(object)vSeparator1, "");
+			vSeparator1.Location = new Point(410, 9);
+			vSeparator1.Name = "vSeparator1";
+			vSeparator1.Size = new Size(12, 102);
+			vSeparator1.TabIndex = 10;
+			vSeparator1.TabStop = false;
+			vToolTip.SetToolTip(vSeparator1, "");
 			vSeparator1.VerticalSeparator = true;
-			((Control)vLabel5).Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
-			((Control)vLabel5).AutoSize = true;
-			((Control)vLabel5).BackColor = SystemColors.Control;
-			((Control)vLabel5).ForeColor = SystemColors.WindowText;
-			((Control)vLabel5).Location = new Point(3, 418);
-			((Control)vLabel5).Name = "vLabel5";
-			((Control)vLabel5).Size = new Size(63, 13);
-			((Control)vLabel5).TabIndex = 6;
-			((Control)vLabel5).Text = "C&ode article";
-			vToolTip.SetToolTip((Control)(object)vLabel5, "");
-			((Control)controlCode1).Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
+			vLabel5.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
+			vLabel5.AutoSize = true;
+			vLabel5.BackColor = SystemColors.Control;
+			vLabel5.ForeColor = SystemColors.WindowText;
+			vLabel5.Location = new Point(3, 418);
+			vLabel5.Name = "vLabel5";
+			vLabel5.Size = new Size(63, 13);
+			vLabel5.TabIndex = 6;
+			vLabel5.Text = "C&ode article";
+			vToolTip.SetToolTip(vLabel5, "");
+			controlCode1.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
 			controlCode1.Champs = "code";
 			controlCode1.FileSchema = fileCode;
-			((VTextBox)controlCode1).ForceColor = false;
+			controlCode1.ForceColor = false;
 			controlCode1.KeepDisplay = false;
-			((Control)controlCode1).Location = new Point(109, 415);
-			((Control)controlCode1).Name = "controlCode1";
-			((Control)controlCode1).Size = new Size(176, 20);
-			((VTextBox)controlCode1).SupportTransparency = false;
-			((Control)controlCode1).TabIndex = 7;
-			((VTextBox)controlCode1).TextInterieur = "Rechercher par codes...";
-			vToolTip.SetToolTip((Control)(object)controlCode1, "");
+			controlCode1.Location = new Point(109, 415);
+			controlCode1.Name = "controlCode1";
+			controlCode1.Size = new Size(176, 20);
+			controlCode1.SupportTransparency = false;
+			controlCode1.TabIndex = 7;
+			controlCode1.TextInterieur = "Rechercher par codes...";
+			vToolTip.SetToolTip(controlCode1, "");
 			controlCode1.TypeRecherche = TypeRecherche.AllCrit;
 			controlCode1.EvRechercheTerminee += controlCode1_EvRechercheTerminee;
 			fileCode.Table = "code";
 			vAnnuler.ButtonTemplate = VButtonTemplateType.VCancelButton;
-			((Control)vAnnuler).Location = new Point(628, 442);
-			((Control)vAnnuler).Name = "vAnnuler";
-			((Control)vAnnuler).TabIndex = 16;
-			vToolTip.SetToolTip((Control)(object)vAnnuler, "Ferme la fenêtre");
-			((ButtonBase)vAnnuler).UseVisualStyleBackColor = true;
-			((Control)vAnnuler).Click += vAnnuler_Click;
+			vAnnuler.Location = new Point(628, 442);
+			vAnnuler.Name = "vAnnuler";
+			vAnnuler.TabIndex = 16;
+			vToolTip.SetToolTip(vAnnuler, "Ferme la fenêtre");
+			vAnnuler.UseVisualStyleBackColor = true;
+			vAnnuler.Click += vAnnuler_Click;
 			vOk.ButtonTemplate = VButtonTemplateType.VOKButton;
-			((Control)vOk).Location = new Point(547, 442);
-			((Control)vOk).Name = "vOk";
-			((Control)vOk).TabIndex = 15;
-			vToolTip.SetToolTip((Control)(object)vOk, "Valide les modifications et ferme la fenêtre");
-			((ButtonBase)vOk).UseVisualStyleBackColor = true;
-			((Control)vOk).Click += vOk_Click;
-			((Control)vRappel).Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
-			((Control)vRappel).AutoSize = true;
-			((Control)vRappel).BackColor = SystemColors.Control;
+			vOk.Location = new Point(547, 442);
+			vOk.Name = "vOk";
+			vOk.TabIndex = 15;
+			vToolTip.SetToolTip(vOk, "Valide les modifications et ferme la fenêtre");
+			vOk.UseVisualStyleBackColor = true;
+			vOk.Click += vOk_Click;
+			vRappel.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
+			vRappel.AutoSize = true;
+			vRappel.BackColor = SystemColors.Control;
 			vRappel.ImageFromIconPack = null;
-			((Control)vRappel).Location = new Point(6, 447);
-			((Control)vRappel).Name = "vRappel";
-			((Control)vRappel).Size = new Size(15, 14);
-			((Control)vRappel).TabIndex = 14;
-			vToolTip.SetToolTip((Control)(object)vRappel, "");
-			((ButtonBase)vRappel).UseVisualStyleBackColor = true;
-			((Control)vRappel).Visible = false;
-			((Control)vLabel6).BackColor = SystemColors.Control;
-			((Control)vLabel6).ForeColor = SystemColors.WindowText;
-			((Control)vLabel6).Location = new Point(3, 89);
-			((Control)vLabel6).Name = "vLabel6";
-			((Control)vLabel6).Size = new Size(208, 22);
-			((Control)vLabel6).TabIndex = 4;
-			((Control)vLabel6).Text = "&Magasin";
+			vRappel.Location = new Point(6, 447);
+			vRappel.Name = "vRappel";
+			vRappel.Size = new Size(15, 14);
+			vRappel.TabIndex = 14;
+			vToolTip.SetToolTip(vRappel, "");
+			vRappel.UseVisualStyleBackColor = true;
+			vRappel.Visible = false;
+			vLabel6.BackColor = SystemColors.Control;
+			vLabel6.ForeColor = SystemColors.WindowText;
+			vLabel6.Location = new Point(3, 89);
+			vLabel6.Name = "vLabel6";
+			vLabel6.Size = new Size(208, 22);
+			vLabel6.TabIndex = 4;
+			vLabel6.Text = "&Magasin";
 			vLabel6.TextAlign = ContentAlignment.MiddleLeft;
-			vToolTip.SetToolTip((Control)(object)vLabel6, "");
-			((Control)avRechMagasin).BackColor = SystemColors.Control;
-			((AvAbstractRecherche)avRechMagasin).FormSize = new Size(0, 0);
-			((AvAbstractRecherche)avRechMagasin).IgnoreRef = "";
-			((Control)avRechMagasin).Location = new Point(217, 90);
-			((AvAbstractRecherche)avRechMagasin).MaxLength = 0;
-			((Control)avRechMagasin).Name = "avRechMagasin";
-			((Control)avRechMagasin).Size = new Size(176, 20);
-			((Control)avRechMagasin).TabIndex = 5;
+			vToolTip.SetToolTip(vLabel6, "");
+			avRechMagasin.BackColor = SystemColors.Control;
+			avRechMagasin.FormSize = new Size(0, 0);
+			avRechMagasin.IgnoreRef = "";
+			avRechMagasin.Location = new Point(217, 90);
+			avRechMagasin.MaxLength = 0;
+			avRechMagasin.Name = "avRechMagasin";
+			avRechMagasin.Size = new Size(176, 20);
+			avRechMagasin.TabIndex = 5;
 			avRechMagasin.TableToUse = AvRechFile.table.Magasins;
-			vToolTip.SetToolTip((Control)(object)avRechMagasin, "");
-			((AvAbstractRecherche)avRechMagasin).DataValidated += avRechMagasin_DataValidated;
-			((Control)vAdd).Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
-			((Button)vAdd).DialogResult = DialogResult.OK;
+			vToolTip.SetToolTip(avRechMagasin, "");
+			avRechMagasin.DataValidated += avRechMagasin_DataValidated;
+			vAdd.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
+			vAdd.DialogResult = DialogResult.OK;
 			vAdd.IconSize = 32;
-			((ButtonBase)vAdd).ImageAlign = ContentAlignment.MiddleLeft;
+			vAdd.ImageAlign = ContentAlignment.MiddleLeft;
 			vAdd.ImageFromIconPack = "Modifier";
-			((Control)vAdd).Location = new Point(291, 413);
+			vAdd.Location = new Point(291, 413);
 			vAdd.MultiLineLabel = true;
-			((Control)vAdd).Name = "vAdd";
-			((Control)vAdd).Size = new Size(75, 23);
-			((Control)vAdd).TabIndex = 8;
-			((Control)vAdd).Text = "A&jouter";
-			vToolTip.SetToolTip((Control)(object)vAdd, "Ajoute un enregistrement à la liste");
-			((ButtonBase)vAdd).UseVisualStyleBackColor = true;
-			((Control)vAdd).Click += vAdd_Click;
+			vAdd.Name = "vAdd";
+			vAdd.Size = new Size(75, 23);
+			vAdd.TabIndex = 8;
+			vAdd.Text = "A&jouter";
+			vToolTip.SetToolTip(vAdd, "Ajoute un enregistrement à la liste");
+			vAdd.UseVisualStyleBackColor = true;
+			vAdd.Click += vAdd_Click;
 			vSupprimer.ButtonTemplate = VButtonTemplateType.VDeleteLine;
-			((Control)vSupprimer).Location = new Point(372, 413);
-			((Control)vSupprimer).Name = "vSupprimer";
-			((Control)vSupprimer).TabIndex = 9;
-			vToolTip.SetToolTip((Control)(object)vSupprimer, "Annule la modification des données et revient aux valeurs précédentes");
-			((ButtonBase)vSupprimer).UseVisualStyleBackColor = true;
-			((Control)vSupprimer).Click += vSupprimer_Click;
-			((Control)vLabel2).BackColor = SystemColors.Control;
-			((Control)vLabel2).ForeColor = SystemColors.WindowText;
-			((Control)vLabel2).Location = new Point(217, 9);
-			((Control)vLabel2).Name = "vLabel2";
-			((Control)vLabel2).Size = new Size(176, 21);
-			((Control)vLabel2).TabIndex = 17;
-			((Control)vLabel2).Text = "Réservation :";
+			vSupprimer.Location = new Point(372, 413);
+			vSupprimer.Name = "vSupprimer";
+			vSupprimer.TabIndex = 9;
+			vToolTip.SetToolTip(vSupprimer, "Annule la modification des données et revient aux valeurs précédentes");
+			vSupprimer.UseVisualStyleBackColor = true;
+			vSupprimer.Click += vSupprimer_Click;
+			vLabel2.BackColor = SystemColors.Control;
+			vLabel2.ForeColor = SystemColors.WindowText;
+			vLabel2.Location = new Point(217, 9);
+			vLabel2.Name = "vLabel2";
+			vLabel2.Size = new Size(176, 21);
+			vLabel2.TabIndex = 17;
+			vLabel2.Text = "Réservation :";
 			vLabel2.TextAlign = ContentAlignment.MiddleLeft;
-			vToolTip.SetToolTip((Control)(object)vLabel2, "");
-			((VComboBox)avTypeCde).BackColor_ligne1 = Color.FromArgb(220, 232, 255);
-			((VComboBox)avTypeCde).BackColor_ligne2 = SystemColors.Window;
-			((ComboBox)avTypeCde).DrawMode = DrawMode.OwnerDrawFixed;
-			((ComboBox)avTypeCde).DropDownStyle = ComboBoxStyle.DropDownList;
-			((ComboBox)avTypeCde).DropDownWidth = 126;
+			vToolTip.SetToolTip(vLabel2, "");
+			avTypeCde.BackColor_ligne1 = Color.FromArgb(220, 232, 255);
+			avTypeCde.BackColor_ligne2 = SystemColors.Window;
+			avTypeCde.DrawMode = DrawMode.OwnerDrawFixed;
+			avTypeCde.DropDownStyle = ComboBoxStyle.DropDownList;
+			avTypeCde.DropDownWidth = 126;
 			avTypeCde.Enumeration = "evroBex.CdeClient.MetierCdeClient+TypeCdeClient, piu-Ventes";
-			((VComboBox)avTypeCde).ForeColor_ligne1 = SystemColors.WindowText;
-			((VComboBox)avTypeCde).ForeColor_ligne2 = SystemColors.WindowText;
-			((ListControl)avTypeCde).FormattingEnabled = true;
-			((Control)avTypeCde).Location = new Point(6, 9);
-			((Control)avTypeCde).Name = "avTypeCde";
-			((Control)avTypeCde).Size = new Size(205, 21);
-			((Control)avTypeCde).TabIndex = 19;
-			vToolTip.SetToolTip((Control)(object)avTypeCde, "");
-			((Control)vAction).Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
+			avTypeCde.ForeColor_ligne1 = SystemColors.WindowText;
+			avTypeCde.ForeColor_ligne2 = SystemColors.WindowText;
+			avTypeCde.FormattingEnabled = true;
+			avTypeCde.Location = new Point(6, 9);
+			avTypeCde.Name = "avTypeCde";
+			avTypeCde.Size = new Size(205, 21);
+			avTypeCde.TabIndex = 19;
+			vToolTip.SetToolTip(avTypeCde, "");
+			vAction.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
 			vAction.IconSize = 32;
 			vAction.ImageFromIconPack = null;
-			((Control)vAction).Location = new Point(547, 413);
+			vAction.Location = new Point(547, 413);
 			vAction.MultiLineLabel = true;
-			((Control)vAction).Name = "vAction";
-			((Control)vAction).Size = new Size(156, 23);
-			((Control)vAction).TabIndex = 20;
-			((Control)vAction).Text = "Ac&tion";
-			vToolTip.SetToolTip((Control)(object)vAction, "");
-			((ButtonBase)vAction).UseVisualStyleBackColor = true;
-			((Control)vAction).Click += vAction_Click;
-			((Form)this).AcceptButton = (IButtonControl)vOk;
-			((Form)this).AutoScaleMode = AutoScaleMode.None;
-			((Form)this).CancelButton = (IButtonControl)vAnnuler;
-			((Form)this).ClientSize = new Size(715, 477);
-			((Control)this).Controls.Add((Control)(object)vAction);
-			((Control)this).Controls.Add((Control)(object)avTypeCde);
-			((Control)this).Controls.Add((Control)(object)vSupprimer);
-			((Control)this).Controls.Add((Control)(object)vAdd);
-			((Control)this).Controls.Add((Control)(object)avRechMagasin);
-			((Control)this).Controls.Add((Control)(object)vLabel6);
-			((Control)this).Controls.Add((Control)(object)vRappel);
-			((Control)this).Controls.Add((Control)(object)vOk);
-			((Control)this).Controls.Add((Control)(object)vAnnuler);
-			((Control)this).Controls.Add((Control)(object)controlCode1);
-			((Control)this).Controls.Add((Control)(object)vLabel5);
-			((Control)this).Controls.Add((Control)(object)vSeparator1);
-			((Control)this).Controls.Add((Control)(object)vTabControl1);
-			((Control)this).Controls.Add((Control)(object)vInfo);
-			((Control)this).Controls.Add((Control)(object)vLabel4);
-			((Control)this).Controls.Add((Control)(object)vLabel3);
-			((Control)this).Controls.Add((Control)(object)avClient);
-			((Control)this).Controls.Add((Control)(object)vLabel2);
-			((Control)this).Controls.Add((Control)(object)vLabel1);
-			((Control)this).Controls.Add((Control)(object)avDateNull1);
-			((Form)this).MinimumSize = new Size(700, 400);
-			((Control)this).Name = "ModifReservation";
-			vToolTip.SetToolTip((Control)(object)this, "");
-			((Form)this).FormClosed += ModifReservation_FormClosed;
-			((Form)this).Load += ModifReservation_Load;
-			((Control)vTabControl1).ResumeLayout(false);
-			((Control)vTabPage1).ResumeLayout(false);
-			((Control)this).ResumeLayout(false);
-			((Control)this).PerformLayout();
+			vAction.Name = "vAction";
+			vAction.Size = new Size(156, 23);
+			vAction.TabIndex = 20;
+			vAction.Text = "Ac&tion";
+			vToolTip.SetToolTip(vAction, "");
+			vAction.UseVisualStyleBackColor = true;
+			vAction.Click += vAction_Click;
+			this.AcceptButton = (IButtonControl)vOk;
+			this.AutoScaleMode = AutoScaleMode.None;
+			this.CancelButton = (IButtonControl)vAnnuler;
+			this.ClientSize = new Size(715, 477);
+			this.Controls.Add(vAction);
+			this.Controls.Add(avTypeCde);
+			this.Controls.Add(vSupprimer);
+			this.Controls.Add(vAdd);
+			this.Controls.Add(avRechMagasin);
+			this.Controls.Add(vLabel6);
+			this.Controls.Add(vRappel);
+			this.Controls.Add(vOk);
+			this.Controls.Add(vAnnuler);
+			this.Controls.Add(controlCode1);
+			this.Controls.Add(vLabel5);
+			this.Controls.Add(vSeparator1);
+			this.Controls.Add(vTabControl1);
+			this.Controls.Add(vInfo);
+			this.Controls.Add(vLabel4);
+			this.Controls.Add(vLabel3);
+			this.Controls.Add(avClient);
+			this.Controls.Add(vLabel2);
+			this.Controls.Add(vLabel1);
+			this.Controls.Add(avDateNull1);
+			this.MinimumSize = new Size(700, 400);
+			this.Name = "ModifReservation";
+			vToolTip.SetToolTip(this, "");
+			this.FormClosed += ModifReservation_FormClosed;
+			this.Load += ModifReservation_Load;
+			vTabControl1.ResumeLayout(false);
+			vTabPage1.ResumeLayout(false);
+			this.ResumeLayout(false);
+			this.PerformLayout();
 		}
 	}
 }
