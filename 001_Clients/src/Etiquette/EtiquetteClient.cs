@@ -123,7 +123,7 @@ namespace Clients.Etiquette
                     SGBDM.Action(WindowsManager.Manager.MainWindow, c =>
                         ParamIDirect.OptionIDirect.PortEltronCli.PrintEtiquetteClient(c,
                         new Port.OptionClients(frontEndFilterComponent1,
-                            (SortEtiquettesClient)(object)avComboBoxEnumSort.SelectedItem == SortEtiquettesClient.ByCPTown)));
+                            (SortEtiquettesClient)avComboBoxEnumSort.SelectedItem == SortEtiquettesClient.ByCPTown)));
                 }
             }
             else
@@ -134,7 +134,7 @@ namespace Clients.Etiquette
                 {
                     string no_etiq = Convert.ToString(avRechFile2.Choix);
                     ConfigurationPlanche cfg = new ConfigurationPlanche();
-                    cfg.SortingClient = (SortEtiquettesClient)(object)avComboBoxEnumSort.SelectedItem;
+                    cfg.SortingClient = (SortEtiquettesClient)avComboBoxEnumSort.SelectedItem;
                     cfg.DecalageLine = vNumericUpDownLigne.ValueInt;
                     cfg.DecalageColumn = vNumericUpDownColumns.ValueInt;
 

@@ -174,7 +174,7 @@ public class UserGestionService : VUserControl
 		}
 		_VMClient = new VMenuItem(LoadResources.LoadPack.Translate("Modification du client"));
 		_VMClient.Click += _VMClient_Click;
-		((VContextMenu)(object)browseTS.ContextMenu).MenuItems.Add(_VMClient);
+		((VContextMenu)browseTS.ContextMenu).MenuItems.Add(_VMClient);
 		browseTS.ContextMenu.Popup += ContextMenu_Popup3;
 	}
 

@@ -219,7 +219,7 @@ namespace norroZo.Core
         /// <returns></returns>
         public string GetAppAccessTitle()
         {
-            return (string)(object)_App["title"];
+            return (string)_App["title"];
         }
 
         /// <summary>
@@ -246,7 +246,7 @@ namespace norroZo.Core
                 sGuid = sGuid.Substring(0, sGuid.Length - 1);
                 _App["guid"] = sGuid;
             }
-            return (string)(object)_App["guid"];
+            return (string)_App["guid"];
         }
 
         /// <summary>

@@ -134,17 +134,17 @@ public class DetailProperties : ElementPropertyGrid
         reportNeeds |= conditionProperties1.CheckApply(Apply);
         reportNeeds |= conditionProperties2.CheckApply(Apply);
         // A change of text case only alters rendering, so a refresh is enough.
-        if (_Detail.TTransform != (VReport.Constantes.TextTransformations)(object)avComboBoxEnum3.SelectedItem)
+        if (_Detail.TTransform != (VReport.Constantes.TextTransformations)avComboBoxEnum3.SelectedItem)
         {
             if (Apply)
             {
-                _Detail.TTransform = (VReport.Constantes.TextTransformations)(object)avComboBoxEnum3.SelectedItem;
+                _Detail.TTransform = (VReport.Constantes.TextTransformations)avComboBoxEnum3.SelectedItem;
             }
 
             reportNeeds |= ReportConfig.ReportNeeds.NeedRefresh;
         }
 
-        VReport.Constantes.ReportLibFormat reportLibFormat = (VReport.Constantes.ReportLibFormat)(object)avComboBoxEnumLibFormat.SelectedItem;
+        VReport.Constantes.ReportLibFormat reportLibFormat = (VReport.Constantes.ReportLibFormat)avComboBoxEnumLibFormat.SelectedItem;
         if (_Detail.LibFormat != reportLibFormat)
         {
             if (Apply)
