@@ -61,7 +61,7 @@ namespace Ventes
                   GestionVteBis.TicketService.ImpressionService impressionService = new GestionVteBis.TicketService.ImpressionService();
                   impressionService.Init(metierTicketService);
                   ((VForm)impressionService).ShowDialog(this._FenetreVente.GetForm());
-                  if (((Form)impressionService).DialogResult == DialogResult.OK)
+                  if (impressionService.DialogResult == DialogResult.OK)
                   {
                     string[] message = impressionService.Message;
                     DateTime? dateprevisionnel = impressionService.DatePrevisionnel;
@@ -253,7 +253,7 @@ namespace Ventes
                       ParamIDirect.OptionIDirect.PortTicket.PrintBon((ContexteMetier)c, metierBon, metierdebit.MetierJourneeVente.GetEntVteNoMagasin().ToString(), email, metierdebit, ((ContexteMetier)this.parametreOnly).OptionsTicketMail && typedeImpressionTicket == 1);
                   }
                 }
-                if (((ContexteMetier)c).UserParams.GetBool("ParamsSiliconSaladUse"))
+                if (c.UserParams.GetBool("ParamsSiliconSaladUse"))
                 {
                   List<string> stringList = new List<string>();
                   foreach (MetierBon metierBon in metierdebit.GetBonRetour())
@@ -265,11 +265,11 @@ namespace Ventes
                   // never stops the rest of the printing.
                   try
                   {
-                    new SiliconSaladApi(((ContexteMetier)c).UserParams.GetString("ParamsSiliconSaladAdresseServeur"), ((ContexteMetier)c).UserParams.GetString("ParamSiliconSaladLogin"), ((ContexteMetier)c).UserParams.GetString("ParamSiliconSaladPW")).Customers(stringList.ToArray());
+                    new SiliconSaladApi(c.UserParams.GetString("ParamsSiliconSaladAdresseServeur"), c.UserParams.GetString("ParamSiliconSaladLogin"), c.UserParams.GetString("ParamSiliconSaladPW")).Customers(stringList.ToArray());
                   }
                   catch (Exception ex)
                   {
-                    ((ContexteMetier)c).Logs.Warning("erreur Silicon Salad " + ex.ToString());
+                    c.Logs.Warning("erreur Silicon Salad " + ex.ToString());
                   }
                 }
                 foreach (MetierDebit.DetVte detVte in metierdebitold.GetDetVtes())
@@ -316,7 +316,7 @@ namespace Ventes
             {
               // The third tab-separated field of the stored signature is the one sent to the
               // ticket service.
-              string signature = ((string)((ContexteMetier)c).SQLReader(string.Format("SELECT signature FROM ligvte WHERE no_ligvte = {0}", (object)noLigVte))).Split('\t')[2];
+              string signature = ((string)c.SQLReader(string.Format("SELECT signature FROM ligvte WHERE no_ligvte = {0}", (object)noLigVte))).Split('\t')[2];
               ClientTicket clientTicket = new ClientTicket(SGBDM.Replicateur.WebAPI.WebServiceURI + "/api/Ticket");
               clientTicket.SetSessionToken(SGBDM.Replicateur.WebAPI.SessionID);
               int tentative = 0;
@@ -331,17 +331,17 @@ namespace Ventes
                   Signature = signature,
                   Montant = metierdebit.GetLigVtePVTTTC().Value
                 }, new CancellationToken(), (RestJsonApiArgs)null);
-                ((ContexteMetier)c).ProgressTraitment.CancelCheck();
+                c.ProgressTraitment.CancelCheck();
                 // The code is shown once, on the first reply, grouped as "00 00" so the customer
                 // can read it out. Later polls leave the display unchanged.
                 if (tentative == 0)
                 {
-                  ((ProgressTraitment)tt).Stats.ClearSteps();
-                  ((ProgressTraitment)tt).Stats.AddStep(new ProgressStep(LoadPack.StringFormat("Le numéro du ticket est : {0:00 00}", new object[1]
+                  tt.Stats.ClearSteps();
+                  tt.Stats.AddStep(new ProgressStep(LoadPack.StringFormat("Le numéro du ticket est : {0:00 00}", new object[1]
                   {
                     (object) ticketInfo.CodePin
                   }), LoadPack.Translate("Donner ce code au client pour qu'il puisse télécharger son ticket"), false));
-                  ((ProgressTraitment)tt).Stats.Invalidate();
+                  tt.Stats.Invalidate();
                 }
                 ++tentative;
                 System.Threading.Thread.Sleep(250);
@@ -425,12 +425,12 @@ namespace Ventes
                 foreach (CustomReport customReport in facturesReports)
                 {
                   UMessage umessage = new UMessage();
-                  TOptionPort.BalisePDF((ContexteMetier)c, metierdebit, umessage, new Decimal?((Decimal)metierFacture.MontantNet), false, metierFacture.GetFactureDateExigibilite(), metierFacture.GetFactureNumero(), "", "", "Facture", TOptionPort.ParametreHTML("facture.html", ((ContexteMetier)c).UserParams.LocalComportement.OptionVente.ParamsMessageFacturePDF));
-                  umessage.Subject = LoadPack.StringFormat(((ContexteMetier)c).UserParams.GetString("ParamsMessageFacturePDFtitre"), (object)metierdebit.MetierJourneeVente.GetEntVteDateVte(), (object)FormatString.StylePrenom(metierdebit.MetierJourneeVente.GetNomMagasin()), (object)FormatString.StylePrenom(metierdebit.MetierJourneeVente.GetNomSociete()));
+                  TOptionPort.BalisePDF((ContexteMetier)c, metierdebit, umessage, new Decimal?((Decimal)metierFacture.MontantNet), false, metierFacture.GetFactureDateExigibilite(), metierFacture.GetFactureNumero(), "", "", "Facture", TOptionPort.ParametreHTML("facture.html", c.UserParams.LocalComportement.OptionVente.ParamsMessageFacturePDF));
+                  umessage.Subject = LoadPack.StringFormat(c.UserParams.GetString("ParamsMessageFacturePDFtitre"), (object)metierdebit.MetierJourneeVente.GetEntVteDateVte(), (object)FormatString.StylePrenom(metierdebit.MetierJourneeVente.GetNomMagasin()), (object)FormatString.StylePrenom(metierdebit.MetierJourneeVente.GetNomSociete()));
                   umessage.AddRecipient(email);
                   // In isolated mode, school mode, or when the report asks for it, the PDF carries
                   // a "SPECIMEN" mark.
-                  string fichierPdf = customReport.BuildAndRenderToPDF((ContexteMetier)c, (EMElementLibrary)null, (CustomReportOptions)null, new XRect?(), "", true, ((ContexteMetier)c).IsolatedMode || ((ContexteMetier)c).ModeEcoleCaisse || modeecole, "SPECIMEN", new string[1]
+                  string fichierPdf = customReport.BuildAndRenderToPDF((ContexteMetier)c, (EMElementLibrary)null, (CustomReportOptions)null, new XRect?(), "", true, c.IsolatedMode || c.ModeEcoleCaisse || modeecole, "SPECIMEN", new string[1]
                   {
                     metierFacture.GetFactureNoFacture().ToString()
                   });

@@ -338,7 +338,7 @@ public class UserGestionService : VUserControl
 			string date = ((string[])vTabListe.SelectedTab.Tag)[3];
 			SGBDM.Action(FindForm(), delegate(ContexteFrontEnd c)
 			{
-				using LogSwitch logSwitch = ((ContexteMetier)c).UseLog("MsgCli", true, true, false, false, null);
+				using LogSwitch logSwitch = c.UseLog("MsgCli", true, true, false, false, null);
 				switch (date)
 				{
 				case "1":
@@ -349,7 +349,7 @@ public class UserGestionService : VUserControl
 					// The log is captured inside the action, while the context is still live, and
 					// shown after the action completes only if something above a plain message was
 					// logged.
-					uloginfo = new ULogInfo(((ContexteMetier)c).Logs);
+					uloginfo = new ULogInfo(c.Logs);
 					break;
 				case "3":
 					MetierSuiviService.ChangeEtat((ContexteMetier)c, listes, null, null, DateTime.Now);
@@ -386,7 +386,7 @@ public class UserGestionService : VUserControl
 			{
 				ClientsModif clientsModif = new ClientsModif();
 				ObnoTor.VForm vForm = ((IBrowseRecordFormTemplate)clientsModif).CreateRecordWindow(FindForm());
-				((Form)vForm).Owner = FindForm();
+				vForm.Owner = FindForm();
 				vForm.ApresParentReactive += Window_ApresParentReactive_Membre3;
 				((IBrowseRecordFormTemplate)clientsModif).LoadData(text, false, "");
 			}
