@@ -195,8 +195,7 @@ namespace Ventes
 			if (text != "")
 			{
 				StringBuilder stringBuilder = new StringBuilder();
-				string[] array = text.Split('|');
-				foreach (string text2 in array)
+				foreach (string text2 in text.Split('|'))
 				{
 					string[] array2 = text2.Split(':');
 					// The rate is stored in ten-thousandths and turned into a fraction for the

@@ -1157,8 +1157,7 @@ namespace EditionsSpec.Etiquettes
 			else
 			{
 				int num = 0;
-				string[] array2 = DataSet.Report.LevelsDesc[0].Format(ResultLine.Key).Text.Split('*');
-				foreach (string text in array2)
+				foreach (string text in DataSet.Report.LevelsDesc[0].Format(ResultLine.Key).Text.Split('*'))
 				{
 					// Parts beyond the configured separator attributes are printed as they are.
 					if (this.ConfigurationTravail.EtiquettesIntercalairesStock.Length > num)
