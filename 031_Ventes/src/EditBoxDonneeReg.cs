@@ -64,38 +64,33 @@ namespace Ventes
 			// The flag tests run in the same order here, in OnValidating, PTDonneeReg and Defaut,
 			// so a value with several bits set is always read by the first match; keep the four
 			// orders aligned.
-			bool flag = ((int)comportementReglement & 64) == 64;
-			if (flag)
+			if ((comportementReglement & ComportementReglement.Date) == ComportementReglement.Date)
 			{
 				text = LoadResources.LoadPack.Translate("Entrer la date de remise en banque");
 			}
 			else
 			{
-				bool flag2 = ((int)comportementReglement & 288) != 0;
-				if (flag2)
+				if ((comportementReglement & (ComportementReglement.Devise | ComportementReglement.SDMonnaies)) != 0)
 				{
 					text = LoadResources.LoadPack.Translate("Entrer le montant du réglement dans la devise");
 				}
 				else
 				{
-					bool flag3 = ((int)comportementReglement & 4096) == 4096;
-					if (flag3)
+					if ((comportementReglement & ComportementReglement.RegRemise) == ComportementReglement.RegRemise)
 					{
 						text = LoadResources.LoadPack.Translate("Entrer le pourcentage de remise");
 					}
 					else
 					{
-						// Bits 133693440 form a multi-valued field compared for equality, not a
-						// set of independent flags.
-						bool flag4 = ((int)comportementReglement & 133693440) == 1048576;
-						if (flag4)
+						// The Type_Reglement bits form a multi-valued field compared for equality,
+						// not a set of independent flags.
+						if ((comportementReglement & ComportementReglement.Type_Reglement) == ComportementReglement.FraisCaisse)
 						{
 							text = LoadResources.LoadPack.Translate("Entrer le motif des frais de caisse");
 						}
 						else
 						{
-							bool flag5 = ((int)comportementReglement & 133693440) == 8388608;
-							if (flag5)
+							if ((comportementReglement & ComportementReglement.Type_Reglement) == ComportementReglement.ReChargeCarte)
 							{
 								text = LoadResources.LoadPack.Translate("Entrer le codes barres de la carte à recharger");
 							}
@@ -134,14 +129,12 @@ namespace Ventes
 			try
 			{
 				ComportementReglement comportementReglement = (ComportementReglement)_Donnee[1];
-				bool flag = ((int)comportementReglement & 64) == 64;
-				if (flag)
+				if ((comportementReglement & ComportementReglement.Date) == ComportementReglement.Date)
 				{
 					_Donnee[0] = TemplateObjet.API.FormatDate.GetDate(text);
 					return true;
 				}
-				bool flag2 = ((int)comportementReglement & 288) != 0;
-				if (flag2)
+				if ((comportementReglement & (ComportementReglement.Devise | ComportementReglement.SDMonnaies)) != 0)
 				{
 					// The group separator is stripped and '.' is mapped to the culture's decimal
 					// separator, so "1 234.5" parses as 1234.5 under a comma-decimal culture.
@@ -150,8 +143,7 @@ namespace Ventes
 					_Donnee[0] = Convert.ToDecimal(text, NumberFormatInfo.CurrentInfo);
 					return true;
 				}
-				bool flag3 = ((int)comportementReglement & 4096) == 4096;
-				if (flag3)
+				if ((comportementReglement & ComportementReglement.RegRemise) == ComportementReglement.RegRemise)
 				{
 					text = text.Replace(NumberFormatInfo.CurrentInfo.CurrencyGroupSeparator, "").Trim();
 					text = text.Replace(".", NumberFormatInfo.CurrentInfo.CurrencyDecimalSeparator);
@@ -161,14 +153,12 @@ namespace Ventes
 					_Donnee[0] = Convert.ToDecimal(text, NumberFormatInfo.CurrentInfo) / 100m;
 					return true;
 				}
-				bool flag4 = ((int)comportementReglement & 133693440) == 1048576;
-				if (flag4)
+				if ((comportementReglement & ComportementReglement.Type_Reglement) == ComportementReglement.FraisCaisse)
 				{
 					_Donnee[0] = text;
 					return true;
 				}
-				bool flag5 = ((int)comportementReglement & 133693440) == 4718592 || ((int)comportementReglement & 133693440) == 3670016 || ((int)comportementReglement & 133693440) == 5242880 || ((int)comportementReglement & 133693440) == 1572864 || ((int)comportementReglement & 133693440) == 5767168 || ((int)comportementReglement & 133693440) == 8388608 || ((int)comportementReglement & 133693440) == 8912896;
-				if (flag5)
+				if ((comportementReglement & ComportementReglement.Type_Reglement) == ComportementReglement.Acompte || (comportementReglement & ComportementReglement.Type_Reglement) == ComportementReglement.Avoir || (comportementReglement & ComportementReglement.Type_Reglement) == ComportementReglement.Arrhes || (comportementReglement & ComportementReglement.Type_Reglement) == ComportementReglement.ChequeCadeaux || (comportementReglement & ComportementReglement.Type_Reglement) == ComportementReglement.BonCadeaux || (comportementReglement & ComportementReglement.Type_Reglement) == ComportementReglement.ReChargeCarte || (comportementReglement & ComportementReglement.Type_Reglement) == ComportementReglement.CarteInterne)
 				{
 					_Donnee[0] = TemplateObjet.API.FormatString.SuppressionEspace(text);
 					return true;
@@ -178,8 +168,7 @@ namespace Ventes
 			{
 				// The abandon keyword is accepted as a valid entry even though it does not parse,
 				// and it is stored as text in place of a number or date.
-				bool flag6 = text.ToUpper() == OVentesNF525.Abandon;
-				if (flag6)
+				if (text.ToUpper() == OVentesNF525.Abandon)
 				{
 					_Donnee[0] = text;
 					return true;
@@ -201,7 +190,7 @@ namespace Ventes
 		{
 			object obj = Reader[0];
 			ComportementReglement comportementReglement = (ComportementReglement)Reader[1];
-			bool flag = ((int)comportementReglement & 64) == 64;
+			bool flag = (comportementReglement & ComportementReglement.Date) == ComportementReglement.Date;
 			string result;
 			if (flag)
 			{
@@ -209,29 +198,25 @@ namespace Ventes
 			}
 			else
 			{
-				bool flag2 = ((int)comportementReglement & 288) != 0;
-				if (flag2)
+				if ((comportementReglement & (ComportementReglement.Devise | ComportementReglement.SDMonnaies)) != 0)
 				{
 					result = BListView.ReturnDouble0(obj);
 				}
 				else
 				{
-					bool flag3 = ((int)comportementReglement & 4096) == 4096;
-					if (flag3)
+					if ((comportementReglement & ComportementReglement.RegRemise) == ComportementReglement.RegRemise)
 					{
 						result = string.Format("{0:p}", obj);
 					}
 					else
 					{
-						bool flag4 = ((int)comportementReglement & 133693440) == 1048576;
-						if (flag4)
+						if ((comportementReglement & ComportementReglement.Type_Reglement) == ComportementReglement.FraisCaisse)
 						{
 							result = obj.ToString();
 						}
 						else
 						{
-							bool flag5 = ((int)comportementReglement & 133693440) == 4718592 || ((int)comportementReglement & 133693440) == 3670016 || ((int)comportementReglement & 133693440) == 5242880 || ((int)comportementReglement & 133693440) == 1572864 || ((int)comportementReglement & 133693440) == 5767168 || ((int)comportementReglement & 133693440) == 8388608 || ((int)comportementReglement & 133693440) == 8912896;
-							if (flag5)
+							if ((comportementReglement & ComportementReglement.Type_Reglement) == ComportementReglement.Acompte || (comportementReglement & ComportementReglement.Type_Reglement) == ComportementReglement.Avoir || (comportementReglement & ComportementReglement.Type_Reglement) == ComportementReglement.Arrhes || (comportementReglement & ComportementReglement.Type_Reglement) == ComportementReglement.ChequeCadeaux || (comportementReglement & ComportementReglement.Type_Reglement) == ComportementReglement.BonCadeaux || (comportementReglement & ComportementReglement.Type_Reglement) == ComportementReglement.ReChargeCarte || (comportementReglement & ComportementReglement.Type_Reglement) == ComportementReglement.CarteInterne)
 							{
 								result = TemplateObjet.API.FormatString.FormatageCodeBarre(obj.ToString());
 							}
@@ -257,11 +242,9 @@ namespace Ventes
 			string result;
 			if (flag)
 			{
-				bool flag2 = Reader[0].Equals(Reader[1]);
-				if (flag2)
+				if (Reader[0].Equals(Reader[1]))
 				{
-					bool flag3 = Chaine1 == null;
-					if (flag3)
+					if (Chaine1 == null)
 					{
 						// The format is built with brackets and then swapped to braces, so the
 						// decimal count can be inserted without escaping; with 2 decimals it
@@ -274,8 +257,7 @@ namespace Ventes
 				}
 				else
 				{
-					bool flag4 = Chaine2 == null;
-					if (flag4)
+					if (Chaine2 == null)
 					{
 						Chaine2 = string.Format("[0:n{0}] ([1:n{0}] TTC)", UserParams.LocalComportement.TailleDecimal).Replace('[', '{').Replace(']', '}');
 					}
@@ -297,24 +279,20 @@ namespace Ventes
 		public override void Defaut()
 		{
 			ComportementReglement comportementReglement = (ComportementReglement)_Donnee[1];
-			bool flag = ((int)comportementReglement & 64) == 64;
-			if (flag)
+			if ((comportementReglement & ComportementReglement.Date) == ComportementReglement.Date)
 			{
 				_Donnee[0] = DateTime.MinValue;
 			}
-			bool flag2 = ((int)comportementReglement & 288) != 0;
-			if (flag2)
+			if ((comportementReglement & (ComportementReglement.Devise | ComportementReglement.SDMonnaies)) != 0)
 			{
 				_Donnee[0] = 0;
 			}
-			bool flag3 = ((int)comportementReglement & 4096) == 4096;
-			if (flag3)
+			if ((comportementReglement & ComportementReglement.RegRemise) == ComportementReglement.RegRemise)
 			{
 				// The percentage default is 1, which is displayed as 100 %.
 				_Donnee[0] = 1;
 			}
-			bool flag4 = ((int)comportementReglement & 133693440) == 1048576 || ((int)comportementReglement & 133693440) == 4718592 || ((int)comportementReglement & 133693440) == 3670016 || ((int)comportementReglement & 133693440) == 5242880 || ((int)comportementReglement & 133693440) == 1572864 || ((int)comportementReglement & 133693440) == 5767168 || ((int)comportementReglement & 133693440) == 8388608 || ((int)comportementReglement & 133693440) == 8912896;
-			if (flag4)
+			if ((comportementReglement & ComportementReglement.Type_Reglement) == ComportementReglement.FraisCaisse || (comportementReglement & ComportementReglement.Type_Reglement) == ComportementReglement.Acompte || (comportementReglement & ComportementReglement.Type_Reglement) == ComportementReglement.Avoir || (comportementReglement & ComportementReglement.Type_Reglement) == ComportementReglement.Arrhes || (comportementReglement & ComportementReglement.Type_Reglement) == ComportementReglement.ChequeCadeaux || (comportementReglement & ComportementReglement.Type_Reglement) == ComportementReglement.BonCadeaux || (comportementReglement & ComportementReglement.Type_Reglement) == ComportementReglement.ReChargeCarte || (comportementReglement & ComportementReglement.Type_Reglement) == ComportementReglement.CarteInterne)
 			{
 				_Donnee[0] = "";
 			}
