@@ -183,7 +183,7 @@ namespace Ventes
               }
               // Flag 64 on the payment behaviour offers the deferred-payment voucher. It needs a
               // ticket printer and a Yes from the user.
-              if (((int)modreg.ComportementReglement & 64) == 64 && ParamIDirect.OptionIDirect.PortTicket.IsParametrage && MessageBox.Show((IWin32Window)this._FenetreVente.GetForm(), LoadPack.StringFormat((IFormatProvider)this._MetierJourneeVente.GetNumberFormatInfo(new long?()), "Voulez-vous imprimer un bon pour le règlement différé de {0:c}?", new object[1]
+              if ((modreg.ComportementReglement & DalvaFen.ComportementReglement.Date) == DalvaFen.ComportementReglement.Date && ParamIDirect.OptionIDirect.PortTicket.IsParametrage && MessageBox.Show((IWin32Window)this._FenetreVente.GetForm(), LoadPack.StringFormat((IFormatProvider)this._MetierJourneeVente.GetNumberFormatInfo(new long?()), "Voulez-vous imprimer un bon pour le règlement différé de {0:c}?", new object[1]
               {
                 (object) modreg.Rg
               }), LoadPack.Translate("Demande d'impression"), MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
