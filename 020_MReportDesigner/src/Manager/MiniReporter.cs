@@ -412,7 +412,7 @@ namespace MReportDesigner.Manager
 			{
 				RepMessage retour = LienSGBDM.SGBDM.SendToReplicateur(Source, delete);
 				// Any answer code other than 250 counts as a failure.
-				if ((int)retour.AnswerCode != ReplicateurAnswerOk)
+				if (retour.AnswerCode != ReplicateurAnswerOk)
 					throw retour.GetException();
 			};
 			trait.TraitmentComplete += (Traitment Source, Exception Error, ref bool ExceptionHandled) =>
@@ -488,7 +488,7 @@ namespace MReportDesigner.Manager
 						trait.TraitmentProc += (Source, Stats) =>
 							{
 								RepMessage retour = LienSGBDM.SGBDM.SendToReplicateur(Source, insert);
-								if ((int)retour.AnswerCode != ReplicateurAnswerOk)
+								if (retour.AnswerCode != ReplicateurAnswerOk)
 									throw new RepException(retour);
 							};
 
