@@ -25,8 +25,7 @@ namespace Ventes
 				string text = value.ToString();
 				text = text.Replace(NumberFormatInfo.CurrentInfo.CurrencyGroupSeparator, "").Trim();
 				text = text.Replace(".", NumberFormatInfo.CurrentInfo.CurrencyDecimalSeparator);
-				bool flag = TemplateObjet.API.FormatString.IsNumeric(text);
-				if (flag)
+				if (TemplateObjet.API.FormatString.IsNumeric(text))
 				{
 					this._Donnee = Convert.ToDecimal(text, NumberFormatInfo.CurrentInfo);
 					this._Edit.Text = string.Format("{0:p}", this._Donnee);
@@ -54,8 +53,7 @@ namespace Ventes
 			}
 			catch
 			{
-				bool flag = text.ToUpper() == OVentesNF525.Abandon;
-				if (flag)
+				if (text.ToUpper() == OVentesNF525.Abandon)
 				{
 					this._Donnee = text;
 					return true;

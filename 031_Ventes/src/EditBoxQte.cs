@@ -50,8 +50,7 @@ namespace Ventes
 					// A value that is not an object[] resets the cell to quantity 0.
 					this._Donnee = new object[] { 0, "" };
 				}
-				bool flag = ((object[])this._Donnee)[1].ToString().ToUpper() != OVentesNF525.Abandon;
-				if (flag)
+				if (((object[])this._Donnee)[1].ToString().ToUpper() != OVentesNF525.Abandon)
 				{
 					this._Edit.Text = Convert.ToInt32(((object[])this._Donnee)[0]).ToString();
 				}

@@ -48,8 +48,7 @@ namespace Ventes
 			// returns and not during it.
 			base.BeginInvoke(new ThreadStart(delegate ()
 			{
-				bool flag = this._AvRecherche.Choix != "";
-				if (flag)
+				if (this._AvRecherche.Choix != "")
 				{
 					this._Donnee = new object[]
 					{
@@ -71,8 +70,7 @@ namespace Ventes
 			}
 			set
 			{
-				bool flag = value is object[];
-				if (flag)
+				if (value is object[])
 				{
 					this._Donnee = (object[])value;
 					// Slot 3 is the code handed to the search box, while the full array supplies

@@ -37,8 +37,7 @@ namespace Ventes
 			{
 				// The timer fires on a pool thread, so work is marshalled to the main window and
 				// skipped until its handle exists.
-				bool flag = WindowsManager.Manager.MainWindow != null && WindowsManager.Manager.MainWindow.IsHandleCreated;
-				if (flag)
+				if (WindowsManager.Manager.MainWindow != null && WindowsManager.Manager.MainWindow.IsHandleCreated)
 				{
 					WindowsManager.Manager.MainWindow.BeginInvoke(new ThreadStart(PluginParametrage.Calcul));
 				}
@@ -128,8 +127,7 @@ namespace Ventes
 				}, delegate (Traitment t)
 				{
 					PluginEntry pwebAppTask = ITask.PWebAppTask;
-					bool flag2 = pwebAppTask != null;
-					if (flag2)
+					if (pwebAppTask != null)
 					{
 						PluginEntry.CustomInfosEventArgs customInfosEventArgs = new PluginEntry.CustomInfosEventArgs();
 						PluginEntry.CustomInfosEventArgs customInfosEventArgs2 = customInfosEventArgs;
@@ -145,8 +143,7 @@ namespace Ventes
 						}
 						customInfosEventArgs2.TextInfos = textInfos;
 						// A count of zero is shown as an empty badge, not as "0".
-						bool flag3 = customInfosEventArgs.TextInfos == "0";
-						if (flag3)
+						if (customInfosEventArgs.TextInfos == "0")
 						{
 							customInfosEventArgs.TextInfos = "";
 						}
@@ -155,8 +152,7 @@ namespace Ventes
 				}, delegate (Traitment t, Exception ee)
 				{
 					PluginEntry pwebAppTask = ITask.PWebAppTask;
-					bool flag2 = pwebAppTask != null;
-					if (flag2)
+					if (pwebAppTask != null)
 					{
 						PluginEntry.CustomInfosEventArgs customInfosEventArgs = new PluginEntry.CustomInfosEventArgs();
 						customInfosEventArgs.TextInfos = "";
