@@ -5,6 +5,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading;
 using EmbeddedHttpServer;
@@ -123,6 +124,33 @@ namespace EmbeddedHttpServer.Tests
                 var redirect = client.GetAsync(Url("/old")).Result;
                 Assert.Equal(HttpStatusCode.MovedPermanently, redirect.StatusCode);
                 Assert.Equal("/me/x", redirect.Headers.Location.OriginalString);
+            }
+        }
+
+        [Fact]
+        public void SSLRedirectionCarriesBasicCredentialsEscaped()
+        {
+            var server = new HttpServer("ssl", new ProgressTraitment());
+            server.Configuration.BindAddresses.Add(new ListenAddressDirective(IPAddress.Loopback, 0, false));
+            server.Configuration.BindAddresses.Add(new ListenAddressDirective(IPAddress.Loopback, 0, true));
+            server.SetSessionManager(new HttpSessionsManager());
+            server.SetDefaultSSLCert(new X509Certificate2());
+            server.AddResource(new HttpResourceFromCallback("/api", r => r.ConfigureResponseRedirectToSSL()));
+            server.RunAsync();
+            try
+            {
+                using (var client = Client())
+                {
+                    var req = new HttpRequestMessage(HttpMethod.Get, "http://127.0.0.1:" + server.CurrentlyListenOn.Single(l => !l.SSL).Port + "/api?q=1");
+                    req.Headers.Add("Authorization", "Basic " + Convert.ToBase64String(Encoding.ASCII.GetBytes("jean:p@ss/1")));
+                    var r = client.SendAsync(req).Result;
+                    Assert.Equal(HttpStatusCode.Found, r.StatusCode);
+                    Assert.Equal("https://jean:p%40ss%2F1@127.0.0.1:" + server.CurrentlyListenOn.Single(l => l.SSL).Port + "/api?q=1", r.Headers.Location.AbsoluteUri);
+                }
+            }
+            finally
+            {
+                server.Stop(5);
             }
         }
 

@@ -287,13 +287,13 @@ namespace EmbeddedHttpServer.Core
 			if ( port == 0) return null;
 			// Reprise de l'authentification Basic
 			string auth = "";
-			// Basic credentials are decoded and placed as user:password@ in the redirect URL, so
-			// the client carries them over to the HTTPS address. Any other scheme is dropped.
-			// Invalid base64 throws FormatException.
+			// Basic credentials are decoded and placed, escaped, as user:password@ in the redirect
+			// URL, so the client carries them over to the HTTPS address. Any other scheme is
+			// dropped. Invalid base64 throws FormatException.
 			if ( _OriginalRequest._AuthorizationString != null ) {
 				string[] auths = _OriginalRequest._AuthorizationString.Split(new char[] { ' ' } );
 				if ( auths.Length == 2 && auths[0].ToLower() == "basic" )
-					auth = Encoding.GetEncoding("ISO-8859-15").GetString(Convert.FromBase64String(auths[1])) + "@";
+					auth = Uri.EscapeDataString(Encoding.GetEncoding("ISO-8859-15").GetString(Convert.FromBase64String(auths[1]))).Replace("%3A", ":") + "@";
 			}
 			// Examen de l'hôte
 			return new Uri( Uri.UriSchemeHttps + "://" + auth + host + ":" + port.ToString()+ _OriginalRequest.URI.PathAndQuery ).ToString();
