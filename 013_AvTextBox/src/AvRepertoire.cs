@@ -36,9 +36,9 @@ namespace AvTextBox
         //--------------------------------------------------------------
         private void vButtonSelect_Click( object sender, EventArgs e )
         {
-            // The dialog result is ignored, so cancelling still writes the dialog's current
-            // SelectedPath into the box.
-            this.folderBrowserDialog1.ShowDialog();
+            // Cancelling the dialog leaves the box as it was.
+            if ( this.folderBrowserDialog1.ShowDialog() != DialogResult.OK )
+                return;
             // Setting Text also fires vTextBoxRep_TextChanged whenever the text actually differs,
             // so DataChanged can be raised twice for one click.
             this.vTextBoxRep.Text = this.folderBrowserDialog1.SelectedPath;

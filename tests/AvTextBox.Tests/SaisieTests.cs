@@ -80,6 +80,33 @@ namespace AvTextBox.Tests
 			Assert.Equal("Hello", zone.LangElement[new CultureInfo("en")]);
 		}
 
+		[Fact]
+		public void Cancelling_the_folder_dialog_keeps_the_folder_already_chosen()
+		{
+			var repertoire = new AvRepertoire { Repertoire = "/srv/sauvegardes" };
+			var fenetre = new System.Windows.Forms.Form();
+			fenetre.Controls.Add(repertoire);
+			fenetre.Show();
+			// The dialog is closed with Cancel as soon as it is up.
+			var minuterie = new System.Windows.Forms.Timer { Interval = 200 };
+			minuterie.Tick += (s, e) =>
+			{
+				foreach (var boite in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.Modal).ToArray())
+					boite.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+			};
+			minuterie.Start();
+			try
+			{
+				repertoire.Controls.OfType<VButton>().Single().PerformClick();
+			}
+			finally
+			{
+				minuterie.Dispose();
+				fenetre.Dispose();
+			}
+			Assert.Equal("/srv/sauvegardes", repertoire.Repertoire);
+		}
+
 		internal class ParamsTest : IParamsValues
 		{
 			public string No_Profil { get; set; }
