@@ -544,10 +544,6 @@ namespace ObnoTor
                         z_Rect.Y = 8;
                     }
                 }
-                // Saved coordinates are stored relative to the primary screen's working area, not
-                // as absolute desktop coordinates.
-                z_Rect.X = z_Rect.X - Screen.PrimaryScreen.WorkingArea.Left;
-                z_Rect.Y = z_Rect.Y - Screen.PrimaryScreen.WorkingArea.Top;
                 _UserConfortXML.UserConfort.SauvPosition.Left = z_Rect.X;
                 _UserConfortXML.UserConfort.SauvPosition.Top = z_Rect.Y;
                 if (z_Rect.X != -1 && z_Rect.Y != -1)
