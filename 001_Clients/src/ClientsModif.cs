@@ -245,7 +245,7 @@ namespace Clients
 
         internal bool iCheckData()
         {
-            return base.CheckData();
+            return CheckData();
         }
 
         protected override bool CheckData()
@@ -466,7 +466,7 @@ namespace Clients
 
         internal void iPrepareData()
         {
-            base.PrepareData();
+            PrepareData();
         }
 
         protected override void PrepareData()

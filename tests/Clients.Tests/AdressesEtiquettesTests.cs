@@ -44,6 +44,40 @@ namespace Clients.Tests
 			Assert.Equal(1L, Session.Sql("SELECT count(*) FROM adresses WHERE no_membre = @p0 AND lower(adresse1) = '12 rue des lilas'", no));
 		}
 
+		[Fact]
+		public void L_adresse_ajoutee_a_un_client_pas_encore_enregistre_est_ecrite_et_montree()
+		{
+			ListeClients l = (ListeClients)Session.Menu("&Clients|&Fiche clients", "ListeClients");
+			Browse.Browse liste = Session.Champ<Browse.Browse>(l, "browse1");
+			Session.Attendre(() => ((Control)liste.BCreer).Enabled, "liste lue");
+			liste.BCreer.PerformClick();
+			RecordObjectContainer f = null;
+			Session.Attendre(() => (f = l.OwnedForms.OfType<RecordObjectContainer>().FirstOrDefault()) != null && f.IsShown, "fiche");
+			ClientsModif fiche = (ClientsModif)f.Child;
+			Session.Champ<Control>(fiche, "vTextBoxNom").Text = _Nom;
+			ListeAdresses onglet = Session.Champ<object[]>(f, "_LoadedAddons").OfType<ListeAdresses>().Single();
+			TabPage page = (TabPage)onglet.Parent;
+			((TabControl)page.Parent).SelectedTab = page;
+			onglet.ContextControlChanged(fiche, true);
+			Browse.Browse adresses = Session.Champ<TabForms.GestionAdresses>(onglet, "browseAdresses1").BrowseAdresses;
+			Session.Attendre(() => ((Control)adresses.BCreer).Enabled, "adresses");
+			// Le client est d'abord enregistré, puis la fiche de l'adresse s'ouvre.
+			adresses.BCreer.PerformClick();
+			RecordObjectContainer a = null;
+			Session.Attendre(() => (a = Application.OpenForms.OfType<RecordObjectContainer>().FirstOrDefault(c => c.Child is ModifAdresses && !c.IsDisposed)) != null && a.IsShown, "nouvelle adresse");
+			long no = Convert.ToInt64(Session.Sql("SELECT no_membre FROM membre WHERE nom = @p0 AND chef", _Nom));
+			_Nettoyage.Add("DELETE FROM adresses WHERE no_membre = " + no);
+			Session.Champ<AvComboBoxEnum>(a.Child, "avType").SelectedItem = DalvaFen.TypeAdresses.Livraison;
+			Session.Champ<Control>(a.Child, "vTextBoxAdr1").Text = "12 rue des Lilas";
+			AvTextBox.AvVille ville = Session.Champ<AvTextBox.AvVille>(a.Child, "avVille1");
+			ville.CodePostal = "69001";
+			ville.Ville = "Lyon";
+			Session.Valider(a);
+			Session.Attendre(() => a.IsDisposed, "écriture de l'adresse");
+			Assert.Equal(1L, Session.Sql("SELECT count(*) FROM adresses WHERE no_membre = @p0", no));
+			Session.Attendre(() => adresses.Items.Count == 1, "adresse montrée");
+		}
+
 		/// <summary>Crée par sa fiche le client Nom de la ville donnée.</summary>
 		void CreerDansVille(ListeClients l, string Nom, string CodePostal, string Ville)
 		{
