@@ -75,12 +75,15 @@ namespace CustomReports
 
       var newCollectionByProfilAndFilterField = new ConcurrentDictionary<string,ConcurrentDictionary<string,List<CustomType>>>();
 
-      // The filter-field map gets one empty entry per profile and nothing fills them here, so
-      // filtered lookups return only what these entries hold.
+      // The filter-field map gets one entry per profile, where each definition is listed under the
+      // filter field of each of its filter options, in lower case.
       foreach(var noProfilAndCharts in newCollectionByProfil)
       {
         if (!newCollectionByProfilAndFilterField.ContainsKey(noProfilAndCharts.Key))
           newCollectionByProfilAndFilterField.TryAdd(noProfilAndCharts.Key, new ConcurrentDictionary<string, List<CustomType>>());
+        foreach(var chartDesc in noProfilAndCharts.Value.Where(c => c.OptionsDescription != null))
+          foreach(string filterField in chartDesc.OptionsDescription.OfType<CROptionFilterDescription>().Select(o => o.FilterType.ToString().ToLower()).Distinct())
+            newCollectionByProfilAndFilterField[noProfilAndCharts.Key].GetOrAdd(filterField, k => new List<CustomType>()).Add(chartDesc);
       }
 
       // Cette facon de faire permet de définir tout le tableau au 'même moment', cad qu'une requete en cours ne se mélangera pas aux autres

@@ -2,6 +2,7 @@ using System;
 using System.Data.Common;
 using System.IO;
 using System.Linq;
+using CustomReports.Charts;
 using CustomReports.Description;
 using DalvaFen;
 using IOLicence;
@@ -256,6 +257,15 @@ namespace CustomReports.Tests
 			// Seule la veste (120) passe 100
 			Assert.Equal(1, texte.Split(new[] { "Grosse vente" }, StringSplitOptions.None).Length - 1);
 			Assert.True(texte.IndexOf("Grosse vente") > texte.IndexOf("Veste"));
+		}
+		[Fact]
+		public void Un_graphique_est_retrouve_par_le_champ_de_ses_filtres()
+		{
+			CustomChartDesc graphique = new CustomChartDesc { Title = new LoadResources.LocalizableString(_Table), OptionsDescription = new CROptionDescription[] { new CROptionFilterDescription { Query = "SELECT no_" + _Table + " FROM " + _Table } } };
+			Sql($"INSERT INTO definitions (no_definitions, category, def) VALUES ((SELECT COALESCE(MAX(no_definitions), 0) + 1 FROM definitions), 2, '{graphique.ToXml().Replace("'", "''")}')");
+
+			CustomChartDesc[] trouves = new CustomChartsCollection().Get(new ProgressTraitment(), _Cnx, filterField: "Custom");
+			Assert.Contains(trouves, g => g.Id == graphique.Id);
 		}
 	}
 }

@@ -18,6 +18,11 @@ namespace CustomReports.Charts
 	/// Chart description that is stored as XML and edited in a property grid. Each instance gets a
 	/// fresh braced GUID at construction.
 	/// </summary>
+	[XmlInclude(typeof(CROptionBoolDescription))]
+	[XmlInclude(typeof(CROptionDateDescription))]
+	[XmlInclude(typeof(CROptionTextDescription))]
+	[XmlInclude(typeof(CROptionFilterDescription))]
+	[XmlInclude(typeof(CROptionDatePeriodeDescription))]
 	public class CustomChartDesc : SerializableXml<CustomChartDesc>, IContainsQueries, ICustomDescriptable, IRemoteFileDesc
 	{
 		#region Members
