@@ -334,12 +334,13 @@ namespace CustomReports {
         this.Font = resCreator.CreateFont(reportDesc, blockParent, item); ;
         this.StringFormat = resCreator.CreateFormat(item._Align);
 
+        // The outline pen takes the colour of the text brush, or of the block's for a transparent
+        // text colour, as the text itself does.
+        XBrush outlineBrush = this.TextBrush ?? resCreator.CreateBrush(reportDesc, blockParent._TextColor, false);
         if((item._TextStyle & CRFontStyle.Outlined1) > 0) {
-          // The outline pen takes the colour of the text brush. TextBrush is null for a
-          // transparent text colour, and the cast needs a solid brush.
-          this.OutlinePen = new XPen(((XSolidBrush)this.TextBrush).Color, 1);
+          this.OutlinePen = new XPen(((XSolidBrush)outlineBrush).Color, 1);
         } else if((item._TextStyle & CRFontStyle.Outlined2) > 0) {
-          this.OutlinePen = new XPen(((XSolidBrush)this.TextBrush).Color, 2);
+          this.OutlinePen = new XPen(((XSolidBrush)outlineBrush).Color, 2);
         }
       }
     }

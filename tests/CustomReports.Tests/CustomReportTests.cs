@@ -267,5 +267,21 @@ namespace CustomReports.Tests
 			CustomChartDesc[] trouves = new CustomChartsCollection().Get(new ProgressTraitment(), _Cnx, filterField: "Custom");
 			Assert.Contains(trouves, g => g.Id == graphique.Id);
 		}
+
+		[Fact]
+		public void Un_texte_detoure_sans_couleur_propre_prend_celle_du_bloc()
+		{
+			CustomReportDesc desc = Maquette();
+			CRItem titre = Item("0", "100", "Ventes du lot");
+			titre.TextStyle = CRFontStyle.Outlined1;
+			desc.GeneralHeaders.Head.Objects = new CRElement[] { titre };
+
+			string pdf = CustomReport.BuildAndRenderToPDF(_Ctx, desc.ToXml(), null, "7");
+			int pages;
+			string texte = Texte(pdf, out pages);
+			File.Delete(pdf);
+			Assert.Equal(1, pages);
+			Assert.Contains("Pull marin", texte);
+		}
 	}
 }
