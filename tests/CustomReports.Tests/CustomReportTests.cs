@@ -283,5 +283,20 @@ namespace CustomReports.Tests
 			Assert.Equal(1, pages);
 			Assert.Contains("Pull marin", texte);
 		}
+
+		[Fact]
+		public void Le_filtre_d_une_option_garde_la_casse_de_ses_textes()
+		{
+			CustomReportDesc desc = Maquette();
+			desc.OptionsDescription = new CROptionDescription[] { new CROptionFilterDescription { OptionId = "magasins", Query = "SELECT no_" + _Table + " FROM " + _Table + " WHERE magasin = 'Lyon'" } };
+			desc.Groups[0].Queries[0].Where += " AND {{magasins on " + _Table + ".no_" + _Table + "}}";
+
+			string pdf = CustomReport.BuildAndRenderToPDF(_Ctx, desc.ToXml(), null, "7");
+			int pages;
+			string texte = Texte(pdf, out pages);
+			File.Delete(pdf);
+			Assert.Contains("Pull marin", texte);
+			Assert.DoesNotContain("Veste", texte);
+		}
 	}
 }

@@ -6,6 +6,7 @@ using System.ComponentModel;
 using System.Data.Common;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Xml.Serialization;
 using RepGestionBase;
 using DocumentObjet;
@@ -70,8 +71,7 @@ namespace CustomReports.Description
         }
 
         /// <summary>
-        /// A null value becomes an empty filter, so the bare Query is used unchanged apart from
-        /// lowercasing.
+        /// A null value becomes an empty filter, so the bare Query is used unchanged.
         /// </summary>
         internal override string GetSQLValue(ContexteMetier ctx, string sqlField, object value)
         {
@@ -80,16 +80,15 @@ namespace CustomReports.Description
             FilterComponent filter = new UserFilterComponent(ctx.Pool, ctx.UserParams, null);
             filter.FilterQuery(_Query);
             filter.XMLFilter = v;
-            // The whole query is lowercased so the " where " search also matches "WHERE"; this
-            // lowercases string literals in the query too.
-            string query = _Query.ToLower();
+            // The query keeps its case; " where " is searched in any case.
+            string query = _Query;
             if (filter.SQLFilter != "")
             {
                 if (query.ToLower().Contains(" where "))
                 {
                     // Only matches " where " with a space on each side, and every such match gets
                     // the filter, sub-queries included.
-                    query = query.Replace(" where ", " where (" + filter.SQLFilter + ") and ");
+                    query = Regex.Replace(query, " where ", m => " where (" + filter.SQLFilter + ") and ", RegexOptions.IgnoreCase);
                 }
                 else
                 {
