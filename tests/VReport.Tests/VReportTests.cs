@@ -6,11 +6,13 @@ using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using DalvaFen;
 using DalvaFen.Constantes;
 using IOLicence;
 using LienSGBDM;
 using NetworkLayer.Utilitaires;
+using PdfSharp.Drawing;
 using RepClient;
 using RepClient.RepMessaging;
 using RepGestionBase;
@@ -22,6 +24,7 @@ using VReport.Configuration;
 using VReport.Constantes;
 using VReport.Etiquette;
 using VReport.Formaters;
+using VReport.Formaters.PrintableUtils;
 using VReport.ReportDatas;
 using Xunit;
 
@@ -413,6 +416,19 @@ namespace VReport.Tests
 			Texte(pdf, out pages);
 			File.Delete(pdf);
 			Assert.Equal(2, pages);
+		}
+
+		/// <summary>
+		/// Un texte mesuré avec retour à la ligne dans une largeur où aucun de ses caractères ne tient :
+		/// la mesure finit.
+		/// </summary>
+		[Fact]
+		public void A_text_measured_narrower_than_one_of_its_characters_gives_a_size()
+		{
+			XGraphics gfx = XGraphics.FromPdfPage(new PdfSharp.Pdf.PdfDocument().AddPage());
+			XFont police = new XFont("Arial", 10);
+			Task<XSize> mesure = Task.Run(() => AdvancedGfxDrawString.MeasureText(gfx, "Veste", police, 1, null, DrawTextOptions.AutoReturn));
+			Assert.True(mesure.Wait(TimeSpan.FromSeconds(20)), "la mesure ne finit pas");
 		}
 	}
 }

@@ -70,8 +70,8 @@ namespace VReport.Formaters.PrintableUtils
         /// </summary>
         public static string AutoAdaptText(this XGraphics gfx, string text, XFont font, double maxWidth, double maxHeight = -1, XStringFormat stringFormat = null, DrawTextOptions opts = DrawTextOptions.None)
         {
-            // Counts how many times a word is split character by character. It stops after 200 so
-            // that a font too wide for one character cannot loop forever.
+            // Counts how many times a word is split character by character. After 200 the rest of
+            // the line is dropped, so that a font too wide for one character cannot loop forever.
             int nbtotal = 0; // sécurité
             if (text == null || text == "") return "";
             if (stringFormat == null)
@@ -144,7 +144,7 @@ namespace VReport.Formaters.PrintableUtils
                                 build.Append(NewLine);
                             }
                         }
-                        while (i < ToMeasure.Length);
+                        while (i < ToMeasure.Length && nbtotal <= 200);
                     }
                     else
                     {
