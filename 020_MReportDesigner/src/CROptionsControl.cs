@@ -125,7 +125,7 @@ namespace MReportDesigner
 
                                         VButtonTemplate button = new VButtonTemplate();
                                         button.ButtonTemplate = VButtonTemplateType.Ok;
-                                        // The OK button is added before the Fill panel. Docked
+                                        // The OK button is added after the Fill panel. Docked
                                         // controls added earlier take their edge after those added
                                         // later, and a Fill control must be laid out last to take
                                         // the space that remains.
@@ -157,8 +157,8 @@ namespace MReportDesigner
                                                 OptionsChanged(this, EventArgs.Empty);
                                         };
 
-                                        vPanelOptions.Controls.Add(button);
                                         vPanelOptions.Controls.Add(panel);
+                                        vPanelOptions.Controls.Add(button);
                                     }
                                 }
                                 else if (option is CROptionBoolDescription boolOption)

@@ -260,5 +260,23 @@ namespace MReportDesigner.Tests
 			Assert.IsType<NullReferenceException>(e);
 			Assert.Contains("ElementExportForm..ctor", e.StackTrace);
 		}
+
+		/// <summary>
+		/// Les options d'un rapport dont la seule est un filtre : l'éditeur du filtre remplit la place au-dessus du
+		/// bouton OK, qui reste dégagé en bas.
+		/// </summary>
+		[Fact]
+		public void La_seule_option_filtre_laisse_son_bouton_ok_sous_l_editeur_du_filtre()
+		{
+			CROptionsControl options = new CROptionsControl { Size = new System.Drawing.Size(400, 300) };
+			CROptionFilterDescription lot = new CROptionFilterDescription { OptionId = "lot", Title = new LocalizableString("Lot"), Query = $"SELECT {_Table}.lot FROM {_Table}" };
+			options.InitFor(new CROptionDescription[] { lot }, new CustomReports.CustomReportOptions());
+
+			Control panneau = options.Controls[0];
+			Control editeur = panneau.Controls.OfType<ExtractionWindow.FiltersControl>().Single();
+			Control ok = panneau.Controls.OfType<VegaControl.Templates.VButtonTemplate>().Single();
+			Assert.Equal(panneau.ClientSize.Height, ok.Bottom);
+			Assert.True(editeur.Bottom <= ok.Top, $"l'éditeur ({editeur.Bounds}) recouvre le bouton OK ({ok.Bounds})");
+		}
 	}
 }
