@@ -1669,16 +1669,15 @@ namespace velleMex
 
         /// <summary>
         /// Builds the 10-character order tag written into CDEORD lines and saved on entcde: the low
-        /// 14 bits of the order number as 3 hex digits, then the remaining high bits as 7 hex
+        /// 12 bits of the order number as 3 hex digits, then the remaining high bits as 7 hex
         /// digits. Example: 16390 is 0x4006, so the low part is 0x6 giving "006" and the high part
-        /// is 1 giving "0000001", which makes "0060000001".
+        /// is 4 giving "0000004", which makes "0060000004".
         /// </summary>
         private string RetourHex(long Code)
         {
-            // 0x3FFF keeps the low 14 bits, which is at most 0x3FFF and so at most 4 hex digits.
-            // Only the last 3 of those digits survive the substring below.
-            string hex = ChaineHexa(Code & 0x3FFF);
-            string hex2 = ChaineHexa(Code >> 14);
+            // 0xFFF keeps the low 12 bits, which is at most 0xFFF and so at most 3 hex digits.
+            string hex = ChaineHexa(Code & 0xFFF);
+            string hex2 = ChaineHexa(Code >> 12);
             // Each half is cut to its last 3 or 7 digits and left-padded with '0', so the result
             // is always exactly 10 characters. High bits beyond 7 hex digits are dropped, so two
             // different order numbers can give the same tag.

@@ -654,16 +654,15 @@ namespace velleMex
 
 		private string RetourHex(long Code)
 		{
-			// The mask keeps the low 14 bits, so hexa1 is at most 0x3FFF (4 hex digits). Only its
-			// last 3 digits survive, so bits 12 and 13 are dropped from the tag.
-			string hexa1 = ChaineHexa(Code & 0b00000011111111111111);
+			// The mask keeps the low 12 bits, so hexa1 is at most 0xFFF (3 hex digits).
+			string hexa1 = ChaineHexa(Code & 0b00000000111111111111);
 			// Arithmetic shift: a negative Code formats as 16 hex digits here, and only the last 7
 			// are kept.
-			string hexa2 = ChaineHexa(Code >> 14);
-			// Keeps the last 3 hex digits of the low 14 bits and the last 7 hex digits of the
+			string hexa2 = ChaineHexa(Code >> 12);
+			// Keeps the last 3 hex digits of the low 12 bits and the last 7 hex digits of the
 			// rest, each left-padded with '0', so the tag is always 10 characters. Example: Code
-			// 20000 gives low bits 3616 = "E20" and 20000 >> 14 = 1 = "0000001", so the tag is
-			// "E200000001".
+			// 20000 gives low bits 3616 = "E20" and 20000 >> 12 = 4 = "0000004", so the tag is
+			// "E200000004".
 			return hexa1.Substring(Math.Max(0, hexa1.Length - 3), Math.Min(hexa1.Length, 3)).PadLeft(3, '0') + hexa2.Substring(Math.Max(0, hexa2.Length - 7), Math.Min(hexa2.Length, 7)).PadLeft(7, '0');
 		}
 

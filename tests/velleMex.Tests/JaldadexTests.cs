@@ -133,7 +133,7 @@ namespace velleMex.Tests
 				CronTache.CronTacheRunOutArgs sortie = Executer("ralrifen-Jaldadex|velleMex.TacheJaldadex", args.ToXml());
 
 				Assert.False(sortie.IsError, sortie.Message);
-				string jour = string.Format("{0:dd/MM/yyyy}", DateTime.Today), haut = (commande >> 14).ToString("X7"), tag = (commande & 0x3FFF).ToString("X3") + haut.Substring(haut.Length - 7);
+				string jour = string.Format("{0:dd/MM/yyyy}", DateTime.Today), haut = (commande >> 12).ToString("X7"), tag = (commande & 0xFFF).ToString("X3") + haut.Substring(haut.Length - 7);
 				Dictionary<string, string> f = ftp.Files.ToDictionary(e => Path.GetFileName(e.Key).Substring(0, 6), e => Encoding.ASCII.GetString(e.Value));
 				Assert.Equal(new[] { "CDEORD", "RALSUI", "STOSUI", "VENSUI" }, f.Keys.OrderBy(k => k));
 				Assert.Matches(@"^/jaldadex/CDEORD-00042-\d{12}\.csv$", ftp.Files.Keys.First(k => k.Contains("CDEORD")));
@@ -191,6 +191,26 @@ namespace velleMex.Tests
 				Assert.Equal("00;00042;" + jour + ";JX1;038;+00004" + Environment.NewLine, f["STOSUI"]);
 				Assert.True(sortie.IsError);
 				Assert.Empty(Directory.GetDirectories(_Dossier, "import-*"));
+			}
+		}
+
+		[Fact]
+		public void The_Comarch_export_gives_two_orders_whose_numbers_differ_by_4096_their_own_tags()
+		{
+			Donnees("TAIL038");
+			long autre = _Commande + 4096;
+			Sql("INSERT INTO entcde (no_entcde, no_magasin, no_fournisseur, no_collection, date_ent, tag, maj, flag_type) SELECT @p0, no_magasin, no_fournisseur, no_collection, date_ent, tag, maj, flag_type FROM entcde WHERE no_entcde = @p1", autre, _Commande);
+			_Nettoyage.Add("DELETE FROM entcde WHERE no_entcde = " + autre);
+			object article = Sql("SELECT d.no_article FROM detcde AS d JOIN ligcde AS l USING (no_ligcde) WHERE l.no_entcde = @p0", _Commande);
+			Ligne("detcde", "no_ligcde", Ligne("ligcde", "no_entcde", autre), "no_article", article, "qt_cde", 3, "qt_liv", 0, "qt_ann", 0);
+			using (FtpResponder ftp = new FtpResponder("polaris", "secret"))
+			{
+				CronArgsComarch args = new CronArgsComarch { ExportCde = true, No_Param_Referencier1 = _Referencier.ToString(), No_Param_Referencier2 = _Referencier.ToString(), ListMagasin = new List<string> { _Magasin.ToString() }, URL2 = VNWURL.FromString("pftp://polaris:secret@127.0.0.1:" + ftp.Port + "/comarch/") };
+				Executer("ralrifen-Jaldadex|velleMex.TacheComarch", args.ToXml());
+
+				string tag1 = (string)Sql("SELECT tag FROM entcde WHERE no_entcde = @p0", _Commande), tag2 = (string)Sql("SELECT tag FROM entcde WHERE no_entcde = @p0", autre);
+				Assert.NotEqual("", tag1);
+				Assert.NotEqual(tag1, tag2);
 			}
 		}
 
