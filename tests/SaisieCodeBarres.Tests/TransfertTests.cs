@@ -149,5 +149,27 @@ namespace SaisieCodeBarres.Tests
 			choix.Close();
 			entete.Close();
 		}
+
+		/// <summary>
+		/// La saisie ouverte par un utilisateur qui n'a que le droit des transferts chaussette propose les types de
+		/// transfert chaussette, et eux seuls.
+		/// </summary>
+		[Fact]
+		public void Le_seul_droit_des_transferts_chaussette_propose_les_types_chaussette()
+		{
+			IOLicence.Rights droits = LienSGBDM.SGBDM.Replicateur.CurrentRights;
+			IOLicence.CSTRights[] autres = { IOLicence.CSTRights.PackChoixTypeTransfertClassiqueClassique, IOLicence.CSTRights.PackChoixTypeTransfertClassiqueDeclassement, IOLicence.CSTRights.PackChoixTypeTransfertClassiqueMode };
+			droits.Revoke(autres);
+			try
+			{
+				using (SaisieTransfert saisie = new SaisieTransfert(new DatasTra()))
+					Assert.Equal(new object[] { piu_GestionStock.Metier.Mouvement.MetierMvt.TypeUniversalMvt.TransfertMagasinEntreMagasinChaussette, piu_GestionStock.Metier.Mouvement.MetierMvt.TypeUniversalMvt.TransfertServiceEntreMagasinsChaussette },
+						Champ<AvComboBoxEnum>(saisie, "vComboBoxTypeTra").Items.Cast<object>().ToArray());
+			}
+			finally
+			{
+				droits.Add(autres);
+			}
+		}
 	}
 }

@@ -58,12 +58,12 @@ namespace SaisieCodeBarres.Transfert
 			vComboBoxTypeTra.Enumeration = "piu_GestionStock.Metier.Mouvement.MetierMvt+TypeUniversalMvt, piu-GestionStock";
 			Rights curRight = LienSGBDM.SGBDM.Replicateur.CurrentRights;
 			List<MetierMvt.TypeUniversalMvt> typeTraEnable = new List<MetierMvt.TypeUniversalMvt>();
-			if (curRight.ContainsAtLeastOne(CSTRights.PackChoixTypeTransfertClassiqueChaussette))
+			if (curRight.ContainsAtLeastOne(CSTRights.PackChoixTypeTransfertClassiqueClassique))
 			{
 				typeTraEnable.Add(MetierMvt.TypeUniversalMvt.TransfertMagasinEntreMagasinClassique);
 				typeTraEnable.Add(MetierMvt.TypeUniversalMvt.TransfertServiceEntreMagasinsClassique);
 			}
-			if (curRight.ContainsAtLeastOne(CSTRights.PackChoixTypeTransfertClassiqueClassique))
+			if (curRight.ContainsAtLeastOne(CSTRights.PackChoixTypeTransfertClassiqueChaussette))
 			{
 				typeTraEnable.Add(MetierMvt.TypeUniversalMvt.TransfertMagasinEntreMagasinChaussette);
 				typeTraEnable.Add(MetierMvt.TypeUniversalMvt.TransfertServiceEntreMagasinsChaussette);
