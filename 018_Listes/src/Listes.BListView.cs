@@ -59,11 +59,11 @@ namespace Listes
 				{
 					columnHeader.ControlHeader.Visible = _HeaderVisible;
 				}
-				// The group headers above the columns only need updating when the new state
-				// differs from SupHeaderVisible. They are then shown only if both the column
-				// headers and SupHeaderVisible are on, so hiding the column headers also hides the
-				// group headers.
-				if (_HeaderVisible != SupHeaderVisible)
+				// The group headers above the columns only need updating when SupHeaderVisible
+				// is on. They are then shown only if both the column headers and SupHeaderVisible
+				// are on, so hiding the column headers also hides the group headers, and showing
+				// them shows the group headers again.
+				if (SupHeaderVisible)
 				{
 					bool visible = _HeaderVisible && SupHeaderVisible;
 					foreach (SupColumnHeader supColumnHeader in _SupColumns)

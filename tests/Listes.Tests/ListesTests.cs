@@ -168,6 +168,41 @@ namespace Listes.Tests
         }
 
         /// <summary>
+        /// The group headers, hidden with the column headers, come back when the column headers do.
+        /// </summary>
+        [Fact]
+        public void LesEntetesDeGroupeReviennentAvecLesEntetesDeColonnes()
+        {
+            TemplateObjet.ParamsControl.ParamsSet set = new TemplateObjet.ParamsControl.ParamsSet();
+            new norroZo.PluginParametrage().SetParamsList(set);
+            new ralrifen_GestionStock.PluginParametres().SetParamsList(set);
+            Parametre.CurrentUser.Params = norroZo.Parametre.MetierParametre.CreateFromMagasinProfil(true, null, set, new norroZo.Parametre.MetierParametre.ParamLocationParam(TemplateObjet.ParamsControl.ParamLocation.AllParam), "1", "1");
+            try
+            {
+                using (Form f = new Form())
+                {
+                    BListView b = new BListView();
+                    b.Columns.Add(new BColumnHeader { Text = "Code", TitreSuperieur = "Article", ImageIndex = -1 });
+                    b.SupHeaderVisible = true;
+                    f.Controls.Add(b);
+                    f.Show();
+                    // The user's settings applied, as the window's controller does at its load
+                    b.UpdateIU(new TemplateObjet.UserConfort());
+                    List<Control> groupes = b.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).Where(c => c.GetType().Name == "SupColumnHeader").ToList();
+                    Assert.NotEmpty(groupes);
+
+                    b.HeaderVisible = false;
+                    b.HeaderVisible = true;
+                    Assert.All(groupes, g => Assert.True(g.Visible));
+                }
+            }
+            finally
+            {
+                Parametre.CurrentUser.Params = null;
+            }
+        }
+
+        /// <summary>
         /// A date column (DateTime casing) shows a past date, and a missing one (MinValue) empty.
         /// </summary>
         [Fact]
