@@ -66,6 +66,30 @@ namespace fenroLix.Tests
 		}
 
 		/// <summary>
+		/// The d96a reader keeps an escaped terminator ("?'") inside its field: the order number holding one is
+		/// written whole.
+		/// </summary>
+		[Fact]
+		public void The_d96a_reader_keeps_an_escaped_terminator_in_its_field()
+		{
+			long four = Base.No();
+			long prm = _B.Referencier(TImp.Commande, i =>
+			{
+				i[OptionImportion.NormeEDI].Donnee = NormeEDI.Eancom_D96A;
+				i[ChampDImportation.Gencod].Colonne = 3;
+				i[ChampDImportation.Qte].Colonne = 4;
+				i[ChampDImportation.PA].Colonne = 5;
+				i[ChampDImportation.EnteteCde].Colonne = 8;
+			}, four);
+			string ean = Ean(prm, 8), tag = "cde'" + prm;
+			ArticleFournisseur(four, ean, out long mag, out long crit, out long tai);
+			_B.Nettoyer("DELETE FROM detcde WHERE no_ligcde IN (SELECT no_ligcde FROM ligcde WHERE no_critmod = " + crit + "); DELETE FROM ligcde WHERE no_critmod = " + crit + "; DELETE FROM entcde WHERE tag = '" + tag.Replace("'", "''") + "'");
+			Commande(four, mag, prm, _B.Fichier("orders.edi", Eancom("cde?'" + prm, ean, Ean(prm, 9))));
+
+			Assert.True(_B.Sql("SELECT no_fournisseur FROM entcde WHERE tag = @p0", tag) != null, string.Join("\n", _B.Journal));
+		}
+
+		/// <summary>
 		/// Read through the ORDERS definition (NextGenEDI): the profile's EDI settings take the order number
 		/// (BGM), and per article (a row at each LIN) its barcode, quantity and price.
 		/// </summary>

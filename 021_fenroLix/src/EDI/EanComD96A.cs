@@ -1319,7 +1319,7 @@ namespace fenroLix.EDI
                 {
                     // Confirme que la balise n'est pas echapper
                     if ((NombreSuspectif & 1) ==0  )
-                        return MyString;
+                        break;
                 }
 
                 // A line break clears the text gathered so far, so line breaks between segments
@@ -1333,13 +1333,13 @@ namespace fenroLix.EDI
                     NombreSuspectif = 0;
             }
 
-            // The "??" pair is replaced last, so the placeholders written by the first four
-            // replacements keep their meaning.
+            // The "??" pair is replaced first, so an escaped release character is not taken as
+            // escaping the delimiter after it: in "??'" the terminator stays a terminator.
+            MyString = MyString.Replace(UNA.Suspensif.ToString() + UNA.Suspensif.ToString(), TagSuspensif);
             MyString = MyString.Replace(UNA.Suspensif.ToString() + UNA.Terminaison.ToString(), TagTerminaison);
             MyString = MyString.Replace(UNA.Suspensif.ToString() + UNA.Donnee.ToString(), TagDonnee);
             MyString = MyString.Replace(UNA.Suspensif.ToString() + UNA.Element.ToString(), TagElement);
             MyString = MyString.Replace(UNA.Suspensif.ToString() + UNA.Decimal.ToString(), TagDecimal);
-            MyString = MyString.Replace(UNA.Suspensif.ToString() + UNA.Suspensif.ToString(), TagSuspensif);
 
             return MyString;
         }
