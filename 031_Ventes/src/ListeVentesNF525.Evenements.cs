@@ -487,7 +487,7 @@ namespace Ventes
           // A closed or finished day requires an extra right on top of the register-management
           // right.
           if(oLigVte.IsCloture || oLigVte.IsFinDeJournee)
-            oRights = new CSTRights[]{CSTRights.GESTION_CAISSE_CLOTURE, CSTRights.CHANGE_PW_APRES_EXPIRATION};
+            oRights = new CSTRights[]{CSTRights.GESTION_CAISSE_CLOTURE, CSTRights.EntvteAnnulerClotureEtFinDeJournee};
           else
             oRights = new CSTRights[]{CSTRights.GESTION_CAISSE_CLOTURE};
           

@@ -75,5 +75,43 @@ namespace VentesListes.Tests
 			Session.Attendre(() => fiche != null && !Session.Champ<bool>(fiche, "_Init"), "fiche de la journée");
 			Assert.Equal(101, Session.Champ<VegaControl.VNumericUpDown>(fiche, "vCaisse").ValueInt);
 		}
+
+		/// <summary>
+		/// Le ticket d'une journée clôturée se modifie avec la gestion de caisse et le droit sur les journées clôturées
+		/// et en fin de journée : le motif de la modification est demandé.
+		/// </summary>
+		[Fact]
+		public void Le_ticket_d_une_journee_cloturee_se_modifie_avec_le_droit_des_journees_cloturees()
+		{
+			Session.Sql("UPDATE entvte SET cloture = true WHERE no_entvte = @p0", _J.NoJour);
+			Form f = Session.Menu("&Ventes|&Liste des ventes", "ListeVentesNF525");
+			Browse.Browse arbre = Session.Champ<Browse.Browse>(f, "browse1");
+			Browse.Browse debits = Session.Champ<Browse.Browse>(f, "browse2");
+			Session.Attendre(() => arbre.IndexReference(_J.NoJour.ToString()) >= 0 && Session.Libre(arbre), "journée");
+			arbre.SetSelected(_J.NoJour.ToString());
+			Session.Attendre(() => debits.IndexReference((_J.No + 1).ToString()) >= 0 && Session.Libre(debits), "débits");
+			debits.SetSelected((_J.No + 1).ToString());
+			Button modifier = Session.Champ<Button>(f, "vAnnuleModif");
+			Session.Attendre(() => modifier.Enabled, "le bouton de modification");
+			var tous = LienSGBDM.SGBDM.Replicateur.CurrentRights;
+			System.Reflection.MethodInfo droits = LienSGBDM.SGBDM.Replicateur.GetType().GetProperty("CurrentRights").GetSetMethod(true);
+			droits.Invoke(LienSGBDM.SGBDM.Replicateur, new object[] { new IOLicence.Rights(IOLicence.CSTRights.GESTION_CAISSE_CLOTURE, IOLicence.CSTRights.EntvteAnnulerClotureEtFinDeJournee) });
+			// La vente demande sa taxe par défaut
+			Session.Sql("INSERT INTO groupe_taxe (no_groupe_taxe, libelle, code_tva) VALUES (@p0, 'TVA 20', 1)", _J.No);
+			Parametre.CurrentUser.Params.SetValue("ParamsVenteTaxeVenteDefaut", _J.No.ToString());
+			Session.Plugins.ApplyOptions(Parametre.CurrentUser.Params);
+			try
+			{
+				modifier.PerformClick();
+				Session.Attendre(() => Application.OpenForms.Cast<Form>().Any(o => o is Ventes.GestionVente.ActionMessageTicket), "le motif de la modification");
+			}
+			finally
+			{
+				droits.Invoke(LienSGBDM.SGBDM.Replicateur, new object[] { tous });
+				Parametre.CurrentUser.Params.SetValue("ParamsVenteTaxeVenteDefaut", "");
+				Session.Plugins.ApplyOptions(Parametre.CurrentUser.Params);
+				Session.Sql("DELETE FROM groupe_taxe WHERE no_groupe_taxe = @p0", _J.No);
+			}
+		}
 	}
 }
