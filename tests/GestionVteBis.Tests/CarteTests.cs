@@ -87,6 +87,35 @@ namespace GestionVteBis.Tests
 		}
 
 		/// <summary>
+		/// La fiche d'une nouvelle carte : le type choisi, valable 30 jours, lui donne sa date de validité, celle
+		/// qu'écrit l'enregistrement.
+		/// </summary>
+		[Fact]
+		public void LeTypeChoisiDonneSaDateDeValiditeALaNouvelleCarte()
+		{
+			string options = new torbeZo.OptionCPXml { OptionCP = new torbeZo.OptionCP { TypeValidite = torbeZo.Validite.NombreJours, NombreDeJour = 30 } }.ToXml();
+			Session.Sql("INSERT INTO cp_param (no_cp_param, libelle, paramobject) VALUES (15002, 'Carte 30 jours', @p0)", options);
+			IBrowseRecordFormTemplate fiche = (IBrowseRecordFormTemplate)Activator.CreateInstance(Type.GetType("GestionVteBis.Cartepaiement.ModifCartePaiement, GestionVteBis"));
+			VForm f = fiche.CreateRecordWindow(_S.Caisse);
+			try
+			{
+				f.Owner = _S.Caisse;
+				fiche.LoadData("", false, "");
+				Session.Attendre(() => f.IsShown && f.Enabled, "la fiche d'une nouvelle carte");
+				Session.Champ<AvTextBox.AvRechFile>(fiche, "avRechTypeCarte").ChoixNo = 15002;
+				AvDateNull validite = Session.Champ<AvDateNull>(fiche, "avValidite");
+				Session.Attendre(() => f.Enabled && validite.Date == DateTime.Today.AddDays(30), "le type de carte");
+				Assert.Equal(DateTime.Today.AddDays(30), validite.DateNext);
+			}
+			finally
+			{
+				f.Close();
+				Session.Calme();
+				Session.Sql("DELETE FROM cp_param WHERE no_cp_param = 15002");
+			}
+		}
+
+		/// <summary>
 		/// Les détails d'une carte vendue, demandés comme la caisse (031) les demande (new AddInfoCarteNF525(carte, débit,
 		/// date de la vente)) : une carte émise la veille, dont le type ne demande pas la date de début, se valide avec
 		/// son montant.

@@ -161,18 +161,17 @@ namespace GestionVteBis.Cartepaiement
                                        {
                                            _MetierCPCarte.SetMetierCPParam(metiercpparam);
                                            // When the card type supplies a validity date, it is
-                                           // shown but IsUsed is set to false. With no date from
-                                           // the type, the field is switched on so the user must
-                                           // enter one.
+                                           // shown and used. With no date from the type, the
+                                           // field is switched off: the card never expires.
                                            if (_MetierCPCarte.GetCPCarteDateValidite() != null)
                                            {
                                                // Date mise par le paramètre
                                                avValidite.Date = _MetierCPCarte.GetCPCarteDateValidite().Value;
-                                               avValidite.IsUsed = false;
+                                               avValidite.IsUsed = true;
                                            }
                                            else
                                            {
-                                               avValidite.IsUsed = true;
+                                               avValidite.IsUsed = false;
                                            }
                                        });
             }
