@@ -222,7 +222,7 @@ namespace torbeZo
 						MetierCarteClient carteHold = null;
 						// Cards are loaded and sorted one client at a time, which means one query
 						// per client on the page.
-						var cartes = MetierCarteClient.LoadFromCarteClient(ctx, No_FamilleClient: client.No);
+						var cartes = MetierCarteClient.LoadFromCarteClient(ctx, No_Membre: client.No);
 						List<MetierCarteClient> valides, perimees, nonValables;
 						MetierCarteClient.TriDesCartes(ctx, cartes, out valides, out perimees, out nonValables, client._NoMagasin, DateTime.Now);
 						// Groups are visited in the order valid, expired, unusable. Each non-empty

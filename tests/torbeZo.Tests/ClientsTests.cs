@@ -37,7 +37,8 @@ namespace torbeZo.Tests
 			new PlugInfos().SetParamsList(set);
 			Parametre.CurrentUser.Params = MetierParametre.CreateFromMagasinProfil(true, null, set, new MetierParametre.ParamLocationParam(ParamLocation.AllParam), "1", "1");
 			_Pays = Numero();
-			_Magasin = Numero();
+			// A store number as the service gives one: its table's counter stays small (Web Connect reads it as an int)
+			_Magasin = ((Numero() >> 14) % 99999 + 1) << 14 | 1;
 			Sql("INSERT INTO pays (no_pays, pays) VALUES (@p0, 'Testland')", _Pays);
 			Sql("INSERT INTO magasin (no_magasin, code_magasin, nom, no_pays, no_monnaies) VALUES (@p0, @p1, 'Magasin client', @p2, 1)", _Magasin, (int)(_Magasin >> 14) % 100000, _Pays);
 			Sql("INSERT INTO rev_user (no_rev_user, no_profil) SELECT @p0, 1 WHERE NOT EXISTS (SELECT 1 FROM rev_user WHERE no_profil = 1)", Numero());
@@ -294,6 +295,20 @@ namespace torbeZo.Tests
 			MetierClient.FusionUnClient(_Ctx, anne, paul);
 			Assert.Null(Sql("SELECT no_membre FROM membre WHERE no_membre = @p0", paul));
 			Assert.Equal(15m, Convert.ToDecimal(Sql("SELECT t_totalavoir FROM familleclient WHERE no_familleclient = @p0", famille)));
+		}
+
+		/// <summary>
+		/// The customer as Web Connect reads it (MetierClient.WebConnectClient.Load) carries the loyalty card of its member,
+		/// here the second member of a household, whose number is not the household's.
+		/// </summary>
+		[Fact]
+		public void The_web_connect_customer_carries_its_members_loyalty_card()
+		{
+			long type = TypeCarte(7);
+			MetierClient c = Client("Garnier", type);
+			long no = Membre(c.GetFamilleClientNoFamilleClient().Value, "Garnier", type).GetMembreNoMembre().Value;
+			MetierClient.WebConnectClient lu = MetierClient.WebConnectClient.Load(_Ctx, new WebConnectConfig(), no);
+			Assert.Equal(Sql("SELECT code FROM code JOIN codecarte USING(no_code) JOIN carte USING(no_carte) WHERE no_membre = @p0", no), Assert.Single(lu.Cartes).CodeCarte);
 		}
 
 		[Fact]
