@@ -2909,7 +2909,6 @@ namespace IOLicence
 		CA_General = 422,
 		CA_Horaires = 423,
 		CA_par_Caissier = 424,
-		CHANGE_PW_APRES_EXPIRATION = 425,
 		CHARGE_SAV = 426,
 		CLIMEMOINFO = 427,
 		CLIPINFO = 428,

@@ -162,7 +162,7 @@ namespace GestionVteBis.Cartepaiement
                                            _MetierCPCarte.SetMetierCPParam(metiercpparam);
                                            // When the card type supplies a validity date, it is
                                            // shown and used. With no date from the type, the
-                                           // field is switched off: the card never expires.
+                                           // field is switched off, so no date is saved.
                                            if (_MetierCPCarte.GetCPCarteDateValidite() != null)
                                            {
                                                // Date mise par le paramètre
