@@ -91,6 +91,24 @@ namespace EditionsSpec.Tests
 		}
 	
 		[Fact]
+		public void The_scheduled_legacy_voucher_keeps_the_users_black_and_white_option()
+		{
+			long mag = Magasin("Halles", 0);
+			Commande(mag);
+			string depot = Path.Combine(_Dossier, "depot");
+			Directory.CreateDirectory(depot);
+			CronArgsBon args = new CronArgsBon { FormatBon = "LEGACY_CDE_1", Options = Bons.Bons.LoadDefaultParams(_Ctx.UserParams) };
+			args.ReportOptions.Filters = FiltreMagasin("FROM entcde", mag);
+			args.ReportOptions.FTP_URL = new NetworkLayer.Utilitaires.VNWURL { Protocol = "file", Path = depot };
+			args.ReportOptions.Name = "bons";
+			args.ReportOptions.DrawOptionFax = true;
+			Reussie(Tache("EditionsSpec|EditionsSpec.Cron.EditBon", args.ToXml()));
+			// Sortie FAX : tout le texte en noir (sans elle, la ligne de collection est en couleur)
+			using (UglyToad.PdfPig.PdfDocument doc = UglyToad.PdfPig.PdfDocument.Open(Path.Combine(depot, "bons.pdf")))
+				Assert.All(doc.GetPage(1).Letters, l => Assert.Equal((0d, 0d, 0d), l.Color.ToRGBValues()));
+		}
+	
+		[Fact]
 		public void The_transfer_voucher_gives_the_sending_and_receiving_stores_and_the_moved_quantities()
 		{
 			long depart = Magasin("Halles", 0), arrivee = Magasin("Gare", 0);

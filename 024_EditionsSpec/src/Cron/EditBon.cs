@@ -53,10 +53,10 @@ namespace EditionsSpec.Cron
 					{
 						rep.Params = _Configuration.Options;
 						formater = (PrintableFormater)rep.Build(ctx, CultureInfo.GetCultureInfoByIetfLanguageTag(_Configuration.ReportOptions.RenderCultureCode));
-						// The options are applied first and then all of them are cleared from the
-						// base report, so their flags on that report do not last.
-						_Configuration.ReportOptions.ApplyOptions(((PrintableFormater)formater).BaseReport);
+						// All options are cleared from the base report first, so only the user's
+						// report options applied after are kept.
 						((PrintableFormater)formater).BaseReport.Options &= ~ReportOptions.All;
+						_Configuration.ReportOptions.ApplyOptions(((PrintableFormater)formater).BaseReport);
 					}
 				}
 
