@@ -298,5 +298,30 @@ namespace CustomReports.Tests
 			Assert.Contains("Pull marin", texte);
 			Assert.DoesNotContain("Veste", texte);
 		}
+
+		[Fact]
+		public void Le_filtre_d_une_option_va_dans_le_where_de_sa_requete_et_non_dans_celui_d_une_sous_requete()
+		{
+			Sql("INSERT INTO magasin (no_magasin, nom) VALUES (990302, 'Lyon') ON CONFLICT DO NOTHING");
+			// Le where de la requête commence une ligne, celui de sa sous-requête suit un espace
+			string requete = "SELECT t.no_" + _Table + " FROM " + _Table + " t LEFT JOIN magasin ON magasin.nom = t.magasin\nWHERE t.no_" + _Table + " NOT IN (SELECT u.no_" + _Table + " FROM " + _Table + " u WHERE u.montant > 100)";
+			CustomReportDesc desc = Maquette();
+			desc.OptionsDescription = new CROptionDescription[] { new CROptionFilterDescription { OptionId = "magasins", Query = requete } };
+			desc.Groups[0].Queries[0].Where += " AND {{magasins on " + _Table + ".no_" + _Table + "}}";
+			Filters.UserFilterComponent filtre = new Filters.UserFilterComponent(_Ctx.Pool, _Ctx.UserParams, null);
+			filtre.FilterQuery(requete);
+			filtre.ExcludeAll("Magasin");
+			filtre.Include("Magasin", "990302");
+			CustomReportOptions options = new CustomReportOptions();
+			options.Set("magasins", filtre.XMLFilter);
+
+			string pdf = CustomReport.BuildAndRenderToPDF(_Ctx, desc.ToXml(), options, "7");
+			Sql("DELETE FROM magasin WHERE no_magasin = 990302");
+			int pages;
+			string texte = Texte(pdf, out pages);
+			File.Delete(pdf);
+			Assert.Contains("Pull marin", texte);
+			Assert.DoesNotContain("Nantes", texte);
+		}
 	}
 }

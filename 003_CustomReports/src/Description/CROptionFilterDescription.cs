@@ -80,15 +80,16 @@ namespace CustomReports.Description
             FilterComponent filter = new UserFilterComponent(ctx.Pool, ctx.UserParams, null);
             filter.FilterQuery(_Query);
             filter.XMLFilter = v;
-            // The query keeps its case; " where " is searched in any case.
+            // The query keeps its case; its where is the word "where" in any case, outside any
+            // parentheses, so a sub-query's where does not get the filter.
             string query = _Query;
             if (filter.SQLFilter != "")
             {
-                if (query.ToLower().Contains(" where "))
+                Match where = Regex.Matches(query, @"\bwhere\b", RegexOptions.IgnoreCase).Cast<Match>()
+                    .FirstOrDefault(m => query.Substring(0, m.Index).Count(c => c == '(') == query.Substring(0, m.Index).Count(c => c == ')'));
+                if (where != null)
                 {
-                    // Only matches " where " with a space on each side, and every such match gets
-                    // the filter, sub-queries included.
-                    query = Regex.Replace(query, " where ", m => " where (" + filter.SQLFilter + ") and ", RegexOptions.IgnoreCase);
+                    query = query.Insert(where.Index + where.Length, " (" + filter.SQLFilter + ") and");
                 }
                 else
                 {
