@@ -897,8 +897,8 @@ namespace CustomReports {
       if(elt._Left == "auto" && elt._Right == "auto") {
         double width = ToUnit(widthElt, blockBounds.Width);
         bounds.X = blockBounds.Left + contextposition.postLeft;
-        if(blockBounds.Width - contextposition.postRight - bounds.X > 0) {
-          bounds.Width = (blockBounds.Width - contextposition.postRight - bounds.X);
+        if(blockBounds.Right - contextposition.postRight - bounds.X > 0) {
+          bounds.Width = (blockBounds.Right - contextposition.postRight - bounds.X);
         } else {
           bounds.Width = 1;
         }

@@ -323,5 +323,37 @@ namespace CustomReports.Tests
 			Assert.Contains("Pull marin", texte);
 			Assert.DoesNotContain("Nantes", texte);
 		}
+
+		/// <summary>
+		/// L'en-tête rendu avec les objets donnés : les mots de sa première page et leur place.
+		/// </summary>
+		UglyToad.PdfPig.Content.Word[] EnTete(params CRElement[] Objets)
+		{
+			CustomReportDesc desc = Maquette();
+			desc.GeneralHeaders.Head.Objects = Objets;
+			string pdf = CustomReport.BuildAndRenderToPDF(_Ctx, desc.ToXml(), null, "7");
+			try
+			{
+				using (PdfDocument doc = PdfDocument.Open(pdf))
+					return doc.GetPage(1).GetWords().ToArray();
+			}
+			finally
+			{
+				File.Delete(pdf);
+			}
+		}
+
+		[Fact]
+		public void Un_objet_place_en_auto_des_deux_cotes_va_jusqu_au_bord_droit_du_bloc_dans_les_marges()
+		{
+			CRItem reference = Item("0", "100", "Reference"), auto = Item("0", "100", "Auto");
+			reference.Align = auto.Align = System.Drawing.ContentAlignment.TopRight;
+			reference.Height = auto.Height = auto.Top = "50%";
+			auto.Left = auto.Right = "auto";
+
+			UglyToad.PdfPig.Content.Word[] mots = EnTete(reference, auto);
+			Assert.Equal(mots.Single(w => w.Text == "Reference").BoundingBox.Right, mots.Single(w => w.Text == "Auto").BoundingBox.Right, 0);
+		}
+
 	}
 }
