@@ -919,7 +919,7 @@ namespace CustomReports {
         // A width of 0 means the item stretches from the left edge of the block to its right
         // offset.
         if(width == 0) {
-          width = blockBounds.Right - ToUnit(elt._Right, blockBounds.Width);
+          width = blockBounds.Width - ToUnit(elt._Right, blockBounds.Width);
         }
         bounds.X = blockBounds.Right - ToUnit(elt._Right, blockBounds.Width) - width;
         bounds.Width = width;

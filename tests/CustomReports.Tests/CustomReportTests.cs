@@ -355,5 +355,15 @@ namespace CustomReports.Tests
 			Assert.Equal(mots.Single(w => w.Text == "Reference").BoundingBox.Right, mots.Single(w => w.Text == "Auto").BoundingBox.Right, 0);
 		}
 
+		[Fact]
+		public void Un_objet_de_largeur_nulle_accroche_a_droite_part_du_bord_gauche_du_bloc_dans_les_marges()
+		{
+			CRItem reference = Item("0", "100", "Reference"), etire = new CRItem { Left = "", Width = "0", Right = "10", Top = "50%", Height = "50%", Text = new LoadResources.LocalizableString("Etire") };
+			reference.Align = etire.Align = System.Drawing.ContentAlignment.TopLeft;
+			reference.Height = "50%";
+
+			UglyToad.PdfPig.Content.Word[] mots = EnTete(reference, etire);
+			Assert.Equal(mots.Single(w => w.Text == "Reference").BoundingBox.Left, mots.Single(w => w.Text == "Etire").BoundingBox.Left, 0);
+		}
 	}
 }
