@@ -831,14 +831,13 @@ namespace velleMex
 
                     string dd2 = ctx.Daemon.Config.ZonePath.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar + "FacJaldadex-" + ctx.Daemon.Licence.Name;
                     Directory.CreateDirectory(dd2);
-                    // The invoice files are copied unchanged. File.Copy without overwrite throws
-                    // when a file with the same name is already in the invoice folder, which ends
-                    // the remaining imports.
+                    // The invoice files are copied unchanged. A file fetched again on a later run
+                    // replaces the copy of the same name already in the invoice folder.
                     foreach (var ffs in dh)
                     {
                         if (ffs.Name.ToLower().IndexOf("livfac") >= 0)
                         {
-                            File.Copy(ffs.FullName, dd2 + Path.DirectorySeparatorChar + ffs.Name);
+                            File.Copy(ffs.FullName, dd2 + Path.DirectorySeparatorChar + ffs.Name, true);
                         }
                     }
 
