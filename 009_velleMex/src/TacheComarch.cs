@@ -814,10 +814,9 @@ namespace velleMex
                             }
                         }
                     }
-
-                    // This second reception pass runs whatever the Statu option says, so when that
-                    // option is on, LIVPRE files are imported twice.
-                    foreach (var ffs in dh)
+                    // With the Statu option off, this pass imports the LIVPRE files instead, so each is
+                    // imported once either way.
+                    else foreach (var ffs in dh)
                     {
                         if ((ffs.Attributes & FileAttributes.Directory) != FileAttributes.Directory && dicregex[TImp.Reception].IsMatch(ffs.Name.ToLower()))
                         {
