@@ -1161,7 +1161,7 @@ namespace velleMex
                     LEFT JOIN ref_magasin as rm ON (rm.no_magasin = e.no_magasin AND rm.no_param_referencier = {2})
                     WHERE e.no_magasin IN({0}) AND e.t_lastmodif >= '{1}' and e.cloture and ligvte.annulation = false and ligvte.no_ligvteann is null
                     GROUP BY e.date_vte, rm.code_magasin, e.t_lastmodif, ma.code_magasin, EXTRACT (hour FROM d.heure), CASE WHEN SUBSTRING(COALESCE(tt, 'm'), 1, 1) = '3' THEN 'c' ELSE CASE WHEN SUBSTRING(COALESCE(tt, 'm'), 1, 1) = '4' THEN 't' ELSE 'm' END END
-                    ORDER BY e.date_vte, rm.code_magasin, EXTRACT (hour FROM d.heure), CASE WHEN SUBSTRING(COALESCE(tt, 'm'), 1, 1) = '3' THEN 'c' ELSE CASE WHEN SUBSTRING(COALESCE(tt, 'm'), 1, 1) = '4' THEN 't' ELSE 'm' END END
+                    ORDER BY rm.code_magasin, e.date_vte, EXTRACT (hour FROM d.heure), CASE WHEN SUBSTRING(COALESCE(tt, 'm'), 1, 1) = '3' THEN 'c' ELSE CASE WHEN SUBSTRING(COALESCE(tt, 'm'), 1, 1) = '4' THEN 't' ELSE 'm' END END
                     ", StringSQL.GenerationIN(_Configuration.ListMagasin), ctx.UserParams.GetString("datevteeram") == "" ? StringSQL.FormatSQLDateTime(new DateTime(1990, 1, 1, 1, 1, 1)) : ctx.UserParams.GetString("datevteeram"), _Configuration.No_Param_Referencier1);
 
                     try

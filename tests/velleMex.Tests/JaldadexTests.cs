@@ -215,6 +215,44 @@ namespace velleMex.Tests
 		}
 
 		[Fact]
+		public void The_Comarch_hourly_ticket_export_writes_each_stores_sales_of_several_days_into_its_one_file()
+		{
+			Donnees("TAIL038");
+			long autre = Ligne("magasin", "code_magasin", 9102, "nom", "Magasin 9102");
+			Ligne("ref_magasin", "no_magasin", autre, "no_param_referencier", _Referencier, "code_magasin", "43");
+			object article = Sql("SELECT no_article FROM article WHERE no_magasin = @p0", _Magasin);
+			DateTime[] jours = { DateTime.Today.AddDays(-2), DateTime.Today.AddDays(-1) };
+			foreach (long mag in new[] { _Magasin, autre })
+				foreach (DateTime jour in jours)
+					Ligne("detvte", "no_ligvte", Ligne("ligvte", "no_entvte", Ligne("entvte", "no_magasin", mag, "date_vte", jour, "cloture", true)), "no_article", article, "qt_vte", 1, "heure", jour.AddHours(10));
+			// The hourly file is made between 21:00 and 08:59 only: the run is moved to a zone where it is 22:00
+			string tz = Environment.GetEnvironmentVariable("TZ");
+			int decalage = (22 - DateTime.UtcNow.Hour + 24) % 24;
+			Environment.SetEnvironmentVariable("TZ", "Etc/GMT" + (decalage > 14 ? "+" + (24 - decalage) : "-" + decalage));
+			TimeZoneInfo.ClearCachedData();
+			try
+			{
+				using (FtpResponder ftp = new FtpResponder("polaris", "secret"))
+				{
+					CronArgsComarch args = new CronArgsComarch { No_Param_Referencier1 = _Referencier.ToString(), No_Param_Referencier2 = _Referencier.ToString(), ListMagasin = new List<string> { _Magasin.ToString(), autre.ToString() }, URL2 = VNWURL.FromString("pftp://polaris:secret@127.0.0.1:" + ftp.Port + "/comarch/") };
+					Executer("ralrifen-Jaldadex|velleMex.TacheComarch", args.ToXml());
+
+					foreach (string code in new[] { "42", "43" })
+					{
+						string f = Encoding.ASCII.GetString(Assert.Single(ftp.Files, e => e.Key.Contains("/TICKET-000" + code + "-")).Value);
+						foreach (DateTime jour in jours)
+							Assert.Contains(string.Format("{0:dd/MM/yyyy};10;{1};", jour, code), f);
+					}
+				}
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("TZ", tz);
+				TimeZoneInfo.ClearCachedData();
+			}
+		}
+
+		[Fact]
 		public void The_Comarch_import_runs_fenroLix_importers_in_the_form_014_declares_on_the_referencers_settings()
 		{
 			OptionImp options = new OptionImp();
