@@ -226,6 +226,26 @@ namespace galreTo.Tests
 		}
 
 		[Fact]
+		public void The_stock_movement_extract_writes_the_incl_tax_amount_its_header_names()
+		{
+			long mag = Magasin(8104);
+			using (GarantService api = new GarantService(Port(), "member1", "secret", Adherent("S1:enabled")))
+			using (FtpResponder ftp = new FtpResponder("polaris", "ftpsecret"))
+			{
+				CronArgsAGFSFD args = new CronArgsAGFSFD { User = "member1", MotDePasse = "secret", URL = VNWURL.FromString("pftp://polaris:ftpsecret@127.0.0.1:" + ftp.Port + "/garant/") };
+				args.Magasins.Add(new MagasinAGFSFD { no_magasin = mag, codemagasin = "S1" });
+				Executer(mag, args, "http://127.0.0.1:" + api.Port + "/api/");
+
+				string[] lignes = Extraits(Assert.Single(ftp.Files).Value)["FLX"].Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+				Assert.Equal("id;date_modification;type;date_mouvement;id_article;id_livraison;quantité;montant_ht;montant_ttc", lignes[0]);
+				// The reception of 4 at 10.00 with a 20 % tax, in as many columns as the header
+				string reception = Assert.Single(lignes.Skip(1));
+				Assert.EndsWith(";4;40.00;48.00", reception);
+				Assert.Equal(9, reception.Split(';').Length);
+			}
+		}
+
+		[Fact]
 		public void A_disabled_member_is_not_exported_even_with_an_enabled_store()
 		{
 			long mag = Magasin(8103);

@@ -815,22 +815,22 @@ namespace galreTo
         // COS for the rest below 256, and DEP for store moves of entry type 64 or 128. Store-move
         // ids are prefixed with T so they do not mix with detmvt ids in the same id column. Only
         // movements with maj = 2 are taken.
-        string sql1 = "SELECT '' || d.no_detmvt, d.t_lastmodif, 'RTF', e.date_ent, d.no_article, '' || e.no_entmvt, d.qt_liv, d.qt_liv*d.pa\r\n"
+        string sql1 = "SELECT '' || d.no_detmvt, d.t_lastmodif, 'RTF', e.date_ent, d.no_article, '' || e.no_entmvt, d.qt_liv, d.qt_liv*d.pa, d.qt_liv*d.pa*d.t_taxe1\r\n"
                         + "FROM detmvt as d LEFT JOIN ligmvt USING(no_ligmvt) LEFT JOIN entmvt as e USING(no_entmvt) WHERE (e.flag_type = 133 or e.flag_type = 134) and maj = 2 and {0}' and e.no_magasin IN({1}) \r\n"
 
                         + "UNION  \r\n"
 
-                        + "SELECT '' || d.no_detmvt, d.t_lastmodif, 'RCF', e.date_ent, d.no_article, '' || e.no_entmvt, d.qt_liv, d.qt_liv*d.pa\r\n"
+                        + "SELECT '' || d.no_detmvt, d.t_lastmodif, 'RCF', e.date_ent, d.no_article, '' || e.no_entmvt, d.qt_liv, d.qt_liv*d.pa, d.qt_liv*d.pa*d.t_taxe1\r\n"
                         + "FROM detmvt as d LEFT JOIN ligmvt USING(no_ligmvt) LEFT JOIN entmvt as e USING(no_entmvt) WHERE e.flag_type <= 63 and maj = 2 and {0}' and e.no_magasin IN({1}) \r\n"
 
                         + "UNION  \r\n"
 
-                        + "SELECT '' || d.no_detmvt, d.t_lastmodif, 'COS', e.date_ent, d.no_article, '' || e.no_entmvt, d.qt_liv, d.qt_liv*d.pa \r\n"
+                        + "SELECT '' || d.no_detmvt, d.t_lastmodif, 'COS', e.date_ent, d.no_article, '' || e.no_entmvt, d.qt_liv, d.qt_liv*d.pa, d.qt_liv*d.pa*d.t_taxe1 \r\n"
                         + "FROM detmvt as d LEFT JOIN ligmvt USING(no_ligmvt) LEFT JOIN entmvt as e USING(no_entmvt) WHERE e.flag_type >= 64 and e.flag_type < 256 and e.flag_type != 133 and e.flag_type != 134  and maj = 2 and {0}' and e.no_magasin IN({1}) \r\n"
 
                         + "UNION \r\n"
 
-                        + "SELECT 'T' || d.no_mvtdet, d.t_lastmodif, 'DEP', e.datevaleur, d.no_article, 'T' || e.no_mvtmagasin, d.qt_mvt * d.t_sens, d.qt_mvt*d.paht*d.t_sens \r\n"
+                        + "SELECT 'T' || d.no_mvtdet, d.t_lastmodif, 'DEP', e.datevaleur, d.no_article, 'T' || e.no_mvtmagasin, d.qt_mvt * d.t_sens, d.qt_mvt*d.paht*d.t_sens, d.qt_mvt*d.paht*d.t_taxe1*d.t_sens \r\n"
                         + "FROM mvtdet as d LEFT JOIN mvtlig USING(no_mvtlig) LEFT JOIN mvtmagasin as e USING(no_mvtmagasin) WHERE (typeent = 64 or typeent = 128) and e.maj = 2 and {0}' and e.no_magasin IN({1})";
 
         ctx.SQLReader(
@@ -853,7 +853,9 @@ namespace galreTo
                       File.Write(";");
                       File.Write(data.DataReader.GetString(cpt++)); // qt_liv
                       File.Write(";");
-                      File.WriteLine(GetMontant(data.DataReader.GetDecimal(cpt++))); // montants ht
+                      File.Write(GetMontant(data.DataReader.GetDecimal(cpt++))); // montants ht
+                      File.Write(";");
+                      File.WriteLine(GetMontant(data.DataReader.GetDecimal(cpt++))); // montants ttc
                     });
       }
     }
