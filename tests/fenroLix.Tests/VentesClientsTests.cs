@@ -80,6 +80,48 @@ namespace fenroLix.Tests
 			Assert.Equal(30m, _B.Sql("SELECT sum(pvtttc) FROM detvte WHERE no_sous_famille = @p0 AND code IS NULL AND no_ligvte IN " + ventes, sf));
 		}
 
+		/// <summary>
+		/// Imported without stock modification, as the import cron asks (SansModifStock): the ticket is written, the
+		/// article's stock stays as it was.
+		/// </summary>
+		[Fact]
+		public void A_sales_file_imported_without_stock_modification_leaves_the_stock_as_it_was()
+		{
+			long prm = _B.Referencier(TImp.Vente, i =>
+			{
+				Colonnes(i, ChampDImportation.Magasin, ChampDImportation.DateVte, ChampDImportation.Code_debit, ChampDImportation.Ean, ChampDImportation.Qte, ChampDImportation.PVU, ChampDImportation.PVT, ChampDImportation.Heure, ChampDImportation.Rg, ChampDImportation.MontantRg);
+				i[OptionImportion.TypeDate].Donnee = TDate.YYYY_MM_DD;
+			});
+			long mag = Magasin(out long pays, out long monnaie);
+			long taxe = _B.Poser("groupe_taxe", Base.No()), sf = _B.Poser("sous_famille", Base.No()), vendeur = _B.Poser("vendeur", Base.No()), esp = _B.Poser("reglement", Base.No());
+			_B.Sql("INSERT INTO groupe_taxe (no_groupe_taxe, libelle, code_tva) VALUES (@p0, 'TVA 20', 1)", taxe);
+			_B.Sql("INSERT INTO taxe (no_taxe, no_groupe_taxe, no_pays, date_application, t_taxe1) VALUES (@p0, @p0, @p1, '2000-01-01', 20)", _B.Poser("taxe", taxe), pays);
+			string ean = Ean(prm, 1);
+			long mod = _B.Article(mag, Base.No(), Base.No(), ean, 5, out long crit, out long _);
+			_B.Sql("UPDATE modele SET no_groupe_taxe = @p0, no_sous_famille = @p1 WHERE no_modele = @p2", taxe, sf, mod);
+			_B.Sql("UPDATE critmod SET no_collection = @p0 WHERE no_critmod = @p1", Collection(), crit);
+			_B.Sql("INSERT INTO sous_famille (no_sous_famille, libelle, no_groupe_taxe) VALUES (@p0, 'Divers', @p1)", sf, taxe);
+			string rg = "e" + (esp >> 14) % 100000;
+			foreach (string t in new[] { "rev_reglement", "reglement" })
+				_B.Sql("INSERT INTO " + t + " (no_rev_reglement, no_reglement, type_reg, libelle, flag, no_monnaies) VALUES (@p0, @p0, @p1, 'Espèces', @p2, @p3)", esp, rg, (int)DalvaFen.ComportementReglement.Especes, monnaie);
+			_B.Nettoyer("DELETE FROM rev_reglement WHERE no_rev_reglement = " + esp);
+			_B.Sql("INSERT INTO ref_mapping (no_ref_mapping, typemapping, code_mapping, no_param_referencier, no_magasin) VALUES (@p0, @p1, 'm1', @p2, @p3)", Base.No(), (int)ralrifen_GestionStock.Metier.Import.MetierRefMapping.TypeRefMapping.Magasin, prm, mag);
+			string ventes = "(SELECT no_ligvte FROM ligvte WHERE no_entvte IN (SELECT no_entvte FROM entvte WHERE no_magasin = " + mag + "))";
+			_B.Nettoyer("DELETE FROM detvte WHERE no_ligvte IN " + ventes + "; DELETE FROM modreg WHERE no_ligvte IN " + ventes + "; DELETE FROM ligvte WHERE no_ligvte IN " + ventes
+				+ "; DELETE FROM gestioncaisse WHERE no_entvte IN (SELECT no_entvte FROM entvte WHERE no_magasin = " + mag + "); DELETE FROM entvte WHERE no_magasin = " + mag);
+			string f = _B.Fichier("ventes.csv", "m1;2026-12-10;1;" + ean + ";2;20;40;10:15;" + rg + ";40\n");
+			using (RepGestionBase.ContexteReplicateur ctx = Tache(out long rev))
+			{
+				IEReplicateur iei = new IEReplicateur(ctx, prm.ToString());
+				iei.SetLog(ctx.Logs);
+				_B.Sql("INSERT INTO vendeur (no_vendeur, code_vendeur, nom, no_rev_user) VALUES (@p0, 21, 'Vendeur', @p1)", vendeur, rev);
+				new IVente(iei, ctx.UserParams, iei.OptionImp, prm, sf, vendeur, false, 0, true).Importer(f, ctx);
+			}
+
+			Assert.True(Equals(40m, _B.Sql("SELECT sum(pvtttc) FROM detvte WHERE no_ligvte IN " + ventes)), string.Join("\n", _B.Journal));
+			Assert.Equal(5, _B.Sql("SELECT stock FROM article WHERE no_critmod = @p0", crit));
+		}
+
 		[Fact]
 		public void A_customer_file_imports_a_new_customer_with_his_mail_and_card()
 		{

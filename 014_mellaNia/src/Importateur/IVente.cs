@@ -710,6 +710,10 @@ namespace mellaNia.Importateur
 									detVte.PV = detailVente.PVU;
 									detVte.QT_Vte = (decimal)detailVente.Qte;
 									detVte.PVT = detailVente.PVT;
+									if (this._SansModifStock)
+									{
+										detVte.Maj = OpMaj.Totale;
+									}
 									if (detVte.IsSoldeOrPromo)
 									{
 										string codePromo = detailVente.CodePromo;

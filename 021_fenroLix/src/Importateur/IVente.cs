@@ -651,6 +651,9 @@ namespace fenroLix.Importateur
                                     OTeteVte.PV = DTVente.PVU;
                                     OTeteVte.QT_Vte = DTVente.Qte;
                                     OTeteVte.PVT = DTVente.PVT;
+                                    // A line marked as already applied (maj = 2) leaves the
+                                    // article's stock as it is when the sale is saved.
+                                    if (_SansModifStock) OTeteVte.Maj = OpMaj.Totale;
                                     // The promo code is checked only for items flagged as sale or
                                     // promo. "s" maps to store sale, "r" to Remarque, and anything
                                     // else, including an empty code, to promotion.
