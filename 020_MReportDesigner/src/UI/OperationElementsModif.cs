@@ -1613,17 +1613,15 @@ namespace MReportDesigner.UI
         private VLabel vLabel13;
 
         /// <summary>
-        /// Orders components by reverse string comparison of their display names, so that when one
-        /// name is a prefix of another, the longer one comes first. With "Total" and "TotalHT",
-        /// "TotalHT" sorts first and is encoded before "Total" can replace part of it.
+        /// Orders components from the longest display name to the shortest, so that when one name
+        /// contains another, the longer one comes first. With "TVA" and "Montant TVA",
+        /// "Montant TVA" sorts first and is encoded before "TVA" can replace part of it.
         /// </summary>
         private class EMSQLLongToShortOrderer : IComparer<EMOperationComposante>
         {
             public int Compare(EMOperationComposante x, EMOperationComposante y)
             {
-                // Negating the comparison turns ascending order into descending order. Ordering is
-                // by string comparison, not by length.
-                return -string.Compare(x.ToString(), y.ToString());
+                return y.ToString().Length.CompareTo(x.ToString().Length);
             }
         }
     }
