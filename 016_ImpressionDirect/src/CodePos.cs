@@ -350,7 +350,7 @@ namespace ImpressionDirect
 
         /// <summary>
         /// X and Y are each sent as two bytes, low byte first. For example, X = 300 gives 0x2C then
-        /// 0x01. X goes with VerticalPosition and Y with HorizontalPosition. Convert.ToByte cannot
+        /// 0x01. X goes with HorizontalPosition and Y with VerticalPosition. Convert.ToByte cannot
         /// overflow here because of the mask.
         /// </summary>
         public virtual void Write(Point p, string donnee)
@@ -358,10 +358,10 @@ namespace ImpressionDirect
             GestionAfficheurMutexWaitOne();
             try
             {
-                Command(VerticalPosition,
+                Command(HorizontalPosition,
                     Convert.ToByte(p.X & 0xff),
                     Convert.ToByte((p.X >> 8) & 0xff));
-                Command(HorizontalPosition,
+                Command(VerticalPosition,
                     Convert.ToByte(p.Y & 0xff),
                     Convert.ToByte((p.Y >> 8) & 0xff));
 

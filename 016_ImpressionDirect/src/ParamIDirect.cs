@@ -46,7 +46,7 @@ namespace ImpressionDirect
 
         /// <summary>
         /// The Ch* and BC* points are print positions for Write(Point, string). X is sent as the
-        /// vertical position and Y as the horizontal one.
+        /// horizontal position and Y as the vertical one.
         /// </summary>
         public Point ChOrdre = new Point(0, 0);
         public Point ChVille = new Point(0, 0);

@@ -132,6 +132,17 @@ namespace Port.Tests
 		}
 
 		[Fact]
+		public void A_cheque_field_is_placed_across_at_its_X_and_down_at_its_Y()
+		{
+			_B.Params.SetValue("ParamsChequePOrdre", new System.Drawing.Point(100, 20));
+			Ports("ParamsICheque");
+			ParamIDirect.OptionIDirect.PortCheque.PrintCheque(_B.Ctx, new OptionCheque { Date = new DateTime(2026, 1, 15), Ville = "Lyon", OrdreCheque = "Paul Martin", Montant = 49.50m });
+
+			// ESC $ sets the horizontal position, GS $ the vertical one
+			Assert.Contains("\x1B$\x64\0\x1D$\x14\0Paul Martin", Recu("ParamsICheque"));
+		}
+
+		[Fact]
 		public void The_customer_display_shows_a_sale_line_then_the_total()
 		{
 			MetierDebit md = Vente(false);
