@@ -450,20 +450,21 @@ namespace AvTextBox
 			if (!vCheckBox1.Checked)
 			{
 
-				if (!Params.DesignMode)
+				if (!Params.DesignMode && _VendeursDispo.Count>0)
 				{
 					InfosVendeurs ven = _VendeursDispo;
 					InfosVendeur v =this._SelectedVd;
 					if (v==null)
 					{
-						throw new FENBEZO_Exception(16777304);
+						// No seller selected yet: the search for an active one starts at the first.
+						v=ven[0];
 					}
 					// If the selected seller is not in the list, i ends at Count and ven[i]
 					// throws.
 					int i=0;
 					for(i=0;i<ven.Count;i++)
 					{
-						if (_SelectedVd.NoVendeur==ven[i].NoVendeur) {break;}
+						if (v.NoVendeur==ven[i].NoVendeur) {break;}
 					}
 					// When the current seller is inactive, searches forward for an active one,
 					// then wraps to the start; if none is active the field shows "Aucun vendeur"

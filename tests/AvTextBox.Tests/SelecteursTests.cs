@@ -179,6 +179,32 @@ namespace AvTextBox.Tests
 		}
 
 		[Fact]
+		public void Unticking_all_sellers_with_none_selected_selects_the_first_active_seller()
+		{
+			Sql("INSERT INTO vendeur (no_vendeur, code_vendeur, nom) VALUES (@p0, 1, 'Vendeur test')", _No);
+			try
+			{
+				using (Form f = new Form())
+				{
+					AvVendeur vendeur = new AvVendeur();
+					f.Controls.Add(vendeur);
+					ObnoTor.WindowsManager.Manager.SetMainWindow(f);
+					f.Show();
+					Attendre(() => vendeur.SelectedVendeur != null);
+					vendeur.SelectedVendeur = null;
+
+					vendeur.Checked = true;
+					vendeur.Checked = false;
+					Assert.Equal(vendeur.VendeursDispo[0].NoVendeur, vendeur.Choix);
+				}
+			}
+			finally
+			{
+				Sql("DELETE FROM vendeur WHERE no_vendeur = @p0", _No);
+			}
+		}
+
+		[Fact]
 		public void Brand_picker_finds_the_typed_brand()
 		{
 			string nom = "Marque" + _No;
