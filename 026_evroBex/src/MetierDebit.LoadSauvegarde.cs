@@ -572,13 +572,14 @@ namespace evroBex
                 ContexteMetier.Transaction(true);
                 try
                 {
-                    // The commit runs in finally, so work done before an exception is committed
-                    // too.
                     base.Sauvegarde(ContexteMetier, true);
-                }
-                finally
-                {
                     ContexteMetier.Commit();
+                }
+                catch
+                {
+                    // A failed save is rolled back and its own error goes on to the caller.
+                    ContexteMetier.RollBack();
+                    throw;
                 }
                 //
                 if (TypeVenteInternet != null && TypeVenteInternet != DalvaFen.TypeVenteInternet.NonInternet && IsMembre())

@@ -207,6 +207,21 @@ namespace evroBex.Tests
 			Assert.Equal(0L, Convert.ToInt64(_B.Sql("SELECT count(*) FROM ligvte WHERE no_entvte = @p0", jv.GetEntVteNoEntVte())));
 		}
 		[Fact]
+		public void A_sale_the_base_refuses_partway_writes_nothing_and_gives_the_bases_own_error()
+		{
+			MetierJourneeVente jv = OuvrirJournee();
+			MetierDebit md = jv.CreateDebit(_B.Ctx, Base.Vendeur);
+			// A label of 200 characters does not fit the line's column: the base refuses the sale partway through its rows
+			md.AddDetail(_B.Ctx, (long?)Base.SousFamille, 1, 30m, "a6", new string('x', 200));
+			md.AddModReg("esp2", 30m);
+			md.SetNomLogiciel("caisse test");
+			// Validated as the sales screen does it, in one transaction
+			Exception e = Record.Exception(() => piu_ChangePrices.ParamVente._2173_BSC0005(_B.Ctx, () => md.Valider(_B.Ctx)));
+			Assert.Contains("value too long", e.Message);
+			Assert.False(_B.Ctx.IsTransaction);
+			Assert.Equal(0L, Convert.ToInt64(_B.Sql("SELECT count(*) FROM ligvte WHERE no_entvte = @p0", jv.GetEntVteNoEntVte())));
+		}
+		[Fact]
 		public void A_line_typed_by_a_code_of_no_article_is_sold_in_the_default_tax_group()
 		{
 			MetierJourneeVente jv = OuvrirJournee();

@@ -59,10 +59,12 @@ namespace piu_ChangePrices
 			try
 			{
 				Valider();
-			}
-			finally
-			{
 				ContexteMetier.Commit();
+			}
+			catch
+			{
+				ContexteMetier.RollBack();
+				throw;
 			}
 		}
 
