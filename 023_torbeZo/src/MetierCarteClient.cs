@@ -324,9 +324,9 @@ namespace torbeZo
                         catch (Exception e)
                         {
                             ContexteMetier.Logs.Error(e);
-                            // Errors are logged and rolled back, not rethrown; the caller gets no
-                            // signal that the merge failed.
+                            // Errors are logged, rolled back and passed on to the caller.
                             ContexteMetier.RollBack();
+                            throw;
                         }
                         finally
                         {

@@ -297,6 +297,23 @@ namespace torbeZo.Tests
 			Assert.Equal(15m, Convert.ToDecimal(Sql("SELECT t_totalavoir FROM familleclient WHERE no_familleclient = @p0", famille)));
 		}
 
+		[Fact]
+		public void A_card_merge_that_cannot_save_a_members_card_fails_for_its_caller_and_moves_no_points()
+		{
+			long type = TypeCarte(5);
+			MetierClient c = Client("Blanc", type);
+			long anne = c.GetMembreNoMembre().Value;
+			long paul = Membre(c.GetFamilleClientNoFamilleClient().Value, "Blanc", type).GetMembreNoMembre().Value;
+			// Paul's card holds 40 points and its barcode was emptied: it cannot be saved (error 2)
+			Sql("UPDATE carte SET n_point = 40 WHERE no_membre = @p0", paul);
+			Sql("UPDATE code SET code = '' WHERE no_code IN (SELECT no_code FROM codecarte JOIN carte USING(no_carte) WHERE no_membre = @p0)", paul);
+
+			MetierCarteClient carteAnne = MetierCarteClient.LoadFromCarteClient(_Ctx, null, No_Membre: anne)[0];
+			Assert.ThrowsAny<Exception>(() => carteAnne.AlignementCarte(_Ctx));
+			Assert.Equal(40, Convert.ToInt32(Sql("SELECT n_point FROM carte WHERE no_membre = @p0", paul)));
+			Assert.Equal(0, Convert.ToInt32(Sql("SELECT n_point FROM carte WHERE no_membre = @p0", anne)));
+		}
+
 		/// <summary>
 		/// The customer as Web Connect reads it (MetierClient.WebConnectClient.Load) carries the loyalty card of its member,
 		/// here the second member of a household, whose number is not the household's.
