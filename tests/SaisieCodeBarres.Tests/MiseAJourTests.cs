@@ -95,5 +95,29 @@ namespace SaisieCodeBarres.Tests
 			}, new MajBar.MAJChangPrix());
 			Assert.Equal("19.9000 24.5000 0.0000", Articles("pv"));
 		}
+
+		/// <summary>
+		/// L'entête d'un changement de prix téléchargé, ouvert sans sa saisie (ReceptionDonnee.OpenEntete, qui le
+		/// marque en cours) et validé sans changement, la mise à jour proposée refusée : il est libéré (maj 0).
+		/// </summary>
+		[Fact]
+		public void L_entete_valide_sans_saisie_ni_changement_est_libere()
+		{
+			Sql("INSERT INTO collection (no_collection, libelle) VALUES (@p0, 'Hiver')", _N);
+			Sql("INSERT INTO entprixbar (no_entprixbar, no_collection, date, libelle, ndemarque) VALUES (@p0, @p0, current_date, @p1, 1)", _N, "Prix " + _N);
+			Func<int> maj = () => Convert.ToInt32(Sql("SELECT maj FROM entprixbar WHERE no_entprixbar = @p0", _N));
+			Communication.ReceptionDonnee.OpenEntete(_N.ToString(), 4, _Session.Principale, false, false);
+			Form fiche = null;
+			Attendre(() => (fiche = Application.OpenForms.OfType<TemplateRecord.RecordObjectContainer>().FirstOrDefault(f => f.Visible)) != null && maj() == (int)OpMaj.Encours, "l'entête en cours");
+			Calme(fiche);
+			Reponses.Enqueue("No");
+			Champ<Button>(fiche, "vButtonValider").PerformClick();
+			Attendre(() => maj() == (int)OpMaj.Aucune, "libération de l'entête");
+			// Mono ne ferme pas une fenêtre désactivée, comme l'est celle-ci pendant l'envoi : elle est fermée ici.
+			Attendre(() => fiche.IsDisposed || fiche.Enabled, "fin de l'envoi");
+			if (!fiche.IsDisposed)
+				fiche.Close();
+			Attendre(() => fiche.IsDisposed, "fermeture de l'entête");
+		}
 	}
 }

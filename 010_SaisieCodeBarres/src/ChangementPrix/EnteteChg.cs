@@ -281,9 +281,10 @@ namespace SaisieCodeBarres.ChangementPrix
             }
             _Datas.NDemarque = vPeriode.ValueInt;
             _Datas.ToRefresh = _ToRefresh;
-            // An update is sent only for an existing header whose values differ from the loaded
-            // ones; a new header (empty reference) sends nothing from here.
-            if (_Reference.ToString() != "" && _DatasChg.IsSame(_Datas) == false)
+            // An update is sent for an existing header whose values differ from the loaded ones,
+            // or, without the entry screen, to release it; a new header (empty reference) sends
+            // nothing from here.
+            if (_Reference.ToString() != "" && (_DatasChg.IsSame(_Datas) == false || _OpenSaisie == false))
             {
                 // The flag is set on the old object just before it is replaced, so it does not
                 // carry over to _Datas.

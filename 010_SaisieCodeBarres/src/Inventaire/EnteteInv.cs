@@ -209,9 +209,10 @@ namespace SaisieCodeBarres.Inventaire
             _LocalDatas.Libelle = schemaTextBoxLib.Text;
             _LocalDatas.ToRefresh = _ToRefresh;
 
-            // Only an existing, changed header is sent to the server; the count entry then opens
-            // from ApresUpdateCBFin once the server answers.
-            if (_Reference.ToString() != "" && !_DatasInv.IsSame(_LocalDatas))
+            // Only an existing header that changed, or that is released without count entry, is
+            // sent to the server; the count entry then opens from ApresUpdateCBFin once the server
+            // answers.
+            if (_Reference.ToString() != "" && (!_DatasInv.IsSame(_LocalDatas) || !_OpenSaisie))
             {
                 _DatasInv.bHasBeenModified = true;
                 // _DatasInv now points at the same object as _LocalDatas, so later edits to one
@@ -225,8 +226,8 @@ namespace SaisieCodeBarres.Inventaire
             }
             else
             {
-                // New or unchanged header: no header write here; the count entry form receives the
-                // unsaved data.
+                // New header, or unchanged one with count entry: no header write here; the count
+                // entry form receives the unsaved data.
                 if (_OpenSaisie)
                 {
                     Form TmpForm = (GetWindow().Owner as Form);

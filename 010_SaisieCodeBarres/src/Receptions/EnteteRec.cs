@@ -382,11 +382,12 @@ namespace SaisieCodeBarres.Receptions
             _LocalDatas.ToRefresh = _ToRefresh;
             _LocalDatas.CdesLiees = _LignesCde;
 
-            // Existing header: an update is sent only when something changed or was forced. The
-            // rest of the flow then goes on in ApresUpdateCBFin, not below.
+            // Existing header: an update is sent only when something changed or was forced, or to
+            // release it without line entry. The rest of the flow then goes on in
+            // ApresUpdateCBFin, not below.
             if (_Reference.ToString() != "")
             {
-                if (!_DatasRec.IsSame(_LocalDatas) || _ForceMaj)
+                if (!_DatasRec.IsSame(_LocalDatas) || _ForceMaj || !_OpenSaisie)
                 {
                     _DatasRec.bHasBeenModified = true;
                     _DatasRec = _LocalDatas;
@@ -401,7 +402,8 @@ namespace SaisieCodeBarres.Receptions
                 }
             }
 
-            // This point is reached for a new header, or for an existing one with no change.
+            // This point is reached for a new header, or for an existing one with no change and
+            // line entry.
             if (_OpenSaisie)
             {
                 Form parent = GetWindow().Owner;

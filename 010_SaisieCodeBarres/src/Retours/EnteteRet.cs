@@ -256,9 +256,10 @@ namespace SaisieCodeBarres.Retours
             _LocalDatas.No_Magasin = AvRechFileMagasin.Choix;
             _LocalDatas.ToRefresh = _ToRefresh;
 
-            // Only an existing header that really changed is sent as an update; a new header, or
-            // an unchanged one, goes straight to the else branch.
-            if (_Reference.ToString() != "" && !_DatasRet.IsSame(_LocalDatas) )
+            // Only an existing header that really changed, or that is released without line entry,
+            // is sent as an update; a new header, or an unchanged one with line entry, goes
+            // straight to the else branch.
+            if (_Reference.ToString() != "" && (!_DatasRet.IsSame(_LocalDatas) || !_OpenSaisie))
             {
                 _DatasRet.bHasBeenModified = true;
                 // From here _DatasRet and _LocalDatas are the same object.

@@ -659,10 +659,10 @@ namespace SaisieCodeBarres.Transfert
             _LocalDatas._OldMvtMagasinSelected = this._DatasTra._OldMvtMagasinSelected;
             _LocalDatas._NoMvtMagasinSelected = this._DatasTra._NoMvtMagasinSelected;
 
-            // An existing header whose data changed is first updated through the replicator. Line
-            // entry then opens in ApresUpdateCBFin. A new or unchanged header goes straight to
-            // line entry.
-            if (_Reference.ToString() != "" && !_DatasTra.IsSame(_LocalDatas))
+            // An existing header whose data changed, or that is released without line entry, is
+            // first updated through the replicator. Line entry then opens in ApresUpdateCBFin. A
+            // new header, or an unchanged one with line entry, goes straight to line entry.
+            if (_Reference.ToString() != "" && (!_DatasTra.IsSame(_LocalDatas) || !this._OpenSaisie))
             {
                 this._DatasTra = this._LocalDatas;
                 Instruction inst = this._DatasTra.GetInstructionUpdate(true);
