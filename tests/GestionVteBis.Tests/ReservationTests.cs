@@ -140,6 +140,26 @@ namespace GestionVteBis.Tests
 			liste.CloseForce();
 		}
 		/// <summary>
+		/// La liste des réservations ouverte sans magasin ni client : la réservation choisie (bouton Sélectionner) est
+		/// rendue à qui attend la sélection.
+		/// </summary>
+		[Fact]
+		public void LaListeOuverteSansMagasinRendLaReservationChoisie()
+		{
+			var liste = new ListeReservation();
+			bool choisie = false;
+			liste.OnSelect += (o, e) => choisie = true;
+			liste.ShowOwned(_S.Caisse);
+			var browse = Session.Champ<Browse.Browse>(liste, "browse");
+			int ligne = -1;
+			Session.Attendre(() => (ligne = Ligne(browse, browse.Columns.Count, "15101")) >= 0, "la réservation en cours");
+			Session.Calme();
+			browse.Selected = ligne;
+			Session.Champ<IButtonControl>(liste, "vButtonSelect").PerformClick();
+			Session.Attendre(() => liste.IsDisposed, "la fermeture de la liste");
+			Assert.True(choisie);
+		}
+		/// <summary>
 		/// Une réservation créée depuis la liste (son bouton Créer, magasin et client de la vente) : la ligne est
 		/// ajoutée par l'aide article ouverte par la fiche (avec la grille des magasins, réglage par défaut) ; le type
 		/// Réservation choisi et validée, elle s'enregistre avec sa ligne et la liste se ferme en rendant son numéro.

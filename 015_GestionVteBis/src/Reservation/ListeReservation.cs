@@ -377,7 +377,8 @@ namespace GestionVteBis.Reservation
         protected override void EventSelection(object sender, BrowseEventDataArgs e)
         {
 
-            // When no store was given, the base selection is not run at all.
+            // When no store was given, there is nothing to warn about and the base selection runs
+            // at once.
             if (_No_Magasin != "")
             {
                 var Avertisse = false;
@@ -400,8 +401,8 @@ namespace GestionVteBis.Reservation
                     base.EventSelection(sender, e);
                     return;
                 }
-                base.EventSelection(sender, e);
             }
+            base.EventSelection(sender, e);
         }
 
         /// <summary>
