@@ -48,7 +48,7 @@ namespace SaisieCodeBarres.Tests
 		public void Les_fichiers_du_portable_deviennent_les_saisies_de_leur_type()
 		{
 			long t = DateTime.Now.Ticks / 10;
-			long n = (t % 10000000L) * 100000 + 100 + t % 800;
+			long n = (t % 10000000L) * 100000 + Convert.ToInt64(Sql("SELECT coalesce(max(code_magasin), 99) + 1 FROM magasin WHERE code_magasin BETWEEN 100 AND 899"));
 			Magasins(n);
 			string connu = Article(n, n);
 			string articles = _Portable + "/ScanMobile/Fichiers Articles/";
@@ -98,7 +98,7 @@ namespace SaisieCodeBarres.Tests
 		public void Le_fichier_d_un_magasin_inconnu_arrete_le_rapatriement_sur_son_erreur()
 		{
 			long t = DateTime.Now.Ticks / 10;
-			long n = (t % 10000000L) * 100000 + 100 + t % 800;
+			long n = (t % 10000000L) * 100000 + Convert.ToInt64(Sql("SELECT coalesce(max(code_magasin), 99) + 1 FROM magasin WHERE code_magasin BETWEEN 100 AND 899"));
 			Magasins(n);
 			string connu = Article(n, n);
 			long inconnu = Convert.ToInt64(Sql("SELECT coalesce(max(code_magasin), 0) + 1 FROM magasin"));
