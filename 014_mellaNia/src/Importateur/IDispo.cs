@@ -157,9 +157,7 @@ public class IDispo : Utilitaire.Extracteur
             #region VracTaille
             if (_InfoImportation[Common.ChampDImportation.VracTaille].Actif)
             {
-                // The bulk flag is taken from the availability field's boolean value, not from the
-                // VracTaille field itself.
-                struct_taille.VracTaille = disponibilite.ChampBool;
+                struct_taille.VracTaille = _InfoImportation[Common.ChampDImportation.VracTaille].ChampBool;
             }
             else
             {
