@@ -90,6 +90,31 @@ namespace fenroLix.Tests
 		}
 
 		/// <summary>
+		/// The d96a reader takes a six-digit date whole and reports a price without its type: the order is
+		/// still written.
+		/// </summary>
+		[Fact]
+		public void The_d96a_reader_reads_a_short_date_and_reports_a_price_without_its_type()
+		{
+			long four = Base.No();
+			long prm = _B.Referencier(TImp.Commande, i =>
+			{
+				i[OptionImportion.NormeEDI].Donnee = NormeEDI.Eancom_D96A;
+				i[ChampDImportation.Gencod].Colonne = 3;
+				i[ChampDImportation.Qte].Colonne = 4;
+				i[ChampDImportation.PA].Colonne = 5;
+				i[ChampDImportation.EnteteCde].Colonne = 8;
+			}, four);
+			string ean = Ean(prm, 8), tag = "edi" + prm;
+			ArticleFournisseur(four, ean, out long mag, out long crit, out long tai);
+			_B.Nettoyer("DELETE FROM detcde WHERE no_ligcde IN (SELECT no_ligcde FROM ligcde WHERE no_critmod = " + crit + "); DELETE FROM ligcde WHERE no_critmod = " + crit + "; DELETE FROM entcde WHERE tag = '" + tag + "'");
+			Commande(four, mag, prm, _B.Fichier("orders.edi", Eancom(tag, ean, Ean(prm, 9)).Replace("DTM+137:20240115:102'", "DTM+137:240115:101'").Replace("PRI+AAA:10::NTP'", "PRI+AAA:10'")));
+
+			Assert.True(_B.Sql("SELECT no_fournisseur FROM entcde WHERE tag = @p0", tag) != null, string.Join("\n", _B.Journal));
+			Assert.Contains(_B.Journal, l => l.Contains("non supporté : PRI+AAA:10"));
+		}
+
+		/// <summary>
 		/// Read through the ORDERS definition (NextGenEDI): the profile's EDI settings take the order number
 		/// (BGM), and per article (a row at each LIN) its barcode, quantity and price.
 		/// </summary>

@@ -665,7 +665,7 @@ namespace fenroLix.EDI
                                     /* Date/Heures/Périodes */
                                     case "DTM":
                                         // Element 1 holds the qualifier and the date value. Values
-                                        // longer than 2 characters are cut to their first 8
+                                        // longer than 8 characters are cut to their first 8
                                         // characters (CCYYMMDD), which drops any time part.
                                         // Example: "202401151030" becomes "20240115".
                                         switch (LigneEdi.Segments[1].ChampSegments[0].Champ)
@@ -674,29 +674,29 @@ namespace fenroLix.EDI
                                             // Qualifiers 11, 137 and 171 fill the document date.
                                             case "2":
                                                 BuffChamp.DateLiv = LigneEdi.Segments[1].ChampSegments[1].Champ;
-                                                if (BuffChamp.DateLiv.Length > 2)
+                                                if (BuffChamp.DateLiv.Length > 8)
                                                     BuffChamp.DateLiv = BuffChamp.DateLiv.Substring(0, 8);
                                                 break;
                                             case "171":
                                             case "11":
                                                 BuffChamp.DateBon = LigneEdi.Segments[1].ChampSegments[1].Champ;
-                                                if (BuffChamp.DateBon.Length > 2)
+                                                if (BuffChamp.DateBon.Length > 8)
                                                     BuffChamp.DateBon = BuffChamp.DateBon.Substring(0, 8);
                                                 break;
                                             case "69":
                                             case "63":
                                                 BuffChamp.DateLiv = LigneEdi.Segments[1].ChampSegments[1].Champ;
-                                                if (BuffChamp.DateLiv.Length > 2)
+                                                if (BuffChamp.DateLiv.Length > 8)
                                                     BuffChamp.DateLiv = BuffChamp.DateLiv.Substring(0, 8);
                                                 break;
                                             case "137":
                                                 // Only the delivery date already stored is trimmed
                                                 // here. The value of this segment goes to the
                                                 // document date.
-                                                if (BuffChamp.DateLiv.Length > 2)
+                                                if (BuffChamp.DateLiv.Length > 8)
                                                     BuffChamp.DateLiv = BuffChamp.DateLiv.Substring(0, 8);
                                                 BuffChamp.DateBon = LigneEdi.Segments[1].ChampSegments[1].Champ;
-                                                if (BuffChamp.DateBon.Length > 2)
+                                                if (BuffChamp.DateBon.Length > 8)
                                                     BuffChamp.DateBon = BuffChamp.DateBon.Substring(0, 8);
                                                 break;
 
@@ -822,6 +822,10 @@ namespace fenroLix.EDI
                                             _IExtracteur.Message(LoadPack.StringFormat("Segment \"{0}\" non supporté : {1}", "PRI", Ligne));
                                             break;
                                         }
+                                        // A price without its type reads an empty type, which is
+                                        // reported as not supported.
+                                        while (LigneEdi.Segments[1].ChampSegments.Count < 4)
+                                            LigneEdi.Segments[1].ChampSegments.Add(new ChampSegment());
                                         // Element 1 of PRI holds the qualifier, the amount and, in
                                         // component 3, the price type. AAA gives the purchase
                                         // price (or the retail price for SRP), AAE with SRP gives
