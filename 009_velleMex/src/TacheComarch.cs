@@ -125,8 +125,8 @@ namespace velleMex
                                     // listecsv holds the names already taken, so the same file is
                                     // never fetched twice across patterns or across the two
                                     // sources. Names are recorded before the download, so a failed
-                                    // download still counts as taken and is still archived under
-                                    // that name.
+                                    // download still counts as taken; it is not archived, as it is
+                                    // not in dir.
                                     if (r.IsMatch(ci.Name) && !listecsv.ContainsKey(ci.Name))
                                     {
                                         // When NonReTelechargement is off, every matching file is
@@ -661,7 +661,8 @@ namespace velleMex
                             {
                                 foreach (var ff in listecsv.Keys)
                                 {
-                                    os2.AddFile(dir.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar + ff.ToLower(), ff);
+                                    if (File.Exists(dir.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar + ff.ToLower()))
+                                        os2.AddFile(dir.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar + ff.ToLower(), ff);
                                 }
                             }
                             finally
@@ -1240,13 +1241,12 @@ namespace velleMex
                 datemax = DateTime.MinValue;
                 flux = null;
                 r = new StringBuilder();
-                // This footfall query ignores its format arguments and uses a fixed parameter set
-                // and store. The sums count sens 0 in both columns.
+                // The sums count sens 0 in both columns.
                 r.AppendFormat(@"SELECT rm.code_magasin, cp.date, cp.heure, cp.idmachine,  cp.idcapteur, max(cp.t_lastmodif), ma.code_magasin, SUM(CASE WHEN sens  <= 1 THEN passage ELSE 0 END), SUM(CASE WHEN sens = 2 OR sens = 0 THEN passage ELSE 0 END)  
                     FROM compterpassage as cp 
                     LEFT JOIN magasin as ma USING(no_magasin)                  
-                    LEFT JOIN ref_magasin as rm ON (rm.no_magasin = cp.no_magasin AND rm.no_param_referencier = 16385)
-                    WHERE cp.no_magasin IN(65536) AND cp.t_lastmodif >= '1990-01-01 01:01:01' 
+                    LEFT JOIN ref_magasin as rm ON (rm.no_magasin = cp.no_magasin AND rm.no_param_referencier = {2})
+                    WHERE cp.no_magasin IN({0}) AND cp.t_lastmodif >= '{1}' 
                     GROUP BY rm.code_magasin, cp.date, cp.heure, cp.idmachine,  cp.idcapteur, ma.code_magasin
                     ORDER BY rm.code_magasin, cp.date, cp.heure, cp.idmachine,  cp.idcapteur                    
                     ", StringSQL.GenerationIN(_Configuration.ListMagasin), ctx.UserParams.GetString("datevteeram") == "" ? StringSQL.FormatSQLDateTime(new DateTime(1990, 1, 1, 1, 1, 1)) : ctx.UserParams.GetString("datevteeram"), _Configuration.No_Param_Referencier1);
@@ -1587,17 +1587,18 @@ namespace velleMex
                     }
                 }
 
-                // Each temp file is moved under its export name, matched by index. Failures are
-                // ignored, and a later file with the same name does not replace an earlier one.
-                // Only files actually moved into dir are sent.
+                // Each temp file is moved under its export name, matched by index. A failure is
+                // reported in the task's errors, and a later file with the same name does not
+                // replace an earlier one. Only files actually moved into dir are sent.
                 for (int i = 0; i < listeTmpFilename.Count; i++)
                 {
                     try
                     {
                         File.Move(listeTmpFilename[i], dir + Path.DirectorySeparatorChar + listeFile[i]);
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        serreur.AppendFormat("Le fichier {0} n'a pas pu être envoyé : {1}\n", listeFile[i], ex.Message);
                     }
                 }
                 // From here the lists describe the files in dir, so the finally deletes the sent

@@ -253,6 +253,40 @@ namespace velleMex.Tests
 		}
 
 		[Fact]
+		public void The_Comarch_export_sends_the_footfall_of_its_configured_stores()
+		{
+			Donnees("TAIL038");
+			Ligne("compterpassage", "no_magasin", _Magasin, "date", DateTime.Today, "heure", DateTime.Today.AddHours(10), "sens", 1, "passage", 5, "idmachine", 1207, "idcapteur", 13);
+			using (FtpResponder ftp = new FtpResponder("polaris", "secret"))
+			{
+				CronArgsComarch args = new CronArgsComarch { No_Param_Referencier1 = _Referencier.ToString(), No_Param_Referencier2 = _Referencier.ToString(), ListMagasin = new List<string> { _Magasin.ToString() }, URL2 = VNWURL.FromString("pftp://polaris:secret@127.0.0.1:" + ftp.Port + "/comarch/") };
+				Executer("ralrifen-Jaldadex|velleMex.TacheComarch", args.ToXml());
+
+				string f = Encoding.ASCII.GetString(Assert.Single(ftp.Files, e => e.Key.Contains("/TRAFIC-00042-")).Value);
+				Assert.Equal(string.Format("42;{0:dd/MM/yyyy};10:00:00;073;00005;00000", DateTime.Today) + Environment.NewLine, f);
+			}
+		}
+
+		/// <summary>Two stores whose referencer codes give one file name: the second store's file is reported, not dropped unsaid.</summary>
+		[Fact]
+		public void The_Comarch_export_reports_a_file_it_cannot_send()
+		{
+			Donnees("TAIL038");
+			long autre = Ligne("magasin", "code_magasin", 9102, "nom", "Magasin 9102");
+			Ligne("ref_magasin", "no_magasin", autre, "no_param_referencier", _Referencier, "code_magasin", "042");
+			Sql("INSERT INTO article (no_article, no_critmod, no_libtaille, no_magasin, stock) SELECT @p0, no_critmod, no_libtaille, @p1, 3 FROM article WHERE no_magasin = @p2", Numero(), autre, _Magasin);
+			_Nettoyage.Add("DELETE FROM article WHERE no_magasin = " + autre);
+			using (FtpResponder ftp = new FtpResponder("polaris", "secret"))
+			{
+				CronArgsComarch args = new CronArgsComarch { No_Param_Referencier1 = _Referencier.ToString(), No_Param_Referencier2 = _Referencier.ToString(), ListMagasin = new List<string> { _Magasin.ToString(), autre.ToString() }, URL2 = VNWURL.FromString("pftp://polaris:secret@127.0.0.1:" + ftp.Port + "/comarch/") };
+				CronTache.CronTacheRunOutArgs sortie = Executer("ralrifen-Jaldadex|velleMex.TacheComarch", args.ToXml());
+
+				Assert.Single(ftp.Files, e => e.Key.Contains("/STOSUI-00042-"));
+				Assert.Matches("Le fichier STOSUI-00042-\\d{12}\\.csv n'a pas pu être envoyé", sortie.Message);
+			}
+		}
+
+		[Fact]
 		public void The_Comarch_import_runs_fenroLix_importers_in_the_form_014_declares_on_the_referencers_settings()
 		{
 			OptionImp options = new OptionImp();
